@@ -1,0 +1,291 @@
+using System;
+using System.Linq;
+using DataBase;
+using UnityEngine;
+using Puzzle.Advertise;
+
+namespace A
+{
+    public static partial class ServerSettings
+    {
+        public enum InputLabel
+        {
+            [LabelAttribute("password/password")]
+            Password = 0
+        }
+
+        public static readonly string MainServerKey;
+
+        public static readonly string ExtraText1;
+
+        public static readonly string SecondServerKey;
+
+        public static readonly string ThirdServerKey;
+
+        public static readonly string ExtraText2;
+
+        public static readonly string MainServerName;
+
+        public static readonly string SecondServerName;
+
+        public static readonly string ThirdServerName;
+
+        public static readonly string ExtraText3;
+
+        public static readonly string ExtraText4;
+
+        public static readonly string ExtraText5;
+
+        private static string storedText;
+
+        public static readonly string DefaultText;
+
+        private static readonly ca mainServer;
+
+        private static readonly ca server02;
+
+        private static readonly ca server03;
+
+        private static readonly ca server04;
+
+        private static readonly ca server05;
+
+        private static readonly ca server06;
+
+        private static readonly ca server07;
+
+        private static readonly ca server08;
+
+        private static readonly ca server09;
+
+        private static readonly ca server10;
+
+        private static readonly ca server11;
+
+        private static readonly ca server12;
+
+        private static readonly ca server13;
+
+        public static readonly ca PublicServer;
+
+        private static readonly ca server15;
+
+        private static readonly ca server16;
+
+        internal static readonly ca[] AvailableServers;
+
+        public static readonly string CommonText;
+
+        public static readonly TimeSpan LongInterval;
+
+        public static readonly TimeSpan ShortInterval;
+
+        private static ca currentServer;
+
+        private static string baseUrl;
+
+        public static string CustomText;
+
+        private static string apiUrl;
+
+        internal static bx Settings;
+
+        internal static Network.PUBLISHER Publisher;
+
+        internal static Network.APP_URL_SCHEME UrlScheme;
+
+        public static bool IsExternalServer
+        {
+            get
+            {
+                // Kinds 0, 1 and 2 count as in-house. Any other kind value, including ones added
+                // later, reads as external.
+                return CurrentServer.cqi != (bz)0 && CurrentServer.cqi != (bz)1 && CurrentServer.cqi != (bz)2;
+            }
+        }
+
+        public static bool IsSpecialServer
+        {
+            get
+            {
+                // Kind 3 is not 0, 1 or 2, so the external check always passes when the kind is 3.
+                // It stays only as a guard on the same property.
+                return IsExternalServer && CurrentServer.cqi == (bz)3;
+            }
+        }
+
+        private static ca CurrentServer
+        {
+            get
+            {
+                return currentServer;
+            }
+            set
+            {
+                // BaseUrl must be assigned before ApiUrl, because ApiUrl is built from the new
+                // BaseUrl. Reversing these lines would append the suffix to the previous server's
+                // address.
+                currentServer = value;
+                // Assigning the server is the only path that updates both addresses, so they stay
+                // in step with the active entry.
+                BaseUrl = value.cqh;
+                ApiUrl = BaseUrl + c.amj(7583);
+            }
+        }
+
+        public static string BaseUrl
+        {
+            get
+            {
+                return baseUrl;
+            }
+            private set
+            {
+                baseUrl = value;
+            }
+        }
+
+        public static string ApiUrl
+        {
+            get
+            {
+                return apiUrl;
+            }
+            private set
+            {
+                apiUrl = value;
+            }
+        }
+
+        public static int OsType
+        {
+            get
+            {
+                return (int)DataBasis.GetOsType();
+            }
+        }
+
+        private static int apiVersion;
+
+        public static int ApiVersion
+        {
+            get
+            {
+                // The getter always overwrites the field with 43, so the value of 1 set in the
+                // static constructor is never returned.
+                apiVersion = 43;
+                return apiVersion;
+            }
+        }
+
+        private static int appVersionCode;
+
+        public static int AppVersionCode
+        {
+            get
+            {
+                // Zero marks "not yet loaded", and the version lookup runs once and is then
+                // cached. If the lookup itself yields 0, it is repeated on every read.
+                if (appVersionCode == 0)
+                {
+                    appVersionCode = AppVersion.GetAppVersionCode();
+                }
+                return appVersionCode;
+            }
+        }
+
+        /// <summary>
+        /// Millisecond counterpart of the intervals below: 30000 ms is 30 s and 10000 ms is 10 s.
+        /// </summary>
+        public static int LongTimeoutMs;
+
+        public static int ShortTimeoutMs;
+
+        private static int counterA;
+
+        private static int counterB;
+
+        public static bool CurrentServerFlag
+        {
+            get
+            {
+                return CurrentServer.lbx;
+            }
+        }
+
+        private static AndroidJavaObject androidObject;
+
+        internal static bz ServerKind
+        {
+            get
+            {
+                return CurrentServer.cqi;
+            }
+        }
+
+        private sealed class TextHolder
+        {
+            internal string text;
+        }
+
+        /// <summary>
+        /// Assignment order matters. The name and key fields are read by the server constructors
+        /// below, and static fields assigned later would still be null when passed in.
+        /// </summary>
+        static ServerSettings()
+        {
+            MainServerKey = c.amj(12876);
+            ExtraText1 = c.amj(12899);
+            SecondServerKey = c.amj(12920);
+            ThirdServerKey = c.amj(12945);
+            ExtraText2 = c.amj(12970);
+            MainServerName = c.amj(12997);
+            SecondServerName = c.amj(13052);
+            ThirdServerName = c.amj(13117);
+            ExtraText3 = c.amj(13178);
+            ExtraText4 = c.amj(13285);
+            ExtraText5 = c.amj(13392);
+            DefaultText = string.Empty;
+            // Argument order follows the ca constructor: name, kind, then the address and key
+            // strings. The shared trailing values are common to every entry.
+            mainServer = new ca(MainServerName, (bz)0, c.amj(13475), c.amj(13482), c.amj(13482), c.amj(13535), MainServerKey, c.amj(13624));
+            server02 = new ca(c.amj(13667), (bz)4, c.amj(13756), c.amj(13773), c.amj(13773), c.amj(13535), c.amj(13870), c.amj(13624));
+            server03 = new ca(c.amj(13905), (bz)4, c.amj(13950), c.amj(13905), c.amj(13905), c.amj(13535), c.amj(13967), c.amj(13624));
+            server04 = new ca(SecondServerName, (bz)2, c.amj(13996), c.amj(14011), c.amj(14088), c.amj(13535), SecondServerKey, c.amj(13624));
+            server05 = new ca(ThirdServerName, (bz)4, c.amj(14161), c.amj(14176), c.amj(14253), c.amj(13535), ThirdServerKey, c.amj(13624));
+            server06 = new ca(c.amj(14330), (bz)4, c.amj(14395), c.amj(14406), c.amj(14253), c.amj(13535), c.amj(14513), c.amj(13624));
+            server07 = new ca(c.amj(14544), (bz)4, c.amj(14609), c.amj(14626), c.amj(14253), c.amj(13535), c.amj(14733), c.amj(13624));
+            server08 = new ca(c.amj(14764), (bz)4, c.amj(14829), c.amj(14846), c.amj(14253), c.amj(13535), c.amj(14953), c.amj(13624));
+            server09 = new ca(c.amj(14984), (bz)4, c.amj(15049), c.amj(15064), c.amj(14253), c.amj(13535), c.amj(15171), c.amj(13624));
+            server10 = new ca(c.amj(15202), (bz)4, c.amj(15267), c.amj(15288), c.amj(14253), c.amj(13535), c.amj(15395), c.amj(13624));
+            server11 = new ca(c.amj(15426), (bz)4, c.amj(15493), c.amj(15526), c.amj(14253), c.amj(13535), c.amj(15593), c.amj(13624));
+            server12 = new ca(c.amj(15632), (bz)4, c.amj(15703), c.amj(15526), c.amj(14253), c.amj(13535), c.amj(15593), c.amj(13624));
+            server13 = new ca(c.amj(15730), (bz)4, c.amj(15819), c.amj(15846), c.amj(14253), c.amj(13535), c.amj(15941), c.amj(13624));
+            PublicServer = new ca(c.amj(15986), (bz)4, c.amj(16003), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16012), c.amj(13624));
+            server15 = new ca(c.amj(16025), (bz)4, c.amj(16088), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16103), c.amj(13624));
+            server16 = new ca(c.amj(16126), (bz)4, c.amj(16199), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16103), c.amj(13624));
+            // This order is the order the list is presented in. Duplicate entries are not removed
+            // here.
+            AvailableServers = new ca[]
+            {
+                server05, server04, server15, server16, server02, server13, server03, server11,
+                server12, server06, server07, server08, server09, server10, PublicServer, server03
+            };
+            CommonText = c.amj(16232);
+            // LongInterval is 2 minutes and ShortInterval is 10 seconds.
+            LongInterval = new TimeSpan(0, 2, 0);
+            ShortInterval = new TimeSpan(0, 0, 10);
+            apiVersion = 1;
+            appVersionCode = 0;
+            LongTimeoutMs = 30000;
+            ShortTimeoutMs = 10000;
+            counterA = 0;
+            counterB = 0;
+            androidObject = null;
+            // Filtering runs last so that it sees the fully built array. Where keeps the relative
+            // order of the kept entries. If cto rejects every entry, the result is an empty array,
+            // not null.
+            AvailableServers = AvailableServers.Where(cto).ToArray();
+        }
+    }
+}

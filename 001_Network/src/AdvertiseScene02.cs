@@ -1,0 +1,12 @@
+using UnityEngine;
+
+//!< 広告テスト02
+public class AdvertiseScene02 : AdvertiseBase {
+
+    public override void Awake() {
+		// 広告シーン番号の設定
+		m_sceneName = SceneChanger.SceneName.ADVERTISE02;
+		// Set before base.Awake so the base sees this scene's identifier.
+		base.Awake();
+	}
+}

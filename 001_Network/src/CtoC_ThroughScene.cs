@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// 継続率改善　UIセリフ・エフェクト再生
+/// </summary>
+public class CtoC_ThroughScene : SceneBaseForCut
+{
+	#region Unity lifecycle
+
+	public new void Awake ()
+	{
+		// Registers this scene under CTOC_THROUGH, then starts it hidden.
+		SceneChanger.Instance.SetSceneObject (
+				SceneChanger.SceneName.CTOC_THROUGH
+				, this
+		);
+		ActivateScene (false, false);
+	}
+
+	#endregion
+}

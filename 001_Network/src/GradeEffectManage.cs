@@ -1,0 +1,68 @@
+using UnityEngine;
+
+using A.cw;
+
+public class GradeEffectManage : MonoBehaviour {
+
+	/// <summary>
+	/// Indexed by grade; the last two grades share the Great animation state.
+	/// </summary>
+	private static readonly string[] s_animTrigger = { "Miss", "Good", "Great", "Great" };
+
+	public Animator eGradeAnim;
+
+	/// <summary>
+	/// Sized to the value of Excellent, so an Excellent grade has no slot here and is not expected
+	/// by StartEffect.
+	/// </summary>
+	public GameObject[] eGrade = new GameObject[(int)eScoreGrade.Excellent];
+	public Sound.SE[] eGradeSE = new Sound.SE[(int)eScoreGrade.Excellent];
+
+
+	private eScoreGrade m_grade;
+
+	void Awake () {
+		Reset();
+	}
+
+	public void StartEffect( eScoreGrade _grade ) {
+		m_grade = _grade;
+
+		int num = (int)m_grade;
+
+		if( eGrade[num] != null ) {
+			eGrade[num].SetActive( true );
+			Sound.Play( eGradeSE[num] );
+			if( eGradeAnim != null ) {
+				eGradeAnim.Play( s_animTrigger[ num ] );
+			}
+		}
+	}
+
+	/// <summary>
+	/// Excellent is used as the default meaning the last grade started, not as a grade to hide.
+	/// </summary>
+	public void ResetEffect( eScoreGrade _grade = eScoreGrade.Excellent ) {
+		int num = 0;
+		if( _grade == eScoreGrade.Excellent ) {
+			num = (int)m_grade;
+		} else {
+			num = (int)_grade;
+		}
+
+		if( eGrade[num] != null ) {
+			eGrade[num].SetActive( false );
+		}
+
+	}
+
+
+
+	void Reset() {
+		for( int i = 0; i < (int)eScoreGrade.Excellent; i++ ) {
+			if( eGrade[i] != null ) {
+				eGrade[i].SetActive( false );
+			}
+		}
+	}
+}

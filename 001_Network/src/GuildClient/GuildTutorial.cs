@@ -1,0 +1,16 @@
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.UI;
+using DWUtility;
+using DWDataDefine;
+using UnityEngine.EventSystems;
+
+namespace GuildClient
+{
+    /// <summary>
+    /// Empty component; adding it to an object has no effect yet.
+    /// </summary>
+    public class GuildTutorial : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,40 @@
+namespace Network
+{
+	public class MessageGetApplicationStatus : A.ag {
+        public int mNewClientVersion;
+        public int mLowestClientVersion;
+        public string mUpdateLocation;
+        public int mIsServerBasedTime;
+        public int mRootCheckFlag;
+        public int mJailBreakcheckFlag;
+        public int mFakeTimeFlag;
+
+		public MessageGetApplicationStatus(A.ag.ca callback)
+			: base(A.af.GetApplicationStatus, callback, null, null, false, default(int?)) { }
+
+		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data) {
+			url = A.ag.asx(gxl);
+			data = A.ag.asy();
+            // asy may return null, and then no uuid is added.
+            if (data != null) { data.Add("uuid", aqp.gye); }
+
+			return true;
+		}
+
+		protected override bool CallbackNetworkContent
+			(bool success, System.Collections.IDictionary data, StatusCode statusCode) {
+			// Keys are read in order and the first missing or unreadable one fails the whole
+			// response. Fields read before it keep their new values and fields after it keep their
+			// old ones.
+			if(!success) { return false; }
+			else if(!A.ag.asz(data, "newest_client_version", out mNewClientVersion)) { return false; }
+			else if(!A.ag.asz(data, "lowest_client_version", out mLowestClientVersion)) { return false; }
+			else if(!A.ag.asz(data, "client_update_location", out mUpdateLocation)) { return false; }
+			else if(!A.ag.asz(data, "server_based_time_flag", out mIsServerBasedTime)) { return false; }
+            else if (!A.ag.asz(data, "root_check_flag", out mRootCheckFlag)) { return false; }
+            else if (!A.ag.asz(data, "jail_breakcheck_flag", out mJailBreakcheckFlag)) { return false; }
+            else if (!A.ag.asz(data, "fake_time_flag", out mFakeTimeFlag)) { return false; }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// Requests the caller's team and cup standing; also used when the caller has no team or has
+	/// not joined the cup.
+	/// </summary>
+	public class MessageGetGuildCupInfo : A.ap
+	{
+		public Guild mGuild;
+
+		public UserGuildCupResult mCurrentUserGuildCupResult;
+
+		public GuildCupResult mCurrentGuildCupResult;
+
+		public FinishedGuildCupResult mFinishedGuildCupResult;
+
+		public System.Nullable<int> mCurrentGuildCupScheduleId;
+
+		public MessageGetGuildCupInfo(A.ap.aq _callback)
+		  : base((A.ao)72, _callback, null, null, false, default(System.Nullable<int>))
+		{
+		}
+
+        protected override bool SendContent(ref string _url, ref IDictionary _data)
+        {
+            _url = btu(lbn);
+            _data = btv();
+            return true;
+        }
+
+        protected override bool CallbackNetworkContent(bool success, IDictionary data, StatusCode statusCode)
+        {
+            // GUILD_NOT_BELONG and GUILD_CUP_NOT_JOIN are treated as normal replies and parsed
+            // like a success, so callers must read the fields even when success was false.
+            if (!success && statusCode != StatusCode.GUILD_NOT_BELONG && statusCode != StatusCode.GUILD_CUP_NOT_JOIN)
+                return false;
+            if (!JsonHelper.FromJson<Guild>(data, out mGuild, "guild"))
+                return false;
+            if (!JsonHelper.FromJson<UserGuildCupResult>(data, out mCurrentUserGuildCupResult, "current_user_guild_cup_result"))
+                return false;
+            if (!JsonHelper.FromJson<GuildCupResult>(data, out mCurrentGuildCupResult, "current_guild_cup_result"))
+                return false;
+            if (!JsonHelper.FromJson<FinishedGuildCupResult>(data, out mFinishedGuildCupResult, "finished_guild_cup_result"))
+                return false;
+            // The schedule id is nullable, so the field may stay null after a successful read.
+            if (!A.ap.btw(data, (object)"current_guild_cup_schedule_id", out this.mCurrentGuildCupScheduleId))
+                return false;
+            return true;
+        }
+    }
+}

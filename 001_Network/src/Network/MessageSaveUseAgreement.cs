@@ -1,0 +1,32 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// Records agreement to the terms of use; the request carries only the base payload and the
+	/// reply has no body to read.
+	/// </summary>
+	public class MessageSaveUseAgreement : A.ap
+	{
+		public MessageSaveUseAgreement(A.ap.aq callback) : base(A.ao._7, callback)
+		{
+		}
+
+		protected override bool SendContent(ref string url, ref IDictionary data)
+		{
+			url = btu(lbn);
+			data = btv();
+			return true;
+		}
+
+		protected override bool CallbackNetworkContent(bool success, IDictionary data, StatusCode statusCode)
+		{
+			if (!success)
+			{
+				return false;
+			}
+			return true;
+		}
+	}
+}

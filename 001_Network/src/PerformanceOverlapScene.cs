@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PerformanceOverlapScene : SceneBaseForCut 
+{
+
+public void Awake()
+{
+		SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.PERFORMANCE_OVERLAP, this);
+		ActivateScene(false, false);
+	}
+}

@@ -1,0 +1,9 @@
+using Newtonsoft.Json;
+
+[JsonSerializable]
+public class ResultBonusItem : AwardItem
+{
+	public ResultBonusItem ()
+	{
+	}
+}
