@@ -2,13 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
-using CommonTutorial;
-using RestrictionInputSystem;
 using Facebook.Unity;
-using TextLabel;
 using Network;
 using System;
-using Utility;
 
 // 育成 - 実績
 public class AchievementDialog : Dialog
@@ -282,7 +278,7 @@ public class AchievementDialog : Dialog
             return;
         }
         m_is_close = true;
-        m_Result = (int)ConfirmDialog.Result.CANCEL;
+        m_Result = (int)BaseDialog.Result.Close;
         Sound.PlayCancelSE();
     }
 
@@ -511,19 +507,19 @@ public class AchievementDialog : Dialog
         }
 
         string body0 = string.Empty;
-        switch (_msg.errorCode) {
+        switch (_msg.statusCode) {
         case StatusCode.REQUIREMENTS_NOT_ACHIEVED:
             //タイミングによっては更新前にServerが受け取り終わってるので受け取れない
             m_state = State.MAIN;
             body0 = TextDataManager.Change("MSG_ERROR_62");
-            body0 = StringFormatter.Format(body0, (int)_msg.errorCode);
+            body0 = StringFormatter.Format(body0, (int)_msg.statusCode);
             DialogManager.mInstance.CallAppliDialogError(
                 body0,
                 BaseDialog.ButtonType.Ok,
                 (dialog, result) => {
                     m_state = State.CLOSE;
                 },
-                _msg.errorCode);
+                _msg.statusCode);
 			// Returns true because the error has already been shown here.
 			return true;		// 予期せぬエラー.
         case StatusCode.ALREADY_RECEIVED:
@@ -1035,7 +1031,7 @@ public class AchievementDialog : Dialog
             case State.CLOSE:
                 m_state = State.END;
                 m_is_close = false;
-                m_Result = (int)ConfirmDialog.Result.CANCEL;
+                m_Result = (int)BaseDialog.Result.Close;
                 Finish(m_Result);
                 break;
         }

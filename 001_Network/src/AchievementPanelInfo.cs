@@ -266,7 +266,7 @@ public class AchievementPanelInfo : MonoBehaviour {
 
     private void SetPositionType(int position) {
         if (ePosition != null) {
-            GameCommonManager.SetPositionImage(ePosition.gameObject, (POSITION_ID)position);
+            GameCommonManager.SetPositionImage(ePosition.gameObject, (PositionId)position);
         }
     }
     private void SetRareStar(int rare)

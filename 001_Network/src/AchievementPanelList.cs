@@ -153,7 +153,7 @@ public class AchievementPanelList : MonoBehaviour {
         m_AchievementIdList.Clear();
 
         List<int> allAchievementIdList = new List<int>();
-        foreach (AchievementsData achievement in DataBase.AchievementsDataManager.AllData ) {
+        foreach (AchievementsData achievement in AchievementsDataManager.AllData ) {
             if (achievement != null) {
                 allAchievementIdList.Add(achievement.id);
             }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FootballChampion;
 
 /// <summary>デモ広告テキストのデータベースマネージャ</summary>
 public class AdvertiseDemoDataManager : DataBase.ManagerBase<AdvertiseDemoDataManager, AdvertiseDemoData>
@@ -8,7 +7,7 @@ public class AdvertiseDemoDataManager : DataBase.ManagerBase<AdvertiseDemoDataMa
     /// Demo adverts are cached at runtime globally but not per division, so GetDataList filters by
     /// division on every call.
     /// </summary>
-    public AdvertiseDemoDataManager() : base("advertise_demos", version: 1, useGlobalCache: false, useRuntimeGlobalCache: true, useRuntimeDivisionCache: false)
+    public AdvertiseDemoDataManager() : base("advertise_demos", 1, false, false, false)
     {
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AnimationOrTween;
 using PlayerAvatar;
 
 /// <summary>
@@ -103,7 +102,7 @@ public class AdvertisePlayerSetting : MonoBehaviour {
 
 				UniformAvatarInfomation ua = new UniformAvatarInfomation ();
 				ua.CopyFrom (uniform);
-				ua.player_type = is_fieldplayer ? PlayerAvatarType.FIELD : PlayerAvatarType.KEEPER;
+				ua.player_type = is_fieldplayer ? PlayerAvatarType.FieldPlayer : PlayerAvatarType.GoalKeeper;
 
 				m_avatar = AvatarController.CreateDummy (uniform, m_bodyTextures);
 				m_Player = m_avatar.gameObject;

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using FootballChampion;
 
 /// <summary>広告テキストのデータベースマネージャ</summary>
 public class AdvertiseTextDataManager : DataBase.ManagerBase<AdvertiseTextDataManager, AdvertiseTextData>
 {
-    public AdvertiseTextDataManager() : base("advertise_texts", version: 1, useGlobalCache: false, useRuntimeGlobalCache: true, useRuntimeDivisionCache: true)
+    public AdvertiseTextDataManager() : base("advertise_texts", 1, false, false, false)
     {
     }
 

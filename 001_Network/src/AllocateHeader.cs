@@ -92,7 +92,7 @@ public class AllocateHeader : ProfileHeader
 			this.eAllocatePtText.text  = string.Format( TextDataManager.Change("MSG_PLAYERLIST_T_POINT_NUM"), _pt);
 			// This color is always overwritten by the branch below, so the final color is white or
 			// gray.
-			this.eAllocatePtText.color = ( !flag) ? Color.white : ProfileColDef.drv;
+			this.eAllocatePtText.color = ( !flag) ? Color.white : A.co.drv;
 		}
 		if( this.eAllocateBase != null)
 		{

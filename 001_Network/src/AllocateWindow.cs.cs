@@ -817,7 +817,7 @@ public class AllocateWindow : MonoBehaviour
 		{
 			int capped_count = 0;
 			int self_allocated_total = 0;
-			bool is_keeper = player_data.commonData.position_id == CommonPositionData.Type.KEEPER;
+			bool is_keeper = player_data.commonData.IsGoalKeeper;
 			int target_param_num = is_keeper ? (int)KEEPER_PARAM.NUM : (int)PLAYER_PARAM.FP_NUM;
 			for (int param_index = 0; param_index < target_param_num; ++param_index)
 			{
@@ -904,7 +904,7 @@ public class AllocateWindow : MonoBehaviour
 		if (m_point < 0) m_point = 0;
 
 		// アロケーション行うパラメータの数
-		bool is_goal_keeper = player_data.commonData.position_id == CommonPositionData.Type.KEEPER;
+		bool is_goal_keeper = player_data.commonData.IsGoalKeeper;
 		AllocateParam[] alloc_params = is_goal_keeper ? eGkParam : eFpParam;
 
 
@@ -975,7 +975,7 @@ public class AllocateWindow : MonoBehaviour
 		if (m_player == null) return;
 		
 		// アイテムのリストを取得
-		MessageGetUserItemStacks message = new MessageGetUserItemStacks(callbackMessageGetUserItemStacks, (int)ItemConst.Category.PART_OF_FOOTBALLER_STATUS, null);
+		MessageGetUserItemStacks message = new MessageGetUserItemStacks(callbackMessageGetUserItemStacks, (int)ItemCategoryId.STATUS_RESET, null);
 		message.Run();
 
 		Sound.PlayDecideSE();
@@ -1005,14 +1005,14 @@ public class AllocateWindow : MonoBehaviour
 			string result_text = TextDataManager.Change("MSG_RESET_ALLOCATE_D_RESET_CONFIRM");
 			// Shows the item name, the current count, and the count after spending
 			// RESET_ALLOCATE_USE_COST.
-			string output_text = U.CombineS(result_text, item_data.name, item_num, item_num - use_num);
+			string output_text = TextFormatter.Format(result_text, item_data.name, item_num, item_num - use_num);
 
 			DialogManager.mInstance.CallAppliDialogBase(output_text, BaseDialog.ButtonType.YesNoClose, 
 				delegate(Dialog dialog, int result)
 				{
 					// Reactivated because the help flow can leave this window hidden.
 					this.gameObject.SetActive(true);
-					if(result == (int)BaseDialog.ReturnButton.Index0)
+					if(result == (int)BaseDialog.Result.Yes)
 					{
 						OwnedFootballerData player_data = m_player.GetOwnedFootballer();
 						// リセットアイテムが余っている場合は、ポイントの初期化を行います。
@@ -1025,7 +1025,7 @@ public class AllocateWindow : MonoBehaviour
 		else
 		{
 			string output_text = TextDataManager.Change("MSG_RESET_ALLOCATE_D_RESET_ERROR");
-			output_text = U.CombineS(output_text, item_data.name);
+			output_text = TextFormatter.Format(output_text, item_data.name);
 
 			DialogManager.mInstance.CallAppliDialogBase(output_text, BaseDialog.ButtonType.Ok,
 				delegate(Dialog dialog, int result)

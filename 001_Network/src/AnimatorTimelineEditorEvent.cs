@@ -5,7 +5,6 @@ using System.IO;                                //	テキスト読み込み
 using System.Collections;                       //	コルーチン
 using System.Collections.Generic;               //	Dictionaryクラス
 using System.Text;				//	UTF-8エンコード
-using TitleConst;
 
 /// <summary>
 /// <para>動画ページ編集用イベント</para>

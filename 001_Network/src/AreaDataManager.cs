@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using FootballChampion;
 
 /// <summary>地域データのデータベースマネージャ</summary>
 public class AreaDataManager : DataBase.ManagerBase<AreaDataManager, AreaData>
 {
-    public AreaDataManager() : base("areas", version: 1, useGlobalCache: false, useRuntimeGlobalCache: false, useRuntimeDivisionCache: true)
+    public AreaDataManager() : base("areas", 1, false, false, false)
     {
     }
     ///<summary>全てのList</summary>

@@ -1,6 +1,5 @@
 using System;
 
-using FootballChampion;
 
 [Serializable]
 public class ArenaBannerTypesData : DataBase.DataBasis

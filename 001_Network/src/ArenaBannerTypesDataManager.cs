@@ -1,11 +1,10 @@
 using System;
 
-using FootballChampion;
 
 public class ArenaBannerTypesDataManager : DataBase.ManagerBase<ArenaBannerTypesDataManager, ArenaBannerTypesData>
 {
 	public ArenaBannerTypesDataManager()
-		: base("arena_banner_types", version: 1, useGlobalCache: false, useRuntimeGlobalCache: false, useRuntimeDivisionCache: false)
+		: base("arena_banner_types", 1, false, false, false)
 	{
 	}
 	///<summary>ランクレベルと種別からバナーデータを取得する</summary>

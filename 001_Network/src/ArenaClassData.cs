@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using FootballChampion;
 
 [Serializable]
 public class ArenaClassData : DataBase.DataBasis

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using FootballChampion;
 
 public class ArenaClassesDataManager : DataBase.ManagerBase<ArenaClassesDataManager, ArenaClassData>
 {
 	public static string ARENA_RANK_RESOURCES_PATH;
 
 	public ArenaClassesDataManager()
-		: base("arena_classes", version: 1, useGlobalCache: false, useRuntimeGlobalCache: false, useRuntimeDivisionCache: false)
+		: base("arena_classes", 1, false, false, false)
 	{
 	}
 

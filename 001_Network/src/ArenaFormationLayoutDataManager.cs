@@ -1,13 +1,12 @@
 using System;
 
-using FootballChampion;
 
 public class ArenaFormationLayoutDataManager : DataBase.ManagerBase<ArenaFormationLayoutDataManager, ArenaFormationLayoutData>
 {
 	public static int MAX_FIELD_PLAYER;
 
 	public ArenaFormationLayoutDataManager()
-		: base("arena_formation_layouts", version: 1, useGlobalCache: false, useRuntimeGlobalCache: false, useRuntimeDivisionCache: false)
+		: base("arena_formation_layouts", 1, false, false, false)
 	{
 	}
 

@@ -374,9 +374,9 @@ public class AwakeDialog : MonoBehaviour
         int needRequestPoint = isMaxLevel ? 0 : (int)GameConstantDataManager.Get("AWAKE_REQUIRED_POINT_" + nextLevel).intValue;
 
         // 消費ポイント.
-        e_nowRequestAwakePointText.text = GUITextUtility.ReplaceFormat(TextDataManager.Change("MSG_AWAKE_D_REQUEST_AWAKE_POINT_NOW"), sumAwakePoint);
+        e_nowRequestAwakePointText.text = TextFormatter.Format(TextDataManager.Change("MSG_AWAKE_D_REQUEST_AWAKE_POINT_NOW"), sumAwakePoint);
         // 必要ポイント.
-        e_maxRequestAwakePointText.text = GUITextUtility.ReplaceFormat(TextDataManager.Change("MSG_AWAKE_D_REQUEST_AWAKE_POINT_MAX"), needRequestPoint);
+        e_maxRequestAwakePointText.text = TextFormatter.Format(TextDataManager.Change("MSG_AWAKE_D_REQUEST_AWAKE_POINT_MAX"), needRequestPoint);
 
         // Lvの数値アニメ時は現在のデータで更新しない.
         if (m_isPlayNumberAnime == false)
@@ -384,8 +384,8 @@ public class AwakeDialog : MonoBehaviour
             string prevText = TextDataManager.Change("MSG_AWAKE_D_AWAKE_LEVEL_PREV");
             string nextText = TextDataManager.Change("MSG_AWAKE_D_AWAKE_LEVEL_NEXT");
 
-            e_prevAwakeLevelText.text = GUITextUtility.ReplaceFormat(prevText, nowLevel);
-            e_nextAwakeLevelText.text = GUITextUtility.ReplaceFormat(nextText, nextLevel);
+            e_prevAwakeLevelText.text = TextFormatter.Format(prevText, nowLevel);
+            e_nextAwakeLevelText.text = TextFormatter.Format(nextText, nextLevel);
             e_nextAwakeLevelText.gameObject.SetActive(nowLevel != nextLevel);
             e_awakeLevelSeparateText.gameObject.SetActive(nowLevel != nextLevel);
         }
@@ -608,8 +608,8 @@ public class AwakeDialog : MonoBehaviour
         if (prevLevel != nowPrevLevel)
         {
             string prevText = TextDataManager.Change("MSG_AWAKE_D_AWAKE_LEVEL_PREV");
-            string oldPrevLevelText = GUITextUtility.ReplaceFormat(prevText, nowPrevLevel);
-            string newPrevLevelText = GUITextUtility.ReplaceFormat(prevText, prevLevel);
+            string oldPrevLevelText = TextFormatter.Format(prevText, nowPrevLevel);
+            string newPrevLevelText = TextFormatter.Format(prevText, prevLevel);
 
             StartCoroutine(levelUpAnimationProc(e_prevAwakeLevelText, oldPrevLevelText, newPrevLevelText));
         }
@@ -617,8 +617,8 @@ public class AwakeDialog : MonoBehaviour
         if (nowNextLevel != nextLevel)
         {
             string nextText = TextDataManager.Change("MSG_AWAKE_D_AWAKE_LEVEL_NEXT");
-            string oldNextLevelText = GUITextUtility.ReplaceFormat(nextText, nowNextLevel);
-            string newNextLevelText = GUITextUtility.ReplaceFormat(nextText, nextLevel);
+            string oldNextLevelText = TextFormatter.Format(nextText, nowNextLevel);
+            string newNextLevelText = TextFormatter.Format(nextText, nextLevel);
 
             StartCoroutine(levelUpAnimationProc(e_nextAwakeLevelText, oldNextLevelText, newNextLevelText));
         }

@@ -132,16 +132,16 @@ public class AwardIcon : MonoBehaviour
 		// Positions not listed keep whatever uniform number the info already had.
 		switch (footballerData.position_id)
 		{
-			case Position.ATTACKER_CENTER:
+			case (A.u)PositionId.FW:
 				info.uniformNumber = 9;
 				break;
-			case Position.ATTACKER_WING:
+			case (A.u)PositionId.MF:
 				info.uniformNumber = 7;
 				break;
-			case Position.MIDFIELDER:
+			case (A.u)PositionId.DF:
 				info.uniformNumber = 5;
 				break;
-			case Position.GOALKEEPER:
+			case (A.u)PositionId.GK:
 				info.uniformNumber = 1;
 				break;
 		}

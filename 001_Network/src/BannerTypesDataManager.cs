@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using DataBase;
-using SmartLocalization;
 
 public class BannerTypesDataManager : ManagerBase<BannerTypesDataManager, BannerTypesData> 
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DataBase;
-using SmartLocalization;
 
 public class BeginnerCupAwardDataManager : ManagerBase<BeginnerCupAwardDataManager, BeginnerCupAwardData>
 {

@@ -263,6 +263,29 @@ public enum BellevoFlurryEvents
     GlP_VSMenu,
     [Label("[SRC]VS Menu")]
     SRC_VSMenu,
+    /// <summary>
+    /// Answers to a cup's start prompt, one event for each answer.
+    /// </summary>
+    [Label("Group Stage (Yes)")]
+    GroupStageYes,
+    [Label("Group Stage (No)")]
+    GroupStageNo,
+    [Label("Cup Phase (Yes)")]
+    CupPhaseYes,
+    [Label("Cup Phase (No)")]
+    CupPhaseNo,
+    [Label("Grand Final (Yes)")]
+    GrandFinalYes,
+    [Label("Grand Final (No)")]
+    GrandFinalNo,
+    [Label("Random Match (Yes)")]
+    RandomMatchYes,
+    [Label("Random Match (No)")]
+    RandomMatchNo,
+    [Label("League (Yes)")]
+    LeagueYes,
+    [Label("League (No)")]
+    LeagueNo,
 }
 
 /// <summary>

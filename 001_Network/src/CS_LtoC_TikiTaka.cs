@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using com.jar.app;
 using UnityEngine;
 
 public class CS_LtoC_TikiTaka : CutScene

@@ -768,7 +768,7 @@ public class CanvasTrade : MonoBehaviour
 		List<UserBoxTradeFootballer> send_box_footballers = GetSendBoxPlayerList();
 
 		// トレード申請を送信
-		ApiMessage.Callback call_api_delegate = new ApiMessage.Callback( callbackRequest );
+		Network.MessageBase.ResponseCallback call_api_delegate = new Network.MessageBase.ResponseCallback( callbackRequest );
 		new Network.MessageProposeTrade( call_api_delegate, other_user_id, send_id1, send_id2, send_id3, m_sendItemList, send_box_footballers ).Send();
 
 		m_state = State.NONE;
@@ -777,7 +777,7 @@ public class CanvasTrade : MonoBehaviour
 	/// <summary>
 	/// コールバック：申請時
 	/// </summary>
-	private bool callbackRequest( ApiMessage message )
+	private bool callbackRequest( Network.MessageBase message )
 	{
 		Network.MessageProposeTrade result_message = (Network.MessageProposeTrade)message;
 
@@ -883,7 +883,7 @@ public class CanvasTrade : MonoBehaviour
 		List<UserBoxTradeFootballer> send_box_footballers = GetSendBoxPlayerList();
 
 		// トレード返信を送信
-		ApiMessage.Callback call_api_delegate = new ApiMessage.Callback( callbackReply );
+		Network.MessageBase.ResponseCallback call_api_delegate = new Network.MessageBase.ResponseCallback( callbackReply );
 		new Network.MessageAcceptTrade( call_api_delegate, m_tradeId, send_id1, send_id2, send_id3, m_sendItemList, send_box_footballers ).Send();
 
 		m_state = State.NONE;
@@ -892,7 +892,7 @@ public class CanvasTrade : MonoBehaviour
 	/// <summary>
 	/// コールバック：返信時
 	/// </summary>
-	private bool callbackReply( ApiMessage message )
+	private bool callbackReply( Network.MessageBase message )
 	{
 		Network.MessageAcceptTrade result_message = (Network.MessageAcceptTrade)message;
 
@@ -967,7 +967,7 @@ public class CanvasTrade : MonoBehaviour
 	private void stateDecideStart()
 	{
 		// トレード確定(accept)を送信
-		ApiMessage.Callback call_api_delegate = new ApiMessage.Callback( callbackDecide );
+		Network.MessageBase.ResponseCallback call_api_delegate = new Network.MessageBase.ResponseCallback( callbackDecide );
 		// Confirming sends no new conditions. Every list is null, so the server closes the trade
 		// with the offers it already has.
 		new Network.MessageAcceptTrade( call_api_delegate, m_tradeId, null, null, null, null, null ).Send();
@@ -978,7 +978,7 @@ public class CanvasTrade : MonoBehaviour
 	/// <summary>
 	/// コールバック：確定時
 	/// </summary>
-	private bool callbackDecide( ApiMessage message )
+	private bool callbackDecide( Network.MessageBase message )
 	{
 		Network.MessageAcceptTrade result_message = (Network.MessageAcceptTrade)message;
 
@@ -1061,7 +1061,7 @@ public class CanvasTrade : MonoBehaviour
 	private void stateCancelStart()
 	{
 		// トレードキャンセルを送信
-		ApiMessage.Callback call_api_delegate = new ApiMessage.Callback( callbackCancel );
+		Network.MessageBase.ResponseCallback call_api_delegate = new Network.MessageBase.ResponseCallback( callbackCancel );
 		new Network.MessageCancelTrade( call_api_delegate, m_tradeId ).Send();
 
 		m_state = State.NONE;
@@ -1070,7 +1070,7 @@ public class CanvasTrade : MonoBehaviour
 	/// <summary>
 	/// コールバック：キャンセル時
 	/// </summary>
-	private bool callbackCancel( ApiMessage message )
+	private bool callbackCancel( Network.MessageBase message )
 	{
 		Network.MessageCancelTrade result_message = (Network.MessageCancelTrade)message;
 

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Network;
-using GameDataEditor;
-using CommonTime;
 
 
 /// <summary>
@@ -538,7 +536,7 @@ public class CanvasTradePlayerSelect : MonoBehaviour
             m_connect = false;
 
             MessageGetUserTeam msg = message as MessageGetUserTeam;
-            if ((msg != null) && (message.Success == true))
+            if ((msg != null) && (message.IsSuccessful == true))
             {
                 GameStateManager.mOwnedFootballerData.UpdateData(msg.mUserFootballers);
                 GameStateManager.UpdateTeamData(msg.mUserTeams);
@@ -572,7 +570,7 @@ public class CanvasTradePlayerSelect : MonoBehaviour
             {
                 // On failure, the error-status handling is attached to the message so that fatal
                 // codes can send the player back to the title.
-                message.OnReceived = CallBackErrorDialog;
+                message.mErrorDialogCallback = new MessageBase.CallbackErrorDialog(CallBackErrorDialog);
             }
             return false;
         }).Send();
@@ -589,7 +587,7 @@ public class CanvasTradePlayerSelect : MonoBehaviour
                 m_connect = false;
 
                 MessageGetUserFootballerStocks msg = message as MessageGetUserFootballerStocks;
-                if ((msg != null) && (message.Success == true))
+                if ((msg != null) && (message.IsSuccessful == true))
                 {
                     m_stockTotal = msg.mTotalCount;
                     m_stockFilterCount = msg.m_FilterCount;
@@ -659,7 +657,7 @@ public class CanvasTradePlayerSelect : MonoBehaviour
             m_connect = false;
 
             MessageGetUserBoxItems msg = message as MessageGetUserBoxItems;
-            if ((msg != null) && (message.Success == true))
+            if ((msg != null) && (message.IsSuccessful == true))
             {
                 int type_pc = GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue;
                 int type_maxpc = GameConstantDataManager.Get("TARGET_TYPE_MAX_FOOTBALLER").intValue;
@@ -946,7 +944,7 @@ public class CanvasTradePlayerSelect : MonoBehaviour
         if (eLabelTogglePresent != null) eLabelTogglePresent.UpdateView();
     }
 
-    public bool CallBackErrorDialog(AbstractMessage message, StatusCode code)
+    public bool CallBackErrorDialog(MessageBase message, StatusCode code)
     {
         // エラーダイアログ
         if (message != null)

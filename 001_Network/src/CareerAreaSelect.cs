@@ -672,7 +672,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     param.mId = seasonData[index].id;
     param.mMode = 0;
-    param.mName = TextDataManager.Change("MSG_AREA_T_PANELNAME").FormatText((object) seasonData[index].name);
+    param.mName = TextDataManager.Change("MSG_AREA_T_PANELNAME").FormatWith((object) seasonData[index].name);
     param.mPanelImage = seasonData[index].panel_image;
     param.mAssetbundleNo = seasonData[index].panel_image_assetbundle_no;
     if (this.m_type == CareerAreaSelect.Type.NORMAL)
@@ -760,7 +760,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     param.mId = leagueData[index].id;
     param.mMode = 0;
-    param.mName = TextDataManager.Change("MSG_LEAGUE_T_PANEL_LEAGUE").FormatText((object) leagueData[index].name);
+    param.mName = TextDataManager.Change("MSG_LEAGUE_T_PANEL_LEAGUE").FormatWith((object) leagueData[index].name);
     param.mPanelImage = leagueData[index].panel_image;
     param.mAssetbundleNo = leagueData[index].panel_image_assetbundle_no;
     param.mPanelType = AreaObject.PanelType.LEAGUE;
@@ -835,7 +835,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     param.mId = difficultyData[index].id;
     param.mMode = difficultyData[index].career_mode_id;
-    param.mName = TextDataManager.Change("MSG_AREA_T_PANELNAME").FormatText((object) difficultyData[index].name);
+    param.mName = TextDataManager.Change("MSG_AREA_T_PANELNAME").FormatWith((object) difficultyData[index].name);
     param.mPanelImage = difficultyData[index].panel_image;
     param.mAssetbundleNo = difficultyData[index].panel_image_assetbundle_no;
     param.mPanelType = AreaObject.PanelType.DIFFICULTY;
@@ -1192,7 +1192,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       this.m_selectModeIdCursor = -1;
       BellevoFlurryManager.FlurryLogEventCareer(SaveDataManager.Data.career_select_type);
       Sound.PlayDecideSE();
-      new MessageGetCareerStats(new MessageObject.Listener(this.callbackMessageGetCareerStatsFromCategory), (CareerDataManager.Type?) null).Send();
+      new MessageGetCareerStats(new MessageCallback(this.callbackMessageGetCareerStatsFromCategory), null).Send();
     }
   }
 
@@ -1273,7 +1273,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     if ((UnityEngine.Object) areaObject1 == (UnityEngine.Object) null)
       return;
     this.m_selectArea = param;
-    new MessageGetAreaStats(new MessageObject.Listener(this.callbackMessageGetAreaStats), param.mId).Send();
+    new MessageGetAreaStats(new MessageCallback(this.callbackMessageGetAreaStats), param.mId).Send();
     Sound.PlayDecideSE();
   }
 
@@ -1341,10 +1341,10 @@ public partial class CareerAreaSelect : MonoBehaviour
         {
           RegulationData regulationData = DataBase.ManagerBase<RegulationDataManager, RegulationData>.Get(careerLeaguesData.regulation_id);
           if (regulationData != null)
-            initialMessage = initialMessage.FormatText((object) param.mName, (object) regulationData.name);
+            initialMessage = initialMessage.FormatWith((object) param.mName, (object) regulationData.name);
         }
         else
-          initialMessage = initialMessage.FormatText((object) param.mName);
+          initialMessage = initialMessage.FormatWith((object) param.mName);
         int? currentLeagueID;
         // A true result means the chosen league is the one already entered, so the match starts
         // without the entry dialog. A false result may have appended retire wording to the
@@ -1581,7 +1581,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           panelData.panel_image_assetbundle_no = careerModeData.panel_image_assetbundle_no;
           panelData.background_image = careerModeData.background_image;
           panelData.background_assetbundle_no = careerModeData.background_image_assetbundle_no;
-          panelData.awards = (int[]) null;
+          panelData.awards = null;
           panelData.clear = -1;
           careerDataPanelDataList.Add(panelData);
         }
@@ -1835,13 +1835,13 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   public void SendSaveEntryLeague(int enrtyLeague)
   {
-    int num = SceneDefine.m_MasterCheckList[22];
-    new MessageSaveEntryLeague(new MessageObject.Listener(this.callbackMessageSaveEntryLeague), enrtyLeague, num).Send();
+    List<string> num = SceneDefine.m_MasterCheckList[22];
+    new MessageSaveEntryLeague(new A.ap.aq(this.callbackMessageSaveEntryLeague), enrtyLeague, num).Send();
   }
 
   public void SendRetireLeague(int league_id, Action<MessageRetireLeague> success_callback)
   {
-    new MessageRetireLeague(new MessageObject.Listener(message =>
+    new MessageRetireLeague(new NetworkMessage.Callback(message =>
     {
       MessageRetireLeague messageRetireLeague = (MessageRetireLeague) message;
       // Entry state for the current category is cleared only on success, before success_callback
@@ -1893,7 +1893,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     // If the refresh fails, switch_callback is never called, and the tab does not change.
     if (flag)
-      new MessageGetCareerStats(new MessageObject.Listener(message =>
+      new MessageGetCareerStats(new MessageCallback(message =>
       {
         MessageGetCareerStats messageGetCareerStats = (MessageGetCareerStats) message;
         if (messageGetCareerStats.IsSuccessful)
@@ -1903,7 +1903,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           switch_callback();
         }
         return messageGetCareerStats.IsSuccessful;
-      }), (CareerDataManager.Type?) null).Send();
+      }), null).Send();
     else
       switch_callback();
   }
@@ -1931,7 +1931,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     // An area id of 0 means no normal area is saved, so there is nothing to resume.
     if (areaID == 0)
       return;
-    new MessageGetAreaStats(new MessageObject.Listener(message =>
+    new MessageGetAreaStats(new MessageCallback(message =>
     {
       if (message.IsSuccessful)
       {
@@ -1967,7 +1967,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       int areaID = CareerDataManager.Instance.mSelectAreaNo[2];
       if (areaID == 0)
         return;
-      new MessageGetAreaStats(new MessageObject.Listener(message =>
+      new MessageGetAreaStats(new MessageCallback(message =>
       {
         if (message.IsSuccessful)
         {
@@ -2014,7 +2014,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     if (is_area && nullable1.HasValue && category_type != CareerDataManager.Type.INVALID)
     {
-      new MessageGetAreaStats(new MessageObject.Listener(message =>
+      new MessageGetAreaStats(new MessageCallback(message =>
       {
         MessageGetAreaStats messageGetAreaStats = (MessageGetAreaStats) message;
         if (messageGetAreaStats.IsSuccessful)
@@ -2146,7 +2146,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   public static void GotoMatchScene()
   {
-    new MessageGetCareerMatchOpponent(new MessageObject.Listener(CareerAreaSelect.callbackGetCareerMatchOpponent), CareerDataManager.Instance.GetLeagueId()).Send();
+    new MessageGetCareerMatchOpponent(new MessageCallback(CareerAreaSelect.callbackGetCareerMatchOpponent), CareerDataManager.Instance.GetLeagueId()).Send();
   }
 
   public static void GotoCareerBlankToBack()
@@ -2476,7 +2476,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       {
         this.clearObject();
         this.setupListSwitcher((CareerDataManager.Type) CareerDataManager.Instance.mSelectTypeNo);
-        new MessageGetCareerStats(new MessageObject.Listener(this.callbackMessageGetCareerStats), (CareerDataManager.Type?) null).Send();
+        new MessageGetCareerStats(new MessageCallback(this.callbackMessageGetCareerStats), null).Send();
         this.m_state = CareerAreaSelect.State.WAIT;
       }
     }
@@ -2493,7 +2493,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         this.skipCategory(CareerDataManager.Type.EVENT, false);
       else
         this.skipCategory(CareerDataManager.Type.NORMAL, false);
-      new MessageGetCareerStats(new MessageObject.Listener(this.callbackMessageGetCareerStatsFromInitProc), (CareerDataManager.Type?) null).Send();
+      new MessageGetCareerStats(new MessageCallback(this.callbackMessageGetCareerStatsFromInitProc), null).Send();
       this.setTitleNameChange(CareerAreaSelect.TitleName.CATEGORY);
       this.SetAnimation(CareerAreaSelect.IN_ANIMATION_NAME);
       if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
@@ -2694,7 +2694,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         this.m_prevType.Add(CareerAreaSelect.Type.SELECT);
         this.clearObject();
         this.setupListSwitcher((CareerDataManager.Type) CareerDataManager.Instance.mSelectTypeNo, false);
-        new MessageGetCareerStats(new MessageObject.Listener(this.callbackMessageGetCareerStats), (CareerDataManager.Type?) null).Send();
+        new MessageGetCareerStats(new MessageCallback(this.callbackMessageGetCareerStats), null).Send();
         this.m_state = CareerAreaSelect.State.WAIT;
       });
     this.CallGetLeagueStats(leagueID, message);
@@ -2702,7 +2702,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   public void CallGetLeagueStats(int league_id, Action<MessageGetLeagueStats> successCallback = null, Action<MessageGetLeagueStats> failedCallback = null)
   {
-    MessageObject.Listener listener = new MessageObject.Listener(message =>
+    MessageCallback listener = new MessageCallback(message =>
     {
       if (!message.IsSuccessful)
       {
@@ -2720,7 +2720,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     new MessageGetLeagueStats(listener, league_id).Send();
   }
 
-  private static bool callbackGetCareerMatchOpponent(MessageObject message)
+  private static bool callbackGetCareerMatchOpponent(Message message)
   {
     if (!message.IsSuccessful)
     {
@@ -2747,7 +2747,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return message.IsSuccessful;
   }
 
-  private bool callbackMessageSaveEntryLeague(MessageObject message)
+  private bool callbackMessageSaveEntryLeague(Message message)
   {
     MessageSaveEntryLeague messageSaveEntryLeague = (MessageSaveEntryLeague) message;
     if (messageSaveEntryLeague.IsSuccessful)
@@ -2764,7 +2764,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       // masterSetupUpdateProc once setup succeeds.
       if (messageSaveEntryLeague.updated_master_versions != null)
       {
-        GameTotalDataManager.mInstance.SetupAll(messageSaveEntryLeague.updated_master_versions, true, (GameTotalDataManager.CallbackFunc) null);
+        GameTotalDataManager.mInstance.SetupAll(messageSaveEntryLeague.updated_master_versions, true, null);
         GameStateManager.GetInstance().SetLoadingCircle(true, true);
         this.m_isSetupMaster = true;
       }
@@ -2774,7 +2774,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return message.IsSuccessful;
   }
 
-  private bool callbackMessageGetCareerStats(MessageObject message)
+  private bool callbackMessageGetCareerStats(Message message)
   {
     MessageGetCareerStats messageGetCareerStats = (MessageGetCareerStats) message;
     if (messageGetCareerStats.IsSuccessful)
@@ -2867,7 +2867,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             }
             if (!CareerDataManager.Instance.IsAddArea() && !this.IsAddDificulty(true) || !flag1)
             {
-              new MessageGetAreaStats(new MessageObject.Listener(this.callbackMessageGetAreaStats), CareerDataManager.Instance.mSelectAreaNo[type]).Send();
+              new MessageGetAreaStats(new MessageCallback(this.callbackMessageGetAreaStats), CareerDataManager.Instance.mSelectAreaNo[type]).Send();
               break;
             }
             break;
@@ -2932,7 +2932,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return message.IsSuccessful;
   }
 
-  private bool callbackMessageGetAreaStats(MessageObject message)
+  private bool callbackMessageGetAreaStats(Message message)
   {
     MessageGetAreaStats messageGetAreaStats = (MessageGetAreaStats) message;
     if (messageGetAreaStats.IsSuccessful)
@@ -2998,7 +2998,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return messageGetAreaStats.IsSuccessful;
   }
 
-  private bool callbackMessageGetCareerStatsFromInitProc(MessageObject message)
+  private bool callbackMessageGetCareerStatsFromInitProc(Message message)
   {
     MessageGetCareerStats messageGetCareerStats = (MessageGetCareerStats) message;
     if (messageGetCareerStats.IsSuccessful)
@@ -3072,7 +3072,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return messageGetCareerStats.IsSuccessful;
   }
 
-  private bool callbackMessageGetCareerStatsFromCategory(MessageObject message)
+  private bool callbackMessageGetCareerStatsFromCategory(Message message)
   {
     MessageGetCareerStats messageGetCareerStats = (MessageGetCareerStats) message;
     if (messageGetCareerStats != null && messageGetCareerStats.IsSuccessful)
@@ -3162,12 +3162,12 @@ public partial class CareerAreaSelect : MonoBehaviour
           this.changeObject(CareerAreaSelect.Type.EVENT);
       }
       if (select_area_id != 0)
-        new MessageGetAreaStats(new MessageObject.Listener(this.callbackMessageGetAreaStatsFromCategory), select_area_id).Send();
+        new MessageGetAreaStats(new MessageCallback(this.callbackMessageGetAreaStatsFromCategory), select_area_id).Send();
     }
     return message.IsSuccessful;
   }
 
-  private bool callbackMessageGetAreaStatsFromCategory(MessageObject message)
+  private bool callbackMessageGetAreaStatsFromCategory(Message message)
   {
     MessageGetAreaStats messageGetAreaStats = (MessageGetAreaStats) message;
     if (messageGetAreaStats.IsSuccessful)
@@ -3246,7 +3246,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return true;
   }
 
-  private bool callbackMessageGetLeagueStatsFromMatchDialog(MessageObject message)
+  private bool callbackMessageGetLeagueStatsFromMatchDialog(Message message)
   {
     MessageGetLeagueStats messageGetLeagueStats = (MessageGetLeagueStats) message;
     if (messageGetLeagueStats.IsSuccessful)

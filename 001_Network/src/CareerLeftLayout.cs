@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Ref;
 
 public class CareerLeftLayout : MonoBehaviour
 {
@@ -269,7 +268,7 @@ public class CareerLeftLayout : MonoBehaviour
         string text = string.Empty;
 
         bool match_raid = ( GameStateManager.mIsCareerMatchType == GameStateManager.CareerMatchType.Raid );
-        TheGame.MatchType match_type = ( match_raid == true ) ? TheGame.MatchType.RAID : TheGame.MatchType.CAREER;
+        TheGame.MatchType match_type = ( match_raid == true ) ? TheGame.MatchType.CareerRaidMatch : TheGame.MatchType.CareerMatch;
         int selectedLeageId = 0;
  
         // リーグ情報取得
@@ -299,11 +298,11 @@ public class CareerLeftLayout : MonoBehaviour
         foreach( CareerLeaguesData league in leagues )
         {
             bool ref_flag = false;
-            text += new RegulationComplianceTextManager().GetRegulationComplianceText
+            text += new RegulationLogic().GetRuleBookText
                     (
                        match_type
                      , league.id
-                     , RegulationComplianceTextType.NONE
+                     , CupType.None
                      , true
                      , false
                      , ref ref_flag

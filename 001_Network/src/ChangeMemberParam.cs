@@ -132,9 +132,9 @@ public class ChangeMemberParam : MonoBehaviour {
 			// league teams whose owner has the same language as the local user; otherwise the
 			// default name is shown.
 			if (player.mUserFootballerName != null) {
-				if (player.mHisTeam.mTeamType == eTeamType.PERSONAL
-				    || ((player.mHisTeam.mTeamType == eTeamType.OTHER
-				    || player.mHisTeam.mTeamType == eTeamType.LEAGUE)
+				if (player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_PLAYER
+				    || ((player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_COMMU
+				    || player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_COMMU)
 				    && player.mHisTeam.mTeamSource != null && player.mHisTeam.mTeamSource.user != null
 				    && GameStateManager.mUserData.mValue.language_id == player.mHisTeam.mTeamSource.user.language_id)) {
 					playerName = player.mUserFootballerName;
@@ -161,7 +161,7 @@ public class ChangeMemberParam : MonoBehaviour {
 				if (category <= 0 || category >= 5) {
 					return;
 				}
-				GameCommonManager.SetPositionImage(ePosition.gameObject, (ePlayerCategory)category);
+				GameCommonManager.SetPositionImage(ePosition.gameObject, (PositionId)category);
 			}
 
 			foreach(PlayerInformationText.StatusLabel label in this.m_statusSet.mSkillList)

@@ -14,7 +14,7 @@ public class ChangeTargetMemberParam : ChangeMemberParam {
 	
 	public override void Awake(){
 		// Fetched before base.Awake so the base panel is known before any SetPlayerParams call.
-		this.m_baseParam = ComponentGet.GetGameObjectComponent<ChangeMemberParam>( this.eNextPlayer );
+		this.m_baseParam = this.eNextPlayer.GetComponent<ChangeMemberParam>();
 		base.Awake ();
 	}
 

@@ -1,5 +1,4 @@
 using A;
-using COMMON.Extension;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -720,14 +719,14 @@ public class ClubBasicInfoPanel : MonoBehaviour
     /// <summary>
     /// 助っ人のポジションをセット.
     /// </summary>
-    void setHelperPosition( E_POSITION position_type )
+    void setHelperPosition( PositionId position_type )
     {
         // Exactly one frame is active for FW, MF, DF or GK; any other position hides all four
         // frames.
-        e_ObjPlayerFrameFw.SetActive( position_type == E_POSITION.FW );
-        e_ObjPlayerFrameMf.SetActive( position_type == E_POSITION.MF );
-        e_ObjPlayerFrameDf.SetActive( position_type == E_POSITION.DF );
-        e_ObjPlayerFrameGk.SetActive( position_type == E_POSITION.GK );
+        e_ObjPlayerFrameFw.SetActive( position_type == PositionId.FW );
+        e_ObjPlayerFrameMf.SetActive( position_type == PositionId.MF );
+        e_ObjPlayerFrameDf.SetActive( position_type == PositionId.DF );
+        e_ObjPlayerFrameGk.SetActive( position_type == PositionId.GK );
 
         int position_id = (int)position_type;
 

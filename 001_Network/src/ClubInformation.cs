@@ -942,7 +942,7 @@ public class ClubInformation : MonoBehaviour
         if (my_total_login_day < play_day_limit)
         {
             // メッセージ.
-            string message = StringUtils.SafeFormat(TextDataManager.Change("MSG_FRIENDSHIP_D_PLAYERPLAYTIMESHORTAGE02"),
+            string message = TextFormatter.Format(TextDataManager.Change("MSG_FRIENDSHIP_D_PLAYERPLAYTIMESHORTAGE02"),
                 play_day_limit);
 
             DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result)
@@ -956,7 +956,7 @@ public class ClubInformation : MonoBehaviour
         if (other_total_login_day < play_day_limit)
         {
             // メッセージ.
-            string message = StringUtils.SafeFormat(TextDataManager.Change("MSG_FRIENDSHIP_D_TARGETPLAYERPLAYTIMESHORTAGE02"),
+            string message = TextFormatter.Format(TextDataManager.Change("MSG_FRIENDSHIP_D_TARGETPLAYERPLAYTIMESHORTAGE02"),
                 play_day_limit);
 
             DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result)
@@ -2376,7 +2376,7 @@ public class ClubInformation : MonoBehaviour
         // NGワードチェック.
         if( !NgWordDataManager.IsValid( name.Replace( "\r", string.Empty ).Replace( "\n", string.Empty ) ) )
         {
-            DialogManager.mInstance.CallAppliDialogBase( StringUtils.SafeFormat( TextDataManager.Change( "MSG_COMMON_NGWORD" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
+            DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_NGWORD" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
             {
                 // 特になし.
             }, true );
@@ -2385,7 +2385,7 @@ public class ClubInformation : MonoBehaviour
 
         if( !GameCommonManager.IsStringWordCheck( name ) )
         {
-            DialogManager.mInstance.CallAppliDialogBase( StringUtils.SafeFormat( TextDataManager.Change( "MSG_COMMON_D_NGWORD_02" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
+            DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_D_NGWORD_02" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
             {
                 // 特になし.
             }, true );
@@ -2422,7 +2422,7 @@ public class ClubInformation : MonoBehaviour
         // NGワードチェック.
         if( !NgWordDataManager.IsValid( chatName.Replace( "\r", string.Empty ).Replace( "\n", string.Empty ) ) )
         {
-            DialogManager.mInstance.CallAppliDialogBase( StringUtils.SafeFormat( TextDataManager.Change( "MSG_COMMON_NGWORD" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
+            DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_NGWORD" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
             {
                 // 特になし.
             }, true );
@@ -2431,7 +2431,7 @@ public class ClubInformation : MonoBehaviour
 
         if( !GameCommonManager.IsStringWordCheck( chatName ) )
         {
-            DialogManager.mInstance.CallAppliDialogBase( StringUtils.SafeFormat( TextDataManager.Change( "MSG_COMMON_D_NGWORD_02" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
+            DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_D_NGWORD_02" ) ), BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int result )
             {
                 // 特になし.
             }, true );
@@ -2541,7 +2541,7 @@ public class ClubInformation : MonoBehaviour
             {
             // アイテム（エンブレム）が見つからない場合かエンブレムIDが指定されていない場合.
             case StatusCode.USER_ITEM_NOT_FOUND:
-                msg = StringUtils.SafeFormat( TextDataManager.Change( "MSG_ERROR_11" ), (int)message_save_user.status_code );
+                msg = TextFormatter.Format( TextDataManager.Change( "MSG_ERROR_11" ), (int)message_save_user.status_code );
                 DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, null, true );
                 break;
 
@@ -2690,7 +2690,7 @@ public class ClubInformation : MonoBehaviour
             {
                 case StatusCode.PUBLISHER_NOT_MATCH:
 
-                    msg = StringUtils.SafeFormat(TextDataManager.Change("MSG_ERROR_81"), (int)message_get_trade.status_code);
+                    msg = TextFormatter.Format(TextDataManager.Change("MSG_ERROR_81"), (int)message_get_trade.status_code);
 
                     // A publisher mismatch closes this screen and returns to TOP after OK.
                     DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, delegate( Dialog dialog, int ret2 )
@@ -2706,7 +2706,7 @@ public class ClubInformation : MonoBehaviour
                         
                 case StatusCode.TRADE_ALREADY_OTHER_USER:
 
-                    msg = StringUtils.SafeFormat(TextDataManager.Change("MSG_TRADE_D_TRADEFAIL"), m_otherUser.club_name);
+                    msg = TextFormatter.Format(TextDataManager.Change("MSG_TRADE_D_TRADEFAIL"), m_otherUser.club_name);
 
                     // エラーメッセージ（交換しようと思ったら、他人が交換確認中だった）
                     DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok,null, true);
@@ -2813,7 +2813,7 @@ public class ClubInformation : MonoBehaviour
     private void dumpScrollInfo()
     {
         // 確認用.
-        string msg = StringUtils.SafeFormat(
+        string msg = TextFormatter.Format(
             "スクロール情報\nlocalPosition:({0}, {1})\nsizeDelta:({2}, {3})\nverticalNormalizedPosition:{4}\nactiveInHierarchy:{5}",
             e_RectTransClubInfoArea.localPosition.x, e_RectTransClubInfoArea.localPosition.y,
             e_RectTransClubInfoArea.sizeDelta.x, e_RectTransClubInfoArea.sizeDelta.y,
@@ -2840,7 +2840,7 @@ public class ClubInformation : MonoBehaviour
         SNSSnsFriendMaskSet( false );
 
         // フレンド申請確認ダイアログ.
-        string message = StringUtils.SafeFormat( TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"),m_otherUser.club_name );
+        string message = TextFormatter.Format( TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"),m_otherUser.club_name );
         DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose, delegate (Dialog dialog, int result)
         {
             if (result == 1)
@@ -3070,7 +3070,7 @@ public class ClubInformation : MonoBehaviour
                 // フレンド申請NG.
                 msg = SNSFriendListErrorStringGet(mes.status_code);
                 // Error texts may contain a {0} placeholder for the numeric status code.
-                msg = StringUtils.SafeFormat(msg, (int)mes.status_code);
+                msg = TextFormatter.Format(msg, (int)mes.status_code);
 
                 DialogManager.mInstance.CallAppliDialogError(msg, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result)
                 {
@@ -3120,19 +3120,19 @@ public class ClubInformation : MonoBehaviour
         }
         else if (mStatusCode == StatusCode.ALREADY_FRIEND)
         {
-            retStstus = StringUtils.SafeFormat(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2"),m_snsTargetUser.club_name);
+            retStstus = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2"),m_snsTargetUser.club_name);
         }
         else if (mStatusCode == StatusCode.ALREADY_INVITED)
         {
-            retStstus = StringUtils.SafeFormat(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST08"),m_snsTargetUser.club_name);
+            retStstus = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST08"),m_snsTargetUser.club_name);
         }
         else if (mStatusCode == StatusCode.INVITER_REACHED_MAX_NUM_FRIEND)
         {
-            retStstus = StringUtils.SafeFormat(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST04"));
+            retStstus = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST04"));
         }
         else if (mStatusCode == StatusCode.TARGET_REACHED_MAX_NUM_FRIEND)
         {
-            retStstus = StringUtils.SafeFormat(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05"));
+            retStstus = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05"));
         }
         else
         {
@@ -3148,7 +3148,7 @@ public class ClubInformation : MonoBehaviour
     /// </summary>
     private void procDiscipleDialog()
     {
-        string msg = StringUtils.SafeFormat( TextDataManager.Change("MSG_PUPILS_D_CHECK"),
+        string msg = TextFormatter.Format( TextDataManager.Change("MSG_PUPILS_D_CHECK"),
                                             m_otherUser.club_name);
 
         DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.YesNoClose, delegate ( Dialog dialog, int result )
@@ -3166,7 +3166,7 @@ public class ClubInformation : MonoBehaviour
     /// </summary>
     private void procTeacherEnableDialog()
     {
-        string msg = StringUtils.SafeFormat( TextDataManager.Change("MSG_MENTOR_D_ALREADY_APPRENTICED") );
+        string msg = TextFormatter.Format( TextDataManager.Change("MSG_MENTOR_D_ALREADY_APPRENTICED") );
 
         DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int result )
         {
@@ -3178,7 +3178,7 @@ public class ClubInformation : MonoBehaviour
     /// </summary>
     private void procDiscipleAfterDialog()
     {
-		string msg = StringUtils.SafeFormat( TextDataManager.Change("MSG_FOLLOWSEARCH_D_FOLLOWING"),m_otherUser.club_name);
+		string msg = TextFormatter.Format( TextDataManager.Change("MSG_FOLLOWSEARCH_D_FOLLOWING"),m_otherUser.club_name);
 
         DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int result )
         {
@@ -3201,7 +3201,7 @@ public class ClubInformation : MonoBehaviour
     /// </summary>
     private void procDiscipleOverDialog()
     {
-		string msg = StringUtils.SafeFormat( TextDataManager.Change("MSG_FOLLOWSEARCH_D_OVER"),m_otherUser.club_name);
+		string msg = TextFormatter.Format( TextDataManager.Change("MSG_FOLLOWSEARCH_D_OVER"),m_otherUser.club_name);
 
         DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int result )
         {
@@ -3214,7 +3214,7 @@ public class ClubInformation : MonoBehaviour
     /// </summary>
     private void procDiscipleLimitDialog()
     {
-        string msg = StringUtils.SafeFormat(TextDataManager.Change("MSG_FOLLOWSEARCH_D_CANNOT"));
+        string msg = TextFormatter.Format(TextDataManager.Change("MSG_FOLLOWSEARCH_D_CANNOT"));
         DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result)
         {
             // 特に何もしない.

@@ -83,7 +83,7 @@ public class CoachingScene : SceneBaseInMenuCommon {
 
     void Awake()
     {
-        SceneChanger.GetInstance().SetSceneObject(SceneChanger.SceneName.COACHING, this);
+        SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.COACHING, this);
         ActivateScene(false, false);
 
         for (int i = 0; i < this.m_UseCoachItemList.Length; i++)
@@ -172,8 +172,8 @@ public class CoachingScene : SceneBaseInMenuCommon {
         // Coach master data is loaded and sorted once, only when the cache is empty.
         if (CoachesDataManager.Count == 0)
         {
-            DataBase.CoachesDataManager.Instance.Load(-1);
-            DataBase.CoachesDataManager.Instance.MakeSortItemList();
+            CoachesDataManager.Instance.Load(-1);
+            CoachesDataManager.Instance.MakeSortItemList();
         }
 
         Sound.Play(Sound.BGM.ID_001, true);
@@ -209,10 +209,10 @@ public class CoachingScene : SceneBaseInMenuCommon {
         // 7 is passed as the item type filter for this request.
         int type = 7;
 
-        new Network.MessageGetUserItemStacks(new Network.CommonCallback(CallbackMessageGetUserItemStacks), type, null).Run();
+        new Network.MessageGetUserItemStacks(CallbackMessageGetUserItemStacks, type, null).Run();
 
     }
-    bool CallbackMessageGetUserItemStacks(Message message)
+    bool CallbackMessageGetUserItemStacks(Network.Message message)
     {
         bool is_success = false;
 
@@ -253,9 +253,9 @@ public class CoachingScene : SceneBaseInMenuCommon {
 
         List<MasterVersion> tmp_list = SceneDefine.GetMessageUseCoachMasterVersions();
         
-        new Network.MessageUseCoach(new Network.CommonCallback(CallbackMessageUseCoach), _userFootballerId, _itemIds, tmp_list).Run();
+        new Network.MessageUseCoach(CallbackMessageUseCoach, _userFootballerId, _itemIds, tmp_list).Run();
     }
-    bool CallbackMessageUseCoach(Message message)
+    bool CallbackMessageUseCoach(Network.Message message)
     {
         bool is_success = false;
         string error_message = string.Empty;
@@ -336,9 +336,9 @@ public class CoachingScene : SceneBaseInMenuCommon {
                         string dt = TextDataManager.Change("MSG_SHOP_D_GAMEPOINTSHORT");
                         DialogManager.GetInstance().CallAppliDialogBase(dt, BaseDialog.ButtonType.YesNo, (Dialog dialog, int result) =>
                         {
-                            if (result == (int)Dialog.ButtonType.ButtonId.ID01)
+                            if (result == (int)BaseDialog.Result.Yes)
                             {
-                                SceneChanger.GetInstance().SceneChange(SceneChanger.SceneName.PLAYER_SELL_LIST,true);
+                                SceneChanger.Instance.SceneChange(SceneChanger.SceneName.PLAYER_SELL_LIST,true);
                             }
                         });
                     }
@@ -391,9 +391,9 @@ public class CoachingScene : SceneBaseInMenuCommon {
 
         m_is_master_setup = false;
         
-        new Network.MessageMasterCheck(new Network.CommonCallback(CallbackMessageMasterCheck), SceneDefine.m_MasterCheckList[6], false).Run();
+        new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[6], false).Run();
     }
-    bool CallbackMessageMasterCheck(Message message)
+    bool CallbackMessageMasterCheck(Network.Message message)
     {
         bool isSuccess = false;
 
@@ -402,7 +402,7 @@ public class CoachingScene : SceneBaseInMenuCommon {
             return isSuccess;
         }
 
-        Network.MessageMasterCheck msg = message as Network.MessageMasterCheck;
+        Network.MessageGetVersions msg = message as Network.MessageGetVersions;
 
         if (msg != null && msg.isError == false)
         {
@@ -412,7 +412,7 @@ public class CoachingScene : SceneBaseInMenuCommon {
             {
                 // Master tables are rebuilt from the returned versions. Only then is
                 // m_is_master_setup set, which ProcMasterVersionCheck reads.
-                GameTotalDataManager.GetInstance().SetupAll(msg.mVersionsList, isTable: true);
+                GameTotalDataManager.GetInstance().SetupAll(msg.mVersionsList, true);
                 m_is_master_setup = true;
             }
             else
@@ -678,13 +678,13 @@ public class CoachingScene : SceneBaseInMenuCommon {
                                                                     BaseDialog.ButtonType.YesNoClose,
                                                                     (dialog, result) =>
                                                                     {
-                                                                        if (result == (int)BaseDialog.NetRetryResult.ID01)
+                                                                        if (result == (int)BaseDialog.Result.Yes)
                                                                         {
                                                                             DialogManager.GetInstance().AddNetworkAccess();
                                                                             m_state = State.CHEAT_TOOL_CHECK;
                                                                         }
-                                                                        else if (result == (int)BaseDialog.NetRetryResult.ID02 ||
-                                                                                  result == (int)BaseDialog.NetRetryResult.ID03)
+                                                                        else if (result == (int)BaseDialog.Result.No ||
+                                                                                  result == (int)BaseDialog.Result.Close)
                                                                         {
                                                                             m_is_maxlevel_dialog = false;
                                                                             m_is_start = false;
@@ -754,7 +754,7 @@ public class CoachingScene : SceneBaseInMenuCommon {
     {
         // When a cheat is detected the flow parks in CHEAT_TOOL_CHECK_WAIT, which Update never
         // leaves. m_is_start is cleared so a later resume does not start coaching by itself.
-        if (CheatUtility.Instance.IsCheatExecuted())
+        if (CheatToolChecker.GetInstance().FraudActIfBackToTitle())
         {
             DialogManager.GetInstance().SubNetworkAccess();
             m_state = State.CHEAT_TOOL_CHECK_WAIT;
@@ -793,7 +793,7 @@ public class CoachingScene : SceneBaseInMenuCommon {
                 {
                     DialogManager.GetInstance().CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_VER_UP_02"), BaseDialog.ButtonType.Ok, (Dialog dialog, int result) =>
                     {
-                        if (result == (int)BaseDialog.OnceAgainResult.ID00)
+                        if (result == (int)BaseDialog.Result.Ok)
                         {
                             GameStateManager.GotoTitle();
                         }

@@ -139,7 +139,7 @@ public class CupInfoPanel : MonoBehaviour {
 				excellence_award = new AwardImage.ITEM_PARAM(chg_data.cup_award_items, true);
 			}
 
-			BellevoFlurryManager.FlurryLogCup(ECupType.CHALLENGE_CUP);
+			BellevoFlurryManager.FlurryLogCup((int)CupType.CHALLENGE_CUP, 0, true);
 			break;
 		}
 		string main_award_title = StringUtil.Format(TextDataManager.Change("MSG_CUPMENUDETAILS_T_01"), new object[]{name});

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 public class CupStats {
 	/// <summary>
 	/// Defaults of 1 let a freshly built instance resolve names before server data arrives;
-	/// cup_type is cast to A.ac in the name lookups.
+	/// cup_type is cast to CupType in the name lookups.
 	/// </summary>
 	public int cup_type = 1;
 	public int? target_schedule_value = 1;
@@ -48,22 +48,22 @@ public class CupStats {
 	public string GetCupName()
 	{
 		string str = string.Empty;
-		switch((A.ac)cup_type) {
+		switch((CupType)cup_type) {
 		// Each cup type keeps its schedule in its own master table, so the same id means different
 		// schedules per type.
-		case A.ac.CWC_1:
+		case CupType.SCHEDULE:
 			CupScheduleData cupScheduleData = CupScheduleDataManager.Get(target_schedule_value.Value);
 			if(cupScheduleData != null) {
 				str = cupScheduleData.name;
 			}
 			break;
-		case A.ac.CWC_2:
+		case CupType.REGULATION:
 			RegulationCupScheduleData recsd = RegulationCupScheduleDataManager.Get(target_schedule_value.Value);
 			if(recsd != null) {
 				str = recsd.name;
 			}
 			break;
-		case A.ac.CWC_3:
+		case CupType.CHALLENGE:
 			ChallengeCupScheduleData ccsd = ChallengeCupScheduleDataManager.Get(target_schedule_value.Value);
 			if(ccsd != null) {
 				str = ccsd.name;
@@ -80,21 +80,21 @@ public class CupStats {
 	public string GetCupPhaseName()
 	{
 		string str = string.Empty;
-		switch((A.ac)cup_type) {
-		case A.ac.CWC_1:
+		switch((CupType)cup_type) {
+		case CupType.SCHEDULE:
 			CupPhaseData cupPhaseData = CupPhaseDataManager.Get(target_phase_id.Value);
 			if(cupPhaseData != null) {
 				str = cupPhaseData.GetPhaseName();
 			}
 			break;
-		case A.ac.CWC_2:
+		case CupType.REGULATION:
 			RegulationCupPhaseData recpd = RegulationCupPhaseDataManager.Get(target_phase_id.Value);
 			if(recpd != null) {
 				str = recpd.GetPhaseName();
 			}
 			break;
 		// CWC_3 has no phase master here, so the cup name doubles as the phase label.
-		case A.ac.CWC_3:
+		case CupType.CHALLENGE:
 			str = GetCupName();
 			break;
 		}
@@ -263,20 +263,20 @@ public class FinishedCupResult {
 	public string GetCupName()
 	{
 		string str = string.Empty;
-		switch((A.ac)cup_type) {
-		case A.ac.CWC_1:
+		switch((CupType)cup_type) {
+		case CupType.SCHEDULE:
 			CupScheduleData cupScheduleData = CupScheduleDataManager.Get(target_schedule_value.Value);
 			if(cupScheduleData != null) {
 				str = cupScheduleData.name;
 			}
 			break;
-		case A.ac.CWC_2:
+		case CupType.REGULATION:
 			RegulationCupScheduleData recsd = RegulationCupScheduleDataManager.Get(target_schedule_value.Value);
 			if(recsd != null) {
 				str = recsd.name;
 			}
 			break;
-		case A.ac.CWC_3:
+		case CupType.CHALLENGE:
 			ChallengeCupScheduleData ccsd = ChallengeCupScheduleDataManager.Get(target_schedule_value.Value);
 			if(ccsd != null) {
 				str = ccsd.name;
@@ -292,20 +292,20 @@ public class FinishedCupResult {
 	public string GetCupPhaseName()
 	{
 		string str = string.Empty;
-		switch((A.ac)cup_type) {
-		case A.ac.CWC_1:
+		switch((CupType)cup_type) {
+		case CupType.SCHEDULE:
 			CupPhaseData cupPhaseData = CupPhaseDataManager.Get(target_phase_id.Value);
 			if(cupPhaseData != null) {
 				str = cupPhaseData.GetPhaseName();
 			}
 			break;
-		case A.ac.CWC_2:
+		case CupType.REGULATION:
 			RegulationCupPhaseData recpd = RegulationCupPhaseDataManager.Get(target_phase_id.Value);
 			if(recpd != null) {
 				str = recpd.GetPhaseName();
 			}
 			break;
-		case A.ac.CWC_3:
+		case CupType.CHALLENGE:
 			str = GetCupName();
 			break;
 		}
@@ -320,8 +320,8 @@ public class FinishedCupResult {
 		bool result = false;
 		// Only a non-final phase can end in a loss. Example: with upper_user_count 4, a ranking of
 		// 5 or 0 is a loss and 1 to 4 advances.
-		switch((A.ac)cup_type) {
-		case A.ac.CWC_1:	// 国内
+		switch((CupType)cup_type) {
+		case CupType.SCHEDULE:	// 国内
 			CupScheduleData cupScheduleData = CupScheduleDataManager.Get(target_schedule_value.Value);
 			// Only schedules with world_cup_type 1 are checked; any other value falls through as
 			// not lost.
@@ -336,7 +336,7 @@ public class FinishedCupResult {
 				}
 			}
 			break;
-		case A.ac.CWC_2:	// レギュレーション
+		case CupType.REGULATION:	// レギュレーション
 			RegulationCupScheduleData recsd = RegulationCupScheduleDataManager.Get(target_schedule_value.Value);
 			RegulationCupPhaseData recpd = RegulationCupPhaseDataManager.Get(target_phase_id.Value);
 			// The top phase has no advancement cut, so rankings there are never treated as losses.
@@ -349,7 +349,7 @@ public class FinishedCupResult {
 			}
 			break;
 		// Challenge cups are never reported as lost.
-		case A.ac.CWC_3:	// 挑戦
+		case CupType.CHALLENGE:	// 挑戦
 			break;
 		}
 
@@ -400,7 +400,7 @@ public class FinishedCupResult {
 	public bool IsPlayMatch()
 	{
 		bool result = true;
-		if(cup_type == (int)A.ac.CWC_3) {
+		if(cup_type == (int)CupType.CHALLENGE) {
 			if(phase_ranking == 0) {
 				if(GetAwardNum() != 0) {
 					// 勝利で確定

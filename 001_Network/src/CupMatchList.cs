@@ -105,7 +105,7 @@ public class CupMatchList : MonoBehaviour {
 		else
 		{
 			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_CUPSTATS_T_09"),
-			                                            BaseDialog.ButtonType.Ok);
+			                                            BaseDialog.ButtonType.Ok, null);
 		}
 	}
 

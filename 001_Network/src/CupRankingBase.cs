@@ -157,8 +157,8 @@ public class CupRankingBase : MonoBehaviour
 
 		// Paging is offered only in the final phase of a cup or quest. Any other cup type, such as
 		// a challenge, hides both the pager and the view-change button.
-		switch ((CupManager.CupType)m_result.cup_type) {
-		case CupManager.CupType.CUP:		// ライトカップ
+		switch ((CupType)m_result.cup_type) {
+		case CupType.SCHEDULE:		// ライトカップ
 			// .Value is read without a HasValue check here, unlike in generate.
 			CupScheduleData cup_schedule_data = CupScheduleDataManager.Get( m_result.target_schedule_value.Value );
 			CupPhaseData cup_phase_data = CupPhaseDataManager.Get( m_result.target_phase_id.Value );
@@ -177,7 +177,7 @@ public class CupRankingBase : MonoBehaviour
 			}
 			break;
 
-		case CupManager.CupType.CUP_REGULATION:		// クエスト
+		case CupType.REGULATION:		// クエスト
 			RegulationCupScheduleData regulation_data = RegulationCupScheduleDataManager.Get(m_result.target_schedule_value.Value);
 			RegulationCupPhaseData regulation_phase_data = RegulationCupPhaseDataManager.Get(m_result.target_phase_id.Value);
 			if( regulation_data != null &&
@@ -313,10 +313,10 @@ public class CupRankingBase : MonoBehaviour
 		GameObject stats_button = transform.Find( "SafeAreaHeight/FrameWindow/Aspect/StatsButton" ).gameObject;
 
 		// 対戦相手表示
-		switch( (CupManager.CupType)m_result.cup_type )
+		switch( (CupType)m_result.cup_type )
 		{
 		// CUP
-		case CupManager.CupType.CUP:
+		case CupType.SCHEDULE:
 		{
 			// A missing id is looked up as -1, and the cup then shows no name and no border lines.
 			CupScheduleData cup_schedule_data = CupScheduleDataManager.Get( (m_result.target_schedule_value.HasValue) ? m_result.target_schedule_value.Value : -1 );
@@ -326,7 +326,7 @@ public class CupRankingBase : MonoBehaviour
 				cup_phase_data != null )
 			{
 				m_cupName = cup_schedule_data.name + " " + cup_phase_data.name;
-				str_versus_text = StringUtils.FormatString(TextDataManager.Change("MSG_CUPRANKING_D_01_NOGRADE")
+				str_versus_text = TextFormatter.Format(TextDataManager.Change("MSG_CUPRANKING_D_01_NOGRADE")
 					, cup_schedule_data.name
 					, cup_phase_data.GetPhaseName()
 					, m_result.GetDispGameCount(cup_phase_data.phase_number, cup_phase_data.max_games)
@@ -393,7 +393,7 @@ public class CupRankingBase : MonoBehaviour
 		}
 
 		// クエスト
-		case CupManager.CupType.CUP_REGULATION:
+		case CupType.REGULATION:
 		{
 			RegulationCupScheduleData regulation_data = RegulationCupScheduleDataManager.Get( (m_result.target_schedule_value.HasValue) ? m_result.target_schedule_value.Value : -1 );
 			RegulationCupPhaseData regulation_phase_data = RegulationCupPhaseDataManager.Get( (m_result.target_phase_id.HasValue) ? m_result.target_phase_id.Value : -1 );
@@ -402,7 +402,7 @@ public class CupRankingBase : MonoBehaviour
 				regulation_phase_data != null )
 			{
 				m_cupName = regulation_data.name + " " + regulation_phase_data.name;
-				str_versus_text = StringUtils.FormatString(TextDataManager.Change("MSG_CUPRANKING_D_01_NOGRADE")
+				str_versus_text = TextFormatter.Format(TextDataManager.Change("MSG_CUPRANKING_D_01_NOGRADE")
 					, regulation_data.name
 					, regulation_phase_data.GetPhaseName()
 					, m_result.GetDispGameCount(regulation_phase_data.phase_number, regulation_phase_data.max_games)
@@ -428,13 +428,13 @@ public class CupRankingBase : MonoBehaviour
 		}
 	
 		// 挑戦状
-		case CupManager.CupType.CUP_CHALLENGE:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challenge_data = ChallengeCupScheduleDataManager.Get( (m_result.target_schedule_value.HasValue) ? m_result.target_schedule_value.Value : -1 );
 
 			if( challenge_data != null )
 			{
-				str_versus_text = StringUtils.FormatString(TextDataManager.Change("MSG_CUPTOP_T_01_CHALLENGECUP")
+				str_versus_text = TextFormatter.Format(TextDataManager.Change("MSG_CUPTOP_T_01_CHALLENGECUP")
 					, challenge_data.name
 					, m_result.GetDispGameCount(1, challenge_data.max_games)
 					, challenge_data.max_games);
@@ -550,7 +550,7 @@ public class CupRankingBase : MonoBehaviour
 					string str_up_badge = string.Empty;
 					if (is_final_match)
 					{
-						str_up_badge = StringUtils.FormatString(TextDataManager.Change ("MSG_CUPRANKING_T_GRADE_PASSAGE_LINE")
+						str_up_badge = TextFormatter.Format(TextDataManager.Change ("MSG_CUPRANKING_T_GRADE_PASSAGE_LINE")
 							, "S");
 					}
 					else
@@ -580,7 +580,7 @@ public class CupRankingBase : MonoBehaviour
 						string str_down_badge = string.Empty;
 						if (is_final_match)
 						{
-							str_down_badge = StringUtils.FormatString(TextDataManager.Change ("MSG_CUPRANKING_T_GRADE_PASSAGE_LINE")
+							str_down_badge = TextFormatter.Format(TextDataManager.Change ("MSG_CUPRANKING_T_GRADE_PASSAGE_LINE")
 								, "A");
 						}
 						else
@@ -859,11 +859,11 @@ public class CupRankingBase : MonoBehaviour
 	/// メッセージ通信（カップスタッツ取得）
 	/// </summary>
 	/// <param name="message">Message.</param>
-	private bool callbackGetUserCupStats(ServerMessage message)
+	private bool callbackGetUserCupStats(Network.Message message)
 	{
-		if( message.code == ServerMessage.MessageCode.GET_USER_CUP_STATS )
+		if( message.api == Network.Api.aJSON_GSU )
 		{
-			if (message.isOccurred)
+			if (message.IsSuccessful)
 			{
 				Network.MessageGetUserCupStats msg = message as Network.MessageGetUserCupStats;
 				m_cupStats = msg.mCupStats;
@@ -891,11 +891,11 @@ public class CupRankingBase : MonoBehaviour
 	/// メッセージ通信（カップランキング取得）
 	/// </summary>
 	/// <param name="message">Message.</param>
-	private bool callbackGetCupRankUsers( ServerMessage message )
+	private bool callbackGetCupRankUsers( Network.Message message )
 	{
-		bool is_message_occured = message.isOccurred;
+		bool is_message_occured = message.IsSuccessful;
 
-		if( message.code == ServerMessage.MessageCode.GET_CUP_RANK_USERS )
+		if( message.api == Network.Api.aJSON_GCR )
 		{
 			if( is_message_occured )
 			{
@@ -916,7 +916,7 @@ public class CupRankingBase : MonoBehaviour
 			{
 				if( message.statusCode == Network.StatusCode.RANKING_AGGREGATING )
 				{
-					DialogManager.mInstance.CallAppliDialogBase( StringUtils.FormatString(TextDataManager.Change("MSG_CUPMENU_D_21"), m_cupName), BaseDialog.ButtonType.Ok,
+					DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format(TextDataManager.Change("MSG_CUPMENU_D_21"), m_cupName), BaseDialog.ButtonType.Ok,
 						(_dialog, _result) => {
 							// While rankings are being aggregated, the player is sent back to the
 							// cup scene, and the state stays at CONNECT.

@@ -128,9 +128,9 @@ public class CupResult
 	{
 		string empty = string.Empty;
 		// cup_type.Value throws if cup_type was set to null, for example by deserialised JSON.
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupScheduleData cupScheduleData = DataBase.ManagerBase<CupScheduleDataManager, CupScheduleData>.Get(target_schedule_value.Value);
 			if (cupScheduleData != null)
@@ -139,7 +139,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupScheduleData regulationCupScheduleData = DataBase.ManagerBase<RegulationCupScheduleDataManager, RegulationCupScheduleData>.Get(target_schedule_value.Value);
 			if (regulationCupScheduleData != null)
@@ -148,7 +148,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challengeCupScheduleData = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if (challengeCupScheduleData != null)
@@ -167,9 +167,9 @@ public class CupResult
 	public string GetCupPhaseName()
 	{
 		string empty = string.Empty;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -178,7 +178,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -188,7 +188,7 @@ public class CupResult
 			break;
 		}
 		// Challenge cups reuse the schedule name as the phase label.
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 			empty = GetCupName();
 			break;
 		}
@@ -201,27 +201,27 @@ public class CupResult
 	public int GetRanking(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_ranking.HasValue)
 			{
 				result = phase_1_ranking.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_ranking.HasValue)
 			{
 				result = phase_2_ranking.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_ranking.HasValue)
 			{
 				result = phase_3_ranking.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_ranking.HasValue)
 			{
 				result = phase_4_ranking.Value;
@@ -243,27 +243,27 @@ public class CupResult
 	public int GetGames(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_win.HasValue && phase_1_lose.HasValue && phase_1_draw.HasValue)
 			{
 				result = phase_1_win.Value + phase_1_lose.Value + phase_1_draw.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_win.HasValue && phase_2_lose.HasValue && phase_2_draw.HasValue)
 			{
 				result = phase_2_win.Value + phase_2_lose.Value + phase_2_draw.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_win.HasValue && phase_3_lose.HasValue && phase_3_draw.HasValue)
 			{
 				result = phase_3_win.Value + phase_3_lose.Value + phase_3_draw.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_win.HasValue && phase_4_lose.HasValue && phase_4_draw.HasValue)
 			{
 				result = phase_4_win.Value + phase_4_lose.Value + phase_4_draw.Value;
@@ -300,27 +300,27 @@ public class CupResult
 	public int GetPoints(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_point.HasValue)
 			{
 				result = phase_1_point.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_point.HasValue)
 			{
 				result = phase_2_point.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_point.HasValue)
 			{
 				result = phase_3_point.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_point.HasValue)
 			{
 				result = phase_4_point.Value;
@@ -339,27 +339,27 @@ public class CupResult
 	public int GetGoalDiff(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_goal_diff.HasValue)
 			{
 				result = phase_1_goal_diff.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_goal_diff.HasValue)
 			{
 				result = phase_2_goal_diff.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_goal_diff.HasValue)
 			{
 				result = phase_3_goal_diff.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_goal_diff.HasValue)
 			{
 				result = phase_4_goal_diff.Value;
@@ -378,27 +378,27 @@ public class CupResult
 	public int GetWin(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_win.HasValue)
 			{
 				result = phase_1_win.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_win.HasValue)
 			{
 				result = phase_2_win.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_win.HasValue)
 			{
 				result = phase_3_win.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_win.HasValue)
 			{
 				result = phase_4_win.Value;
@@ -417,27 +417,27 @@ public class CupResult
 	public int GetLose(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_lose.HasValue)
 			{
 				result = phase_1_lose.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_lose.HasValue)
 			{
 				result = phase_2_lose.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_lose.HasValue)
 			{
 				result = phase_3_lose.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_lose.HasValue)
 			{
 				result = phase_4_lose.Value;
@@ -456,27 +456,27 @@ public class CupResult
 	public int GetDraw(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_draw.HasValue)
 			{
 				result = phase_1_draw.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_draw.HasValue)
 			{
 				result = phase_2_draw.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_draw.HasValue)
 			{
 				result = phase_3_draw.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_draw.HasValue)
 			{
 				result = phase_4_draw.Value;
@@ -495,27 +495,27 @@ public class CupResult
 	public int GetResultViewed(int phase_num)
 	{
 		int result = 0;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_result_viewed.HasValue)
 			{
 				result = phase_1_result_viewed.Value;
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_result_viewed.HasValue)
 			{
 				result = phase_2_result_viewed.Value;
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_result_viewed.HasValue)
 			{
 				result = phase_3_result_viewed.Value;
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_result_viewed.HasValue)
 			{
 				result = phase_4_result_viewed.Value;
@@ -538,9 +538,9 @@ public class CupResult
 	public int GetCurrentMatchPointCost()
 	{
 		int result = 0;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -549,7 +549,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -558,7 +558,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challengeCupScheduleData = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if (challengeCupScheduleData != null)
@@ -574,9 +574,9 @@ public class CupResult
 	public int GetCurrentTimeZoneType()
 	{
 		int result = 0;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -585,7 +585,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -594,7 +594,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challengeCupScheduleData = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if (challengeCupScheduleData != null)
@@ -613,9 +613,9 @@ public class CupResult
 	public string GetCurrentPhaseEndTimeStr()
 	{
 		string result = null;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -624,7 +624,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -633,7 +633,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challengeCupScheduleData = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if (challengeCupScheduleData != null)
@@ -653,9 +653,9 @@ public class CupResult
 	public int GetMatchMax()
 	{
 		int result = 0;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -664,7 +664,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -673,7 +673,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challengeCupScheduleData = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if (challengeCupScheduleData != null)
@@ -695,9 +695,9 @@ public class CupResult
 		bool result = false;
 		int currentPhase = GetCurrentPhase();
 		int games = GetGames(currentPhase);
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -707,7 +707,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -717,7 +717,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 		{
 			ChallengeCupScheduleData challengeCupScheduleData = DataBase.ManagerBase<ChallengeCupScheduleDataManager, ChallengeCupScheduleData>.Get(target_schedule_value.Value);
 			if (challengeCupScheduleData != null)
@@ -737,15 +737,15 @@ public class CupResult
 	public bool IsLost()
 	{
 		bool result = false;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 			result = isLostNormalCup();
 			break;
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 			result = isLostRegulationCup();
 			break;
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 			break;
 		}
 		return result;
@@ -777,9 +777,9 @@ public class CupResult
 					// Earlier phases are always checked, but the current phase is judged only once
 					// its result has been viewed (a null result_viewed counts as viewed). Checks
 					// stop at the first phase that eliminates the player.
-					switch ((A.af)cupPhaseData.phase_number)
+					switch ((PhaseDataManager.PhaseNumber)cupPhaseData.phase_number)
 					{
-					case A.af.ONE:
+					case PhaseDataManager.PhaseNumber.FIRST:
 						if (IsResultView(1))
 						{
 							// GetData is read without a null check, so a schedule lacking this
@@ -795,7 +795,7 @@ public class CupResult
 							}
 						}
 						break;
-					case A.af.TWO:
+					case PhaseDataManager.PhaseNumber.SECOND:
 					{
 						// From phase two on, phase one is rechecked with no viewed test, so a
 						// player knocked out earlier stays out in later phases.
@@ -816,7 +816,7 @@ public class CupResult
 						}
 						break;
 					}
-					case A.af.THREE:
+					case PhaseDataManager.PhaseNumber.THIRD:
 					{
 						cupPhaseData2 = CupPhaseDataManager.GetData(value, 1);
 						cupPhaseData3 = CupPhaseDataManager.GetData(value, 2);
@@ -844,7 +844,7 @@ public class CupResult
 						}
 						break;
 					}
-					case A.af.FOUR:
+					case PhaseDataManager.PhaseNumber.FOURTH:
 					{
 						cupPhaseData2 = CupPhaseDataManager.GetData(value, 1);
 						cupPhaseData3 = CupPhaseDataManager.GetData(value, 2);
@@ -903,9 +903,9 @@ public class CupResult
 				RegulationCupPhaseData regulationCupPhaseData3 = null;
 				RegulationCupPhaseData regulationCupPhaseData4 = null;
 				RegulationCupPhaseData regulationCupPhaseData5 = null;
-				switch ((A.af)regulationCupPhaseData.phase_number)
+				switch ((PhaseDataManager.PhaseNumber)regulationCupPhaseData.phase_number)
 				{
-				case A.af.ONE:
+				case PhaseDataManager.PhaseNumber.FIRST:
 					if (IsResultView(1))
 					{
 						regulationCupPhaseData2 = RegulationCupPhaseDataManager.GetData(value, 1);
@@ -916,7 +916,7 @@ public class CupResult
 						}
 					}
 					break;
-				case A.af.TWO:
+				case PhaseDataManager.PhaseNumber.SECOND:
 				{
 					regulationCupPhaseData2 = RegulationCupPhaseDataManager.GetData(value, 1);
 					int? rank1 = phase_1_ranking;
@@ -935,7 +935,7 @@ public class CupResult
 					}
 					break;
 				}
-				case A.af.THREE:
+				case PhaseDataManager.PhaseNumber.THIRD:
 				{
 					regulationCupPhaseData2 = RegulationCupPhaseDataManager.GetData(value, 1);
 					regulationCupPhaseData3 = RegulationCupPhaseDataManager.GetData(value, 2);
@@ -963,7 +963,7 @@ public class CupResult
 					}
 					break;
 				}
-				case A.af.FOUR:
+				case PhaseDataManager.PhaseNumber.FOURTH:
 				{
 					regulationCupPhaseData2 = RegulationCupPhaseDataManager.GetData(value, 1);
 					regulationCupPhaseData3 = RegulationCupPhaseDataManager.GetData(value, 2);
@@ -1022,9 +1022,9 @@ public class CupResult
 			{
 				BeginnerCupPhaseData beginnerCupPhaseData2 = null;
 				BeginnerCupPhaseData beginnerCupPhaseData3 = null;
-				switch ((A.af)beginnerCupPhaseData.phase_number)
+				switch ((PhaseDataManager.PhaseNumber)beginnerCupPhaseData.phase_number)
 				{
-				case A.af.ONE:
+				case PhaseDataManager.PhaseNumber.FIRST:
 					if (IsResultView(1))
 					{
 						beginnerCupPhaseData2 = BeginnerCupPhaseDataManager.GetData(value, 1);
@@ -1035,7 +1035,7 @@ public class CupResult
 						}
 					}
 					break;
-				case A.af.TWO:
+				case PhaseDataManager.PhaseNumber.SECOND:
 				{
 					beginnerCupPhaseData2 = BeginnerCupPhaseDataManager.GetData(value, 1);
 					int? rank1 = phase_1_ranking;
@@ -1067,9 +1067,9 @@ public class CupResult
 	public int GetCurrentPhase()
 	{
 		int result = 1;
-		switch ((A.ac)cup_type.Value)
+		switch ((CupType)cup_type.Value)
 		{
-		case A.ac.NORMAL_CUP:
+		case CupType.SCHEDULE:
 		{
 			CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(target_phase_id.Value);
 			if (cupPhaseData != null)
@@ -1078,7 +1078,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.REGULATION_CUP:
+		case CupType.REGULATION:
 		{
 			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(target_phase_id.Value);
 			if (regulationCupPhaseData != null)
@@ -1087,7 +1087,7 @@ public class CupResult
 			}
 			break;
 		}
-		case A.ac.CHALLENGE_CUP:
+		case CupType.CHALLENGE:
 			break;
 		}
 		return result;
@@ -1100,27 +1100,27 @@ public class CupResult
 	public bool IsResultView(int phase_num)
 	{
 		bool result = true;
-		switch ((A.af)phase_num)
+		switch ((PhaseDataManager.PhaseNumber)phase_num)
 		{
-		case A.af.ONE:
+		case PhaseDataManager.PhaseNumber.FIRST:
 			if (phase_1_result_viewed.HasValue)
 			{
 				result = (phase_1_result_viewed.Value == 1);
 			}
 			break;
-		case A.af.TWO:
+		case PhaseDataManager.PhaseNumber.SECOND:
 			if (phase_2_result_viewed.HasValue)
 			{
 				result = (phase_2_result_viewed.Value == 1);
 			}
 			break;
-		case A.af.THREE:
+		case PhaseDataManager.PhaseNumber.THIRD:
 			if (phase_3_result_viewed.HasValue)
 			{
 				result = (phase_3_result_viewed.Value == 1);
 			}
 			break;
-		case A.af.FOUR:
+		case PhaseDataManager.PhaseNumber.FOURTH:
 			if (phase_4_result_viewed.HasValue)
 			{
 				result = (phase_4_result_viewed.Value == 1);

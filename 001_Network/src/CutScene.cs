@@ -1508,7 +1508,7 @@ public partial class CutScene : MonoBehaviour
         // player never holds two roles.
         if (preShooter != null && currentScorer != null && preShooter != currentScorer)
         {
-            for (int i = 0; i < (int)FinishPattern.PlayerRole.PLAYER_NUMBER; ++i)
+            for (int i = 0; i < (int)FinishPattern.PlayerRole.Max; ++i)
             {
                 GameObject role = GetMobPlayer((FinishPattern.PlayerRole)i);
                 if (role != null && role == currentScorer) {

@@ -81,14 +81,14 @@ public partial class CutScene : MonoBehaviour
         if (gameMaster.m_IsReplay) {
             // A replay restores the result-scene players stored the first time, so the same faces
             // appear.
-            for (FinishPattern.PlayerRole t = FinishPattern.PlayerRole.Initiator; t < FinishPattern.PlayerRole.PLAYER_NUMBER; ++t) {
+            for (FinishPattern.PlayerRole t = FinishPattern.PlayerRole.Initiator; t < FinishPattern.PlayerRole.Max; ++t) {
                 SetMobPlayer(t, gameMaster.m_ResultSceneMemberArray[(int)t]);
             }
         } else {
             // リザルトシーンでは、いつもの選手設定をしてその時の選手を使用する
             SelectMobPlayer(CutSceneType.Result);
             // リプレイ時も使うために保存
-            for (FinishPattern.PlayerRole t = FinishPattern.PlayerRole.Initiator; t < FinishPattern.PlayerRole.PLAYER_NUMBER; ++t) {
+            for (FinishPattern.PlayerRole t = FinishPattern.PlayerRole.Initiator; t < FinishPattern.PlayerRole.Max; ++t) {
                 gameMaster.m_ResultSceneMemberArray[(int)t] = GetMobPlayer(t);
             }
         }

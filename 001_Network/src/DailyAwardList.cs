@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-using A = App;
 using DataBase;
 
 //一覧クラス
@@ -34,7 +33,7 @@ public class DailyAwardList : MonoBehaviour {
 	// DailyAwardPrizePanel.IconTypeと並びを同じにしておくこと
 	private int[] m_prizeIconType_id = 
     {
-		(int)DailyAwardPrizePanel.IconType.INVALID,		//DailyTrainingAward.AwardType.INVAILD
+		(int)DailyAwardPrizePanel.IconType.INVALID,		//DailyTrainingAward.AwardType.NONE
 		(int)DailyAwardPrizePanel.IconType.COPPER,		//DailyTrainingAward.AwardType.BRONZE
 		(int)DailyAwardPrizePanel.IconType.SILVER,		//DailyTrainingAward.AwardType.SILVER
 		(int)DailyAwardPrizePanel.IconType.GOLD,		//DailyTrainingAward.AwardType.GOLD
@@ -237,7 +236,7 @@ public class DailyAwardList : MonoBehaviour {
 			int prizdIconNo = (int)DailyAwardPrizePanel.IconType.INVALID;
 			// Index 0 (INVALID) and values past the table keep the INVALID icon, which hides every
 			// icon.
-			if( ( a_type > (int)DailyTrainingAward.AwardType.INVAILD ) &&
+			if( ( a_type > (int)DailyTrainingAward.AwardType.NONE ) &&
 				( a_type < m_prizeIconType_id.Length ) )
 			{
 				prizdIconNo = m_prizeIconType_id[a_type];

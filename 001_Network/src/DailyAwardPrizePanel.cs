@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using A = App;
 
 public class DailyAwardPrizePanel : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using App;
 
 //普通の日替わりとかの部分
 public class DailyTrainingDefine

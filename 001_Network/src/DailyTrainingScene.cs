@@ -9,7 +9,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 	/// MAX means no training is chosen; every lookup by this index checks for MAX first or is only
 	/// reached when it is not MAX.
 	/// </summary>
-	public int e_Type = (int)DailyTrainingDefine.GameType.MAX ;
+	public int e_Type = (int)DailyTrainingDefine.GameType.NUM ;
 	public int e_NowScore ;
 	public int e_TotalScore ;
 	public CampaignTelopScroll e_CampaignTelopScroll ;
@@ -49,7 +49,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 	/// flags or jump straight to TIMEOVER or MASTER_CHECK.
 	/// </summary>
 	private State m_state = State.INIT ;
-	private int m_oldType = (int)DailyTrainingDefine.GameType.MAX ;
+	private int m_oldType = (int)DailyTrainingDefine.GameType.NUM ;
 	/// <summary>
 	/// Scores above these limits are shown clamped, so the text never grows past four and five
 	/// digits.
@@ -61,7 +61,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 	/// Slot i holds the game id for GameType i, filled in init from constant data; only the first
 	/// m_DailyGameList.Length slots are set.
 	/// </summary>
-	private int[] m_DailyTrainingType = new int[(int)DailyTrainingDefine.GameType.MAX];
+	private int[] m_DailyTrainingType = new int[(int)DailyTrainingDefine.GameType.NUM];
 	private int m_GameId = 0 ;
 	private bool m_is_start = false ;
 	private bool m_is_timeover = false ;
@@ -130,9 +130,9 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 		
 		// The schedule table is loaded only when it is empty, and exit resets it so the next visit
 		// loads it again.
-		if( DataBase.DailyTrainingScheduleDataManager.Count == 0 )
+		if( DailyTrainingScheduleDataManager.Count == 0 )
 		{
-			DataBase.DailyTrainingScheduleDataManager.Instance.Load( -1 ) ;
+			DailyTrainingScheduleDataManager.Instance.Load( -1 ) ;
 		}
 		resetDailyGame() ;
 		
@@ -175,7 +175,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 		// With e_Type at MAX and m_oldType at 0 the two differ, so Initialize clears the title and
 		// operation text and loads no pictures. The real type is then put back for ProcInit.
 		int typeBack = e_Type ;
-		e_Type = (int)DailyTrainingDefine.GameType.MAX ;
+		e_Type = (int)DailyTrainingDefine.GameType.NUM ;
 		m_oldType = 0 ;
 
 		Initialize() ;
@@ -200,18 +200,18 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
             bool isBeginnerTarget = GameStateManager.IsBeginnerCampaignTarget();
             List<int> campaignCategoryList = new List<int>();
             if ( isBeginnerTarget ){
-                int[] campaignList = CampaignSchedulesDataManager.GetDailyTrainingBeginnerCampaignTypeList();
+                List<int> campaignList = CampaignSchedulesDataManager.GetDailyTrainingBeginnerCampaignTypeList();
                 foreach( var campaign in campaignList ) {
                     campaignCategoryList.Add( campaign );
                 }
             }
-            int[] campaignNormalList = CampaignSchedulesDataManager.GetDailyTrainingNormalCampaignTypeList();
+            List<int> campaignNormalList = CampaignSchedulesDataManager.GetDailyTrainingNormalCampaignTypeList();
             foreach( var campaign in campaignNormalList ) {
                 campaignCategoryList.Add( campaign );
             }
             e_CampaignTelopScroll.AddType( campaignCategoryList.ToArray() );
 
-            if( e_Type != (int)DailyTrainingDefine.GameType.MAX )
+            if( e_Type != (int)DailyTrainingDefine.GameType.NUM )
             {
                 string setString = DailyTrainingDefine.m_comment_list[e_Type] ;
                 setString = TextDataManager.Change( setString ) ;
@@ -244,7 +244,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 		e_TotalScore = GameStateManager.mDailyTrainingTotalPoint ;
 		e_NowScore = GameStateManager.mDailyTrainingMaxPoint ;
 		m_GameId = GameStateManager.mDailyTrainingGameId ;
-		e_Type = (int)DailyTrainingDefine.GameType.MAX ;
+		e_Type = (int)DailyTrainingDefine.GameType.NUM ;
 		for( int i = 0 ; i < m_DailyTrainingType.Length ; i++ )
 		{
 			if( m_GameId == m_DailyTrainingType[i] )
@@ -265,7 +265,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 	/// Returning true marks the reply as handled here; false leaves any other status to the network
 	/// layer.
 	/// </summary>
-	private bool CallbackMessageGetDailyTraining( P01.IResponseParam t_result )
+	private bool CallbackMessageGetDailyTraining( Network.Message t_result )
 	{
 		Network.MessageGetDailyTraining recvMsg = (Network.MessageGetDailyTraining)t_result ;
 		if( recvMsg.successful == true ) {
@@ -305,16 +305,16 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 		List<int> campaignScheduleIds = CampaignSchedulesDataManager.GetDailyTrainingCampaignScheduleIDs();
 		Network.MessageStartDailyTraining msg = new Network.MessageStartDailyTraining( CallbackMessageStartDailyTraining , gameid,masterList,campaignScheduleIds,SceneDefine.m_MasterCheckList[5]) ;
 		msg.Send() ;
-		// The same ids are read back in the callback and passed to MatchingInfo.
+		// The same ids are read back in the callback and passed to MiniGameRecorder.
 		MiniGame.MiniGameManager.SetCampaignScheduleIds (campaignScheduleIds);
 	}
-	private bool CallbackMessageStartDailyTraining( P01.IResponseParam t_result )
+	private bool CallbackMessageStartDailyTraining( Network.NetworkMessage t_result )
 	{
 		Network.MessageStartDailyTraining recvMsg = (Network.MessageStartDailyTraining)t_result ;
 		if( recvMsg.successful == true ) {
 			m_is_message_startdaily = true ;
-			MatchingInfo.GetInstance().SetMatchingParam( recvMsg.mMatchingParam ) ;
-			MatchingInfo.GetInstance().SetCampaignScheduleIds( MiniGame.MiniGameManager.GetCampaignScheduleIds() ) ;
+			MiniGame.MiniGameRecorder.GetInstance().SetDailyTrainingGames( recvMsg.DailyTrainingGames ) ;
+			MiniGame.MiniGameRecorder.GetInstance().SetCampaignScheduleIds( MiniGame.MiniGameManager.GetCampaignScheduleIds() ) ;
 			// マスター更新
 			m_is_master_check = true ;
 			if( recvMsg.mVersionsList != null )
@@ -352,10 +352,10 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 		m_is_master_check = false ;
 		m_is_master_setup = false ;
 		
-		Network.MessageMasterCheck msg = new Network.MessageMasterCheck( CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[5],false ) ;
+		Network.MessageGetVersions msg = new Network.MessageGetVersions( CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[5],false ) ;
 		msg.Send() ;
 	}
-	private bool CallbackMessageMasterCheck( P01.IResponseParam t_result )
+	private bool CallbackMessageMasterCheck( Network.NetworkMessage t_result )
 	{
 		bool result = false ;
 		if( t_result == null )
@@ -363,7 +363,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 			return result ;
 		}
 		
-		Network.MessageMasterCheck recvMsg = t_result as Network.MessageMasterCheck ;
+		Network.MessageGetVersions recvMsg = t_result as Network.MessageGetVersions ;
 		if( recvMsg != null && recvMsg.successful == true )
 		{
 			// マスター更新
@@ -486,7 +486,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 
 			// Setting m_oldType to MAX forces Initialize to refresh the title, the operation text
 			// and the pictures, unless e_Type is itself MAX.
-			m_oldType = (int)DailyTrainingDefine.GameType.MAX ;
+			m_oldType = (int)DailyTrainingDefine.GameType.NUM ;
 			Initialize() ;
 			
 			m_state = State.MANUAL ;
@@ -533,7 +533,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 	
 	void ProcCheatToolCheck()
 	{
-		if( InGameScriptOption.GetInstance().isCheatToolDetected() ){
+		if( CheatToolChecker.GetInstance().FraudActIfBackToTitle() ){
 			// A detected cheat tool parks the screen in the WAIT state, which nothing in this
 			// class leaves.
 			m_state = State.CHEAT_TOOL_CHECK_WAIT ;
@@ -733,7 +733,7 @@ public partial class DailyTrainingScene : SceneBaseInMenuCommon
 			setString = string.Empty ;
 			// 操作
 			e_OperationText.text = string.Empty ;
-			if( e_Type != (int)DailyTrainingDefine.GameType.MAX )
+			if( e_Type != (int)DailyTrainingDefine.GameType.NUM )
 			{
 				setString = DailyTrainingDefine.m_GameTitleList[e_Type] ;
 				setString = TextDataManager.Change( setString ) ;

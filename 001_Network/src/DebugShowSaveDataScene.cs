@@ -57,7 +57,7 @@ public class DebugShowSaveDataScene : MonoBehaviour
             Rect clientRect = new Rect(baseRect.xMax / 2 + 30, 0, Screen.width / 2f - 50, 160 * m_scale);
 
             string saveData = "SaveData\n";
-            saveData += JsonUtility.ToJson(SaveDataManager.Data, true);
+            saveData += UnityEngine.JsonUtility.ToJson(SaveDataManager.Data, true);
             saveData += "\n\n";
             int count = 0;
             int chMax = 0;

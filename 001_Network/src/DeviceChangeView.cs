@@ -220,7 +220,7 @@ public class DeviceChangeView : MonoBehaviour
 	/// <summary>
 	/// 通信結果
 	/// </summary>
-	private bool callbackMessage( A.MessageBase message )
+	private bool callbackMessage( Network.MessageBase message )
 	{
 		// A null message is reported as unhandled; so is any other message type or a result code
 		// with no branch below.

@@ -1281,17 +1281,17 @@ public class DiscipleWanted : MonoBehaviour
 	/// 通信のコールバック
 	/// </summary>
 	/// <param name="message">Message.</param>
-	private bool callbackMessage(NetworkMessageBase message)
+	private bool callbackMessage(Network.Message message)
 	{
 		bool ret = false;
 
 		InviteManager im = InviteManager.Instance;
 
-		NetworkManager.MessageID messageId = message.messageId;
+		Network.Api messageId = message.api;
 		switch ( messageId )
 		{
 			// 弟子をもらえる通信
-		case NetworkManager.MessageID.GET_TEACHER_DISCIPLE:
+		case Network.Api.get_teacher_disciples:
 			Network.MessageGetTeacherDisciples mgtd =
 				(Network.MessageGetTeacherDisciples) message;
 			
@@ -1317,7 +1317,7 @@ public class DiscipleWanted : MonoBehaviour
 			}
 			break;
 			// 広めるサーバーで報酬をもらう通信
-		case NetworkManager.MessageID.TEACHER_DISCIPLE_SPREAD_RESULT:
+		case Network.Api.teacher_disciple_spread_result:
 			Network.MessageTeacherDiscipleSpreadResult mtdsr =
 				(Network.MessageTeacherDiscipleSpreadResult) message;
 

@@ -105,7 +105,7 @@ public class DivisionSelectDialog : Dialog
 		int user_division_id = division_id;
 		string message = string.Empty;
 		message = TextDataManager.Change("MSG_DIVSELECT_D_CHECK");
-		message = message.ExReplace(user_division_id);
+		message = message.FormatWith(user_division_id);
 
 		DialogManager.mInstance.CallAppliDialogBase(message,BaseDialog.ButtonType.YesNo,(Dialog dialog,int result) =>
 		{
@@ -188,13 +188,13 @@ public class DivisionSelectDialog : Dialog
 	private bool CallbackMessage(Network.Message message)
 	{
 		bool processResult = false;
-		switch (message._Type)
+		switch (message.api)
 		{
-			case Network.Message.Type.GetUserList:
+			case Network.Api.aJSON_GUL:
 				{
 					MessageGetUserList getUserListData = (MessageGetUserList)message;
 
-					if (getUserListData.OK)
+					if (getUserListData.IsSuccessful)
 					{
 						mUserList = getUserListData.mUserList;
 						mDivisionIdList = getUserListData.mDivisionIdList;
@@ -235,10 +235,10 @@ public class DivisionSelectDialog : Dialog
 					{
 						// Only OWNER_NOT_FOUND is handled here, with an error that closes the
 						// dialog; other failures return false and the state still moves to Update.
-						if (getUserListData.status == Network.StatusCode.OWNER_NOT_FOUND)
+						if (getUserListData.statusCode == Network.StatusCode.OWNER_NOT_FOUND)
 						{
 							string g_message = TextDataManager.Change("MSG_ERROR_05");
-							g_message = g_message.ExReplace((int)getUserListData.status);
+							g_message = g_message.FormatWith((int)getUserListData.statusCode);
 
 							DialogManager.mInstance.CallAppliDialogError(g_message,BaseDialog.ButtonType.Ok,(Dialog dialog,int result) =>
 							{
@@ -251,11 +251,11 @@ public class DivisionSelectDialog : Dialog
 					}
 				}
 				break;
-			case Network.Message.Type.SaveActiveDivisionId:
+			case Network.Api.save_user_active_division:
 				{
 					MessageSaveUserActiveDivision activeDivisionData = (MessageSaveUserActiveDivision)message;
 
-					if (activeDivisionData.OK)
+					if (activeDivisionData.IsSuccessful)
 					{
 						// The new division is stored locally and saved before the dialog closes
 						// with OK.
@@ -267,10 +267,10 @@ public class DivisionSelectDialog : Dialog
 					}
 					else
 					{
-						if (activeDivisionData.status == Network.StatusCode.OWNER_NOT_FOUND)
+						if (activeDivisionData.statusCode == Network.StatusCode.OWNER_NOT_FOUND)
 						{
 							string g_message = TextDataManager.Change("MSG_ERROR_05");
-							g_message = g_message.ExReplace((int)activeDivisionData.status);
+							g_message = g_message.FormatWith((int)activeDivisionData.statusCode);
 
 							DialogManager.mInstance.CallAppliDialogError(g_message,BaseDialog.ButtonType.Ok,(Dialog dialog,int result) =>
 							{

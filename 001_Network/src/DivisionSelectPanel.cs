@@ -77,7 +77,7 @@ public class DivisionSelectPanel : MonoBehaviour
 		if (eTextTeamName != null)
 		{
 			string teamName = "";
-			teamName = TextDataManager.Change("MSG_DIVSELECT_T_003").ExReplace(param.mTeamName);
+			teamName = TextDataManager.Change("MSG_DIVSELECT_T_003").FormatWith(param.mTeamName);
 			eTextTeamName.text = teamName;
 		}
 
@@ -97,7 +97,7 @@ public class DivisionSelectPanel : MonoBehaviour
 			else
 			{
 				clubLevel = TextDataManager.Change("MSG_DIVSELECT_T_004");
-				clubLevel = clubLevel.ExReplace(param.mClubLevel.ToString());
+				clubLevel = clubLevel.FormatWith(param.mClubLevel.ToString());
 				eTextClubLV.text = clubLevel;
 			}
 		}
@@ -111,7 +111,7 @@ public class DivisionSelectPanel : MonoBehaviour
 		{
 			string divisionText = "";
 			divisionText = TextDataManager.Change("MSG_COMMON_T_DIVISION");
-			divisionText = divisionText.ExReplace(mDivisionId.ToString());
+			divisionText = divisionText.FormatWith(mDivisionId.ToString());
 			eTextDiv.text = divisionText;
 		}
 
@@ -142,7 +142,7 @@ public class DivisionSelectPanel : MonoBehaviour
 				timeString = playedAt.ToString(GameCommonManager.GetHMS(false));
 			}
 
-			eTextLastTimeNumber.text =  TextDataManager.Change("MSG_DIVSELECT_T_009_DAY").ExReplace(dayString,
+			eTextLastTimeNumber.text =  TextDataManager.Change("MSG_DIVSELECT_T_009_DAY").FormatWith(dayString,
 			                                                                                         " ",
 			                                                                                         timeString);
 		}

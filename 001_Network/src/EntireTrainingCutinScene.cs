@@ -337,18 +337,18 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 				CommonFootballerData data = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(footballerID);
 				if(data != null)
 				{
-					switch((A.j)data.position_id)
+					switch((PositionId)data.position_id)
 					{
-					case A.j.FW :
+					case PositionId.FW :
 						returnType = COLOR_TYPE.Red;
 						break;
-					case A.j.MF :
+					case PositionId.MF :
 						returnType = COLOR_TYPE.Yellow;
 						break;
-					case A.j.DF :
+					case PositionId.DF :
 						returnType = COLOR_TYPE.Blue;
 						break;
-					case A.j.GK :
+					case PositionId.GK :
 						returnType = COLOR_TYPE.Green;
 						break;
 					}
@@ -484,7 +484,7 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 				CommonFootballerData data = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(footballerID);	
 				// Goalkeepers are set up with the clumsy flag, both here and for the GK position
 				// art.
-				bool clumsy = (data.position_id == A.j.GK)? true : false;
+				bool clumsy = ((PositionId)data.position_id == PositionId.GK)? true : false;
 				ePlayer[index].Init(footballerID, 0, clumsy, false);
 				ePlayer[index].gameObject.SetActive(true);
 				mPlayerAnim[(int)zugara] = ePlayer[index].GetComponent<Animator>();
@@ -595,7 +595,7 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 
 	//少年団設定
 	//ポジションから選手のidを取得
-	private int GetPositionPlayer(A.j position_id)
+	private int GetPositionPlayer(PositionId position_id)
 	{
 		int returnId = 0;
 
@@ -615,7 +615,7 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 	//少年団設定
 	//ポジションから選手のidをランダムで所持しているランダムで画像表示用リス取得
 	//首情報出ない場合初期選手
-	private int GetPositionPlayerRandom(A.j position_id, int footballer_id = 0)
+	private int GetPositionPlayerRandom(PositionId position_id, int footballer_id = 0)
 	{
 		int returnId = 0;
 
@@ -634,18 +634,18 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 			//そのポジションの所持選手がいないなら初期選手
 			if(footballerList.Count == 0)
 			{
-				switch((A.j)position_id)
+				switch((PositionId)position_id)
 				{
-				case A.j.GK :
+				case PositionId.GK :
 					footballer_id = GameConstantDataManager.Get("INIT_PC_FOOTBALLER_ID_11").intValue;
 					break;
-				case A.j.DF :
+				case PositionId.DF :
 					footballer_id = GameConstantDataManager.Get("INIT_PC_FOOTBALLER_ID_1").intValue;
 					break;
-				case A.j.MF :
+				case PositionId.MF :
 					footballer_id = GameConstantDataManager.Get("INIT_PC_FOOTBALLER_ID_5").intValue;
 					break;
-				case A.j.FW :
+				case PositionId.FW :
 					footballer_id = GameConstantDataManager.Get("INIT_PC_FOOTBALLER_ID_10").intValue;
 					break;
 				}
@@ -700,9 +700,9 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 				}
 				// For a miss, each panel shows the first owned player found at that position,
 				// which may be 0 if none is owned.
-				mZugaraPlayerNo[(int)ZUGARA.LEFT] = GetPositionPlayer((A.j)leftNo);
-				mZugaraPlayerNo[(int)ZUGARA.CENTER] = GetPositionPlayer((A.j)centerNo);
-				mZugaraPlayerNo[(int)ZUGARA.RIGHT] = GetPositionPlayer((A.j)rightNo);
+				mZugaraPlayerNo[(int)ZUGARA.LEFT] = GetPositionPlayer((PositionId)leftNo);
+				mZugaraPlayerNo[(int)ZUGARA.CENTER] = GetPositionPlayer((PositionId)centerNo);
+				mZugaraPlayerNo[(int)ZUGARA.RIGHT] = GetPositionPlayer((PositionId)rightNo);
 				//ずがら反映
 				SetTexture(eLeftImage, (EntireTraining.ResultPattern)leftNo, ZUGARA.LEFT);
 				SetTexture(eCenterImage, (EntireTraining.ResultPattern)centerNo, ZUGARA.CENTER);
@@ -769,7 +769,7 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 						if(rightNo != leftNo && !IsZugaraCheck(rightNo))//置き換え不可能でなければ確定
 						{
 							//ランダムな選手を拾ってくる
-							int footballerID = GetPositionPlayerRandom((A.j)rightNo, rightID);
+							int footballerID = GetPositionPlayerRandom((PositionId)rightNo, rightID);
 							//左と比較(違うなら再抽性確定ループ再抜け)
 							CommonFootballerData leftPlayer = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(footballerID);
 							CommonFootballerData rightPlayer = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(rightID);
@@ -795,7 +795,7 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 						if(centerNo != rightNo && !IsZugaraCheck(centerNo))//置き換え不可能でなければ確定
 						{
 							//ランダムな選手を拾ってくる
-							int footballerID = GetPositionPlayerRandom((A.j)centerNo, centerID);
+							int footballerID = GetPositionPlayerRandom((PositionId)centerNo, centerID);
 							//左と比較(違うなら再抽性確定ループ再抜け)
 							CommonFootballerData leftPlayer = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(footballerID);
 							CommonFootballerData centerPlayer = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get(centerID);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Network;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
@@ -273,7 +272,7 @@ public class ExchangeTicketsDialog : ShopBase
 
         // The confirmation text takes the item name, the quantity, the total ticket cost and the
         // ticket name, in that order.
-        message = P.Sprintf(message, mSelectItemName, mPurchaseNum, mTotalPurchase, ticketName);
+        message = TextFormatter.Format(message, mSelectItemName, mPurchaseNum, mTotalPurchase, ticketName);
 
         DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose,
             (dialog, result) =>
@@ -343,7 +342,7 @@ public class ExchangeTicketsDialog : ShopBase
         }
         message = TextDataManager.Change(message);
 
-        message = P.Sprintf(message, mSelectItemName, mPurchaseNum);
+        message = TextFormatter.Format(message, mSelectItemName, mPurchaseNum);
 
         // チケット交換の終わりに教えている
         DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok,
@@ -365,7 +364,7 @@ public class ExchangeTicketsDialog : ShopBase
         message = "MSG_COMMON_D_SHORTAGE01";
         message = TextDataManager.Change(message);
 
-        message = P.Sprintf(message, ticket_name);
+        message = TextFormatter.Format(message, ticket_name);
 
         DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.Ok,
             (dialog, result) =>
@@ -702,7 +701,7 @@ public class ExchangeTicketsDialog : ShopBase
                         ItemData item_data = ItemDataManager.Get(m_ticketId);
                         // The error dialog is given SUCCESS as its status, not the received
                         // status.
-                        DialogManager.mInstance.CallAppliDialogError(P.Sprintf(TextDataManager.Change("MSG_COMMON_D_SHORTAGE01"), item_data.name), BaseDialog.ButtonType.Ok,
+                        DialogManager.mInstance.CallAppliDialogError(TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_SHORTAGE01"), item_data.name), BaseDialog.ButtonType.Ok,
                             (dialog, result2) =>
                             {
                             }, StatusCode.SUCCESS, true);

@@ -12,7 +12,7 @@ public class FieldEffectsDataManager : DataBase.ManagerBase<FieldEffectsDataMana
     /// <summary>
     /// Constructor
     /// </summary>
-    public FieldEffectsDataManager() : base(fileName: "field_effects", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FieldEffectsDataManager() : base("field_effects", 1, false, false, false)
     {
     }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UtilityLibrary;
 using UnityEngine;
 
 
@@ -59,7 +60,7 @@ public partial class FinishPattern
     {
         bool result = false;
         if (player_selection.player_role > 0
-            && player_selection.player_role < (int)PlayerRole.EndOfRole)
+            && player_selection.player_role < (int)PlayerRole.Max)
         {
             result = m_playerRolesAccessor[(PlayerRole)player_selection.player_role].IsOffense;
         }
@@ -76,11 +77,11 @@ public partial class FinishPattern
         int result = selectGroup1(player_selection, player_selection.position_role_group1, is_logging);
         if(result == 0)
         {
-            if (player_selection.position_role_group1 == Player.POSITION_ROLE_ALL)
+            if (player_selection.position_role_group1 == (int)Team.Roles.All)
             {
                 return 0;
             }
-            result = selectGroup1(player_selection, Player.POSITION_ROLE_ALL, is_logging);
+            result = selectGroup1(player_selection, (int)Team.Roles.All, is_logging);
         }
 
         return result;
@@ -95,7 +96,7 @@ public partial class FinishPattern
     {
         int result = 0;
 
-        if (player_selection.player_role > 0 && player_selection.player_role < (int)PlayerRole.EndOfRole)
+        if (player_selection.player_role > 0 && player_selection.player_role < (int)PlayerRole.Max)
         {
             result = m_playerRolesAccessor[(PlayerRole)player_selection.player_role].GetPlayer();
         }
@@ -109,7 +110,7 @@ public partial class FinishPattern
             return result;
         }
 
-        if (role_id < 0 || role_id > Player.POSITION_ROLE_ALL)
+        if (role_id < 0 || role_id > (int)Team.Roles.All)
         {
             return 0;
         }
@@ -130,7 +131,7 @@ public partial class FinishPattern
 
         // Searching all positions sets a log flag instead of listing each candidate, and the
         // candidate logging below is skipped for the same reason.
-        if (role_id == Player.POSITION_ROLE_ALL)
+        if (role_id == (int)Team.Roles.All)
         {
             if (isOffencePlayerSelection(player_selection))
             {
@@ -153,7 +154,7 @@ public partial class FinishPattern
         {
             current_member_id = target_team.GetFieldPlayerMemberID(target_role_index);
 
-            if (is_logging && role_id != Player.POSITION_ROLE_ALL)
+            if (is_logging && role_id != (int)Team.Roles.All)
             {
                 if (isOffencePlayerSelection(player_selection))
                 {
@@ -172,7 +173,7 @@ public partial class FinishPattern
                 current_param = calculatePlayerParam(current_player, player_selection);
 
                 // ランダムをかける
-                current_param = (int)A.cv.eed(current_param, current_param * m_playerSelectRandomFactor);
+                current_param = (int)RandomEx.Range(current_param, current_param * m_playerSelectRandomFactor);
 
                 // Each candidate gets a random spread before comparing. When the group has an
                 // order greater than 0, the first candidate that beats the threshold is taken
@@ -207,12 +208,12 @@ public partial class FinishPattern
     /// </summary>
     private int getHigherParamPlayer(FinishPatternPlayerSelection player_selection, int role_id, bool is_logging, int gk_param = -1)
     {
-        if (player_selection.player_role <= 0 || player_selection.player_role >= (int)PlayerRole.EndOfRole)
+        if (player_selection.player_role <= 0 || player_selection.player_role >= (int)PlayerRole.Max)
         {
             return 0;
         }
 
-        if (role_id < 0 || role_id > Player.POSITION_ROLE_ALL)
+        if (role_id < 0 || role_id > (int)Team.Roles.All)
         {
             return 0;
         }
@@ -234,7 +235,7 @@ public partial class FinishPattern
             target_team = DefenseTeam;
         }
 
-        if (role_id == Player.POSITION_ROLE_ALL)
+        if (role_id == (int)Team.Roles.All)
         {
             if (isOffencePlayerSelection(player_selection))
             {
@@ -257,7 +258,7 @@ public partial class FinishPattern
         {
             current_member_id = target_team.GetFieldPlayerMemberID(target_role_index);
 
-            if (is_logging && role_id != Player.POSITION_ROLE_ALL)
+            if (is_logging && role_id != (int)Team.Roles.All)
             {
                 if (isOffencePlayerSelection(player_selection))
                 {
@@ -276,7 +277,7 @@ public partial class FinishPattern
                 current_param = calculatePlayerParam(current_player, player_selection);
 
                 // ランダムをかける
-                current_param = (int)A.cv.eed(current_param, current_param * m_playerSelectRandomFactor);
+                current_param = (int)RandomEx.Range(current_param, current_param * m_playerSelectRandomFactor);
 
                 if (current_param > select_param)
                 {
@@ -438,7 +439,7 @@ public partial class FinishPattern
             {
                 current_param = calculatePlayerParam(GetPlayerData(select_member_id), player_selection);
                 // ランダムをかける
-                current_param = (int)A.cv.eed(current_param, current_param * m_playerSelectRandomFactor);
+                current_param = (int)RandomEx.Range(current_param, current_param * m_playerSelectRandomFactor);
                 if (current_param > max_param)
                 {
                     max_param = current_param;
@@ -488,7 +489,7 @@ public partial class FinishPattern
             kick_id = getHigherParamPlayer(kick_selections[0], kick_selections[0].position_role_group1, true);
             if(kick_id == 0)
             {
-                kick_id = getHigherParamPlayer(kick_selections[0], Player.POSITION_ROLE_ALL, true);
+                kick_id = getHigherParamPlayer(kick_selections[0], (int)Team.Roles.All, true);
             }
         }
 
@@ -497,7 +498,7 @@ public partial class FinishPattern
             head_id = getHigherParamPlayer(head_selections[0], head_selections[0].position_role_group1, true);
             if(head_id == 0)
             {
-                head_id = getHigherParamPlayer(head_selections[0], Player.POSITION_ROLE_ALL, true);
+                head_id = getHigherParamPlayer(head_selections[0], (int)Team.Roles.All, true);
             }
         }
 
@@ -562,19 +563,19 @@ public partial class FinishPattern
             case (int)PlayerRole.ShooterOpponent:
                 m_ChanceResultLog.m_ShooterOpponent = member_id;
                 break;
-            case (int)PlayerRole.AttackPlayer:
-            case (int)PlayerRole.AttackPlayer2:
-            case (int)PlayerRole.AttackPlayer3:
-            case (int)PlayerRole.AttackPlayer4:
-            case (int)PlayerRole.AttackPlayer5:
+            case (int)PlayerRole.Initiator:
+            case (int)PlayerRole.OtherAttackerA:
+            case (int)PlayerRole.OtherAttackerB:
+            case (int)PlayerRole.OtherAttackerC:
+            case (int)PlayerRole.OtherAttackerD:
                 m_ChanceResultLog.m_OffencePlayer.Add(member_id);
                 break;
-            case (int)PlayerRole.DefensePlayer:
-            case (int)PlayerRole.DefensePlayer2:
-            case (int)PlayerRole.DefensePlayer3:
-            case (int)PlayerRole.DefensePlayer4:
-            case (int)PlayerRole.DefensePlayer5:
-            case (int)PlayerRole.DefenseGK:
+            case (int)PlayerRole.InitiatorOpponent:
+            case (int)PlayerRole.OtherOpponentA:
+            case (int)PlayerRole.OtherOpponentB:
+            case (int)PlayerRole.OtherOpponentC:
+            case (int)PlayerRole.OtherOpponentD:
+            case (int)PlayerRole.Keeper:
                 m_ChanceResultLog.m_DefencePlayer.Add(member_id);
                 break;
             default:
@@ -588,7 +589,7 @@ public partial class FinishPattern
     /// loss, and fires skills, falling back to a second-group player when no skill fires. An
     /// interception always ends the chance with false.
     /// </summary>
-    private bool vsFieldPlayer(int finish_pattern_id, int attack_step, ShotType shot_type, SkillEmitStep attack_skill, SkillEmitStep defence_skill, bool is_contact_play)
+    private bool vsFieldPlayer(int finish_pattern_id, int attack_step, ShotType shot_type, SkillEmitStep attack_skill, SkillEmitStep defence_skill, bool is_contact_play = false)
     {
         Player attacker = null;
         Player defender = null;
@@ -616,9 +617,9 @@ public partial class FinishPattern
             case 23:
                 if (attack_step == 1)
                 {
-                    if (last_passer.mRolePositions[(int)PositionType.PosType.D] != -1)
+                    if (last_passer.mRolePositions[(int)Team.TeamRole.LeftCornerKick] != -1)
                     {
-                        int id = last_passer.GetRolePlayerMemberID((int)PositionType.PosType.D);
+                        int id = last_passer.GetRolePlayerMemberID((int)Team.TeamRole.LeftCornerKick);
                         setPlayerRole(PlayerRole.LastPasser, id);
                         m_IsUserSelectedKicker = true;
                         attacker = GetPlayerData(id);
@@ -628,9 +629,9 @@ public partial class FinishPattern
             case 24:
                 if (attack_step == 1)
                 {
-                    if (last_passer.mRolePositions[(int)PositionType.PosType.C] != -1)
+                    if (last_passer.mRolePositions[(int)Team.TeamRole.RightCornerKick] != -1)
                     {
-                        int id = last_passer.GetRolePlayerMemberID((int)PositionType.PosType.C);
+                        int id = last_passer.GetRolePlayerMemberID((int)Team.TeamRole.RightCornerKick);
                         setPlayerRole(PlayerRole.LastPasser, id);
                         m_IsUserSelectedKicker = true;
                         attacker = GetPlayerData(id);
@@ -640,9 +641,9 @@ public partial class FinishPattern
             case 25:
                 if (attack_step == 1)
                 {
-                    if (last_passer.mRolePositions[(int)PositionType.PosType.D] != -1)
+                    if (last_passer.mRolePositions[(int)Team.TeamRole.LeftCornerKick] != -1)
                     {
-                        int id = last_passer.GetRolePlayerMemberID((int)PositionType.PosType.D);
+                        int id = last_passer.GetRolePlayerMemberID((int)Team.TeamRole.LeftCornerKick);
                         setPlayerRole(PlayerRole.LastPasser, id);
                         m_IsUserSelectedKicker = true;
                         attacker = GetPlayerData(id);
@@ -652,9 +653,9 @@ public partial class FinishPattern
             case 26:
                 if (attack_step == 1)
                 {
-                    if (last_passer.mRolePositions[(int)PositionType.PosType.C] != -1)
+                    if (last_passer.mRolePositions[(int)Team.TeamRole.RightCornerKick] != -1)
                     {
-                        int id = last_passer.GetRolePlayerMemberID((int)PositionType.PosType.C);
+                        int id = last_passer.GetRolePlayerMemberID((int)Team.TeamRole.RightCornerKick);
                         setPlayerRole(PlayerRole.LastPasser, id);
                         m_IsUserSelectedKicker = true;
                         attacker = GetPlayerData(id);
@@ -664,9 +665,9 @@ public partial class FinishPattern
             case 104:
                 if (attack_step == 11)
                 {
-                    if (last_passer.mRolePositions[(int)PositionType.PosType.F] != -1)
+                    if (last_passer.mRolePositions[(int)Team.TeamRole.ShortFreeKick] != -1)
                     {
-                        int id = last_passer.GetRolePlayerMemberID((int)PositionType.PosType.F);
+                        int id = last_passer.GetRolePlayerMemberID((int)Team.TeamRole.ShortFreeKick);
                         setPlayerRole(PlayerRole.LastPasser, id);
                         m_IsUserSelectedKicker = true;
                         attacker = GetPlayerData(id);
@@ -676,9 +677,9 @@ public partial class FinishPattern
             case 105:
                 if (attack_step == 11)
                 {
-                    if (last_passer.mRolePositions[(int)PositionType.PosType.F] != -1)
+                    if (last_passer.mRolePositions[(int)Team.TeamRole.ShortFreeKick] != -1)
                     {
-                        int id = last_passer.GetRolePlayerMemberID((int)PositionType.PosType.F);
+                        int id = last_passer.GetRolePlayerMemberID((int)Team.TeamRole.ShortFreeKick);
                         setPlayerRole(PlayerRole.LastPasser, id);
                         m_IsUserSelectedKicker = true;
                         attacker = GetPlayerData(id);
@@ -898,7 +899,7 @@ public partial class FinishPattern
     /// </summary>
     public void AddEmitSkillLogUnbreakable()
     {
-        if(m_SkillEmitData[(int)SkillEmitStep.OffenseStep_11] != null)
+        if(m_SkillEmitData[(int)SkillEmitStep.EmitStep_Offense11] != null)
         {
             m_ChanceResultLog.m_UseSkill.Add(m_TheGoalKeeperID);
         }
@@ -953,8 +954,8 @@ public partial class FinishPattern
         }
 
         // ランダムをかける
-        attacker_param = (int)A.cv.eed(attacker_param, attacker_param * m_randomAdjuster);
-        defender_param = (int)A.cv.eed(defender_param, defender_param * m_randomAdjuster);
+        attacker_param = (int)RandomEx.Range(attacker_param, attacker_param * m_randomAdjuster);
+        defender_param = (int)RandomEx.Range(defender_param, defender_param * m_randomAdjuster);
 
         // The logged attack power removes the carried bonus, so the log shows only this step's own
         // strength. The logged defense power already includes the defense skill intensity.

@@ -2,6 +2,7 @@ using DataBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UtilityLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +31,7 @@ public partial class FinishPattern : MonoBehaviour
         // Values 20 to 39 give 1 when divided by 20, so emitters with those prop types never fire
         // on a shot. A value such as 15 passes this check and is only limited by the header rule
         // above.
-        if (emit_data.prop_type / 20 == 1 && shot_type == FinishPattern.ShotType.Shoot)
+        if (emit_data.prop_type / 20 == 1 && shot_type == FinishPattern.ShotType.Kick)
         {
             return false;
         }
@@ -335,7 +336,7 @@ public partial class FinishPattern : MonoBehaviour
     {
         // The draw happens before the no-skill check, so every call uses one random number even
         // when skills are disabled.
-        int random_num = RandomData.GetNext(0, 100); // 抽選
+        int random_num = RandomEx.Range(0, 100); // 抽選
         if (m_TheGame != null && m_TheGame.mIsNoneSkill)
         {
             return false;
@@ -951,7 +952,7 @@ public partial class FinishPattern : MonoBehaviour
         }
     }
 
-    public AppSelectResult GameResult { get { return m_TheGame.m_GameResult; } }
+    public A.cr GameResult { get { return m_TheGame.m_GameResult; } }
 
     /// <summary>
     /// 選手配置をフリーキック前に戻す

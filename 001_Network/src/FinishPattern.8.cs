@@ -527,63 +527,7 @@ public partial class FinishPattern :MonoBehaviour
 
     // ====================================================================
 
-    //  
-    //  せっかくおすわりしてたのに
-    //
 
-    private IEnumerator LtoL_OneTwoThree() {
-
-        bool bResult;
-
-        //プレイヤー
-        bResult = vsFieldPlayer(m_FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
-
-        //読んで判定
-        if(m_IsIntercepted) {
-            yield return StartCoroutine(Intercepted());
-            // Ends the move so no later duel overwrites the interception outcome.
-            yield break;
-        }
-
-        // The results of steps 2 and 3 are overwritten unused. A failed middle pass does not stop
-        // the chain.
-        bResult = vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4, true);
-
-        if(!bResult) {
-            // A failure at the last step is recorded as ShotFailed, not BadPass, because only the
-            // finishing duel is checked.
-            m_LevelOfSuccess = Result.ShotFailed;
-        }
-
-        //キーパー
-        else
-        {
-            bResult = vsKeeper(m_FinishPatternID, 5, ShotType.Kick, SkillEmitStep.EmitStep_Offense5, SkillEmitStep.EmitStep_Deffense5);
-            if(bResult) {
-                Goal(m_ShooterID);
-                m_LevelOfSuccess    = Result.Goaled;
-            }
-            else
-                m_LevelOfSuccess    = Result.ShotSaved;
-        }
-        yield return true;
-    }
-
-    //
-    //  せっかくおすわりしてたのに（反転）
-    //
-
-    private IEnumerator RtoR_OneTwoThree() {
-
-        //  スタートを逆にする
-        m_ReverseFlag = true;
-
-        // The wrapper waits for the mirrored move to finish before it completes.
-        yield return StartCoroutine(LtoL_OneTwoThree());
-        yield return true;
-    }
 
 
     // ====================================================================
@@ -628,120 +572,11 @@ public partial class FinishPattern :MonoBehaviour
 
     // ====================================================================
 
-    //
-    //  らいじんぐうすっぷ
-    //
 
-    private IEnumerator LtoC_TikiTaka() {
-
-        bool bResult;
-
-        //プレイヤー
-        bResult = vsFieldPlayer(m_FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
-
-        //読んで判定
-        if(m_IsIntercepted) {
-            yield return StartCoroutine(Intercepted());
-            yield break;
-        }
-
-        // Steps 2 to 5 are chained passes whose results are ignored. Only step 6, flagged true,
-        // decides whether the keeper duel happens.
-        bResult = vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 5, ShotType.Kick, SkillEmitStep.EmitStep_Offense5, SkillEmitStep.EmitStep_Deffense5, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 6, ShotType.Kick, SkillEmitStep.EmitStep_Offense6, SkillEmitStep.EmitStep_Deffense6, true);
-
-        if(!bResult) {
-            m_LevelOfSuccess = Result.ShotFailed;
-        }
-
-        //キーパー
-        else
-        {
-            // The keeper step number is one above the last field step (7 after 6). Keep this
-            // numbering if steps are added.
-            bResult = vsKeeper(m_FinishPatternID, 7, ShotType.Kick, SkillEmitStep.EmitStep_Offense7, SkillEmitStep.EmitStep_Deffense7);
-            if(bResult) {
-                Goal(m_ShooterID);
-                m_LevelOfSuccess    = Result.Goaled;
-            }
-            else
-                m_LevelOfSuccess    = Result.ShotSaved;
-
-
-        }
-        yield return true;
-
-    }
-
-    //
-    //  らいじんぐうすっぷ（反転）
-    //
-
-    private IEnumerator RtoC_TikiTaka() {
-
-        //  スタートを逆にする
-        m_ReverseFlag = true;
-
-        yield return StartCoroutine(LtoC_TikiTaka());
-        yield return true;
-    }
 
     // ====================================================================
 
-    //
-    //  クロスへ
-    //
 
-    private IEnumerator LtoC_GrounderCross() {
-
-        bool bResult;
-
-        //プレイヤー
-        bResult = vsFieldPlayer(m_FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
-
-        //読んで判定
-        if(m_IsIntercepted) {
-            yield return StartCoroutine(Intercepted());
-            yield break;
-        }
-
-        bResult = vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4, true);
-
-        if(!bResult) {
-            m_LevelOfSuccess = Result.ShotFailed;
-        }
-
-        //キーパー
-        else
-        {
-            bResult = vsKeeper(m_FinishPatternID, 5, ShotType.Kick, SkillEmitStep.EmitStep_Offense5, SkillEmitStep.EmitStep_Deffense5);
-            if(bResult) {
-                Goal(m_ShooterID);
-                m_LevelOfSuccess    = Result.Goaled;
-            }
-            else
-                m_LevelOfSuccess    = Result.ShotSaved;
-        }
-        yield return true;
-    }
-
-    //
-    //  クロスへ（反転）
-    //
-
-    private IEnumerator RtoC_GrounderCross() {
-
-        //  スタートを逆にする
-        m_ReverseFlag = true;
-
-        yield return StartCoroutine(LtoC_GrounderCross());
-        yield return true;
-    }
 
     // ====================================================================
 
@@ -784,109 +619,11 @@ public partial class FinishPattern :MonoBehaviour
     //
     
 
-    private IEnumerator LtoC_Decoy() {
-        bool bResult;
 
-        //プレイヤー
-        bResult = vsFieldPlayer(m_FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
-
-        //読んで判定
-        if(m_IsIntercepted) {
-            yield return StartCoroutine(Intercepted());
-            yield break;
-        }
-
-        bResult = vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4, true);
-
-        if(!bResult) {
-            m_LevelOfSuccess = Result.ShotFailed;
-        }
-
-        //キーパー
-        else
-        {
-            bResult = vsKeeper(m_FinishPatternID, 5, ShotType.Kick, SkillEmitStep.EmitStep_Offense5, SkillEmitStep.EmitStep_Deffense5);
-            if(bResult) {
-                Goal(m_ShooterID);
-                m_LevelOfSuccess    = Result.Goaled;
-            }
-            else
-                m_LevelOfSuccess    = Result.ShotSaved;
-        }
-        
-        yield return true;
-    }
-
-    //
-    //  おとり（反転）
-    //
-
-    private IEnumerator RtoC_Decoy() {
-
-        //  スタートを逆にする
-        m_ReverseFlag = true;
-
-        // Unlike the other mirrored wrappers, this one does not wait for the started move to
-        // finish.
-        StartCoroutine(LtoC_Decoy());
-        yield return true;
-    }
 
     // ====================================================================
 
-    //
-    //  つくりあう
-    //
 
-    private IEnumerator CtoL_TwoTopCounter() {
-
-        bool bResult;
-
-        //プレイヤー
-        bResult = vsFieldPlayer(m_FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
-
-        //読んで判定
-        if (m_IsIntercepted) {
-            yield return StartCoroutine(Intercepted());
-            yield break;
-        }
-
-        bResult = vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, true);
-
-        if(!bResult) {
-            m_LevelOfSuccess = Result.ShotFailed;
-        }
-
-        //キーパー
-        else
-        {
-            bResult = vsKeeper(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4);
-            if(bResult) {
-                Goal(m_ShooterID);
-                m_LevelOfSuccess    = Result.Goaled;
-            }
-            else
-                m_LevelOfSuccess    = Result.ShotSaved;
-        }
-
-        yield return true;
-    }
-
-    //
-    //  つくりあう（反転）
-    //
-
-    private IEnumerator CtoR_TwoTopCounter() {
-
-        //  スタートを逆にする
-        m_ReverseFlag = true;
-
-        yield return StartCoroutine(CtoL_TwoTopCounter());
-        yield return true;
-    }
 
     // ====================================================================
 
@@ -945,57 +682,7 @@ public partial class FinishPattern :MonoBehaviour
     // ====================================================================
 
 
-    //
-    //  ダブルヘッド
-    //
 
-    private IEnumerator LtoC_Volley() {
-
-        bool bResult;
-
-        //プレイヤー
-        bResult = vsFieldPlayer(m_FinishPatternID, 1, ShotType.Kick, SkillEmitStep.EmitStep_Offense1, SkillEmitStep.EmitStep_Deffense1, false);
-
-        //  読んで判定
-        if(m_IsIntercepted) {
-            yield return StartCoroutine(Intercepted());
-            yield break;
-        }
-
-        bResult = vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-        bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, true);
-
-        //  ヘッド失敗
-        if(!bResult) {
-            m_LevelOfSuccess = Result.ShotFailed;
-        }
-
-        //キーパー
-        else {
-            bResult = vsKeeper(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4);
-            if(bResult) {
-                Goal(m_ShooterID);
-                m_LevelOfSuccess    = Result.Goaled;
-            }
-            else
-                m_LevelOfSuccess    = Result.ShotSaved;
-        }
-        yield return true;
-
-    }
-
-    //
-    //  ダブルヘッド（反転）
-    //
-
-    private IEnumerator RtoC_Volley() {
-
-        //  スタートを逆にする
-        m_ReverseFlag = true;
-
-        yield return StartCoroutine(LtoC_Volley());
-        yield return true;
-    }
     // ====================================================================
 
     //

@@ -220,7 +220,7 @@ public partial class FinishPattern : MonoBehaviour
     /// <summary>
     /// インターセプト後、攻守を入れ替えて次のフィニッシュパターンを再生する
     /// </summary>
-    private IEnumerator InterceptCounter()
+    private IEnumerator Intercepted()
     {
         // All six attack roles are zeroed before teams swap so no member from the intercepted
         // attack keeps a role in the counter.
@@ -300,7 +300,7 @@ public partial class FinishPattern : MonoBehaviour
     /// <summary>
     /// フィニッシュパターンIDに応じた攻撃を再生する
     /// </summary>
-    private IEnumerator CalculateCutSceneResult()
+    public IEnumerator CalculateCutSceneResult()
     {
         // Recorded before dispatch so tactics skills refer to the pattern actually being played.
         m_refTacticsSkillFinishPatternID = m_FinishPatternID;
@@ -311,7 +311,7 @@ public partial class FinishPattern : MonoBehaviour
             case 2: yield return StartCoroutine(CtoC_Dribble()); break;
             case 3: yield return StartCoroutine(CtoC_Middle()); break;
             case 4: yield return StartCoroutine(CtoC_PostPlay()); break;
-            case 5: yield return StartCoroutine(LtoC_Cross()); break;
+            case 5: yield return StartCoroutine(CtoR_Centering()); break;
             case 6: yield return StartCoroutine(RtoC_Cross()); break;
             case 7: yield return StartCoroutine(LtoC_Cross_backpass()); break;
             case 8: yield return StartCoroutine(RtoC_Cross_backpass()); break;
@@ -319,7 +319,7 @@ public partial class FinishPattern : MonoBehaviour
             case 10: yield return StartCoroutine(RtoC_EarlyCross()); break;
             case 11: yield return StartCoroutine(LtoL_ShortPass()); break;
             case 12: yield return StartCoroutine(RtoR_ShortPass()); break;
-            case 13: yield return StartCoroutine(CtoL_OneTwo()); break;
+            case 13: yield return StartCoroutine(CtoR_Direct()); break;
             case 14: yield return StartCoroutine(CtoR_OneTwo()); break;
             case 15: yield return StartCoroutine(CtoL_PostPlay()); break;
             case 16: yield return StartCoroutine(CtoR_PostPlay()); break;
@@ -452,6 +452,16 @@ public static class FinishPatternUtil
             logicSkillId = skill_logic_id;
             skillValue = skill_value;
         }
+    }
+
+    /// <summary>
+    /// 反則とセットプレーのフィニッシュパターンID (反則は 200+n、それに続くフリーキックは 100+n)
+    /// </summary>
+    public static class FinishPatternType
+    {
+        public const int Foul = 200 + 1;                // サイドでの反則
+        public const int FoulNearPenaltyArea = 200 + 2; // ペナルティエリア付近での反則
+        public const int IndirectFKShot = 104;          // 間接フリーキック
     }
 
     /*##########################################################################

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using UtilityLibrary;
 
 public partial class FinishPattern : MonoBehaviour
 {
@@ -164,7 +165,7 @@ public partial class FinishPattern : MonoBehaviour
 	private UnityEngine.GameObject[]    m_FKMobPlayerMemberArray   = null;
 	private UnityEngine.GameObject[]    m_GoalMobPlayerMemberArray = null;
 
-	private FinishPatternUtil.SKillSet      m_skillSet = new FinishPatternUtil.SKillSet();
+	private FinishPatternUtil.SKillSet      m_skillSet = new FinishPatternUtil.SKillSet(null);
 
 	public SceneChanger.SceneName m_GoalPerformanceSceneName = SceneChanger.SceneName.INVALID;
 	
@@ -225,25 +226,25 @@ public partial class FinishPattern : MonoBehaviour
 			// A kicker set in the tactics takes priority here. getRolePlayer only fills the
 			// attacker while it is still null.
 			case ShotType.PK: //ピーケー
-				if ( athlats_team_owner.mRolePositions[(int)Team.TACTICS_ROLE.TR_PK_KICKER] != -1)
+				if ( athlats_team_owner.mRolePositions[(int)Team.TeamRole.PK] != -1)
 				{
-					opponent_player = athlats_team_owner.GetRolePlayerData((int)Team.TACTICS_ROLE.TR_PK_KICKER);
+					opponent_player = athlats_team_owner.GetRolePlayerData((int)Team.TeamRole.PK);
 					m_IsUserSelectedKicker = true;
 				}
 				break;
 				
 			case ShotType.FreeKick: // フリーキック
-				if ( athlats_team_owner.mRolePositions[(int)Team.TACTICS_ROLE.TR_FK_KICKER] != -1)
+				if ( athlats_team_owner.mRolePositions[(int)Team.TeamRole.LongFreeKick] != -1)
 				{
-					opponent_player = athlats_team_owner.GetRolePlayerData((int)Team.TACTICS_ROLE.TR_FK_KICKER);
+					opponent_player = athlats_team_owner.GetRolePlayerData((int)Team.TeamRole.LongFreeKick);
 					m_IsUserSelectedKicker = true;
 				}
 				break;
 				
 			case ShotType.ShortRangeFK: // エリア付近FK
-				if ( athlats_team_owner.mRolePositions[(int)Team.TACTICS_ROLE.TR_FK_SA_KICKER] != -1)
+				if ( athlats_team_owner.mRolePositions[(int)Team.TeamRole.ShortFreeKick] != -1)
 				{
-					opponent_player = athlats_team_owner.GetRolePlayerData((int)Team.TACTICS_ROLE.TR_FK_SA_KICKER);
+					opponent_player = athlats_team_owner.GetRolePlayerData((int)Team.TeamRole.ShortFreeKick);
 					m_IsUserSelectedKicker = true;
 				}
 				break;
@@ -351,8 +352,8 @@ public partial class FinishPattern : MonoBehaviour
 		// Both totals are rolled between the base value and the base times m_randomAdjuster, so an
 		// adjuster of 1.2 turns an attack of 100 into a value in the range 100 to 120. This
 		// happens before the skill intensities are added, so skills are never scaled by the roll.
-		offence_total    = (int)MatchRandom.Range((float)offence_total, offence_total * m_randomAdjuster);
-		deffence_total   = (int)MatchRandom.Range((float)deffence_total, deffence_total * m_randomAdjuster);
+		offence_total    = (int)RandomEx.Range((float)offence_total, offence_total * m_randomAdjuster);
+		deffence_total   = (int)RandomEx.Range((float)deffence_total, deffence_total * m_randomAdjuster);
 		
 		// ログ
 		m_SuccessRateLog[attack_step].m_AttackPower          = offence_total - m_LastPassBonus;
@@ -525,7 +526,7 @@ public partial class FinishPattern : MonoBehaviour
 			degrees_of_fouled = fouled_rand_max;
 		}
 		
-		int rand_value = MatchRandom.Range(0, 100);
+		int rand_value = RandomEx.Range(0, 100);
 
 		// ファウル
 		if (rand_value < degrees_of_fouled)
@@ -594,14 +595,14 @@ public partial class FinishPattern : MonoBehaviour
 				continue;
 		
 			int id = 0;
-			if (ps.scene_type == (int)FinishPatternPlayerSelection.SceneType.FIELD_PLAYER && ps.player_type == (int)FinishPatternPlayerSelection.RealPlayerType.DEFFENSE_PLRAYER)
+			if (ps.scene_type == (int)FinishPatternPlayerSelection.SceneType.IncludeGK && ps.player_type == (int)FinishPatternPlayerSelection.PlayerType.FieldPlayer)
 			{
 				FinishPatternPlayerSelection gk_ps = null;
 				
 				// If several GK selections are present, the last one found is used.
 				for(int i = 0; i < player_selections.Length; i++)
 				{
-					if (player_selections[i] != null && player_selections[i].scene_type == (int)FinishPatternPlayerSelection.SceneType.FIELD_PLAYER && player_selections[i].player_type == (int)FinishPatternPlayerSelection.RealPlayerType.GK)
+					if (player_selections[i] != null && player_selections[i].scene_type == (int)FinishPatternPlayerSelection.SceneType.IncludeGK && player_selections[i].player_type == (int)FinishPatternPlayerSelection.PlayerType.GoalKeeper)
 					{
 						gk_ps = player_selections[i];
 					}
@@ -654,10 +655,10 @@ public partial class FinishPattern : MonoBehaviour
 			// counted.
 			if (true == m_isKeeperUnbreakable)
 			{
-				m_SkillEmitData[(int)SkillEmitStep.Step7] = null;
-				m_SkillEmitPosData[(int)SkillEmitStep.Step7] = null;
-				m_SkillEmitMemberIDArray[(int)SkillEmitStep.Step7] = 0;
-				m_SkillEmitSkillIDArray[(int)SkillEmitStep.Step7] = 0;
+				m_SkillEmitData[(int)SkillEmitStep.Unbreakable] = null;
+				m_SkillEmitPosData[(int)SkillEmitStep.Unbreakable] = null;
+				m_SkillEmitMemberIDArray[(int)SkillEmitStep.Unbreakable] = 0;
+				m_SkillEmitSkillIDArray[(int)SkillEmitStep.Unbreakable] = 0;
 			}
 			
 			Player shooter = GetPlayerData(final_shooter_member_id);
@@ -814,7 +815,7 @@ public partial class FinishPattern : MonoBehaviour
 
 		KeeperShotDamageLevelsData keeper_damage_data = KeeperShotDamageLevelsDataManager.GetDataFromRange(result_param);
 
-		the_keeper.mEnergy -= MatchRandom.Range(keeper_damage_data.damage_min, keeper_damage_data.damage_max);
+		the_keeper.mEnergy -= RandomEx.Range(keeper_damage_data.damage_min, keeper_damage_data.damage_max);
 		
 		if (the_keeper.mEnergy < 1.0f)
 		{

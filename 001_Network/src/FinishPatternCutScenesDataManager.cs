@@ -8,7 +8,7 @@ public class FinishPatternCutScenesDataManager : DataBase.ManagerBase<FinishPatt
     /// <summary>
     /// コンストラクタ
     /// </summary>
-    public FinishPatternCutScenesDataManager() : base(fileName: "finish_pattern_cutscenes", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FinishPatternCutScenesDataManager() : base("finish_pattern_cutscenes", 1, false, false, false)
     {
     }
 

@@ -9,7 +9,7 @@ public class FinishPatternPlayerSelectionManager : DataBase.ManagerBase<FinishPa
     /// <summary>
     /// コンストラクタ
     /// </summary>
-    public FinishPatternPlayerSelectionManager() : base(fileName: "finish_pattern_player_selections", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FinishPatternPlayerSelectionManager() : base("finish_pattern_player_selections", 1, false, false, false)
     {
     }
 

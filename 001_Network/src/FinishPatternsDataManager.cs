@@ -10,7 +10,7 @@ public class FinishPatternsDataManager : DataBase.ManagerBase<FinishPatternsData
     /// <summary>
     /// コンストラクタ
     /// </summary>
-    public FinishPatternsDataManager() : base(fileName: "finish_patterns", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FinishPatternsDataManager() : base("finish_patterns", 1, false, false, false)
     {
     }
 

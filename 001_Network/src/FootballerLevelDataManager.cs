@@ -14,7 +14,7 @@ public class FootballerLevelDataManager : DataBase.ManagerBase<FootballerLevelDa
     /// <summary>
     /// コンストラクタ
     /// </summary>
-    public FootballerLevelDataManager() : base(fileName: "footballer_levels", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FootballerLevelDataManager() : base("footballer_levels", 1, false, false, false)
     {
     }
 

@@ -8,7 +8,7 @@ public class FormationDataManager : DataBase.ManagerBase<FormationDataManager, F
     /// <summary>
     /// コンストラクタ
     /// </summary>
-    public FormationDataManager() : base(fileName: "formations", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FormationDataManager() : base("formations", 1, false, false, false)
     {
     }
 }

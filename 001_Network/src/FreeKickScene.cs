@@ -31,8 +31,8 @@ public class FreeKickScene : SceneBaseInMenuCommon
 	Vector3 m_camera_velocity = Vector3.zero;		  // カメラが動く速さ
 	int m_level = 0;								              // 難易度レベル
 	int m_preferred_foot = 0;						        // キッカーの利き足
-	Def.GRADE m_grade = Def.GRADE.NONE;					    // パフォーマンスの評価
-	Def.GRADE m_grade_old = Def.GRADE.NONE;				  // パフォーマンスの評価（一世代前）
+	TrainingCommon.TrainingDefine.Grade m_grade = TrainingCommon.TrainingDefine.Grade.None;					    // パフォーマンスの評価
+	TrainingCommon.TrainingDefine.Grade m_grade_old = TrainingCommon.TrainingDefine.Grade.None;				  // パフォーマンスの評価（一世代前）
 	Flick m_flick = null;							          // フリックへの参照
 	FreeKick.FlickLocus m_flick_locus = null;		  // フリックの軌跡への参照
 	readonly string FLICK_LOCUS_PREFAB = "Scene/Minigame/FreeKick/Prefab/FlickLocus";
@@ -262,7 +262,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 						if(temp != null)
 						{
 							temp.SetupMyTeam(1);
-							if(temp.commonData.position_id == PositionType.GK)
+							if(temp.commonData.IsGoalKeeper)
 							{
 								keepeFootballers.Add(ADVERTISE_DATA.pc_footballers[i]);
 
@@ -601,8 +601,8 @@ public class FreeKickScene : SceneBaseInMenuCommon
 		/* 状態 */
 		m_proc_time = 0.0f;
 		m_state = STATE.IDLE;
-		m_grade = Def.GRADE.NONE;
-		m_grade_old = Def.GRADE.NONE;
+		m_grade = TrainingCommon.TrainingDefine.Grade.None;
+		m_grade_old = TrainingCommon.TrainingDefine.Grade.None;
 
 		/* 変数 */
 		m_variation = VARIATION.CENTER;
@@ -725,7 +725,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 							{
 								if(data.commonData != null)
 								{
-									if(data.commonData.position_id == PositionType.GK)
+									if(data.commonData.IsGoalKeeper)
 									{
 										gkFootballers.Add(data.footballer_id);
 									}
@@ -789,7 +789,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 		if(m_minigame_manager != null)
 		{
 			m_minigame_manager.SetResetCallback(new MiniGameManager.OnResetCallback(reset));
-			m_minigame_manager.SetMenuType(Def.MINI_GAME_HEIGHT.FULL, true);
+			m_minigame_manager.SetMenuType(MiniGameDefine.GameType.TYPE_FLICK, true);
 		}
 
 		// リセット
@@ -840,8 +840,8 @@ public class FreeKickScene : SceneBaseInMenuCommon
 		m_minigame_manager.ResetFlick();
 
 		// パフォーマンスの評価
-		m_grade = Def.GRADE.NONE;
-		m_grade_old = Def.GRADE.NONE;
+		m_grade = TrainingCommon.TrainingDefine.Grade.None;
+		m_grade_old = TrainingCommon.TrainingDefine.Grade.None;
 
 		// レベル
 		m_level = 0;
@@ -1020,8 +1020,8 @@ public class FreeKickScene : SceneBaseInMenuCommon
 			m_minigame_manager.FlickHandIn();
 
 			// パフォーマンスの評価を初期化
-			m_grade = Def.GRADE.NONE;
-			m_grade_old = Def.GRADE.NONE;
+			m_grade = TrainingCommon.TrainingDefine.Grade.None;
+			m_grade_old = TrainingCommon.TrainingDefine.Grade.None;
 
 			// ボール動かす
 			m_curve = true;
@@ -1070,7 +1070,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 
 
 		// 軌道が外れた場合、もしくはゴールした場合
-		if(m_grade == Def.GRADE.MISS || m_goal)
+		if(m_grade == TrainingCommon.TrainingDefine.Grade.Miss || m_goal)
 		{
 			goto_result();
 			// UI非表示
@@ -1151,8 +1151,8 @@ public class FreeKickScene : SceneBaseInMenuCommon
 				set_level(true);
 
 				// パフォーマンスの評価を初期化
-				m_grade = Def.GRADE.NONE;
-				m_grade_old = Def.GRADE.NONE;
+				m_grade = TrainingCommon.TrainingDefine.Grade.None;
+				m_grade_old = TrainingCommon.TrainingDefine.Grade.None;
 
 				// エフェクト削除
 				m_minigame_manager.ResetGradeEffect();
@@ -1199,8 +1199,8 @@ public class FreeKickScene : SceneBaseInMenuCommon
 			m_minigame_manager.FlickBarIn();
 
 			// パフォーマンスの評価を初期化
-			m_grade = Def.GRADE.NONE;
-			m_grade_old = Def.GRADE.NONE;
+			m_grade = TrainingCommon.TrainingDefine.Grade.None;
+			m_grade_old = TrainingCommon.TrainingDefine.Grade.None;
 
 			Sound.Play(SE_WHISTLE_START);
 		}
@@ -1258,7 +1258,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
                     else
                     {
                         // var variationは0～4までしか指定できない
-                        AppDebug.Assert(false, "var variationは0～4までしか指定できない");
+                        Debug.Assert(false, "var variationは0～4までしか指定できない");
                     }
                     break;
                 }
@@ -1374,7 +1374,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 						else
 						{
 							// var size は 0～2までしか指定できない
-							AppDebug.Assert(false, "var size は 0～2までしか指定できない");
+							Debug.Assert(false, "var size は 0～2までしか指定できない");
 						}
 					}
 					if(i < e_TargetMove.Length)
@@ -1407,7 +1407,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 					else
 					{
 						// var speed は 0～2までしか指定できない
-						AppDebug.Assert(false, "var speed は 0～2までしか指定できない");
+						Debug.Assert(false, "var speed は 0～2までしか指定できない");
 					}
 					break;
 				}
@@ -1434,7 +1434,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 					}
 					else
 					{
-						AppDebug.Assert(false, "var area は 0～2までしか指定できない");
+						Debug.Assert(false, "var area は 0～2までしか指定できない");
 						// var area は 0～2までしか指定できない
 					}
 					break;
@@ -1614,7 +1614,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 	/* 以下に判定用メソッド */
 	public void Miss()
 	{
-        m_grade = Def.GRADE.MISS;
+        m_grade = TrainingCommon.TrainingDefine.Grade.Miss;
         if(e_Target != null)
         {
             e_Target.Stop();
@@ -1624,17 +1624,17 @@ public class FreeKickScene : SceneBaseInMenuCommon
 	public void Goal()
 	{
 		// 未判定、またはMissでゴールしていないならゴール扱いにする
-		if(m_grade < Def.GRADE.MISS || (m_grade == Def.GRADE.MISS && !m_goal))
+		if(m_grade < TrainingCommon.TrainingDefine.Grade.Miss || (m_grade == TrainingCommon.TrainingDefine.Grade.Miss && !m_goal))
 		{
 			m_goal = true;
-            m_grade = Def.GRADE.MISS;
+            m_grade = TrainingCommon.TrainingDefine.Grade.Miss;
             if(e_Target != null)
             {
                 e_Target.Stop();
             }
         }
 		// Hit済みでゴールしていないならゴールのみ記録
-		else if(m_grade > Def.GRADE.MISS && !m_goal)
+		else if(m_grade > TrainingCommon.TrainingDefine.Grade.Miss && !m_goal)
 		{
 			m_goal = true;
             if(e_Target != null)
@@ -1648,9 +1648,9 @@ public class FreeKickScene : SceneBaseInMenuCommon
 	public void Good()
 	{
 		// Grades only move upward, so a later, weaker hit never lowers the result of a shot.
-		if(m_grade < Def.GRADE.GOOD)
+		if(m_grade < TrainingCommon.TrainingDefine.Grade.Good)
 		{
-			m_grade = Def.GRADE.GOOD;
+			m_grade = TrainingCommon.TrainingDefine.Grade.Good;
             if(e_Target != null)
             {
                 e_Target.Stop();
@@ -1660,9 +1660,9 @@ public class FreeKickScene : SceneBaseInMenuCommon
 
 	public void Great()
 	{
-		if(m_grade < Def.GRADE.GREAT)
+		if(m_grade < TrainingCommon.TrainingDefine.Grade.Great)
 		{
-			m_grade = Def.GRADE.GREAT;
+			m_grade = TrainingCommon.TrainingDefine.Grade.Great;
             if(e_Target != null)
             {
                 e_Target.Stop();
@@ -1672,9 +1672,9 @@ public class FreeKickScene : SceneBaseInMenuCommon
 
 	public void Exellent()
 	{
-		if(m_grade < Def.GRADE.EXCELLENT)
+		if(m_grade < TrainingCommon.TrainingDefine.Grade.Excellent)
 		{
-			m_grade = Def.GRADE.EXCELLENT;
+			m_grade = TrainingCommon.TrainingDefine.Grade.Excellent;
             if(e_Target != null)
             {
                 e_Target.Stop();
@@ -1704,7 +1704,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 		// ノーマークは "ゴールかしてない" --> "Miss" として扱う
 		if(m_goal == false)
 		{
-			m_grade = Def.GRADE.MISS;
+			m_grade = TrainingCommon.TrainingDefine.Grade.Miss;
 
 			// シュートマーク
 			if(e_HitMark != null)
@@ -1718,7 +1718,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 		// hit grade g uses g + 1. With the default table { 0, 1, 5, 10, 20 }, a miss scores 0, a
 		// goal without a hit scores 1, and the hits score 5, 10 and 20. The master POINT row
 		// therefore needs at least as many entries as the highest grade + 2.
-		int index = (m_grade == Def.GRADE.MISS) ? (m_goal ? 1 : 0) : ((int)m_grade + 1);
+		int index = (m_grade == TrainingCommon.TrainingDefine.Grade.Miss) ? (m_goal ? 1 : 0) : ((int)m_grade + 1);
 
 		int pts = FREE_KICK_POINT_TBL[index];
 
@@ -1730,7 +1730,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 			// 判定コンボ
 			switch(m_grade)
 			{
-				case Def.GRADE.MISS:
+				case TrainingCommon.TrainingDefine.Grade.Miss:
 					{
 						// 失敗でゴール
 						if(m_goal)
@@ -1760,7 +1760,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 					}
 					break;
 
-				case Def.GRADE.GOOD:
+				case TrainingCommon.TrainingDefine.Grade.Good:
 					{
 						// ひたすらシュートを続けるのを防ぐためにレベルアップ
 						m_level++;
@@ -1782,7 +1782,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
                     }
 					break;
 
-				case Def.GRADE.GREAT:
+				case TrainingCommon.TrainingDefine.Grade.Great:
 					{
 						// ひたすらシュートを続けるのを防ぐためにレベルアップ
 						m_level++;
@@ -1804,7 +1804,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
                     }
 					break;
 
-				case Def.GRADE.EXCELLENT:
+				case TrainingCommon.TrainingDefine.Grade.Excellent:
 					{
 						// ひたすらシュートを続けるのを防ぐためにレベルアップ
 						m_level++;

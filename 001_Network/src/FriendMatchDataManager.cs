@@ -8,7 +8,7 @@ public class FriendMatchDataManager : DataBase.ManagerBase<FriendMatchDataManage
     /// <summary>
     /// コンストラクタ
     /// </summary>
-    public FriendMatchDataManager() : base(fileName: "friendly_matches", version: 1, recalculateId: false, useName: false, sortByPriority: false)
+    public FriendMatchDataManager() : base("friendly_matches", 1, false, false, false)
     {
     }
 }

@@ -1,4 +1,3 @@
-using A.cr;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 

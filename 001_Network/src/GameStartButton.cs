@@ -310,7 +310,7 @@ public class GameStartButton : MonoBehaviour
         // branch inside the callback cannot run from here.
         if (edit.m_IsEditing && friend_footballer_num == 0)
         {
-            string confirmMessage = MessageAttachDataManager.MessageAttach(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_BEFORE_MATCH"), edit.m_CurrentTeamData.deck_name);
+            string confirmMessage = TextFormatter.Format(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_BEFORE_MATCH"), edit.m_CurrentTeamData.deck_name);
             DialogManager.mInstance.CallAppliDialogBase(
                 confirmMessage,
                 BaseDialog.ButtonType.YesNoClose, (dialog, result) => {
@@ -421,7 +421,7 @@ public class GameStartButton : MonoBehaviour
 	}
 
     //試合開始時点でのサーバー側の応答チェック.
-	bool StartGameAfter(bool _result, A.MessageBase _message = null)
+	bool StartGameAfter(bool _result, Network.ResponseMessage _message = null)
     {
 		if(_result == true ) {
 			if(eEditMenu != null) {
@@ -618,7 +618,7 @@ public class GameStartButton : MonoBehaviour
 		if(data == null) { return; }
 
 		string message = TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1");
-		message = MessageAttachDataManager.MessageAttach(message, data.name);
+		message = TextFormatter.Format(message, data.name);
 		DialogManager.mInstance.CallAppliDialogBase( 
 		    message,
 		    BaseDialog.ButtonType.YesNo,
@@ -636,7 +636,7 @@ public class GameStartButton : MonoBehaviour
 	/// On success it reloads the edited team and starts the match after OK; on failure it resets
 	/// the edit and lets the button handle the error.
 	/// </summary>
-	private bool callbackMessage(A.MessageBase message)
+	private bool callbackMessage(Network.MessageBase message)
 	{
 		EditTeamData edit = TeamManager.mInstance.mEditTeam;
 

@@ -4,7 +4,7 @@ using DataBase;
 using System.Collections.Generic;
 
 using TutorialData;
-using TutorialData.Define;
+using static TutorialData.Define;
 
 
 public partial class GameStateManager : MonoBehaviour
@@ -144,7 +144,7 @@ public partial class GameStateManager : MonoBehaviour
 	/// <summary>
 	/// 現在開催中のカップの情報
 	/// </summary>
-	public  static CurrentCupInfo mCurrentCupData					= new CurrentCupInfo();
+	public  static CupData mCurrentCupData					= new CupData();
 
 	public static int mTierRate = 120;
 	public static int mOthersButtonIndex = 0;
@@ -1705,6 +1705,29 @@ public partial class GameStateManager : MonoBehaviour
 		}
 		TimeSpan remaining = new TimeSpan();
 		return IsWithinTheTime( time_zone_type, start_at, end_at, out remaining );
+	}
+
+	/// <summary>
+	/// 終了時刻までの残り時間を求め、現在時刻が開始時刻から終了時刻の前までならtrueを返す
+	/// 各時刻はtime_zone_typeの時間としてUTCに直して比べる
+	/// </summary>
+	/// <param name="start_at">開始時刻。nullで開始側の判定を無視</param>
+	/// <param name="end_at">終了時刻。nullで終了側の判定を無視</param>
+	/// <param name="remaining">終了時刻までの残り時間（終了時刻が無ければ0）</param>
+	public static bool IsWithinTheTime(int time_zone_type, string start_at, string end_at, out TimeSpan remaining)
+	{
+		remaining = new TimeSpan();
+		DateTime now = GetCurrentTime();
+		if (!string.IsNullOrEmpty(start_at) && now < ConvertTimeToUTCZero(time_zone_type, DateTime.Parse(start_at)))
+		{
+			return false;
+		}
+		if (string.IsNullOrEmpty(end_at))
+		{
+			return true;
+		}
+		remaining = ConvertTimeToUTCZero(time_zone_type, DateTime.Parse(end_at)) - now;
+		return remaining > TimeSpan.Zero;
 	}
 
 	public static bool IsBeforeTimeUtc( string end_at)

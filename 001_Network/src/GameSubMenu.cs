@@ -14,12 +14,12 @@ public class GameSubMenu : FooterSubMenu {
 	/// The flag, button, filter and tap-here arrays are indexed by the same menu constants as
 	/// m_badges.
 	/// </summary>
-	bool[] m_badgeDisplayFlags = new bool[(int)SubMenuConst.GameSubMenu.MAX];
+	bool[] m_badgeDisplayFlags = new bool[(int)MenuCommon.SUBMENU_GAME_PANELS.NUM];
 	
-	public Button[] e_ButtonCache = new Button[(int)SubMenuConst.GameSubMenu.MAX];
-	public ButtonFilter[] e_ButtonFilters = new ButtonFilter[(int)SubMenuConst.GameSubMenu.MAX];
+	public Button[] e_ButtonCache = new Button[(int)MenuCommon.SUBMENU_GAME_PANELS.NUM];
+	public ButtonFilter[] e_ButtonFilters = new ButtonFilter[(int)MenuCommon.SUBMENU_GAME_PANELS.NUM];
 	
-	public GameObject[] e_TutorialTapHeres = new GameObject[(int)SubMenuConst.GameSubMenu.MAX];
+	public GameObject[] e_TutorialTapHeres = new GameObject[(int)MenuCommon.SUBMENU_GAME_PANELS.NUM];
 	
 	static int OPEN;
 
@@ -37,7 +37,7 @@ public class GameSubMenu : FooterSubMenu {
 	protected override void initBadge() {
 		base.initBadge();
 		
-		m_badges[(int)SubMenuConst.GameSubMenu.CAREER].SetText(TextDataManager.Change(e_CareerBadgeKey));
+		m_badges[(int)MenuCommon.SUBMENU_GAME_PANELS.CAREER].SetText(TextDataManager.Change(e_CareerBadgeKey));
 		// UNION_INDEX must stay below the number of buttons, or this and the lock code go out of
 		// range.
 		m_badges[UNION_INDEX].SetText(TextDataManager.Change(e_UnionBadgeOpenKey));
@@ -81,7 +81,7 @@ public class GameSubMenu : FooterSubMenu {
 		}
 
 		//キャリア表示
-		m_badgeDisplayFlags[(int)SubMenuConst.GameSubMenu.CAREER] = start_flag;
+		m_badgeDisplayFlags[(int)MenuCommon.SUBMENU_GAME_PANELS.CAREER] = start_flag;
 	}
 	
 	/// <summary>
@@ -115,7 +115,7 @@ public class GameSubMenu : FooterSubMenu {
 			badgeKey = e_CupBadgeOpenKey;
 		}
 		
-		var index = (int)SubMenuConst.GameSubMenu.CUP;
+		var index = (int)MenuCommon.SUBMENU_GAME_PANELS.CUP;
 		// With no active cup state the cup badge stays hidden and keeps its earlier text.
 		if (string.IsNullOrEmpty(badgeKey)) {
 			m_badgeDisplayFlags[index] = false;
@@ -226,13 +226,13 @@ public class GameSubMenu : FooterSubMenu {
 		}
 
 		//カップ
-		e_LockObject[(int)SubMenuConst.GameSubMenu.CUP].SetActive(BelleVoUtility.IsLockedCup());
+		e_LockObject[(int)MenuCommon.SUBMENU_GAME_PANELS.CUP].SetActive(BelleVoUtility.IsLockedCup());
 
 		//ユニオン
 		e_LockObject[UNION_INDEX].SetActive(BelleVoUtility.IsLockedUnion());
 		
 		//アリーナ
-		e_LockObject[(int)SubMenuConst.GameSubMenu.ARENA].SetActive(BelleVoUtility.IsLockedArena());
+		e_LockObject[(int)MenuCommon.SUBMENU_GAME_PANELS.ARENA].SetActive(BelleVoUtility.IsLockedArena());
 		
 		var is_tutorial_tap = false;
 		
@@ -249,7 +249,7 @@ public class GameSubMenu : FooterSubMenu {
 		// During the gacha tutorial only buttons with an active tap-here stay enabled; all others,
 		// and those with none, are turned off.
 		if (is_tutorial_tap) {
-			for (var i = 0; i < (int)SubMenuConst.GameSubMenu.MAX; ++i) {
+			for (var i = 0; i < (int)MenuCommon.SUBMENU_GAME_PANELS.NUM; ++i) {
 				if (e_TutorialTapHeres[i] == null) {
 					e_ButtonCache[i].enabled = false;
 				}else{
@@ -261,7 +261,7 @@ public class GameSubMenu : FooterSubMenu {
 	
 	private void updateButtonFilters()
 	{
-		for(var i = 0; i < (int)SubMenuConst.GameSubMenu.MAX; ++i) {
+		for(var i = 0; i < (int)MenuCommon.SUBMENU_GAME_PANELS.NUM; ++i) {
 			// Each filter follows its button's enabled state, so this must run after
 			// updateLockInfo.
 			e_ButtonFilters[i].enabled = e_ButtonCache[i].enabled;

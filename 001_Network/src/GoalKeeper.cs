@@ -288,12 +288,12 @@ public class GoalKeeper : Player
 			base.SetNPCParameter(data, correction);
 			// NPC values are the unlevelled base plus a correction per ability, indexed by
 			// PARAM_GK.
-			mJump = data.UnlevelAbilityJump + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.PARAM_GK.JUMP];
-			mToughness = data.UnlevelAbilityToughness + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.PARAM_GK.TOUGHNESS];
-			mSaving = data.UnlevelAbilitySaving + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.PARAM_GK.SAVING];
-			mPositioning = data.UnlevelAbilityPositioning + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.PARAM_GK.POSITIONING];
-			mReaction = data.UnlevelAbilityReaction + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.PARAM_GK.REACTION];
-			mCoarching = data.UnlevelAbilityCoaching + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.PARAM_GK.COARCHING];
+			mJump = data.UnlevelAbilityJump + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.ParamTypeGK.JUMP];
+			mToughness = data.UnlevelAbilityToughness + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.ParamTypeGK.TOUGHNESS];
+			mSaving = data.UnlevelAbilitySaving + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.ParamTypeGK.SAVING];
+			mPositioning = data.UnlevelAbilityPositioning + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.ParamTypeGK.POSITIONING];
+			mReaction = data.UnlevelAbilityReaction + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.ParamTypeGK.REACTION];
+			mCoarching = data.UnlevelAbilityCoaching + correction.GoalkeeperParam.Param[(int)NpcParamCorrection.ParamTypeGK.COACHING];
 
 			mMental = data.talent_mental_toughness;
 			mCaptaincy = data.talent_captaincy;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using A.cw;
+using eScoreGrade = TrainingCommon.TrainingDefine.Grade;
 
 public class GradeEffectManage : MonoBehaviour {
 

@@ -3,7 +3,6 @@ using System;
 using GuildClient;
 using Network;
 using DataBase;
-using Datas;
 
 public class GuildScene : SceneBaseInMenuCommon
 {

@@ -51,7 +51,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 	/// シュートしないフラグ
 	public bool eNoShootFlag;
 
-	private MiniGameDefine.Grade m_grade;
+	private TrainingCommon.TrainingDefine.Grade m_grade;
 	private bool m_is_shot_se;
 	private bool m_clearFlag;
 	private Vector3 m_clearPosition;
@@ -153,7 +153,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 		InitMiniGameManager();
 		if (m_minigameManager != null)
 		{
-			m_minigameManager.SetMenuType(MiniGameDefine.MenuType.HARD_CHASER, true);
+			m_minigameManager.SetMenuType(MiniGameDefine.GameType.TYPE_CHASER, true);
 		}
 		m_clearFlag = false;
 		Vector3 zero = new Vector3(0f, 0f, 0f);
@@ -514,11 +514,11 @@ public class HardChaserScene : SceneBaseInMenuCommon
 			// eButtonResult indexes gamescore and staminaDamage directly, so StopHardChaserGauge
 			// must return 0..3.
 			int point = gamescore[eButtonResult];
-			AddScorePoint(point, comboAdd, (MiniGameDefine.Grade)eButtonResult);
+			AddScorePoint(point, comboAdd, (TrainingCommon.TrainingDefine.Grade)eButtonResult);
 			// Stamina damage is applied for every press, including a miss (damage 0). Scoring
 			// happens before the state changes, so a press counts only once per GAME_HOLD.
 			m_minigameManager.SubHardChaserStamina(staminaDamage[eButtonResult]);
-			m_grade = (MiniGameDefine.Grade)eButtonResult;
+			m_grade = (TrainingCommon.TrainingDefine.Grade)eButtonResult;
 			m_minigameManager.StartGradeEffect(m_grade);
 			m_state = STATE.GAME_WAIT;
 			m_timer = eButtonTimeSpan;
@@ -607,7 +607,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 					// 止められずシュートされた
 					eGameResult = 0;
 					AnimShoot();
-					m_grade = MiniGameDefine.Grade.MISS;
+					m_grade = TrainingCommon.TrainingDefine.Grade.Miss;
 					int comboAdd = -1;
 					if ((int)m_grade >= 0 && (int)m_grade <= 3)
 					{
@@ -629,7 +629,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 					// スライディングで止めた
 					eGameResult = 1;
 					AnimSliding();
-					m_grade = MiniGameDefine.Grade.GOOD;
+					m_grade = TrainingCommon.TrainingDefine.Grade.Good;
 					int comboAdd = 1;
 					if ((int)m_grade >= 0 && (int)m_grade <= 3)
 					{
@@ -664,7 +664,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 				// スタミナを削り切った
 				eGameResult = 1;
 				AnimDefenderClear();
-				m_grade = MiniGameDefine.Grade.PERFECT;
+				m_grade = TrainingCommon.TrainingDefine.Grade.Excellent;
 				if ((int)m_grade >= 0 && (int)m_grade < 4)
 				{
 					int comboAdd = 1;
@@ -733,7 +733,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 				// A game that ends with a score of 0 still posts one zero-point MISS entry.
 				if (m_minigameManager.eHeader.Score == 0)
 				{
-					AddScorePoint(0, 0, MiniGameDefine.Grade.MISS);
+					AddScorePoint(0, 0, TrainingCommon.TrainingDefine.Grade.Miss);
 				}
 			}
 			else
@@ -780,7 +780,7 @@ public class HardChaserScene : SceneBaseInMenuCommon
 	}
 
 	/// スコア加算
-	private void AddScorePoint(int point, int combo_add, MiniGameDefine.Grade grade)
+	private void AddScorePoint(int point, int combo_add, TrainingCommon.TrainingDefine.Grade grade)
 	{
 		m_minigameManager.CalcDailyTrainingMasterHash();
 		if (combo_add < 0)

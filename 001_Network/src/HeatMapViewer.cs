@@ -32,13 +32,13 @@ public class HeatMapViewer : MonoBehaviour
 	{
 		switch(_category)
 		{
-		case (int)ePlayerCategory.FW:
+		case (int)PositionId.FW:
 			return	eFwColorSetting;
-		case (int)ePlayerCategory.MF:
+		case (int)PositionId.MF:
 			return	eMfColorSetting;
-		case (int)ePlayerCategory.DF:
+		case (int)PositionId.DF:
 			return	eDfColorSetting;
-		case (int)ePlayerCategory.GK:
+		case (int)PositionId.GK:
 			return	eGkColorSetting;
 		default:
 			break;
@@ -94,7 +94,7 @@ public class HeatMapViewer : MonoBehaviour
 				eKeeperFlashImg.gameObject.SetActive (false);
 			}
 
-			int category = (int)ePlayerCategory.GK;
+			int category = (int)PositionId.GK;
 			clist = getColorList (category);
 			for(int i=0; i<18; ++i){
 				ePosImg[i].color = getDefaultColor();

@@ -430,7 +430,7 @@ public class HelpCategoryManager : MonoBehaviour
         string PUBLISHING = string.Empty;
 
         APPVersion = AppVersion.GetAppVersionName();
-        GAME_DATA_VERSION = GameState.gameData_Version.ToString();
+        GAME_DATA_VERSION = SaveDataManager.mInstance.EncVersionAll.ToString();
         CLIENT_EDITING = ((int)InAppPurchaseManager.mTarget).ToString();
         ClientEditionGroupsData clientedition = ClientEditionGroupsDataManager.GetFromClientEdition( 4 );
         

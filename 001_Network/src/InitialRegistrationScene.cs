@@ -107,7 +107,7 @@ public class InitialRegistrationScene : SceneBase
 						// The state moves to CUSTOMIZED_WAITING only if the send started. If it
 						// did not start, the next frame retries. A failed reply returns to
 						// CUSTOMIZING, so saving is attempted again.
-						var result = eventData.SendUserSaveData((Message msg) =>
+						var result = eventData.SendUserSaveData(msg =>
 						{
 							if (msg.receiveSuccess) // 通信成功
 							{

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using XUI;
 /// <summary>
 /// 商品詳細ダイアログ
 /// </summary>

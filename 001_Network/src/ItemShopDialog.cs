@@ -1963,7 +1963,7 @@ public class ItemShopDialog : ShopBase
 			{
 				Network.MessageGetUserItemStacks getUserItems = message as Network.MessageGetUserItemStacks;
 
-				if (getUserItems.IsSuccess)
+				if (getUserItems.IsSuccess())
 				{
 					List<ItemStack> items = getUserItems.mItems;
 					Dictionary<int, ItemStack> dict = items.ToDictionary(data => data.item_id, data => data);
@@ -1985,7 +1985,7 @@ public class ItemShopDialog : ShopBase
 			{
 				Network.MessageGetUserShops getUserShops = message as Network.MessageGetUserShops;
 
-				if (getUserShops.IsSuccess)
+				if (getUserShops.IsSuccess())
 				{
 					mUserShops = getUserShops.mUserShops;
 
@@ -2020,7 +2020,7 @@ public class ItemShopDialog : ShopBase
 			{
 				Network.MessagePurchaseShopItem PurchaseShopItem = message as Network.MessagePurchaseShopItem;
 				// 通信成功時
-				if (PurchaseShopItem.IsSuccess)
+				if (PurchaseShopItem.IsSuccess())
 				{
 					// ユーザーショップアイテム一覧を更新
 					mUserShops = PurchaseShopItem.mUserShops;
@@ -2134,7 +2134,7 @@ public class ItemShopDialog : ShopBase
 							BaseDialog.ButtonType.Ok, (Dialog dialog, int result) =>
 							{
 								// マスター差分取得
-								new Network.MessageMasterCheck (CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[13], false).Send ();
+								new Network.MessageGetVersions (CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[13], false).Send ();
 								return;
 							},PurchaseShopItem.Status);
 						ret = true;
@@ -2192,8 +2192,8 @@ public class ItemShopDialog : ShopBase
 	/// <param name="message"></param>
 	private bool CallbackMessageMasterCheck ( Network.Message message )
 	{
-		Network.MessageMasterCheck res = message as Network.MessageMasterCheck;
-		if (res.IsSuccess)
+		Network.MessageGetVersions res = message as Network.MessageGetVersions;
+		if (res.IsSuccess())
 		{
 			// マスター通信成功時 取得した差分ファイルを登録する。
 

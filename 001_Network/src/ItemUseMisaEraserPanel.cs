@@ -111,7 +111,7 @@ public class ItemUseMisaEraserPanel : MonoBehaviour
 		if (profileWindow != null)
 		{
 			// 読み込んだら値をセット
-			if(mOwnedFootballerData.commonData.position_id == Position.GOALKEEPER)
+			if(mOwnedFootballerData.commonData.IsGoalKeeper)
 			{
 				// Parented to this panel with worldPositionStays false, so the temporary player is
 				// placed relative to the panel, not at a world position.

@@ -74,8 +74,8 @@ public class JustMeetDefine {
         1.0f, 1.3f, 1.6f, 2.0f
     };
 
-    public static readonly GDEnumCalcType.Grade[] GRADE_TBL = new GDEnumCalcType.Grade[]{
-        GDEnumCalcType.Grade.A, GDEnumCalcType.Grade.B, GDEnumCalcType.Grade.B, GDEnumCalcType.Grade.D
+    public static readonly TrainingCommon.TrainingDefine.Grade[] GRADE_TBL = new TrainingCommon.TrainingDefine.Grade[]{
+        TrainingCommon.TrainingDefine.Grade.Miss, TrainingCommon.TrainingDefine.Grade.Good, TrainingCommon.TrainingDefine.Grade.Good, TrainingCommon.TrainingDefine.Grade.Excellent
     };
 
     public static int[] SCORE_TBL = new int[]{

@@ -162,7 +162,7 @@ public class JustMeetScene : SceneBaseInMenuCommon
 		bool assistFlag = false;
 		if (gameData != null)
 		{
-			kick_footballer_id = gameData.GetFootBallerDataIndex();
+			kick_footballer_id = gameData.GetFootBallerDataIndex(false);
 			assist_footballer_id = gameData.GetFootBallerDataIndex(false, 1);
 			// An index of -1 means no sponsor player for that role, so that role falls back to a
 			// random own-team position.

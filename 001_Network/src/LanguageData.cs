@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json.Utilities;
 using MiniJSON;
-using P31RestKit;
 using System.Runtime.Serialization;
 
 /// <summary>

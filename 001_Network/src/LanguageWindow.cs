@@ -69,7 +69,7 @@ public class LanguageWindow : MonoBehaviour
 			if(result == (int)Dialog.Result.CANCEL)
 			{
 				string titleText = TextDataManager.Change("MSG_TITLE_01_01");
-				string message = TextDataManager.Change("MSG_COMMON_D_CLOSE").ExReplace(titleText);
+				string message = TextDataManager.Change("MSG_COMMON_D_CLOSE").FormatWith(titleText);
 				DialogManager.mInstance.CallAppliDialogBase(message,BaseDialog.ButtonType.YesNo,(Dialog dialog2,int result2) =>
 				{
 					if(result2 == (int)Dialog.Result.YES){

@@ -171,7 +171,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 					if (rank >= m_rankTextArray.Length) rank = m_rankTextArray.Length - 1;
 					if (m_rankTextArray[rank].Length > 0)
 					{
-						rankString = TextDataManager.Change(m_rankTextArray[rank]).Bind();
+						rankString = TextDataManager.Change(m_rankTextArray[rank]).FormatWith();
 					}
 				}
 				leagueAwards.league_evaluation_type = index + 1;
@@ -181,7 +181,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 				leagueAwards.is_clear = index < STAR_NUM - 1 ? false : true;
 				// The rank suffix is appended to the condition value before binding. For example,
 				// 1 plus the rank-1 unit text gives the bound argument.
-				leagueAwards.condition_string = TextDataManager.Change(m_conditionTextArray[leagueAwards.condition_type]).Bind(leagueAwards.condition_value + rankString);
+				leagueAwards.condition_string = TextDataManager.Change(m_conditionTextArray[leagueAwards.condition_type]).FormatWith(leagueAwards.condition_value + rankString);
 				CareerDataManager.Instance.mLeagueAwardList.Add(leagueAwards);
 			}
 		}
@@ -286,12 +286,12 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 					if (rank >= m_rankTextArray.Length) rank = m_rankTextArray.Length - 1;
 					if (m_rankTextArray[rank].Length > 0)
 					{
-						rankString = TextDataManager.Change(m_rankTextArray[rank]).Bind();
+						rankString = TextDataManager.Change(m_rankTextArray[rank]).FormatWith();
 					}
 				}
 				// condition_type is used directly as an index into m_conditionTextArray, so it
 				// must stay within 0 to 6.
-				la.condition_string = TextDataManager.Change(m_conditionTextArray[la.condition_type]).Bind(la.condition_value + rankString);
+				la.condition_string = TextDataManager.Change(m_conditionTextArray[la.condition_type]).FormatWith(la.condition_value + rankString);
 				CareerDataManager.Instance.mLeagueAwardList.Add(la);
 			}
 
@@ -327,7 +327,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 		UserCareerLeagueResult userLeagueResult = CareerDataManager.Instance.mUserCareerLeagueResult;
 		if (userLeagueResult != null)
 		{
-			eLeagueStep.text = TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01").Bind(CareerDataManager.Instance.GetAreaName(), CareerDataManager.Instance.GetLeagueName(), CareerDataManager.Instance.mLeagueStepNum, CareerDataManager.Instance.mLeagueStepMax);
+			eLeagueStep.text = TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01").FormatWith(CareerDataManager.Instance.GetAreaName(), CareerDataManager.Instance.GetLeagueName(), CareerDataManager.Instance.mLeagueStepNum, CareerDataManager.Instance.mLeagueStepMax);
 
 			// Rank 0 shows a hyphen over the base texture. Ranks 1 up to eRankingTexture.Length -
 			// 1 (1 to 3 with four textures) use their own texture with no text. Higher ranks show
@@ -392,8 +392,8 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 				tmpLose = (int)userLeagueResult.lose;
 			}
 
-			eScoreText.text = TextDataManager.Change("MSG_COMMON_T_RESULT02").Bind(tmpWin, tmpDraw, tmpLose);
-			eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").Bind(strGD, tmpPoint);
+			eScoreText.text = TextDataManager.Change("MSG_COMMON_T_RESULT02").FormatWith(tmpWin, tmpDraw, tmpLose);
+			eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").FormatWith(strGD, tmpPoint);
 
 			int iconFlag = 0;
 			iconFlag = userLeagueResult.consecutive_victory;
@@ -401,7 +401,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 			if (iconFlag > 1)
 			{
 				eStreakBase.SetActive(true);
-				eWinningText.text = TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO").Bind(iconFlag);
+				eWinningText.text = TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO").FormatWith(iconFlag);
 				eWinningText.gameObject.SetActive(true);
 			}
 			else
@@ -412,7 +412,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 		}
 		else
 		{
-			eLeagueStep.text = TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01").Bind(CareerDataManager.Instance.GetAreaName(), CareerDataManager.Instance.GetLeagueName(), CareerDataManager.Instance.mLeagueStepNum, CareerDataManager.Instance.mLeagueStepMax);
+			eLeagueStep.text = TextDataManager.Change("MSG_MATCH_BEFORE_T_MATCHCLASS_01").FormatWith(CareerDataManager.Instance.GetAreaName(), CareerDataManager.Instance.GetLeagueName(), CareerDataManager.Instance.mLeagueStepNum, CareerDataManager.Instance.mLeagueStepMax);
 
 			// In this branch, ranks beyond the textures hide the icon entirely and show only the
 			// rank text.
@@ -444,15 +444,15 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 			int tmpWin = CareerDataManager.Instance.mWin;
 			int tmpDraw = CareerDataManager.Instance.mDraw;
 			int tmpLose = CareerDataManager.Instance.mLose;
-			eScoreText.text = TextDataManager.Change("MSG_COMMON_T_RESULT02").Bind(tmpWin, tmpDraw, tmpLose);
-			eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").Bind(strGD, tmpPoint);
+			eScoreText.text = TextDataManager.Change("MSG_COMMON_T_RESULT02").FormatWith(tmpWin, tmpDraw, tmpLose);
+			eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").FormatWith(strGD, tmpPoint);
 
 			int iconFlag = 0;
 			iconFlag = userLeagueResult.consecutive_victory;
 			if (iconFlag > 1)
 			{
 				eStreakBase.SetActive(true);
-				eWinningText.text = TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO").Bind(iconFlag);
+				eWinningText.text = TextDataManager.Change("MSG_GAME_T_WINNINGSTREAK_INFO").FormatWith(iconFlag);
 				eWinningText.gameObject.SetActive(true);
 			}
 			else
@@ -501,7 +501,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 		}
 		// An empty name is stored when there is no next opponent.
 		CareerDataManager.Instance.mTeamName = stringTeam;
-		eTeamName.text = TextDataManager.Change("MSG_GAME_T_NEXTOPPONENT").Bind(stringTeam);
+		eTeamName.text = TextDataManager.Change("MSG_GAME_T_NEXTOPPONENT").FormatWith(stringTeam);
 
 		if (CareerDataManager.Instance.mNextMatchUser != null)
 		{
@@ -757,7 +757,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 
 		String str = "MSG_GAME_D_RETIRE";
 		str = TextDataManager.Change(str);
-		str = str.Bind(CareerDataManager.Instance.GetLeagueName());
+		str = str.FormatWith(CareerDataManager.Instance.GetLeagueName());
 
 		DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) =>
 		{
@@ -819,9 +819,9 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 		// A null message returns false.
 		if (message == null) return isError;
 
-        switch (message.id)
+        switch (message.api)
 		{
-		case Message.ID.REQUEST_RETIRE_LEAGUE:
+		case Api.aJSON_RLR:
 			MessageRetireLeague messageRetire = (MessageRetireLeague)message;
 			// This branch sends the player back to the career screen with mIsLeagueClear set.
 			if (messageRetire.isError)
@@ -831,7 +831,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 				isError = true;
 			}
 			break;
-		case Message.ID.REQUEST_GET_CAREER_MATCH_OPPONENT:
+		case Api.aJSON_GCO:
 			MessageGetCareerMatchOpponent _MessageGetCareerMatchOpponent = (MessageGetCareerMatchOpponent)message;
 			if (_MessageGetCareerMatchOpponent.isError)
 			{	

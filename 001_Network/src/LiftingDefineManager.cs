@@ -75,6 +75,9 @@ public class LiftingDefineManager
 
 	public static Lifting.PlayerAnim[] TrickPatternList;
 
+	// TrickPatternList の3モーション1組のパターン数
+	public const int TrickPatternMax = 6;
+
 	public static Lifting.CrossFadeInfo[] FadeList;
 
 	public static Lifting.CrossFadeInfo[] FadeFailedBallList;
@@ -780,7 +783,7 @@ public class LiftingDefineManager
 	/// Returns the score for a grade, read from the normal or trick table. Grades outside the 4
 	/// loaded slots, or a table that is not yet loaded, give 0.
 	/// </summary>
-	public int GetScore(A.bu.bx _grade, bool _is_trick)
+	public int GetScore(TrainingCommon.TrainingDefine.Grade _grade, bool _is_trick)
 	{
 		int result = 0;
 		int num = (int)_grade;

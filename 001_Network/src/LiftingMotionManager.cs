@@ -201,7 +201,7 @@ public class LiftingMotionManager {
 
 	public void StartSetting(){
 		m_anim = PlayerAnim.Stand;
-		if (m_preferred_foot == (int)FootType.Right) {
+		if (m_preferred_foot == (int)FreeKick.Kicker.PreferredFoot.Right) {
 			m_nextAnim = PlayerAnim.RightMax;
 		} else {
 			m_nextAnim = PlayerAnim.KickUpRight;
@@ -445,7 +445,7 @@ public class LiftingMotionManager {
 
 		// Trick patterns are authored for one foot; for right-footed players each motion is
 		// swapped for its mirrored counterpart.
-		if (m_preferred_foot == (int)FootType.Right) {
+		if (m_preferred_foot == (int)FreeKick.Kicker.PreferredFoot.Right) {
 			AnimData data = LiftingDefineManager.MotionList [(int)anim];
 			anim = (PlayerAnim)data.mReverseID;
 		}

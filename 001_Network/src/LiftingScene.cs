@@ -42,9 +42,9 @@ public class LiftingScene : SceneBaseInMenuCommon
 	public AdvertisePlayerSetting eSetting;
 	private bool m_isPushed = true;
 	private LiftingMotionManager m_motionManager;
-    private A.bu.bx m_default_grade = A.bu.bx.kBad;
-	private A.bu.bx m_grade;
-    private A.bu.bx m_currentGrade;
+    private TrainingCommon.TrainingDefine.Grade m_default_grade = TrainingCommon.TrainingDefine.Grade.Miss;
+	private TrainingCommon.TrainingDefine.Grade m_grade;
+    private TrainingCommon.TrainingDefine.Grade m_currentGrade;
 	private bool m_isInputSpan;
     private int m_currentLevel = 1;
 	private bool m_requestLevelUp;
@@ -211,7 +211,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 					player_id = owned.footballer_id;
 					PcFootballerData player = PcFootballerDataManager.GetPcFootBaller( player_id );
 					player_preffoot = player.preferred_foot;
-					bool is_goal = ( player.position_id == A.j.kGK );
+					bool is_goal = ( player.IsGoalKeeper );
 
 					if( is_goal == true )
 					{
@@ -413,7 +413,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 				// The manager calls back into Reset, so a reset issued by the manager also reloads
 				// campaigns and the chance ball.
 				m_minigame_manager.SetResetCallback( Reset );
-				m_minigame_manager.SetMenuType( A.bu.bv.kLift, _appStart );	// ミニゲーム用のメニュータイプにする.kLift
+				m_minigame_manager.SetMenuType( MiniGameDefine.GameType.TYPE_LIFT, _appStart );	// ミニゲーム用のメニュータイプにする.kLift
 			}
 		}
 	}
@@ -576,7 +576,7 @@ public class LiftingScene : SceneBaseInMenuCommon
             bool check_next = m_motionManager.RequestNextMotion(_trick);
             // Invalid is treated like Bad: no tap, or a tap scored Bad, ends the run and drops
             // into the Failed state.
-            if (m_grade == A.bu.bx.kBad || m_grade == A.bu.bx.kInvalid)
+            if (m_grade == TrainingCommon.TrainingDefine.Grade.Miss || m_grade == TrainingCommon.TrainingDefine.Grade.None)
             {
 				m_isPushed = true;
 				if(eBallEffect != null)
@@ -587,7 +587,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 				m_motionManager.PlayFailedMotion(check_next);
 				m_timer = 0; // 時間でリセットする.
                 m_state = State.Failed;
-                m_minigame_manager.CalcIndividualTrainingMasterHash();
+                m_minigame_manager.CalcDailyTrainingMasterHash();
                 m_minigame_manager.AddScorePoint( 0 );
                 m_minigame_manager.ResetCombo();
 			}
@@ -612,7 +612,7 @@ public class LiftingScene : SceneBaseInMenuCommon
 			}
 			// m_grade is reset only after the effect has been shown with it; resetting earlier
 			// would always show the default grade.
-			m_minigame_manager.StartGradeEffect(m_grade, true);
+			m_minigame_manager.StartGradeEffect(m_grade);
             m_grade = m_default_grade;
 			m_currentGrade = m_default_grade;
 		}else if(m_motionManager.IsCursolStartTrigger()){
@@ -784,17 +784,17 @@ public class LiftingScene : SceneBaseInMenuCommon
 			int combo_num = m_minigame_manager.GetComboCount();
 			int grade = (int)m_grade;
 			LiftingDefineManager define_mgr = LiftingDefineManager.mInstance;
-            m_minigame_manager.CalcIndividualTrainingMasterHash();
+            m_minigame_manager.CalcDailyTrainingMasterHash();
             // Great adds gauge points but no combo, through AddComboCount(0); Marvelous adds one
             // combo and the combo bonus, using the count after the increment.
-            if ( m_grade == A.bu.bx.kGreat )
+            if ( m_grade == TrainingCommon.TrainingDefine.Grade.Great )
             {
                 score = define_mgr.GetScore(m_grade, mIsTrickMode);
 				if(eGauge != null){
 					eGauge.AddGaugePoint(define_mgr.mGuageAdd[grade]);
 				}
                 m_minigame_manager.AddComboCount( 0 );
-			} else if (m_grade == A.bu.bx.kMarvelous)
+			} else if (m_grade == TrainingCommon.TrainingDefine.Grade.Excellent)
             {
                 score = define_mgr.GetScore(m_grade, mIsTrickMode);
                 m_minigame_manager.AddComboCount(1);
@@ -862,12 +862,12 @@ public class LiftingScene : SceneBaseInMenuCommon
 		m_isPushed = true;
 		if(m_motionManager.IsMoverousTiming())
 		{
-            m_grade = A.bu.bx.kMarvelous;
+            m_grade = TrainingCommon.TrainingDefine.Grade.Excellent;
 		} else if (m_motionManager.IsGoodTiming())
 		{
             // In trick mode a good-timing tap is promoted to Marvelous, so it also adds combo and
             // combo score in addScore.
-            m_grade = mIsTrickMode == true ? A.bu.bx.kMarvelous : A.bu.bx.kGreat;
+            m_grade = mIsTrickMode == true ? TrainingCommon.TrainingDefine.Grade.Excellent : TrainingCommon.TrainingDefine.Grade.Great;
 		} else
 		{
 			// Outside both timing windows the tap takes m_currentGrade, which is reset to the

@@ -71,13 +71,13 @@ public class LiftingTarget : MonoBehaviour {
 
 		//現在の動作を書き込む
 		Lifting.AnimData mot = LiftingDefineManager.MotionList[(int)m_anim];
-		UtilsCoroutine.CrossFade(eBallAnimator,mot.mStateName,0,fade.mHit);
+		eBallAnimator.Play(mot.mStateName,0,fade.mHit);
 		eBallAnimator.speed = 0.0f;
 
 		mot = LiftingDefineManager.MotionList[(int)m_nextAnim];
 		float baseL = 1.0f,blendL = 0.0f,off = fade.mOffset;
 		setBlend(fade,ref baseL,ref blendL,ref off);
-		UtilsCoroutine.CrossFade(eBall2Animator,mot.mStateName,0,off);
+		eBall2Animator.Play(mot.mStateName,0,off);
 		eBall2Animator.speed = 0.0f;
 	}
 

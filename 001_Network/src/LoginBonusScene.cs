@@ -402,7 +402,7 @@ public class LoginBonusScene : SceneBase
 				// Guards against opening a second special-bonus dialog if one is already showing.
 				if (!DialogManager.mInstance.IsExistSpecialBonusDialog)
 				{
-					DialogManager.mInstance.CallSpecialBonusDialog(mLoginBonusAll.mSpecial.login_specials[m_specialBonusId], delegate(Dialog dialog, Dialog.SELECT_BUTTON_TYPE result)
+					DialogManager.mInstance.CallSpecialBonusDialog(mLoginBonusAll.mSpecial.login_specials[m_specialBonusId], delegate(Dialog dialog, int result)
 					{
 					});
 				}
@@ -901,9 +901,9 @@ public class LoginBonusScene : SceneBase
 			{
 				if (GameTotalDataManager.mInstance.mIsDlAstMaster)
 				{
-					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_VER_UP_02"), BaseDialog.ButtonType.Ok, delegate(Dialog dialog, Dialog.SELECT_BUTTON_TYPE result)
+					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_VER_UP_02"), BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
 					{
-						if (result == Dialog.SELECT_BUTTON_TYPE.OK)
+						if (result == (int)BaseDialog.Result.Ok)
 						{
 							GameStateManager.GotoTitle(false);
 						}

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using P31RestKit;
 
 public class MatchConstantDataManager : DataBase.ManagerBase<MatchConstantDataManager, MatchConstantData>
 {
 	/// <summary>
 	/// Rows are also keyed by name, and getInternal uses that dictionary.
 	/// </summary>
-	public MatchConstantDataManager():base("match_constants", hashColumnName:"name")
+	public MatchConstantDataManager():base("match_constants", 1, false, false, false, "name")
 	{
 		// The shared fallback is reset each time a manager instance is built.
 		m_dummyData.SetDummy();

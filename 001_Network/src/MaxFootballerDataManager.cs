@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Ionic.Zip;
-using P31RestKit;
 
 /// <summary>
 /// Cap table with lookups by row id or by footballer id.

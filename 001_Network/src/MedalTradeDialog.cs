@@ -96,7 +96,7 @@ public class MedalTradeDialog : ShopBase
         {
             // The first argument slot is filled with the current medal count; after an exchange
             // the dialog callbacks overwrite this text with the bare number.
-            eTextMedalNumber.text = mStringBuilder.Replace(TextDataManager.Change("MSG_MEDAL_T_MEDAL_POSSESSION02"), new object[] {GameStateManager.mUserData.mValue.medal.ToString()});
+            eTextMedalNumber.text = TextFormatter.Format(TextDataManager.Change("MSG_MEDAL_T_MEDAL_POSSESSION02"), new object[] {GameStateManager.mUserData.mValue.medal.ToString()});
         }
         if (eTextPlayerRelease != null)
         {
@@ -240,7 +240,7 @@ public class MedalTradeDialog : ShopBase
 
         DialogManager.mInstance.CallExchangeMedalDialog(ExchangeDialog.ButtonType.ChangeClose, mExchangeMedalData, num, (Dialog dialog, int result) => {
             // YESならば確認。
-            if (result == (int)ExchangeDialog.RESULT.YES)
+            if (result == (int)ExchangeDialog.Result.Change)
             {
 				ExchangeDialog dlg = (ExchangeDialog)dialog;
 				// Total cost, quantity and name come from the input dialog and fill the
@@ -263,10 +263,10 @@ public class MedalTradeDialog : ShopBase
 		// 確認文章
         string msg = "MSG_MEDAL_D_CONFIRMATION";
         msg = TextDataManager.Change(msg);
-		msg = mStringBuilder.Replace(msg, new object[] { mSelectItemName, mPurchaseNum, mTotalPurchase });
+		msg = TextFormatter.Format(msg, new object[] { mSelectItemName, mPurchaseNum, mTotalPurchase });
         DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.YesNoClose,(Dialog dialog, int result) => {
             // YESならば、交換。
-            if(result == (int)AppliDialog.RESULT.YES)
+            if(result == (int)BaseDialog.Result.Yes)
             {
 				// メダル足りているかチェック.
 				bool purchase = true;
@@ -312,7 +312,7 @@ public class MedalTradeDialog : ShopBase
         }
 		msg = TextDataManager.Change(msg);
 		// Both completion texts take the item name and quantity as their two slots.
-		msg = mStringBuilder.Replace(msg, new object[] { mSelectItemName, mPurchaseNum});
+		msg = TextFormatter.Format(msg, new object[] { mSelectItemName, mPurchaseNum});
         DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, (Dialog dialog, int result) => {
 			// Returning to Init rebuilds the list from the exchange counts stored by the callback.
 			mState = State.Init;
@@ -331,7 +331,7 @@ public class MedalTradeDialog : ShopBase
 
         msg = "MSG_COMMON_D_SHORTAGE01";
         msg = TextDataManager.Change(msg);
-        msg = mStringBuilder.Replace(msg, new object[] { TextDataManager.Change("MSG_CLUBINFO_T_MEDAL") });
+        msg = TextFormatter.Format(msg, new object[] { TextDataManager.Change("MSG_CLUBINFO_T_MEDAL") });
 
         DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok);
     }
@@ -454,14 +454,14 @@ public class MedalTradeDialog : ShopBase
         {
             case Network.MessageID.GET_USER_EXCHANGE_MEDALS:
                 Network.MessageGetUserExchanges get_user_exchange = (Network.MessageGetUserExchanges)message;
-                if (get_user_exchange.IsSuccess)
+                if (get_user_exchange.IsSuccess())
                 {
                     mUserExchangeMedals = get_user_exchange.mUserExchangeMedals;
 
                     List<ItemStack> item_stack_list = new List<ItemStack>();
                     foreach (UserItemStack stack in get_user_exchange.mUserItemStacks)
                     {
-                        ItemStack data = new ItemStack(stack.item_id,(ItemData.ItemDataCategory)stack.category, stack.cnt);
+                        ItemStack data = new ItemStack(stack.item_id,stack.category, stack.cnt);
                         item_stack_list.Add(data);
                     }
 
@@ -479,7 +479,7 @@ public class MedalTradeDialog : ShopBase
 
             case Network.MessageID.EXCHANGE_MEDAL_ITEM:
                 Network.MessageExchangeMedalItem medal_exchange = (Network.MessageExchangeMedalItem)message;
-                if (medal_exchange.IsSuccess)
+                if (medal_exchange.IsSuccess())
                 {
                     mUserExchangeMedals = medal_exchange.mUserExchangeMedals;
 					mExchangeResults = medal_exchange.mExchangeResults;
@@ -500,7 +500,7 @@ public class MedalTradeDialog : ShopBase
                     List<ItemStack> item_stack_list = new List<ItemStack>();
                     foreach (UserItemStack stack in medal_exchange.mUserItemStacks)
                     {
-                        ItemStack data = new ItemStack(stack.item_id, (ItemData.ItemDataCategory)stack.category, stack.cnt);
+                        ItemStack data = new ItemStack(stack.item_id, stack.category, stack.cnt);
                         item_stack_list.Add(data);
                     }
 

@@ -26,8 +26,8 @@ public class MemberChangeWindow : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		m_oldPlayer = ComponentGet.GetGameObjectComponent<ChangeMemberParam>(this.eOldPlayerWindow);
-		m_nextPlayer = ComponentGet.GetGameObjectComponent<ChangeTargetMemberParam>(this.eNextPlayerWindow);
+		m_oldPlayer = this.eOldPlayerWindow.GetComponent<ChangeMemberParam>();
+		m_nextPlayer = this.eNextPlayerWindow.GetComponent<ChangeTargetMemberParam>();
 
 		m_oldWindow = eOldPlayerWindow.GetComponent<RectTransform> ();
 		m_nextWindow = eNextPlayerWindow.GetComponent<RectTransform> ();

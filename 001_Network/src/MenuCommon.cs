@@ -862,7 +862,7 @@ public class MenuCommon : MonoBehaviour
 		public void Update()
 		{
 			//友情関連
-			if (GameStateManager.law && GameStateManager.mUserData.mValue != null)
+			if (!GameStateManager.DisableInvite && GameStateManager.mUserData.mValue != null)
 			{
 				// 申請中：フレンド申請に成功してるが、まだ承認されてない(シーン（バッジ）遷移する度に、最新データが必要).
 				m_Application_Friendship = GameStateManager.mUserData.mValue.friend_invited_count;
@@ -1286,20 +1286,20 @@ public class MenuCommon : MonoBehaviour
 			SetFooterBtnDisable(false);					//フッターボタン(下メニュー)無効.
 
 			m_state = MENU_STATE.MENU_IN;
-			m_headerAnim.PlayTrigger(HEADER_FOOTER_ANIM_TRIGGER_IN);
+			m_headerAnim.SetTrigger(HEADER_FOOTER_ANIM_TRIGGER_IN);
 			if (this.IS_FOOTER_CTRL[(int)m_menuType])
 			{
-				m_footerAnim.PlayTrigger(HEADER_FOOTER_ANIM_TRIGGER_IN);
+				m_footerAnim.SetTrigger(HEADER_FOOTER_ANIM_TRIGGER_IN);
 			}
 		}
 		else
 		{
 			m_state = MENU_STATE.MENU_OUT;
-			m_headerAnim.PlayTrigger(HEADER_FOOTER_ANIM_TRIGGER_OUT);
+			m_headerAnim.SetTrigger(HEADER_FOOTER_ANIM_TRIGGER_OUT);
 
 			if (this.IS_FOOTER_CTRL[(int)m_menuType])
 			{
-				m_footerAnim.PlayTrigger(HEADER_FOOTER_ANIM_TRIGGER_OUT);
+				m_footerAnim.SetTrigger(HEADER_FOOTER_ANIM_TRIGGER_OUT);
 			}
 		}
 	}
@@ -1448,7 +1448,7 @@ public class MenuCommon : MonoBehaviour
 
 	public void StartMenuAfterInit()
 	{
-		SetNoticesTelopMessage(GameStateManager.lbi);
+		SetNoticesTelopMessage(GameStateManager.CompulsoryNotice);
 		UpdateBadgeInfo();
 	}
 
@@ -1617,7 +1617,7 @@ public class MenuCommon : MonoBehaviour
 						BaseDialog.ButtonType.Ok,
 						(Dialog dialog, int result) =>
 						{
-							if (result == (int)BaseDialog.RESULT.POSITIVE)
+							if (result == (int)BaseDialog.Result.Ok)
 							{
 								//タイトルに戻る.
 								GameStateManager.GotoTitle(false, false);
@@ -1669,7 +1669,7 @@ public class MenuCommon : MonoBehaviour
 		m_isUpdateParam = true;
 		UpdateUserParam();
 		m_compulsoryNoticesTelopManager.Init();
-		this.SetNoticesTelopMessage(GameStateManager.lbi);
+		this.SetNoticesTelopMessage(GameStateManager.CompulsoryNotice);
 		UpdateUserData();
 	}
 
@@ -2633,7 +2633,7 @@ public class MenuCommon : MonoBehaviour
 					BaseDialog.ButtonType.Ok,
 					(Dialog dialog, int result) =>
 					{
-						if (result == (int)BaseDialog.RESULT.POSITIVE)
+						if (result == (int)BaseDialog.Result.Ok)
 						{
 							//タイトルに戻る.
 							GameStateManager.GotoTitle(false, false);

@@ -330,11 +330,11 @@ public class MenuFooter : MonoBehaviour
 		{
 			return false;
 		}
-		EntryCupType entryCupType = (EntryCupType)SaveDataManager.Data.m_EntryCupType;
+		CupType entryCupType = (CupType)SaveDataManager.Data.m_EntryCupType;
 		int entryTargetScheduleValue = SaveDataManager.Data.m_EntryTargetScheduleValue;
 		int cupLastPhaseId = SaveDataManager.Data.m_CupLastPhaseId;
 		// NONE or a zero schedule value means there is no entry to check.
-		if (entryCupType == EntryCupType.NONE || entryTargetScheduleValue == 0)
+		if (entryCupType == CupType.NONE || entryTargetScheduleValue == 0)
 		{
 			return false;
 		}
@@ -342,7 +342,7 @@ public class MenuFooter : MonoBehaviour
 		{
 			return false;
 		}
-		if (entryCupType == EntryCupType.WC_PLAYER)
+		if (entryCupType == CupType.SCHEDULE)
 		{
 			CupScheduleData cupScheduleData = CupScheduleDataManager.Get(entryTargetScheduleValue);
 			if (cupScheduleData == null)
@@ -393,7 +393,7 @@ public class MenuFooter : MonoBehaviour
 				return isDisplayFooterBdageByOpeningEntryCup(entryTargetScheduleValue, cupLastPhaseId);
 			}
 		}
-		else if (entryCupType == EntryCupType.REGULATION)
+		else if (entryCupType == CupType.REGULATION)
 		{
 			RegulationCupScheduleData regulationCupScheduleData = RegulationCupScheduleDataManager.Get(entryTargetScheduleValue);
 			if (regulationCupScheduleData != null)

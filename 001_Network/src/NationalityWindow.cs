@@ -238,23 +238,23 @@ public class NationalityWindow : MonoBehaviour
 		}
 	}
 
-	private bool CallbackMessage(NetworkMessage message)
+	private bool CallbackMessage(Network.Message message)
 	{
 		bool flag1 = false;
-		NetworkMessageState type = message.State;
+		Network.Message.State type = message.state;
 
 		// Returns true only when handled; success and a geolocation error both go on, the error
 		// with an empty IP country.
-		if (type == NetworkMessageState.Finished)
+		if (type == Network.Message.State.COMPLETE)
 		{
 			Network.MessageGetIpCountry message2 = (Network.MessageGetIpCountry)message;
-			if (message2.IsSuccess)
+			if (message2.IsSuccess())
 			{
 				mAPICountry = message2.mCountryCode;
 				CallSelectNationality();
 				flag1 = true;
 			}
-			else if (message2.Status == Network.StatusCode.IP_GEOLOCATION_ERROR)
+			else if (message2.statusCode == Network.StatusCode.IP_GEOLOCATION_ERROR)
 			{
 				mAPICountry = "";
 				CallSelectNationality();

@@ -254,7 +254,7 @@ public class NewsDialog : Dialog
 			if (user_data != null)
 			{
 				// {0}, {1} and {2} in the URL become the region, division and app version.
-				string wWebViewUrlString = wWebViewUrlData.GetURL().Replace("{0}", user_data.region_id.ToString()).Replace("{1}", user_data.division_id.ToString()).Replace("{2}", ClientInfo.appVer.ToString());
+				string wWebViewUrlString = wWebViewUrlData.GetURL().Replace("{0}", user_data.region_id.ToString()).Replace("{1}", user_data.division_id.ToString()).Replace("{2}", A.ServerSettings.AppVersionCode.ToString());
 
 				DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.Close, TextDataManager.Change("MSG_WEBNEWS_T_TITLE_TOP"), string.Empty,
 					wWebViewUrlString, false, new Dialog.Callback(
@@ -326,13 +326,13 @@ public class NewsDialog : Dialog
 
 		bool result = false;
 
-		switch (message.MessageID)
+		switch (message.api)
 		{
 			// 一覧取得通信完了
-			case MessageID.GetUserNotices:
+			case Api.aJSON_GUN:
 				{
 					MessageGetUserNotices msg = (MessageGetUserNotices)message;
-					if (msg.IsReceived())
+					if (msg.IsSuccess())
 					{
 						// データが取れたので表示する
 						mUserNotices = msg.mUserNotices;
@@ -350,10 +350,10 @@ public class NewsDialog : Dialog
 				}
 
 			// 起動時告知取得通信完了
-			case MessageID.SaveActivationNotice:
+			case Api.aJSON_SUN:
 				{
 					MessageSaveUserNotices msg = (MessageSaveUserNotices)message;
-					if (msg.IsReceived())
+					if (msg.IsSuccess())
 					{
 						// データが取れたので表示する
 						GotoScene(mUserNotice);

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using P31RestKit;
 
 /// <summary>
 /// Holds one owned footballer's experience value and is serialized to JSON as a record.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DataBase;
-using Globals;
 
 public class PcFootballerSpecialtiesDataManager : ManagerBase<PcFootballerSpecialtiesDataManager, PcFootballerSpecialtiesData>
 {

@@ -90,7 +90,7 @@ public class PermissionCheck : MonoBehaviour {
         // one is rejected.
         if (s_instance != null && s_instance != this)
         {
-            DataBase.Debug.BreakOrThrow("Invalid instantiation");
+            Debug.BreakOrThrow("Invalid instantiation");
         }
         m_hasTemporaryDataManagers = false;
     }
@@ -107,16 +107,16 @@ public class PermissionCheck : MonoBehaviour {
     {
         // Text data is loaded here only when no one else has loaded it, and the flag records that
         // these managers must be torn down afterwards.
-        if (DataBase.TextDataManager.IsSetup()) return;
+        if (TextDataManager.IsSetup()) return;
         m_hasTemporaryDataManagers = true;
         if (!SaveDataManager.Load())
         {
             SaveDataManager.Data = new SaveData().InitialSetup();
         }
         SaveDataManager.Data.CheckMemberInstance();
-        if (!DataBase.LanguageDataManager.IsSetup())
+        if (!LanguageDataManager.IsSetup())
         {
-            DataBase.LanguageDataManager.Instance.LocalSetup();
+            LanguageDataManager.Instance.LocalSetup();
         }
         // A language value equal to the Kind entry is replaced with the OS language before text is
         // loaded.
@@ -125,14 +125,14 @@ public class PermissionCheck : MonoBehaviour {
             GameCommonManager.SystemLanguageParam n_param = GameCommonManager.GetOsLanguageParam();
             SaveDataManager.Data.m_LanguageID = n_param.m_saveLanguage;
         }
-        DataBase.TextDataManager.Instance.LocalSetup();
+        TextDataManager.Instance.LocalSetup();
         // If text for the chosen language cannot be loaded, the language falls back to English and
         // loading is tried once more.
-        if (!DataBase.TextDataManager.IsSetup())
+        if (!TextDataManager.IsSetup())
         {
             // 取得できない場合は、英語表示へ
             SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
-            DataBase.TextDataManager.Instance.LocalSetup();
+            TextDataManager.Instance.LocalSetup();
         }
     }
     private void destroyDataManagers()
@@ -142,15 +142,15 @@ public class PermissionCheck : MonoBehaviour {
         if (m_hasTemporaryDataManagers)
         {
             if (SaveDataManager.IsExistInstance) Destroy(SaveDataManager.GetInstance().gameObject);
-            if (DataBase.TextDataManager.IsExistInstance) Destroy(DataBase.TextDataManager.GetInstance().gameObject);
-            if (DataBase.LanguageDataManager.IsExistInstance) Destroy(DataBase.LanguageDataManager.GetInstance().gameObject);
+            if (TextDataManager.IsExistInstance) Destroy(TextDataManager.GetInstance().gameObject);
+            if (LanguageDataManager.IsExistInstance) Destroy(LanguageDataManager.GetInstance().gameObject);
         }
     }
     private void showAlertDialog(string message_id_text, string message_id_button, NativeUtility.OnClickListener.Handler handler)
     {
         setupTextDataManager();
-        string text_message = DataBase.TextDataManager.Change(message_id_text);
-        string text_button = DataBase.TextDataManager.Change(message_id_button);
+        string text_message = TextDataManager.Change(message_id_text);
+        string text_button = TextDataManager.Change(message_id_button);
         bool cancelable = false;
         NativeUtility.ShowAlertDialog(
             builder =>
@@ -227,7 +227,7 @@ public class PermissionCheck : MonoBehaviour {
         // Only one permission flow may run at a time; calling again before FINISHED is rejected.
         if (m_state != STATE.IDLE)
         {
-            DataBase.Debug.BreakOrThrow("PermissionCheck: Invalid state: " + m_state);
+            Debug.BreakOrThrow("PermissionCheck: Invalid state: " + m_state);
         }
         m_onFinished = handler;
         m_requiredPermissions = required_permissions;

@@ -10,10 +10,20 @@ public class Player : MonoBehaviour
 {
 	public enum Category
 	{
+		NONE		= 0,
 		FW			= 1,
 		MF			= 2,
 		DF			= 3,
 		GK			= 4,
+	}
+
+	public enum eSkillIndex
+	{
+		ONE			= 0,
+		TWO			= 1,
+		THREE		= 2,
+		SETPLAY		= 3,
+		NUM			= 4,
 	}
 
 	public enum OwnedSkillType

@@ -343,7 +343,7 @@ public class PlayerEditWindow : MonoBehaviour {
 			name = GameCommonManager.ConvertFootballerNameString (eInputFieldFootballerName.text);
 
 			// NGワードIDチェック
-			if (!DataBase.NgWordDataManager.IsValid (name.Replace ("\r", string.Empty).Replace ("\n", string.Empty))) {
+			if (!NgWordDataManager.IsValid (name.Replace ("\r", string.Empty).Replace ("\n", string.Empty))) {
 				string msg = TextDataManager.Change ("MSG_COMMON_NGWORD").FormatWith ();
 				DialogManager.mInstance.CallAppliDialogBase (msg, BaseDialog.ButtonType.Ok,
 					delegate(Dialog dialog, int result) {
@@ -395,7 +395,7 @@ public class PlayerEditWindow : MonoBehaviour {
 			string name = GameCommonManager.ConvertFootballerNameString (eInputFieldFootballerName.text);
 
 			// NGワードIDチェック
-			if (!DataBase.NgWordDataManager.IsValid (name.Replace ("\r", string.Empty).Replace ("\n", string.Empty))) {
+			if (!NgWordDataManager.IsValid (name.Replace ("\r", string.Empty).Replace ("\n", string.Empty))) {
 				string msg = TextDataManager.Change ("MSG_COMMON_NGWORD").FormatWith ();
 				DialogManager.mInstance.CallAppliDialogBase (msg, BaseDialog.ButtonType.Ok,
 					delegate(Dialog dialog, int result) {

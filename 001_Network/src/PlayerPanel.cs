@@ -92,7 +92,7 @@ public class PlayerPanel : PlayerFacePanel
 		{
 			if( m_footer == null )
 			{
-				m_footer = Tools.FindComponentSelf<FormationPanel.Footer>( eFooter );
+				m_footer = Utility.FindComponent<FormationPanel.Footer>( eFooter );
 			}
 			return m_footer;
 		}
@@ -103,7 +103,7 @@ public class PlayerPanel : PlayerFacePanel
 		{
 			if( m_headerParam == null )
 			{
-				m_headerParam = Tools.FindComponentSelf<FormationPanel.HeaderParam>( eHeaderParam );
+				m_headerParam = Utility.FindComponent<FormationPanel.HeaderParam>( eHeaderParam );
 			}
 			return m_headerParam;
 		}
@@ -114,7 +114,7 @@ public class PlayerPanel : PlayerFacePanel
 		{
 			if( m_headerType == null )
 			{
-				m_headerType = Tools.FindComponentSelf<FormationPanel.HeaderType>( eHeaderType );
+				m_headerType = Utility.FindComponent<FormationPanel.HeaderType>( eHeaderType );
 			}
 			return m_headerType;
 		}
@@ -125,7 +125,7 @@ public class PlayerPanel : PlayerFacePanel
 		{
 			if( m_headerStamina == null )
 			{
-				m_headerStamina = Tools.FindComponentSelf<FormationPanel.HeaderStamina>( eHeaderStamina );
+				m_headerStamina = Utility.FindComponent<FormationPanel.HeaderStamina>( eHeaderStamina );
 			}
 			return m_headerStamina;
 		}
@@ -193,7 +193,7 @@ public class PlayerPanel : PlayerFacePanel
 		{
 			mCurrentView = mNextView;
 			// Any view other than Status, including Invalid, shows the Type footer.
-			FormationPanel.Footer.Type type = (mCurrentView == View.Status) ? FormationPanel.Footer.Type.Status : FormationPanel.Footer.Type.Type;
+			FormationPanel.Footer.Type type = (mCurrentView == View.Status) ? FormationPanel.Footer.Type.Rare : FormationPanel.Footer.Type.Name;
 			mFooter.SetShowType( type );
 			mHeaderParam.SetShowType( type );
 		}
@@ -368,7 +368,7 @@ public class PlayerPanel : PlayerFacePanel
 				int allocatable_pt = _player.mAllocatablePt;
 				// The badge appears only for a positive count; zero or negative leaves it hidden.
 				active = (0 < allocatable_pt) && true;
-				eBadge.SetCount( allocatable_pt, BadgeSetting.Default, false );
+				eBadge.SetCount( allocatable_pt, A.co.drv, false );
 			}
 
 			eBadge.gameObject.SetActive( active );
@@ -595,8 +595,8 @@ public class PlayerPanel : PlayerFacePanel
 			// kept.
 			if( m_player == null ) return;
 			int category = m_player.mPositionCategory;
-			if( category <= (int)FootBallPlayer.ePLAYER_POSITION.NONE ||
-				(int)FootBallPlayer.ePLAYER_POSITION.MAX <= category )
+			if( category <= (int)PositionType.NONE ||
+				(int)PositionType.MAX <= category )
 			{
 				return;
 			}

@@ -19,6 +19,8 @@ public class PlayerPanelBase : MonoBehaviour {
 		Icon,	//ドラッグ移動パネル
 		Drag,//ドラッグ表示パネル
 		Role,//ロール設定パネル
+		LeaderMultiply,//リーダー（複数）パネル
+		LeaderSingle,//リーダー（単体）パネル
 	};
 
 	public Category ePanelCategory;	

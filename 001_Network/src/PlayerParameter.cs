@@ -97,7 +97,7 @@ public class PlayerParameter
 				if (goalKeeper.mMaxLevel > 0)
 				{
 					string format = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
-					text2 = ProjectUtils.FormatString(format, new object[]
+					text2 = TextFormatter.Format(format, new object[]
 					{
 						text2,
 						goalKeeper.mMaxLevel.ToString()
@@ -201,7 +201,7 @@ public class PlayerParameter
 				{
 					string text4 = goalKeeper.mCurrentEXP.ToString();
 					string format2 = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
-					text4 = ProjectUtils.FormatString(format2, new object[]
+					text4 = TextFormatter.Format(format2, new object[]
 					{
 						text4,
 						goalKeeper.mNeededEXP.ToString()
@@ -257,7 +257,7 @@ public class PlayerParameter
 				if (fieldPlayer.mMaxLevel > 0)
 				{
 					string format3 = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
-					text6 = ProjectUtils.FormatString(format3, new object[]
+					text6 = TextFormatter.Format(format3, new object[]
 					{
 						text6,
 						fieldPlayer.mMaxLevel.ToString()
@@ -398,7 +398,7 @@ public class PlayerParameter
 				{
 					string text8 = fieldPlayer.mCurrentEXP.ToString();
 					string format4 = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
-					text8 = ProjectUtils.FormatString(format4, new object[]
+					text8 = TextFormatter.Format(format4, new object[]
 					{
 						text8,
 						fieldPlayer.mNeededEXP.ToString()

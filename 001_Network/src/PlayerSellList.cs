@@ -152,7 +152,7 @@ public class PlayerSellList : MonoBehaviour
 		int max = is_filtering ? ownedNum : club_lv_data.footballer_cnt_max;
 
 		string text = TextDataManager.Change("MSG_COMMON_T_PLAYERNUMBER");
-		eTotalPlayer.text = FormatParser.PhraseTagToText(text, num.ToString(), max.ToString());
+		eTotalPlayer.text = TextFormatter.Format(text, num.ToString(), max.ToString());
 
 		Color color = is_filtering ? Color.yellow : Color.white;
 		eTotalPlayer.color = color;

@@ -53,7 +53,7 @@ public class PlayerSellPanelInfo : PanelInfo
 			var lvTemplate = 
 				TextDataManager.Change( "MSG_PLAYERRELEASE_T_PLAYER_INFO_02_NUM" );
 			var levelText = 
-				FormatParser.PhraseTagToText( lvTemplate, _player.mCurrentLevel.ToString() );
+				TextFormatter.Format( lvTemplate, _player.mCurrentLevel.ToString() );
 
 			this.eLv.text
 				= TextDataManager.Change("MSG_COMMON_T_LEVEL")

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DataBase;
-using Globals;
 
 public class PositionBonusDataManager : ManagerBase<PositionBonusDataManager, PositionBonusData>
 {

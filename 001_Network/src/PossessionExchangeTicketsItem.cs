@@ -142,7 +142,7 @@ public class PossessionExchangeTicketsItem : MonoBehaviour
 		this.e_offRemainingTimeBgObj.SetActive(false);
 		this.e_remainingTime.gameObject.SetActive(false);
 		this.startUpdateRemainingTime();
-		this.e_ticketNam.text = TextUtil.Format(TextDataManager.Change("MSG_TICKET_T_TICKET_POSSESSION02"), new object[]
+		this.e_ticketNam.text = TextFormatter.Format(TextDataManager.Change("MSG_TICKET_T_TICKET_POSSESSION02"), new object[]
 		{
 			menuData.StackCnt.ToString()
 		});

@@ -157,7 +157,7 @@ public class PresentPanel : MonoBehaviour {
 						case PresentReason.INVITE_OUEN:
 						case PresentReason.SEND_PRESENT:
 						{
-							strText = TextUtil.Format(strText, m_userBox.send_club_name);
+							strText = TextFormatter.Format(strText, m_userBox.send_club_name);
 						}
 						break;
 						case PresentReason.INVITE_LEVEL_UP:
@@ -165,9 +165,9 @@ public class PresentPanel : MonoBehaviour {
 							// An empty sender name for a level-up invite falls back to the
 							// player's own club name.
 							if(m_userBox.send_club_name != null && m_userBox.send_club_name.Length >0) {
-								strText = TextUtil.Format(strText, m_userBox.send_club_name);
+								strText = TextFormatter.Format(strText, m_userBox.send_club_name);
 							}else{
-								strText = TextUtil.Format(strText, GameStateManager.mUserData.mValue.club_name);
+								strText = TextFormatter.Format(strText, GameStateManager.mUserData.mValue.club_name);
 							}
 						}
 						break;
@@ -187,15 +187,15 @@ public class PresentPanel : MonoBehaviour {
 					case PresentReason.INVITE_OUEN:
 					case PresentReason.SEND_PRESENT:
 						{
-							strText = TextUtil.Format(strText, m_userBoxHistory.send_club_name);
+							strText = TextFormatter.Format(strText, m_userBoxHistory.send_club_name);
 						}
 						break;
 					case PresentReason.INVITE_LEVEL_UP:
 						{
 							if(m_userBoxHistory.send_club_name != null && m_userBoxHistory.send_club_name.Length >0) {
-								strText = TextUtil.Format(strText, m_userBoxHistory.send_club_name);
+								strText = TextFormatter.Format(strText, m_userBoxHistory.send_club_name);
 							}else{
-								strText = TextUtil.Format(strText, GameStateManager.mUserData.mValue.club_name);
+								strText = TextFormatter.Format(strText, GameStateManager.mUserData.mValue.club_name);
 							}
 						}
 						break;
@@ -222,7 +222,7 @@ public class PresentPanel : MonoBehaviour {
 			ePosition.SetActive (false);
 		} else {
 			ePosition.SetActive (true);
-			GameCommonManager.SetPositionImage (this.ePosition, (PositionType)position);
+			GameCommonManager.SetPositionImage (this.ePosition, (PositionId)position);
 		}
 	}
 
@@ -310,8 +310,8 @@ public class PresentPanel : MonoBehaviour {
             eName.gameObject.SetActive(false);
 			bool is_load = false;
 			if (itemData != null) {
-				eItemName.text = TextUtil.Format( TextDataManager.Change("MSG_USERBOX_T_ITEM"), itemData.name ) + 
-					TextUtil.Format( TextDataManager.Change("MSG_COMMON_T_ITEMNUM"), cnt.ToString());
+				eItemName.text = TextFormatter.Format( TextDataManager.Change("MSG_USERBOX_T_ITEM"), itemData.name ) + 
+					TextFormatter.Format( TextDataManager.Change("MSG_COMMON_T_ITEMNUM"), cnt.ToString());
                 eItemImage.gameObject.SetActive(true);
 				Texture texture = loadItemTexture (itemData);
 				is_load = texture != null;
@@ -370,7 +370,7 @@ public class PresentPanel : MonoBehaviour {
 					eRare.SetActive(true);
 				}
 
-				eName.text = TextUtil.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), pcFootballerData.name, pcFootballerData.playing_year);
+				eName.text = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), pcFootballerData.name, pcFootballerData.playing_year);
                 eName.gameObject.SetActive(true);
 				is_sell = true;
 			}
@@ -412,7 +412,7 @@ public class PresentPanel : MonoBehaviour {
 		}
 
 		eTextA01.gameObject.SetActive (true);
-		eTextA01.text = TextUtil.Format( TextDataManager.Change("MSG_USERBOX_T_HISTORY"), getPresentReasonsText() );
+		eTextA01.text = TextFormatter.Format( TextDataManager.Change("MSG_USERBOX_T_HISTORY"), getPresentReasonsText() );
 		eTextReasonsBase.SetActive (true);
 
 		eTextB02.gameObject.SetActive(false);
@@ -458,7 +458,7 @@ public class PresentPanel : MonoBehaviour {
 			msg2 = TextDataManager.Change("MSG_USERBOX_B_USERBOXTIME_01");
 			msg3 = TextDataManager.Change("MSG_USERBOX_B_USERBOXTIME_02");
 		}
-		eTextB02.text = TextUtil.Format( msg1, daysText ) + TextUtil.Format( msg2, timeText ) + msg3;
+		eTextB02.text = TextFormatter.Format( msg1, daysText ) + TextFormatter.Format( msg2, timeText ) + msg3;
 
 
 		eTextB03.gameObject.SetActive(true);
@@ -500,7 +500,7 @@ public class PresentPanel : MonoBehaviour {
 			msg3 = TextDataManager.Change("MSG_USERBOX_T_GETHISTORYTIME_02");
 		}
 
-		eTextB03.text = TextUtil.Format( msg1, daysText ) + TextUtil.Format( msg2, timeText ) + msg3;
+		eTextB03.text = TextFormatter.Format( msg1, daysText ) + TextFormatter.Format( msg2, timeText ) + msg3;
 
 
 		eTextA01.gameObject.SetActive(true);
@@ -528,10 +528,10 @@ public class PresentPanel : MonoBehaviour {
 		SendType type = (SendType)m_userBoxHistory.send_type;
 		switch( type ) {
 		case SendType.PRESENT:
-			eTextA01.text = TextUtil.Format( TextDataManager.Change("MSG_USERBOX_T_SENDHISTORY1"), m_userBoxHistory.send_club_name );
+			eTextA01.text = TextFormatter.Format( TextDataManager.Change("MSG_USERBOX_T_SENDHISTORY1"), m_userBoxHistory.send_club_name );
 			break;
 		case SendType.TRADE:
-			eTextA01.text = TextUtil.Format( TextDataManager.Change("MSG_USERBOX_T_SENDHISTORY2"), m_userBoxHistory.send_club_name );
+			eTextA01.text = TextFormatter.Format( TextDataManager.Change("MSG_USERBOX_T_SENDHISTORY2"), m_userBoxHistory.send_club_name );
 			break;
 		case SendType.UNION:
 			eTextA01.text = TextDataManager.Change("MSG_USERBOX_T_SENDHISTORY3");
@@ -557,7 +557,7 @@ public class PresentPanel : MonoBehaviour {
 			msg2 = TextDataManager.Change("MSG_USERBOX_T_SENDHISTORYTIME_01");
 			msg3 = TextDataManager.Change("MSG_USERBOX_T_SENDHISTORYTIME_02");
 		}
-		eTextB03.text = TextUtil.Format( msg1, daysText ) + TextUtil.Format( msg2, timeText ) + msg3;
+		eTextB03.text = TextFormatter.Format( msg1, daysText ) + TextFormatter.Format( msg2, timeText ) + msg3;
 
 
 		eTextA01.gameObject.SetActive(true);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Client;
 
 
 /** <summary>
@@ -431,7 +430,7 @@ public class ItemManager : MonoBehaviour
 	{
 		string message = TextDataManager.Change("MSG_TEAMTRAINING_D_NOITEM");
 		ItemData item_data = ItemDataManager.Get(mItemId);
-		message = CommonFunc.CreateMessage(message,item_data.name);
+		message = TextFormatter.Format(message,item_data.name);
 		DialogManager.mInstance.CallAppliDialogBase(message
 		                                            , BaseDialog.ButtonType.YesNoClose
 		,(Dialog dialog, int result) =>
@@ -474,7 +473,7 @@ public class ItemManager : MonoBehaviour
 			if (item_stack.category == 2) {
 				message = TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1");
 			}
-			message = CommonFunc.CreateMessage(message,itemData.name,item_stack.cnt);
+			message = TextFormatter.Format(message,itemData.name,item_stack.cnt);
 			DialogManager.mInstance.CallAppliDialogBase (
 				message,
 				BaseDialog.ButtonType.YesNoClose,
@@ -562,12 +561,12 @@ public class ItemManager : MonoBehaviour
 			case ItemCategoryId.FOR_MATCH:
 				message = "MSG_COMMON_D_USEITEM";
 				message = TextDataManager.Change(message);
-				message = CommonFunc.CreateMessage(message,item_data.name);
+				message = TextFormatter.Format(message,item_data.name);
 				break;
 			case ItemCategoryId.EXP_UP_TICKET:
 				message = "MSG_COMMON_D_USEITEM";
 				message = TextDataManager.Change(message);
-				message = CommonFunc.CreateMessage(message,item_data.name);
+				message = TextFormatter.Format(message,item_data.name);
 				break;
 			}
 		}
@@ -676,7 +675,7 @@ public class ItemManager : MonoBehaviour
 						}
 					}
 					string text = TextDataManager.Change("MSG_ITEM_D_UPTIMERESET");
-					text = CommonFunc.CreateMessage(text,target_name,item_name);
+					text = TextFormatter.Format(text,target_name,item_name);
 					DialogManager.mInstance.CallAppliDialogBase(text
 					                                            , BaseDialog.ButtonType.YesNoClose
 					,(Dialog dialog, int result) =>
@@ -700,7 +699,7 @@ public class ItemManager : MonoBehaviour
 					bResult = true;
 				}else if(mes_ticket.m_Result == Network.StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE){
 					string text = TextDataManager.Change("MSG_ITEM_D_USE_MAINTECHECK");
-					text = CommonFunc.CreateMessage(text,mes_ticket.GetMaintenanceStartAt(),item_name);
+					text = TextFormatter.Format(text,mes_ticket.GetMaintenanceStartAt(),item_name);
 					DialogManager.mInstance.CallAppliDialogBase(text
 					                                            , BaseDialog.ButtonType.YesNoClose
 					,(Dialog dialog, int result) => {

@@ -79,7 +79,7 @@ public class ProfileHeader : ProfileInfo
 			return;
 		}
 		string format = TextDataManager.Change("MSG_COMMON_T_PLAYER_WEIGHT_NUM");
-		this.eWeightText.GetComponent<Text>().text = ProjectUtils.FormatString(format, new object[]
+		this.eWeightText.GetComponent<Text>().text = TextFormatter.Format(format, new object[]
 		{
 			_player.mWeight
 		});
@@ -95,7 +95,7 @@ public class ProfileHeader : ProfileInfo
 		// text is always filled.
 		this.eAwakeText.transform.gameObject.SetActive(_player.mAwakeLevel > 0 && _player.mFootballerType == OwnedFootballerType.Pc);
 		string format = TextDataManager.Change("MSG_COMMON_T_PLAYER_AWAKE");
-		this.eAwakeText.GetComponent<Text>().text = ProjectUtils.FormatString(format, new object[]
+		this.eAwakeText.GetComponent<Text>().text = TextFormatter.Format(format, new object[]
 		{
 			_player.mAwakeLevel
 		});

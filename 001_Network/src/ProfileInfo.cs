@@ -67,11 +67,11 @@ public class ProfileInfo : MonoBehaviour
         {
             // The user-given name is shown for an own player with no helper data or team, for
             // helper data with no other user or owned by the current user, for another user's
-            // helper with a name in the same language, for a NORMAL team, or for a HELPER or
-            // BOSS_HELPER team whose source user has the same language_id.
+            // helper with a name in the same language, for a player who is no helper, or for a
+            // helper whose team's source user has the same language_id.
             if ((m_player.mHelperData == null) && (m_player.mHisTeam == null) && (m_player.mUserFootballerName != null) ||
                 ((m_player.mHelperData != null) && (((m_player.mHelperData.other_user == null) && (m_player.mUserFootballerName != null)) || ((m_player.mHelperData.other_user != null) && (m_player.mUserFootballerName != null) && (m_player.mHelperData.other_user.user_id == GameStateManager.mUserData.mValue.user_id)) || ((m_player.mHelperData.other_user != null) && (m_player.mHelperData.other_user.helper_user_footballer != null) && (m_player.mHelperData.other_user.user_id != GameStateManager.mUserData.mValue.user_id) && (m_player.mHelperData.other_user.helper_user_footballer.other_user_footballer_name != null) && (m_player.mHelperData.other_user.language_id == GameStateManager.mUserData.mValue.language_id)))) ||
-                ((m_player.mHisTeam != null) && (((m_player.mHisTeam.mTeamType == A.co.cp.NORMAL) || (((m_player.mHisTeam.mTeamType == A.co.cp.HELPER) || (m_player.mHisTeam.mTeamType == A.co.cp.BOSS_HELPER)) && ((m_player.mHisTeam.mTeamSource != null) && (m_player.mHisTeam.mTeamSource.user != null) && (m_player.mHisTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)))))))
+                ((m_player.mHisTeam != null) && (((!m_player.IsHelper) || ((m_player.IsHelper) && ((m_player.mHisTeam.mTeamSource != null) && (m_player.mHisTeam.mTeamSource.user != null) && (m_player.mHisTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)))))))
             {
                 strName = m_player.mUserFootballerName;
                 bBase = false;

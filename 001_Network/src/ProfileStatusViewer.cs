@@ -101,9 +101,9 @@ public class ProfileStatusViewer : StatusViewer
             {
                 bool bActive = false;
                 Team hisTeam = m_player.mHisTeam;
-                // A bonus is never shown for a player with no team or on a HELPER team, even when
+                // A bonus is never shown for a player with no team or for a helper, even when
                 // bonusPt is positive.
-                if (hisTeam != null && (hisTeam.mTeamType != A.co.cp.HELPER))
+                if (hisTeam != null && (!m_player.IsHelper))
                 {
                     bActive = bonusPt > 0;
                 }

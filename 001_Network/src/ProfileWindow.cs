@@ -348,7 +348,7 @@ public class ProfileWindow : MonoBehaviour
 
 				player_data = PcFootballerDataManager.Get(pc_footballer_id);
 				if(player_data != null){
-		        if( player_data.position_id == AbilityParameter.Position.GOALKEEPER )
+		        if( player_data.IsGoalKeeper )
 		        {
 					GameObject segeObject = new GameObject( FIELD_PLAYER_OBJECT_NAME );
 		            GoalKeeper gk = segeObject.AddComponent<GoalKeeper>();
@@ -1405,7 +1405,7 @@ public class ProfileWindow : MonoBehaviour
     /// <param name="item">Item.</param>
     private bool checkedUseableSkillBallItem(ItemStack item)
     {
-        if (item.category == ItemCategoryId.SKILL_BALL)
+        if ((ItemCategoryId)item.category == ItemCategoryId.SKILL_BALL)
         {
             SkillBallData skillBallData = SkillBallDataManager.GetFromSkillBallItemId(item.item_id);
             // A skill ball can be used only on the footballer it belongs to and only while at
@@ -1416,7 +1416,7 @@ public class ProfileWindow : MonoBehaviour
             }
             return false;
         }
-        if (item.category == ItemCategoryId.SKILL_SPOIT)
+        if ((ItemCategoryId)item.category == ItemCategoryId.SKILL_SPOIT)
         {
             // 精神スキル
             bool anySkill = false;

@@ -3,7 +3,7 @@ using System;
 
 public class RegionDataManager : DataBase.ManagerBase<RegionDataManager, RegionData>
 {
-	public RegionDataManager() : base(_table_name:"regions", _schema:1, _is_multi_byte:false, _has_array_data:false, _is_gzip:true) {}
+	public RegionDataManager() : base("regions", 1, false, false, false) {}
 
 	//HIGE Spec機種に表示するアセットの品質番号
 	private	static readonly int HIGE_SPEC_ASSET_QUALITY = 1;

@@ -6,10 +6,7 @@ using System.Linq;
 //独自ローカルにて仕込んだデータ
 public class RegionGroupDataManager : DataBase.ManagerBase<RegionGroupDataManager, RegionGroupData>
 {
-	public RegionGroupDataManager () : base (
-		_table_name:"region_groups", 
-		_schema:1, 
-		_is_multi_byte:false)
+	public RegionGroupDataManager () : base("region_groups", 1, false, false, false)
 	{
 	}
 	

@@ -4,11 +4,7 @@ using DataBase;
 //リーグ戦順位報酬データマネージャー
 public class RegulationCupAwardDataManager : DataBase.ManagerBase<RegulationCupAwardDataManager, RegulationCupAwardData>
 {
-	public RegulationCupAwardDataManager() : base (
-		_table_name	:"regulation_cup_awards", 
-		_schema		:2, 
-		_is_multi_byte	:false
-	)
+	public RegulationCupAwardDataManager() : base("regulation_cup_awards", 2, false, false, false)
 	{
 	}
 

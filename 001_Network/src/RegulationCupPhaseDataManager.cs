@@ -3,12 +3,7 @@ using DataBase;
 
 public class RegulationCupPhaseDataManager : ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>
 {
-    public RegulationCupPhaseDataManager() : base (
-        _table_name:"regulation_cup_phases", 
-        _schema:1, 
-        _is_multi_byte:false,
-        _has_array_data:false,
-        _is_gzip:true) {}
+    public RegulationCupPhaseDataManager() : base("regulation_cup_phases", 1, false, false, false) {}
 
 	/// <summary>
 	/// 指定リーグ戦内の指定フィールドのデータを取得

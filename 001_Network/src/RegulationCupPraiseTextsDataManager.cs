@@ -3,10 +3,7 @@ using DataBase;
 
 public class RegulationCupPraiseTextsDataManager : ManagerBase<RegulationCupPraiseTextsDataManager, RegulationCupPraiseTextsData>
 {
-	public RegulationCupPraiseTextsDataManager() : base (
-		_table_name:"regulation_cup_praise_texts", 
-		_schema:1, 
-		_is_multi_byte:false){}
+	public RegulationCupPraiseTextsDataManager() : base("regulation_cup_praise_texts", 1, false, false, false){}
 
 	/// <summary>
 	/// Marker in rank_min or rank_max meaning the bound follows the caller's upper line.

@@ -5,13 +5,7 @@ using UnityEngine;
 
 public class RegulationCupScheduleDataManager : DataBase.ManagerBase<RegulationCupScheduleDataManager, RegulationCupScheduleData>
 {
-	public RegulationCupScheduleDataManager() : base (
-		_table_name		:"regulation_cup_schedules", 
-		_schema			:2, 
-		_is_multi_byte	:false,
-		_has_array_data	:true, 
-		_is_gzip		:true
-		) {}
+	public RegulationCupScheduleDataManager() : base("regulation_cup_schedules", 2, false, false, false) {}
 
 	/// <summary>
 	/// 指定部のリーグ戦エントリー中か？

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Helper;
 using Network;
-using Log;
 
 /// <summary>
 /// Confirmation window for releasing players: shows the chosen players, the money and medal totals
@@ -61,7 +59,7 @@ public class ReleaseCheckWindow : MonoBehaviour
 			if (eMoneyCount != null)
 			{
 				string count = TextDataManager.Change("MSG_PLAYERLIST_T_STATUS_01_NUM");
-				eMoneyCount.text = StringHelper.Format(count, m_after_money.ToString());
+				eMoneyCount.text = TextFormatter.Format(count, m_after_money.ToString());
 			}
 		}
 	}
@@ -80,7 +78,7 @@ public class ReleaseCheckWindow : MonoBehaviour
 			if (eMedalCount != null)
 			{
 				string count = TextDataManager.Change("MSG_PLAYERLIST_T_STATUS_01_MEDAL_NUM");
-				eMedalCount.text = StringHelper.Format(count, m_after_medal.ToString());
+				eMedalCount.text = TextFormatter.Format(count, m_after_medal.ToString());
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Log;
 
 /// <summary>
 /// One grid entry in the release list; it forwards clicks and long presses to its event handlers.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Helper;
-using Log;
 
 public class ReleaseItemPanelInfo : MonoBehaviour
 {
@@ -140,7 +138,7 @@ public class ReleaseItemPanelInfo : MonoBehaviour
 		if (PcFootballerData != null && eNameText != null)
 		{
 			string nameFormat = TextDataManager.Change("MSG_COMMON_T_PLAYERNAME");
-			eNameText.text = StringHelper.Format(nameFormat, PcFootballerData.name, PcFootballerData.playing_year);
+			eNameText.text = TextFormatter.Format(nameFormat, PcFootballerData.name, PcFootballerData.playing_year);
 		}
 	}
 
@@ -212,7 +210,7 @@ public class ReleaseItemPanelInfo : MonoBehaviour
 			if (paramData >= 0)
 			{
 				var totalFormat = TextDataManager.Change("MSG_PLAYERLIST_T_PLAYER_INFO_06");
-				eTotal.text = StringHelper.Format(totalFormat, paramData);
+				eTotal.text = TextFormatter.Format(totalFormat, paramData);
 			}
 		}
 	}

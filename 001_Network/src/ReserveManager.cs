@@ -159,7 +159,7 @@ public class ReserveManager : PlayerPanelManager
 		);
 
 		string msg = TextDataManager.Change( "MSG_COMMON_T_PLAYERNUMBER" );
-		eMemberNumText.text = Tools.Format( msg, this.m_count.ToString(), max.ToString());
+		eMemberNumText.text = TextFormatter.Format( msg, this.m_count.ToString(), max.ToString());
 
 		Color temp_color = this.m_is_filtering ? Color.yellow : Color.white;
 		eMemberNumText.color = temp_color;

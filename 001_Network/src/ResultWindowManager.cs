@@ -913,7 +913,7 @@ public class ResultWindowManager : MonoBehaviour
         TheGame game = GameObject.FindObjectOfType(typeof(TheGame)) as TheGame;
         if (game != null)
         {
-            ret = (game.m_OpposingTeam.mUserOrNPC == User.UserTeam);
+            ret = (game.m_OpposingTeam.mUserOrNPC == UserNPC_Flag.User);
         }
 
         return ret;

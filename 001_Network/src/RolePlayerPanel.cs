@@ -63,8 +63,8 @@ public class RolePlayerPanel : PlayerPanel
             {
                 // The footer and header are switched only when the view changes, not every frame.
                 mCurrentView = mNextView;
-                FormationPanel.Footer.Type type = (mCurrentView == PlayerPanel.View.STATUS) ?
-                                                    FormationPanel.Footer.Type.STATUS : FormationPanel.Footer.Type.SKILL;
+                FormationPanel.Footer.Type type = (mCurrentView == PlayerPanel.View.Status) ?
+                                                    FormationPanel.Footer.Type.Rare : FormationPanel.Footer.Type.Name;
                 mFooter.SetShowType( type );
                 mHeaderParam.SetShowType( type );
             }

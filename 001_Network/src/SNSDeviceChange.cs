@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Security.Permissions;
-using Core;
 using Network;
 
 /// <summary>
@@ -512,7 +511,7 @@ public class SNSDeviceChange : MonoBehaviour
                         var clubString = user.club_name + "  <color=yellow>|</color>  ";
                         var dateString = user.level + "  <color=yellow>|</color>  " + user.played_at;
 
-                        valueString += CommonUtility.Format(format, clubString, dateString);
+                        valueString += TextFormatter.Format(format, clubString, dateString);
 
                         if (i != castMessage.mUserList.Count - 1)
                         {
@@ -548,7 +547,7 @@ public class SNSDeviceChange : MonoBehaviour
             {
                 dialogMessage = TextDataManager.Change("MSG_SNS_DCHANGE_D_07");
                 // The numeric status code is formatted into the message so it can be reported.
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog,result) =>
@@ -568,7 +567,7 @@ public class SNSDeviceChange : MonoBehaviour
             else if (statusCode == StatusCode.SOCIAL_LOGIN_DISABLED)
             {
                 dialogMessage = TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_002");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog, result) =>
@@ -602,7 +601,7 @@ public class SNSDeviceChange : MonoBehaviour
                         var clubString = user.club_name + "  <color=yellow>|</color>  ";
                         var dateString = user.level + "  <color=yellow>|</color>  " + user.played_at;
 
-                        valueString += CommonUtility.Format(format, clubString, dateString);
+                        valueString += TextFormatter.Format(format, clubString, dateString);
 
                         if (i != castMessage.mUserList.Count - 1)
                         {
@@ -651,7 +650,7 @@ public class SNSDeviceChange : MonoBehaviour
                         var clubString = user.club_name + "  <color=yellow>|</color>  ";
                         var dateString = user.level + "  <color=yellow>|</color>  " + user.played_at;
 
-                        valueString += CommonUtility.Format(format, clubString, dateString);
+                        valueString += TextFormatter.Format(format, clubString, dateString);
 
                         if (i != castMessage.mUserList.Count - 1)
                         {
@@ -684,7 +683,7 @@ public class SNSDeviceChange : MonoBehaviour
             else if (statusCode == StatusCode.SOCIAL_LOGIN_SNS_IDENTIFICATION_UNREGISTERED)
             {
                 dialogMessage = TextDataManager.Change("MSG_SNS_DCHANGE_D_07");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog,result) =>
@@ -723,7 +722,7 @@ public class SNSDeviceChange : MonoBehaviour
             else if (statusCode == StatusCode.PUBLISHER_NOT_MATCH)
             {
                 dialogMessage = TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_012");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog, result) =>
@@ -823,7 +822,7 @@ public class SNSDeviceChange : MonoBehaviour
             else if (statusCode == StatusCode.SOCIAL_LOGIN_UNKNOWN_ERROR)
             {
                 dialogMessage = TextDataManager.Change("MSG_SNS_DCHANGE_D_07");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog, result) =>
@@ -843,7 +842,7 @@ public class SNSDeviceChange : MonoBehaviour
             else if (statusCode == StatusCode.SOCIAL_LOGIN_DISABLED)
             {
                 dialogMessage = TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_002");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog, result) =>
@@ -879,7 +878,7 @@ public class SNSDeviceChange : MonoBehaviour
                         var clubString = user.club_name + "  <color=yellow>|</color>  ";
                         var dateString = user.level + "  <color=yellow>|</color>  " + user.played_at;
 
-                        valueString += CommonUtility.Format(format, clubString, dateString);
+                        valueString += TextFormatter.Format(format, clubString, dateString);
 
                         if (i != castMessage.mUserList.Count - 1)
                         {
@@ -926,7 +925,7 @@ public class SNSDeviceChange : MonoBehaviour
                         var clubString = user.club_name + "  <color=yellow>|</color>  ";
                         var dateString = user.level + "  <color=yellow>|</color>  " + user.played_at;
 
-                        valueString += CommonUtility.Format(format, clubString, dateString);
+                        valueString += TextFormatter.Format(format, clubString, dateString);
 
                         if (i != castMessage.mUserList.Count - 1)
                         {
@@ -962,7 +961,7 @@ public class SNSDeviceChange : MonoBehaviour
                 // Unlike the user info reply, an unregistered SNS id on the terminal change goes
                 // to the failure message rather than straight to the end.
                 dialogMessage = TextDataManager.Change("MSG_SNS_DCHANGE_D_03");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog,result) =>
@@ -1013,7 +1012,7 @@ public class SNSDeviceChange : MonoBehaviour
                         minute = 1;
                     }
                     
-                    dialogMessage = CommonUtility.Format(dialogMessage, minute);
+                    dialogMessage = TextFormatter.Format(dialogMessage, minute);
                 }
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
@@ -1060,7 +1059,7 @@ public class SNSDeviceChange : MonoBehaviour
 	            {
 	                // The date and time formats come from the shared game settings, so they match
 	                // other screens.
-	                dialogMessage = CommonUtility.Format(dialogMessage, baseTime.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL)), baseTime.ToString(GameCommonManager.GetHMS(true)));
+	                dialogMessage = TextFormatter.Format(dialogMessage, baseTime.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL)), baseTime.ToString(GameCommonManager.GetHMS(true)));
 	            }
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
@@ -1080,7 +1079,7 @@ public class SNSDeviceChange : MonoBehaviour
             {
                 // This status ends the flow in failure after the dialog.
                 dialogMessage = TextDataManager.Change("MSG_SNS_DCHANGE_D_05");
-                dialogMessage = CommonUtility.Format(dialogMessage, (int)statusCode);
+                dialogMessage = TextFormatter.Format(dialogMessage, (int)statusCode);
 
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.Ok,
                     (dialog,result) =>

@@ -14,6 +14,7 @@ public abstract class SNSPostBy : MonoBehaviour
 	/// </summary>
 	public enum PostApp : int
 	{
+		UNKNOWN = -1,    //< 未設定
 		FACEBOOK,        //< facebook
 	}
 	

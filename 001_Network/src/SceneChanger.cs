@@ -144,7 +144,44 @@ public class SceneChanger : MonoBehaviour
 
 		CAREER_BLANK,	// 白くしたい時に使用
 
+		// 個人トレーニング
+		INDIVIDUAL_TRAINING,
+		LIFTING,
+
+		// 全体トレーニング
+		ENTIRE_TRAINING,
+		ENTIRE_TRAINING_BACKGROUND,
+		ENTIRE_TRAINING_START,
+		CUTIN,
+		ENTIRE_TRAINING_CHANCE_FW,
+		ENTIRE_TRAINING_CHANCE_MF,
+		ENTIRE_TRAINING_CHANCE_DF,
+		ENTIRE_TRAINING_CHANCE_GK,
+		ENTIRE_TRAINING_RESULT,
+		RESULT_COMMON,
+		BONUS_SHOOT,
+		BONUS_DRIBBLE,
+		BONUS_SLIDING,
+		BONUS_SHOTSAVED,
+
+		// オープニングデモ
+		OPENING_DEMO_00,
+		OPENING_DEMO_01,
+		OPENING_DEMO_02A,
+		OPENING_DEMO_02B,
+		OPENING_DEMO_03,
+		OPENING_DEMO_04,
+		OPENING_DEMO_05,
+
+		// ギルド（旧）
+		GUILD,
+		GUILD_EVENT,
+
 		_TERM,	// SCENE_NAME_MAX定数の代替え
+
+		// 起動シーン（AppRoot）とタイトル側の範囲の終わり（Title）の別名
+		GAME_BOOTSTRAP = APP_ROOT,
+		SANDBOX = TITLE,
 	}
 	/// <summary>
 	/// _TERM is last in the enum, so this is the count of real scenes. SCENE_NAME_TBL must have
@@ -261,6 +298,31 @@ public class SceneChanger : MonoBehaviour
 		"ArenaScout",
 		"ArenaMatchHistory",
 		"CareerBlank",
+		"IndividualTraining",
+		"Lifting",
+		"EntireTraining",
+		"EntireTrainingBackground",
+		"EntireTrainingStart",
+		"EntireTrainingCutin",
+		"EntireTrainingChanceFW",
+		"EntireTrainingChanceMF",
+		"EntireTrainingChanceDF",
+		"EntireTrainingChanceGK",
+		"EntireTrainingResult",
+		"EntireTrainingResultCommon",
+		"EntireTrainingResultBonusShoot",
+		"EntireTrainingResultBonusDribble",
+		"EntireTrainingResultBonusSliding",
+		"EntireTrainingResultBonusShotSaved",
+		"OpeningDemo00",
+		"OpeningDemo01",
+		"OpeningDemo02A",
+		"OpeningDemo02B",
+		"OpeningDemo03",
+		"OpeningDemo04",
+		"OpeningDemo05",
+		"GuildScene",
+		"GuildEvent",
 	};
 
 	/// シーン用のテーブル

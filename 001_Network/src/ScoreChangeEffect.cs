@@ -344,7 +344,7 @@ public class ScoreChangeEffect : MonoBehaviour {
             format = TextDataManager.Change(_format);
         }
 
-        return TextFormatUtil.FormatArray(format, val);
+        return TextFormatter.Format(format, val);
     }
 
 

@@ -173,7 +173,7 @@ public class ScoutDirectorController : SceneBaseInMenuCommon
 		new float[(int)Target.NUM]
 	};
 	/// <summary>演出終了時のサウンド.</summary>
-	private readonly Sound.BGM BGM_DEFAULT = Sound.BGM.WORLD_STAGE;
+	private readonly Sound.BGM BGM_DEFAULT = Sound.BGM.ID_000;
 	/// <summary>スカウトの演出（通常）.</summary>
 	private SceneChanger.SceneName m_partAScene = SceneChanger.SceneName.SCOUT_DIRECTOR_A;
 	///<summary>AリーナーPartA で演出があるかどうか.</summary>

@@ -125,7 +125,7 @@ public class ScoutDirectorPartBScene : SceneBaseInMenuCommon {
         m_targetValue = target_value;
 
         // スカウト画面の場合.
-        if(DataBase.GameConstantDataManager.IsExistInstance) {
+        if(GameConstantDataManager.IsExistInstance) {
             if(ScoutScene.IsCategoryFootballer(m_targetType)) {
                 // モデルの生成.
                 if(null != eFootballer) {
@@ -161,7 +161,7 @@ public class ScoutDirectorPartBScene : SceneBaseInMenuCommon {
             // アイテムの場合.
             else if(ScoutScene.IsCategoryItem(m_targetType)) {
                 // アイテム種別取得.
-                var item_data = DataBase.ItemDataManager.Get(m_targetValue);
+                var item_data = ItemDataManager.Get(m_targetValue);
 
                 // アイテム画像の読み込み.
                 if(null != item_data && null != eImageItem) {
@@ -301,7 +301,7 @@ public class ScoutDirectorPartBScene : SceneBaseInMenuCommon {
         bool is_model = false;
         // Footballer models stay hidden whenever the constant data is not loaded, even when the
         // scene is activated.
-        if(DataBase.GameConstantDataManager.IsExistInstance && ScoutScene.IsCategoryFootballer(m_targetType)) {
+        if(GameConstantDataManager.IsExistInstance && ScoutScene.IsCategoryFootballer(m_targetType)) {
             is_model = active;
         }
         if(null != eFootballer) {
@@ -318,9 +318,9 @@ public class ScoutDirectorPartBScene : SceneBaseInMenuCommon {
         bool is_trainer = false;
         // Coach, trainer and mob visibility depend on item data; a missing item hides all three
         // groups.
-        if(DataBase.GameConstantDataManager.IsExistInstance && ScoutScene.TargetTypeItem == m_targetType) {
+        if(GameConstantDataManager.IsExistInstance && ScoutScene.TargetTypeItem == m_targetType) {
             // アイテム種別取得.
-            var item_data = DataBase.ItemDataManager.Get(m_targetValue);
+            var item_data = ItemDataManager.Get(m_targetValue);
             if(null != item_data) {
                 // コーチの場合.
                 if(ScoutScene.IsCategoryCoach(ref item_data)) {

@@ -3,10 +3,7 @@ using System.Linq;
 
 public class ScoutEffectDataManager : DataBase.ManagerBase<ScoutEffectDataManager, ScoutEffectData>
 {
-	public ScoutEffectDataManager() : base(
-		_table_name: "scout_effects",
-		_schema: 1,
-		_is_multi_byte: false)
+	public ScoutEffectDataManager() : base("scout_effects", 1, false, false, false)
 	{ }
 
 	/// <summary>

@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameUtility;
-using UI.Scout;
 using Network;
-using ScoutResource;
-using CoroutineWork;
 
 public partial class ScoutScene : SceneBaseInMenuCommon
 {
@@ -861,7 +857,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 	{
 		MessageGetFriendChatRooms _target = (MessageGetFriendChatRooms)_message;
 		bool _bSuccess = true;
-		if (_target != null && _target.IsSuccess)
+		if (_target != null && _target.IsSuccess())
 		{
 			if (_target.m_FriendChatRooms != null && m_FriendChatRooms != null)
 			{
@@ -1678,7 +1674,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 
 			// OK on the timeout dialog: the list is re-fetched for an expired step-up, and any
 			// retry countdown is restarted.
-			if (m_dialogOpen && s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			if (m_dialogOpen && s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				m_dialogOpen = false;
 				s_dialogResult = -1;
@@ -1804,7 +1800,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				}
 				break;
 			case InternalState.MAIN:
-				if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+				if (s_dialogResult == (int)BaseDialog.Result.Ok)
 				{
 					m_gotoBfb = false;
 					if (m_isResetDayFree_BackToTop)
@@ -1860,7 +1856,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			}
 			break;
 		case InternalState.MAIN:
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				m_internalState = InternalState.TERM;
 			}
@@ -2034,7 +2030,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//Ok
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				if (m_gotoBfb)
 				{
@@ -2065,7 +2061,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				}
 			}
 			//yes
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+			else if (s_dialogResult == (int)BaseDialog.Result.Yes)
 			{
 				if (m_gotoBfb)
 				{
@@ -2096,7 +2092,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 					m_internalState = InternalState.TERM;
 				}
 			}
-			else if( s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No_CALLER || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No )
+			else if( s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.No )
 			{
 				m_gotoBfb = false;
 
@@ -2366,7 +2362,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				m_fadeWait = false;
 			}
 			//Ok
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				s_dialogResult = -1;
 				m_internalState = InternalState.TERM;
@@ -2558,7 +2554,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			}
 			// The retry timer expired. SEND commits the transaction, queuing RESULT first when the
 			// bonus is still owed.
-			if (m_dialogOpen && s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			if (m_dialogOpen && s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				m_dialogOpen = false;
 				s_dialogResult = -1;
@@ -2756,19 +2752,19 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//yes
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+			if (s_dialogResult == (int)BaseDialog.Result.Yes)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.GAME_POINT_OVER;
 			}
 			//no・cancel
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Cancel)
+			else if (s_dialogResult == (int)BaseDialog.Result.No || s_dialogResult == (int)BaseDialog.Result.Close)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
 			}
 			//ok
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			else if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
@@ -2805,19 +2801,19 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//yes
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+			if (s_dialogResult == (int)BaseDialog.Result.Yes)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RELEASE;
 			}
 			//no
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Cancel || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No)
+			else if (s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.No)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
 			}
 			//ok
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			else if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
@@ -2848,19 +2844,19 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//yes
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+			if (s_dialogResult == (int)BaseDialog.Result.Yes)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RELEASE;
 			}
 			//no
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Cancel || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No)
+			else if (s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.No)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
 			}
 			//ok
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			else if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
@@ -2923,7 +2919,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//ok
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+			if (s_dialogResult == (int)BaseDialog.Result.Ok)
 			{
 				s_dialogResult = -1;
 				m_internalState = InternalState.TERM;
@@ -3034,7 +3030,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//yes
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+			if (s_dialogResult == (int)BaseDialog.Result.Yes)
 			{
 				s_dialogResult = -1;
 				if (m_messanger != null && m_messanger.mTimer != null)
@@ -3058,7 +3054,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				}
 			}
 			//no ・cancel
-			else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Cancel)
+			else if (s_dialogResult == (int)BaseDialog.Result.No || s_dialogResult == (int)BaseDialog.Result.Close)
 			{
 				s_dialogResult = -1;
 				m_nextState = State.RESULT;
@@ -3242,7 +3238,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			{
 				if (m_dialogOpen )
 				{
-					if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok)
+					if (s_dialogResult == (int)BaseDialog.Result.Ok)
 					{
 						m_dialogOpen = false;
 						s_dialogResult = -1;
@@ -3278,7 +3274,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 		case InternalState.INIT:
 			// The fade-in is restored only when the error came from starting a draw off a non-top
 			// screen. It restores the screen after the fade-out.
-			if (m_messanger.mCommand == ScoutCommand.GachaStart) {
+			if (m_messanger.mCommand == Scout.NetworkCommand.PLAY_GACHA) {
 				if (m_prevState != State.TOP && m_prevState != State.CANDIDATE) {
 				startFadeIn();
 			}
@@ -3287,7 +3283,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			break;
 		case InternalState.MAIN:
 			//yes・no・cancel・ok
-			if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Cancel || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Ok || (m_messanger != null && m_messanger.mErrDialogClose))
+			if (s_dialogResult == (int)BaseDialog.Result.Yes || s_dialogResult == (int)BaseDialog.Result.No || s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.Ok || (m_messanger != null && m_messanger.mErrDialogClose))
 			{
 				m_internalState = InternalState.TERM;
 			}
@@ -3357,17 +3353,17 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				sceneChanger.SceneChange(SceneChanger.SceneName.TOP, true);
 				break;
 			case StatusCode.NOT_ENOUGH_GAME_POINT:
-				if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+				if (s_dialogResult == (int)BaseDialog.Result.Yes)
 				{
 					sceneChanger.SceneChange(SceneChanger.SceneName.PLAYER_SELL_LIST, true);
 				}
-				else if( s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No_CALLER || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No )
+				else if( s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.No )
 				{
 					m_nextState = m_beforeState;
 				}
 				break;
 			case StatusCode.NOT_ENOUGH_MONEY:
-				if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+				if (s_dialogResult == (int)BaseDialog.Result.Yes)
 				{
 					ItemManager.mInstance.ItemShop(ItemShopDialog.DrawType.BELLEVO_POINT, 0, delegate (bool flg)
 					{
@@ -3375,7 +3371,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 
 					m_nextState = m_beforeState;
 				}
-				else if( s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No_CALLER || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No )
+				else if( s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.No )
 				{
 					m_nextState = m_beforeState;
 				}
@@ -3384,12 +3380,12 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				m_nextState = State.TOP;
 				break;
 			case StatusCode.GACHA_NOT_TO_USE_PAY:
-				if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.Yes)
+				if (s_dialogResult == (int)BaseDialog.Result.Yes)
 				{
 					m_IsSelectGachaDayFree = true;
 					m_nextState = State.RECEIVE;
 				}
-				else if (s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No_CALLER || s_dialogResult == (int)BaseDialog.ButtonTypeFlags.No)
+				else if (s_dialogResult == (int)BaseDialog.Result.Close || s_dialogResult == (int)BaseDialog.Result.No)
 				{
 					sceneChanger.SceneChange(SceneChanger.SceneName.TOP, true);
 				}

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Scout;
 using Network;
-using ScoutResource;
 
 public partial class ScoutScene : SceneBaseInMenuCommon
 {

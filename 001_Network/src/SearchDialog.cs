@@ -344,7 +344,7 @@ public class SearchDialog : Dialog {
 
         DialogManager.mInstance.CallSelectDialog(param.ToArray(), m_searchSelectIndex[m_settingNo], SelectWindowDialog.TitleType.Free, SelectWindowDialog.ButtonType.OkClose,
             (Dialog dialog, int result) => {
-                if (result == (int)Dialog.STATE.OK) {
+                if (result == (int)BaseDialog.Result.Ok) {
                     var selectDialog = dialog as SelectWindowDialog;
                     int select_idx = selectDialog.GetToggleId();
                     // Choosing the same entry again keeps the rows below and the typed word, and
@@ -897,10 +897,10 @@ public class SearchDialog : Dialog {
     private void procCloseDialog() {
         // On Yes the dialog closes with a CLOSE result; on No or Close the state stays NONE and
         // the dialog stays open.
-        string message = Util.Format(TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE"));
+        string message = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE"));
 
         DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) => {
-            if (result == (int)Dialog.STATE.YES) {
+            if (result == (int)BaseDialog.Result.Yes) {
                 m_state = State.CANCELED;
                 m_result = (int)Result.CLOSE;
             }
@@ -945,7 +945,7 @@ public class SearchDialog : Dialog {
         // バイト数で判定する
         int LimitByte = limit * 2;
         while (true) {
-            int nNowBytes = Util.CalcByte(input_field.text);
+            int nNowBytes = StringUtil.GetByteLength(input_field.text);
             if (nNowBytes > LimitByte) {
                 // 指定バイト数を超えていたら
                 input_field.text = input_field.text.Substring(0, input_field.text.Length - 1);

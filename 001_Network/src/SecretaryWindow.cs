@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Message;
 
 /// <summary>
 /// Dialog that pages through messages and reveals awarded items in batches, then waits for the OK

@@ -6,11 +6,5 @@ using UnityEngine;
 /// </summary>
 public class ShopBannerDataManager : DataBase.ManagerBase<ShopBannerDataManager, ShopBannerData>
 {
-	public ShopBannerDataManager() : base (
-		_table_name:"shop_banners", 
-		_schema:1, 
-		_is_multi_byte:false, 
-		_has_array_data:true, 
-		_is_gzip:false
-	){}
+	public ShopBannerDataManager() : base("shop_banners", 1, false, false, false){}
 }

@@ -4,13 +4,7 @@ using System;
 
 public class ShopItemDataManager : DataBase.ManagerBase<ShopItemDataManager, ShopItemData>
 {
-	public ShopItemDataManager() : base (
-		_table_name:"shop_items", 
-		_schema:1, 
-		_is_multi_byte:false, 
-		_has_array_data:false, 
-		_is_gzip:true
-	){}
+	public ShopItemDataManager() : base("shop_items", 1, false, false, false){}
 
 	/// <summary>
 	/// Empty override skips the base post-load step for this manager.

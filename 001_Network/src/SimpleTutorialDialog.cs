@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SimpleTutorial.Define;
+using static SimpleTutorial.Define;
 
 /// <summary>
 /// Pages through the tutorial entries of one group. The Next button is shown on every page but the

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SimpleTutorial.Define;
+using static SimpleTutorial.Define;
 
 
 public static class SimpleTutorialManager

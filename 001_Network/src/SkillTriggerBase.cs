@@ -7,7 +7,7 @@ public class SkillTriggerBase : MonoBehaviour {
 	
 	//右足・左足に依存するスキルか
 	public bool e_UseBranchFootTypeWait = false;
-	public FinishPattern.PlayerRole e_RefFootTypeTarget = FinishPattern.PlayerRole.PR_Unknown;	//基準にするオプションの相手を指定
+	public FinishPattern.PlayerRole e_RefFootTypeTarget = FinishPattern.PlayerRole.Dummy;	//基準にするオプションの相手を指定
 	public PlayerTriggerBase.PreferredFootBranch e_BranchFootType = PlayerTriggerBase.PreferredFootBranch.Unknown;
 	public float e_BranchWaitTime = 0f;	//左足or右足判定の場合に通る待ち時間
 
@@ -50,7 +50,7 @@ public class SkillTriggerBase : MonoBehaviour {
 	//オプションで足の種類の判定が必要な場合
 	protected void CheckFootType(){
 		if(e_UseBranchFootTypeWait){
-			if(e_RefFootTypeTarget != FinishPattern.PlayerRole.PR_Unknown){
+			if(e_RefFootTypeTarget != FinishPattern.PlayerRole.Dummy){
 				GameObject target = m_cutScene.theResult.GetPlayerRole(e_RefFootTypeTarget);
 				if(target != null){
 					Player targetPlayer = target.GetComponent<Player>();

@@ -61,7 +61,7 @@ public class SpilitDialog : MonoBehaviour {
 	public void OnPositiveButtonClicked () {
 		Sound.PlayDecideSE();
 		new Network.MessageUseItemLimitBreak(
-			(Network.MessageBase message) =>
+			message =>
 			{
 				if ( message == null ) return(false);
 				Network.MessageUseItemLimitBreak use_item_limit_break = (Network.MessageUseItemLimitBreak)message;

@@ -282,7 +282,7 @@ class StartingOrderTutorial : FormationTutorial
 		PlayerPanel benchPanel = this.BenchMembers[this.SwapTargetBenchMemberIndex].GetComponent<PlayerPanel>();
 		Player swapPlayer            = benchPanel != null ? benchPanel.mPlayer : null;
 
-		if ( (swapPlayer != null) && ( swapPlayer.mPositionCategory == Player.EPositionCategory.MF ) ) // 入れ替えるのは控え選手
+		if ( (swapPlayer != null) && ( swapPlayer.mPositionCategory == (int)Player.Category.MF ) ) // 入れ替えるのは控え選手
 		{
 			this.SwapTargetStartingMemberIndex = this.SwapMidfeilderStartingMemberIndex;
 		}
@@ -376,7 +376,7 @@ class StartingOrderTutorial : FormationTutorial
         // The sequence waits until the save response arrives and then moves to startGame. No
         // response means the sequence stays on wait.
         e.SendUserSaveData(
-            (MessageMulti m) =>
+            m =>
             {
                 this.m_Sequence = this.startGame;
                 return;
@@ -554,7 +554,7 @@ class StartingOrderTutorial : FormationTutorial
 		// The next step is set only from onSavedUserTeam on success. On failure the kickoff button
 		// stays hidden and the sequence stays on wait.
 		new Network.MessageSaveUserTeam( 
-			new MessageMulti.HandleMessage( this.onSavedUserTeam ), 
+			new Network.MessageBase.CallbackDelegate( this.onSavedUserTeam ), 
 			null, 
 			currentTeamData.deck_num,
 			currentTeamData,
@@ -572,10 +572,10 @@ class StartingOrderTutorial : FormationTutorial
 	/// </summary>
 	/// <param name="message"></param>
 	/// <returns></returns>
-	protected virtual bool onSavedUserTeam( MessageMulti message )
+	protected virtual bool onSavedUserTeam( Network.MessageBase message )
 	{
 		//成功した場合のみ反映する
-		if ( message.IsSuccess == true )
+		if ( message.IsSuccessful == true )
 		{
 			// This cast assumes the response is the MessageSaveUserTeam sent in
 			// onClickKickoffButton.
@@ -595,7 +595,7 @@ class StartingOrderTutorial : FormationTutorial
 		}
 
 
-		return message.IsSuccess;
+		return message.IsSuccessful;
 	}
 	#endregion
 }

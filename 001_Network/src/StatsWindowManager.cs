@@ -709,7 +709,7 @@ public class StatsWindowManager : TeamInfoWindowBase
     {
         GameObject mark = panel.Find("Position").gameObject;
 
-        GameCommonManager.SetPositionImage(mark, (Player.Category)position);
+        GameCommonManager.SetPositionImage(mark, (PositionId)position);
     }
 
 

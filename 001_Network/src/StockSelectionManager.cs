@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Linq;
-using System.Linq.Extensions;
 using System.Collections.Generic;
 
 using Network;

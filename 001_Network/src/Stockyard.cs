@@ -406,7 +406,7 @@ public class Stockyard : MonoBehaviour
     private IEnumerator makePlayerList(List<OwnedFootballerData> _list)
     {
         TeamManager _teamManager = TeamManager.mInstance;
-        UserData _userData = UserDataManager.mInstance.mData;
+        UserData _userData = GameStateManager.mUserData.mValue;
 
         foreach (var data in _list)
         {
@@ -420,12 +420,9 @@ public class Stockyard : MonoBehaviour
             }
 
             Player _player = null;
-            // Entries that are not footballers get no Player and are skipped, so m_list can be
+            // Entries the team manager cannot build a player for are skipped, so m_list can be
             // shorter than _list.
-            if (data.IsFootballer)
-            {
-                _player = _teamManager.CreateFieldPlayer(data.footballer_id, data.grow_level, data.forward, data.sidebacker, data.center, data.keeper, data.dlevel, data.level, data.skill_1_level, data.skill_2_level, data.penalty_level, data.mind_level, false);
-            }
+            yield return _teamManager.LoadPlayer(_userData, data, (_loaded) => { _player = _loaded; });
             if (_player != null)
             {
                 FieldPlayer _field_player = _player as FieldPlayer;

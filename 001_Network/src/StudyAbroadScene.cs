@@ -759,10 +759,10 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		m_is_master_check = false;
 		m_is_master_setup = false;
 
-		new MessageMasterCheck(new MessageBase.EventDelegate(CallbackMessageMasterCheck), SceneDefine.m_MasterCheckList[7], false).Send();
+		new MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[7], false).Send();
 	}
 
-	private bool CallbackMessageMasterCheck(MessageBase message)
+	private bool CallbackMessageMasterCheck(NetworkMessage message)
 	{
 		bool ret = false;
 
@@ -771,7 +771,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			return ret;
 		}
 
-		MessageMasterCheck chkMsg = message as MessageMasterCheck;
+		MessageGetVersions chkMsg = message as MessageGetVersions;
 
 		if (chkMsg != null && chkMsg.isSuccess == true)
 		{
@@ -1132,7 +1132,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 	void ProcCheatToolCheck()
 	{
 		//	(複数回処理をスルーしないように)反応したら待ちに入る
-		if (A.q.aqp().aqr())
+		if (CheatToolChecker.GetInstance().FraudActIfBackToTitle())
 		{
 			m_state = State.CHEAT_TOOL_CHECK_WAIT;
 			m_is_start = false;

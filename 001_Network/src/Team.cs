@@ -91,7 +91,7 @@ public class Team : MonoBehaviour
 
 	public OpponentData mTeamSource;
 	public NpcClubData mNpcTeamSource;
-	public UserOrNPC mUserOrNPC;
+	public UserNPC_Flag mUserOrNPC;
 
 	bool m_teamSetUp = false;
 	public bool TeamSetUp
@@ -105,7 +105,7 @@ public class Team : MonoBehaviour
 	public int[][] mRoleIndex;
 	public int mTotalParameter = 0;
 	public int mTotalBonus;
-	public TacticsSkillTabType mTeamType;
+	public ConstValue.TeamStatusType mTeamType;
 
 	// フォーメーション配置
 	public GameObject[] mFieldPlayers = new GameObject[10];
@@ -122,7 +122,7 @@ public class Team : MonoBehaviour
 	/// </summary>
 	public bool m_IsSetupedMemberID;
 
-	private DeckLimitData m_deckLimit;
+	private DeckLimit m_deckLimit;
 
 	public ResultWork mResult = new ResultWork();
 
@@ -1574,14 +1574,14 @@ public class Team : MonoBehaviour
 	/// <summary>
 	/// 公認記録と残り制限を更新する.
 	/// </summary>
-	public void SetTeamCostLabel(DeckLimitData _limit, bool _disp_update = true)
+	public void SetTeamCostLabel(DeckLimit _limit, bool _disp_update = true)
 	{
 		m_deckLimit = _limit;
 		// A null limit is replaced with an empty one, so display updates always have an object to
 		// call.
 		if (m_deckLimit == null)
 		{
-			m_deckLimit = new DeckLimitData();
+			m_deckLimit = new DeckLimit();
 		}
 		if (_disp_update && MenuCommon.Instance)
 		{
@@ -1869,16 +1869,16 @@ public class Team : MonoBehaviour
 		int uniformNumber = 1;
 		switch (position_type)
 		{
-			case PositionType.GK:
+			case PositionType.GOALKEEPER:
 				uniformNumber = 11;
 				break;
-			case PositionType.DF:
+			case PositionType.DEFENDER:
 				uniformNumber = 6;
 				break;
-			case PositionType.MF:
+			case PositionType.MIDFIELDER:
 				uniformNumber = 3;
 				break;
-			case PositionType.FW:
+			case PositionType.FORWARD:
 				uniformNumber = 1;
 				break;
 			default:

@@ -1,5 +1,3 @@
-using Server;
-using Cross;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -212,7 +212,7 @@ public class TeamManager : MonoBehaviour
             if (game)
             {
                 mOpposingTeam = FindOpposingTeam;
-                mOpposingTeam.mTeamType = Team.TeamsType.NPC_TEAM;
+                mOpposingTeam.mTeamType = ConstValue.TeamStatusType.EU_TST_COMMU;
 
                 var match_date = MatchSceneData.GetInstance().m_OpponentMatchData;
                 if (match_date != null)
@@ -238,7 +238,7 @@ public class TeamManager : MonoBehaviour
             {
                 {
                     mOpposingTeam = FindOpposingTeam;
-                    mOpposingTeam.mTeamType = Team.TeamsType.OPPONENT;
+                    mOpposingTeam.mTeamType = ConstValue.TeamStatusType.EU_TST_COMMU;
                     yield return StartCoroutine(LoadOpposingTeam());
                 }
             }
@@ -623,7 +623,7 @@ public class TeamManager : MonoBehaviour
                 if(game.m_MatchType == TheGame.MatchType.RepresentationGame
                 || game.m_MatchType == TheGame.MatchType.GuildMatch 
                 || game.m_MatchType == TheGame.MatchType.RegulationRepresentationGame
-                || game.m_MatchType == TheGame.MatchType.Normal)
+                || game.m_MatchType == TheGame.MatchType.CareerMatch)
                 {
                     const int OWN_SUB_PLAYER_NUM = 7;
                     int limited_sub_num = OWN_SUB_PLAYER_NUM;
@@ -744,7 +744,7 @@ public class TeamManager : MonoBehaviour
                     //  通信対戦の待機メンバーはプレイヤーのメンバーを入れない
                     if (game.m_MatchType != TheGame.MatchType.GuildMatch)
                     {
-                        UnionCupData cup_data = GameStateManager.mCurrentCupData;
+                        CupData cup_data = GameStateManager.mCurrentCupData;
                         UnionCupType cup_type = cup_data.cup_type;
                         if(cup_type == UnionCupType.TYPE_RANDOM_DUEL)
                         {
@@ -1214,7 +1214,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui = new CreatePlayerUniformInfo();
-        if (data.commonData.position_id == PositionID.GK)
+        if (data.commonData.position_id == A.u.FB_GOALKEEPER)
         {
             // The number lookup index is 11..17, after the keeper at 0 and field players at 1..10.
             ui.number = mPlayerTeam.GetUniformNumberInit(index + 1 + 10, false, false);
@@ -1284,7 +1284,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui = new CreatePlayerUniformInfo();
-        if (data.commonData.position_id == PositionID.GK)
+        if (data.commonData.position_id == A.u.FB_GOALKEEPER)
         {
             // The reserve number lookup index starts at 18, after the bench indices.
             ui.number = mPlayerTeam.GetUniformNumberInit(index + 1 + 10 + 7, false, false);
@@ -1325,7 +1325,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui = new CreatePlayerUniformInfo();
-        if (pData.commonData.position_id == PositionID.GK)
+        if (pData.commonData.position_id == A.u.FB_GOALKEEPER)
         {
             ui.number = mPlayerTeam.GetUniformNumberInit(0, false, false);
             ui.info = uData.keeper_uniform;
@@ -1415,7 +1415,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui;
-        if (player_data.commonData.position_id == PositionID.GK)
+        if (player_data.commonData.position_id == A.u.FB_GOALKEEPER)
         {
             ui.number = mOpposingTeam.GetUniformNumberInit(index + 1 + 10, false, false);
             ui.info = data.keeper_uniform;
@@ -1538,7 +1538,7 @@ public class TeamManager : MonoBehaviour
             UniformAvatarInfomation ui = null;
             Color32[] image = null;
 
-            if (p.mPositionCategory == (int)PositionCategory.GK)
+            if (p.mPositionCategory == (int)Player.Category.GK)
             {
                 ui = GameStateManager.mUserData.mValue.keeper_uniform;
                 image = GameStateManager.Instance.GetGoalKeeperBodyTexture(mPlayerTeam.mIsUseGuildUniform);
@@ -1708,7 +1708,7 @@ public class TeamManager : MonoBehaviour
 
 
         // off_data is non-null here; both null cases returned above.
-        if (off_data.commonData.position_id == PositionID.GK)
+        if (off_data.commonData.position_id == A.u.FB_GOALKEEPER)
         {
             foreach (Transform team_player in _team.gameObject.transform)
             {
@@ -1761,7 +1761,7 @@ public class TeamManager : MonoBehaviour
     private void CreateFieldPlayerAvatarAsync(ref Player player,OwnedFootballerData ofbData, CreatePlayerUniformInfo uniform , Team team, bool isGenerate,bool simple = false) 
     {
 
-        bool isKeeper = ofbData.commonData.position_id == PositionID.GK;
+        bool isKeeper = ofbData.commonData.position_id == A.u.FB_GOALKEEPER;
 
         // Reuses the avatar when the same footballer already holds this slot. Otherwise the old
         // object is destroyed and replaced, so callers must reassign the slot from the ref result.
@@ -2288,7 +2288,7 @@ public class TeamManager : MonoBehaviour
     /// <returns>The field effect group identifier.</returns>
     public static int GetFieldEffectGroupId()
     {
-        int group_id = (int)FieldEffectsData.Group.NONE; // 0
+        int group_id = FieldEffectsData.NONEXISTENT_GROUP; // 0
 
         if (GameStateManager.mGameMode == GameStateManager.GameMode.Arena)
         {
@@ -2504,7 +2504,7 @@ public class TeamManager : MonoBehaviour
 			bool is_substitute = false;
 			if(is_in_2nd_half)
 			{
-				var isPlayer = team.mTeamType == Team.TeamsType.LOCAL_TEAM;
+				var isPlayer = team.mTeamType == ConstValue.TeamStatusType.EU_TST_PLAYER;
 				var previous_half_members = isPlayer
 					? the_game.PreviousHalfPlayerOwnedFootballerIDs
 					: the_game.PreviousHalfOpponentOwnedFootballerIDs;

@@ -1,4 +1,3 @@
-using Pjfb;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using UtilityLibrary;
 using System;
 using System.Linq;
 using Network;
@@ -317,11 +318,11 @@ public class TheGame : MonoBehaviour
 			m_OpposingTeam = TeamManager.FindOpposingTeam;
 
 			Team opponentTeam = TeamManager.mInstance.mOpposingTeam;
-			if ( opponentTeam.mUserOrNPC == TeamManager.UserType.USER )
+			if ( opponentTeam.mUserOrNPC == UserNPC_Flag.User )
 			{
 				m_OpposingTeam.SetupRole( opponentTeam.mTeamSource.user_team );
 			}
-			else if (opponentTeam.mUserOrNPC == TeamManager.UserType.NPC)
+			else if (opponentTeam.mUserOrNPC == UserNPC_Flag.NPC)
 			{
 				if ( opponentTeam.mNpcTeamSource != null )
 				{
@@ -482,9 +483,9 @@ public class TheGame : MonoBehaviour
 		}
 		opponentPlayerTeamTotal = opponentPlayerTeamControl + opponentPlayerTeamDefence;
 		int opponentRoleCount = m_OpposingTeam.mRoleIndex[13].Length;
-		if(opponentRoleCount == MatchConstantDataManager.Get(EncryptedText.Get(21980)).intValue)
+		if(opponentRoleCount == MatchConstantDataManager.Get(EncodedStrings.Get(21980)).intValue)
 		{
-			opponentPlayerTeamTotal = (int)(opponentPlayerTeamTotal*(MatchConstantDataManager.Get(EncryptedText.Get(22027)).floatValue/100f));
+			opponentPlayerTeamTotal = (int)(opponentPlayerTeamTotal*(MatchConstantDataManager.Get(EncodedStrings.Get(22027)).floatValue/100f));
 		}
 		opponentTeamStat = opponentPlayerTeamTotal;
 
@@ -502,40 +503,40 @@ public class TheGame : MonoBehaviour
 		}
 		playerPlayerTeamTotal = playerPlayerTeamControl + playerPlayerTeamDefence;
 		int playerRoleCount = m_PlayerTeam.mRoleIndex[13].Length;
-		if(playerRoleCount == MatchConstantDataManager.Get(EncryptedText.Get(21980)).intValue)
+		if(playerRoleCount == MatchConstantDataManager.Get(EncodedStrings.Get(21980)).intValue)
 		{
-			playerPlayerTeamTotal = (int)(playerPlayerTeamTotal*(MatchConstantDataManager.Get(EncryptedText.Get(22027)).floatValue/100f));
+			playerPlayerTeamTotal = (int)(playerPlayerTeamTotal*(MatchConstantDataManager.Get(EncodedStrings.Get(22027)).floatValue/100f));
 		}
 		playerTeamStat = playerPlayerTeamTotal;
 
 		playerChancePercent = (float)playerTeamStat/(float)(playerTeamStat+opponentTeamStat);
-		if(playerChancePercent > MatchConstantDataManager.Get(EncryptedText.Get(22076)).floatValue)
+		if(playerChancePercent > MatchConstantDataManager.Get(EncodedStrings.Get(22076)).floatValue)
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22113)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22113)).intValue;
 		}
-		else if(playerChancePercent > MatchConstantDataManager.Get(EncryptedText.Get(22162)).floatValue)
+		else if(playerChancePercent > MatchConstantDataManager.Get(EncodedStrings.Get(22162)).floatValue)
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22199)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22199)).intValue;
 		}
-		else if(playerChancePercent > MatchConstantDataManager.Get(EncryptedText.Get(22248)).floatValue)
+		else if(playerChancePercent > MatchConstantDataManager.Get(EncodedStrings.Get(22248)).floatValue)
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22285)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22285)).intValue;
 		}
-		else if(playerChancePercent > MatchConstantDataManager.Get(EncryptedText.Get(22334)).floatValue)
+		else if(playerChancePercent > MatchConstantDataManager.Get(EncodedStrings.Get(22334)).floatValue)
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22371)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22371)).intValue;
 		}
-		else if(playerChancePercent > MatchConstantDataManager.Get(EncryptedText.Get(22420)).floatValue)
+		else if(playerChancePercent > MatchConstantDataManager.Get(EncodedStrings.Get(22420)).floatValue)
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22457)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22457)).intValue;
 		}
-		else if(playerChancePercent > MatchConstantDataManager.Get(EncryptedText.Get(22506)).floatValue)
+		else if(playerChancePercent > MatchConstantDataManager.Get(EncodedStrings.Get(22506)).floatValue)
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22543)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22543)).intValue;
 		}
 		else
 		{
-			playerNewChance = MatchConstantDataManager.Get(EncryptedText.Get(22592)).intValue;
+			playerNewChance = MatchConstantDataManager.Get(EncodedStrings.Get(22592)).intValue;
 		}
 		
 		if(playerNewChance == 0)
@@ -552,7 +553,7 @@ public class TheGame : MonoBehaviour
 
         for (int i = 0; i < CHANCE_TIMES; i++)
         {
-			float charcePer = MatchRandom.Value();
+			float charcePer = RandomEx.Value();
 			if(charcePer >= 0.5f && userRemainder != 0)
 			{
 				m_Chances[i].m_IsPlayerTeamOffence = false;
@@ -659,7 +660,7 @@ public class TheGame : MonoBehaviour
 
 		// チャンスの発生時間.
 		int span = HALF_MINUTES / CHANCE_TIMES;
-		m_Chances[index].m_WhenItHappend = MatchRandom.Range(span * index, span * (index + 1));
+		m_Chances[index].m_WhenItHappend = RandomEx.Range(span * index, span * (index + 1));
 		if (m_Chances[index].m_WhenItHappend == 0)
 		{
 			m_Chances[index].m_WhenItHappend = 1;
@@ -698,7 +699,7 @@ public class TheGame : MonoBehaviour
 		{
 			totalWeight += weights[i];
 		}
-		totalWeight = MatchRandom.Range(1, totalWeight + 1);
+		totalWeight = RandomEx.Range(1, totalWeight + 1);
 		for (int i = 0; i < length; i++)
 		{
 			currentWeight += weights[i];
@@ -750,12 +751,12 @@ public class TheGame : MonoBehaviour
             member = m_PlayerTeam.GetGoalKeeperData();
             if (member != null)
             {
-				float increase_energy = MatchRandom.Range(increase_min,increase_max);
+				float increase_energy = RandomEx.Range(increase_min,increase_max);
                 member.mEnergy = (member.mEnergy + increase_energy < member.mMaxEnergy) ?
                                         member.mEnergy + increase_energy : member.mMaxEnergy;
                 if(member.mEnergy == member.mMaxEnergy)
                 {
-					member.mEnergy -= MatchRandom.Range(décrease_ave,décrease_max);
+					member.mEnergy -= RandomEx.Range(décrease_ave,décrease_max);
                 }
 
             }
@@ -766,12 +767,12 @@ public class TheGame : MonoBehaviour
                 member = m_PlayerTeam.GetFieldPlayerData(i);
                 if (member != null)
                 {
-					float increase_energy = MatchRandom.Range(increase_min,increase_max);
+					float increase_energy = RandomEx.Range(increase_min,increase_max);
                     member.mEnergy = (member.mEnergy + increase_energy < member.mMaxEnergy) ?
                                         member.mEnergy + increase_energy : member.mMaxEnergy;
 					if(member.mEnergy == member.mMaxEnergy)
                 	{
-						member.mEnergy -= MatchRandom.Range(décrease_ave,décrease_max);
+						member.mEnergy -= RandomEx.Range(décrease_ave,décrease_max);
                 	}
                 }
             }
@@ -785,12 +786,12 @@ public class TheGame : MonoBehaviour
             member = m_OpposingTeam.GetGoalKeeperData();
             if (member != null)
             {
-				float increase_energy = MatchRandom.Range(increase_min,increase_max);
+				float increase_energy = RandomEx.Range(increase_min,increase_max);
                 member.mEnergy = (member.mEnergy + increase_energy < member.mMaxEnergy) ?
                                         member.mEnergy + increase_energy : member.mMaxEnergy;
                 if(member.mEnergy == member.mMaxEnergy)
                 {
-					member.mEnergy -= MatchRandom.Range(décrease_ave,décrease_max);
+					member.mEnergy -= RandomEx.Range(décrease_ave,décrease_max);
                 }
             }
 
@@ -800,12 +801,12 @@ public class TheGame : MonoBehaviour
                 member = m_OpposingTeam.GetFieldPlayerData(i);
                 if (member != null)
                 {
-					float increase_energy = MatchRandom.Range(increase_min,increase_max);
+					float increase_energy = RandomEx.Range(increase_min,increase_max);
                     member.mEnergy = (member.mEnergy + increase_energy < member.mMaxEnergy) ?
                                         member.mEnergy + increase_energy : member.mMaxEnergy;
                     if(member.mEnergy == member.mMaxEnergy)
                 	{
-						member.mEnergy -= MatchRandom.Range(décrease_ave,décrease_max);
+						member.mEnergy -= RandomEx.Range(décrease_ave,décrease_max);
                 	}
                 }
             }
@@ -935,7 +936,7 @@ public class TheGame : MonoBehaviour
 		member = m_OpposingTeam.GetGoalKeeperData();
 		string memberName = null;
 		memberName = member.mName;
-		if (member.mUserFootballerName != null && m_OpposingTeam.mUserOrNPC == TeamManager.UserType.USER
+		if (member.mUserFootballerName != null && m_OpposingTeam.mUserOrNPC == UserNPC_Flag.User
 			&& m_OpposingTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)
 		{
 			memberName = member.mUserFootballerName;
@@ -956,7 +957,7 @@ public class TheGame : MonoBehaviour
 			{
 				memberName = null;
 				memberName = member.mName;
-				if (member.mUserFootballerName != null && m_OpposingTeam.mUserOrNPC == TeamManager.UserType.USER
+				if (member.mUserFootballerName != null && m_OpposingTeam.mUserOrNPC == UserNPC_Flag.User
 					&& m_OpposingTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)
 				{
 					memberName = member.mUserFootballerName;
@@ -2377,7 +2378,7 @@ public class TheGame : MonoBehaviour
 		int raidLeagueId = CareerDataManager.Instance.GetLeagueRaidId();
 		int opponentType = (int)CareerDataManager.Instance.mOpponentType;
 		int opponentId = 0;
-		if (m_OpposingTeam.mUserOrNPC == TeamManager.UserType.NPC && m_OpposingTeam.mNpcTeamSource != null)
+		if (m_OpposingTeam.mUserOrNPC == UserNPC_Flag.NPC && m_OpposingTeam.mNpcTeamSource != null)
 		{
 			opponentId = m_OpposingTeam.mNpcTeamSource.id;
 		}
@@ -2740,21 +2741,21 @@ public class TheGame : MonoBehaviour
 					{
 						case GameStateManager.CareerMatchType.Official:
 						case GameStateManager.CareerMatchType.Friend:
-							isClient = GameConstantDataManager.Get(EncryptedText.Get(22866)).intValue == 0;
+							isClient = GameConstantDataManager.Get(EncodedStrings.Get(22866)).intValue == 0;
 							break;
 						case GameStateManager.CareerMatchType.Raid:
-							isClient = GameConstantDataManager.Get(EncryptedText.Get(22921)).intValue == 0;
+							isClient = GameConstantDataManager.Get(EncodedStrings.Get(22921)).intValue == 0;
 							break;
 					}
 					break;
 				case GameStateManager.GameMode.Cup:
-					isClient = GameConstantDataManager.Get(EncryptedText.Get(22986)).intValue == 0;
+					isClient = GameConstantDataManager.Get(EncodedStrings.Get(22986)).intValue == 0;
 					break;
 				case GameStateManager.GameMode.Guild:
-					isClient = GameConstantDataManager.Get(EncryptedText.Get(23035)).intValue == 0;
+					isClient = GameConstantDataManager.Get(EncodedStrings.Get(23035)).intValue == 0;
 					break;
 				case GameStateManager.GameMode.FriendlyMatch:
-					isClient = GameConstantDataManager.Get(EncryptedText.Get(23088)).intValue == 0;
+					isClient = GameConstantDataManager.Get(EncodedStrings.Get(23088)).intValue == 0;
 					break;
 				case GameStateManager.GameMode.Arena:
 					isClient = true;
@@ -2994,7 +2995,7 @@ public class TheGame : MonoBehaviour
 		int raidLeagueId = CareerDataManager.Instance.GetLeagueRaidId();
 		int opponentType = (int)CareerDataManager.Instance.mOpponentType;
 		int opponentId = 0;
-		if (m_OpposingTeam.mUserOrNPC == TeamManager.UserType.NPC && m_OpposingTeam.mNpcTeamSource != null)
+		if (m_OpposingTeam.mUserOrNPC == UserNPC_Flag.NPC && m_OpposingTeam.mNpcTeamSource != null)
 		{
 			opponentId = m_OpposingTeam.mNpcTeamSource.id;
 		}
@@ -3446,7 +3447,7 @@ public class TheGame : MonoBehaviour
 					return m_GiveUpAfterCallback(message);
 				case StatusCode.CAREER_EVENT_AREA_EXPIRED:
 					CareerDataManager.Instance.mIsLeagueClear = true;
-					string text = TextDataManager.Change(EncryptedText.Get(3109));
+					string text = TextDataManager.Change(EncodedStrings.Get(3109));
 					DialogManager.mInstance.CallAppliDialogBase(text, BaseDialog.ButtonType.OK, OnCloseLeagueClearDialog, true, null, false, TextAnchor.UpperCenter);
 					return m_GiveUpAfterCallback(message);
 				case StatusCode.TRANSACTION_NOT_FOUND:

@@ -698,13 +698,13 @@ public class TopBannerManager : MonoBehaviour {
 	/// カップ遷移
 	/// </summary>
 	private void goCup(){
-		MenuCommon.Instance.OnButtonClickGame(MenuCommon.GameMenuButtonType.CUP);
+		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
 	}
 	/// <summary>
 	/// キャリア遷移
 	/// </summary>
 	private void goCareer(){
-		MenuCommon.Instance.OnButtonClickGame(MenuCommon.GameMenuButtonType.TOWN);
+		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
 	}
 	/// <summary>
 	/// ユニオン遷移
@@ -718,19 +718,19 @@ public class TopBannerManager : MonoBehaviour {
 	/// アリーナ遷移
 	/// </summary>
 	private void goArena(){
-		MenuCommon.Instance.OnButtonClickGame(MenuCommon.GameMenuButtonType.ARENA);
+		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
 	}
 	/// <summary>
 	/// 日替わりトレーニング遷移
 	/// </summary>
 	private void goDailyTraining(){
-		MenuCommon.Instance.OnButtonClickTraining(MenuCommon.TrainingMenuButtonType.DAILY);
+		MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.DAILY);
 	}
 	/// <summary>
 	/// 留学遷移
 	/// </summary>
 	private void goAbroad(){
-		MenuCommon.Instance.OnButtonClickTraining(MenuCommon.TrainingMenuButtonType.FOREIGN);
+		MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.ABROAD);
 	}
 
 	/// <summary>
@@ -771,7 +771,7 @@ public class TopBannerManager : MonoBehaviour {
 		// OS
 		apply_link = apply_link.Replace(
 			"<client_type>",
-			Main.CLIENT_TYPE.ToString());
+			((int)DataBase.DataBasis.GetOsType()).ToString());
 
 		//ホームタウン情報置換
 		apply_link = apply_link.Replace(

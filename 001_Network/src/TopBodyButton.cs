@@ -1,4 +1,3 @@
-using DataTable;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
@@ -145,7 +144,7 @@ public class TopBodyButton : MonoBehaviour
 		if (BelleVoUtility.IsLockedEventArea())
 		{
 			string unlockConditionText = UnlockContentStageManager.GetUnlockConditionText(UnlockContentStageManager.UnlockStage.STAGE_2);
-			DialogManager.mInstance.CallAppliDialogBase(unlockConditionText, BaseDialog.ButtonType.Ok, null, isModal: true, null, isOuterTouch: false, TextAnchor.UpperCenter);
+			DialogManager.mInstance.CallAppliDialogBase(unlockConditionText, BaseDialog.ButtonType.Ok, null, true, null, false, TextAnchor.UpperCenter);
 		}
 		else
 		{

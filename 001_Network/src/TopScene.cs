@@ -215,7 +215,7 @@ public class TopScene : SceneBaseInMenuCommon
 		switch (m_state)
 		{
 		case State.CHEAT_TOOL_CHECK:
-			if (CheckTool.GetInstance().CheckInspectedProc())
+			if (CheatToolChecker.GetInstance().FraudActIfBackToTitle())
 			{
 				m_state = State.CHEAT_TOOL_CHECK_WAIT;
 			}
@@ -286,7 +286,7 @@ public class TopScene : SceneBaseInMenuCommon
 		case State.CONTENT_STATUS_UPDATE_WAIT:
 			break;
 		case State.LOGIN_BONUS:
-			if (!GameStateManager.mLoginBonusPending)
+			if (!GameStateManager.IsUnreceivedLoginBonus)
 			{
 				m_state = State.GET_ITEM_STACK;
 			}
@@ -301,7 +301,7 @@ public class TopScene : SceneBaseInMenuCommon
 				if (LoginBonusScene.mLoginBonusAll != null)
 				{
 					SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LOGIN_BONUS);
-					GameStateManager.mLoginBonusPending = false;
+					GameStateManager.IsUnreceivedLoginBonus = false;
 				}
 				else
 				{
@@ -313,7 +313,7 @@ public class TopScene : SceneBaseInMenuCommon
 		case State.GET_ITEM_STACK:
 			// The callback always moves on to SCENE_PRE_LOAD, even when there is no response, so a
 			// failed fetch does not stall the top screen.
-			new Network.MessageGetUserItemStacks(delegate(MessageBase message)
+			new Network.MessageGetUserItemStacks(delegate(Network.MessageBase message)
 			{
 				if (message.hasResponse)
 				{
@@ -326,7 +326,7 @@ public class TopScene : SceneBaseInMenuCommon
 				}
 				m_state = State.SCENE_PRE_LOAD;
 				return message.hasResponse;
-			}).Send();
+			}, null).Send();
 			// Set after Send so that this frame never sends the stack request twice. The callback
 			// later overwrites this state.
 			m_state = State.GET_ITEM_STACK_WAIT;
@@ -655,7 +655,7 @@ public class TopScene : SceneBaseInMenuCommon
 		if (!TutorialManager.GetInstance().IsButtonDisable())
 		{
 			Sound.PlayDecideSE();
-			new Network.MessageGetMasterCheck(callbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[0]).Send();
+			new Network.MessageGetVersions(callbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[0]).Send();
 		}
 	}
 
@@ -663,9 +663,9 @@ public class TopScene : SceneBaseInMenuCommon
 	/// When the master check returns new versions, club info opens only after setup succeeds.
 	/// Otherwise it opens at once. Returning false marks the message as having no response.
 	/// </summary>
-	private bool callbackMessageMasterCheckClubInfo(MessageBase message)
+	private bool callbackMessageMasterCheckClubInfo(Network.Message message)
 	{
-		Network.MessageGetMasterCheck obj = (Network.MessageGetMasterCheck)message;
+		Network.MessageGetVersions obj = (Network.MessageGetVersions)message;
 		if (obj.hasResponse)
 		{
 			if (obj.mVersionsList != null)
@@ -710,7 +710,7 @@ public class TopScene : SceneBaseInMenuCommon
 	{
 		Sound.PlayDecideSE();
 		m_nextScene = SceneChanger.SceneName.USER_BOX;
-		new Network.MessageGetMasterCheck(callbackMessage, SceneDefine.m_MasterCheckList[74]).Send();
+		new Network.MessageGetVersions(callbackMessage, SceneDefine.m_MasterCheckList[74]).Send();
 	}
 
 	public void OnButtonClickAchievement()
@@ -857,14 +857,14 @@ public class TopScene : SceneBaseInMenuCommon
 	/// response was handled. Some branches advance m_state even on failure, so the flow never
 	/// stalls.
 	/// </summary>
-	private bool callbackMessage(MessageBase message)
+	private bool callbackMessage(Network.Message message)
 	{
 		bool result = false;
 		if (message == null)
 		{
 			return result;
 		}
-		if (message.GetMessageID() == MessageDefine.MessageID.LOGIN)
+		if (message.api == Network.Api.aJSON_LOI)
 		{
 			if (message.hasResponse)
 			{
@@ -876,7 +876,7 @@ public class TopScene : SceneBaseInMenuCommon
 					SaveDataManager.Save();
 					LoginBonusScene.mLoginBonusAll = messageLogin.mLoginBonusAll;
 					SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LOGIN_BONUS);
-					GameStateManager.mLoginBonusPending = false;
+					GameStateManager.IsUnreceivedLoginBonus = false;
 					GameStateManager.mWebsocketJwt = messageLogin.mJwt;
 					result = true;
 				}
@@ -889,7 +889,7 @@ public class TopScene : SceneBaseInMenuCommon
 				mReLogin = false;
 			}
 		}
-		else if (message.GetMessageID() == MessageDefine.MessageID.GET_BADGE)
+		else if (message.api == Network.Api.aJSON_GBG)
 		{
 			bool flag = false;
 			if (message.hasResponse)
@@ -926,11 +926,11 @@ public class TopScene : SceneBaseInMenuCommon
 		}
 		else
 		{
-			if (message.GetMessageID() == MessageDefine.MessageID.GET_MASTER_CHECK)
+			if (message.api == Network.Api.aJSON_MAV)
 			{
 				if (message.hasResponse)
 				{
-					Network.MessageGetMasterCheck obj = message as Network.MessageGetMasterCheck;
+					Network.MessageGetVersions obj = message as Network.MessageGetVersions;
 					if (obj != null)
 					{
 						// New master versions delay the scene change. masterSetupUpdateProc
@@ -951,7 +951,7 @@ public class TopScene : SceneBaseInMenuCommon
 				}
 				return result;
 			}
-			if (message.GetMessageID() == MessageDefine.MessageID.GET_FRIEND_CHATROOMS)
+			if (message.api == Network.Api.get_friend_chat_rooms)
 			{
 				if (message.hasResponse)
 				{
@@ -963,7 +963,7 @@ public class TopScene : SceneBaseInMenuCommon
 				m_state = State.CONTENT_UNLOCK_CHECK;
 				return result;
 			}
-			if (message.GetMessageID() == MessageDefine.MessageID.SAVE_USER_CONTENT_STATUS)
+			if (message.api == Network.Api.save_user_content_status)
 			{
 				if (message.hasResponse)
 				{
@@ -1331,7 +1331,7 @@ public class TopScene : SceneBaseInMenuCommon
 				// After the tutorial completes, the flow goes back to the login bonus with the
 				// pending flag forced on, so the bonus is shown next.
 				m_state = State.LOGIN_BONUS;
-				GameStateManager.mLoginBonusPending = true;
+				GameStateManager.IsUnreceivedLoginBonus = true;
 			});
 		}, false, false);
 	}
@@ -1359,8 +1359,8 @@ public class TopScene : SceneBaseInMenuCommon
 			UpdateMaxTeamPower();
 		}
 		int maxTeamPower = m_MaxTeamPower;
-		UnlockConditonData[] array = UnlockContentDataManager.MakeList();
-		foreach (UnlockConditonData unlockConditonData in array)
+		DataBase.UnlockConditonData[] array = DataBase.UnlockContentDataManager.MakeList();
+		foreach (DataBase.UnlockConditonData unlockConditonData in array)
 		{
 			if (level >= unlockConditonData.club_level && maxTeamPower >= unlockConditonData.total_team_power)
 			{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using A;
-using Social.Item;
 
 /// <summary>
 /// List cell for one item in the trade window; clicks are forwarded to the owning TradeWindowDialog

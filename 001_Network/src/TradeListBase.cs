@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using A;
-using Social.Item;
 
 /// <summary>
 /// Shared base for the scrolling player-pick lists; it owns the panels it creates and destroys them

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using A;
-using Social.Item;
 
 /// <summary>
 /// Pick list for the club house or the gift box; both reuse the same panels and differ only in the

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using A;
-using Social.Item;
 
 /// <summary>
 /// Pick list for the reserve squad; m_isReserve keeps its Awake value of true, which this class

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using m31;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -144,7 +144,7 @@ public class TrainingExpWindow : MonoBehaviour
 					if(e_ExpText != null)
 					{
 						string buf = TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM");
-						e_ExpText.text = ALocalizationManager.GetText(buf, m_GetExp);
+						e_ExpText.text = TextFormatter.Format(buf, m_GetExp);
 					}
 					// レベル
 					if(e_LevelText != null)
@@ -153,7 +153,7 @@ public class TrainingExpWindow : MonoBehaviour
 						string buf = "MSG_COMMON_T_LEVEL";
 						buf = TextDataManager.Change(buf);
 						string buf2 = "MSG_COMMON_T_LEVELNUM";
-						buf += ALocalizationManager.GetText(TextDataManager.Change(buf2), ownedFootballerData.level);
+						buf += TextFormatter.Format(TextDataManager.Change(buf2), ownedFootballerData.level);
 						e_LevelText.text = buf;
 					}
 					// レベルアップ
@@ -168,7 +168,7 @@ public class TrainingExpWindow : MonoBehaviour
 							string buf = "MSG_COMMON_T_LEVEL";
 							buf = TextDataManager.Change(buf);
 							string buf2 = "MSG_COMMON_T_LEVELNUM";
-							buf += ALocalizationManager.GetText(TextDataManager.Change(buf2), m_UpLevel);
+							buf += TextFormatter.Format(TextDataManager.Change(buf2), m_UpLevel);
 							e_LevelUpText.text = buf;
 						}
 						else

@@ -83,11 +83,11 @@ public class TrainingPlayerDetail : ProfileInfo
 		
 		if (m_player.mUserFootballerName != null)
 		{
-			eNameText.text = ALocalizationManager.GetText(textKey , m_player.mUserFootballerName, m_player.mPlayingYear);
+			eNameText.text = TextFormatter.Format(textKey , m_player.mUserFootballerName, m_player.mPlayingYear);
 		}
 		else
 		{
-			eNameText.text = ALocalizationManager.GetText(textKey , m_player.mName, m_player.mPlayingYear);
+			eNameText.text = TextFormatter.Format(textKey , m_player.mName, m_player.mPlayingYear);
 		}
 	}
 
@@ -175,7 +175,7 @@ public class TrainingPlayerDetail : ProfileInfo
 						buf = TextDataManager.Change(buf);
 						string buf2 = "MSG_COMMON_T_LEVELNUM";
 						buf2 = TextDataManager.Change(buf2);
-						buf2 = ALocalizationManager.GetText(buf2, (ownedFootballerData.level));
+						buf2 = TextFormatter.Format(buf2, (ownedFootballerData.level));
 						e_Lv.text = buf + buf2;
 					}
 
@@ -185,7 +185,7 @@ public class TrainingPlayerDetail : ProfileInfo
 						int awakelevel = ownedFootballerData.awake_level;
 						string buf = "MSG_COMMON_T_PLAYER_AWAKE";
 						buf = TextDataManager.Change(buf);
-						buf = ALocalizationManager.GetText(buf, awakelevel);
+						buf = TextFormatter.Format(buf, awakelevel);
 						e_Awake.text = buf;
 						
 						// Awakening is only shown once at least one has been done.

@@ -7,6 +7,10 @@ using UnityEngine.UI;
 /// </summary>
 public class TrainingSubMenu : FooterSubMenu
 {
+	// ボタンの並び（日課練、コーチング、海外挑戦）
+	public enum eSubMenu { NormalDaily, Coaching, Abroad, Max }
+	public enum eBackButton { NormalDaily, Coaching, Abroad, Max }
+
 	public Sprite e_BadgeNormalBackground;
 	public Sprite e_BadgeBeginnerBackground;
 	public Sprite e_BadgeNormalIcon;

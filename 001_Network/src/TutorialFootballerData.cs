@@ -1,6 +1,5 @@
 using System;
 using DataBase;
-using Mst;
 
 [Serializable]
 public class TutorialFootballerData : CommonFootballerData
@@ -15,7 +14,7 @@ public class TutorialFootballerData : CommonFootballerData
 
 	public TutorialFootballerData(
 		int rarity_id,
-		Mst.Define.Position position_id,
+		A.u position_id,
 		int nationality_id,
 		string name,
 		string playing_year,

@@ -4,18 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Network;
 using UnionCup;
-using AddressableAssetLoader;
-using AddressableAssetLoader.AssetMap;
-using AddressableAssetLoader.Data.AssetBundle.Master;
-using AddressableAssetLoader.Data.AssetBundle.Replacements;
-using FootballApplication.GuildUniform;
-using UnityStandardAssets.ImageEffects;
-using Consts;
-using CourseModel;
-using InputActionReceive;
-using FootballApplication.Research;
-using Exts;
-using FootballApplication.Gacha.GachaResultMessage;
 
 public class UnionCupDataManager : MonoBehaviour
 {
@@ -353,7 +341,7 @@ public class UnionCupDataManager : MonoBehaviour
 	/// <summary>
 	/// Returns false for a null or failed check, so no request follows.
 	/// </summary>
-	private bool callbackMessageMasterCheck( ExecutableBase message )
+	private bool callbackMessageMasterCheck( MessageBase message )
 	{
 		bool result = false;
 		if( message == null )
@@ -414,7 +402,7 @@ public class UnionCupDataManager : MonoBehaviour
 		}
 	}
 
-	private bool callbackGetUnionCupInfo( ExecutableBase message )
+	private bool callbackGetUnionCupInfo( MessageBase message )
 	{
 		// The messenger must absorb the response before its result and status fields are read
 		// below.

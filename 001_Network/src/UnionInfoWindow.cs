@@ -68,7 +68,7 @@ public class UnionInfoWindow : Dialog
 	};
 
 	/// <summary>
-	/// Used as the byte limit from Network.Env.LimitByteCount in InputLimitText, not as a character
+	/// Used as the byte limit from GetTotalByte in InputLimitText, not as a character
 	/// count.
 	/// </summary>
 	private static readonly int INPUT_STR_LIMIT = 80;		// 入力文字数には制限をかける
@@ -147,7 +147,7 @@ public class UnionInfoWindow : Dialog
 					if( connector.mStatusCode == StatusCode.SUCCESS)
 					{
 						// 欲しいです受領のメッセージ出して連盟トップへ戻る
-						string str = Util.ChangeSp( TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT4"), m_guild.guild_name );
+						string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT4"), m_guild.guild_name );
 						DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.Ok,
 						(Dialog dialog, int _result) =>
 						{
@@ -189,7 +189,7 @@ public class UnionInfoWindow : Dialog
 					if( connector.mStatusCode == StatusCode.SUCCESS)
 					{
 						// 加入申請メッセージ出して閉じる
-						string str = Util.ChangeSp( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH4"), m_guild.guild_name );
+						string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH4"), m_guild.guild_name );
 						DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.Ok,
 						(Dialog dialog, int _result) =>
 						{
@@ -223,7 +223,7 @@ public class UnionInfoWindow : Dialog
 					if( connector.mStatusCode == StatusCode.SUCCESS)
 					{
 						// 申請取りさげメッセージ出して閉じる
-						string str = Util.ChangeSp( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH3"), m_guild.guild_name );
+						string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH3"), m_guild.guild_name );
 						DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.Ok,
 						(Dialog dialog, int _result) =>
 						{
@@ -275,7 +275,7 @@ public class UnionInfoWindow : Dialog
 					else if( connector.mStatusCode == StatusCode.GUILD_NOT_BELONG )
 					{
 						// 除名されたか退会した状態
-						DialogManager.mInstance.CallAppliDialogBase(Util.ChangeSp(TextDataManager.Change("MSG_ERROR_33"), m_guild.guild_name), BaseDialog.ButtonType.Ok,
+						DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format(TextDataManager.Change("MSG_ERROR_33"), m_guild.guild_name), BaseDialog.ButtonType.Ok,
 						(Dialog dialog, int _result) =>
 						{
 							GameObject scene = SceneChanger.Instance.GetScene( SceneChanger.SceneName.UNION );
@@ -456,7 +456,7 @@ public class UnionInfoWindow : Dialog
 			string inputText = eInputMessage.text;
 			if( !string.Equals(inputText, getDefaultInputText()) || m_edit )
 			{	// 編集した
-				DialogManager.mInstance.CallAppliDialogBase(Util.ChangeSp( TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE") ), BaseDialog.ButtonType.YesNoClose,
+				DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format( TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE") ), BaseDialog.ButtonType.YesNoClose,
 				delegate( Dialog dialog, int result ){
 					if( result == (int)Dialog.ResultCode.YES ) {
 						this.Finish( (int)ResultType.Normal );
@@ -522,7 +522,7 @@ public class UnionInfoWindow : Dialog
 		}
 		Sound.PlayDecideSE();
 
-		string str = Util.ChangeSp( TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT3"), m_guild.guild_name );
+		string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT3"), m_guild.guild_name );
 		DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.YesNoClose,
 		delegate( Dialog dialog, int _result ){
 			if ( _result == (int)Dialog.ResultCode.YES ) {
@@ -549,7 +549,7 @@ public class UnionInfoWindow : Dialog
 		if( !NgWordDataManager.IsValid(message.Replace("\r",string.Empty).Replace("\n",string.Empty))  ||
 		    !NgWordDataManager.IsValid(message.Replace("\r",string.Empty).Replace("\n",string.Empty)) )										//	NgWordの判定
 		{
-			DialogManager.mInstance.CallAppliDialogBase( Util.ChangeSp(TextDataManager.Change("MSG_COMMON_NGWORD")), BaseDialog.ButtonType.Ok, null );
+			DialogManager.mInstance.CallAppliDialogBase( TextFormatter.Format(TextDataManager.Change("MSG_COMMON_NGWORD")), BaseDialog.ButtonType.Ok, null );
 		}else{
 			m_apiType = ApiType.Propose;
 			UnionMessenger.Instance.ProposeGuildJoins( m_guild.guild_id, message );
@@ -564,7 +564,7 @@ public class UnionInfoWindow : Dialog
 		}
 		Sound.PlayDecideSE();
 
-		string str = Util.ChangeSp( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH2"), m_guild.guild_name );
+		string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH2"), m_guild.guild_name );
 		DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.YesNoClose,
 		delegate( Dialog dialog, int _result ){
 			if ( _result == (int)Dialog.ResultCode.YES ) {
@@ -652,7 +652,7 @@ public class UnionInfoWindow : Dialog
 		{	// 制限文字以下になるまで末尾を削る
 			// Removes one UTF-16 unit from the end at a time until the byte count fits, so text of
 			// n units takes at most n passes; an empty string ends the loop.
-			while( Network.Env.LimitByteCount(text) > m_inputStringLen )
+			while( text.GetTotalByte() > m_inputStringLen )
 			{
 				text = text.Substring(0, text.Length - 1);
 			}

@@ -1,5 +1,3 @@
-using Utility;
-using DataPool;
 using UnityEngine;
 using UnityEngine.UI;
 

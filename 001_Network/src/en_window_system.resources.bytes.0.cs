@@ -531,10 +531,10 @@ public class GameCommonManager : MonoBehaviour
         return ret;
     }
     // ポジション画像設定
-    public static bool SetPositionImage(GameObject obj, POSITION id)
+    public static bool SetPositionImage(GameObject obj, PositionId id)
     {
         bool ret = false;
-        // The POSITION value indexes the name table directly; entry 0 is empty, so only the values
+        // The PositionId value indexes the name table directly; entry 0 is empty, so only the values
         // 1 to 4 can load a texture.
         Texture texture = (Texture)(Resources.Load(mPositionTextureName[(int)id]) as Texture);
         if (texture != null)
@@ -545,9 +545,9 @@ public class GameCommonManager : MonoBehaviour
     }
     public static bool SetPositionImage(GameObject obj, int id)
     {
-        return SetPositionImage(obj, (POSITION)id);
+        return SetPositionImage(obj, (PositionId)id);
     }
-    public static bool SetPositionImage(ref Dictionary<int, Texture> tex_dict, GameObject obj, POSITION id)
+    public static bool SetPositionImage(ref Dictionary<int, Texture> tex_dict, GameObject obj, PositionId id)
     {
         return SetImageByDict(ref tex_dict, obj, (int)id, () => SetPositionImage(obj, id));
     }
@@ -878,7 +878,7 @@ public class GameCommonManager : MonoBehaviour
     // apkのアップデートURLを開く
     public static void OpenUpdateURL()
     {
-        Application.OpenURL(GameStateManager.m_apkUpdateUrl);
+        Application.OpenURL(GameStateManager.UpdateLocation);
     }
 
     // フレームレート切り替え

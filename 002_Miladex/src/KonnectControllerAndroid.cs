@@ -5,7 +5,7 @@ using System;
 /// Each native call below attaches the thread, pushes a JNI local frame and pops it in finally.
 /// This releases the Java local references even when the Java call throws.
 /// </summary>
-public class KonnectControllerAndroid
+public class KonnectControllerAndroid : KonnectChatBase
 {
 	/***************************************
 		use const value

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DataBase;
 using UnityEngine;
-using Puzzle.Advertise;
 
 namespace A
 {

@@ -53,7 +53,7 @@ namespace Arena
             if (e_awardNameText != null)
             {
                 e_awardNameText.text = string.Format(
-                    DataBase.TextDataManager.Change("MSG_ARENA_T_ENTRY_REWARD_DETAIL"),
+                    TextDataManager.Change("MSG_ARENA_T_ENTRY_REWARD_DETAIL"),
                     item_data.name,
                     awards_data.cnt);
             }
@@ -65,7 +65,7 @@ namespace Arena
             if (e_awardReceivedText != null)
             {
                 e_awardReceivedText.text = string.Format(
-                    DataBase.TextDataManager.Change("MSG_ARENA_T_ENTRY_REWARD_RECEIVED"),
+                    TextDataManager.Change("MSG_ARENA_T_ENTRY_REWARD_RECEIVED"),
                     total_today_match_result, awards_data.limit);
             }
 

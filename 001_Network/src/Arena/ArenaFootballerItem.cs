@@ -226,7 +226,7 @@ namespace Arena
             }
 
             e_nameText.text = string.Format(
-                DataBase.TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),
+                TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),
                 m_footballerData.commonData.name,
                 m_footballerData.commonData.playing_year
             );
@@ -309,7 +309,7 @@ namespace Arena
                 return;
             }
             e_weightText.text = string.Format(
-                DataBase.TextDataManager.Change("MSG_COMMON_T_PLAYER_WEIGHT_NUM"),
+                TextDataManager.Change("MSG_COMMON_T_PLAYER_WEIGHT_NUM"),
                 m_footballerData.commonData.weight);
         }
 
@@ -330,7 +330,7 @@ namespace Arena
                 // The gain text is updated only when the indicator will be shown, so a hidden
                 // indicator keeps its old text.
                 if( visible ){
-					string fmt = DataBase.TextDataManager.Change ("MSG_COMMON_T_BOOST_GAIN_FORMAT");
+					string fmt = TextDataManager.Change ("MSG_COMMON_T_BOOST_GAIN_FORMAT");
                     e_boostGainText.text = string.Format(fmt, gain);
 				}
                 // SetActive is called only when visibility changes.

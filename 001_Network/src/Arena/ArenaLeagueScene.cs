@@ -731,17 +731,17 @@ namespace Arena
 					int[] resultCount = new int[3];
 					// Each recorded result is used directly as an index into a three-slot array,
 					// so every value must fall in 0 to 2, which must match the WIN, LOSE and DRAW
-					// values of ArenaData.ArenaMatchResultType; any other value throws. Results
+					// values of ArenaMatchResultItem.MatchResult; any other value throws. Results
 					// past MAX_RANKING_MATCH_PER_DAY are not counted.
 					for(int i=0; i<matchResultList.Count && i<MAX_RANKING_MATCH_PER_DAY; i++){
 						resultCount[matchResultList[i]]++;
 					}
-					e_rankingTodayResultText.text = createTodayResultMessage(resultCount[(int)ArenaData.ArenaMatchResultType.WIN], resultCount[(int)ArenaData.ArenaMatchResultType.LOSE], resultCount[(int)ArenaData.ArenaMatchResultType.DRAW]);
+					e_rankingTodayResultText.text = createTodayResultMessage(resultCount[(int)ArenaMatchResultItem.MatchResult.WIN], resultCount[(int)ArenaMatchResultItem.MatchResult.LOSE], resultCount[(int)ArenaMatchResultItem.MatchResult.DRAW]);
 					// The figure shown is the number of games played today, the sum of wins,
 					// losses and draws, against the daily limit; for example two wins and one draw
 					// with a limit of 5 fills in 3 and 5. This line does not null-check
 					// e_rankingTodayMatch, unlike the text fields around it.
-					e_rankingTodayMatch.text = string.Format(TextDataManager.Change("MSG_ARENA_T_TODAY_REMAINING_GAMES"), resultCount[(int)ArenaData.ArenaMatchResultType.WIN] + resultCount[(int)ArenaData.ArenaMatchResultType.LOSE] + resultCount[(int)ArenaData.ArenaMatchResultType.DRAW], MAX_RANKING_MATCH_PER_DAY);
+					e_rankingTodayMatch.text = string.Format(TextDataManager.Change("MSG_ARENA_T_TODAY_REMAINING_GAMES"), resultCount[(int)ArenaMatchResultItem.MatchResult.WIN] + resultCount[(int)ArenaMatchResultItem.MatchResult.LOSE] + resultCount[(int)ArenaMatchResultItem.MatchResult.DRAW], MAX_RANKING_MATCH_PER_DAY);
 				}
 			}else{
 				if(e_rankingTodayResultNotOpenText != null){

@@ -56,7 +56,7 @@ namespace Arena
 			// a cost of 5 it reads 0 rather than -2.
 			int calculated_arena_ticket = Mathf.Max(0, ArenaDataManager.Instance.mArenaTicket - required_arena_ticket);
 
-			cost_info = StringUtils.Sprintf(TextDataManager.Change("MSG_ARENA_D_USE_TICKETS"), ArenaDataManager.Instance.mArenaTicket, calculated_arena_ticket);
+			cost_info = TextFormatter.Format(TextDataManager.Change("MSG_ARENA_D_USE_TICKETS"), ArenaDataManager.Instance.mArenaTicket, calculated_arena_ticket);
 
 			string confirm_info = string.Empty;
 
@@ -65,12 +65,12 @@ namespace Arena
 			{
 				case GameStateManager.ArenaMatchType.League:
 					// リーグマッチ.
-					confirm_info = StringUtils.Sprintf(TextDataManager.Change("MSG_ARENA_D_LEAGUE_MATCH_CONFIRM"), required_arena_ticket);
+					confirm_info = TextFormatter.Format(TextDataManager.Change("MSG_ARENA_D_LEAGUE_MATCH_CONFIRM"), required_arena_ticket);
 					break;
 
 				case GameStateManager.ArenaMatchType.Ranking:
 					// ランキングマッチ.
-					confirm_info = StringUtils.Sprintf(TextDataManager.Change("MSG_ARENA_D_RANKING_MATCH_CONFIRM"), required_arena_ticket);
+					confirm_info = TextFormatter.Format(TextDataManager.Change("MSG_ARENA_D_RANKING_MATCH_CONFIRM"), required_arena_ticket);
 					break;
 			}
 

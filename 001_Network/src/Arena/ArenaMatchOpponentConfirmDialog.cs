@@ -169,7 +169,7 @@ namespace Arena
 
 			int user_total_cost = GlobalVariables.Instance.MyTeamTotalCost; // 最大値が知りたいとのこと.
 			int team_total_cost = ArenaUtility.GetTotalCost(footballer_data_list);
-			e_costText.text = StringUtils.Sprintf(TextDataManager.Change("MSG_FORMATION_T_HEADER_SUM_TEAMRARE_01_TOTAL"), team_total_cost, user_total_cost);
+			e_costText.text = TextFormatter.Format(TextDataManager.Change("MSG_FORMATION_T_HEADER_SUM_TEAMRARE_01_TOTAL"), team_total_cost, user_total_cost);
 
 			// 戦術名は‰を加えない名称にすることとの事.
 			string formation_name = ArenaUtility.GetFormationName(opponent);
@@ -190,7 +190,7 @@ namespace Arena
 				my_weight_cap_string = my_weight_cap.ToString();
 			}
 			int team_weight = ArenaUtility.GetTotalWeight(footballer_data_list);
-			e_weightText.text = StringUtils.Sprintf(TextDataManager.Change("MSG_COMMON_T_TEAM_WEIGHT_TOTAL"), team_weight, my_weight_cap_string);
+			e_weightText.text = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_TEAM_WEIGHT_TOTAL"), team_weight, my_weight_cap_string);
 
 			return true;
 		}

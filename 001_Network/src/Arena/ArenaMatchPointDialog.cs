@@ -106,7 +106,7 @@ namespace Arena
 		/// <param name="getPoint">獲得ポイント.</param>
 		/// <param name="currentPoint">現在のポイント.</param>
 		/// <param name="result">試合結果.</param>
-		public void Init(int maxPoint, int getPoint, int currentPoint, int streakCount, MatchData.ResultType result)
+		public void Init(int maxPoint, int getPoint, int currentPoint, int streakCount, ArenaMatchResult.ResultType result)
 		{
 			// Init resets the finish flag, so one instance can be shown again.
 			SetClose(true);
@@ -116,13 +116,13 @@ namespace Arena
             e_league.SetActive(false);
 			switch (result)
 			{
-			case MatchData.ResultType.WIN:
+			case ArenaMatchResult.ResultType.WIN:
 				e_ResultImage.sprite = e_WinSprite;
 				break;
-			case MatchData.ResultType.DRAW:
+			case ArenaMatchResult.ResultType.DRAW:
 				e_ResultImage.sprite = e_DrawSprite;
 				break;
-			case MatchData.ResultType.LOSE:
+			case ArenaMatchResult.ResultType.LOSE:
 				e_ResultImage.sprite = e_LoseSprite;
 				break;
 			}
@@ -136,7 +136,7 @@ namespace Arena
 			}
 			else
 			{
-			    e_streakCount.text = StringUtils.Sprintf( TextDataManager.Change("MSG_ARENA_D_WINNING_STREAK"), streakCount);
+			    e_streakCount.text = TextFormatter.Format( TextDataManager.Change("MSG_ARENA_D_WINNING_STREAK"), streakCount);
 			}
 			m_nextPointFormat = TextDataManager.Change("MSG_ARENA_D_NEXT_CLASS_LEVEL_POINTS");
 			m_getPointFormat = TextDataManager.Change("MSG_ARENA_D_GET_LEAGUE_POINTS");
@@ -203,9 +203,9 @@ namespace Arena
 			// max.
 			tmpCheckValue = (tmpCheckValue > m_maxPoint) ? m_maxPoint : tmpCheckValue;
 			tmpCheckValue = (tmpCheckValue < 0) ? 0 : tmpCheckValue;
-			e_nextPointText.text = StringUtils.Sprintf( m_nextPointFormat, ((int)tmpCheckValue).ToString());
+			e_nextPointText.text = TextFormatter.Format( m_nextPointFormat, ((int)tmpCheckValue).ToString());
 			// Shows the gain still to be added, counting down to 0 as the gauge fills.
-			e_getPointText.text = StringUtils.Sprintf( m_getPointFormat, ((int)(m_getPoint - calcPoint)).ToString());
+			e_getPointText.text = TextFormatter.Format( m_getPointFormat, ((int)(m_getPoint - calcPoint)).ToString());
 		}
 
 		/// <summary>

@@ -122,7 +122,7 @@ namespace Arena
 			// 直近の対戦成績
 			if (e_recordText != null && m_arenaOpponent.match_result != null)
 			{
-				e_recordText.text = StringUtils.Sprintf(
+				e_recordText.text = TextFormatter.Format(
 					TextDataManager.Change("MSG_ARENA_T_MATCH_RESULT"),
 					m_arenaOpponent.match_result.win,
 					m_arenaOpponent.match_result.draw,

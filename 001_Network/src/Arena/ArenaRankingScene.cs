@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using MiniJSON;
-using SGNetworkMessage;
 using System;
 
-using Global = GameGlobalConstant;
-using DataTable;
 
 namespace Arena
 {

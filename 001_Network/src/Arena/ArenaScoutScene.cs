@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Network;
 using System;
-using GeneralUtil;
-using EBNetwork;
 
 namespace Arena
 {

@@ -197,12 +197,12 @@ namespace Arena
 				ranking_id = ArenaDataManager.Instance.mMessenger.mResponseArenaInfo.m_NextRankingId;
 			}
 
-			// With no ranking, cached data with league C2 and ranking id 0 is stored, and the list
+			// With no ranking, cached data with the league type and ranking id 0 is stored, and the list
 			// opens without a server request.
 			if(ranking_id <= 0)
 			{
 				CachedOpponentData cached_data = new CachedOpponentData();
-				cached_data.league_type = (int)LeagueType.C2;
+				cached_data.league_type = (int)GameStateManager.ArenaMatchType.League;
 				cached_data.arena_ranking_id = 0;
 
 				ArenaDataManager.Instance.SetCachedOpponentData(cached_data);
@@ -483,7 +483,7 @@ namespace Arena
 				int InsertPos = -1;
 				for (int i = 0; i < promotion_awards_per_level.Count; i++)
 				{
-					if (promotion_awards_per_level[i].target_type == (int)eTargetType.TITLE)
+					if (promotion_awards_per_level[i].target_type == GameConstantDataManager.Get("TARGET_TYPE_TITLE").intValue)
 					{
 						InsertPos = i;
 						break;

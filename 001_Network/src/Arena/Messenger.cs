@@ -29,13 +29,13 @@ namespace Arena
 			public int m_LeaguePoint;                          // リーグポイント (投稿直後は空)
 			public int m_CanEntryRanking;                      // ランキング参加資格
 			public int m_CanEntryPromotion;                    // 昇級資格
-			protected int ArenaTicket;                              // アリーナのチケット (空の場合に入る)
+			public int m_ArenaTicket;                              // アリーナのチケット (空の場合に入る)
 			public MatchResult m_TodayMatchResult;             // 本日の対戦結果
 			public MatchResult m_CurrentClassMatchResult;      // 対戦結果
 			public System.Collections.Generic.List<int> m_CurrentRankingTodayMatchResults;		// 今ランキング本日の対戦結果
 			public RankingMatchResult m_CurrentRankingMatchResult;				// 今ランキング対戦結果
 
-			protected CachedOpponentData CachedOpponentData;			// ランキング情報、対戦相手の配列
+			public CachedOpponentData m_CachedOpponentData;			// ランキング情報、対戦相手の配列
 			public int m_ScoutBadgeCount;				// 新着スカウトバッジ数
 		}
 
@@ -43,21 +43,28 @@ namespace Arena
 		[Serializable]
 		public class ResponseArenaMatchOpponents
 		{
-			protected CachedOpponentData CachedOpponentData;			// ランキング情報、対戦相手の配列
-			protected int ArenaTicket;
+			public CachedOpponentData m_CachedOpponentData;			// ランキング情報、対戦相手の配列
+			public int m_ArenaTicket;
 		}
 
 		[Serializable]
 		public class ResponseArenaPracticeMatchOpponents
 		{
-			protected CachedOpponentData CachedOpponentData;			// ランキング情報、対戦相手の配列
+			public CachedOpponentData m_cachedOpponentData;			// ランキング情報、対戦相手の配列
+		}
+
+		// 既読にする種類（SaveArenaInfoAlreadyRead の already_read_type）
+		public enum ResponseArenaInfoAwardsHolderType
+		{
+			LAST_RANKING_AWARDS = 1,	// 最後に終了したランキング報酬
+			LAST_ENTRY_AWARDS = 2,		// 前期出場報酬
 		}
 
 		// ３：ランキング対戦相手確定
 		[Serializable]
 		public class ResponseArenaMatchOpponent
 		{
-			protected CachedOpponentData CachedOpponentData;			// ランキング情報、対戦相手の配列
+			public CachedOpponentData m_CachedOpponentData;			// ランキング情報、対戦相手の配列
 		}
 
 		/// <summary>

@@ -61,19 +61,19 @@ namespace CareerRaid
             // the default number.
             switch (data.position_id)
             {
-                case FootballerPosition.FW:
+                case (A.u)PositionId.FW:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[1];
                     break;
 
-                case FootballerPosition.MF:
+                case (A.u)PositionId.MF:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[2];
                     break;
 
-                case FootballerPosition.DF:
+                case (A.u)PositionId.DF:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[3];
                     break;
 
-                case FootballerPosition.GK:
+                case (A.u)PositionId.GK:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[4];
                     break;
             }

@@ -1,6 +1,4 @@
-using Consts;
 using DataBase;
-using DeviceManagement;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -73,7 +71,7 @@ namespace ClubInfoClient
                     }
                     
                   }
-                    text = Misc.bis(TextDataManager.Change("MSG_CLUBINFO_T_SECRETARYNAME"), item.name);
+                    text = TextFormatter.Format(TextDataManager.Change("MSG_CLUBINFO_T_SECRETARYNAME"), item.name);
                 }
                 else
                 {
@@ -90,11 +88,11 @@ namespace ClubInfoClient
                     }
                     if (item.category == ItemCategoryId.EMBLEM)
                     {
-                        text = Misc.bis(TextDataManager.Change("MSG_CLUBINFO_T_EMBLEMNAME"),item.name);
+                        text = TextFormatter.Format(TextDataManager.Change("MSG_CLUBINFO_T_EMBLEMNAME"),item.name);
                     }
                     else
                     {
-                        text = Misc.bis(TextDataManager.Change("MSG_CLUBINFO_T_UNIFORMNAME"), item.name);
+                        text = TextFormatter.Format(TextDataManager.Change("MSG_CLUBINFO_T_UNIFORMNAME"), item.name);
                     }
                 }
                 eText.text = text;

@@ -25,7 +25,10 @@ namespace DataBase {
 	/// </summary>
 	public interface IManagerBase {
 		string DatabaseName { get;}
-		int  MasterVersion   { get;}
+		int  MasterVersion   { get; set; }
+		int  EncVersion      { get; set; }
+		int  EncVersionAll   { get; set; }
+		int  BootLevel       { get; }
 		bool IsReady      { get;}
 		void Save(string stroage_path = null);
 		/// <summary>
@@ -40,6 +43,8 @@ namespace DataBase {
 		/// </summary>
 		bool Decode(bool isNeed,int id = -1);
 		bool SetupFromEnc(string storage_path, string file_name, int version);
+		bool SetupFromEnc(string storage_path, string file_name, int version, bool is_need);
+		bool SetupFromSource();
 
 		void Clear();
 		void Reset();

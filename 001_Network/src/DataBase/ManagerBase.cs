@@ -44,6 +44,10 @@ namespace DataBase
             : this(_databaseName, _managerVersion, _is_define_os, _is_define_region, _is_define_language, DEFAULT_IDNT_FIELD)
         { }
 
+        public ManagerBase(string _databaseName)
+            : this(_databaseName, 1, false, false, false)
+        { }
+
         protected static readonly string[] DEFAULT_COMMENTS = new string[0];
         protected static readonly int DEFAULT_HEADER_LINE = 0;
         protected static readonly string DEFAULT_IDNT_FIELD = "id";
@@ -67,7 +71,21 @@ namespace DataBase
         public string DatabaseName { get { return m_databaseName; } protected set { m_databaseName = value; } }
 
         int m_masterVersion;
-        public int MasterVersion { get { return m_masterVersion; } protected set { m_masterVersion = value; } }
+        public int MasterVersion { get { return m_masterVersion; } set { m_masterVersion = value; } }
+
+        /// <summary>ダウンロードしたマスターのバージョン</summary>
+        public int EncVersion { get; set; }
+        public int EncVersionAll { get; set; }
+
+        /// <summary>ブート時に必要なテーブルは 0、後回しにできるテーブルは DataDefine.BOOT_LEVEL_ALTERNATIVE</summary>
+        public int BootLevel
+        {
+            get
+            {
+                int index = Array.IndexOf(DataDefine.AllManager, typeof(TManager));
+                return (index >= 0 && DataDefine.IsBootDB[index]) ? 0 : DataDefine.BOOT_LEVEL_ALTERNATIVE;
+            }
+        }
 
 
         
@@ -460,6 +478,28 @@ namespace DataBase
 			return false;
 		}
 
+		//ダウンロードしたファイルからセットアップし、is_need でなければメモリから解放する（キャッシュファイルから読み直せる）
+		public bool SetupFromEnc(string storage_path, string file_name, int version, bool is_need)
+		{
+			bool ret = SetupFromEnc(storage_path, file_name, version);
+			if (ret)
+			{
+				EncVersion = version;
+				if (!is_need)
+				{
+					Reset();
+				}
+			}
+			return ret;
+		}
+
+		//端末のリソースからセットアップ
+		public bool SetupFromSource()
+		{
+			LocalSetup();
+			return IsReady;
+		}
+
 		//データクリア
         public void Clear()
         {
@@ -775,10 +815,10 @@ namespace DataBase
 			if (autoIdnt == null ) {
 				idnt = null;
 			} else {
-				// This reads the property named by autoIdnt through reflection on the new record
+				// This reads the property or field named by autoIdnt through reflection on the new record
 				// and uses its string form as the key. Example: with the default name "id" and a
 				// value of 12, the key is "12".
-				idnt = type.InvokeMember (autoIdnt, System.Reflection.BindingFlags.GetProperty, null, data, null).ToString ();
+				idnt = type.InvokeMember (autoIdnt, System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.GetField, null, data, null).ToString ();
 			}
 
         }

@@ -3,9 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 using MiniJSON;
+using DataBase;
 
-namespace DataBase
-{
 	/// <summary>
 	/// チュートリアルの豪華アイテムの中のアイテムオブジェクト
 	/// </summary>
@@ -69,4 +68,3 @@ namespace DataBase
 			return award_list;
 		}
 	}
-}

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DataBase;
 
-namespace DataBase
-{
 	/// <summary>
 	/// TutorialsDataのデータ管理クラス
 	/// </summary>
@@ -78,4 +77,3 @@ namespace DataBase
             return -1;
         }
 	}
-}

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
+using DataBase;
 
-namespace DataBase
-{
 	[Serializable]
 	public class UseAgreementData : DataBasisOsTypeRegionGroup
 	{
@@ -77,4 +76,3 @@ namespace DataBase
 		}
 
 	}
-}

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
+using DataBase;
 
-namespace DataBase
-{
 	/// <summary>
 	/// マスターデータのデータフォーマット
 	/// </summary>
@@ -51,7 +50,7 @@ namespace DataBase
 		{
 			String ret = url;
 			//	マスターデータの設定
-			if(GameConstantDataManager.IsExistInstance && url_type == DataBase.GameConstantDataManager.Get("URL_WEBVIEW_TYPE_SUPPORT").intValue)
+			if(GameConstantDataManager.IsExistInstance && url_type == GameConstantDataManager.Get("URL_WEBVIEW_TYPE_SUPPORT").intValue)
 			{ 
 				//ここはテスト
 				if(AppConfig.is_demoUrl)
@@ -106,7 +105,7 @@ namespace DataBase
 			String ret = url;
 
 			//	マスターデータの設定
-			if(GameConstantDataManager.IsExistInstance && url_type == DataBase.GameConstantDataManager.Get("URL_WEBVIEW_TYPE_SUPPORT").intValue)
+			if(GameConstantDataManager.IsExistInstance && url_type == GameConstantDataManager.Get("URL_WEBVIEW_TYPE_SUPPORT").intValue)
 			{ 
 				//ここはテスト
 				if(AppConfig.is_demoUrl)
@@ -188,12 +187,12 @@ namespace DataBase
 				// 招待Id
 				long invID = user_data.invitation_id;
 				// 区分Id
-				int divID	= DataBase.SaveDataManager.Data.division_id;
+				int divID	= SaveDataManager.Data.division_id;
 
 				// Fields are joined with colons in a fixed order, and the result is encrypted;
 				// RegionDataManager.Get must find the region.
 				string sourceStr = ( nmgr.m_SessionID + ":" + user_data.user_id + ":" + invID + ":" + divID + ":" +
-						DataBase.RegionDataManager.Get(user_data.region_id).publisher );	// パブリッシャーID
+						RegionDataManager.Get(user_data.region_id).publisher );	// パブリッシャーID
 
 				ret = CryptUtil.Encrypt( sourceStr );
 			}
@@ -400,4 +399,3 @@ namespace DataBase
 		}
 		
 	}
-}

@@ -163,14 +163,14 @@ namespace FormationMenu
 			if ( eVictory != null )
 			{
 				string message = TextDataManager.Change("MSG_COMMON_T_RESULT04_PTS");
-				eVictory.text = string.Format(message, result.victoryPoint);	
+				eVictory.text = string.Format(message, result.point);	
 				eVictory.gameObject.SetActive( detail );
 			}
 
 			if ( ePenalty != null )
 			{
 				string message = TextDataManager.Change("MSG_COMMON_T_RESULT03_GD");
-				ePenalty.text = string.Format(message, result.goalDifference);	
+				ePenalty.text = string.Format(message, result.advantage_point);	
 				ePenalty.gameObject.SetActive( detail );
 			}
 

@@ -299,7 +299,7 @@ public class FormationEditMenu : Base
 		}
 
 		// チーム情報を受け取る
-		new Network.MessageGetUserTeam((NetworkMessage message) => {
+		new Network.MessageGetUserTeam((message) => {
 			if(message.is_success)
 			{
 				Network.MessageGetUserTeam msg = (Network.MessageGetUserTeam)message;
@@ -338,7 +338,7 @@ public class FormationEditMenu : Base
 								int represent_num = 0;
 								switch(GameStateManager.mCurrentCupData.CupType)
 								{
-									case CUP_TYPE.REGULATION:
+									case CupType.REGULATION:
 										// The cup schedule value falls back to 0 when the entry
 										// cup or its value is missing.
 										CurrentCup regulation_cup_data = GameStateManager.mCurrentCupData.CupList.GetEntryCup((int)GameStateManager.mCurrentCupData.CupType);
@@ -349,10 +349,10 @@ public class FormationEditMenu : Base
 										}
 										represent_num = GameStateManager.GetRegulationCupDeckNum(regulation_target_schedule_value);
 										break;
-									case CUP_TYPE.CHALLENGE:		// チャレンジカップ
+									case CupType.CHALLENGE:		// チャレンジカップ
 										represent_num = GameStateManager.GetChallengeCupDeckNum();
 										break;
-									case CUP_TYPE.OFFICIAL:		// 公式戦カップ
+									case CupType.SCHEDULE:		// 公式戦カップ
 										CurrentCup   cup_data               = GameStateManager.mCurrentCupData.CupList.GetEntryCup((int)GameStateManager.mCurrentCupData.CupType);
 										int target_schedule_value       = 0;
 										if(cup_data != null && cup_data.target_schedule_value != null)
@@ -382,10 +382,10 @@ public class FormationEditMenu : Base
 					{
 						switch(GameStateManager.mCurrentCupData.CupType)
 						{
-							case CUP_TYPE.OFFICIAL:
+							case CupType.SCHEDULE:
 								edit_team.ChangeCurrentDeck(EditTeamData.SelectType.CUP_ENTRY);
 								break;
-							case CUP_TYPE.REGULATION:
+							case CupType.REGULATION:
 								edit_team.ChangeCurrentDeck(EditTeamData.SelectType.REGULATION_ENTRY);
 								break;
 						}
@@ -690,11 +690,11 @@ public class FormationEditMenu : Base
 			// 表示チームを切り替える
 			mgr.mNowShowing = mgr.mOpposingTeam;
 			// 次に表示するチームの先発とベンチの名前を上書きする
-			if(_next_team.mUserOrNPC == UserOrNPC.USER)
+			if(_next_team.mUserOrNPC == UserNPC_Flag.User)
 			{
 				_next_team.SetupRole(_next_team.mTeamSource.user_team);
 			}
-			else if(_next_team.mUserOrNPC == UserOrNPC.NPC)
+			else if(_next_team.mUserOrNPC == UserNPC_Flag.NPC)
 			{
 				if(_next_team.mNpcTeamSource != null)
 				{
@@ -1416,7 +1416,7 @@ public class FormationEditMenu : Base
 				{
 					if(result == 1)
 					{
-						bool progress = m_game.GiveUp(delegate(NetworkMessage message)
+						bool progress = m_game.GiveUp(delegate(Network.ResponseMessage message)
 						{
 							TeamManager.mInstance.DestroyOpposingTeam();
 							if(message != null) {
@@ -2027,7 +2027,7 @@ public class FormationEditMenu : Base
 		{
 			SetChangeViewBtn(false);
 		}
-		else if(next == PlayerPanel.View.Cost)
+		else if(next == PlayerPanel.View.Status)
 		{
 			SetChangeViewBtn(true);
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DB;
 
 namespace FormationMenu
 {
@@ -138,7 +137,7 @@ namespace FormationMenu
 					string ts = TextDataManager.Change( "MSG_FORMATION_T_POINT_01" );
 					// Scores are formatted through localized templates, so position and wording
 					// come from text data.
-					ePlayerScore.text = string.Format( ts, game.m_GameResult.PlayerScore.ToString() ); 					//自チームスコア.
+					ePlayerScore.text = string.Format( ts, game.m_GameResult.m_HomeScore.ToString() ); 					//自チームスコア.
 					// The emblem is set only when that side's score text exists.
 					SetEmblem( eOwnEmblem, true );	//自チームエンブレム表示.
 				}
@@ -147,7 +146,7 @@ namespace FormationMenu
 				if( eOpposeScore != null )
 				{
 					string ts = TextDataManager.Change( "MSG_FORMATION_T_POINT_03" );
-					eOpposeScore.text = string.Format( ts, game.m_GameResult.OpposingScore.ToString() ); 
+					eOpposeScore.text = string.Format( ts, game.m_GameResult.m_AwayScore.ToString() ); 
 					SetEmblem( eOppEmblem, false );	//相手チームエンブレム表示.
 				}
 			}

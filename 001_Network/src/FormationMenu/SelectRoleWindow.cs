@@ -123,50 +123,50 @@ namespace FormationMenu
                 //愚直キーパー
                 if (isGk1 || isGk2)
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.COUNTER] = true;
+                    m_canSetRoleGK[(int)Team.TeamRole.ShortFreeKick] = true;
                 }
                 else
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.COUNTER] = false;
+                    m_canSetRoleGK[(int)Team.TeamRole.ShortFreeKick] = false;
                 }
 
                 //正念場キーパー
-                m_canSetRoleGK[(int)Team.TeamRole.GENKI_KNTR4] = isGk2;
+                m_canSetRoleGK[(int)Team.TeamRole.PK] = isGk2;
 
                 //熟慮キーパー
                 if(FinishPatternPlayerSelectionManager.IsCanAttackGK(25) ||
                     FinishPatternPlayerSelectionManager.IsCanAttackGK(27))
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.ASIST] = true;
+                    m_canSetRoleGK[(int)Team.TeamRole.LeftCornerKick] = true;
                 }
                 else
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.ASIST] = false;
+                    m_canSetRoleGK[(int)Team.TeamRole.LeftCornerKick] = false;
                 }
 
                 //高所キーパー
                 if (FinishPatternPlayerSelectionManager.IsCanAttackGK(24) ||
                      FinishPatternPlayerSelectionManager.IsCanAttackGK(26))
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.WINGER] = true;
+                    m_canSetRoleGK[(int)Team.TeamRole.RightCornerKick] = true;
                 }
                 else
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.WINGER] = false;
+                    m_canSetRoleGK[(int)Team.TeamRole.RightCornerKick] = false;
                 }
 
                 //俊足キーパー
                 if (FinishPatternPlayerSelectionManager.IsCanAttackGK(103))
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.MAKER] = true;
+                    m_canSetRoleGK[(int)Team.TeamRole.LongFreeKick] = true;
                 }
                 else
                 {
-                    m_canSetRoleGK[(int)Team.TeamRole.MAKER] = false;
+                    m_canSetRoleGK[(int)Team.TeamRole.LongFreeKick] = false;
                 }
 
                 //勇気でキーパー
-                m_canSetRoleGK[(int)Team.TeamRole.CENTER] = true;
+                m_canSetRoleGK[(int)Team.TeamRole.Captain] = true;
 
                 //再度開いた際にもリミテッドファー期には最新で適正なものが保持されるようにする.
                 if(isLoadLimitData)
@@ -225,11 +225,11 @@ namespace FormationMenu
         }
 
         /// <summary>
-        /// Only removing CENTER changes other players' values, so both views are refreshed then.
+        /// Only removing the captain changes other players' values, so both views are refreshed then.
         /// </summary>
         public void RemovedRole(Team.TeamRole role)
         {
-            if (role == Team.TeamRole.CENTER)
+            if (role == Team.TeamRole.Captain)
             {
                 e_FormationEditMenu.UpdatePlayerParam();
                 UpdatePlayerParam();

@@ -2,8 +2,6 @@ using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using PsRegulation;
-using PsRegulation.Common;
 
 namespace FormationMenu
 {
@@ -615,7 +613,7 @@ namespace FormationMenu
                 RegulationID _id = new RegulationID();
                 _id.mID = challengeData.id;
                 _id.mType = TheGame.MatchType.RepresentationGame;
-                _id.mCupType = CupType.Challenge;
+                _id.mCupType = CupType.CHALLENGE;
                 m_regList.Add(_id);
             }
         }
@@ -633,10 +631,9 @@ namespace FormationMenu
                     int id = mgr.mCareerStatusResponse.mOpenNormalAreas[m_check_count].id;
                     if (checkSeasonData(1, id))
                     {
-                        new PsPartnership.MessageGetCareerLeagues(CallbackMessage, id).fAccept();
-                        // The count moves on before the reply arrives, so the callback's next
-                        // checkCareerArea call reads the following area.
+                        addCareerLeagues(id);
                         m_check_count++;
+                        checkCareerArea();
                     }
                     else
                     {
@@ -658,8 +655,9 @@ namespace FormationMenu
                     int id = mgr.mCareerStatusResponse.mOpenEventAreas[m_check_count].id;
                     if (checkSeasonData(2, id))
                     {
-                        new PsPartnership.MessageGetCareerLeagues(CallbackMessage, id).fAccept();
+                        addCareerLeagues(id);
                         m_check_count++;
+                        checkCareerArea();
                     }
                     else
                     {
@@ -680,58 +678,23 @@ namespace FormationMenu
             }
         }
         /// <summary>
-        /// Returns true only when the message succeeded. A failed reply stops the career scan, and
-        /// no dialog is shown.
+        /// Adds the leagues of a career area (its master data) to the rulebook list.
         /// </summary>
-        private bool CallbackMessage(PsPartnership.Message message)
+        private void addCareerLeagues(int _area_id)
         {
-            bool ret = false;
-            switch (message.fMessageCode)
+            foreach (CareerLeaguesData league in CareerLeaguesDataManager.MakeList(_area_id))
             {
-                case PsPartnership.MessageCode.MSG_GET_CAREER_STATS:
-                    {
-                        Network.MessageGetCareerStats messageData = (Network.MessageGetCareerStats)message;
-                        if (messageData.fIsSuccess)
-                        {
-                            CareerDataManager.GetInstance();
-                            CareerDataManager.Instance.SetCareerStatusResonse(messageData.mCurrentNormalAreaId, messageData.mCurrentEventAreaId, messageData.mOpenNormalAreas, messageData.mOpenEventAreas, messageData.mChallengeRaid);
-
-                            checkCareerArea();
-                            ret = true;
-                        }
-                    }
-                    break;
-                case PsPartnership.MessageCode.MSG_GET_CAREER_LEAGUES:
-                    {
-                        PsPartnership.MessageGetCareerLeagues messageData = (PsPartnership.MessageGetCareerLeagues)message;
-                        if (messageData.fIsSuccess)
-                        {
-                            if (messageData.mResponse != null)
-                            {
-                                for (int i = 0; i < messageData.mResponse.Count; ++i)
-                                {
-                                    int id = messageData.mResponse[i].career_league_id;
-                                    // A league id of 0 is skipped.
-                                    if (id != 0)
-                                    {
-                                        RegulationID _id = new RegulationID();
-                                        _id.mType = TheGame.MatchType.CareerMatch;
-                                        _id.mID = id;
-                                        _id.mCupType = CupType.None;
-                                        m_regList.Add(_id);
-                                    }
-                                }
-
-                                // The scan continues only when the response list is present. A
-                                // null list stops the scan, so no dialog appears.
-                                checkCareerArea();
-                            }
-                            ret = true;
-                        }
-                    }
-                    break;
+                int id = league.id;
+                // A league id of 0 is skipped.
+                if (id != 0)
+                {
+                    RegulationID _id = new RegulationID();
+                    _id.mType = TheGame.MatchType.CareerMatch;
+                    _id.mID = id;
+                    _id.mCupType = CupType.None;
+                    m_regList.Add(_id);
+                }
             }
-            return ret;
         }
 
         /// <summary>

@@ -20,15 +20,15 @@ namespace FormationMenu
         public void Init(TacticsSkillData.TargetTeamType targetTeamType, TacticsSkillData.TriggerAttackTurnType triggerAttackTurnType, Team.EditTacticsSkill[] editTacticsSkills)
         {
             // The background set by team type: one for my team, one for the opponent.
-            e_PlayerPanelBgObj.SetActive(targetTeamType == TacticsSkillData.TargetTeamType.MY_TEAM);
-            e_EnemyPanelBgObj.SetActive(targetTeamType == TacticsSkillData.TargetTeamType.OPPONENT_TEAM);
-            if (targetTeamType == TacticsSkillData.TargetTeamType.MY_TEAM)
+            e_PlayerPanelBgObj.SetActive(targetTeamType == TacticsSkillData.TargetTeamType.User);
+            e_EnemyPanelBgObj.SetActive(targetTeamType == TacticsSkillData.TargetTeamType.Opponent);
+            if (targetTeamType == TacticsSkillData.TargetTeamType.User)
             {
-                e_TitleText.text = triggerAttackTurnType == TacticsSkillData.TriggerAttackTurnType.OFFENCE ? TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_MY_TEAM_OFFENCE") : TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_MY_TEAM_DEFENCE");
+                e_TitleText.text = triggerAttackTurnType == TacticsSkillData.TriggerAttackTurnType.IsMyteamAttack ? TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_MY_TEAM_OFFENCE") : TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_MY_TEAM_DEFENCE");
             }
             else
             {
-                e_TitleText.text = triggerAttackTurnType == TacticsSkillData.TriggerAttackTurnType.OFFENCE ? TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_OPPONENT_TEAM_OFFENCE") : TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_OPPONENT_TEAM_DEFENCE");
+                e_TitleText.text = triggerAttackTurnType == TacticsSkillData.TriggerAttackTurnType.IsMyteamAttack ? TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_OPPONENT_TEAM_OFFENCE") : TextDataManager.Change("MSG_FORMATION_D_TACTICS_SKILL_OPPONENT_TEAM_DEFENCE");
             }
 
             // Element の削除

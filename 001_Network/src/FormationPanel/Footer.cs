@@ -75,7 +75,7 @@ namespace FormationPanel
 			bool flag = true;
 			// The user-given name is shown only for the player's own team, or for an opponent
 			// whose owner shares the local user's language; otherwise the default name is used.
-			if (player.mUserFootballerName != null && (player.mHisTeam.mTeamType == TeamData.PLAYER || ((player.mHisTeam.mTeamType == TeamData.OPPONENT_USER || player.mHisTeam.mTeamType == TeamData.OPPONENT_CPU) && player.mHisTeam.mTeamSource != null && player.mHisTeam.mTeamSource.user != null && player.mHisTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)))
+			if (player.mUserFootballerName != null && (player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_PLAYER || ((player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_COMMU) && player.mHisTeam.mTeamSource != null && player.mHisTeam.mTeamSource.user != null && player.mHisTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)))
 			{
 				NameLabel.text = string.Format(text, player.mUserFootballerName, player.mPlayingYear);
 				flag = false;

@@ -132,13 +132,13 @@ namespace FormationPanel
 			string text = string.Empty;
 			Team mHisTeam = _player.mHisTeam;
 			// Bonus points are hidden for CPU opponents and when the total is zero or less.
-			if (mHisTeam != null && mHisTeam.mTeamType != TeamData.OPPONENT_CPU && num > 0)
+			if (mHisTeam != null && mHisTeam.mUserOrNPC != UserNPC_Flag.NPC && num > 0)
 			{
 				string format = TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_PARAM_02");
 				text = string.Format(format, num.ToString());
 			}
 			this.m_bonusLabel.text = text;
-			this.m_bonusLabel.color = Colors.PLAYER_BONUSPT;
+			this.m_bonusLabel.color = A.co.drs;
 		}
 
 		private void SetAllocatable(Player _player)
@@ -154,7 +154,7 @@ namespace FormationPanel
 					text = string.Format(format, mAllocatablePt.ToString());
 				}
 				this.m_additionalLabel.text = text;
-				this.m_additionalLabel.color = Colors.PLAYER_ADDITIONALPT;
+				this.m_additionalLabel.color = A.co.drv;
 			}
 		}
 

@@ -691,7 +691,7 @@ namespace FriendList
 				break;
 			case Mode.TRADE:
 				titleText = TextDataManager.Change( "MSG_FRIENDSHIP_T_FRIENDNUM2" );
-				telopText = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_TRADE_T_TRADETARGETGUID" ), new object[]{ GameConstantDataManager.Get( "PRESENT_LIMIT_LOGIN_DAY" ).intValue } );
+				telopText = TextFormatter.Format( TextDataManager.Change( "MSG_TRADE_T_TRADETARGETGUID" ), new object[]{ GameConstantDataManager.Get( "PRESENT_LIMIT_LOGIN_DAY" ).intValue } );
 				toggleActiveObjFlagArray[(int)ToggleType.FRIEND_LIST] = true;
 				toggleActiveObjFlagArray[(int)ToggleType.FRIEND_SEARCH] = true;
 				currentFriendNumActive = true;
@@ -1353,8 +1353,8 @@ namespace FriendList
 		private void updatePage()
 		{
 			int maxPage = getNumPage();
-			this.e_TextPage.text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_COMMON_T_PAGENUM01" ), new object[]{ m_currentPage } );
-			this.e_TextPageMax.text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_COMMON_T_PAGENUM02" ), new object[]{ maxPage } );
+			this.e_TextPage.text = TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_PAGENUM01" ), new object[]{ m_currentPage } );
+			this.e_TextPageMax.text = TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_PAGENUM02" ), new object[]{ maxPage } );
 			this.e_ButtonPageNext.SetActive( m_currentPage < maxPage );
 			this.e_ButtonPagePrev.SetActive( m_currentPage > 1 );
 		}
@@ -1371,7 +1371,7 @@ namespace FriendList
 				friendNum = ( filteringFlag ) ? ( m_userInfoListDisp.Count ) : ( userData.friend_count );
 				max = ( filteringFlag ) ? ( userData.friend_count ) : ( userData.clubLevelData.friend_cnt_max );
 			}
-			this.e_TextFriendNum.text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_CLUBINFO_T_FRIENDNOWNUM" ), new object[]{ friendNum, max } );
+			this.e_TextFriendNum.text = TextFormatter.Format( TextDataManager.Change( "MSG_CLUBINFO_T_FRIENDNOWNUM" ), new object[]{ friendNum, max } );
 			this.e_TextFriendNum.color = ( filteringFlag ) ? Color.yellow : Color.white;
 		}
 
@@ -1382,7 +1382,7 @@ namespace FriendList
 			if( userData != null ) {
 			    invitedNum = userData.friend_invited_count;
 			}
-			this.e_TextInvitedNum.text =  StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_FRIENDSHIP_T_FRIENDENTRYBADGE" ), new object[]{ invitedNum } );
+			this.e_TextInvitedNum.text =  TextFormatter.Format( TextDataManager.Change( "MSG_FRIENDSHIP_T_FRIENDENTRYBADGE" ), new object[]{ invitedNum } );
 			// The pending-request badge only appears in friends mode and when the count is above
 			// 0.
 			bool pointActive = invitedNum > 0 && m_mode == Mode.FRIENDS;
@@ -2179,7 +2179,7 @@ namespace FriendList
 				switch( msg.procResult )
 				{
 				case Network.StatusCode.PUBLISHER_NOT_MATCH:
-					text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change("MSG_ERROR_81"), new object[]{ (int)msg.procResult } );
+					text = TextFormatter.Format( TextDataManager.Change("MSG_ERROR_81"), new object[]{ (int)msg.procResult } );
 					DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, (dialog, ret) => {
 						ClubInformation.Close();
 						SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP, true);
@@ -2188,7 +2188,7 @@ namespace FriendList
 				case Network.StatusCode.TRADE_ALREADY_OTHER_USER:
 					// Only this code and the publisher mismatch show dialogs here and count as
 					// handled. Any other failure returns false.
-					text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_TRADE_D_TRADEFAIL" ), new object[]{ m_targetUser.club_name } );
+					text = TextFormatter.Format( TextDataManager.Change( "MSG_TRADE_D_TRADEFAIL" ), new object[]{ m_targetUser.club_name } );
 					DialogManager.mInstance.CallAppliDialogBase( text, BaseDialog.ButtonType.Ok, null );
 					break;
 				default:
@@ -2813,7 +2813,7 @@ namespace FriendList
 			{
 				this.e_TextFriendNum.gameObject.SetActive(false);
 			}
-			this.e_TextSnsFriendNum.text = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_SNS_FRIEND_NUM"), new object[] { m_snsFriendRegister });
+			this.e_TextSnsFriendNum.text = TextFormatter.Format(TextDataManager.Change("MSG_SNS_FRIEND_NUM"), new object[] { m_snsFriendRegister });
 			this.e_TextSnsFriendNum.gameObject.SetActive(true);
 		}
 
@@ -2892,7 +2892,7 @@ namespace FriendList
 			SnsFriendAwardsData data = SnsFriendAwardsDataManager.GetSnsFriendAwardsDataId(id);
 			// The reward text's placeholder receives the friend count that earned the award, taken
 			// from the award master data.
-			this.m_resultString = StringUtils.GetStringFormatByNoChangeArgsHaving(m_resultString, new object[] { data.sns_friend_count });
+			this.m_resultString = TextFormatter.Format(m_resultString, new object[] { data.sns_friend_count });
 			this.m_resultString += awardname;
 			SNSSnsFriendMaskSet(false);
 			DialogManager.mInstance.CallAppliDialogBase(m_resultString, BaseDialog.ButtonType.Ok, (Dialog dialog, int result) =>
@@ -2997,7 +2997,7 @@ namespace FriendList
 		{
 			m_state = State.SNS_PROPOSE_FRIEND_WAIT;
 			m_fbDialogWaitFlag = false;
-			string dialogText = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"), new object[] { m_targetUser.club_name });
+			string dialogText = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"), new object[] { m_targetUser.club_name });
 			DialogManager.mInstance.CallAppliDialogBase(dialogText, BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) =>
 			{
 				if (result == BaseDialog.BUTTON_RESULT_POSITIVE)
@@ -3447,8 +3447,8 @@ namespace FriendList
 		// ページ表示リセット
 		private void updateResetPage()
 		{
-			this.e_TextPage.text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_COMMON_T_PAGENUM01" ), new object[]{ 1 } );
-			this.e_TextPageMax.text = StringUtils.GetStringFormatByNoChangeArgsHaving( TextDataManager.Change( "MSG_COMMON_T_PAGENUM02" ), new object[]{ 1 } );
+			this.e_TextPage.text = TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_PAGENUM01" ), new object[]{ 1 } );
+			this.e_TextPageMax.text = TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_PAGENUM02" ), new object[]{ 1 } );
 			this.e_ButtonPageNext.SetActive( false );
 			this.e_ButtonPagePrev.SetActive( false );
 		}
@@ -3485,7 +3485,7 @@ namespace FriendList
 						|| (msg.procResult == Network.StatusCode.ALREADY_INVITED))
 					{
 						resultTotal = this.SNSFriendListErrorStringGet(msg.procResult);
-						resultTotal = StringUtils.GetStringFormatByNoChangeArgsHaving(resultTotal, new object[] { (int)msg.procResult });
+						resultTotal = TextFormatter.Format(resultTotal, new object[] { (int)msg.procResult });
 						DialogManager.mInstance.CallAppliDialogError(resultTotal, BaseDialog.ButtonType.Ok, (dialog, ret) =>
 						{
 							m_state = State.SNS_FRIEND_RESET;
@@ -3536,7 +3536,7 @@ namespace FriendList
 						|| (msg.procResult == Network.StatusCode.ALREADY_INVITED))
 					{
 						resultTotal = this.SNSFriendListErrorStringGet(msg.procResult);
-						resultTotal = StringUtils.GetStringFormatByNoChangeArgsHaving(resultTotal, new object[] { (int)msg.procResult });
+						resultTotal = TextFormatter.Format(resultTotal, new object[] { (int)msg.procResult });
 						DialogManager.mInstance.CallAppliDialogError(resultTotal, BaseDialog.ButtonType.Ok, (dialog, ret) =>
 						{
 							m_state = State.SNS_FRIEND_RESET;
@@ -3715,7 +3715,7 @@ namespace FriendList
 						|| (msg.procResult == Network.StatusCode.ALREADY_INVITED))
 					{
 						resultTotal = this.SNSFriendListErrorStringGet(msg.procResult);
-						resultTotal = StringUtils.GetStringFormatByNoChangeArgsHaving(resultTotal, new object[] { (int)msg.procResult });
+						resultTotal = TextFormatter.Format(resultTotal, new object[] { (int)msg.procResult });
 						DialogManager.mInstance.CallAppliDialogError(resultTotal, BaseDialog.ButtonType.Ok, (dialog, ret) =>
 						{
 							m_state = State.SNS_FRIEND_RESET;
@@ -3752,7 +3752,7 @@ namespace FriendList
 						|| (msg.procResult == Network.StatusCode.ALREADY_INVITED))
 					{
 						resultTotal = this.SNSFriendListErrorStringGet(msg.procResult);
-						resultTotal = StringUtils.GetStringFormatByNoChangeArgsHaving(resultTotal, new object[] { (int)msg.procResult });
+						resultTotal = TextFormatter.Format(resultTotal, new object[] { (int)msg.procResult });
 						DialogManager.mInstance.CallAppliDialogError(resultTotal, BaseDialog.ButtonType.Ok, (dialog, ret) =>
 						{
 							m_state = State.SNS_FRIEND_LIST_RESTART;
@@ -3775,7 +3775,7 @@ namespace FriendList
 				}
 				if (msg.IsSuccess())
 				{
-					m_resultString = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST02"), new object[] { m_snsTargetUser.social_data.name });
+					m_resultString = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST02"), new object[] { m_snsTargetUser.social_data.name });
 					m_state = State.SNS_PROPOSE_FRIEND_SUCCESS;
 					result = true;
 				}
@@ -3792,7 +3792,7 @@ namespace FriendList
 						|| (msg.procResult == Network.StatusCode.TARGET_REACHED_MAX_NUM_FRIEND))
 					{
 						resultTotal = this.SNSFriendListErrorStringGet(msg.procResult);
-						resultTotal = StringUtils.GetStringFormatByNoChangeArgsHaving(resultTotal, new object[] { (int)msg.procResult });
+						resultTotal = TextFormatter.Format(resultTotal, new object[] { (int)msg.procResult });
 						DialogManager.mInstance.CallAppliDialogError(resultTotal, BaseDialog.ButtonType.Ok, (dialog, ret) =>
 						{
 							// For full friend lists the flow ends without a refetch, since nothing
@@ -3843,19 +3843,19 @@ namespace FriendList
 			}
 			else if (mStatusCode == Network.StatusCode.ALREADY_FRIEND)
 			{
-				message = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2"), new object[] { m_snsTargetUser.club_name } );
+				message = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST03_2"), new object[] { m_snsTargetUser.club_name } );
 			}
 			else if (mStatusCode == Network.StatusCode.ALREADY_INVITED)
 			{
-				message = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST08"), new object[] { m_snsTargetUser.club_name } );
+				message = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST08"), new object[] { m_snsTargetUser.club_name } );
 			}
 			else if (mStatusCode == Network.StatusCode.INVITER_REACHED_MAX_NUM_FRIEND)
 			{
-				message = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST04"));
+				message = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST04"));
 			}
 			else if (mStatusCode == Network.StatusCode.TARGET_REACHED_MAX_NUM_FRIEND)
 			{
-				message = StringUtils.GetStringFormatByNoChangeArgsHaving(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05"));
+				message = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST05"));
 			}
 			else
 			{

@@ -3,7 +3,6 @@ namespace GuildClient
 	using UnityEngine;
 	using System;
 	using UnityEngine.UI;
-	using StatusParam;
 
 	public class GuildCupButton : MonoBehaviour
 	{

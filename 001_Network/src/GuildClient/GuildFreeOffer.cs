@@ -1,6 +1,5 @@
 namespace GuildClient
 {
-	using ServerDataDefine;
 	using System;
 	using UnityEngine;
 	using UnityEngine.UI;
@@ -26,7 +25,7 @@ namespace GuildClient
 		public GuildScene			eGuildScene;
 		public GuildFreeOfferSet	eGuildFreeOfferSet;
 		public GuildFreeOfferList	eGuildFreeOfferList;
-		public GuildPanelManager	eGuildPanelManager;
+		public UnionClient.UnionPanelManager	eGuildPanelManager;
 		public GameObject			eBaseWindow;
 		public CampaignTelopScroll	eCampaign;
 		public Button				eBtnOffer;

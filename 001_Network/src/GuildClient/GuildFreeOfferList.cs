@@ -1,6 +1,5 @@
 namespace GuildClient
 {
-	using ServerDataDefine;
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;

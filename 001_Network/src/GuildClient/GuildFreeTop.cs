@@ -25,7 +25,7 @@ namespace GuildClient
 		public GuildFreeTopPanel eOffer = null;
 		public GuildFreeTopPanel eLaunch = null;
 
-		public GuildPanelManager eGuildPanelManager;
+		public UnionClient.UnionPanelManager eGuildPanelManager;
 
 		// データがあるかどうかを必ず調べること
 		public CampaignTelopScroll eCampaign = null;

@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Network;
-using SERIALIZABLE;
-using FileBase;
 
 namespace GuildClient
 {

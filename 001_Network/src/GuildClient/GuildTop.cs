@@ -10,7 +10,7 @@ namespace GuildClient{
 		public GuildCupButton eBtnGuildCup;					// ギルドカップボタン
 		public GuildInfoButton eBtnGuildInfo;				// ギルドメイン
 		public GuildMemberButton eBtnGuildMember;			// ギルドメンバー
-		public GuildPanelManager eGuildPanelManager;		// ギルドパネルマネージャ
+		public UnionClient.UnionPanelManager eGuildPanelManager;		// ギルドパネルマネージャ
 
 		public CampaignTelopScroll eCampaign;				// お知らせ
 
@@ -189,9 +189,9 @@ namespace GuildClient{
 
 				// The fallback guide text is added only when the ticker has no entries and the
 				// text data is loaded; otherwise the ticker may start empty.
-				if( eCampaign.Count() < 1 && DataBase.TextDataManager.IsExistInstance ){
+				if( eCampaign.Count() < 1 && TextDataManager.IsExistInstance ){
 					// 何も無ければ手動で追加
-					eCampaign.AddString(DataBase.TextDataManager.Change("MSG_GUILD_T_GUIDE02"));
+					eCampaign.AddString(TextDataManager.Change("MSG_GUILD_T_GUIDE02"));
 				}
 				// ギルドトップは常に0から開始
 				eCampaign.startTelop(0);

@@ -1,8 +1,6 @@
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
-using DWUtility;
-using DWDataDefine;
 using UnityEngine.EventSystems;
 
 namespace GuildClient

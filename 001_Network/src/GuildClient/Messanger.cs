@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameDataEnum;
-using GameDataDefine;
 
 namespace GuildClient
 {
@@ -470,23 +468,26 @@ namespace GuildClient
         /// <summary>
         /// ギルドの上書きのリクエスト
         /// </summary>
-        public void SaveGuild(FieldGuildUniformItems field, KeeperGuildUniformItems keeper, int emblem, int stance, string comment, int master_user_id, int sub_master1_user_id, int sub_master2_user_id)
+        public void SaveGuild(FieldGuildUniformItems field, KeeperGuildUniformItems keeper, int? nationality, int? language, int? emblem, int? stance, string comment, int? master_user_id = null, int? sub_master1_user_id = null, int? sub_master2_user_id = null)
         {
             mCommand = Network.Command.SAVE_GUILD;
 
             // これから保存しようとしてるデータを保存(失敗したときのために。失敗したときはmGuildを取得)
+            // null の項目は送らず、今の値のまま
             m_guild_temp = new Guild();
-            m_guild_temp.master_user_id = master_user_id;
-            m_guild_temp.sub_master1_user_id = sub_master1_user_id;
-            m_guild_temp.sub_master2_user_id = sub_master2_user_id;
-            m_guild_temp.field_guild_uniform_items = field;
-            m_guild_temp.keeper_guild_uniform_items = keeper;
-            m_guild_temp.guild_emblem_guild_item_id = emblem;
-            m_guild_temp.guild_stance_id = stance;
-            m_guild_temp.guild_comment = comment;
+            m_guild_temp.master_user_id = master_user_id ?? mGuild.master_user_id;
+            m_guild_temp.sub_master1_user_id = sub_master1_user_id ?? mGuild.sub_master1_user_id;
+            m_guild_temp.sub_master2_user_id = sub_master2_user_id ?? mGuild.sub_master2_user_id;
+            m_guild_temp.field_guild_uniform_items = field ?? mGuild.field_guild_uniform_items;
+            m_guild_temp.keeper_guild_uniform_items = keeper ?? mGuild.keeper_guild_uniform_items;
+            m_guild_temp.nationality_id = nationality ?? mGuild.nationality_id;
+            m_guild_temp.language_id = language ?? mGuild.language_id;
+            m_guild_temp.guild_emblem_guild_item_id = emblem ?? mGuild.guild_emblem_guild_item_id;
+            m_guild_temp.guild_stance_id = stance ?? mGuild.guild_stance_id;
+            m_guild_temp.guild_comment = comment ?? mGuild.guild_comment;
 
             // クラスを作成して、送る
-            Network.MessageSaveGuild m = new Network.MessageSaveGuild(callbackSaveGuild, field, keeper, emblem, stance, comment, master_user_id, sub_master1_user_id, sub_master2_user_id);
+            Network.MessageSaveGuild m = new Network.MessageSaveGuild(callbackSaveGuild, field, keeper, nationality, language, emblem, stance, comment, master_user_id, sub_master1_user_id, sub_master2_user_id);
             m.Send();
 
             // 通信中を示す
@@ -521,6 +522,8 @@ namespace GuildClient
                     mGuild.sub_master2_user_id = m_guild_temp.sub_master2_user_id;
                     mGuild.field_guild_uniform_items = m_guild_temp.field_guild_uniform_items;
                     mGuild.keeper_guild_uniform_items = m_guild_temp.keeper_guild_uniform_items;
+                    mGuild.nationality_id = m_guild_temp.nationality_id;
+                    mGuild.language_id = m_guild_temp.language_id;
                     mGuild.guild_emblem_guild_item_id = m_guild_temp.guild_emblem_guild_item_id;
                     mGuild.guild_stance_id = m_guild_temp.guild_stance_id;
                     mGuild.guild_comment = m_guild_temp.guild_comment;

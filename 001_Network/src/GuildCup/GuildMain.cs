@@ -11,7 +11,7 @@ namespace GuildCup
     /// </summary>
     public class GuildMain : MonoBehaviour
     {
-        public GuildCup.GuildEventScene eGuildEvent;
+        public GuildEventScene eGuildEvent;
         public Camera eMainCamera;
         public Camera eFrontCamera;
         public Text eGuildCupTitleText;

@@ -3,48 +3,31 @@ namespace Lifting
 	using UnityEngine;
 	
 	/// <summary>
-	/// Values from Reverse_Start (33) upward are reverse motions looked up in MotionList and folded
-	/// back through mReverseID.
+	/// Position in LiftingDefineManager.MotionList. Values from Reverse_Start (33) upward are the
+	/// left-side mirrors of the motions below it, folded back through mReverseID.
 	/// </summary>
 	public enum PlayerAnim
 	{
-		Matsuki_Left = 0,
-		Matsuki_Right,
-		Matsuki_LeftToRight,
-		Matsuki_RightToLeft,
-		Matsuki_RightCover,
-		Matsuki_RightCover_Rev,
-		Matsuki_LeftCover,
-		Matsuki_LeftCover_Rev,
+		Invalid = -1,
+		Stand = 0,
+		KickUpRight,
 
-		Hermit_Left,
-		Hermit_Right,
-		Hermit_LeftToRight,
-		Hermit_RightToLeft,
-		Hermit_RightCover,
-		Hermit_RightCover_Rev,
-		Hermit_LeftCover,
-		Hermit_LeftCover_Rev,
-		
-		Danna_Left,
-		Danna_Right,
-		Danna_LeftToRight,
-		Danna_RightToLeft,
-		Danna_RightHit,
-		Danna_RightHit_Rev,
-		Danna_LeftHit,
-		Danna_LeftHit_Rev,
+		TrickAOutSideRight = 27,
+		TrickAInSideRight,
+		TrickBRight,
+		TrickCRight,
+		Failed,
+		Joy,
 
-		Weak,
-		Normal,
-		Strong,
-
-		Invalid,
-		/// <summary>
-		/// Gap after Invalid (27) keeps the reverse range apart from the forward motions and sets
-		/// the FadeList row width.
-		/// </summary>
 		Reverse_Start = 33,
+		KickUpLeft = Reverse_Start,
+		RightMax = Reverse_Start,
+		FailedFoot = Failed,
+
+		TrickAOutSideLeft = 58,
+		TrickAInSideLeft,
+		TrickBLeft,
+		TrickCLeft,
 
 		Max
 	}
@@ -60,42 +43,23 @@ namespace Lifting
 		Count
 	}
 
+	/// <summary>
+	/// Body parts the ball goes between, in the order of LiftingDefineManager.FailedBallList; the
+	/// trick marks are the feet the tricks start from.
+	/// </summary>
 	public enum Mark
 	{
-		Invalid,
-		Left,
-		Right,
-		Lth_Weak_Start,
-		Rth_Weak_Start,
-		Lth_Normal_Start,
-		Rth_Normal_Start,
-		Lth_Smash_Start,
-		Rth_Smash_Start,
-		Lth_X_Weak_T,
-		Rth_X_Weak_T,
-		Lth_X_Normal_T,
-		Rth_X_Normal_T,
-		Lth_X_Smash_T,
-		Rth_X_Smash_T,
-		Lth_Weak,
-		Rth_Weak,
-		Lth_Normal,
-		Rth_Normal,
-		Lth_Smash,
-		Rth_Smash,
-		Lth_Weak_Finish,
-		Rth_Weak_Finish,
-		Lth_Normal_Finish,
-		Rth_Normal_Finish,
-		Lth_Smash_Finish,
-		Rth_Smash_Finish,
-		Lth_X_Weak,
-		Rth_X_Weak,
-		Lth_X_Normal,
-		Rth_X_Normal,
-		Lth_X_Smash,
-		Rth_X_Smash,
-		Max
+		Invalid = -1,
+		Head,
+		RightShoulder,
+		LeftShoulder,
+		RightKnee,
+		LeftKnee,
+		RightFoot,
+		LeftFoot,
+		Max,
+		RightTrick = RightFoot,
+		LeftTrick = LeftFoot,
 	}
 
 	public enum MarkPower
@@ -132,6 +96,9 @@ namespace Lifting
 
 	public class AnimData
 	{
+		// モーション表の左右の折り返し（ミラーはこれ以上）
+		public const int IndexMax = (int)PlayerAnim.Reverse_Start;
+
 		public string mStateName;
 		public int mReverseID;
 		public Mark mMark;

@@ -26,7 +26,7 @@ namespace Login
 			// With no news URL, no dialog opens, so the scene moves straight past the news screen.
 			if (urlFromUrlType != null)
 			{
-				DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.Close, TextDataManager.Change("MSG_WEBNEWS_T_TITLE_TOP"), string.Empty, urlFromUrlType.GetURL(), false, delegate(Dialog dialog, Dialog.SELECT_BUTTON_TYPE result)
+				DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.Close, TextDataManager.Change("MSG_WEBNEWS_T_TITLE_TOP"), string.Empty, urlFromUrlType.GetURL(), false, delegate(Dialog dialog, int result)
 				{
 				});
 			}

@@ -2,9 +2,6 @@ using UnityEngine;
 using Login;
 using UnityEngine.UI;
 using PlayerAvatar;
-using Resources;
-using PlayerLoader;
-using TEX_ID = DownloadTask.TEX_ID;
 
 namespace Login
 {
@@ -87,9 +84,9 @@ namespace Login
 			// personal look and no uniform.
 			switch (playerData.commonData.position_id)
 			{
-			case Consts.PositionId.DF:
-			case Consts.PositionId.MF:
-			case Consts.PositionId.FW:
+			case (A.u)PositionId.DF:
+			case (A.u)PositionId.MF:
+			case (A.u)PositionId.FW:
 				uniformAvatarInfomation.shirt_id = GameStateManager.mUserData.mValue.field_uniform_items.shirt_item_id;
 				uniformAvatarInfomation.pants_id = GameStateManager.mUserData.mValue.field_uniform_items.pants_item_id;
 				uniformAvatarInfomation.socks_id = GameStateManager.mUserData.mValue.field_uniform_items.socks_item_id;
@@ -100,7 +97,7 @@ namespace Login
 				// actual player.
 				avatarInfomation.uniformNumber = 10;
 				break;
-			case Consts.PositionId.GK:
+			case (A.u)PositionId.GK:
 				uniformAvatarInfomation.shirt_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shirt_item_id;
 				uniformAvatarInfomation.pants_id = GameStateManager.mUserData.mValue.keeper_uniform_items.pants_item_id;
 				uniformAvatarInfomation.socks_id = GameStateManager.mUserData.mValue.keeper_uniform_items.socks_item_id;

@@ -2,8 +2,6 @@ using UnityEngine;
 using Login;
 using UnityEngine.UI;
 using PlayerAvatar;
-using Resources;
-using TEX_ID = DownloadTask.TEX_ID;
 
 namespace Login
 {

@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Login;
-using PlayerLoader;
 using UnityEngine.UI;
 using PlayerAvatar;
-using Resources;
 
 namespace Login
 {

@@ -241,7 +241,7 @@ namespace Miladex
 			{
 				// Anything other than Male is reported as female, because the choice is binary
 				// here.
-				byte userGender = gender == UserGender.Male ? constants.GetStatic<byte>("MALE") : constants.GetStatic<byte>("FEMALE");
+				byte userGender = gender == UserGender.MALE ? constants.GetStatic<byte>("MALE") : constants.GetStatic<byte>("FEMALE");
 				m_flurryAnalytics.CallStatic("setGender", userGender);
 			}
 		}

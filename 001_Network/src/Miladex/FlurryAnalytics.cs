@@ -1,6 +1,5 @@
 using DataBase;
 
-using Miladex.Extensions;
 
 namespace Miladex
 {

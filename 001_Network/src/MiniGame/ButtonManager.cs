@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using System.Collections;
 
-using A.cw;
 
 namespace MiniGame {
 
@@ -67,26 +66,26 @@ namespace MiniGame {
 		}
 
 		// 「パス」「シュート」「リフト」のボタンのテキストの切り替え
-		public void ChangeBtnText( eBallContactType _type ) {
+		public void ChangeBtnText( MiniGameDefine.GameType _type ) {
 			// An empty key leaves that button's current text untouched, so only the entries set in
 			// the switch change a label.
 			string[] strKeyList = new string[ (int)Type.ALL ]{ string.Empty , string.Empty , string.Empty };
 			switch ( _type ) {
-				case eBallContactType.Shoot :
+				case MiniGameDefine.GameType.TYPE_360 :
 					strKeyList[ (int)Type.PASS ] = "MSG_MINIGAME_B_PASS";
 					strKeyList[ (int)Type.SHOOT ] = "MSG_MINIGAME_B_KICK";
 					break;
-				case eBallContactType.Pass :
+				case MiniGameDefine.GameType.TYPE_PITCH :
 					strKeyList[ (int)Type.PASS ] = string.Empty;
 					break;
-				case eBallContactType.OtherShootOne : 
+				case MiniGameDefine.GameType.TYPE_CHASER : 
 					strKeyList[ (int)Type.SHOOT ] = "MSG_MINIGAME_B_KICK_DEFENSE";
 					break;
-				case eBallContactType.OtherFreeKickOnShootOne : 
+				case MiniGameDefine.GameType.TYPE_FLICK : 
 					strKeyList[ (int)Type.SHOOT ] = "MSG_MINIGAME_B_KICK_FREEKICK";
 					break;
 
-				case eBallContactType.LongShootOne : 
+				case MiniGameDefine.GameType.TYPE_LONG_FEED : 
 					strKeyList[ (int)Type.SHOOT ] = "MSG_MINIGAME_B_KICK_LONG";
 					break;
 			}

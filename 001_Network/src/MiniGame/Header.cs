@@ -23,11 +23,11 @@ namespace MiniGame
 		/// Clamps the score grade to 0..2 before casting, so out-of-range values never reach the
 		/// enum. Requires eScore to be assigned.
 		/// </summary>
-		public MiniGameUtilParam.eAchive Achive { get { 
+		public AwardCalculator.Award Achive { get { 
 				int achive = eScore.Achive;
 				if(achive < 0) achive = 0;
 				else if(achive > 2) achive = 2;
-				return (MiniGameUtilParam.eAchive)achive;
+				return (AwardCalculator.Award)achive;
 			} }
 
 		#region Init

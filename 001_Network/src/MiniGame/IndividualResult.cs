@@ -228,7 +228,7 @@ namespace MiniGame
 			
 			// 経験値獲得
 			string exp_msg = "MSG_PERSONALTRAINING_T_LEVELUP_1";
-			exp_msg = Language.Get( TextDataManager.Change( exp_msg ) );
+			exp_msg = TextFormatter.Format(TextDataManager.Change( exp_msg ) );
 			
 			// クラブレベルアップ
 			UserData pre_value = GameStateManager.mUserData.mPrevValue;
@@ -294,10 +294,10 @@ namespace MiniGame
 
 				// The shown balance is normal points plus overflow points, matching what the spend
 				// call can draw from.
-				msg = Language.Get( msg, cost, user.training_point + user.training_point_over_flow );
+				msg = TextFormatter.Format(msg, cost, user.training_point + user.training_point_over_flow );
 				DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.YesNoClose,
 				                                            delegate(Dialog dialog, int result) {
-					if( result == (int)(BaseDialog.ResultType.Yes) )
+					if( result == (int)(BaseDialog.Result.Yes) )
 					{
 						// アイテム使用
 						checkContinue( cost );
@@ -425,10 +425,10 @@ namespace MiniGame
 					// m_LevelRate is stored scaled by 10000, so 12370 is passed to the format as
 					// 1.237; the scaled int is never shown directly.
 					float gain_on_exp_disp = (float)param / 10000.0f;
-					result = Language.Get( result, gain_on_exp_disp );
+					result = TextFormatter.Format(result, gain_on_exp_disp );
 				}
 				else{
-					result = Language.Get( result, param );
+					result = TextFormatter.Format(result, param );
 				}
 			}
 

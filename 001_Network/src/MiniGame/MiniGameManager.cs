@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Network;
 
 
 namespace MiniGame
@@ -333,7 +334,7 @@ namespace MiniGame
 			}
 		}
 
-		public void StartGradeEffect(MiniGameDefine.Grade _grade)
+		public void StartGradeEffect(TrainingCommon.TrainingDefine.Grade _grade)
 		{
 			if (this.eGrade) {
 				this.eGrade.StartEffect(_grade);
@@ -343,7 +344,7 @@ namespace MiniGame
 		public void ResetGradeEffect()
 		{
 			if (this.eGrade) {
-				this.eGrade.ResetEffect(MiniGameDefine.Grade.GRADE_NONE);
+				this.eGrade.ResetEffect(TrainingCommon.TrainingDefine.Grade.None);
 			}
 		}
 		
@@ -787,14 +788,14 @@ namespace MiniGame
 			//DailyTraining turnNo更新とdaily_trainingsの取得
 			List<MasterVersion> masters = SceneDefine.GetMessageStartDailyTrainingMasterVersions();
 			List<int> campaign_schedule_ids = GetCampaignScheduleIds();
-			new StartDailyTrainingMessage(this.CallbackMessageStartDailyTraining, GameStateManager.mDailyTrainingGameId, masters, campaign_schedule_ids).Send();
+			new MessageStartDailyTraining(this.CallbackMessageStartDailyTraining, GameStateManager.mDailyTrainingGameId, masters, campaign_schedule_ids).Send();
 		}
 		bool CallbackMessageStartDailyTraining(NetworkMessage message)
 		{
-			StartDailyTrainingMessage param = (StartDailyTrainingMessage)message;
+			MessageStartDailyTraining param = (MessageStartDailyTraining)message;
 			// The continue flag is set only on success. Failures either switch state or return
 			// false and leave CONTINUEWAIT waiting.
-			if (param.IsSuccess) {
+			if (param.IsSuccess()) {
 				this.m_is_continue_message = true;
 				MiniGameRecorder.GetInstance().SetDailyTrainingGames(param.DailyTrainingGames);
 				MiniGameRecorder.GetInstance().SetCampaignScheduleIds(GetCampaignScheduleIds());
@@ -850,7 +851,7 @@ namespace MiniGame
 			// Set before the result is checked, so MESSAGEWAIT moves on whatever the outcome.
 			m_is_result_message = true;
 			bool isCommon = false;
-			if (param.IsSuccess) {
+			if (param.IsSuccess()) {
 				if(param.ResultCode == Network.StatusCode.OK ) {
 					GameStateManager.mDailyTrainingTotalPoint = param.TotalPoint;
 					GameStateManager.mDailyTrainingMaxPoint = param.MaxPoint;
@@ -885,7 +886,7 @@ namespace MiniGame
             if (GameStateManager.mDailyTrainingGameId != 0) {
                 masterType = 5;
             }
-			MasterCheckMessage message = new MasterCheckMessage(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[masterType], false);
+			Network.MessageGetVersions message = new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[masterType], false);
 			message.Send();
 		}
 
@@ -895,8 +896,8 @@ namespace MiniGame
 			if(message == null){
 				return judge;
 			}
-			MasterCheckMessage param = message as MasterCheckMessage;
-			if(param != null && param.IsSuccess)
+			Network.MessageGetVersions param = message as Network.MessageGetVersions;
+			if(param != null && param.IsSuccess())
 			{
 				m_is_master_check = true;
                 // A success with no version list means nothing to load, so the flow goes back to
@@ -997,7 +998,7 @@ namespace MiniGame
 		}
 
 		// 鍋にスコア投げるの点数計算
-		public int CalcDailyTrainingScore(int score, int combo_bonus, int combo, MiniGameDefine.Grade evaluation, bool chance_ball, int chance_ball_rate, bool goal = false)
+		public int CalcDailyTrainingScore(int score, int combo_bonus, int combo, TrainingCommon.TrainingDefine.Grade evaluation, bool chance_ball, int chance_ball_rate, bool goal = false)
 		{
 			int _evaluation;
 			// Any positive grade, or any goal, moves the table index up by one. For example, grade

@@ -26,7 +26,7 @@ namespace MiniGame
 		public void OnClickPause(bool sound = true)
 		{
 			// Ignored during a screen fade, so pause cannot open over a scene change.
-			if (Fader.Instance.GetState() != Fader.eState.IDLE)
+			if (Fader.Instance.GetState() != FaderBase.State.FADE_NONE)
 			{
 				return;
 			}

@@ -130,7 +130,7 @@ namespace MiniGame
 					// The grade effect waits until both counters have finished counting up.
 					if( eTotal.AnimEnd && eScore.AnimEnd )
 					{
-						eEffect.StartEffect( m_grade );
+						eEffect.StartEffect( (TrainingCommon.TrainingDefine.Grade)m_grade );
 						m_state = State.GRADE;
 						m_time = eGradeShowTime;
 					}
@@ -509,7 +509,7 @@ namespace MiniGame
 		{
 			eScore.Reset();
 			eTotal.Reset();
-			eEffect.ResetEffect( AwardCalculator.Award.MAX );
+			eEffect.ResetEffect( (TrainingCommon.TrainingDefine.Grade)AwardCalculator.Award.MAX );
 			if( m_resultBonus != null )
 			{
 				m_resultBonus.Clear();

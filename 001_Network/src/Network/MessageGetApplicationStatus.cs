@@ -16,7 +16,7 @@ namespace Network
 			url = A.ag.asx(gxl);
 			data = A.ag.asy();
             // asy may return null, and then no uuid is added.
-            if (data != null) { data.Add("uuid", aqp.gye); }
+            if (data != null) { data.Add("uuid", NetworkManager.mUUID); }
 
 			return true;
 		}

@@ -29,7 +29,7 @@ namespace Network
 			return true;
 		}
 
-		protected override bool CallbackNetworkContent(bool success, IDictionary data, Message.StatusCode statusCode)
+		protected override bool CallbackNetworkContent(bool success, IDictionary data, StatusCode statusCode)
 		{
 			if (!success)
 			{

@@ -10,7 +10,7 @@ namespace Network
 		public	RetryGachaStatus mRetryGachaStatus;
 
 		public
-		MessageGetPlayGachas(Callback callback, List<string> version_list = null, ErrorDialogCallback callbackErrorDialog = null)
+		MessageGetPlayGachas(Callback callback, List<string> version_list = null, ErrorCallback callbackErrorDialog = null)
 		: base (Command.get_play_gachas, callback, callbackErrorDialog, version_list, false) { }
 
 

@@ -59,6 +59,12 @@ namespace Network
 			private set;
 		}
 
+		public UserData mUserData
+		{
+			get;
+			private set;
+		}
+
 		public MessageLogin(
 			MessageCallback.Callback callback,
 			int? is_relogin = null
@@ -107,6 +113,12 @@ namespace Network
 			if( !JsonUtility.GetData(data, "session_id", out session_id) )
 				return false;
 			mSessionId = session_id;
+
+			// ユーザー情報
+			UserData userData;
+			if( !JsonHelper.FromJson(data, out userData, "user") )
+				return false;
+			mUserData = userData;
 
 			// ここからログインボーナス
 			mLoginBonusAll = new LoginBonusAll();

@@ -2,8 +2,6 @@ using UnityEngine;
 using Network;
 using System.Collections;
 using System.Collections.Generic;
-using TelleZa;
-using RegulationType = RegulationInfo.RegulationType;
 using SnsFramework;
 
 namespace Network

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using MiniJSON;
 using System.Collections.Generic;
-using TelleZa;
 
 namespace Network
 {

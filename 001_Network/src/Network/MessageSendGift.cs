@@ -1,8 +1,6 @@
 using UnityEngine;
 using Network;
 using System.Collections;
-using TelleZa;
-using RegulationType = RegulationInfo.RegulationType;
 
 namespace Network
 {

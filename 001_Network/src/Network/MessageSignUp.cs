@@ -21,6 +21,9 @@ namespace Network
         public List<TeamData> mUserTeams { get; private set; }
         public Dictionary<long, OwnedFootballerData> mUserFootballers { get; private set; }
         public List<int> mUserFormations { get; private set; }
+        public UserData mUserData { get; private set; }
+        // The new user's division is read from the user data.
+        public UserData getDivision { get { return mUserData; } }
 
         /// <summary>
         /// With null user data every field keeps its default: null names and zero ids. The request
@@ -77,6 +80,13 @@ namespace Network
                 //特典のログインボーナス
                 mLoginBonusAll.mSpecial = LoginSpecials.GetJsonLoginSpecials(data);
             }
+
+            UserData userData;
+            if (!JsonHelper.FromJson(data, out userData, "user"))
+            {
+                return false;
+            }
+            mUserData = userData;
 
             UserBadges badges = null;
             // Every later section is skipped once badges fail to parse, so the result properties

@@ -57,7 +57,7 @@ namespace Network
         /// </summary>
         public MessageStartArenaMatch(
             Callback callback
-            , ErrorCallback err
+            , ResponseMessage.FailureCallback err
             , int league_type
             , int target_schedule_value
             , int arena_class_id

@@ -123,7 +123,7 @@ namespace PlayerAvatar
             if (fromAnime == null || distAnime == null) { return; }
 
             // AnimationClipを取得し各Animationコンポーネントへ登録
-            for (AnimationId a = AnimationId.F_Stand; a < AnimationId.MAX; ++a)
+            for (AnimationId a = AnimationId.F_Stand; a < AnimationId.Kind; ++a)
             {
                 string label = a.GetLabel();
                 AnimationState state = fromAnime[label];
@@ -442,7 +442,7 @@ namespace PlayerAvatar
             // 最初は普通の表情になるように。
             m_avatar.SetFaceLookMaterial(null);
 
-            if (face_look_type == AvatarDefine.FaceLookType.NONE)
+            if (face_look_type == AvatarDefine.FaceLookType.NORMAL)
             {
                 // まず、最初はフェイスルックモーションは再生しない
                 // ようにするため、変形率ゼロにセットしておく
@@ -501,7 +501,7 @@ namespace PlayerAvatar
         private void parseFaceLookParameters(CommonFootballerData pc_data, AvatarDefine.FaceLookType type, float[] params_eye, float[] params_mouth)
         {
             // Leaves the arrays at zero, which gives no offset and no distortion.
-            if (pc_data == null || type == AvatarDefine.FaceLookType.NONE)
+            if (pc_data == null || type == AvatarDefine.FaceLookType.NORMAL)
                 return;
 
             int conv_value = ((type == AvatarDefine.FaceLookType.SMILE) ? pc_data.face_param_smile_eye : pc_data.face_param_sad_eye);

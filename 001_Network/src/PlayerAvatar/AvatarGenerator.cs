@@ -395,7 +395,7 @@ namespace PlayerAvatar
 			int partTexId = avatarInfo.bodyPartTextureDesign[(int)BodyPart.Skin];
 			int partTexColor = avatarInfo.bodyPartTextureColor[(int)BodyPart.Skin];
 			string texName = string.Format(texNameFmt, partTexId, partTexColor, avatarInfo.uniformNumber);
-			var setId = avatarInfo.bodyPartTextureDesign[(int)BodyPart.CloSet];
+			var setId = avatarInfo.bodyPartTextureDesign[(int)BodyPart.Skin];
 			var path = AssetBundleDataManager.GetAssetModelName(AssetBundleData.MODEL_TYPE.SKIN_TEXTURE, setId);
 			if(null != path)
 			{
@@ -467,8 +467,8 @@ namespace PlayerAvatar
 				int _lastIndexOf_number = texNameFmt.LastIndexOf("number");
 				texNameFmt = texNameFmt.Insert(_lastIndexOf_number, "digit_");
 			}
-			int ntd = avatarInfo.bodyPartTextureDesign[(int)BodyPart.CloSet];
-			int ntc = avatarInfo.bodyPartTextureColor[(int)BodyPart.CloSet];
+			int ntd = avatarInfo.bodyPartTextureDesign[(int)BodyPart.Number];
+			int ntc = avatarInfo.bodyPartTextureColor[(int)BodyPart.Number];
 			string texName = string.Format(texNameFmt, ntd, ntc, avatarInfo.uniformNumber);
 			// Whole-number textures are only loaded up to 11; above that null is returned and the
 			// caller falls back to digits.
@@ -813,7 +813,7 @@ namespace PlayerAvatar
 				yield return path;
 			}
 			{
-				var setId = avatarInfo.bodyPartTextureDesign[(int)BodyPart.CloSet];
+				var setId = avatarInfo.bodyPartTextureDesign[(int)BodyPart.Skin];
 				var path = AssetBundleDataManager.GetAssetModelName(AssetBundleData.MODEL_TYPE.SKIN_TEXTURE, setId);
 				yield return path;
 			}

@@ -19,12 +19,12 @@ namespace PlayerAvatar
 		public PlayerType playerType = PlayerType.GoalKeeper;
 
 		// Texture
-		public int[] bodyPartTextureDesign = new int[(int)AvatarDefine.TEXTURE_PART_INDEX.MAX];
-		public int[] bodyPartTextureColor = new int[(int)AvatarDefine.TEXTURE_PART_INDEX.MAX];
+		public int[] bodyPartTextureDesign = new int[(int)BodyPart.Kind];
+		public int[] bodyPartTextureColor = new int[(int)BodyPart.Kind];
 		public int bodyMesh = 0;
 		public int headMesh = 0;
 		public int noseMesh = 0;
-		public int[] facePartTexture = new int[(int)AvatarDefine.FACE_PART_INDEX.MAX];
+		public int[] facePartTexture = new int[(int)FacePart.Kind];
 		public int hairMesh = 0;
 		public int hairTexture = 0;
 		public int hairColor = 0;
@@ -115,19 +115,19 @@ namespace PlayerAvatar
 			if (bodyPartTextureDesign == null) {
 				return false;
 			}
-			if (bodyPartTextureDesign.Length != (int)AvatarDefine.TEXTURE_PART_INDEX.MAX) {
+			if (bodyPartTextureDesign.Length != (int)BodyPart.Kind) {
 				return false;
 			}
 			if (bodyPartTextureColor == null) {
 				return false;
 			}
-			if (bodyPartTextureColor.Length != (int)AvatarDefine.TEXTURE_PART_INDEX.MAX) {
+			if (bodyPartTextureColor.Length != (int)BodyPart.Kind) {
 				return false;
 			}
 			if (facePartTexture == null) {
 				return false;
 			}
-			if (facePartTexture.Length != (int)AvatarDefine.FACE_PART_INDEX.MAX) {
+			if (facePartTexture.Length != (int)FacePart.Kind) {
 				return false;
 			}
 			return true;
@@ -199,19 +199,19 @@ namespace PlayerAvatar
 			// The record's player type is cast straight to PlayerType, so the two enums must share
 			// numeric values.
 			this.playerType = (PlayerType)src.player_type;
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.SHIRT] = src.shirt_id;
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SHIRT] = src.shirt_color_id;
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.PANTS] = src.pants_id;
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.PANTS] = src.pants_color_id;
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.SOCKS] = src.socks_id;
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SOCKS] = src.socks_color_id;
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.SHOES] = src.shoes_id;
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SHOES] = src.shoes_color_id;
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.GLOVES] = src.gloves_id;
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.GLOVES] = src.gloves_color_id;
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.NUMBER] = src.number_id;
+			bodyPartTextureDesign [(int)BodyPart.Shirt] = src.shirt_id;
+			bodyPartTextureColor [(int)BodyPart.Shirt] = src.shirt_color_id;
+			bodyPartTextureDesign [(int)BodyPart.Pants] = src.pants_id;
+			bodyPartTextureColor [(int)BodyPart.Pants] = src.pants_color_id;
+			bodyPartTextureDesign [(int)BodyPart.Socks] = src.socks_id;
+			bodyPartTextureColor [(int)BodyPart.Socks] = src.socks_color_id;
+			bodyPartTextureDesign [(int)BodyPart.Shoes] = src.shoes_id;
+			bodyPartTextureColor [(int)BodyPart.Shoes] = src.shoes_color_id;
+			bodyPartTextureDesign [(int)BodyPart.Gloves] = src.gloves_id;
+			bodyPartTextureColor [(int)BodyPart.Gloves] = src.gloves_color_id;
+			bodyPartTextureDesign [(int)BodyPart.Number] = src.number_id;
 			// カラー指定不要だが、ハッシュ値的に一定の値を代入しておく。
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.NUMBER] = 0;
+			bodyPartTextureColor [(int)BodyPart.Number] = 0;
 
 			bodyTextureArray = _uniformImage;
 		}
@@ -249,18 +249,18 @@ namespace PlayerAvatar
 				// ARRAYの長さがおかしいので、コピーしない。
 				return;
 			}
-			bodyPartTextureDesign [(int)AvatarDefine.TEXTURE_PART_INDEX.SKIN] = src.skin_id;
+			bodyPartTextureDesign [(int)BodyPart.Skin] = src.skin_id;
 			// Skin has no colour choice; 0 keeps the value fixed.
-			bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SKIN] = 0;
+			bodyPartTextureColor [(int)BodyPart.Skin] = 0;
 			bodyMesh = src.body_id;
 			headMesh = src.face_shape_id;
 			noseMesh = src.nose_shape_id;
-			facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.SKIN] = src.skin_id;
-			facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.WRINKLE] = src.wrinkle_id;
-			facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.EYE] = src.eye_id;
-			facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.EYEBROW] = src.eyebrow_id;
-			facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.MOUTH] = src.mouth_id;
-			facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.BEARD] = src.beard_id;
+			facePartTexture[(int)FacePart.Base] = src.skin_id;
+			facePartTexture[(int)FacePart.Wrinkle] = src.wrinkle_id;
+			facePartTexture[(int)FacePart.Eye] = src.eye_id;
+			facePartTexture[(int)FacePart.Eyebrow] = src.eyebrow_id;
+			facePartTexture[(int)FacePart.Mouth] = src.mouth_id;
+			facePartTexture[(int)FacePart.Beard] = src.beard_id;
 			hairMesh = src.hair_shape_id;
 			hairTexture = src.hair_texture_id;
 			hairColor = src.hair_color_id;
@@ -296,17 +296,17 @@ namespace PlayerAvatar
 			}
 			UniformAvatarInfomation uai = new UniformAvatarInfomation ();
 			uai.player_type = (PlayerAvatarType)playerType;
-			uai.shirt_id      = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.SHIRT];
-			uai.shirt_color_id= bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SHIRT];
-			uai.pants_id      = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.PANTS];
-			uai.pants_color_id= bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.PANTS];
-			uai.socks_id      = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.SOCKS];
-			uai.socks_color_id= bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SOCKS];
-			uai.shoes_id      = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.SHOES];
-			uai.shoes_color_id= bodyPartTextureColor [(int)AvatarDefine.TEXTURE_PART_INDEX.SHOES];
-			uai.gloves_id     = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.GLOVES];
-			uai.gloves_color_id= bodyPartTextureColor[(int)AvatarDefine.TEXTURE_PART_INDEX.GLOVES];
-			uai.number_id     = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.NUMBER];
+			uai.shirt_id      = bodyPartTextureDesign[(int)BodyPart.Shirt];
+			uai.shirt_color_id= bodyPartTextureColor [(int)BodyPart.Shirt];
+			uai.pants_id      = bodyPartTextureDesign[(int)BodyPart.Pants];
+			uai.pants_color_id= bodyPartTextureColor [(int)BodyPart.Pants];
+			uai.socks_id      = bodyPartTextureDesign[(int)BodyPart.Socks];
+			uai.socks_color_id= bodyPartTextureColor [(int)BodyPart.Socks];
+			uai.shoes_id      = bodyPartTextureDesign[(int)BodyPart.Shoes];
+			uai.shoes_color_id= bodyPartTextureColor [(int)BodyPart.Shoes];
+			uai.gloves_id     = bodyPartTextureDesign[(int)BodyPart.Gloves];
+			uai.gloves_color_id= bodyPartTextureColor[(int)BodyPart.Gloves];
+			uai.number_id     = bodyPartTextureDesign[(int)BodyPart.Number];
 			return uai;
 		}
 		public PersonAvatarInfomation GetPersonAvatarInfomation(){
@@ -317,16 +317,16 @@ namespace PlayerAvatar
 			PersonAvatarInfomation pai = new PersonAvatarInfomation ();
 			// skin_id is taken from the body array here and then overwritten from the face array
 			// below; IsValid requires the two to match.
-			pai.skin_id        = bodyPartTextureDesign[(int)AvatarDefine.TEXTURE_PART_INDEX.SKIN];
+			pai.skin_id        = bodyPartTextureDesign[(int)BodyPart.Skin];
 			pai.body_id        = bodyMesh;
 			pai.face_shape_id  = headMesh;
 			pai.nose_shape_id  = noseMesh;
-			pai.skin_id       = facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.SKIN];
-			pai.wrinkle_id    = facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.WRINKLE];
-			pai.eye_id        = facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.EYE];
-			pai.eyebrow_id    = facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.EYEBROW];
-			pai.mouth_id      = facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.MOUTH];
-			pai.beard_id      = facePartTexture[(int)AvatarDefine.FACE_PART_INDEX.BEARD];
+			pai.skin_id       = facePartTexture[(int)FacePart.Base];
+			pai.wrinkle_id    = facePartTexture[(int)FacePart.Wrinkle];
+			pai.eye_id        = facePartTexture[(int)FacePart.Eye];
+			pai.eyebrow_id    = facePartTexture[(int)FacePart.Eyebrow];
+			pai.mouth_id      = facePartTexture[(int)FacePart.Mouth];
+			pai.beard_id      = facePartTexture[(int)FacePart.Beard];
 			pai.hair_shape_id  = hairMesh;
 			pai.hair_color_id  = hairColor;
 			pai.hair_texture_id= hairTexture;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using AvatarGeneratorId = AvatarGenerator.ModelId;
+using AvatarGeneratorId = PlayerAvatar.AvatarGenerator.ModelId;
 
 namespace PlayerAvatar
 {

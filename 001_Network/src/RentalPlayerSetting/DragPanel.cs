@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using SaveData;
-using MenuScript.PlayerSkin;
 
 namespace RentalPlayerSetting
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.EventSystems;
-using SaveData;
-using MenuFooter;
-using MenuScript.PlayerSkin;
 
 
 namespace RentalPlayerSetting

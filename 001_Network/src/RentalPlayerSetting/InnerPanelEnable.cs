@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.EventSystems;
-using SaveData;
-using MenuScript.PlayerSkin;
 
 namespace RentalPlayerSetting
 {

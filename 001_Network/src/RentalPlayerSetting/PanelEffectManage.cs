@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.EventSystems;
-using SaveData;
 
 namespace RentalPlayerSetting
 {

@@ -136,7 +136,7 @@ namespace RentalPlayerSetting
 					this.gameObject.name	= _helper.other_user.club_name;
 					if( this.eName != null )
 					{
-						this.eName.text		= GameDefine.StringUtil.Format( TextDataManager.Change( "MSG_HELPER_T_CLUBNAME" ), _helper.other_user.club_name );
+						this.eName.text		= TextFormatter.Format( TextDataManager.Change( "MSG_HELPER_T_CLUBNAME" ), _helper.other_user.club_name );
 					}
 
 					if( this.eNationality != null )
@@ -146,7 +146,7 @@ namespace RentalPlayerSetting
 
 					if( this.eLevel != null )
 					{
-						this.eLevel.text	= GameDefine.StringUtil.Format( TextDataManager.Change( "MSG_COMMON_T_LEVELNUM" ), _helper.other_user.level.ToString() );
+						this.eLevel.text	= TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_LEVELNUM" ), _helper.other_user.level.ToString() );
 					}
 
 					this.setDivision( _helper.other_user.division_id );
@@ -194,12 +194,12 @@ namespace RentalPlayerSetting
 						this.eImageKo.gameObject.SetActive( true );
 						if( this.eStanding != null )
 						{
-							this.eStanding.text	= GameDefine.StringUtil.Format( TextDataManager.Change( "MSG_COMMON_T_RESULT02" ), _helper.cup_result.GetCurrentWin(), _helper.cup_result.GetCurrentDraw(), _helper.cup_result.GetCurrentLose() );
+							this.eStanding.text	= TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_RESULT02" ), _helper.cup_result.GetCurrentWin(), _helper.cup_result.GetCurrentDraw(), _helper.cup_result.GetCurrentLose() );
 						}
 
 						if( this.eScore != null )
 						{
-							this.eScore.text	= GameDefine.StringUtil.Format( TextDataManager.Change( "MSG_COMMON_T_RESULT05_GD_PTS" ), _helper.cup_result.GetCurrentGoalDiff(), _helper.cup_result.GetCurrentPoints() );
+							this.eScore.text	= TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_RESULT05_GD_PTS" ), _helper.cup_result.GetCurrentGoalDiff(), _helper.cup_result.GetCurrentPoints() );
 						}
 					}
 					else
@@ -258,7 +258,7 @@ namespace RentalPlayerSetting
 					this.gameObject.name	= _helper.other_user.club_name;
 					if( this.eName != null )
 					{
-						this.eName.text		= GameDefine.StringUtil.Format( TextDataManager.Change( "MSG_HELPER_T_CLUBNAME" ), _helper.other_user.club_name );
+						this.eName.text		= TextFormatter.Format( TextDataManager.Change( "MSG_HELPER_T_CLUBNAME" ), _helper.other_user.club_name );
 					}
 
 					if( this.eNationality != null )
@@ -268,7 +268,7 @@ namespace RentalPlayerSetting
 
 					if( this.eLevel != null )
 					{
-						this.eLevel.text	= GameDefine.StringUtil.Format( TextDataManager.Change( "MSG_COMMON_T_LEVELNUM" ), _helper.other_user.level.ToString() );
+						this.eLevel.text	= TextFormatter.Format( TextDataManager.Change( "MSG_COMMON_T_LEVELNUM" ), _helper.other_user.level.ToString() );
 					}
 
 					this.setDivision( _helper.other_user.division_id );

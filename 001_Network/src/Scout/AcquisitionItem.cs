@@ -92,7 +92,7 @@ namespace Scout
 			this.m_nameIn = false;
 			if (this.m_targetType == ScoutScene.TargetTypeItem)
 			{
-				ItemData itemData = ManagerBase<ItemDataManager, ItemData>.Get(this.m_targetValue);
+				ItemData itemData = DataBase.ManagerBase<ItemDataManager, ItemData>.Get(this.m_targetValue);
 				if (itemData != null && this.eTextName != null)
 				{
 					this.eTextName.text = string.Format(TextDataManager.Change("MSG_GACHADETAIL_T_45"), new object[]

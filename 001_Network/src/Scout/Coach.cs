@@ -43,7 +43,7 @@ namespace Scout
 		{
 			// Any previous model is released first, so calling Init again replaces it.
 			this.resourceUnload();
-			ItemData itemData = ManagerBase<ItemDataManager, ItemData>.Get(item_id);
+			ItemData itemData = DataBase.ManagerBase<ItemDataManager, ItemData>.Get(item_id);
 			if (itemData != null)
 			{
 				string scoutAssetFileName = AssetBundleData.GetScoutAssetFileName(AssetBundleData.SCOUT.PREFAB);

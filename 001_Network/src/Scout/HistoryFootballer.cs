@@ -2,7 +2,6 @@ using System;
 using Scout;
 
 using SimpleJSON;
-using GameDataDefine;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NetCore;
+using Network;
 
 namespace Scout
 {
@@ -316,7 +316,7 @@ namespace Scout
 			mErrDialog = false;
 			mErrDialogClose = false;
 
-			new MessageGetMasterVersions(new NetworkMessage.Callback(callbackGetMasterVersions), SceneDefine.m_MasterCheckList[12], false).Send();
+			new MessageGetVersions(new NetworkMessage.Callback(callbackGetMasterVersions), SceneDefine.m_MasterCheckList[12], false).Send();
 		}
 
 		private bool				callbackGetMasterVersions(NetworkMessage message)
@@ -333,9 +333,9 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.MASTERVERSIONS)
+			if (mCommand == NetworkCommand.MASTERVERSIONS)
 			{
-				MessageGetMasterVersions recv = (MessageGetMasterVersions)message;
+				MessageGetVersions recv = (MessageGetVersions)message;
 				if (message.mSuccess)
 				{
 					if (recv.mVersionsList != null && GameTotalDataManager.mInstance.CheckUpdate(recv.mVersionsList))
@@ -426,7 +426,7 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.GET_PLAY_GACHAS)
+			if (mCommand == NetworkCommand.GET_PLAY_GACHAS)
 			{
 				Network.MessageGetPlayGachas recv = (Network.MessageGetPlayGachas)message;
 				if (message.mSuccess)
@@ -577,7 +577,7 @@ namespace Scout
 			// The pending transaction key, local master versions and campaign ids are sent with
 			// the draw so the server can check the client's view against its own.
 			new Network.MessagePlayGacha(
-				new NetworkMessage.Callback(callbackPlayGacha),
+				callbackPlayGacha,
 				mTransactionKey,
 				mScheduleId,
 				mStepId,
@@ -602,7 +602,7 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.PLAY_GACHA)
+			if (mCommand == NetworkCommand.PLAY_GACHA)
 			{
 				Network.MessagePlayGacha recv = (Network.MessagePlayGacha)message;
 				if (message.mSuccess)
@@ -705,7 +705,7 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.CANCEL_RETRY_GACHA)
+			if (mCommand == NetworkCommand.CANCEL_RETRY_GACHA)
 			{
 				Network.MessageCancelRetryGacha recv = (Network.MessageCancelRetryGacha)message;
 				if (message.mSuccess)
@@ -831,7 +831,7 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.RESET_BOX_GACHA)
+			if (mCommand == NetworkCommand.RESET_BOX_GACHA)
 			{
 				Network.MessageResetBoxGacha recv = (Network.MessageResetBoxGacha)message;
 				if (message.mSuccess)
@@ -890,12 +890,12 @@ namespace Scout
 			mErrDialogClose = false;
 
 			new Network.MessageGetGachaHistories(
-				new NetworkMessage.Callback(callbackGetGachaFootballerHistories),
+				callbackGetGachaFootballerHistories,
 				page
 			).Send();
 		}
 
-		private bool callbackGetGachaFootballerHistories(NetworkMessage message)
+		private bool callbackGetGachaFootballerHistories(Message message)
 		{
 			bool ret = false;
 
@@ -909,7 +909,7 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.GET_GACHA_HISTORIES)
+			if (mCommand == NetworkCommand.GET_GACHA_HISTORIES)
 			{
 				Network.MessageGetGachaHistories recv = (Network.MessageGetGachaHistories)message;
 				if (message.mSuccess)
@@ -974,7 +974,7 @@ namespace Scout
 				// 売却リストに入れる
 				sells.Add(sellItem);
 				new Network.MessageSellItem(
-					new NetworkMessage.Callback(callbackSellItem),
+					callbackSellItem,
 					// IDとアイテムの構造体の配列を渡す
 					sells
 				).Send();
@@ -995,7 +995,7 @@ namespace Scout
 				else
 				{
 					new Network.MessageSellUserBoxItem(
-						new NetworkMessage.Callback(callbackSellItem),
+						callbackSellItem,
 						result.user_box_id.Value
 					).Send();
 				}
@@ -1009,7 +1009,7 @@ namespace Scout
 				// 売却リストに入れる
 				sells.Add(sellItem);
 				new Network.MessageSellItem(
-					new NetworkMessage.Callback(callbackSellItem),
+					callbackSellItem,
 					// IDとアイテムの構造体の配列を渡す
 					sells
 				).Send();
@@ -1038,7 +1038,7 @@ namespace Scout
 
 			mStatusCode = message.mStatusCode;
 
-			if (message.mCommand == NetworkCommand.SELL_ITEM)
+			if (mCommand == NetworkCommand.SELL_ITEM)
 			{
 				Network.MessageSellItem recv = (Network.MessageSellItem)message;
 				if (message.mSuccess)
@@ -1063,7 +1063,7 @@ namespace Scout
 					mSuccess = false;
 				}
 			}
-			else if (message.mCommand == NetworkCommand.LOGIN)
+			else if (mCommand == NetworkCommand.LOGIN)
 			{
 				if (message.mSuccess)
 				{

@@ -1,7 +1,6 @@
 namespace Scout
 {
 	using UnityEngine;
-	using TALVORA.Common;
 
 	/// <summary>
 	/// Box-draw summary: for each rarity it shows remaining and total cards, and offers a reset

@@ -2,7 +2,6 @@ namespace Scout
 {
 	using UnityEngine;
 	using System.Collections.Generic;
-	using TALVORA.Common;
 
 	/// <summary>
 	/// Main result list: one panel per draw result, with a retry-limit flag passed to each panel.
@@ -62,7 +61,7 @@ namespace Scout
 
             if (eScoutScene != null && !eScoutScene.RetryScoutReturn() && eScoutScene.m_elevenScoutReview)
 			{
-				eScoutScene.StartReview(false, true);
+				eScoutScene.StartReview(false, true, false);
 				// Cleared so that returning to this screen does not start the review a second
 				// time.
 				eScoutScene.m_elevenScoutReview	= false;	// eleven画面に戻ってきた時用。

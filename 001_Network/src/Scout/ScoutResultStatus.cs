@@ -84,7 +84,7 @@ namespace Scout
                 // LockTutorialSecondScoutEnd lasts only until the next generate.
                 this.eLockButtonData.mLocked = false;
             }
-            ScoutScene.Messanger messanger = this.eScoutScene.GetMessanger();
+            Scout.Messanger messanger = this.eScoutScene.GetMessanger();
             OwnedFootballerData ownedData = null;
             // The last index must fall inside the result list and point at a non-null entry. An
             // empty list or an out-of-range index leaves ownedData null and the panel blank.

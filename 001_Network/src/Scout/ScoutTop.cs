@@ -694,7 +694,7 @@ namespace Scout
 						eCampaign.AddString(TextDataManager.Change("MSG_GACHAMENU_T_BADGE10"));
 					}
 				}
-				eCampaign.startTelop();
+				eCampaign.startTelop(0);
 			}
 		}
 

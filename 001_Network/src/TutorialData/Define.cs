@@ -1,4 +1,3 @@
-using USTRING = SystemString;
 
 namespace TutorialData
 {

@@ -1,7 +1,6 @@
 using System;
 using DataBase;
 using TutorialData;
-using USTRING = SystemString;
 
 namespace TutorialData
 {
@@ -10,7 +9,7 @@ namespace TutorialData
 	/// n/32 at bit n%32. It also handles sending them to and restoring them from the server.
 	/// </summary>
 	[Serializable]
-	public class EventData : ArrayElementCounter
+	public class EventData
 	{
 		[NonSerialized]
 		private static int BITFIELD_SIZE;
@@ -276,7 +275,7 @@ namespace TutorialData
 			return false;
 		}
 
-		private bool CallbackMessageSaveUser( Network.ServerMessage message )
+		private bool CallbackMessageSaveUser( Network.MessageBase message )
 		{
 			var ret = (Network.MessageSaveUser)message;
 
@@ -549,6 +548,6 @@ namespace TutorialData
 			m_callback = _callback;
 		}
 
-		public delegate void Callback( Network.ServerMessage msg );
+		public delegate void Callback( Network.MessageBase msg );
 	}
 }

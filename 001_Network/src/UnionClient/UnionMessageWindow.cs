@@ -65,7 +65,7 @@ namespace UnionClient
                 case STATE.UPDATE:
                     if (e_InputMessage != null)
                     { 
-                        if (UnionUtility.CheckUnionCommentText(e_InputMessage.text) == UnionUtility.MsgResult.OK)
+                        if (UnionUtility.CheckUnionCommentText(e_InputMessage.text) == UnionUtility.TextCheckResult.OK)
                         {                        
                             m_state = STATE.TERM;
                         }

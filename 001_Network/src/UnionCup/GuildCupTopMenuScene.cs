@@ -4,7 +4,6 @@ using UnionCup;
 using DataBase;
 using Network;
 using A;
-using Jig.Downloads;
 
 namespace UnionCup
 {

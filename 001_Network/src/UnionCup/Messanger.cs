@@ -541,14 +541,14 @@ namespace UnionCup
 		/// All fields are overwritten even with null values, unlike the network callbacks, which
 		/// skip nulls.
 		/// </summary>
-		public void SetUnionCupResult(GuildCupMatchResultMessage message)
+		public void SetUnionCupResult(Network.MessageFinishGuildMatch message)
 		{
 			if(message == null) { return; }
 
 			// 獲得ポイント等
-			mGetItems					= message.mGetItems;
-			mWeekTotalPointAwards		= message.mWeekTotalPointAwards;
-			mResultGetPoint				= message.mResultGetPoint;
+			mGetItems					= message.mGuildCupGetItems;
+			mWeekTotalPointAwards		= message.mGuildCupWeekTotalPointAwards;
+			mResultGetPoint				= message.mGuildCupResultGetPoint;
 
 			// 自分のギルドサトル戦履歴
 			mCurrentUserGuildCupResult = message.mCurrentUserGuildCupResult;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FootballApplication.GuildData;
 using Network;
 using UnionClient;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Miladex.GpgPlugin;
 using System;
 using UnityEngine.SocialPlatforms;
+using Range = UnityEngine.SocialPlatforms.Range;
 
 /// <summary>
 /// Thin MonoBehaviour facade that routes sign-in and achievement calls through Unity's Social API.
@@ -628,7 +629,7 @@ namespace Miladex.GpgPlugin
                         using (AndroidJavaObject bridge = getInstance())
                         {
                             string s = bridge.Call<string>("getAchievementArray");
-                            GpgAchievementJSONArray json = JsonUtility.FromJson<GpgAchievementJSONArray>(s);
+                            GpgAchievementJSONArray json = UnityEngine.JsonUtility.FromJson<GpgAchievementJSONArray>(s);
                             callback(json);
                         }
                     }));

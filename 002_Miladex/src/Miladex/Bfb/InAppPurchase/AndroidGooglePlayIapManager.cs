@@ -366,6 +366,21 @@ namespace Miladex.Bfb.InAppPurchase
 			}
 		}
 		
+		/// <summary>
+		/// Waits for the inventory query only; pending purchases are left as they are.
+		/// </summary>
+		public IEnumerator WaitForProductsWithoutRecovery(IapErrorCallback onError)
+		{
+			while (State == InventoryState.Receiving)
+			{
+				yield return null;
+			}
+			if (State != InventoryState.Available && onError != null)
+			{
+				onError(IapError.Unknown);
+			}
+		}
+
 		protected virtual void OnDidQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 		{
 			Debug.Log(string.Format("OnDidQueryInventorySucceeded. total purchases: {0}, total skus: {1}",
@@ -427,6 +442,7 @@ namespace Miladex.Bfb.InAppPurchase
 					RequestData		= developerPayload,
 					TransactionReceipt	= signature,
 					PurchaseToken	= purchase.purchaseToken,
+					SignedPurchaseJson	= purchase.originalJson,
 					
 					// Extra information and finish the transaction
 					FinalErrorCallback	= errCallback,

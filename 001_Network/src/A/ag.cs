@@ -1,0 +1,32 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Network;
+
+namespace A
+{
+	/// <summary>
+	/// Network.MessageBase under its other obfuscated name; its helpers under the names these
+	/// messages call them by.
+	/// </summary>
+	public abstract class ag : MessageBase
+	{
+		public delegate bool ca(ag message);
+
+		protected ag(af api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
+			: base((Api)api, callback, errorDialogCallback, version_list, is_no_retry, option)
+		{
+		}
+
+		// This message's endpoint.
+		public af gxl { get { return (af)api; } }
+
+		public static string asx(af api) { return NetworkManager.GetInstance().GetApiUrl(UrlAttribute.GetUrl((Api)api)); }
+
+		public static IDictionary asy() { return HeaderData(null); }
+
+		public static bool asz<T>(IDictionary data, object key, out T value) { return GetData(data, key, out value); }
+
+		public void ash() { Send(); }
+	}
+}

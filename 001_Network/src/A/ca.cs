@@ -1,0 +1,30 @@
+namespace A
+{
+	/// <summary>
+	/// One server entry of ServerSettings: its name, kind, address (cqh) and keys.
+	/// </summary>
+	public class ca
+	{
+		internal string name;
+		internal bz cqi;
+		internal string cqh;
+		internal string resourceUrl;
+		internal string websiteUrl;
+		internal string extraUrl;
+		internal string key;
+		internal string commonKey;
+		internal bool lbx;
+
+		internal ca(string name, bz kind, string address, string resource_url, string website_url, string extra_url, string key, string common_key)
+		{
+			this.name = name;
+			cqi = kind;
+			cqh = address;
+			resourceUrl = resource_url;
+			websiteUrl = website_url;
+			extraUrl = extra_url;
+			this.key = key;
+			commonKey = common_key;
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace A
+{
+	/// <summary>
+	/// 選手プロフィールの表示色（ボーナスポイントのバッジと文字）
+	/// </summary>
+	public static class co
+	{
+		// 割り振り可能ポイントのバッジ
+		public static readonly Color drv = new Color(125f / 255f, 125f / 255f, 125f / 255f, 1f);
+
+		// ボーナスポイントの文字
+		public static readonly Color drs = ConstValue.BUFF_PARAM_COLOR;
+	}
+}

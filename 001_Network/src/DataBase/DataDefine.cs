@@ -1,0 +1,62 @@
+using System;
+
+namespace DataBase
+{
+	/// <summary>
+	/// マスターデータ管理の定義
+	/// AllManager は GameTotalDataManager が登録・更新するテーブルの一覧で、IsBootDB と IsStayDB はその並びの添字で引く。
+	/// </summary>
+	public static class DataDefine
+	{
+		/// <summary>端末のリソース（Resources）からマスターを読む時 true。通常はサーバーから取得する。</summary>
+		public static bool IsUseLocal = false;
+
+		public static bool IsDumpAfterSetup = false;
+
+		/// <summary>キャッシュファイル名（{0} = テーブル名に OS・リージョン・言語を付けたもの）</summary>
+		public static readonly string SAVE_NAME = "{0}.dat";
+
+		/// <summary>Resources 内のマスターファイル名</summary>
+		public static readonly string RESOURCE_NAME = "Master/{0}";
+
+		/// <summary>このレベル以上のテーブルはブート時のセットアップを後回しにできる</summary>
+		public static readonly int BOOT_LEVEL_ALTERNATIVE = 1;
+
+		/// <summary>
+		/// 登録テーブル（先頭がブート時に必要なテーブル）。サーバーのマスターパックはここにあるテーブルを全て含むこと。
+		/// web_view_urls はバージョン取得の応答からセーブデータ経由で作るので、ここには入れない。
+		/// </summary>
+		public static readonly Type[] AllManager = new Type[]
+		{
+			// boot
+			typeof(RegionDataManager),
+			typeof(RegionGroupDataManager),
+			typeof(DivisionDataManager),
+			typeof(LanguageDataManager),
+			typeof(GameConstantDataManager),
+			typeof(NgWordDataManager),
+			typeof(TextDataManager),
+			typeof(UseAgreementDataManager),
+			// not boot
+			typeof(NationalityDataManager),
+			typeof(AreaDataManager),
+			typeof(RarityDataManager),
+			typeof(FootballerLevelDataManager),
+			typeof(PcFootballerDataManager),
+			typeof(ItemDataManager),
+		};
+
+		public static readonly bool[] IsBootDB = new bool[]
+		{
+			true, true, true, true, true, true, true, true,
+			false, false, false, false, false, false,
+		};
+
+		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
+		public static readonly bool[] IsStayDB = new bool[]
+		{
+			true, true, true, true, true, true, true, true,
+			true, true, true, true, true, true,
+		};
+	}
+}

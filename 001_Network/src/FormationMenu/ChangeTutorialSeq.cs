@@ -1,0 +1,13 @@
+using System;
+
+namespace FormationMenu
+{
+	/// <summary>
+	/// メンバー交代ガイドの進行
+	/// </summary>
+	public enum ChangeTutorialSeq
+	{
+		INIT,
+		END,
+	}
+}

@@ -1,0 +1,17 @@
+namespace Network
+{
+	/// <summary>
+	/// The endpoints under the upper-case names some messages use. Each is the Api member with
+	/// that endpoint.
+	/// </summary>
+	public static class API
+	{
+		public const Api RECEIVE_USER_FOOTBALLER_STOCKS = Api.aJSON_RUS;
+		public const Api RESET_BOX_GACHA = Api.reset_box_gacha;
+		public const Api RETIRE_ARENA_MATCH = Api.retire_arena_match;
+		public const Api RETIRE_LEAGUE = Api.aJSON_RLR;
+		public const Api RETIRE_RAID = Api.aJSON_TRE;
+		public const Api SAVE_ARENA_INFO_ALREADY_READ = Api.save_arena_info_already_read;
+		public const Api SAVE_ARENA_MATCH = Api.save_arena_match;
+	}
+}

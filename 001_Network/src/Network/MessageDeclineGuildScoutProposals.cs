@@ -1,0 +1,34 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// ギルドのスカウトを断るメッセージ
+	/// </summary>
+	public class MessageDeclineGuildScoutProposals : MessageBase
+	{
+		private int m_guildId;
+
+		public List<GuildStatus> mGuildStatuses;
+
+		public MessageDeclineGuildScoutProposals(ResponseCallback callback, int guild_id)
+			: base(Api.decline_guild_scout_proposals, callback)
+		{
+			m_guildId = guild_id;
+		}
+
+		protected override bool SendContent(ref string url, ref IDictionary data)
+		{
+			url = GetURL();
+			data = GetHeaderData();
+			data.Add("guild_id", m_guildId);
+			return true;
+		}
+
+		protected override bool CallbackNetworkContent(bool success, IDictionary data, StatusCode statusCode)
+		{
+			return success && JsonList.Read(data, "guild_statuses", out mGuildStatuses);
+		}
+	}
+}

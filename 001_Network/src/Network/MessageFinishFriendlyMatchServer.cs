@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// フレンドマッチの結果を送る(試合をサーバーで計算する). 後半の結果(mGameResultData)も受け取る.
+	/// POST "save_friend_match_server"
+	/// </summary>
+	public class MessageFinishFriendlyMatchServer : MessageFinishFriendlyMatch
+	{
+		public MessageFinishFriendlyMatchServer(Handler callback, string transaction_key, int battle_user_id,
+			int user_score, int opponent_score,
+			List<ScorerFootballer> user_scorer_footballers, List<ScorerFootballer> opponent_scorer_footballers,
+			int user_formation, int opponent_formation, int user_possession, int opponent_possession,
+			int user_skill, int opponent_skill, int user_shoot, int opponent_shoot, int user_set_play, int opponent_set_play,
+			List<Rating> user_rating_footballers, List<Rating> opponent_rating_footballers,
+			List<Experience> experiences, AnualFormationData formation_data)
+			: base(Api.aJSON_SFS, MessageKind.FinishFriendlyMatchServer, callback, transaction_key, battle_user_id,
+				user_score, opponent_score, user_scorer_footballers, opponent_scorer_footballers,
+				user_formation, opponent_formation, user_possession, opponent_possession,
+				user_skill, opponent_skill, user_shoot, opponent_shoot, user_set_play, opponent_set_play,
+				user_rating_footballers, opponent_rating_footballers, experiences, formation_data)
+		{
+		}
+	}
+}

@@ -1,0 +1,31 @@
+namespace Network
+{
+    /// <summary>
+    /// 試合の開始・保存・終了メッセージの種類. 応答を受けた TheGame が mMessageKind で振り分ける.
+    /// </summary>
+    public enum MessageKind
+    {
+        None = 0,
+        CareerStatus,
+        CareerLeagueResult,
+        StartFriendlyMatch,
+        StartFriendlyMatchServer,
+        StartArenaMatch,
+        SaveArenaMatch,
+        SaveCareerFirstHalfServer,
+        SaveCareerRaidFirstHalf,
+        SaveCareerRaidFirstHalfServer,
+        SaveCupFirstHalfServer,
+        SaveGuildFirstHalfServer,
+        FinishCareerMatch,
+        FinishCareerMatchServer,
+        FinishCareerRaidMatch,
+        FinishCareerRaidMatchServer,
+        FinishCupMatch,
+        FinishCupMatchServer,
+        FinishGuildMatch,
+        FinishGuildMatchServer,
+        FinishFriendlyMatch,
+        FinishFriendlyMatchServer,
+    }
+}

@@ -1,0 +1,293 @@
+// Stand-in for the game's server (not part of this source): answers on 127.0.0.1 the APIs the
+// client's messages post (POST /<endpoint>, a JSON object; the answer is a JSON object whose
+// "status_code" is the client's Network.StatusCode, 0 for success, beside the message's data).
+// State is kept in memory and built from the requests; the starting club and the master data come
+// from the files under data/.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServer
+{
+    public class Server
+    {
+        // Network.StatusCode values the stand-in answers with.
+        public const int SUCCESS = 0;
+        public const int REQUIREMENTS = 34;
+        public const int INVALID_REQUEST_PARAMETER = 1061;
+        public const int USER_NOT_FOUND = 1114;
+
+        private readonly HttpListener m_listener = new HttpListener();
+        private readonly string m_dataDir;
+        private readonly object m_lock = new object();
+        private readonly Dictionary<string, JsonObject> m_usersByUuid = new Dictionary<string, JsonObject>();
+        private readonly Dictionary<string, JsonObject> m_usersBySession = new Dictionary<string, JsonObject>();
+        private int m_nextUserId = 1;
+        private long m_nextFootballerId = 1;
+
+        public int Port { get; private set; }
+
+        public Server(int port, string dataDir)
+        {
+            Port = port;
+            m_dataDir = dataDir;
+            m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        }
+
+        public void Start()
+        {
+            m_listener.Start();
+            new Thread(loop) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            m_listener.Stop();
+        }
+
+        private void loop()
+        {
+            while (m_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = m_listener.GetContext(); }
+                catch (Exception) { return; }
+                string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                string endpoint = context.Request.Url.AbsolutePath.Trim('/');
+                if (endpoint.StartsWith("master/"))
+                {
+                    serveFile(context, Path.Combine(m_dataDir, "master", Path.GetFileName(endpoint)));
+                    continue;
+                }
+                JsonObject request = (string.IsNullOrEmpty(body) ? null : JsonNode.Parse(body) as JsonObject) ?? new JsonObject();
+                JsonObject answer;
+                lock (m_lock)
+                {
+                    answer = Answer(endpoint, request, context.Request.Headers["Uuid"]);
+                }
+                Console.WriteLine("[GameServer] " + endpoint + " -> " + answer["status_code"]);
+                byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        private static void serveFile(HttpListenerContext context, string path)
+        {
+            if (File.Exists(path))
+            {
+                byte[] bytes = File.ReadAllBytes(path);
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            }
+            else
+            {
+                context.Response.StatusCode = 404;
+            }
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// The answer to one call of an endpoint.
+        /// </summary>
+        public JsonObject Answer(string endpoint, JsonObject request, string uuid)
+        {
+            JsonObject user = null;
+            string session = (string)request["session_id"];
+            if (session != null)
+                m_usersBySession.TryGetValue(session, out user);
+            // Before its first log-in (during the initial registration) a device is known by its id.
+            if (user == null && session == null && uuid != null)
+                m_usersByUuid.TryGetValue(uuid, out user);
+            switch (endpoint)
+            {
+                case "get_application_status":
+                    return ok(readData("application_status.json"));
+                case "get_master_versions":
+                case "get_master_packs":
+                    return ok(masterVersions());
+                case "sign_up":
+                    return signUp(request, uuid);
+                case "login":
+                    return login((string)request["uuid"] ?? uuid);
+            }
+            if (user == null)
+                return status(USER_NOT_FOUND);
+            switch (endpoint)
+            {
+                case "get_user":
+                    return ok(new JsonObject { ["other_user"] = user["user"].DeepClone() });
+                case "save_user":
+                    return saveUser(user, request);
+                case "get_user_team":
+                    return ok(new JsonObject { ["user_teams"] = user["user_teams"].DeepClone() });
+            }
+            return status(REQUIREMENTS);
+        }
+
+        private JsonObject signUp(JsonObject request, string uuid)
+        {
+            string clubName = (string)request["club_name"];
+            if (string.IsNullOrEmpty(uuid) || string.IsNullOrEmpty(clubName))
+                return status(INVALID_REQUEST_PARAMETER);
+            JsonObject start = readData("start.json");
+            int userId = m_nextUserId++;
+            var userData = withDefaults("UserData", (JsonObject)start["user"]);
+            userData["user_id"] = userId;
+            foreach (string key in new[] { "club_name", "short_club_name", "hometown_id", "nationality_id" })
+                userData[key] = request[key]?.DeepClone();
+            userData["v260_tutorial_status"] = request["v260_tutorial_status"]?.DeepClone();
+            var footballers = new JsonArray();
+            foreach (JsonObject item in ((JsonArray)start["user_footballers"]).Cast<JsonObject>())
+            {
+                JsonObject footballer = withDefaults("OwnedFootballerData", item);
+                footballer["id"] = m_nextFootballerId++;
+                footballer["user_id"] = userId;
+                footballers.Add(footballer);
+            }
+            var teams = new JsonArray();
+            foreach (JsonObject item in ((JsonArray)start["user_teams"]).Cast<JsonObject>())
+                teams.Add(withDefaults("TeamData", item));
+            var user = new JsonObject
+            {
+                ["uuid"] = uuid,
+                ["user"] = userData,
+                ["user_teams"] = teams,
+                ["user_footballers"] = footballers,
+                ["user_formations"] = start["user_formations"].DeepClone(),
+            };
+            m_usersByUuid[uuid] = user;
+            JsonObject answer = userContent(user);
+            var formations = new JsonArray();
+            foreach (JsonNode id in (JsonArray)user["user_formations"])
+                formations.Add(new JsonObject { ["formation_id"] = id.DeepClone() });
+            answer["user_formations"] = formations;
+            return ok(answer);
+        }
+
+        private JsonObject login(string uuid)
+        {
+            JsonObject user;
+            if (uuid == null || !m_usersByUuid.TryGetValue(uuid, out user))
+                return status(USER_NOT_FOUND);
+            string session = Guid.NewGuid().ToString("N");
+            m_usersBySession[session] = user;
+            JsonObject answer = userContent(user);
+            answer["session_id"] = session;
+            answer["user_formations"] = user["user_formations"].DeepClone();
+            answer["entry_cups"] = new JsonArray();
+            answer["use_agreement"] = 1;
+            answer["limit_level"] = null;
+            answer["jwt"] = session;
+            return ok(answer);
+        }
+
+        private JsonObject saveUser(JsonObject user, JsonObject request)
+        {
+            var userData = (JsonObject)user["user"];
+            foreach (var pair in request)
+            {
+                if (pair.Key != "session_id" && pair.Key != "api_version" && pair.Key != "os_type")
+                    userData[pair.Key] = pair.Value?.DeepClone();
+            }
+            return ok(new JsonObject
+            {
+                ["get_items"] = new JsonArray(),
+                ["get_awards"] = new JsonArray(),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+            });
+        }
+
+        // The user's data as sign-up and log-in answer it.
+        private JsonObject userContent(JsonObject user)
+        {
+            return new JsonObject
+            {
+                ["user"] = user["user"].DeepClone(),
+                ["user_badges"] = withDefaults("UserBadges", new JsonObject()),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+                ["today_first_play"] = 1,
+            };
+        }
+
+        // The master tables and their versions (data/master_versions.json); each table's file is
+        // served from data/master/ at its file_url.
+        private JsonObject masterVersions()
+        {
+            var versions = new JsonArray();
+            foreach (var pair in readData("master_versions.json"))
+            {
+                string file = Path.Combine(m_dataDir, "master", pair.Key);
+                versions.Add(new JsonObject
+                {
+                    ["data_name"] = pair.Key,
+                    ["file_url"] = "http://127.0.0.1:" + Port + "/master/" + pair.Key,
+                    ["version"] = pair.Value.DeepClone(),
+                    ["size"] = File.Exists(file) ? new FileInfo(file).Length : 0,
+                });
+            }
+            return new JsonObject
+            {
+                ["versions"] = versions,
+                ["web_view_urls"] = new JsonArray(),
+                ["packs"] = new JsonArray(),
+                ["assetbundle_dl_size"] = 0,
+                ["server_time"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
+            };
+        }
+
+        /// <summary>
+        /// An object of one of the client's data classes: every field it reads (data/objects.json,
+        /// a plain default each) overlaid with the given values.
+        /// </summary>
+        private JsonObject withDefaults(string className, JsonObject values)
+        {
+            var result = (JsonObject)readData("objects.json")[className];
+            foreach (var pair in values)
+                result[pair.Key] = pair.Value?.DeepClone();
+            return (JsonObject)result.DeepClone();
+        }
+
+        private JsonObject readData(string name)
+        {
+            return (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(m_dataDir, name)));
+        }
+
+        private static JsonObject ok(JsonObject answer)
+        {
+            answer["status_code"] = SUCCESS;
+            return answer;
+        }
+
+        private static JsonObject status(int code)
+        {
+            return new JsonObject { ["status_code"] = code };
+        }
+
+        public static void Main(string[] args)
+        {
+            int port = 0;
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--port")
+                    port = int.Parse(args[i + 1]);
+            }
+            if (port == 0)
+            {
+                Console.Error.WriteLine("usage: GameServer --port N");
+                Environment.Exit(2);
+            }
+            var server = new Server(port, Path.Combine(AppContext.BaseDirectory, "data"));
+            server.Start();
+            Console.WriteLine("[GameServer] listening on http://127.0.0.1:" + port + "/");
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}

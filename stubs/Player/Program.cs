@@ -1,0 +1,57 @@
+// The start (not Unity): the player's part - loads scene AppRoot through the engine stand-in, runs frames at 1/30 s, prints the log, reads typed commands.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+public static class PlayerStart
+{
+    /// <summary>The first scene the Unity player loads.</summary>
+    public const string FirstScene = "AppRoot";
+
+    /// <summary>A fresh player set up as the game's build is: the scenes in build order (SceneChanger's table, whose order the
+    /// build settings follow), the data folder, and the server the client's own choice reads (ServerSettings.ServerUrlKey).</summary>
+    public static Runner Create(string dataDir, string serverUrl)
+    {
+        var table = typeof(SceneChanger).GetField("SCENE_NAME_TBL", BindingFlags.NonPublic | BindingFlags.Static);
+        var runner = new Runner(dataDir, (string[])table.GetValue(null));
+        if (!string.IsNullOrEmpty(serverUrl))
+        {
+            PlayerPrefs.SetString(A.ServerSettings.ServerUrlKey, serverUrl);
+            PlayerPrefs.Save();
+        }
+        return runner;
+    }
+
+    /// <summary>Loads AppRoot and runs until the first scene after it has loaded (at most maxFrames).</summary>
+    public static bool Boot(Runner runner, int maxFrames)
+    {
+        runner.Load(FirstScene);
+        return runner.RunUntil(() => runner.LoadedSceneCount > 1, maxFrames);
+    }
+
+    public static int Main(string[] args)
+    {
+        string server = null, data = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
+            else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+            else { Console.Error.WriteLine("usage: Player [--server URL] [--data DIR]"); return 2; }
+        }
+        var runner = Create(data, server);
+        bool reached = Boot(runner, 30 * 120);
+        if (!reached) Console.WriteLine("(no scene after " + FirstScene + " within " + Time.frameCount + " frames)");
+        // A scene loads at a frame's end; a few more frames let its Awake/Start run before showing where it stands.
+        runner.RunFrames(3);
+        Console.WriteLine("== frame " + Time.frameCount + "; scenes:");
+        Console.WriteLine(runner.Scenes().TrimEnd());
+        string line;
+        while (!runner.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string answer = runner.Execute(line);
+            if (answer.Length > 0) Console.WriteLine(answer);
+        }
+        return 0;
+    }
+}

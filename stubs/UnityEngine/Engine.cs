@@ -1,0 +1,347 @@
+// Engine stand-in (not Unity): the registry of live objects, message calls by reflection, the frame loop and blank placeholders.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    /// <summary>The stand-in's internals: what the Unity player does between the game's scripts.</summary>
+    public static partial class Engine
+    {
+        internal class Invocation { public string method; public float time; public float repeat; }
+
+        static readonly List<GameObject> s_gameObjects = new List<GameObject>();
+        static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
+        static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
+        internal static readonly List<Action> s_endOfFrame = new List<Action>();
+
+        internal static void Register(GameObject go) { s_gameObjects.Add(go); }
+        internal static void Unregister(GameObject go) { s_gameObjects.Remove(go); }
+        internal static void RegisterComponent(Component c) { if (c is MonoBehaviour mb) s_behaviours.Add(mb); }
+        internal static void UnregisterComponent(Component c) { if (c is MonoBehaviour mb) s_behaviours.Remove(mb); }
+        public static IEnumerable<GameObject> AllGameObjects() { return s_gameObjects.Where(g => !g.m_destroyed && !g.isAsset).ToArray(); }
+
+        internal static Component CreateComponent(Type type, GameObject go)
+        {
+            if (type.IsAbstract || type.IsInterface) throw new ArgumentException("Cannot add component of abstract type " + type.Name);
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (rt != null && !typeof(Transform).IsAssignableFrom(rt) && go.GetComponentNoPlaceholder(rt) == null) CreateComponent(ConcreteFor(rt), go);
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.m_gameObject = go;
+            go.m_components.Add(c);
+            RegisterComponent(c);
+            return c;
+        }
+
+        internal static void QueueDestroy(Object obj, float at)
+        {
+            foreach (var kv in s_destroyQueue) if (ReferenceEquals(kv.Key, obj)) return;
+            s_destroyQueue.Add(new KeyValuePair<Object, float>(obj, at));
+        }
+        internal static void FlushDestroyQueue()
+        {
+            var due = s_destroyQueue.Where(kv => kv.Value <= Time.time + 1e-5f).ToList();
+            foreach (var kv in due) { s_destroyQueue.Remove(kv); if (Object.IsAlive(kv.Key)) kv.Key.DestroyNow(); }
+        }
+
+        // ---- types and messages ----
+        static readonly Dictionary<(Type, string, int), MethodInfo> s_methodCache = new Dictionary<(Type, string, int), MethodInfo>();
+        internal static MethodInfo FindMethod(Type type, string name, int paramCount)
+        {
+            var key = (type, name, paramCount);
+            lock (s_methodCache)
+            {
+                if (s_methodCache.TryGetValue(key, out var m)) return m;
+                m = null;
+                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                {
+                    foreach (var mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (mi.Name == name && mi.GetParameters().Length == paramCount && !mi.IsGenericMethodDefinition) { m = mi; break; }
+                    if (m != null || t.Assembly == typeof(Engine).Assembly) break;
+                }
+                s_methodCache[key] = m;
+                return m;
+            }
+        }
+        /// <summary>Calls a Unity message (Awake, Start, Update...) as the engine does; an exception is logged, not thrown.</summary>
+        static readonly HashSet<Object> s_traced = new HashSet<Object>();
+        /// <summary>The types whose Awake is running (a prefab a component loads in its own Awake is not that component).</summary>
+        internal static readonly List<Type> s_awakening = new List<Type>();
+        static readonly HashSet<Object> s_tracedUpdate = new HashSet<Object>();
+        /// <summary>Logs the messages (Awake, OnEnable, Start, the first Update, OnDestroy) of the components of a scene's root object.</summary>
+        internal static void Trace(GameObject root) { foreach (var c in root.m_components) if (c is MonoBehaviour) s_traced.Add(c); }
+        internal static object CallMessage(Object target, string name)
+        {
+            var m = FindMethod(target.GetType(), name, 0);
+            if (m == null) return null;
+            if (s_traced.Contains(target) && (name != "Update" || s_tracedUpdate.Add(target)))
+                Debug.Log("[Engine] " + target.GetType().Name + "." + name + (name == "Update" ? " (running every frame)" : ""));
+            bool awake = name == "Awake";
+            if (awake && s_awakening.Count > 64) { Debug.LogError("[Engine] Awake nested too deep (" + target.GetType().Name + "): an object that makes itself in its Awake; stopped"); return null; }
+            if (awake) s_awakening.Add(target.GetType());
+            try
+            {
+                object r = m.Invoke(target, null);
+                if (r is IEnumerator e && target is MonoBehaviour mb && mb.gameObject != null && mb.gameObject.activeInHierarchy) mb.StartCoroutine(e);
+                return r;
+            }
+            catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex, target); }
+            finally { if (awake) s_awakening.RemoveAt(s_awakening.Count - 1); }
+            return null;
+        }
+        internal static bool SendMessageTo(MonoBehaviour mb, string name, object value)
+        {
+            var m = FindMethod(mb.GetType(), name, 1);
+            object[] args = new[] { value };
+            if (m == null || (value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value))) { m = FindMethod(mb.GetType(), name, 0); args = null; }
+            if (m == null) return false;
+            try
+            {
+                object r = m.Invoke(mb, args);
+                if (r is IEnumerator e && mb.gameObject.activeInHierarchy) mb.StartCoroutine(e);
+            }
+            catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex, mb); }
+            return true;
+        }
+
+        static Dictionary<string, Type> s_typesByName;
+        /// <summary>A type of the loaded assemblies by its name (global namespace first).</summary>
+        public static Type FindType(string name)
+        {
+            if (s_typesByName == null || !s_typesByName.ContainsKey(name))
+            {
+                var map = new Dictionary<string, Type>();
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                    foreach (var t in types)
+                    {
+                        if (t.IsNested || t.IsGenericTypeDefinition) continue;
+                        if (!map.TryGetValue(t.Name, out var old) || (old.Namespace != null && t.Namespace == null)) map[t.Name] = t;
+                        if (t.FullName != null) map[t.FullName] = t;
+                    }
+                }
+                s_typesByName = map;
+            }
+            return s_typesByName.TryGetValue(name, out var r) ? r : null;
+        }
+
+        // ---- finding ----
+        internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
+        {
+            foreach (var go in s_gameObjects.ToArray())
+            {
+                if (go.m_destroyed || go.isAsset) continue;
+                if (!includeInactive && !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) yield return go;
+                foreach (var c in go.m_components.ToArray())
+                    if (Object.IsAlive(c) && type.IsInstanceOfType(c) && (includeInactive || !(c is Behaviour b) || b.enabled)) yield return c;
+            }
+        }
+        internal static GameObject FindGameObject(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            string p = path.TrimStart('/');
+            string[] parts = p.Split('/');
+            foreach (var go in s_gameObjects.ToArray())
+            {
+                if (go.m_destroyed || !go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+                Transform t = go.transform; bool ok = true;
+                for (int i = parts.Length - 1; i >= 0; i--)
+                {
+                    if (t == null || t.name != parts[i]) { ok = false; break; }
+                    t = t.parent;
+                }
+                if (ok && (!path.StartsWith("/") || t == null)) return go;
+            }
+            // a path under a scene root the stand-in made: the scene file would hold it, so it is found as a blank placeholder
+            if (parts.Length > 1)
+                foreach (var go in s_gameObjects.ToArray())
+                    if (!go.m_destroyed && go.transform.parent == null && go.m_placeholder && go.activeInHierarchy && go.name == parts[0])
+                        return go.transform.Find(string.Join("/", parts, 1, parts.Length - 1))?.gameObject;
+            return null;
+        }
+
+        // ---- blank placeholders ----
+        /// <summary>A component asked of a blank placeholder: the placeholder takes it on, as the scene or prefab file would hold it.</summary>
+        internal static Component PlaceholderComponent(GameObject go, Type type)
+        {
+            type = ConcreteFor(type);
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
+            var c = go.AddComponentNoActivate(type);
+            FillSerializedFields(c, 1);
+            if (go.activeInHierarchy) c.OnActivated();
+            return c;
+        }
+        /// <summary>The engine's usual concrete component for an abstract one a field or a call names.</summary>
+        static Type ConcreteFor(Type type)
+        {
+            if (type == typeof(UI.Graphic) || type == typeof(UI.MaskableGraphic)) return typeof(UI.Image);
+            if (type == typeof(UI.LayoutGroup) || type == typeof(UI.HorizontalOrVerticalLayoutGroup)) return typeof(UI.VerticalLayoutGroup);
+            if (type == typeof(UI.BaseMeshEffect)) return typeof(UI.Outline);
+            return type;
+        }
+        internal static GameObject PlaceholderChild(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.m_placeholder = true;
+            go.transform.SetParentInternal(parent.transform);
+            if (go.activeInHierarchy) go.Activate();
+            return go;
+        }
+
+        /// <summary>Fills what the scene or prefab file would have set: each null serialized Component/GameObject field gets a blank
+        /// child named after the field; null strings, arrays and lists become empty, as Unity's deserialization leaves them.</summary>
+        internal static void FillSerializedFields(Component c, int depth)
+        {
+            if (c == null) return;
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f)) continue;
+                    Type ft = ConcreteFor(f.FieldType);
+                    object v = f.GetValue(c);
+                    if (v != null && !(v is Object uo && !uo)) continue;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
+                    {
+                        if (depth > 4) continue;
+                        var go = new GameObject(f.Name) { m_placeholder = true };
+                        go.m_isAsset = true;
+                        go.transform.SetParentInternal(c.transform);
+                        go.m_isAsset = false;
+                        if (ft == typeof(GameObject)) f.SetValue(c, go);
+                        else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, go.transform);
+                        else
+                        {
+                            var added = go.AddComponentNoActivate(ft);
+                            if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
+                            f.SetValue(c, added);
+                        }
+                        if (go.activeInHierarchy) go.Activate();
+                    }
+                    else if (BlankAsset(ft) is Object blank) f.SetValue(c, blank);
+                    else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null && depth <= 4)
+                    {
+                        try { f.SetValue(c, Activator.CreateInstance(ft)); } catch { }
+                    }
+                    else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
+            }
+        }
+        /// <summary>Missing art: a blank texture, sprite, material, clip or font for a serialized field the scene file would have set.</summary>
+        static Object BlankAsset(Type ft)
+        {
+            if (ft == typeof(Texture) || ft == typeof(Texture2D)) return new Texture2D(2, 2);
+            if (ft == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
+            if (ft == typeof(Material)) return new Material((Shader)null);
+            if (ft == typeof(AudioClip)) return new AudioClip();
+            if (ft == typeof(Font)) return new Font();
+            if (ft == typeof(RuntimeAnimatorController)) return new RuntimeAnimatorController();
+            return null;
+        }
+        static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsDefined(typeof(NonSerializedAttribute))) return false;
+            if (f.Name.Contains("<")) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        /// <summary>Makes a GameObject holding the component of the given type with its serialized fields filled, inactive until activated.</summary>
+        internal static GameObject CreateRootWith(string name, Type type, Scene scene)
+        {
+            var go = new GameObject(name);
+            go.m_scene = scene;
+            go.m_isAsset = true;
+            go.m_placeholder = true;
+            if (type != null)
+            {
+                var c = go.AddComponentNoActivate(type);
+                FillSerializedFields(c, 1);
+            }
+            return go;
+        }
+
+        internal static void BroadcastAll(string message)
+        {
+            foreach (var mb in s_behaviours.ToArray()) if (Object.IsAlive(mb) && mb.gameObject.activeInHierarchy) CallMessage(mb, message);
+        }
+
+        // ---- the frame ----
+        internal static bool s_inFrame;
+        static float s_fixedTime;
+        /// <summary>One frame of the player loop: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, scene loads.</summary>
+        public static void RunFrame(float deltaTime)
+        {
+            Networking.UnityWebRequest.WaitPending();
+            Networking.UnityWebRequest.PollAll();
+            Time.Advance(deltaTime);
+            Input.BeginFrame();
+            s_inFrame = true;
+            try
+            {
+                foreach (var mb in s_behaviours.ToArray())
+                {
+                    if (!Object.IsAlive(mb) || mb.m_started || !mb.m_awoken || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
+                    mb.m_started = true;
+                    CallMessage(mb, "Start");
+                }
+                for (s_fixedTime += deltaTime * Time.timeScale; s_fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0; s_fixedTime -= Time.fixedDeltaTime)
+                    foreach (var mb in s_behaviours.ToArray())
+                        if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "FixedUpdate");
+                foreach (var mb in s_behaviours.ToArray())
+                    if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "Update");
+                foreach (var mb in s_behaviours.ToArray())
+                {
+                    if (!Object.IsAlive(mb) || mb.m_invokes.Count == 0 || !mb.gameObject.activeInHierarchy) continue;
+                    foreach (var inv in mb.m_invokes.ToArray())
+                    {
+                        if (inv.time > Time.time + 1e-5f || !mb.m_invokes.Contains(inv)) continue;
+                        if (inv.repeat > 0) inv.time += inv.repeat; else mb.m_invokes.Remove(inv);
+                        var m = FindMethod(mb.GetType(), inv.method, 0);
+                        if (m == null) Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + inv.method + " couldn't be called.");
+                        else try { m.Invoke(mb, null); } catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex, mb); }
+                    }
+                }
+                foreach (var mb in s_behaviours.ToArray())
+                {
+                    if (!Object.IsAlive(mb) || mb.m_coroutines.Count == 0) continue;
+                    foreach (var co in mb.m_coroutines.ToArray()) co.Resume(false);
+                }
+                foreach (var mb in s_behaviours.ToArray())
+                    if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "LateUpdate");
+                foreach (var mb in s_behaviours.ToArray())
+                {
+                    if (!Object.IsAlive(mb) || mb.m_coroutines.Count == 0) continue;
+                    foreach (var co in mb.m_coroutines.ToArray()) co.Resume(true);
+                }
+                var eof = s_endOfFrame.ToArray(); s_endOfFrame.Clear();
+                foreach (var a in eof) a();
+                FlushDestroyQueue();
+                SceneManager.ProcessLoads();
+                FlushDestroyQueue();
+            }
+            finally { s_inFrame = false; }
+        }
+
+        /// <summary>Destroys every object and forgets every scene: a fresh player (tests start from here).</summary>
+        public static void Reset()
+        {
+            foreach (var go in s_gameObjects.ToArray()) if (!go.m_destroyed && go.transform.parent == null) { try { go.DestroyNow(); } catch (Exception e) { Debug.LogException(e); } }
+            s_gameObjects.Clear(); s_behaviours.Clear(); s_traced.Clear(); s_tracedUpdate.Clear(); s_destroyQueue.Clear(); s_endOfFrame.Clear();
+            SceneManager.ResetAll();
+            Time.ResetAll();
+            Application.quitRequested = false;
+        }
+    }
+}

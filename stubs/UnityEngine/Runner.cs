@@ -1,0 +1,225 @@
+// Engine stand-in (not Unity): the player loop a person or a test drives - load a scene, run frames, look at the tree, click, type, press back.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace UnityEngine.StandIn
+{
+    /// <summary>
+    /// Does the Unity player's part: loads the first scene and runs frames at a fixed step; reads the commands of a person at the
+    /// screen (frames N, scenes, tree [PATH], click PATH, type PATH TEXT, back, quit). The Player program and the tests drive it.
+    /// </summary>
+    public partial class Runner
+    {
+        public const float FrameTime = 1f / 30f;
+
+        /// <summary>A fresh player: every object and scene of an earlier run is gone; dataDir (if given) is Application.persistentDataPath.</summary>
+        public Runner(string dataDir = null, IList<string> buildScenes = null)
+        {
+            Engine.Reset();
+            if (dataDir != null) Application.persistentDataPath = System.IO.Path.GetFullPath(dataDir);
+            if (buildScenes != null) SceneManager.buildScenes = buildScenes;
+        }
+
+        /// <summary>How many scenes have loaded since this runner started (the first one included).</summary>
+        public int LoadedSceneCount { get { return SceneManager.s_loadCount; } }
+        public bool QuitRequested { get { return Application.quitRequested; } }
+
+        /// <summary>Loads the scene as the player loads its first scene (single mode, at once).</summary>
+        public Scene Load(string sceneName)
+        {
+            return SceneManager.LoadSceneNow(sceneName, LoadSceneMode.Single);
+        }
+
+        public void RunFrames(int count) { for (int i = 0; i < count && !Application.quitRequested; i++) Engine.RunFrame(FrameTime); }
+
+        /// <summary>Runs frames until the condition holds (checked before each frame); false if maxFrames ran out first.</summary>
+        public bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition()) return true;
+                if (Application.quitRequested) return false;
+                Engine.RunFrame(FrameTime);
+            }
+            return condition();
+        }
+
+        /// <summary>The loaded scenes with their root objects and components.</summary>
+        public string Scenes()
+        {
+            var sb = new StringBuilder();
+            var active = SceneManager.GetActiveScene();
+            var all = Engine.AllGameObjects().Where(g => g.transform.parent == null).GroupBy(g => g.m_scene.m_handle);
+            foreach (var grp in all.OrderBy(g => g.Key))
+            {
+                var sc = new Scene(grp.Key);
+                sb.Append(sc.IsValid() ? sc.name : "(no scene)");
+                if (sc.IsValid() && sc.buildIndex >= 0) sb.Append(" #" + sc.buildIndex);
+                if (sc == active) sb.Append(" (active)");
+                sb.AppendLine();
+                foreach (var go in grp) sb.AppendLine("  " + Describe(go));
+            }
+            return sb.ToString();
+        }
+
+        static string Describe(GameObject go)
+        {
+            var comps = go.m_components.Where(c => Object.IsAlive(c) && !(c is Transform)).Select(c => c.GetType().Name);
+            string s = go.name + (go.activeSelf ? "" : " (inactive)");
+            string list = string.Join(", ", comps);
+            if (list.Length > 0) s += " [" + list + "]";
+            var text = go.GetComponentNoPlaceholder(typeof(Text)) as Text;
+            if (text != null && text.isActiveAndEnabled && text.text.Length > 0) s += " \"" + text.text.Replace("\n", "\\n") + "\"";
+            var input = go.GetComponentNoPlaceholder(typeof(InputField)) as InputField;
+            if (input != null) s += " input=\"" + input.text + "\"";
+            var toggle = go.GetComponentNoPlaceholder(typeof(Toggle)) as Toggle;
+            if (toggle != null) s += toggle.isOn ? " on" : " off";
+            return s;
+        }
+
+        /// <summary>The GameObjects under PATH (all scenes when empty) with their components and active Text contents; inactive branches are shown closed.</summary>
+        public string Tree(string path = null)
+        {
+            var sb = new StringBuilder();
+            IEnumerable<GameObject> roots;
+            if (string.IsNullOrEmpty(path)) roots = Engine.AllGameObjects().Where(g => g.transform.parent == null);
+            else
+            {
+                var go = Find(path);
+                if (go == null) return "not found: " + path + "\n";
+                roots = new[] { go };
+            }
+            foreach (var r in roots) Tree(r, 0, sb);
+            return sb.ToString();
+        }
+        static void Tree(GameObject go, int depth, StringBuilder sb)
+        {
+            sb.Append(' ', depth * 2).AppendLine(Describe(go));
+            if (!go.activeSelf) return;
+            foreach (var child in go.transform.m_children.ToArray()) if (Object.IsAlive(child)) Tree(child.gameObject, depth + 1, sb);
+        }
+
+        public static string PathOf(GameObject go)
+        {
+            var parts = new List<string>();
+            for (Transform t = go.transform; t != null; t = t.parent) parts.Add(t.name);
+            parts.Reverse();
+            return string.Join("/", parts);
+        }
+
+        /// <summary>A GameObject by its hierarchy path (from a root, or the end of a path) or by its name (a placeholder carries its field's name); active ones first.</summary>
+        public GameObject Find(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            path = path.Trim().Trim('/');
+            var matches = Engine.AllGameObjects().Where(g => { string p = PathOf(g); return p == path || p.EndsWith("/" + path); }).ToList();
+            if (matches.Count == 0) return null;
+            return matches.OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => PathOf(g).Length).First();
+        }
+
+        /// <summary>The first component of type T on PATH or under it (null when none).</summary>
+        public T Get<T>(string path) where T : Component
+        {
+            var go = Find(path);
+            if (go == null) return null;
+            return (T)go.GetComponentNoPlaceholder(typeof(T)) ?? go.GetComponentsInChildren<T>(true).FirstOrDefault();
+        }
+
+        /// <summary>What the Text on PATH (or the first active one under it) shows; null when there is none.</summary>
+        public string TextOf(string path)
+        {
+            var go = Find(path);
+            if (go == null) return null;
+            var t = go.GetComponentNoPlaceholder(typeof(Text)) as Text ?? go.GetComponentsInChildren<Text>().FirstOrDefault();
+            return t != null ? t.text : null;
+        }
+
+        static GameObject FindHandler(GameObject go)
+        {
+            if (!go.activeInHierarchy) return null;
+            foreach (var c in go.m_components)
+                if (Object.IsAlive(c) && (c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler) && (!(c is Behaviour b) || b.enabled)) return go;
+            foreach (var child in go.transform.m_children.ToArray())
+                if (Object.IsAlive(child)) { var h = FindHandler(child.gameObject); if (h != null) return h; }
+            return null;
+        }
+
+        /// <summary>A tap on PATH: pointer down, up and click go to the Button, Toggle or pointer handler under it (or above it).</summary>
+        public string Click(string path)
+        {
+            var go = Find(path);
+            if (go == null) return "not found: " + path;
+            if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
+            var target = FindHandler(go) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) ?? ExecuteEvents.GetEventHandler<IPointerDownHandler>(go);
+            if (target == null) return "nothing to click under " + PathOf(go);
+            var sel = target.GetComponentNoPlaceholder(typeof(Selectable)) as Selectable;
+            if (sel != null && !sel.IsInteractable()) return "not interactable: " + PathOf(target);
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, eligibleForClick = true, pointerPress = target, rawPointerPress = target, pointerEnter = target, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
+            data.pointerPressRaycast = data.pointerCurrentRaycast;
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerEnterHandler);
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerExitHandler);
+            return "clicked " + PathOf(target);
+        }
+
+        /// <summary>Types TEXT into the InputField under PATH, as a person typing then leaving the field.</summary>
+        public string Type(string path, string text)
+        {
+            var go = Find(path);
+            if (go == null) return "not found: " + path;
+            var field = go.GetComponentNoPlaceholder(typeof(InputField)) as InputField ?? go.GetComponentsInChildren<InputField>().FirstOrDefault();
+            if (field == null) return "no input field under " + PathOf(go);
+            if (!field.IsInteractable() || field.readOnly) return "not editable: " + PathOf(field.gameObject);
+            field.TypeText(text);
+            return "typed into " + PathOf(field.gameObject) + ": \"" + field.text + "\"";
+        }
+
+        /// <summary>The Android back key: Escape is down during the next frame, which runs.</summary>
+        public string Back()
+        {
+            Input.QueueKeyPress(KeyCode.Escape);
+            RunFrames(1);
+            return "back";
+        }
+
+        /// <summary>Runs one typed command; the answer is what the player prints.</summary>
+        public string Execute(string line)
+        {
+            line = (line ?? "").Trim();
+            if (line.Length == 0) return "";
+            int sp = line.IndexOf(' ');
+            string cmd = sp < 0 ? line : line.Substring(0, sp), rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+            switch (cmd)
+            {
+                case "frames":
+                    int n = 1;
+                    if (rest.Length > 0 && !int.TryParse(rest, NumberStyles.Integer, CultureInfo.InvariantCulture, out n)) return "usage: frames N";
+                    RunFrames(n);
+                    return "frame " + Time.frameCount + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture) + "s";
+                case "scenes": return Scenes().TrimEnd();
+                case "tree": return Tree(rest).TrimEnd();
+                case "click": return rest.Length == 0 ? "usage: click PATH" : Click(rest);
+                case "type":
+                    {
+                        // PATH TEXT: the path is the first word, or a quoted string
+                        string p, t;
+                        if (rest.StartsWith("\"")) { int q = rest.IndexOf('"', 1); if (q < 0) return "usage: type PATH TEXT"; p = rest.Substring(1, q - 1); t = rest.Substring(q + 1).Trim(); }
+                        else { int s2 = rest.IndexOf(' '); if (s2 < 0) return "usage: type PATH TEXT"; p = rest.Substring(0, s2); t = rest.Substring(s2 + 1); }
+                        return Type(p, t);
+                    }
+                case "back": return Back();
+                case "quit": Application.Quit(); return "quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH | type PATH TEXT | back | quit";
+            }
+        }
+    }
+}

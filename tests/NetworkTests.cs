@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// Log-in and the server: the player reaches the game's server stand-in through its --server
+/// setting; the title signs a new device up, logs a known user in, and a refused call shows the
+/// game's error dialog.
+/// </summary>
+public class NetworkTests : IDisposable
+{
+    private readonly GameServer.Server m_server;
+    private readonly string m_dataDir = Directory.CreateTempSubdirectory("network").FullName;
+
+    public NetworkTests()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        m_server = new GameServer.Server(port, Path.Combine(AppContext.BaseDirectory, "data"));
+        m_server.Start();
+    }
+
+    public void Dispose()
+    {
+        m_server.Stop();
+    }
+
+    private Runner startOnTitle()
+    {
+        Runner runner = PlayerStart.Create(m_dataDir, "http://127.0.0.1:" + m_server.Port);
+        Assert.True(PlayerStart.Boot(runner, 30 * 60));
+        Assert.True(runner.RunUntil(() => SceneChanger.Instance.IsActive(SceneChanger.SceneName.TITLE)
+            && !SceneChanger.Instance.IsSceneChanging, 30 * 60));
+        return runner;
+    }
+
+    private static bool isActive(SceneChanger.SceneName name)
+    {
+        return SceneChanger.Instance.IsActive(name) && !SceneChanger.Instance.IsSceneChanging;
+    }
+
+    [Fact]
+    public void NewUserSignsUpAndReachesTop()
+    {
+        Runner runner = startOnTitle();
+
+        // The server does not know this device: the title's log-in leads to the initial
+        // registration, where the form signs the club up.
+        runner.RunFrames(30);
+        runner.Execute("click eStartButton");
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.INITIAL_REGISTRATION), 30 * 60));
+
+        RegistrationForm form = UnityEngine.Object.FindObjectOfType<RegistrationForm>();
+        form.eInputClubNameText.text = "FC Network";
+        form.OnInputTextClubNameEnd();
+        form.eInputChatNameText.text = "Net";
+        form.OnInputTextChatNameEnd();
+        form.OnButtonYes();
+        Assert.True(runner.RunUntil(() => GameStateManager.mUserData.mValue.club_name == "FC Network", 30 * 30));
+
+        // The registration done, the title logs in without a tap and the game starts.
+        TitleScene.IsOpeningEnd = true;
+        SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TITLE);
+        Assert.True(runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn, 30 * 60));
+        Assert.Equal("FC Network", GameStateManager.mUserData.mValue.club_name);
+        Assert.True(runner.RunUntil(() => !isActive(SceneChanger.SceneName.TITLE), 30 * 60));
+    }
+
+    [Fact]
+    public void KnownUserLogsInAgainWithTheKeptData()
+    {
+        // An earlier session of this device signed up and finished the tutorial.
+        string uuid = Guid.NewGuid().ToString();
+        Assert.Equal(0, (int)m_server.Answer("sign_up", new JsonObject { ["club_name"] = "FC Kept", ["short_club_name"] = "Kept" }, uuid)["status_code"]);
+        int complete = EventFlagExtensions.ToID(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE);
+        Assert.Equal(0, (int)m_server.Answer("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
+
+        Runner runner = PlayerStart.Create(m_dataDir, "http://127.0.0.1:" + m_server.Port);
+        PlayerPrefs.SetString("UUID", uuid);
+        Assert.True(PlayerStart.Boot(runner, 30 * 60));
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        runner.RunFrames(30);
+        runner.Execute("click eStartButton");
+
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP) || isActive(SceneChanger.SceneName.LOGIN_BONUS), 30 * 60));
+        Assert.True(NetworkManager.Instance.IsLoggedIn);
+        Assert.Equal("FC Kept", GameStateManager.mUserData.mValue.club_name);
+        Assert.Equal(complete, GameStateManager.TutorialStatus);
+    }
+
+    [Fact]
+    public void RefusedCallShowsTheErrorDialog()
+    {
+        Runner runner = startOnTitle();
+        Network.MessageBase answered = null;
+
+        // Not logged in and unknown to the server: saving is refused.
+        new Network.MessageSaveUser(message => { answered = message; return true; }, null, 1L).Send();
+        Assert.True(runner.RunUntil(() => answered != null, 30 * 30));
+
+        Assert.Equal(Network.StatusCode.USER_NOT_FOUND, answered.statusCode);
+        Assert.False(answered.IsSuccess());
+        Assert.True(DialogManager.mInstance.IsExistErrorDialog);
+    }
+}
