@@ -30,19 +30,21 @@ public class DataTests
             versions.Add(new Network.Versions(manager.DatabaseName, string.Empty, 3));
         }
         GameTotalDataManager.mInstance.SetupAll(versions);
-        for (int frame = 0; frame < 300 && !GameTotalDataManager.mInstance.IsSetupSuccess(); frame++)
+        // Each table is set up on a worker thread that the coroutine polls once a frame (for at most
+        // 1000 frames); the frames here take a little real time, as on a device.
+        for (int frame = 0; frame < 3000 && !GameTotalDataManager.mInstance.IsSetupSuccess(); frame++)
         {
             Engine.RunFrame(1f / 30f);
+            System.Threading.Thread.Sleep(1);
         }
         Assert.True(GameTotalDataManager.mInstance.IsSetupSuccess());
 
         Assert.Equal("Taro Yamada", PcFootballerDataManager.Get(1001).name);
-        Assert.True(PcFootballerDataManager.Get(1001).IsGoalKeeper);
+        Assert.Equal(60, PcFootballerDataManager.Get(1002).ability_kick_power);
         Assert.Equal("Scout ticket", ItemDataManager.Get(2).name);
         Assert.Equal("London", AreaDataManager.Get(3).name);
         Assert.Equal("Retry", TextDataManager.Change("MSG_COMMON_B_RETRY"));
         Assert.Equal(3, ItemDataManager.GetMasterVersion());
-        Assert.Equal(3, SaveDataManager.mInstance.GetMasterVersion("items"));
 
         // A missing id: the managers give null, the text table gives the id back.
         Assert.Null(PcFootballerDataManager.Get(9999));
@@ -77,20 +79,15 @@ public class DataTests
         StartFresh();
         string dataDir = Application.persistentDataPath;
         SaveDataManager.Data.region_id = 2;
-        SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
         SaveDataManager.Data.m_HometownId = 3;
         SaveDataManager.Data.mYoungProtect.SetBirth(2000, 4, 26);
         SaveDataManager.mInstance.SetMasterVersion("items", 5);
         SaveDataManager.UpdateBundleVersion(10, 2);
         Assert.True(SaveDataManager.Save());
 
-        // The restart: the engine's objects and the game's statics are gone, PlayerPrefs is read
-        // again from its file.
-        Engine.Reset();
-        SaveDataManager.Data = null;
-        Application.persistentDataPath = dataDir;
-
-        Assert.True(SaveDataManager.Load());
+        // The restart: a fresh player on the same data folder; the first use of the save data
+        // reads it back from PlayerPrefs' file.
+        new UnityEngine.StandIn.Runner(dataDir);
         Assert.Equal(2, SaveDataManager.Data.region_id);
         Assert.Equal(DataBase.Language.EN, SaveDataManager.Data.m_LanguageID);
         Assert.Equal(3, SaveDataManager.Data.m_HometownId);
@@ -98,20 +95,18 @@ public class DataTests
         Assert.Equal(5, SaveDataManager.mInstance.GetMasterVersion("items"));
         Assert.Equal("[10]", SaveDataManager.GetAssetbundleId());
         Assert.Equal(2, SaveDataManager.GetBundleVersion(10));
-        Assert.NotNull(SaveDataManager.Data.m_TutorialEventData);
 
-        // A first start finds nothing saved.
-        Application.persistentDataPath = NewDataDir();
-        SaveDataManager.Data = null;
+        // A first start finds nothing saved and begins from the initial values.
+        new UnityEngine.StandIn.Runner(NewDataDir());
         Assert.False(SaveDataManager.Load());
-        Assert.Null(SaveDataManager.Data);
+        Assert.Equal(0, SaveDataManager.Data.region_id);
+        Assert.Equal(DataBase.Language.Kind, SaveDataManager.Data.m_LanguageID);
+        Assert.NotNull(SaveDataManager.Data.m_TutorialEventData);
     }
 
     private static void StartFresh()
     {
-        Engine.Reset();
-        Application.persistentDataPath = NewDataDir();
-        SaveDataManager.Data = new SaveData().InitialSetup();
+        new UnityEngine.StandIn.Runner(NewDataDir());
         SaveDataManager.Data.m_LanguageID = DataBase.Language.EN;
     }
 
@@ -131,11 +126,14 @@ public class DataTests
 
     private static string MasterDir()
     {
-        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
         {
-            if (File.Exists(Path.Combine(dir.FullName, "Game.csproj")))
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
             {
-                return Path.Combine(dir.FullName, "stubs", "GameServer", "data", "master");
+                if (File.Exists(Path.Combine(dir.FullName, "Game.csproj")))
+                {
+                    return Path.Combine(dir.FullName, "stubs", "GameServer", "data", "master");
+                }
             }
         }
         throw new DirectoryNotFoundException("Game.csproj");

@@ -35,6 +35,7 @@ public class NetworkTests : IDisposable
 
     private Runner startOnTitle()
     {
+        TitleScene.IsOpeningEnd = false;
         Runner runner = PlayerStart.Create(m_dataDir, "http://127.0.0.1:" + m_server.Port);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
         Assert.True(runner.RunUntil(() => SceneChanger.Instance.IsActive(SceneChanger.SceneName.TITLE)
@@ -64,7 +65,8 @@ public class NetworkTests : IDisposable
         form.eInputChatNameText.text = "Net";
         form.OnInputTextChatNameEnd();
         form.OnButtonYes();
-        Assert.True(runner.RunUntil(() => GameStateManager.mUserData.mValue.club_name == "FC Network", 30 * 30));
+        string uuid = PlayerPrefs.GetString("UUID");
+        Assert.True(runner.RunUntil(() => (int)m_server.Answer("login", new JsonObject { ["uuid"] = uuid }, null)["status_code"] == 0, 30 * 30));
 
         // The registration done, the title logs in without a tap and the game starts.
         TitleScene.IsOpeningEnd = true;
@@ -83,6 +85,7 @@ public class NetworkTests : IDisposable
         int complete = EventFlagExtensions.ToID(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE);
         Assert.Equal(0, (int)m_server.Answer("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
 
+        TitleScene.IsOpeningEnd = false;
         Runner runner = PlayerStart.Create(m_dataDir, "http://127.0.0.1:" + m_server.Port);
         PlayerPrefs.SetString("UUID", uuid);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Language = LanguageData.IDType;
 using UnityEngine.UI;
 
 /// <summary>

@@ -573,7 +573,7 @@ public class CanvasTradePlayerSelect : MonoBehaviour
                 message.mErrorDialogCallback = new MessageBase.CallbackErrorDialog(CallBackErrorDialog);
             }
             return false;
-        }).Send();
+        }, null, null).Send();
     }
 
 
@@ -620,24 +620,24 @@ public class CanvasTradePlayerSelect : MonoBehaviour
                 return false;
             },
             m_stockPageLimit,
-            m_sortSetting.mPosition[0],
-            m_sortSetting.mPosition[1],
-            m_sortSetting.mPosition[2],
-            m_sortSetting.mPosition[3],
-            m_sortSetting.mPosition[4],
-            m_sortSetting.mPosition[11],
-            m_sortSetting.mPosition[12],
-            m_sortSetting.mPosition[5],
-            m_sortSetting.mPosition[6],
-            m_sortSetting.mPosition[7],
-            m_sortSetting.mPosition[8],
-            m_sortSetting.mPosition[9],
-            m_sortSetting.mPosition[10],
-            m_sortSetting.mPosition[13],
-            m_sortSetting.mPosition[14],
-            m_sortSetting.mPosition[15],
-            m_sortSetting.mPosition[16],
-            m_sortSetting.mPosition[17],
+            m_sortSetting.mPosition[0] ? 1 : 0,
+            m_sortSetting.mPosition[1] ? 1 : 0,
+            m_sortSetting.mPosition[2] ? 1 : 0,
+            m_sortSetting.mPosition[3] ? 1 : 0,
+            m_sortSetting.mPosition[4] ? 1 : 0,
+            m_sortSetting.mPosition[11] ? 1 : 0,
+            m_sortSetting.mPosition[12] ? 1 : 0,
+            m_sortSetting.mPosition[5] ? 1 : 0,
+            m_sortSetting.mPosition[6] ? 1 : 0,
+            m_sortSetting.mPosition[7] ? 1 : 0,
+            m_sortSetting.mPosition[8] ? 1 : 0,
+            m_sortSetting.mPosition[9] ? 1 : 0,
+            m_sortSetting.mPosition[10] ? 1 : 0,
+            m_sortSetting.mPosition[13] ? 1 : 0,
+            m_sortSetting.mPosition[14] ? 1 : 0,
+            m_sortSetting.mPosition[15] ? 1 : 0,
+            m_sortSetting.mPosition[16] ? 1 : 0,
+            m_sortSetting.mPosition[17] ? 1 : 0,
             m_sortSetting.mKeeper ? 1 : 0,
             m_sortSetting.GetFilterTypeForMessage(),
             m_sortSetting.GetFilterValueForMessage(),

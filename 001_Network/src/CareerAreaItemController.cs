@@ -12,6 +12,20 @@ public class CareerAreaItemController : DynamicScrollItemController
 
     private List<CareerAreaItemPanel.ContentHolder> m_contents = new List<CareerAreaItemPanel.ContentHolder>();
 
+    public CareerAreaSelect AreaSelect
+    {
+        get { return eAreaSelect; }
+    }
+
+    /// <summary>
+    /// 項目がエントリー中のリーグか (通常・イベントどちらか)
+    /// </summary>
+    public bool IsEntryLeague(CareerAreaItemPanel.ContentHolder holder)
+    {
+        AreaObject.AreaParam param = holder.m_ItemContent;
+        return !param.mIsArea && (eAreaSelect.EntriedNormalLeagueId == param.mId || eAreaSelect.EntriedEventLeagueId == param.mId);
+    }
+
     public override bool GetItemContent(object[] item_contents)
     {
         m_contents.Clear();

@@ -382,7 +382,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
       add_area_obj.SetEnable(false);
-      param.mEntryAwardItems = (int[]) null;
+      param.mEntryAwardItems = null;
       param.mIsArea = true;
       callback = new AreaObject.Callback(this.OnButtonClickArea);
       MenuCommon.Instance.SetOnButtonClickReturnCallback(new MenuCommon.CallbackFunc(MenuCommon.Instance.DefaultOnButtonClickReturn));
@@ -454,8 +454,8 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
       add_area_obj.SetEnable(false);
-      param.mAwardItems = (int[]) null;
-      param.mEntryAwardItems = (int[]) null;
+      param.mAwardItems = null;
+      param.mEntryAwardItems = null;
       param.mIsArea = false;
       param.mClear = -1;
       callback = new AreaObject.Callback(this.OnButtonClickDifficulty);
@@ -575,8 +575,8 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     // This overrides the 0 set above, so every category panel uses asset bundle 1.
     param.mAssetbundleNo = 1;
-    param.mAwardItems = (int[]) null;
-    param.mEntryAwardItems = (int[]) null;
+    param.mAwardItems = null;
+    param.mEntryAwardItems = null;
     param.mIsArea = false;
     param.mClear = -1;
     area_obj.SetParam(param, this.m_type, new AreaObject.Callback(this.OnButtonClickSelect));
@@ -680,7 +680,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     else
       param.mPanelType = AreaObject.PanelType.AREA_EVENT;
     param.mAwardItems = seasonData[index].area_awards;
-    param.mEntryAwardItems = (int[]) null;
+    param.mEntryAwardItems = null;
     param.mIsArea = true;
     CareerDataManager.PanelData responseSeasonData = this.getResponseSeasonData(param.mId);
     if (responseSeasonData != null)
@@ -840,8 +840,8 @@ public partial class CareerAreaSelect : MonoBehaviour
     param.mAssetbundleNo = difficultyData[index].panel_image_assetbundle_no;
     param.mPanelType = AreaObject.PanelType.DIFFICULTY;
     area_obj.SetEnable(false);
-    param.mAwardItems = (int[]) null;
-    param.mEntryAwardItems = (int[]) null;
+    param.mAwardItems = null;
+    param.mEntryAwardItems = null;
     param.mIsArea = false;
     --index;
     param.mClear = -1;
@@ -3266,7 +3266,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         areaParam.mPanelImage = careerLeaguesData.panel_image;
         areaParam.mAssetbundleNo = careerLeaguesData.panel_image_assetbundle_no;
         areaParam.mAwardItems = careerLeaguesData.league_awards;
-        areaParam.mEntryAwardItems = (int[]) null;
+        areaParam.mEntryAwardItems = null;
         areaParam.mIsArea = false;
         areaParam.mPanelType = AreaObject.PanelType.LEAGUE;
         CareerDataManager.PanelData responseLeagueData = CareerDataManager.Instance.GetResponseLeagueData(mSelectLeague);

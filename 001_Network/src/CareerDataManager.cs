@@ -134,7 +134,7 @@ public class CareerDataManager : MonoBehaviour
 	/// <summary>
 	/// 対戦相手のタイプ.
 	/// </summary>
-	public OpponentType mOpponentType = OpponentType.NPC;
+	public UserNPC_Flag mOpponentType = UserNPC_Flag.NPC;
 
 	/// <summary>
 	/// ドロップアイテムの配布アイテム.
@@ -673,12 +673,12 @@ public class CareerDataManager : MonoBehaviour
 		{
 			// ToDictionary throws on duplicate footballer ids.
 			footballers = user_footballers.ToDictionary( ownedFootballerData => ownedFootballerData.id );
-			mOpponentType = OpponentType.FRIEND;
+			mOpponentType = UserNPC_Flag.User;
 		}
 		else
 		{
 			footballers = SetNpcFootballerData(user_team, user.user_id);
-			mOpponentType = OpponentType.NPC;
+			mOpponentType = UserNPC_Flag.NPC;
 		}
 
 		OpponentData opponent_data = new OpponentData(data, user_team, footballers);

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using A;
-using MasterData;
 
 public class Championship_01_Scene : SceneBaseInMenuCommon
 {

@@ -26,19 +26,19 @@ public class CoachEvaluationGrading
 
         m_resultChance = new float[]
         {
-            MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_1_CHANCE_POINT_COACH),
-            MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_2_CHANCE_POINT_COACH),
-            MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_3_CHANCE_POINT_COACH),
-            MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_4_CHANCE_POINT_COACH)
+            MatchConstantDataManager.GetFloatValue("RESULT_1_CHANCE_POINT_COACH"),
+            MatchConstantDataManager.GetFloatValue("RESULT_2_CHANCE_POINT_COACH"),
+            MatchConstantDataManager.GetFloatValue("RESULT_3_CHANCE_POINT_COACH"),
+            MatchConstantDataManager.GetFloatValue("RESULT_4_CHANCE_POINT_COACH")
         };
 
-        m_resultLastGoalWin = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_LASTGOALWIN_POINT_COACH);
-        m_resultLastGoalDraw = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_LASTGOALDRAW_POINT_COACH);
-        m_resultLastClear = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_LASTCLEAR_POINT_COACH);
-        m_resultLastSave = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_LASTSAVE_POINT_COACH);
-        m_resultChangePlayerGoal = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_CHANGEPLAYERGOAL_POINT_COACH);
-        m_resultChangePlayerWinningGoal = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_CHANGEPLAYERWINNINGGOAL_POINT_COACH);
-        m_resultChangePlayerGivePK = MatchConstantDataManager.GetFloatValue(MatchConstantDataManager.Key.RESULT_CHANGEPLAYERGIVEPK_POINT_COACH);
+        m_resultLastGoalWin = MatchConstantDataManager.GetFloatValue("RESULT_LASTGOALWIN_POINT_COACH");
+        m_resultLastGoalDraw = MatchConstantDataManager.GetFloatValue("RESULT_LASTGOALDRAW_POINT_COACH");
+        m_resultLastClear = MatchConstantDataManager.GetFloatValue("RESULT_LASTCLEAR_POINT_COACH");
+        m_resultLastSave = MatchConstantDataManager.GetFloatValue("RESULT_LASTSAVE_POINT_COACH");
+        m_resultChangePlayerGoal = MatchConstantDataManager.GetFloatValue("RESULT_CHANGEPLAYERGOAL_POINT_COACH");
+        m_resultChangePlayerWinningGoal = MatchConstantDataManager.GetFloatValue("RESULT_CHANGEPLAYERWINNINGGOAL_POINT_COACH");
+        m_resultChangePlayerGivePK = MatchConstantDataManager.GetFloatValue("RESULT_CHANGEPLAYERGIVEPK_POINT_COACH");
     }
 
     /// <summary>

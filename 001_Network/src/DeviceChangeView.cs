@@ -157,11 +157,11 @@ public class DeviceChangeView : MonoBehaviour
 		// dialog sends 1.
 		if ( !flg )
 		{
-			new Network.MessageChangeUserTerminal( callbackMessage, adminId, inputID, inputPass, GameStateManager.GetDeviceModel( ), A.Utility.GetUUID( ), GameStateManager.GetDeviceOS( ), null ).Awake( );
+			new Network.MessageChangeUserTerminal( callbackMessage, adminId, inputID, inputPass, GameStateManager.GetDeviceModel( ), UUIDUtility.Get( ), GameStateManager.GetDeviceOS( ), null ).Awake( );
 		}
 		else
 		{
-			new Network.MessageChangeUserTerminal( callbackMessage, adminId, inputID, inputPass, GameStateManager.GetDeviceModel( ), A.Utility.GetUUID( ), GameStateManager.GetDeviceOS( ), 1 ).Awake( );
+			new Network.MessageChangeUserTerminal( callbackMessage, adminId, inputID, inputPass, GameStateManager.GetDeviceModel( ), UUIDUtility.Get( ), GameStateManager.GetDeviceOS( ), 1 ).Awake( );
 		}
 	}
 
@@ -291,7 +291,7 @@ public class DeviceChangeView : MonoBehaviour
 					for ( int i = 0; i < response.mUserList.Count; i++ )
 					{
 						DivisionUser user = response.mUserList[i];
-						users += A.Utility.Format( format, new object[] { user.club_name, user.level } );
+						users += TextFormatter.Format( format, new object[] { user.club_name, user.level } );
 						if ( i != response.mUserList.Count - 1 )
 						{
 							users += "\n";
@@ -319,7 +319,7 @@ public class DeviceChangeView : MonoBehaviour
 			{
 				text = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_013" );
 				// The result code is formatted into the same message used for a wrong password.
-				text = A.Utility.Format( text, new object[] { (int)response.ResultCode } );
+				text = TextFormatter.Format( text, new object[] { (int)response.ResultCode } );
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) { }, response.ResultCode, true, null );
 				handled = true;
 			}
@@ -346,7 +346,7 @@ public class DeviceChangeView : MonoBehaviour
 					{
 						minutes = 1;
 					}
-					text = A.Utility.Format( text, new object[] { minutes } );
+					text = TextFormatter.Format( text, new object[] { minutes } );
 				}
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) { }, response.ResultCode, true, null );
 				handled = true;
@@ -366,7 +366,7 @@ public class DeviceChangeView : MonoBehaviour
 					if ( remain.TotalMinutes > 60d || remain.TotalMinutes == 60d && remain.Seconds != 0 )
 					{
 						int hours = (int)remain.TotalHours + 1;
-						text = A.Utility.Format( TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007" ), new object[] { hours } );
+						text = TextFormatter.Format( TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007" ), new object[] { hours } );
 					}
 					else
 					{
@@ -379,7 +379,7 @@ public class DeviceChangeView : MonoBehaviour
 						{
 							minutes = 1;
 						}
-						text = A.Utility.Format( TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007_MINUTESLEFT" ), new object[] { minutes } );
+						text = TextFormatter.Format( TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_007_MINUTESLEFT" ), new object[] { minutes } );
 					}
 				}
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) { }, response.ResultCode, true, null );
@@ -388,7 +388,7 @@ public class DeviceChangeView : MonoBehaviour
 			else if ( response.ResultCode == Network.StatusCode.TERMINAL_CHANGE_BLACKLIST )
 			{
 				text = TextDataManager.Change( "MSG_ERROR_94" );
-				text = A.Utility.Format( text, new object[] { (int)response.ResultCode } );
+				text = TextFormatter.Format( text, new object[] { (int)response.ResultCode } );
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) {
 					this.CloseWindow();
 				}, response.ResultCode, true, null );
@@ -409,7 +409,7 @@ public class DeviceChangeView : MonoBehaviour
 				{
 					// Date and time are joined into one argument here, while the UUID limit case
 					// passes them as two separate arguments.
-					text = A.Utility.Format( text, new object[] { changedTime.ToString( GameCommonManager.GetYMD( GameCommonManager.YMDType.NORMAL ) ) + changedTime.ToString( GameCommonManager.GetHMS( true ) ) } );
+					text = TextFormatter.Format( text, new object[] { changedTime.ToString( GameCommonManager.GetYMD( GameCommonManager.YMDType.NORMAL ) ) + changedTime.ToString( GameCommonManager.GetHMS( true ) ) } );
 				}
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) { }, response.ResultCode, true, null );
 				handled = true;
@@ -417,7 +417,7 @@ public class DeviceChangeView : MonoBehaviour
 			else if ( response.ResultCode == Network.StatusCode.PUBLISHER_NOT_MATCH )
 			{
 				text = TextDataManager.Change( "MSG_CHANGEUSERTERMINALERROR_D_012" );
-				text = A.Utility.Format( text, new object[] { (int)response.ResultCode } );
+				text = TextFormatter.Format( text, new object[] { (int)response.ResultCode } );
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) { }, response.ResultCode, true, null );
 				handled = true;
 			}
@@ -428,7 +428,7 @@ public class DeviceChangeView : MonoBehaviour
 				DateTime changedTime = new DateTime();
 				if ( changedAt != null && DateTime.TryParse( changedAt, out changedTime ) )
 				{
-					text = A.Utility.Format( text, new object[] { changedTime.ToString( GameCommonManager.GetYMD( GameCommonManager.YMDType.NORMAL ) ), changedTime.ToString( GameCommonManager.GetHMS( true ) ) } );
+					text = TextFormatter.Format( text, new object[] { changedTime.ToString( GameCommonManager.GetYMD( GameCommonManager.YMDType.NORMAL ) ), changedTime.ToString( GameCommonManager.GetHMS( true ) ) } );
 				}
 				DialogManager.mInstance.CallAppliDialogError( text, BaseDialog.ButtonType.Ok, delegate ( Dialog dialog, int button ) { }, response.ResultCode, true, null );
 				handled = true;

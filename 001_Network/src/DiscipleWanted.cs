@@ -170,7 +170,7 @@ public class DiscipleWanted : MonoBehaviour
 		// テキストの追加
 		e_CampaignTelopScroll.AddString(TextDataManager.Change("MSG_FOLLOWERSCOUT_T_ANNOUNCE"));
 		// テロップの開始
-		e_CampaignTelopScroll.startTelop();
+		e_CampaignTelopScroll.startTelop(0);
 	}
 
 
@@ -668,7 +668,7 @@ public class DiscipleWanted : MonoBehaviour
 					if (panel != null)
 					{
 						panel.SetParam(im.mStudentUsers[i].other_user,
-			                              default(InvitePanel.CheeringType),
+			                              0,
 			                              im.mStudentUsers[i].cheer_release_time,
 			                              InvitePanel.PanelType.DISCIPLE, null, this);
 					}
@@ -1026,7 +1026,7 @@ public class DiscipleWanted : MonoBehaviour
 		}
 
 		// アバター作成
-		m_avatar = PlayerAvatar.AvatarController.Create(info);
+		m_avatar = PlayerAvatar.AvatarController.Create(info, true);
 		m_avatar.transform.SetParent(transform, false);
 		m_avatar.PlayAnimation(PlayerAvatar.AnimationId.F_Halfspeed, PlayMode.StopSameLayer);
 		m_avatar.gameObject.name = data.name;

@@ -110,14 +110,14 @@ public class EntireTrainingResultCommonScene : EntireTrainingBaseScene
 		eShowingNameAnim          .gameObject.SetActive(false);
 		
 		EntireTraining.ResultPattern pattern = EntireTraining.GetInstance().resultPattern;
-		if( pattern == EntireTraining.ResultPattern.FW )			eShowingText.text = A.ad.ajp( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION1") ) ;
-		else if( pattern == EntireTraining.ResultPattern.MF )		eShowingText.text = A.ad.ajp( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION2") ) ;
-		else if( pattern == EntireTraining.ResultPattern.DF )		eShowingText.text = A.ad.ajp( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION3") ) ;
-		else if( pattern == EntireTraining.ResultPattern.GK )		eShowingText.text = A.ad.ajp( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION4") ) ;
+		if( pattern == EntireTraining.ResultPattern.FW )			eShowingText.text = TextFormatter.Format( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION1") ) ;
+		else if( pattern == EntireTraining.ResultPattern.MF )		eShowingText.text = TextFormatter.Format( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION2") ) ;
+		else if( pattern == EntireTraining.ResultPattern.DF )		eShowingText.text = TextFormatter.Format( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION3") ) ;
+		else if( pattern == EntireTraining.ResultPattern.GK )		eShowingText.text = TextFormatter.Format( TextDataManager.Change("MSG_TEAMTRAINING_T_POSITIONEFFECT"), TextDataManager.Change("MSG_COMMON_T_POSITION4") ) ;
 		else if( pattern == EntireTraining.ResultPattern.FOOTBALLER_EXPERIENCE ){
 			int footballerId = EntireTraining.GetInstance().mSlotUserFootballerId;
 			CommonFootballerData footballerData = DataBase.ManagerBase<PcFootballerDataManager, PcFootballerData>.Get (footballerId);
-			eShowingText.text = A.ad.ajp(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),footballerData.name, footballerData.playing_year) ;
+			eShowingText.text = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),footballerData.name, footballerData.playing_year) ;
 		}
 		
 		// A miss uses a black background and plays no sound effect; every other result uses the
@@ -310,44 +310,44 @@ public class EntireTrainingResultCommonScene : EntireTrainingBaseScene
 		List<TrainingResultCommonWindow.PanelParam> param = new List<TrainingResultCommonWindow.PanelParam> ();
 		string headTxt = TextDataManager.Change ("MSG_PERSONALTRAINING_T_RESULT");
 		string supportTxt = TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT");
-		TrainingResultCommonWindow.PanelParam supporter = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_SUPPORTERS"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),getSupporter), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+		TrainingResultCommonWindow.PanelParam supporter = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_SUPPORTERS"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),getSupporter), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 		param.Add (supporter);
 		
 		switch (EntireTraining.GetInstance().resultPattern) {
 		case EntireTraining.ResultPattern.FW:
-			TrainingResultCommonWindow.PanelParam fw = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_FW"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			TrainingResultCommonWindow.PanelParam fw = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_FW"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (fw);
-			fw = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			fw = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (fw);
 			break;
 		case EntireTraining.ResultPattern.MF:
-			TrainingResultCommonWindow.PanelParam mf = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_MF"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			TrainingResultCommonWindow.PanelParam mf = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_MF"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (mf);
-			mf = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), A.ad.ajp( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			mf = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (mf);
 			break;
 		case EntireTraining.ResultPattern.DF:
-			TrainingResultCommonWindow.PanelParam df = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_DF"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			TrainingResultCommonWindow.PanelParam df = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_DF"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (df);
-			df = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			df = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (df);
 			break;
 		case EntireTraining.ResultPattern.GK:
-			TrainingResultCommonWindow.PanelParam gk = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_GK"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			TrainingResultCommonWindow.PanelParam gk = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_GK"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (gk);
-			gk = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			gk = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (gk);
 			break;
 		case EntireTraining.ResultPattern.FOOTBALLER_EXPERIENCE:
-			TrainingResultCommonWindow.PanelParam fe = new TrainingResultCommonWindow.PanelParam ( A.ad.ajp ( TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_SP"), EntireTraining.GetInstance().mFootballerName, EntireTraining.GetInstance().mPlayingYear ), A.ad.ajp ( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			TrainingResultCommonWindow.PanelParam fe = new TrainingResultCommonWindow.PanelParam ( TextFormatter.Format( TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_SP"), EntireTraining.GetInstance().mFootballerName, EntireTraining.GetInstance().mPlayingYear ), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"), EntireTraining.GetInstance().mUpExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (fe);
-			fe = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), A.ad.ajp( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			fe = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_OTHER"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (fe);
 			break;
 		// Every pattern without its own case, including the miss, shows a single line with only
 		// mOtherExp.
 		default:
-			TrainingResultCommonWindow.PanelParam h = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_NO"), A.ad.ajp( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
+			TrainingResultCommonWindow.PanelParam h = new TrainingResultCommonWindow.PanelParam (TextDataManager.Change ("MSG_TEAMTRAINING_T_TRAINING_RESULT_NO"), TextFormatter.Format( TextDataManager.Change ("MSG_COMMON_T_GETEXP_NUM"),EntireTraining.GetInstance().mOtherExp), TrainingResultCommonWindow.PanelInfoType.GET_INFO, false);
 			param.Add (h);
 			break;
 		}
@@ -435,7 +435,7 @@ public class EntireTrainingResultCommonScene : EntireTrainingBaseScene
 		}
 		// The point total shown is normal plus overflow training points, so the prompt compares
 		// the cost with everything the player can spend.
-		msg = A.ad.ajp (msg, cost, userData.training_point + userData.training_point_over_flow);
+		msg = TextFormatter.Format(msg, cost, userData.training_point + userData.training_point_over_flow);
 		
 		DialogManager.mInstance.CallAppliDialogBase (msg, BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int result) {
 			if(result == 1 ){

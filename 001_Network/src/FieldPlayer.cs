@@ -407,7 +407,7 @@ public class FieldPlayer : Player
 
         if (skill == null)
         {
-            skill = new PassiveSkill(0, null, Player.Category.NONE);
+            skill = new PassiveSkill(0, null, default(Player.Category));
         }
 
 		// The first entry is finish, which lines up with the Agility slot of the enum, because
@@ -799,7 +799,7 @@ public class FieldPlayer : Player
 
         if (mHisTeam.mRoleIndex != null)
         {
-            line_num = mHisTeam.mRoleIndex[(int)Player.Role.Defender].Length;
+            line_num = mHisTeam.mRoleIndex[(int)Team.Roles.LastLine].Length;
         }
         // For example, coaching 40 with a factor of 0.5 across 4 defenders gives a share of 5. The
         // fraction is dropped when the share is added.
@@ -866,7 +866,7 @@ public class FieldPlayer : Player
 
 		if (skill == null)
 		{
-			skill = new PassiveSkill(0, null, Player.Category.NONE);
+			skill = new PassiveSkill(0, null, default(Player.Category));
 		}
 
 		int total = 0;
@@ -925,7 +925,7 @@ public class FieldPlayer : Player
 
 		if (skill == null)
 		{
-			skill = new PassiveSkill(0, null, Player.Category.NONE);
+			skill = new PassiveSkill(0, null, default(Player.Category));
 		}
 
 		int total = 0;

@@ -113,7 +113,7 @@ public class FootballerLevelDataManager : DataBase.ManagerBase<FootballerLevelDa
     /// <summary>
     /// 指定したレアリティのリミットブレイク最大レベルを取得する
     /// </summary>
-    public static int GetLevelMax(int rarity_id, int limit_break_number)
+    public static int GetLevelMax(int rarity_id, int limit_break_number = 0)
     {
         var dtos = FootballerLevelDataManager.AllData.Where(dto =>
         {

@@ -1,3 +1,4 @@
+using static A.cr;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 

@@ -1287,7 +1287,7 @@ public partial class GameStateManager : MonoBehaviour
 	/// </summary>
 	/// <returns>The one heal sec.</returns>
 	/// <param name="type">Type.</param>
-	public static int GetOneHealSec(int type) {
+	public static int GetOneHealSec(int type = (int)CostType.Match) {
 		int oneHealTime = 0;
 		UserData userData = mUserData.mValue;
 		// Only Match is handled; any other type gives 0.

@@ -235,6 +235,14 @@ public class GameTotalDataManager : MonoBehaviour
 		m_instance = this;
 		CommonObject.Instance.Attach(this.gameObject);
 
+		// セットアップのスレッドを回すマネージャー（シーンに置かれていない時はここで作る）
+		if( Sys.ThreadManager.Instance == null )
+		{
+			GameObject thread_manager = new GameObject("ThreadManager");
+			thread_manager.AddComponent<Sys.ThreadManager>();
+			CommonObject.Instance.Attach(thread_manager);
+		}
+
 		mIsLoading			= false;
 		mIsDecoding			= false;
 		mIsSaving			= false;
@@ -370,9 +378,9 @@ public class GameTotalDataManager : MonoBehaviour
 			{
 				DataBase.IManagerBase mg;
 
-				// Each manager type has to expose a static GetInstance. A null result is rethrown
+				// Each manager type has to expose a public static GetInstance. A null result is rethrown
 				// below with the type name added.
-				mg = type.InvokeMember("GetInstance", System.Reflection.BindingFlags.FlattenHierarchy | System.Reflection.BindingFlags.InvokeMethod, null, null, null) as DataBase.IManagerBase;
+				mg = type.InvokeMember("GetInstance", System.Reflection.BindingFlags.FlattenHierarchy | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static, null, null, null) as DataBase.IManagerBase;
 				if (mg == null)
 				{
 					throw new Exception("GameTotalDataManager generate fail null type=" + type);

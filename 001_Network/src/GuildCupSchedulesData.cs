@@ -69,7 +69,7 @@ public class GuildCupSchedulesData : DataBasis {
 	public int[]						mRankingCorrections;
 
 	public GuildCupSchedulesData () : base () { }
-	protected GuildCupSchedulesData( SerializationInfo info, StreamingContext context ) { SerializeHelper.Constructor( this, info, context ); }
+	protected GuildCupSchedulesData( SerializationInfo info, StreamingContext context ) : base ( info, context ) { SerializeHelper.Constructor( this, info, context ); }
 
 	public override void AfterSetup()
 	{

@@ -39,7 +39,7 @@ public class IconPanel : PlayerPanelBase
 	public void SetAfterAction( AfterAction _action ) {
 		m_cb = _action;
 	}
-	protected void CallAfterAction(bool reset) {
+	protected void CallAfterAction(bool reset = true) {
 		if( m_cb != null ) {
 			m_cb( reset );
 		}

@@ -49,11 +49,11 @@ public class Kicker : MonoBehaviour
 		if (_use_own_team)
 		{
 			advSet.e_PositionIndex = _id;
-			advSet.SetPlayer(0, GameStateManager.mUserData.mValue.field_uniform);			
+			advSet.SetPlayer(0, GameStateManager.mUserData.mValue.field_uniform, true);			
 		}
 		else
 		{
-			advSet.SetPlayer(_id, _uniform);
+			advSet.SetPlayer(_id, _uniform, true);
 		}
 
 		//外部提供モデルの場合スクリプトが自動でRigidBodyをアタッチするコードが走るので鬱陶しいので消す

@@ -66,13 +66,13 @@ public class LanguageWindow : MonoBehaviour
 		DialogManager.mInstance.CallSelectDialog(list.ToArray(),defaultId,SelectWindowDialog.TitleType.Language,SelectWindowDialog.ButtonType.Ok,(Dialog dialog,int result) =>
 		{
 			// Cancelling asks whether to quit the game; a No leaves this window open with no list.
-			if(result == (int)Dialog.Result.CANCEL)
+			if(result == (int)BaseDialog.Result.Close)
 			{
 				string titleText = TextDataManager.Change("MSG_TITLE_01_01");
 				string message = TextDataManager.Change("MSG_COMMON_D_CLOSE").FormatWith(titleText);
 				DialogManager.mInstance.CallAppliDialogBase(message,BaseDialog.ButtonType.YesNo,(Dialog dialog2,int result2) =>
 				{
-					if(result2 == (int)Dialog.Result.YES){
+					if(result2 == (int)BaseDialog.Result.Yes){
 						//ゲームを終了させる
 						Application.Quit();
 					}

@@ -765,7 +765,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 			{
 				int leagueID = CareerDataManager.Instance.GetLeagueId();
 				// A result of 1 is the confirming button; any other result just closes the dialog.
-				new MessageRetireLeague(callbackMessage, leagueID).OpenNetWait();
+				new MessageRetireLeague(callbackMessage, leagueID).Send();
 			}
 			else
 			{
@@ -787,7 +787,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 		}
 		// The scene change to the match happens in callbackMessage once the opponent request
 		// completes.
-		new MessageGetCareerMatchOpponent(callbackMessage, CareerDataManager.Instance.GetLeagueId()).OpenNetWait();
+		new MessageGetCareerMatchOpponent(callbackMessage, CareerDataManager.Instance.GetLeagueId()).Send();
 
 		TutorialManager.GetInstance().EndButton();
 	}
@@ -824,7 +824,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 		case Api.aJSON_RLR:
 			MessageRetireLeague messageRetire = (MessageRetireLeague)message;
 			// This branch sends the player back to the career screen with mIsLeagueClear set.
-			if (messageRetire.isError)
+			if (messageRetire.IsSuccessful)
 			{
 				CareerDataManager.Instance.mIsLeagueClear = true;
 				SceneChanger.Instance.SceneChange(SceneChanger.SceneName.CAREER, true);
@@ -833,7 +833,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 			break;
 		case Api.aJSON_GCO:
 			MessageGetCareerMatchOpponent _MessageGetCareerMatchOpponent = (MessageGetCareerMatchOpponent)message;
-			if (_MessageGetCareerMatchOpponent.isError)
+			if (_MessageGetCareerMatchOpponent.IsSuccessful)
 			{	
 				CareerDataManager _CareerDataManager = CareerDataManager.Instance;
 

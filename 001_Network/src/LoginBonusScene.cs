@@ -842,7 +842,7 @@ public class LoginBonusScene : SceneBase
 	{
 		m_isApiWait = false;
 		MessageGetCareerStats messageGetCareerStats = (MessageGetCareerStats)message;
-		if (messageGetCareerStats.isSucceed)
+		if (messageGetCareerStats.IsSuccessful)
 		{
 			m_nextSceneFromWebview = MenuCommon.SetCareerDataFromApi(messageGetCareerStats);
 			if (messageGetCareerStats.webResListsMaster != null)
@@ -859,7 +859,7 @@ public class LoginBonusScene : SceneBase
 	{
 		m_isApiWait = false;
 		MessageGetPossibilityCup messageGetPossibilityCup = (MessageGetPossibilityCup)message;
-		if (messageGetPossibilityCup.isSucceed)
+		if (messageGetPossibilityCup.IsSuccessful)
 		{
 			MenuCommon.SetCupDataFromApi(messageGetPossibilityCup);
 			if (messageGetPossibilityCup.webResListsMaster != null)
@@ -876,7 +876,7 @@ public class LoginBonusScene : SceneBase
 	{
 		m_isApiWait = false;
 		MessageGetDailyTraining messageGetDailyTraining = (MessageGetDailyTraining)message;
-		if (messageGetDailyTraining.isSucceed)
+		if (messageGetDailyTraining.IsSuccessful)
 		{
 			MenuCommon.SetDailyTrainingDataFromApi(messageGetDailyTraining);
 			if (messageGetDailyTraining.webResListsMaster != null)

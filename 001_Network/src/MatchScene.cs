@@ -1949,7 +1949,7 @@ public class MatchScene : SceneBaseInMenuCommon
 
                     if (game.m_GameResult == null)
                     {
-                        game.m_GameResult = new GameResultData();
+                        game.m_GameResult = new A.cr();
                     }
                     game.m_GameResult.opponent_emblem_id = m_OpponentEmblemID;
                     game.m_GameResult.opponent_tactics_id = m_OpponentDomainID;
@@ -2337,7 +2337,7 @@ public class MatchScene : SceneBaseInMenuCommon
                         {
                             break;
                         }
-                        GameResultData result = FindObjectOfType<TheGame>().m_GameResult;
+                        A.cr result = FindObjectOfType<TheGame>().m_GameResult;
 
                         MatchSceneData MSD = MatchSceneData.GetInstance();
 
@@ -2364,7 +2364,7 @@ public class MatchScene : SceneBaseInMenuCommon
                 break;
             case ArenaResultStep.PROMOTE:
                 {
-                    GameResultData result = FindObjectOfType<TheGame>().m_GameResult;
+                    A.cr result = FindObjectOfType<TheGame>().m_GameResult;
 
                     int mystate = result.win_set_num;
                     int opponentstate = result.lose_set_num;
@@ -2746,7 +2746,7 @@ public class MatchScene : SceneBaseInMenuCommon
         m_OpponentDomainID = 0;
         OpponentData opponentData = careerManager.mOpponentData;
 
-        if (careerManager.mOpponentType == CUP_OPPONENT_TYPE.NPC)
+        if (careerManager.mOpponentType == UserNPC_Flag.NPC)
         {
             // opponentData.user is read before the null check on the next line, so a null
             // opponentData throws here and not in that check.
@@ -2808,7 +2808,7 @@ public class MatchScene : SceneBaseInMenuCommon
                             careerManager.mOpponentData.user_footballers[iCtr].SetNpcSkillLevel(npcData);
 
                             // スキルアビリティに補正値を加える
-                            if (careerManager.mOpponentData.user_footballers[iCtr].commonData.position_id == Footballer.Position.Keeper)
+                            if (careerManager.mOpponentData.user_footballers[iCtr].commonData.position_id == A.u.FB_GOALKEEPER)
                             {
                                 // キーパーの場合
                                 // フットボーラーの補正値を取得
@@ -2887,7 +2887,7 @@ public class MatchScene : SceneBaseInMenuCommon
         }
         else
         {
-            TeamManager.InstantiateOpposingTeam(GameStateManager.mCurrentCupData.opponentData, CUP_OPPONENT_TYPE.USER);
+            TeamManager.InstantiateOpposingTeam(GameStateManager.mCurrentCupData.opponentData, UserNPC_Flag.User);
         }
     }
 
@@ -2898,7 +2898,7 @@ public class MatchScene : SceneBaseInMenuCommon
         OpponentData opponentData = new OpponentData(UnionCupDataManager.mOpponent.other_user.GetConvertUserData(),
                                                         UnionCupDataManager.mOpponent.user_team,
                                                         UnionCupDataManager.mOpponent.user_footballers);
-        Team opponentTeam = TeamManager.InstantiateOpposingTeam(opponentData, CUP_OPPONENT_TYPE.USER);
+        Team opponentTeam = TeamManager.InstantiateOpposingTeam(opponentData, UserNPC_Flag.User);
         if (UnionCupDataManager.mOpponentFieldGuildUniformItems != null && UnionCupDataManager.mOpponentKeeperGuildUniformItems != null)
         {
             opponentTeam.mIsUseGuildUniform = true;
@@ -2909,7 +2909,7 @@ public class MatchScene : SceneBaseInMenuCommon
     {
         m_OpponentEmblemID = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.emblem_item_id.Value;
         m_OpponentDomainID = MatchSceneData.GetInstance().m_FriendlyMatchOpponentData.user.division_id;
-        TeamManager.InstantiateOpposingTeam(MatchSceneData.GetInstance().m_FriendlyMatchOpponentData, CUP_OPPONENT_TYPE.USER);
+        TeamManager.InstantiateOpposingTeam(MatchSceneData.GetInstance().m_FriendlyMatchOpponentData, UserNPC_Flag.User);
     }
 
     void createArenaOpponentTeam()
@@ -2937,7 +2937,7 @@ public class MatchScene : SceneBaseInMenuCommon
             opponent = new OpponentData(op.other_user.GetConvertUserData(), op.user_team, op.user_footballers);
         }
 
-        TeamManager.InstantiateOpposingTeam(opponent, CUP_OPPONENT_TYPE.USER);
+        TeamManager.InstantiateOpposingTeam(opponent, UserNPC_Flag.User);
     }
 
     void getCupFriend()

@@ -41,6 +41,14 @@ public class NetworkManager : MonoBehaviour
 		get { return UUIDUtility.Get(); }
 	}
 
+	/// <summary>
+	/// The server in use (its resource address).
+	/// </summary>
+	public static A.ca ConnectInfo
+	{
+		get { return A.ServerSettings.Current; }
+	}
+
 	public string sessionId { get; private set; }
 
 	public bool IsLoggedIn

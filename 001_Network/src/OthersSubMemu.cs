@@ -1,4 +1,3 @@
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -60,7 +60,7 @@ public class ParameterLabel : MonoBehaviour
     ///<summary>数値設定</summary>
     private bool SetNumber(int _id, Player _player, Player _compare_player , bool is_role_panel)
     {
-        if (m_label >= 0 && m_label <= PlayerInformationText.StatusLabel.Defense)
+        if (m_label >= 0 && m_label <= PlayerInformationText.StatusLabel.DEFENSE)
         {
             //矢印設定
             if (_compare_player != null)
@@ -91,12 +91,12 @@ public class ParameterLabel : MonoBehaviour
     ///<summary>スキル設定</summary>
     private bool SetSkill(int _id, Player _player)
     {
-        if( m_label >= PlayerInformationText.StatusLabel.Skill_1
-            && m_label <= PlayerInformationText.StatusLabel.Skill_4 )
+        if( m_label >= PlayerInformationText.StatusLabel.SKILL1
+            && m_label <= PlayerInformationText.StatusLabel.SETPLAY_SKILL )
         {
             // Skill_1..Skill_4 map to indices 0..3, which requires those enum values to be
             // consecutive.
-            int index = (int)m_label - (int)PlayerInformationText.StatusLabel.Skill_1;
+            int index = (int)m_label - (int)PlayerInformationText.StatusLabel.SKILL1;
             if (eIsShortSkillName == false)
             {
                 eParam.SetText(_id, _player.GetSkillNameByIndex(index));

@@ -215,26 +215,26 @@ public class PassSetting : MonoBehaviour {
 	/*
 	 *	@brief コールバック処理
 	 */
-	private bool callbackMessage(A.ap message)
+	private bool callbackMessage(Network.Message message)
 	{
 		// Returns true only for results handled here; any other status code falls through with
 		// false and is left to the caller.
 		bool ret = false;
-		switch(message.lbn) {
+		switch(message.api) {
 		/* パスワードメッセージ */
-		case A.ao.GAME_SAVE_SET_PASSWORD:
+		case Network.MessageTypes.SaveUserPassword:
 			Network.MessageSaveUserPassword code	= (Network.MessageSaveUserPassword)message;
 			/* 通信OK */
-			if(code.lbp)
+			if(code.IsSuccessful)
 			{
 				/* 設定できたので、保存のダイアログを呼び出す */
 				successMessage();
 				ret =true;
 			/* 通信NG */
 			} else {
-				switch(code.lbq) {
+				switch(code.statusCode) {
 				case Network.StatusCode.USER_PASSWORD_FORMAT_ERROR:
-					errorDialog("MSG_ERC_D_CHECK07", code.lbq);
+					errorDialog("MSG_ERC_D_CHECK07", code.statusCode);
 					ret =true;
 					break;
 				/* 引越し制限 */
@@ -252,7 +252,7 @@ public class PassSetting : MonoBehaviour {
 						// On a blacklist result the dialog is closed and the game returns to the
 						// title screen once the player confirms.
 						GameStateManager.GotoTitle(false,false);
-					}, code.lbq, true);
+					}, code.statusCode, true);
 					ret =true;
 					break;
 				default:
@@ -276,7 +276,7 @@ public class PassSetting : MonoBehaviour {
 			return;
 		}
 		/* サーバへ送信して処理してもらう */
-		new Network.MessageSaveUserPassword( new A.ap.aq(callbackMessage), e_InputField.text).btb();
+		new Network.MessageSaveUserPassword( callbackMessage, e_InputField.text).Send();
 
 		/* SE再生 */
 		if(Sound.mIsSoundLoad) {

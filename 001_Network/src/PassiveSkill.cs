@@ -28,11 +28,11 @@ public class PassiveSkill {
         // A position_id outside FW, MF, DF and GK leaves the default category, which matches no
         // position list except the all-positions marker.
         var position = default(Player.Category);
-        switch (footballer.commonData.position_id) {
-        case FootBallPosition.FW: position = Player.Category.FW; break;
-        case FootBallPosition.MF: position = Player.Category.MF; break;
-        case FootBallPosition.DF: position = Player.Category.DF; break;
-        case FootBallPosition.GK: position = Player.Category.GK; break;
+        switch ((PositionId)footballer.commonData.position_id) {
+        case PositionId.FW: position = Player.Category.FW; break;
+        case PositionId.MF: position = Player.Category.MF; break;
+        case PositionId.DF: position = Player.Category.DF; break;
+        case PositionId.GK: position = Player.Category.GK; break;
         }
 
         // Init clears m_footballer_data, so it must be assigned after Init or the owner lookup

@@ -748,7 +748,7 @@ public class RenderPlayer : MonoBehaviour
 
 	private void ChangeLayerTo (Transform target, string layerName)
 	{
-		target.gameObject.SetLayer (LayerMask.NameToLayer (layerName));
+		ApplicationExtensionMethods.ExtensionMethods.SetLayerRecursively (target.gameObject, LayerMask.NameToLayer (layerName));
 	}
 
 	private void Restore ()

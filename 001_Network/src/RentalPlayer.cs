@@ -1235,7 +1235,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
 				break;
 			
 			case	INTERNAL_STATE.MAIN:
-				if( m_dialog_result == (int)DialogResult.YES )
+				if( m_dialog_result == (int)BaseDialog.Result.Yes )
 				{
 			        switch (m_window)
 			        {
@@ -1250,7 +1250,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
 							break;
 			        }
 				}
-				else if( m_dialog_result == (int)DialogResult.NO || m_dialog_result == (int)DialogResult.CLOSE )
+				else if( m_dialog_result == (int)BaseDialog.Result.No || m_dialog_result == (int)BaseDialog.Result.Close )
 				{
 					m_next_state = STATE.IDLE;
 				}
@@ -1272,13 +1272,13 @@ public class RentalPlayer : SceneBaseInMenuCommon
                 m_internal_state = INTERNAL_STATE.MAIN;
                 break;
             case INTERNAL_STATE.MAIN:
-                if (m_dialog_result == (int)DialogResult.YES)
+                if (m_dialog_result == (int)BaseDialog.Result.Yes)
                 {
                     // The user agreed to drop edits, so the tab switch that was held goes ahead.
                     m_edited = false;
                     m_next_state = m_request_state;
                 }
-                else if (m_dialog_result == (int)DialogResult.NO || m_dialog_result == (int)DialogResult.CLOSE )
+                else if (m_dialog_result == (int)BaseDialog.Result.No || m_dialog_result == (int)BaseDialog.Result.Close )
                 {
                     // On cancel, the toggles go back to the current tab and the pending request is
                     // cleared, so later tab clicks are accepted again.
@@ -1304,11 +1304,11 @@ public class RentalPlayer : SceneBaseInMenuCommon
                 m_internal_state = INTERNAL_STATE.MAIN;
                 break;
             case INTERNAL_STATE.MAIN:
-                if (m_dialog_result == (int)DialogResult.YES)
+                if (m_dialog_result == (int)BaseDialog.Result.Yes)
                 {
                     Close();
                 }
-                else if (m_dialog_result == (int)DialogResult.NO || m_dialog_result == (int)DialogResult.CLOSE)
+                else if (m_dialog_result == (int)BaseDialog.Result.No || m_dialog_result == (int)BaseDialog.Result.Close)
                 {
                     m_next_state = STATE.IDLE;
                 }

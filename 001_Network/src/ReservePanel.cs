@@ -76,7 +76,7 @@ public class ReservePanel : IconPanel {
 				if (stocksMessage != null) {
 					// A filter result that comes back empty still counts as success: the player
 					// was moved, only the filtered list is empty.
-					if (message.status || message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND) {
+					if (message.IsSuccessful || message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND) {
 						StockPanel stockPanel = _panel as StockPanel;
 						DragStockPanel drag = _drag as DragStockPanel;
 						// Assumes the panel is a StockPanel and the drag a DragStockPanel; a null
@@ -135,7 +135,7 @@ public class ReservePanel : IconPanel {
 	/// </summary>
 	private void UpdateList() {
 		new MessageGetUserTeam(message => {
-			if(message.status) {
+			if(message.IsSuccessful) {
 				MessageGetUserTeam teamMessage = message as MessageGetUserTeam;
 				GameStateManager.mOwnedFootballerData.UpdateData(teamMessage.mUserFootballers);
 
@@ -146,7 +146,7 @@ public class ReservePanel : IconPanel {
 				return true;
 			}
 			return false;
-		}).Run();
+		}, null, null).Run();
 	}
 
 	/// <summary>

@@ -406,7 +406,7 @@ public class SNSDeviceChange : MonoBehaviour
                     // The refreshed access token is sent as the SNS identification value.
                     string snsIdentificationNum = FacebookManager.Instance.FBMAccessTokenRefreshGet();
                     string oldTerminalModel = GameStateManager.GetDeviceModel();
-                    string oldTerminalUuid = CommonUtility.GetAccountID();
+                    string oldTerminalUuid = UUIDUtility.Get();
                     string oldTerminalOs = GameStateManager.GetDeviceOS();
                     // 0 lets the server run its checks and report conflicts such as an existing
                     // link, which the callback then turns into a confirmation dialog.
@@ -434,7 +434,7 @@ public class SNSDeviceChange : MonoBehaviour
                     int device = 1;   //FACEBOOK固定
                     string snsIdentificationNum = FacebookManager.Instance.FBMAccessTokenRefreshGet();
                     string oldTerminalModel = GameStateManager.GetDeviceModel();
-                    string oldTerminalUuid = CommonUtility.GetAccountID();
+                    string oldTerminalUuid = UUIDUtility.Get();
                     string oldTerminalOs = GameStateManager.GetDeviceOS();
                     int ignoreCheckFlag = 1;    //1以外即終了
                     int shuttleFlag = 1;    //1以外即終了

@@ -6,29 +6,44 @@ using UnityEngine;
 /// <summary>
 /// セーブデータ管理
 /// SaveData を JSON にして PlayerPrefs に保存し、次の起動で読み戻す。
+/// 最初に使われた時にインスタンスを作り、保存されたデータを読む（無ければ初期値）。
 /// </summary>
 public class SaveDataManager : MonoBehaviour
 {
 	private static readonly string SAVE_KEY = "SaveData";
 
 	private static SaveDataManager m_instance = null;
-	private static SaveData m_data = null;
+	private SaveData m_data = null;
 
 	public static SaveDataManager mInstance { get { return GetInstance(); } }
 	public static bool IsExistInstance { get { return m_instance != null; } }
 
-	/// <summary>現在のセーブデータ（未ロードなら null）</summary>
-	public static SaveData Data { get { return m_data; } set { m_data = value; } }
+	/// <summary>現在のセーブデータ</summary>
+	public static SaveData Data { get { return GetInstance().m_data; } set { GetInstance().m_data = value; } }
 
 	public static SaveDataManager GetInstance()
 	{
 		if (m_instance == null)
 		{
 			GameObject obj = new GameObject("SaveDataManager");
-			m_instance = obj.AddComponent<SaveDataManager>();
-			DontDestroyOnLoad(obj);
+			obj.AddComponent<SaveDataManager>();
 		}
 		return m_instance;
+	}
+
+	public void Awake()
+	{
+		if (m_instance != null)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		m_instance = this;
+		DontDestroyOnLoad(gameObject);
+		if (!Load())
+		{
+			m_data = new SaveData().InitialSetup();
+		}
 	}
 
 	public void OnDestroy()
@@ -42,11 +57,12 @@ public class SaveDataManager : MonoBehaviour
 	/// <summary>保存。セーブデータが無ければ何もしない</summary>
 	public static bool Save()
 	{
-		if (m_data == null)
+		SaveData data = Data;
+		if (data == null)
 		{
 			return false;
 		}
-		PlayerPrefs.SetString(SAVE_KEY, JsonConvert.SerializeObject(m_data));
+		PlayerPrefs.SetString(SAVE_KEY, JsonConvert.SerializeObject(data));
 		PlayerPrefs.Save();
 		return true;
 	}
@@ -54,7 +70,7 @@ public class SaveDataManager : MonoBehaviour
 	/// <summary>読み込み。保存されていない・読めない時は false で、Data はそのまま</summary>
 	public static bool Load()
 	{
-		GetInstance();
+		SaveDataManager manager = GetInstance();
 		string json = PlayerPrefs.GetString(SAVE_KEY, string.Empty);
 		if (string.IsNullOrEmpty(json))
 		{
@@ -68,7 +84,7 @@ public class SaveDataManager : MonoBehaviour
 				return false;
 			}
 			data.CheckMemberInstance();
-			m_data = data;
+			manager.m_data = data;
 			return true;
 		}
 		catch (Exception)
@@ -77,83 +93,83 @@ public class SaveDataManager : MonoBehaviour
 		}
 	}
 
-	public int EncVersionAll { get { return m_data.m_EncVersionAll; } set { m_data.m_EncVersionAll = value; } }
+	public int EncVersionAll { get { return Data.m_EncVersionAll; } set { Data.m_EncVersionAll = value; } }
 
 	/// <summary>保存済みのマスターバージョン（無ければ 0）</summary>
 	public int GetMasterVersion(string database_name)
 	{
 		int version;
-		return m_data.m_MasterVersions.TryGetValue(database_name, out version) ? version : 0;
+		return Data.m_MasterVersions.TryGetValue(database_name, out version) ? version : 0;
 	}
 
 	public void SetMasterVersion(string database_name, int version)
 	{
-		lock (m_data.m_MasterVersions)
+		lock (Data.m_MasterVersions)
 		{
-			m_data.m_MasterVersions[database_name] = version;
+			Data.m_MasterVersions[database_name] = version;
 		}
 	}
 
 	public void SetCareerClearInfo(int area_id, bool is_clear, bool is_event)
 	{
-		m_data.m_CareerClearList[area_id] = is_clear;
+		Data.m_CareerClearList[area_id] = is_clear;
 	}
 
 	public static List<SaveData.CareerNewLeague> CareerNewLeagueList
 	{
-		get { return m_data != null ? m_data.m_CareerNewLeagueList : null; }
+		get { return Data.m_CareerNewLeagueList; }
 	}
 
 	// アセットバンドル毎のダウンロード済みバージョン
 	public static void UpdateBundleVersion(int id, int version)
 	{
-		int index = m_data.m_AssetBundleIds.IndexOf(id);
+		int index = Data.m_AssetBundleIds.IndexOf(id);
 		if (index < 0)
 		{
-			m_data.m_AssetBundleIds.Add(id);
-			m_data.m_AssetBundleVersions.Add(version);
+			Data.m_AssetBundleIds.Add(id);
+			Data.m_AssetBundleVersions.Add(version);
 		}
 		else
 		{
-			m_data.m_AssetBundleVersions[index] = version;
+			Data.m_AssetBundleVersions[index] = version;
 		}
 	}
 
 	/// <summary>ダウンロードしていないアセットバンドルは 0</summary>
 	public static int GetBundleVersion(int id)
 	{
-		int index = m_data.m_AssetBundleIds.IndexOf(id);
-		return index < 0 ? 0 : m_data.m_AssetBundleVersions[index];
+		int index = Data.m_AssetBundleIds.IndexOf(id);
+		return index < 0 ? 0 : Data.m_AssetBundleVersions[index];
 	}
 
-	public static int GetAssetBundleNum() { return m_data.m_AssetBundleIds.Count; }
-	public static int GetAssetBundleId(int pos) { return m_data.m_AssetBundleIds[pos]; }
-	public static int GetAssetBundleVersion(int pos) { return m_data.m_AssetBundleVersions[pos]; }
+	public static int GetAssetBundleNum() { return Data.m_AssetBundleIds.Count; }
+	public static int GetAssetBundleId(int pos) { return Data.m_AssetBundleIds[pos]; }
+	public static int GetAssetBundleVersion(int pos) { return Data.m_AssetBundleVersions[pos]; }
 
 	/// <summary>"[1,2,3]" の形式</summary>
-	public static string GetAssetbundleId() { return "[" + string.Join(",", m_data.m_AssetBundleIds) + "]"; }
-	public static string GetAssetbundleVersion() { return "[" + string.Join(",", m_data.m_AssetBundleVersions) + "]"; }
+	public static string GetAssetbundleId() { return "[" + string.Join(",", Data.m_AssetBundleIds) + "]"; }
+	public static string GetAssetbundleVersion() { return "[" + string.Join(",", Data.m_AssetBundleVersions) + "]"; }
 
 	// 表示済みキャンペーン
 	public static void SetCampaignDisplayed(int campaign_id)
 	{
-		if (!m_data.m_DisplayedCampaignIds.Contains(campaign_id))
+		if (!Data.m_DisplayedCampaignIds.Contains(campaign_id))
 		{
-			m_data.m_DisplayedCampaignIds.Add(campaign_id);
+			Data.m_DisplayedCampaignIds.Add(campaign_id);
 			Save();
 		}
 	}
 
 	public static bool IsCampaignDisplayed(int campaign_id)
 	{
-		return m_data.m_DisplayedCampaignIds.Contains(campaign_id);
+		return Data.m_DisplayedCampaignIds.Contains(campaign_id);
 	}
 
 	/// <summary>マスターに無くなった・期間の終わったキャンペーンを表示済みから外す</summary>
 	public static void RemoveCampaignOutOfPeriod()
 	{
 		DateTime now = GameStateManager.GetCurrentTime();
-		m_data.m_DisplayedCampaignIds.RemoveAll(id =>
+		Data.m_DisplayedCampaignIds.RemoveAll(id =>
 		{
 			CampaignSchedulesData data = CampaignSchedulesDataManager.Get(id);
 			DateTime end;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UserBoxScene;
+using static UserBoxScene;
 
 public class ScrollReleaseItemGridViewControl : ScrollContentsGridViewControl<ReleaseItemPanel, ReleasePlayer>
 {

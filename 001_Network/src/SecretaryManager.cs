@@ -644,10 +644,10 @@ public class SecretaryManager : Dialog
 		int target_schedule_val = SaveDataManager.Data.m_EntryTargetScheduleValue;
 		// An entry with type NONE or schedule value 0 is treated as no entry, and nothing is
 		// cleared.
-		if ( cup_type != (int)CupEntry.CUP_TYPE.NONE
+		if ( cup_type != (int)CupType.NONE
 			&& target_schedule_val != 0 )
 		{
-			if ( cup_type == (int)CupEntry.CUP_TYPE.CUP_SCHEDULE )
+			if ( cup_type == (int)CupType.SCHEDULE )
 			{
 				// ワールドカップ判定
 				CupScheduleData current_cup_data = CupScheduleDataManager.Get( target_schedule_val );
@@ -711,7 +711,7 @@ public class SecretaryManager : Dialog
 					}
 				}
 			}
-			else if ( cup_type == (int)CupEntry.CUP_TYPE.REGULATION )
+			else if ( cup_type == (int)CupType.REGULATION )
 			{
 				RegulationCupScheduleData regu_sche_data = RegulationCupScheduleDataManager.Get( target_schedule_val );
 				if ( regu_sche_data != null )
@@ -730,7 +730,7 @@ public class SecretaryManager : Dialog
 		// All four entry fields are reset together and saved in one write.
 		if ( clear_flag )
 		{
-			SaveDataManager.Data.m_EntryCupType = (int)CupEntry.CUP_TYPE.NONE;
+			SaveDataManager.Data.m_EntryCupType = (int)CupType.NONE;
 			SaveDataManager.Data.m_EntryTargetScheduleValue = 0;
 			SaveDataManager.Data.m_CupLastPhaseId = 0;
 			SaveDataManager.Data.m_IsLostEntryCup = false;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31RestKit;
 
 /// <summary>
 /// Popup showing stamina recovery times, refreshed every frame while open and closed like the club

@@ -2641,9 +2641,9 @@ public class Team : MonoBehaviour
 	/// フィールドにいる選手をコルーチンで取得します
 	/// </summary>
 	/// <returns>フィールドにいる選手</returns>
-	public IEnumerable<Player> PlayersOnThePitch(Player.Category position = Player.Category.UNINIT)
+	public IEnumerable<Player> PlayersOnThePitch(Player.Category position = default(Player.Category))
 	{
-		var with_all = (position == Player.Category.UNINIT);
+		var with_all = (position == default(Player.Category));
 		for (int field_player_idx = 0; field_player_idx < 10; ++field_player_idx)
 		{
 			var field_player = this.GetFieldPlayerData(field_player_idx);
@@ -2664,9 +2664,9 @@ public class Team : MonoBehaviour
 	/// ベンチにいる選手を取得します
 	/// </summary>
 	/// <returns>ベンチにいる選手</returns>
-	public IEnumerable<Player> SubstitutePlayers(Player.Category position = Player.Category.UNINIT)
+	public IEnumerable<Player> SubstitutePlayers(Player.Category position = default(Player.Category))
 	{
-		bool with_all = (position == Player.Category.UNINIT);
+		bool with_all = (position == default(Player.Category));
 		for (int sub_player_idx = 0; sub_player_idx < 7; ++sub_player_idx)
 		{
 			Player player = this.GetSubPlayerData(sub_player_idx);
@@ -2686,9 +2686,9 @@ public class Team : MonoBehaviour
 	/// </summary>
 	/// <param name="position"></param>
 	/// <returns></returns>
-	public IEnumerable<Player> ReservePlayers(Player.Category position = Player.Category.UNINIT)
+	public IEnumerable<Player> ReservePlayers(Player.Category position = default(Player.Category))
 	{
-		bool with_all = (position == Player.Category.UNINIT);
+		bool with_all = (position == default(Player.Category));
 		for (int reserve_idx = 0; reserve_idx < this.GetReserveNum(); ++reserve_idx)
 		{
 			Player player = this.GetReserveData(reserve_idx);
@@ -2704,7 +2704,7 @@ public class Team : MonoBehaviour
 	/// チームの全選手を取得します
 	/// </summary>
 	/// <returns></returns>
-	public IEnumerable<Player> Players(Player.Category position = Player.Category.UNINIT)
+	public IEnumerable<Player> Players(Player.Category position = default(Player.Category))
 	{
 		foreach (var player in PlayersOnThePitch(position))
 		{

@@ -2487,14 +2487,14 @@ public class TeamManager : MonoBehaviour
 
         // Every bench player's boost is cleared first, so only players on the pitch keep a boost
         // that has just been checked.
-        foreach (Player player in team.Players(Player.Category.BENCH))
+        foreach (Player player in team.SubstitutePlayers())
         {
             PassiveSkill passive_skill = player.mPassiveSkill;
             passive_skill.Unboost();
         }
 
         IEnumerable<PassiveSkill> passive_skills
-            = team.PlayersOnThePitch(Player.Category.BENCH)
+            = team.PlayersOnThePitch()
                   .Select(p => p.mPassiveSkill);
 
         foreach (PassiveSkill passive_skill in passive_skills)
@@ -2517,8 +2517,8 @@ public class TeamManager : MonoBehaviour
 			//----------------------------------------
 			//  直前に行われた試合のスコア
 			//----------------------------------------
-			var score1 = the_game != null ? the_game.m_GameResult.score1 : 0;
-			var score2 = the_game != null ? the_game.m_GameResult.score2 : 0;
+			var score1 = the_game != null ? the_game.m_GameResult.m_HomeScore : 0;
+			var score2 = the_game != null ? the_game.m_GameResult.m_AwayScore : 0;
 
             passive_skill.ApplyIfConditionsAreMet(passive_skills, team.mFormationID , is_substitute, is_in_2nd_half, score1, score2);
         }

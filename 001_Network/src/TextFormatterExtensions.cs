@@ -12,4 +12,9 @@ public static class TextFormatterExtensions
     {
         return TextFormatter.Format(format, args);
     }
+
+    public static string WFormat(this string format, params object[] args)
+    {
+        return TextFormatter.Format(format, args);
+    }
 }

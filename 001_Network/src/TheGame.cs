@@ -71,7 +71,7 @@ public class TheGame : MonoBehaviour
     /// <summary>
     /// 試合結果.
     /// </summary>
-    public MatchResult m_GameResult;
+    public A.cr m_GameResult;
 
     /// <summary>
     /// プレイヤーのチーム.
@@ -434,11 +434,11 @@ public class TheGame : MonoBehaviour
 
 		// 試合に出場した選手のIDを記録
 		PreviousHalfPlayerOwnedFootballerIDs
-			= m_PlayerTeam.PlayersOnThePitch (Player.Category.TEAM_OWN)
-			.Select (_p => (OwnedFootballerID)(int)_p.m_OwnedFootballerID).ToArray ();
+			= m_PlayerTeam.PlayersOnThePitch ()
+			.Select (_p => _p.OwnedFootballerID).ToArray ();
 		PreviousHalfOpponentOwnedFootballerIDs
-			= m_OpposingTeam.PlayersOnThePitch (Player.Category.TEAM_OWN)
-			.Select (_p => (OwnedFootballerID)(int)_p.m_OwnedFootballerID).ToArray ();
+			= m_OpposingTeam.PlayersOnThePitch ()
+			.Select (_p => _p.OwnedFootballerID).ToArray ();
 
 		if (IsClientResultMode())
 		{
@@ -827,15 +827,15 @@ public class TheGame : MonoBehaviour
 		}
 
 		int expbase = 0;
-		if (m_GameResult.m_Result == MatchResult.ResultType.Win)
+		if (m_GameResult.m_Result == A.cr.ResultType.Win)
 		{
 			expbase = m_AwardWinExp;
 		}
-		else if (m_GameResult.m_Result == MatchResult.ResultType.Lose)
+		else if (m_GameResult.m_Result == A.cr.ResultType.Lose)
 		{
 			expbase = m_AwardLoseExp;
 		}
-		else if (m_GameResult.m_Result == MatchResult.ResultType.Draw)
+		else if (m_GameResult.m_Result == A.cr.ResultType.Draw)
 		{
 			expbase = m_AwardDrawExp;
 		}
@@ -1454,8 +1454,8 @@ public class TheGame : MonoBehaviour
 	/// </summary>
 	void UpdateStats()
 	{
-		MatchResult.TeamStats home = m_GameResult.m_HomeTeamStatus;
-		MatchResult.TeamStats away = m_GameResult.m_AwayTeamStatus;
+		A.cr.TeamStats home = m_GameResult.m_HomeTeamStatus;
+		A.cr.TeamStats away = m_GameResult.m_AwayTeamStatus;
 
 		home.mScore = m_GameResult.m_HomeScore;
 		home.mFormation = m_PlayerTeam.mFormationID;
@@ -3313,7 +3313,7 @@ public class TheGame : MonoBehaviour
 				var sceneData = MatchSceneData.GetInstance();
 				sceneData.mNewUserData = recieveData.mUserData;
 				sceneData.mUser_footballers = GameStateManager.mOwnedFootballerData.mValue;
-				CareerDataManager.Instance.SetSaveCareerMatchResponse(recieveData.mSave_flag,recieveData.mAdd_kind,recieveData.mSpGetFlag,recieveData.mContinue_count_down,recieveData.mNextMatchUser,recieveData.mIs_has_support);
+				CareerDataManager.Instance.SetSaveCareerMatchResponse(recieveData.mUserCareerLeagueResult,recieveData.mLeagueRankings,recieveData.mNextMatchUser,recieveData.mResultLeagueAwards,recieveData.mResultAreaAwards,recieveData.mAppearRaid);
 				return m_GiveUpAfterCallback(message);
 			}
 		}
@@ -3367,7 +3367,7 @@ public class TheGame : MonoBehaviour
 				var sceneData = MatchSceneData.GetInstance();
 				sceneData.mNewUserData = recieveData.mUserData;
 				sceneData.mUser_footballers = GameStateManager.mOwnedFootballerData.mValue;
-				CareerDataManager.Instance.SetSaveCareerMatchResponse(recieveData.mSave_flag,recieveData.mAdd_kind,recieveData.mSpGetFlag,recieveData.mContinue_count_down,recieveData.mNextMatchUser,recieveData.mIs_has_support);
+				CareerDataManager.Instance.SetSaveCareerMatchResponse(recieveData.mUserCareerLeagueResult,recieveData.mLeagueRankings,recieveData.mNextMatchUser,recieveData.mResultLeagueAwards,recieveData.mResultAreaAwards,recieveData.mAppearRaid);
 				return m_GiveUpAfterCallback(message);
 			}
 		}

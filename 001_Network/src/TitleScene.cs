@@ -38,6 +38,7 @@ public class TitleScene : SceneBase
 		m_state = State.LOADING;
 		GameStateManager.Instance.mTitleScene = gameObject;
 		SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.TITLE, this);
+		ActivateScene(false);
 	}
 
 	private void Start()

@@ -44,11 +44,11 @@ public class UniformItemSet : System.ICloneable
 	{
 		// Each row pairs a slot's item ID with the part type that slot needs.
 		int[][] check_data = new int[][] {
-			new int[] { shirt_item_id, (int)ItemAvatarPartType.SHIRTS },
-			new int[] { pants_item_id, (int)ItemAvatarPartType.PANTS },
+			new int[] { shirt_item_id, (int)ItemAvatarPartType.SHIRT },
+			new int[] { pants_item_id, (int)ItemAvatarPartType.TROUSERS },
 			new int[] { socks_item_id, (int)ItemAvatarPartType.SOCKS },
 			new int[] { shoes_item_id, (int)ItemAvatarPartType.SHOES },
-			new int[] { gloves_item_id, (int)ItemAvatarPartType.GLOVES }
+			new int[] { gloves_item_id, (int)ItemAvatarPartType.GLOVE }
 		};
 
 		// The player type comes from the shirt alone, so every other slot is checked against the

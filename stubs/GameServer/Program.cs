@@ -65,11 +65,7 @@ namespace GameServer
                     continue;
                 }
                 JsonObject request = (string.IsNullOrEmpty(body) ? null : JsonNode.Parse(body) as JsonObject) ?? new JsonObject();
-                JsonObject answer;
-                lock (m_lock)
-                {
-                    answer = Answer(endpoint, request, context.Request.Headers["Uuid"]);
-                }
+                JsonObject answer = Answer(endpoint, request, context.Request.Headers["Uuid"]);
                 Console.WriteLine("[GameServer] " + endpoint + " -> " + answer["status_code"]);
                 byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
                 context.Response.ContentType = "application/json";
@@ -96,6 +92,14 @@ namespace GameServer
         /// The answer to one call of an endpoint.
         /// </summary>
         public JsonObject Answer(string endpoint, JsonObject request, string uuid)
+        {
+            lock (m_lock)
+            {
+                return answer(endpoint, request, uuid);
+            }
+        }
+
+        private JsonObject answer(string endpoint, JsonObject request, string uuid)
         {
             JsonObject user = null;
             string session = (string)request["session_id"];
@@ -124,8 +128,17 @@ namespace GameServer
                     return ok(new JsonObject { ["other_user"] = user["user"].DeepClone() });
                 case "save_user":
                     return saveUser(user, request);
+                case "get_badge":
+                    JsonObject badge = masterVersions();
+                    badge["user_badges"] = withDefaults("UserBadges", new JsonObject());
+                    return ok(badge);
                 case "get_user_team":
-                    return ok(new JsonObject { ["user_teams"] = user["user_teams"].DeepClone() });
+                    return ok(new JsonObject
+                    {
+                        ["user_teams"] = user["user_teams"].DeepClone(),
+                        ["user_footballers"] = user["user_footballers"].DeepClone(),
+                        ["user_formations"] = user["user_formations"].DeepClone(),
+                    });
             }
             return status(REQUIREMENTS);
         }

@@ -13,11 +13,15 @@ public static class PlayerStart
     /// build settings follow), the data folder, and the server the client's own choice reads (ServerSettings.ServerUrlKey).</summary>
     public static Runner Create(string dataDir, string serverUrl)
     {
-        var table = typeof(SceneChanger).GetField("SCENE_NAME_TBL", BindingFlags.NonPublic | BindingFlags.Static);
-        var runner = new Runner(dataDir, (string[])table.GetValue(null));
+        // The game's assembly is loaded first so the stand-in finds its scene components by name.
+        Assembly.Load("Game");
+        var changer = Engine.FindType("SceneChanger");
+        var table = changer?.GetField("SCENE_NAME_TBL", BindingFlags.NonPublic | BindingFlags.Static);
+        var runner = new Runner(dataDir, table != null ? (string[])table.GetValue(null) : new[] { FirstScene });
         if (!string.IsNullOrEmpty(serverUrl))
         {
-            PlayerPrefs.SetString(A.ServerSettings.ServerUrlKey, serverUrl);
+            var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");
+            PlayerPrefs.SetString(key != null ? (string)key.GetValue(null) : "ServerUrl", serverUrl);
             PlayerPrefs.Save();
         }
         return runner;

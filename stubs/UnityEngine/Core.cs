@@ -262,6 +262,7 @@ namespace UnityEngine
     public sealed partial class RenderSettings
     {
         public static Color ambientLight { get; set; }
+        public static float ambientIntensity { get; set; } = 1f;
         public static bool fog { get; set; }
         public static Color fogColor { get; set; }
         public static Material skybox { get; set; }

@@ -109,13 +109,16 @@ namespace UnityEngine
         }
 
         static Dictionary<string, Type> s_typesByName;
+        static int s_assemblyCount;
         /// <summary>A type of the loaded assemblies by its name (global namespace first).</summary>
         public static Type FindType(string name)
         {
-            if (s_typesByName == null || !s_typesByName.ContainsKey(name))
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            if (s_typesByName == null || (!s_typesByName.ContainsKey(name) && assemblies.Length != s_assemblyCount))
             {
+                s_assemblyCount = assemblies.Length;
                 var map = new Dictionary<string, Type>();
-                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (var asm in assemblies)
                 {
                     Type[] types;
                     try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }

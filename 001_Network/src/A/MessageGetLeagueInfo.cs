@@ -13,11 +13,11 @@ namespace A
 	{
 		private int m_targetId;
 
-		public Network.UserCareerLeagueResult mUserCareerLeagueResult;
+		public UserCareerLeagueResult mUserCareerLeagueResult;
 
-		public List<Network.LeagueRanking> mLeagueRankings;
+		public List<LeagueRanking> mLeagueRankings;
 
-		public Network.OtherUser mOtherUser;
+		public OtherUser mOtherUser;
 
 		[DebuggerStepThrough]
 		public MessageGetLeagueInfo(ap.aq callback, int targetId) : base((ao)27, callback, null, null, false, default(System.Nullable<int>))
@@ -50,7 +50,7 @@ namespace A
 				return false;
 			}
 			
-			if (!JsonHelper.FromJson<Network.UserCareerLeagueResult>(data, out this.mUserCareerLeagueResult, c.amj(8284)))
+			if (!JsonHelper.FromJson<UserCareerLeagueResult>(data, out this.mUserCareerLeagueResult, c.amj(8284)))
 			{
 				return false;
 			}
@@ -62,19 +62,19 @@ namespace A
 			// A null rankings list leaves mLeagueRankings null; the other-user data is still
 			// required afterwards.
 			if (list != null) {
-				this.mLeagueRankings = new List<Network.LeagueRanking>();
+				this.mLeagueRankings = new List<LeagueRanking>();
 				for (int i = 0; i < list.Count; i++) {
 					IDictionary entry = list[i] as IDictionary;
-					Network.LeagueRanking leagueRanking;
+					LeagueRanking leagueRanking;
 					// A failing entry aborts parsing with the rankings partly filled.
-					if (!JsonHelper.FromJson<Network.LeagueRanking>(entry, out leagueRanking, null))
+					if (!JsonHelper.FromJson<LeagueRanking>(entry, out leagueRanking, null))
 					{
 						return false;
 					}
 					this.mLeagueRankings.Add(leagueRanking);
 				}
 			}
-			if (!JsonHelper.FromJson<Network.OtherUser>(data, out this.mOtherUser, c.amj(8366)))
+			if (!JsonHelper.FromJson<OtherUser>(data, out this.mOtherUser, c.amj(8366)))
 			{
 				return false;
 			}

@@ -10,6 +10,14 @@ namespace A
 		public const string ServerUrlKey = "ServerUrl";
 
 		/// <summary>
+		/// The server in use.
+		/// </summary>
+		internal static ca Current
+		{
+			get { return CurrentServer; }
+		}
+
+		/// <summary>
 		/// Servers offered for choice: those with an address.
 		/// </summary>
 		private static bool cto(ca server)

@@ -28,5 +28,9 @@ namespace A
 		public static bool asz<T>(IDictionary data, object key, out T value) { return GetData(data, key, out value); }
 
 		public void ash() { Send(); }
+
+		public StatusCode gxo { get { return statusCode; } }
+
+		public bool gxn { get { return IsSuccess(); } }
 	}
 }

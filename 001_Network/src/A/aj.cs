@@ -1,13 +1,15 @@
 namespace A
 {
 	/// <summary>
-	/// ModelGame.MatchStatus under its obfuscated name; axv is its GetJsonString.
+	/// AnualTeamTacticalExperience under its obfuscated name; axv gives it as the JSON text a
+	/// request carries.
 	/// </summary>
-	public class aj : ModelGame.MatchStatus
+	[JsonSerializable]
+	public class aj : AnualTeamTacticalExperience
 	{
 		public string axv()
 		{
-			return GetJsonString();
+			return MiniJSON.Json.Serialize(JsonHelper.ToJson(this));
 		}
 	}
 }

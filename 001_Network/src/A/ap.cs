@@ -13,6 +13,8 @@ namespace A
 	{
 		public delegate bool aq(ap message);
 
+		public delegate bool ar(ap message, StatusCode statusCode);
+
 		protected ap(ao api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base((Api)api, callback, errorDialogCallback, version_list, is_no_retry, option)
 		{
@@ -23,12 +25,23 @@ namespace A
 		{
 		}
 
-		// This message's endpoint.
-		protected ao lbn { get { return (ao)api; } }
+		// The current server.
+		protected static string lbn { get { return A.ServerSettings.BaseUrl; } }
 
-		protected string btu(ao api) { return BuildUrl(UrlAttribute.GetUrl((Api)api)); }
+		// This message's endpoint on the given server.
+		protected string btu(string host) { return GetURL(host); }
+
+		protected List<object> bug<T>(List<T> list) { return ToDataList(list); }
+
+		protected List<object> buh<T>(List<T> list) { return ToDataList(list); }
+
+		public static bool bub(IDictionary data, out List<OwnedFootballerData> footballers) { return readArrayData(data, out footballers); }
 
 		protected IDictionary btv() { return GetHeaderData(); }
+
+		public bool lbp { get { return IsSuccess(); } }
+
+		public StatusCode lbq { get { return statusCode; } }
 
 		public static bool btw<T>(IDictionary data, object key, out T value) { return GetData(data, key, out value); }
 	}

@@ -15,6 +15,14 @@ namespace A
 		internal string commonKey;
 		internal bool lbx;
 
+		/// <summary>
+		/// The address the resources (asset bundles) are downloaded from, ending in /.
+		/// </summary>
+		public string ResourceUrl
+		{
+			get { return resourceUrl + "/"; }
+		}
+
 		internal ca(string name, bz kind, string address, string resource_url, string website_url, string extra_url, string key, string common_key)
 		{
 			this.name = name;

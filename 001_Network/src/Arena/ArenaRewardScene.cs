@@ -459,11 +459,11 @@ namespace Arena
             }
 
             eTitleText.text =
-                    FormatUtils.DeserializeTextData(TextDataManager.Change("MSG_ARENA_T_TELOP_RANKING_RESULT"), new object[] { });
+                    TextFormatter.Format(TextDataManager.Change("MSG_ARENA_T_TELOP_RANKING_RESULT"), new object[] { });
 
             string champ_part = getRankingScheduleName();
             eCupNameText.text =
-                FormatUtils.DeserializeTextData(TextDataManager.Change("MSG_COMMON_T_TELOPDEFAULT01"),
+                TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_TELOPDEFAULT01"),
                 new object[] { champ_part });
 
             int rank = ArenaDataManager.Instance.mMessenger.mResponseArenaInfo.m_LastRankingAwards.rank;
@@ -499,7 +499,7 @@ namespace Arena
                     {
                         eRankNumText.gameObject.SetActive(true);
                         eRankNumText.text =
-                            FormatUtils.DeserializeTextData(TextDataManager.Change("MSG_ARENA_T_RANK04"), new object[] { rank });
+                            TextFormatter.Format(TextDataManager.Change("MSG_ARENA_T_RANK04"), new object[] { rank });
                         eOtherRankText.gameObject.SetActive(true);
                         eOtherRankText.text = GameCommonManager.GetRankEndString(rank);
 
@@ -701,12 +701,12 @@ namespace Arena
                     PcFootballerSpecialtiesData specialData = PcFootballerSpecialtiesDataManager.Get(footballer.other_pc_footballers_specialty_id);
                     if (specialData != null && !string.IsNullOrEmpty(specialData.name))
                     {
-                        this.eItemImageText.text = FormatUtils.DeserializeTextData(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER_SP"),
+                        this.eItemImageText.text = TextFormatter.Format(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER_SP"),
                             new string[] { specialData.name, footballer.name, footballer.playing_year.ToString() });
                     }
                     else
                     {
-                        this.eItemImageText.text = FormatUtils.DeserializeTextData(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER"),
+                        this.eItemImageText.text = TextFormatter.Format(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER"),
                             new string[] { footballer.name, footballer.playing_year.ToString() });
                     }
                 }
@@ -729,7 +729,7 @@ namespace Arena
 
 					string name = item_data.name;
 
-					eItemImageText.text = FormatUtils.DeserializeTextData(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM"),
+					eItemImageText.text = TextFormatter.Format(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM"),
 						new string[] { name, param.cnt.ToString() });
                 }
             }
@@ -895,7 +895,7 @@ namespace Arena
                 eItemImage.texture = item_data.LoadImage();
                 eItemImage.enabled = (eItemImage.texture != null);
                 eItemImageText.gameObject.SetActive(true);
-                eItemImageText.text = FormatUtils.DeserializeTextData(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM"),
+                eItemImageText.text = TextFormatter.Format(GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM"),
                     new string[] { item_data.name, award.cnt.ToString() });
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using Protocol = Network;
 
 namespace Arena
 {

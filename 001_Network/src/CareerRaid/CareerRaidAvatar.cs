@@ -78,7 +78,7 @@ namespace CareerRaid
                     break;
             }
 
-            m_avatar = AvatarController.Create(avatarInfomation);
+            m_avatar = AvatarController.Create(avatarInfomation, true);
             // false keeps the local pose, so the avatar sits at this object's origin.
             m_avatar.transform.SetParent(transform, false);
             m_avatar.PlayAnimation(AnimationId.F_StandB);

@@ -14,6 +14,11 @@ namespace DataBase
 		{
 		}
 
+		// デシリアライズ用（フィールドは派生クラスが SerializeHelper.Constructor で戻す）
+		protected DataBasis(SerializationInfo info, StreamingContext context)
+		{
+		}
+
 		// シリアライズ
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{

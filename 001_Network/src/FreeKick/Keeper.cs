@@ -192,7 +192,7 @@ public class Keeper : CollisionPlayer
                                 avatar.shoes_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shoes_item_id;
                                 avatar.gloves_id = GameStateManager.mUserData.mValue.keeper_uniform_items.gloves_item_id;
                             }
-                            advertise.SetPlayer(0, avatar);
+                            advertise.SetPlayer(0, avatar, false);
 							m_avatar[ i ] = transform.GetComponentInChildren<PlayerAvatar.AvatarController>();
 						}
 					}

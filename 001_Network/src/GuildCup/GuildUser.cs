@@ -531,7 +531,7 @@ namespace GuildCup
                 case INTERNAL_STATE.MAIN:
                     {
                         // Any result other than OK keeps the dialog state waiting.
-                        if (m_dialog_result == (int)DialogResult.E_OK)
+                        if (m_dialog_result == (int)BaseDialog.Result.Ok)
                         {
                             m_next_state = STATE.IDLE;
                         }
@@ -558,7 +558,7 @@ namespace GuildCup
                     break;
                 case INTERNAL_STATE.MAIN:
                     {
-                        if (m_dialog_result == (int)DialogResult.E_OK)
+                        if (m_dialog_result == (int)BaseDialog.Result.Ok)
                         {
                             m_next_state = STATE.IDLE;
                         }

@@ -185,9 +185,9 @@ namespace Login
 					CurrentCup cup = LoginBonusScene.mEntryCups[i];
 					if (cup != null)
 					{
-						// Only REGULAR and FAVORITE cups count; CHALLENGE is checked separately.
-						if ((CupType)cup.cup_type == CupType.REGULAR || 
-							(CupType)cup.cup_type == CupType.FAVORITE)
+						// Only schedule and regulation cups count; CHALLENGE is checked separately.
+						if ((CupType)cup.cup_type == CupType.SCHEDULE || 
+							(CupType)cup.cup_type == CupType.REGULATION)
 						{
 							return true;
 						}

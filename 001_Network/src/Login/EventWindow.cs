@@ -46,7 +46,7 @@ namespace Login
 						/* 一番下のボタンが押されたときの処理 */
 						delegate (Dialog dialog, int result)
 						{
-							if (result == (int)WebViewDialog.ButtonResult.Button3)
+							if (result == (int)WebViewDialog.Result.Up)
 							{
 								this.OpenSchedule();
 							}
@@ -74,7 +74,7 @@ namespace Login
 						/* 一番下のボタンが押されたときの処理 */
 						delegate(Dialog dialog, int result)
 						{
-							if (result == (int)WebViewDialog.ButtonResult.Button3)
+							if (result == (int)WebViewDialog.Result.Up)
 							{
 								this.OpenEvent();
 							}

@@ -62,7 +62,7 @@ public class MessageAcceptTrade : MessageBase
 	{
 		return success
 			&& JsonHelper.FromJson<Trade>(data, out mTrade, "trade")
-			&& MessageBase.TryGetUserFootballers(data, out mUserFootballers);
+			&& GetDataOwnedFootballers(data, out mUserFootballers);
 	}
 }
 

@@ -28,7 +28,7 @@ public class MessageCancelTrade : MessageBase
 
 	protected override bool CallbackNetworkContent(bool success, IDictionary data, StatusCode statusCode)
 	{
-		return success && MessageBase.TryGetUserFootballers(data, out mUserFootballers);
+		return success && GetDataOwnedFootballers(data, out mUserFootballers);
 	}
 }
 

@@ -10,8 +10,6 @@ namespace Network
 	public class MessageFinishFriendlyMatch : MatchResultMessage
 	{
 		private int m_battleUserId;
-		private List<Experience> m_experiences;
-		private AnualFormationData m_formationData;
 
 		public MessageFinishFriendlyMatch(Handler callback, string transaction_key, int battle_user_id,
 			int user_score, int opponent_score,
@@ -42,21 +40,12 @@ namespace Network
 				user_rating_footballers, opponent_rating_footballers)
 		{
 			m_battleUserId = battle_user_id;
-			m_experiences = experiences;
-			m_formationData = formation_data;
+			SetMatchInfo(null, null, formation_data, null, experiences);
 		}
 
 		protected override void AddContent(IDictionary data)
 		{
 			data.Add("opponent_user_id", m_battleUserId);
-			if (m_experiences != null)
-			{
-				data.Add("experiences", ToDataList(m_experiences));
-			}
-			if (m_formationData != null)
-			{
-				data.Add("formation_data", m_formationData.ToJson());
-			}
 		}
 	}
 }

@@ -9,6 +9,15 @@ namespace Network
 	/// </summary>
 	public class MessageGetGuildCandidates : A.ap
 	{
+		// 検索の種類（"type" で送る）
+		public enum SEARCH_TYPE
+		{
+			WORD,
+			NATIONALITY,
+			LANGUAGE,
+			STANCE,
+		}
+
 		private System.Nullable<int> m_cnt;
 		private int m_type;
 		private string m_value;

@@ -9,6 +9,17 @@ namespace Network
 	/// </summary>
 	public class MessageGetGuildScoutCandidates : A.ap
 	{
+		// 検索の種類（"type" で送る）
+		public enum SEARCH_TYPE
+		{
+			USER_ID,
+			CLUB_LEVEL,
+			HOMETOWN,
+			NATIONALITY,
+			LANGUAGE,
+			STANCE,
+		}
+
 		private System.Nullable<int> m_cnt;
 		private int m_type;
 		private string m_value;

@@ -30,7 +30,7 @@ namespace Network
 		/// Used by subclasses that send their own command; m_version_list stays null, so the base
 		/// SendContent sends no data_versions.
 		/// </summary>
-		public MessageGetVersions(MessageBase.Command command, Callback callback, bool no_maintenance = false)
+		public MessageGetVersions(Command command, Callback callback, bool no_maintenance = false)
 			: base(command, callback, null, null, false)
 		{
 			m_region_id = SaveDataManager.Data.region_id;

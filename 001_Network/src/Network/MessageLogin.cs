@@ -89,7 +89,7 @@ namespace Network
 			if( null != data )
 			{
 				data.Add("uuid", NetworkManager.mUUID);
-				data.Add("push_notification", NotificationManager.GetNotificationEnable());
+				data.Add("push_notification", PushNotification.EnablePushNotification());
 				data.Add("device_model", GameStateManager.GetDeviceModel());
 				data.Add("os", GameStateManager.GetDeviceOS());
 				// Only the presence of is_relogin matters: any value, including 0, sends 1.

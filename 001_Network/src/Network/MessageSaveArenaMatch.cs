@@ -26,9 +26,9 @@ namespace Network
 		private int 							m_opponentSetPlay = 0;
 		private List<Rating>					m_userRatingFootballers = null;
 		private List<Rating>					m_opponentRatingFootballers = null;
-		private C_MATCH_STATUS					m_matchStatus;
+		private AnualTeamTacticalExperience					m_matchStatus;
 		private Dictionary<string, int>			m_checkMasterVersions = null;
-		private MatchingRequest					m_matchRequest = null;
+		private AnualFormationData					m_matchRequest = null;
 
 		// レスポンス
 		public int								mLeagueType = 0;
@@ -62,9 +62,9 @@ namespace Network
 													int opponent_set_play,
 													List<Rating> user_rating_footballers,
 													List<Rating> opponent_rating_footballers,
-													C_MATCH_STATUS match_status,
+													AnualTeamTacticalExperience match_status,
 													Dictionary<string, int> check_master_versions,
-													MatchingRequest matchRequest
+													AnualFormationData matchRequest
 
 									) : base(API.SAVE_ARENA_MATCH, callback)
 		{
@@ -131,29 +131,29 @@ namespace Network
 				data.Add("opponent_rating_footballers"		, CreateSendJsonData(m_opponentRatingFootballers));
 
 				// The status goes out as its integer form.
-				data.Add("match_status"						, m_matchStatus.ToInt());
+				data.Add("match_status"						, MiniJSON.Json.Serialize(JsonHelper.ToJson(m_matchStatus)));
 				data.Add("check_master_versions"			, m_checkMasterVersions);
 
 				// m_matchRequest must not be null; only line-up slots that are set are sent, so
 				// empty slots are left out of the request.
-				if (m_matchRequest.UserFootballerId1     != null) { data.Add("user_footballer_id1"         , m_matchRequest.UserFootballerId1.Value); }
-				if (m_matchRequest.UserFootballerId2     != null) { data.Add("user_footballer_id2"         , m_matchRequest.UserFootballerId2.Value); }
-				if (m_matchRequest.UserFootballerId3     != null) { data.Add("user_footballer_id3"         , m_matchRequest.UserFootballerId3.Value); }
-				if (m_matchRequest.UserFootballerId4     != null) { data.Add("user_footballer_id4"         , m_matchRequest.UserFootballerId4.Value); }
-				if (m_matchRequest.UserFootballerId5     != null) { data.Add("user_footballer_id5"         , m_matchRequest.UserFootballerId5.Value); }
-				if (m_matchRequest.UserFootballerId6     != null) { data.Add("user_footballer_id6"         , m_matchRequest.UserFootballerId6.Value); }
-				if (m_matchRequest.UserFootballerId7     != null) { data.Add("user_footballer_id7"         , m_matchRequest.UserFootballerId7.Value); }
-				if (m_matchRequest.UserFootballerId8     != null) { data.Add("user_footballer_id8"         , m_matchRequest.UserFootballerId8.Value); }
-				if (m_matchRequest.UserFootballerId9     != null) { data.Add("user_footballer_id9"         , m_matchRequest.UserFootballerId9.Value); }
-				if (m_matchRequest.UserFootballerId10    != null) { data.Add("user_footballer_id10"        , m_matchRequest.UserFootballerId10.Value); }
-				if (m_matchRequest.UserFootballerIdKeeper!= null) { data.Add("user_footballer_id_keeper"   , m_matchRequest.UserFootballerIdKeeper.Value); }
-				if (m_matchRequest.UserFootballerIdBench1!= null) { data.Add("user_footballer_id_bench1"   , m_matchRequest.UserFootballerIdBench1.Value); }
-				if (m_matchRequest.UserFootballerIdBench2!= null) { data.Add("user_footballer_id_bench2"   , m_matchRequest.UserFootballerIdBench2.Value); }
-				if (m_matchRequest.UserFootballerIdBench3!= null) { data.Add("user_footballer_id_bench3"   , m_matchRequest.UserFootballerIdBench3.Value); }
-				if (m_matchRequest.UserFootballerIdBench4!= null) { data.Add("user_footballer_id_bench4"   , m_matchRequest.UserFootballerIdBench4.Value); }
-				if (m_matchRequest.UserFootballerIdBench5!= null) { data.Add("user_footballer_id_bench5"   , m_matchRequest.UserFootballerIdBench5.Value); }
-				if (m_matchRequest.UserFootballerIdBench6!= null) { data.Add("user_footballer_id_bench6"   , m_matchRequest.UserFootballerIdBench6.Value); }
-				if (m_matchRequest.UserFootballerIdBench7!= null) { data.Add("user_footballer_id_bench7"   , m_matchRequest.UserFootballerIdBench7.Value); }
+				if (m_matchRequest.m1     != null) { data.Add("user_footballer_id1"         , m_matchRequest.m1.Value); }
+				if (m_matchRequest.m2     != null) { data.Add("user_footballer_id2"         , m_matchRequest.m2.Value); }
+				if (m_matchRequest.m3     != null) { data.Add("user_footballer_id3"         , m_matchRequest.m3.Value); }
+				if (m_matchRequest.m4     != null) { data.Add("user_footballer_id4"         , m_matchRequest.m4.Value); }
+				if (m_matchRequest.m5     != null) { data.Add("user_footballer_id5"         , m_matchRequest.m5.Value); }
+				if (m_matchRequest.m6     != null) { data.Add("user_footballer_id6"         , m_matchRequest.m6.Value); }
+				if (m_matchRequest.m7     != null) { data.Add("user_footballer_id7"         , m_matchRequest.m7.Value); }
+				if (m_matchRequest.m8     != null) { data.Add("user_footballer_id8"         , m_matchRequest.m8.Value); }
+				if (m_matchRequest.m9     != null) { data.Add("user_footballer_id9"         , m_matchRequest.m9.Value); }
+				if (m_matchRequest.m10    != null) { data.Add("user_footballer_id10"        , m_matchRequest.m10.Value); }
+				if (m_matchRequest.m0!= null) { data.Add("user_footballer_id_keeper"   , m_matchRequest.m0.Value); }
+				if (m_matchRequest.sub1!= null) { data.Add("user_footballer_id_bench1"   , m_matchRequest.sub1.Value); }
+				if (m_matchRequest.sub2!= null) { data.Add("user_footballer_id_bench2"   , m_matchRequest.sub2.Value); }
+				if (m_matchRequest.sub3!= null) { data.Add("user_footballer_id_bench3"   , m_matchRequest.sub3.Value); }
+				if (m_matchRequest.sub4!= null) { data.Add("user_footballer_id_bench4"   , m_matchRequest.sub4.Value); }
+				if (m_matchRequest.sub5!= null) { data.Add("user_footballer_id_bench5"   , m_matchRequest.sub5.Value); }
+				if (m_matchRequest.sub6!= null) { data.Add("user_footballer_id_bench6"   , m_matchRequest.sub6.Value); }
+				if (m_matchRequest.sub7!= null) { data.Add("user_footballer_id_bench7"   , m_matchRequest.sub7.Value); }
 			}
 
 			// This flag is cleared on every send, so it only reflects the outcome of the latest

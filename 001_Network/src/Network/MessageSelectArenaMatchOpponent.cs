@@ -17,7 +17,7 @@ namespace Network
         public int m_OpponentType;
         public int m_OpponentId;
 
-		public ArenaMatchOpponent m_ArenaMatchOpponent;
+		public Arena.Messenger.ResponseArenaMatchOpponent m_ArenaMatchOpponent;
 
         /// <summary>
         /// コンストラクタ
@@ -68,7 +68,7 @@ namespace Network
 
 			// A fresh ArenaMatchOpponent is created on every reply, even a failed-but-accepted
 			// one. Older opponent data is replaced.
-			m_ArenaMatchOpponent = new ArenaMatchOpponent();
+			m_ArenaMatchOpponent = new Arena.Messenger.ResponseArenaMatchOpponent();
 
 			// 対戦情報
 			if(!Arena.ArenaUtility.SetCachedOpponentDataFromJson(data, out m_ArenaMatchOpponent.m_CachedOpponentData, "cached_opponent_data")) return false;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ModelGame;
 
 namespace Network
 {
@@ -31,9 +30,9 @@ namespace Network
         private int m_opponentSetPlay;
         private List<Rating> m_userRatingFootballers;
         private List<Rating> m_opponentRatingFootballers;
-        private MatchStatus m_matchStatus;
+        private AnualTeamTacticalExperience m_matchStatus;
         private Dictionary<string, int> m_checkMasterVersions;
-        private MatchRequest m_matchRequest;
+        private AnualFormationData m_matchRequest;
         private long m_roleCaptainNum;
         private long m_roleKickerFkShortNum;
         private long m_roleKickerFkLongNum;
@@ -78,9 +77,9 @@ namespace Network
             , int opponent_set_play
             , List<Rating> user_rating_footballers
             , List<Rating> opponent_rating_footballers
-            , MatchStatus match_status
+            , AnualTeamTacticalExperience match_status
             , Dictionary<string, int> check_master_versions
-            , MatchRequest match_request
+            , AnualFormationData match_request
             , long role_captain_num
             , long role_kicker_fk_short_num
             , long role_kicker_fk_long_num
@@ -161,83 +160,83 @@ namespace Network
                 data.Add("opponent_rating_footballers", GetFootballerJsonDatas(m_opponentRatingFootballers));
                 // Match status goes as a JSON string produced by the object itself, not as a
                 // nested dictionary.
-                data.Add("match_status", m_matchStatus.GetJsonString());
+                data.Add("match_status", MiniJSON.Json.Serialize(JsonHelper.ToJson(m_matchStatus)));
                 // The master data versions the client used, so the server can compare them against
                 // its own.
                 data.Add("check_master_versions", m_checkMasterVersions);
                 // Each line-up slot is sent only when filled: ten outfield slots, a keeper and up
                 // to seven bench places. Empty slots are omitted, not sent as null.
-                if (m_matchRequest.userFootballerId1 != null)
+                if (m_matchRequest.m1 != null)
                 {
-                    data.Add("user_footballer_id1", m_matchRequest.userFootballerId1.Value);
+                    data.Add("user_footballer_id1", m_matchRequest.m1.Value);
                 }
-                if (m_matchRequest.userFootballerId2 != null)
+                if (m_matchRequest.m2 != null)
                 {
-                    data.Add("user_footballer_id2", m_matchRequest.userFootballerId2.Value);
+                    data.Add("user_footballer_id2", m_matchRequest.m2.Value);
                 }
-                if (m_matchRequest.userFootballerId3 != null)
+                if (m_matchRequest.m3 != null)
                 {
-                    data.Add("user_footballer_id3", m_matchRequest.userFootballerId3.Value);
+                    data.Add("user_footballer_id3", m_matchRequest.m3.Value);
                 }
-                if (m_matchRequest.userFootballerId4 != null)
+                if (m_matchRequest.m4 != null)
                 {
-                    data.Add("user_footballer_id4", m_matchRequest.userFootballerId4.Value);
+                    data.Add("user_footballer_id4", m_matchRequest.m4.Value);
                 }
-                if (m_matchRequest.userFootballerId5 != null)
+                if (m_matchRequest.m5 != null)
                 {
-                    data.Add("user_footballer_id5", m_matchRequest.userFootballerId5.Value);
+                    data.Add("user_footballer_id5", m_matchRequest.m5.Value);
                 }
-                if (m_matchRequest.userFootballerId6 != null)
+                if (m_matchRequest.m6 != null)
                 {
-                    data.Add("user_footballer_id6", m_matchRequest.userFootballerId6.Value);
+                    data.Add("user_footballer_id6", m_matchRequest.m6.Value);
                 }
-                if (m_matchRequest.userFootballerId7 != null)
+                if (m_matchRequest.m7 != null)
                 {
-                    data.Add("user_footballer_id7", m_matchRequest.userFootballerId7.Value);
+                    data.Add("user_footballer_id7", m_matchRequest.m7.Value);
                 }
-                if (m_matchRequest.userFootballerId8 != null)
+                if (m_matchRequest.m8 != null)
                 {
-                    data.Add("user_footballer_id8", m_matchRequest.userFootballerId8.Value);
+                    data.Add("user_footballer_id8", m_matchRequest.m8.Value);
                 }
-                if (m_matchRequest.userFootballerId9 != null)
+                if (m_matchRequest.m9 != null)
                 {
-                    data.Add("user_footballer_id9", m_matchRequest.userFootballerId9.Value);
+                    data.Add("user_footballer_id9", m_matchRequest.m9.Value);
                 }
-                if (m_matchRequest.userFootballerId10 != null)
+                if (m_matchRequest.m10 != null)
                 {
-                    data.Add("user_footballer_id10", m_matchRequest.userFootballerId10.Value);
+                    data.Add("user_footballer_id10", m_matchRequest.m10.Value);
                 }
-                if (m_matchRequest.userFootballerIdKeeper != null)
+                if (m_matchRequest.m0 != null)
                 {
-                    data.Add("user_footballer_id_keeper", m_matchRequest.userFootballerIdKeeper.Value);
+                    data.Add("user_footballer_id_keeper", m_matchRequest.m0.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench1 != null)
+                if (m_matchRequest.sub1 != null)
                 {
-                    data.Add("user_footballer_id_bench1", m_matchRequest.userFootballerIdBench1.Value);
+                    data.Add("user_footballer_id_bench1", m_matchRequest.sub1.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench2 != null)
+                if (m_matchRequest.sub2 != null)
                 {
-                    data.Add("user_footballer_id_bench2", m_matchRequest.userFootballerIdBench2.Value);
+                    data.Add("user_footballer_id_bench2", m_matchRequest.sub2.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench3 != null)
+                if (m_matchRequest.sub3 != null)
                 {
-                    data.Add("user_footballer_id_bench3", m_matchRequest.userFootballerIdBench3.Value);
+                    data.Add("user_footballer_id_bench3", m_matchRequest.sub3.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench4 != null)
+                if (m_matchRequest.sub4 != null)
                 {
-                    data.Add("user_footballer_id_bench4", m_matchRequest.userFootballerIdBench4.Value);
+                    data.Add("user_footballer_id_bench4", m_matchRequest.sub4.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench5 != null)
+                if (m_matchRequest.sub5 != null)
                 {
-                    data.Add("user_footballer_id_bench5", m_matchRequest.userFootballerIdBench5.Value);
+                    data.Add("user_footballer_id_bench5", m_matchRequest.sub5.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench6 != null)
+                if (m_matchRequest.sub6 != null)
                 {
-                    data.Add("user_footballer_id_bench6", m_matchRequest.userFootballerIdBench6.Value);
+                    data.Add("user_footballer_id_bench6", m_matchRequest.sub6.Value);
                 }
-                if (m_matchRequest.userFootballerIdBench7 != null)
+                if (m_matchRequest.sub7 != null)
                 {
-                    data.Add("user_footballer_id_bench7", m_matchRequest.userFootballerIdBench7.Value);
+                    data.Add("user_footballer_id_bench7", m_matchRequest.sub7.Value);
                 }
                 // Set-piece and captain roles are always sent. Each value is a long footballer
                 // number.

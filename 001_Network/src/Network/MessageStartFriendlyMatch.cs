@@ -55,11 +55,7 @@ namespace Network
 			{
 				return false;
 			}
-			if (data.Contains("game_result_data") && data["game_result_data"] != null)
-			{
-				return JsonHelper.FromJson(data, out mGameResultData, "game_result_data");
-			}
-			return true;
+			return MatchResultMessage.ReadObject(data, "game_result_data", out mGameResultData);
 		}
 	}
 }

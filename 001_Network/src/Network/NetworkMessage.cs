@@ -9,7 +9,7 @@ namespace Network
 	/// </summary>
 	public abstract class NetworkMessage : ResponseMessage
 	{
-		public new delegate bool Callback(NetworkMessage message);
+		public delegate bool Callback(NetworkMessage message);
 
 		public delegate bool ErrorCallback(NetworkMessage message, StatusCode statusCode);
 

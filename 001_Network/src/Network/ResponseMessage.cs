@@ -14,6 +14,9 @@ namespace Network
 
 		public delegate bool FailureCallback(ResponseMessage message, StatusCode statusCode);
 
+		// Which of the match's messages this is; the match code switches on it.
+		public MessageKind mMessageKind;
+
 		protected ResponseMessage(Api api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base(api, callback, errorDialogCallback, version_list, is_no_retry, option)
 		{

@@ -289,7 +289,7 @@ namespace Network
         /// </summary>
         public int GetMaintenanceStartAt()
         {
-            return (System.DateTime.Parse(m_maintenanceStartAt) - GameStateManager.GetTimeZoneTypeTime(TimeZoneType.GAME)).Minutes + 1;
+            return (System.DateTime.Parse(m_maintenanceStartAt) - GameStateManager.GetTimeZoneTypeTime((int)GameStateManager.TimeZoneType.NATIONAL)).Minutes + 1;
         }
     }
     /// <summary>

@@ -352,7 +352,7 @@ namespace RentalPlayerSetting
 		/// </summary>
 		private int getCurrentCupType()
 		{
-			GameDefine.CupType currentCup		= GameDefine.CupType.None;
+			CupType currentCup		= CupType.None;
 
 			List<CurrentCup> cupData			= GameStateManager.GetEntryCupData();
 			if( cupData != null )
@@ -363,9 +363,9 @@ namespace RentalPlayerSetting
 
 					if( cupData[i].cup_type		== 0 )						{ continue; }
 
-					if( currentCup == GameDefine.CupType.None || (int)currentCup > cupData[i].cup_type )
+					if( currentCup == CupType.None || (int)currentCup > cupData[i].cup_type )
 					{
-						currentCup				= (GameDefine.CupType)cupData[i].cup_type;
+						currentCup				= (CupType)cupData[i].cup_type;
 					}
 				}
 			}

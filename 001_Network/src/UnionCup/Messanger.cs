@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Network;
+using MessageCommand = Network.Command;
 
 namespace UnionCup
 {

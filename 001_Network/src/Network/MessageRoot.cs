@@ -31,7 +31,7 @@ namespace Network
 		// The answer as the server sent it (null until it came).
 		public IDictionary responseData { get; protected set; }
 
-		// The master tables the caller wants checked with this request (sent as "master_versions").
+		// The master tables the caller wants checked with this request (sent as "check_masters").
 		protected List<string> m_versionList;
 		// Set for purchases: the request is never sent twice.
 		protected bool m_isNoRetry;
@@ -84,7 +84,7 @@ namespace Network
 
 		/// <summary>
 		/// The data every request carries: the session of the logged-in user, the client's
-		/// versions, and the master tables to check.
+		/// versions, and the master tables to check ("check_masters").
 		/// </summary>
 		public IDictionary GetHeaderData()
 		{
@@ -100,7 +100,7 @@ namespace Network
 			data.Add("api_version", A.ServerSettings.ApiVersion);
 			data.Add("os_type", A.ServerSettings.OsType);
 			if (version_list != null)
-				data.Add("master_versions", version_list);
+				data.Add("check_masters", version_list);
 			return data;
 		}
 
@@ -235,6 +235,9 @@ namespace Network
 
 		protected static bool GetOwnedFootballers(IDictionary data, out Dictionary<long, OwnedFootballerData> footballers) { return GetDataOwnedFootballers(data, out footballers); }
 		protected static bool getFootballers(IDictionary data, out Dictionary<long, OwnedFootballerData> footballers) { return GetDataOwnedFootballers(data, out footballers); }
+		public static bool TryGetUserFootballers(IDictionary data, out Dictionary<long, OwnedFootballerData> footballers) { return GetDataOwnedFootballers(data, out footballers); }
+		public static bool TryGetUserFootballers(IDictionary data, out List<OwnedFootballerData> footballers) { return readArrayData(data, out footballers); }
+		protected static bool GetContent(IDictionary data, out List<OwnedFootballerData> footballers) { return readArrayData(data, out footballers); }
 
 		/// <summary>
 		/// The user's footballers of the answer ("user_footballers") as a list; null when the
@@ -286,8 +289,8 @@ namespace Network
 			return list == null ? null : list.ConvertAll(item => (object)JsonHelper.ToJson(item));
 		}
 
-		protected static List<object> GetFootballerJsonDatas<T>(List<T> list) { return ToDataList(list); }
-		protected static List<object> CreateSendJsonData<T>(List<T> list) { return ToDataList(list); }
+		protected List<object> GetFootballerJsonDatas<T>(List<T> list) { return ToDataList(list); }
+		protected List<object> CreateSendJsonData<T>(List<T> list) { return ToDataList(list); }
 
 		public void Request() { Send(); }
 		public void Call() { Send(); }
@@ -310,5 +313,11 @@ namespace Network
 		public bool resultFlag { get { return IsSuccess(); } }
 		public bool receiveSuccess { get { return IsSuccess(); } }
 		public bool hasResponse { get { return IsSuccess(); } }
+		public bool statusCodeValid { get { return IsSuccess(); } }
+		public bool isOK { get { return IsSuccess(); } }
+		public bool isNoError { get { return IsSuccess(); } }
+		public bool Success { get { return IsSuccess(); } }
+		// The endpoint this message was sent to.
+		public Command id { get { return (Command)api; } }
 	}
 }

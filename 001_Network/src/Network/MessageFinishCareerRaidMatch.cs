@@ -1,0 +1,50 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// レイドの試合結果を送る. POST "save_career_raid_match"
+	/// </summary>
+	public class MessageFinishCareerRaidMatch : MatchResultMessage
+	{
+		private int m_raidLeagueId;
+
+		public MessageFinishCareerRaidMatch(Handler callback, string transaction_key, int raid_league_id,
+			int user_score, int opponent_score,
+			List<ScorerFootballer> user_scorer_footballers, List<ScorerFootballer> opponent_scorer_footballers,
+			int user_formation, int opponent_formation, int user_possession, int opponent_possession,
+			int user_skill, int opponent_skill, int user_shoot, int opponent_shoot, int user_set_play, int opponent_set_play,
+			List<Rating> user_rating_footballers, List<Rating> opponent_rating_footballers,
+			List<Experience> experiences, AnualTeamTacticalExperience anual_info, Dictionary<string, int> check_master_versions, AnualFormationData formation_data)
+			: this(Api.aJSON_RRA, MessageKind.FinishCareerRaidMatch, callback, transaction_key, raid_league_id,
+				user_score, opponent_score, user_scorer_footballers, opponent_scorer_footballers,
+				user_formation, opponent_formation, user_possession, opponent_possession,
+				user_skill, opponent_skill, user_shoot, opponent_shoot, user_set_play, opponent_set_play,
+				user_rating_footballers, opponent_rating_footballers, experiences, anual_info, check_master_versions, formation_data)
+		{
+		}
+
+		protected MessageFinishCareerRaidMatch(Api api, MessageKind kind, Handler callback, string transaction_key, int raid_league_id,
+			int user_score, int opponent_score,
+			List<ScorerFootballer> user_scorer_footballers, List<ScorerFootballer> opponent_scorer_footballers,
+			int user_formation, int opponent_formation, int user_possession, int opponent_possession,
+			int user_skill, int opponent_skill, int user_shoot, int opponent_shoot, int user_set_play, int opponent_set_play,
+			List<Rating> user_rating_footballers, List<Rating> opponent_rating_footballers,
+			List<Experience> experiences, AnualTeamTacticalExperience anual_info, Dictionary<string, int> check_master_versions, AnualFormationData formation_data)
+			: base(api, kind, callback, transaction_key,
+				user_score, opponent_score, user_scorer_footballers, opponent_scorer_footballers,
+				user_formation, opponent_formation, user_possession, opponent_possession,
+				user_skill, opponent_skill, user_shoot, opponent_shoot, user_set_play, opponent_set_play,
+				user_rating_footballers, opponent_rating_footballers)
+		{
+			m_raidLeagueId = raid_league_id;
+			SetMatchInfo(anual_info, check_master_versions, formation_data, null, experiences);
+		}
+
+		protected override void AddContent(IDictionary data)
+		{
+			data.Add("raid_league_id", m_raidLeagueId);
+		}
+	}
+}

@@ -1,0 +1,59 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Network
+{
+	/// <summary>
+	/// キャリアの試合開始(前半の結果を送る). POST "start_career_match"
+	/// </summary>
+	public class MessageSaveCareerFirstHalf : MatchResultMessage
+	{
+		private int? m_leagueId;
+		private int? m_deckNum;
+
+		public MessageSaveCareerFirstHalf(Handler callback, string transaction_key, int? league_id, int? deck_num,
+			int user_score, int opponent_score,
+			List<ScorerFootballer> user_scorer_footballers, List<ScorerFootballer> opponent_scorer_footballers,
+			int user_formation, int opponent_formation, int user_possession, int opponent_possession,
+			int user_skill, int opponent_skill, int user_shoot, int opponent_shoot, int user_set_play, int opponent_set_play,
+			List<Rating> user_rating_footballers, List<Rating> opponent_rating_footballers,
+			AnualTeamTacticalExperience anual_info, Dictionary<string, int> check_master_versions, AnualFormationData formation_data)
+			: this(Api.aJSON_SAT, MessageKind.SaveCareerFirstHalf, callback, transaction_key, league_id, deck_num,
+				user_score, opponent_score, user_scorer_footballers, opponent_scorer_footballers,
+				user_formation, opponent_formation, user_possession, opponent_possession,
+				user_skill, opponent_skill, user_shoot, opponent_shoot, user_set_play, opponent_set_play,
+				user_rating_footballers, opponent_rating_footballers, anual_info, check_master_versions, formation_data)
+		{
+		}
+
+		protected MessageSaveCareerFirstHalf(Api api, MessageKind kind, Handler callback, string transaction_key, int? league_id, int? deck_num,
+			int user_score, int opponent_score,
+			List<ScorerFootballer> user_scorer_footballers, List<ScorerFootballer> opponent_scorer_footballers,
+			int user_formation, int opponent_formation, int user_possession, int opponent_possession,
+			int user_skill, int opponent_skill, int user_shoot, int opponent_shoot, int user_set_play, int opponent_set_play,
+			List<Rating> user_rating_footballers, List<Rating> opponent_rating_footballers,
+			AnualTeamTacticalExperience anual_info, Dictionary<string, int> check_master_versions, AnualFormationData formation_data)
+			: base(api, kind, callback, transaction_key,
+				user_score, opponent_score, user_scorer_footballers, opponent_scorer_footballers,
+				user_formation, opponent_formation, user_possession, opponent_possession,
+				user_skill, opponent_skill, user_shoot, opponent_shoot, user_set_play, opponent_set_play,
+				user_rating_footballers, opponent_rating_footballers)
+		{
+			m_leagueId = league_id;
+			m_deckNum = deck_num;
+			SetMatchInfo(anual_info, check_master_versions, formation_data);
+		}
+
+		protected override void AddContent(IDictionary data)
+		{
+			if (m_leagueId.HasValue)
+			{
+				data.Add("league_id", m_leagueId.Value);
+			}
+			if (m_deckNum.HasValue)
+			{
+				data.Add("deck_num", m_deckNum.Value);
+			}
+		}
+	}
+}
