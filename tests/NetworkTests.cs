@@ -1,21 +1,24 @@
 using System;
-using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// Log-in and the server: the player reaches the game's server stand-in through its --server
-/// setting; the title signs a new device up, logs a known user in, and a refused call shows the
-/// game's error dialog.
+/// Log-in and the server: the player reaches the game's server stand-in (started as its own
+/// process on a free loopback port) through its --server setting; the title signs a new device
+/// up, logs a known user in, and a refused call shows the game's error dialog.
 /// </summary>
 public class NetworkTests : IDisposable
 {
-    private readonly GameServer.Server m_server;
+    private readonly Process m_server;
+    private readonly string m_url;
     private readonly string m_dataDir = Directory.CreateTempSubdirectory("network").FullName;
 
     public NetworkTests()
@@ -24,19 +27,56 @@ public class NetworkTests : IDisposable
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        m_server = new GameServer.Server(port, Path.Combine(AppContext.BaseDirectory, "data"));
-        m_server.Start();
+        m_url = "http://127.0.0.1:" + port;
+
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.csproj")))
+            root = Path.GetDirectoryName(root);
+        var start = new ProcessStartInfo("dotnet", "run --project " + Path.Combine(root, "stubs", "GameServer") + " -- --port " + port)
+        {
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        m_server = Process.Start(start);
+        m_server.BeginOutputReadLine();
+        for (int i = 0; i < 1200 && !answers("get_application_status", new JsonObject(), null); i++)
+            System.Threading.Thread.Sleep(100);
     }
 
     public void Dispose()
     {
-        m_server.Stop();
+        m_server.Kill(true);
+    }
+
+    // One call of the server, as a client sends it; its status_code (-1 when it does not answer).
+    private int call(string endpoint, JsonObject request, string uuid)
+    {
+        try
+        {
+            using (var client = new HttpClient())
+            {
+                var content = new StringContent(request.ToJsonString(), Encoding.UTF8, "application/json");
+                if (uuid != null)
+                    content.Headers.Add("Uuid", uuid);
+                string text = client.PostAsync(m_url + "/" + endpoint, content).Result.Content.ReadAsStringAsync().Result;
+                return (int)JsonNode.Parse(text)["status_code"];
+            }
+        }
+        catch (Exception)
+        {
+            return -1;
+        }
+    }
+
+    private bool answers(string endpoint, JsonObject request, string uuid)
+    {
+        return call(endpoint, request, uuid) == 0;
     }
 
     private Runner startOnTitle()
     {
         TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(m_dataDir, "http://127.0.0.1:" + m_server.Port);
+        Runner runner = PlayerStart.Create(m_dataDir, m_url);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
         Assert.True(runner.RunUntil(() => SceneChanger.Instance.IsActive(SceneChanger.SceneName.TITLE)
             && !SceneChanger.Instance.IsSceneChanging, 30 * 60));
@@ -49,7 +89,7 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void NewUserSignsUpAndReachesTop()
+    public void NewUserSignsUpAndTheGameStarts()
     {
         Runner runner = startOnTitle();
 
@@ -66,7 +106,7 @@ public class NetworkTests : IDisposable
         form.OnInputTextChatNameEnd();
         form.OnButtonYes();
         string uuid = PlayerPrefs.GetString("UUID");
-        Assert.True(runner.RunUntil(() => (int)m_server.Answer("login", new JsonObject { ["uuid"] = uuid }, null)["status_code"] == 0, 30 * 30));
+        Assert.True(runner.RunUntil(() => answers("login", new JsonObject { ["uuid"] = uuid }, null), 30 * 30));
 
         // The registration done, the title logs in without a tap and the game starts.
         TitleScene.IsOpeningEnd = true;
@@ -81,12 +121,12 @@ public class NetworkTests : IDisposable
     {
         // An earlier session of this device signed up and finished the tutorial.
         string uuid = Guid.NewGuid().ToString();
-        Assert.Equal(0, (int)m_server.Answer("sign_up", new JsonObject { ["club_name"] = "FC Kept", ["short_club_name"] = "Kept" }, uuid)["status_code"]);
+        Assert.True(answers("sign_up", new JsonObject { ["club_name"] = "FC Kept", ["short_club_name"] = "Kept" }, uuid));
         int complete = EventFlagExtensions.ToID(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE);
-        Assert.Equal(0, (int)m_server.Answer("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
+        Assert.True(answers("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid));
 
         TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(m_dataDir, "http://127.0.0.1:" + m_server.Port);
+        Runner runner = PlayerStart.Create(m_dataDir, m_url);
         PlayerPrefs.SetString("UUID", uuid);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TITLE), 30 * 60));

@@ -5,6 +5,7 @@ using System.Linq;
 using Facebook.Unity;
 using Network;
 using System;
+using DataBase;
 
 // 育成 - 実績
 public class AchievementDialog : Dialog

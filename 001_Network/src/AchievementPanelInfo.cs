@@ -475,7 +475,7 @@ public class AchievementPanelInfo : MonoBehaviour {
 			// For daily achievements the countdown ends at the next login-bonus hour in time zone
 			// type 1, or at end_at if that comes sooner. Example: with LOGIN_HOUR 4 at 10:00 the
 			// end is 04:00 the next day.
-			if (m_AchievementData.achievement_type == (int)GameDefine.AchievementType.DAILY) {
+			if (m_AchievementData.achievement_type == (int)AchievementsData.ACHIEVEMENT_TYPE.DAILY) {
 
 				// デイリーの場合はログインボーナスの時刻を最大として、achievements.end_atの時間と比較する
 
@@ -515,7 +515,7 @@ public class AchievementPanelInfo : MonoBehaviour {
 		// Daily achievements measure "now" in time zone type 1, the same zone checkRemainTimeDisp
 		// used to build m_clockEndTime, so the difference stays consistent.
 		int timeZoneType = (int)m_AchievementData.time_zone_type;
-		if(m_AchievementData.achievement_type == (int)GameDefine.AchievementType.DAILY) {
+		if(m_AchievementData.achievement_type == (int)AchievementsData.ACHIEVEMENT_TYPE.DAILY) {
 			// デイリー達成条件の場合は、ログイン時移行の24時間対応
 			timeZoneType = 1;
 		}

@@ -886,7 +886,7 @@ public class AllocateWindow : MonoBehaviour
 		if (player_data == null) return;
 
 		// 特訓量の計算
-		if (PlayerAbilityAllocator.CalcAbilityAllocation(player_data, out m_additionalAbility, log: false) == false)
+		if (PlayerAbilityAllocator.CalcAbilityAllocation(player_data, out m_additionalAbility) == false)
 		{
 			return;
 		}

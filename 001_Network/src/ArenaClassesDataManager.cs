@@ -8,6 +8,16 @@ public class ArenaClassesDataManager : DataBase.ManagerBase<ArenaClassesDataMana
 {
 	public static string ARENA_RANK_RESOURCES_PATH;
 
+	/// <summary>ranking_flag の値</summary>
+	public enum Availability { Enable = 1 }
+
+	/// <summary>ランクレベル（None = ランク無し）</summary>
+	public enum ArenaRankLevel { None = 0 }
+
+	/// <summary>NPC 補正のスキルレベル（Lv0 = 補正なし）</summary>
+	public enum SkillLevel { Lv0 = 0 }
+	public enum SetplaySkillLevel { Lv0 = 0 }
+
 	public ArenaClassesDataManager()
 		: base("arena_classes", 1, false, false, false)
 	{
@@ -73,7 +83,7 @@ public class ArenaClassesDataManager : DataBase.ManagerBase<ArenaClassesDataMana
 		Opponent opponent = new Opponent();
 		opponent.other_user = arena_npc_club_data.GetConvertOtherUser(arena_npc_clubs_id);
 		opponent.user_team = arena_npc_club_data.GetConvertTeamData();
-		Dictionary<long, OwnedFootballerData> user_footballer_dict = CareerDataManager.SetNpcFootballerData(opponent.user_team);
+		Dictionary<long, OwnedFootballerData> user_footballer_dict = CareerDataManager.SetNpcFootballerData(opponent.user_team, opponent.other_user.user_id);
 		if (user_footballer_dict == null) return default(Opponent);
 		opponent.user_footballers = user_footballer_dict.Values.ToList();
 
@@ -164,7 +174,7 @@ public class ArenaClassesDataManager : DataBase.ManagerBase<ArenaClassesDataMana
 			var position_id = owned_footballer_data.commonData.position_id;
 			// The goalkeeper gets the six keeper deltas in Param order; field players get twelve
 			// deltas taken from their own slot.
-			if (position_id == Footballer.Position.Keeper) {
+			if (position_id == A.u.GK) {
 				// ゴールキーパー
 				int[] common_params = goalkeeper_param.Param;
 				owned_footballer_data.dynamicData.toughness += common_params[0];

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// アリーナスカウト（ガチャ）の情報
 /// </summary>
@@ -9,4 +11,6 @@ public class ArenaGachaInfoData
 	public int mTicketHoldCount;	// 持っているチケット数
 	public int mQuantity;			// 残り数
 	public int mNewFlag;			// 新着（1）
+	public int mBadgeCount;			// 新着スカウトバッジ数
+	public List<ArenaGachaResult> mGachaAwardList;	// 景品一覧
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using DataBase;
+using PlayerSort;
 
 #pragma warning disable
 

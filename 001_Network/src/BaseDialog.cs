@@ -19,6 +19,7 @@ public class BaseDialog : Dialog
                 SystemNotSet = -1,
 
                 Ok,
+                OK = Ok,
                 OkClose,
                 YesNo,
                 YesNoClose,

@@ -265,7 +265,7 @@ public class BelleVoZendeskBridge : MonoBehaviour
 		}
 
 		DialogManager.mInstance.CallAppliDialogBase( TextDataManager.Change( "MSG_BILLING_RESTORE_01" ), BaseDialog.ButtonType.YesNo, TextDataManager.Change( "MSG_ZENDESK_07" ), (Dialog dialog, int result) => {
-			if( result == (int)AppliDialog.Result.FIRST )
+			if( result == (int)Dialog.SELECT_BUTTON.YES )
 			{
 				// Recovery starts only if purchasing initializes, and m_isRecovery is what makes
 				// Update poll the result.

@@ -350,6 +350,21 @@ public class CareerDataManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// リーグの期間が存在していれば、終了までの残り時間を返す.
+	/// </summary>
+	/// <returns>期間内ならtrue.</returns>
+	public bool GetLeagueLimitTime(out TimeSpan remaining)
+	{
+		remaining = new TimeSpan();
+		if (!IsExistLeagueLimitTime())
+		{
+			return false;
+		}
+		CareerAreasData data = CareerAreasDataManager.Get(GetAreaId());
+		return GameStateManager.IsWithinTheTime(data.time_zone_type, null, data.end_at, out remaining);
+	}
+
+	/// <summary>
 	/// 練習試合の数を返す.
 	/// </summary>
 	/// <returns>練習試合の数.</returns>
@@ -792,7 +807,7 @@ public class CareerDataManager : MonoBehaviour
 		return result;
 	}
 
-	public void SetUpdatePanelData (DataBase.GetItem result_drop_items)
+	public void SetUpdatePanelData (GetItem result_drop_items)
 	{
 		if (result_drop_items == null)
 		{
@@ -1266,27 +1281,27 @@ public class CareerDataManager : MonoBehaviour
 		// Repeated ids in a team would throw on Add.
 		Dictionary<long,OwnedFootballerData> footballerData = new Dictionary<long,OwnedFootballerData>();
 		OwnedFootballerData tmp;
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id1, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id1);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id1, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id1);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id2, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id2);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id2, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id2);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id3, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id3);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id3, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id3);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id4, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id4);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id4, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id4);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id5, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id5);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id5, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id5);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id6, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id6);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id6, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id6);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id7, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id7);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id7, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id7);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id8, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id8);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id8, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id8);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id9, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id9);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id9, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id9);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id10, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id10);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id10, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id10);
 		footballerData.Add(tmp.id, tmp);
-		tmp = getOwndFootballerData((long)user_team.user_footballer_id_keeper, user_id, OwnedFootballerType.NPC, (int)user_team.user_footballer_id_keeper);
+		tmp = getOwndFootballerData((long)user_team.user_footballer_id_keeper, user_id, OwnedFootballerType.Npc, (int)user_team.user_footballer_id_keeper);
 		footballerData.Add(tmp.id, tmp);
 		return footballerData;
 	}
@@ -1323,7 +1338,7 @@ public class CareerDataManager : MonoBehaviour
 			// directly.
 			if (0 != area_id)
 			{
-				new GetCareerAreaStatusPost(callbackMessage, area_id).Send();
+				new Network.MessageGetAreaStats(callbackMessage, area_id).Send();
 			}
 			else
 			{
@@ -1382,19 +1397,18 @@ public class CareerDataManager : MonoBehaviour
 		return res;
 	}
 
-	private bool callbackMessage(ApiRequest message)
+	private bool callbackMessage(Network.Message message)
 	{
 		bool is_handled = false;
 		SceneChanger changer = SceneChanger.Instance;
 
-		switch (message.type)
+		switch (message)
 		{
-			case RequestType.API_GET_CAREER_AREA_STATUS:
-				GetCareerAreaStatusPost response = (GetCareerAreaStatusPost)message;
-				if (response.Success)
+			case Network.MessageGetAreaStats response:
+				if (response.isSuccess)
 				{
 					// 解放されているリーグがあれば
-					if (response.open_career_league != null)
+					if (response.m_LeaguesStatus != null)
 					{
 						bool is_add_area = false;
 						// リーグリストを初めて入れる時
@@ -1407,9 +1421,9 @@ public class CareerDataManager : MonoBehaviour
 						// load or an area switch.
 						foreach (PanelData item in mAreaStatusResponse.leagues)
 						{
-							for (int j = 0; j < response.open_career_league.Count; j++)
+							for (int j = 0; j < response.m_LeaguesStatus.Count; j++)
 							{
-								if (response.open_career_league[j].career_league_id == item.id)
+								if (response.m_LeaguesStatus[j].career_league_id == item.id)
 								{
 									is_add_area = true;
 									break;
@@ -1426,13 +1440,13 @@ public class CareerDataManager : MonoBehaviour
 							is_add_area = false;
 						}
 						//現在解放されているリーグ
-						for (int j = 0; j < response.open_career_league.Count; j++)
+						for (int j = 0; j < response.m_LeaguesStatus.Count; j++)
 						{
 							bool is_add = true;
 							PanelData new_data = null;
 							foreach (PanelData item in mAreaStatusResponse.leagues)
 							{
-								if (item.id == response.open_career_league[j].career_league_id)
+								if (item.id == response.m_LeaguesStatus[j].career_league_id)
 								{
 									//追加済み、更新がかかっているので一旦削除
 									new_data = item;
@@ -1448,10 +1462,10 @@ public class CareerDataManager : MonoBehaviour
 							{
 								new_data = new PanelData();
 							}
-							new_data.id = response.open_career_league[j].career_league_id;
+							new_data.id = response.m_LeaguesStatus[j].career_league_id;
 							new_data.clear = 0;
-							new_data.evaluations = response.open_career_league[j].league_evaluations;
-							new_data.league_drops = response.open_career_league[j].league_drops;
+							new_data.evaluations = response.m_LeaguesStatus[j].league_evaluations;
+							new_data.league_drops = response.m_LeaguesStatus[j].league_drops;
 							new_data.clear = GetClearParam(new_data.evaluations);
 							// Only leagues not held before are flagged as new, and only when
 							// refreshing the same area.
@@ -1474,9 +1488,9 @@ public class CareerDataManager : MonoBehaviour
 							mAreaStatusResponse.leagues.Add(new_data);
 						}
 					}
-					if (response.current_career_league_id != null)
+					if (response.m_CurrentLeagueID != null)
 					{
-						int league_id = (int)response.current_career_league_id;
+						int league_id = (int)response.m_CurrentLeagueID;
 						// A league id of 0 means no league has been entered yet, so the league
 						// status request is skipped and the career scene opens.
 						if (0 != league_id)// リーグを選択する行程を飛ばす際には次のAPIを飛ばす.
@@ -1485,7 +1499,7 @@ public class CareerDataManager : MonoBehaviour
 							// reads current_league_id.Value.
 							mAreaStatusResponse.current_league_id = league_id;
 							mSelectLeagueNo[mSelectTypeNo] = league_id;
-							new GetCareerLeagueStatusPost(callbackMessage, league_id).Send();
+							new Network.MessageGetLeagueStats(callbackMessage, league_id).Send();
 						}
 						else
 						{
@@ -1499,13 +1513,12 @@ public class CareerDataManager : MonoBehaviour
 					is_handled = true;
 				}
 				break;
-			case RequestType.API_GET_CAREER_LEAGUE_STATUS:
-				GetCareerLeagueStatusPost response3 = (GetCareerLeagueStatusPost)message;
-				if (response3.Success)
+			case Network.MessageGetLeagueStats response3:
+				if (response3.isSuccess)
 				{
-					mUserCareerLeagueResult = response3.user_career_league_result;
-					Instance.SetLeagueRanking(response3.league_rankings);
-					mNextMatchUser = response3.next_match_user;
+					mUserCareerLeagueResult = response3.mUserCareerLeagueResult;
+					Instance.SetLeagueRanking(response3.mLeagueRankings);
+					mNextMatchUser = response3.mNextMatchUser;
 					// Relies on current_league_id having been set before the request was sent. A
 					// null value here would throw.
 					PanelData selectod = GetResponseLeagueData(mAreaStatusResponse.current_league_id.Value);

@@ -337,7 +337,7 @@ public class Championship_01_Scene : SceneBaseInMenuCommon
                 if( itemData != null )
                 {
                     var sprite = itemData.LoadImage();
-                    var result = GameCommonManager.ChangeImage( eEmblemObj, sprite );
+                    var result = GameCommonManager.ChangeImage( eEmblemObj, sprite, false );
 				    // The emblem is hidden when the image could not be applied.
 				    eEmblemObj.SetActive (result);
                 }

@@ -312,7 +312,7 @@ public class ChatWindow : MonoBehaviour
         SetSendLockButton(true);
 
         // 構成員
-        new Network.MessageGetChatMember((A.ap message) =>
+        new Network.MessageGetChatMember((Network.Message message) =>
         {
             // Returning true tells the message handler the reply was dealt with, even when the
             // window has closed in the meantime.

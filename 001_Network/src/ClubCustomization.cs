@@ -374,7 +374,7 @@ public class ClubCustomization : MonoBehaviour
 	}
 
 	//アイテムストック受信
-	private bool callbackMessageItemStack(Message message)
+	private bool callbackMessageItemStack(Network.Message message)
 	{
 		Network.MessageGetUserItemStacks msg = (Network.MessageGetUserItemStacks)message;
 	

@@ -1,4 +1,5 @@
 using Network;
+using APIResponse = Network.MessageBase;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -60,6 +60,12 @@ public abstract class CommonFootballerData : DataBase.DataBasis
 	public int model_body_no;
 	public int model_body_size;
 
+	/// <summary>表情（笑顔・悲しみ）の目と口の歪み（3 桁: 横・縦・強さ）</summary>
+	public int face_param_smile_eye;
+	public int face_param_smile_mouth;
+	public int face_param_sad_eye;
+	public int face_param_sad_mouth;
+
 	[NonSerialized]
 	private int[] m_positionBonus;
 

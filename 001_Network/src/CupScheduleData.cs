@@ -124,7 +124,7 @@ public class CupScheduleData : DataBasisRegionGroup
 			if ((items as object) == null) { return -1; }
 			foreach(IDictionary item_Dic in items){
 				if( (item_Dic as object) == null ){ return -1; }
-				CupScheAward cupAward = null;
+				CupScheAward cupAward;
 				if (!JsonHelper.FromJson<CupScheAward>(item_Dic, out cupAward, null)) { return -1; }
 				cupAwardList.Add (cupAward);
 			}

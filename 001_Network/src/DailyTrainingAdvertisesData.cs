@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using POS = A.u;
 
 /// <summary>
 /// Row of the daily training line-up table. Up to eleven JSON footballer strings are expanded into
@@ -11,6 +12,12 @@ public class DailyTrainingAdvertisesData : DataBase.DataBasis
 {
 	//input from excel
 	public readonly int id;
+	/// <summary>assign の値</summary>
+	public static class FOOTBALLERS_ASSIGN
+	{
+		public const int RANDOM = 1;	// 選手をランダムに並べる
+	}
+
 	public readonly int assign;//表示アサインコード
 	public readonly string pc_footballer_id1;
 	public readonly string pc_footballer_id2;

@@ -149,7 +149,7 @@ public class DeviceChangeView : MonoBehaviour
 	private void sendChangeUserTerminal( bool flg )
 	{
 		// 管理ＩＤ
-		string adminId	= NetworkManager.AdminID;
+		string adminId	= NetworkManager.GetInstance( ).getUniqueID( );
 		string inputID = eInputFieldId.text;
 		string inputPass = eInputFieldPass.text;
 
@@ -231,12 +231,12 @@ public class DeviceChangeView : MonoBehaviour
 
 		bool handled = false;
 
-		if ( message.MessageType == A.MessageType.CHANGE_USER_TERMINAL )
+		if ( message.api == Network.MessageType.CHANGE_USER_TERMINAL )
 		{
 			string text = string.Empty;
 			Network.MessageChangeUserTerminal response = (Network.MessageChangeUserTerminal)message;
 
-			if ( response.IsSuccess )
+			if ( response.IsSuccess( ) )
 			{
 				bool isChangeLanguage = false;
 				// A language change clears the MenuCommon instance now, but the text data is

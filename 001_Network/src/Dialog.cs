@@ -62,6 +62,17 @@ public class Dialog : MonoBehaviour
 	public delegate void Callback( Dialog dialog, int result );
 
 	/// <summary>
+	/// コールバックの result (BaseDialog.Result と同じ値)
+	/// </summary>
+	public enum SELECT_BUTTON
+	{
+		OK = BaseDialog.Result.Ok,
+		YES = BaseDialog.Result.Yes,
+		NO = BaseDialog.Result.No,
+		CLOSE = BaseDialog.Result.Close,
+	}
+
+	/// <summary>
 	/// コールバック設定
 	/// </summary>
 	public void SetCallback( Dialog.Callback callback )

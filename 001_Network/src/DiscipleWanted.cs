@@ -1010,10 +1010,10 @@ public class DiscipleWanted : MonoBehaviour
 		{
 		// The uniform number depends on the position id; other ids keep the default from
 		// AvatarInfomation.
-		case 1:info.uniformNumber = 9;break;
-		case 2:info.uniformNumber = 7;break;
-		case 3:info.uniformNumber = 5;break;
-		case 4:info.uniformNumber = 1;break;
+		case (A.u)PositionId.FW:info.uniformNumber = 9;break;
+		case (A.u)PositionId.MF:info.uniformNumber = 7;break;
+		case (A.u)PositionId.DF:info.uniformNumber = 5;break;
+		case (A.u)PositionId.GK:info.uniformNumber = 1;break;
 		}
 
 		// 前回読み込まれたものを解放

@@ -959,9 +959,9 @@ public class DragPanel : DragPanelBase
 		// when the drop finishes.
 		m_targetPanel			= null;  // ドロップ終了後にターゲットが残ってるとcursorがついてしまうので消す
 
-		// Only the MF role changes the bonus and player values shown, so only that role refreshes
-		// them.
-		if ( target_role_panel.e_Role == (int)Player.eRole.MF ) {
+		// Only the captain role changes the bonus and player values shown (captaincy bonus), so
+		// only that role refreshes them.
+		if ( target_role_panel.e_Role == Team.TeamRole.Captain ) {
 			eEditMenu.UpdateBonusParam();
 			eSelectRoleWindow.UpdatePlayerParam();
 		}

@@ -331,10 +331,10 @@ public class EditTeamData
 		
 		switch(GameStateManager.mCurrentCupData.cup_type)
 		{
-		case CupData.CupTypes.CUP:
+		case CupType.Cup:
 			ret = (null != GameStateManager.SearchTeamData(GameConstantDataManager.Get("DECK_TYPE_CUP").intValue));
 			break;
-		case CupData.CupTypes.REGULATION:
+		case CupType.REGULATION:
 			ret = (null != GameStateManager.SearchTeamData(GameConstantDataManager.Get("DECK_TYPE_REGULATION_CUP").intValue));
 			break;
 		default:

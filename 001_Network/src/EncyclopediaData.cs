@@ -359,6 +359,15 @@ public class AwardGuildItem
 [JsonSerializable]
 public class AwardItem
 {
+	/// <summary>target_type の値</summary>
+	public enum TargetType
+	{
+		PC = 1,
+		ITEM = 2,
+		OTP = 3,
+		FORM = 4,
+	}
+
 	public int target_type;
 	public int target_value;
 	public int cnt;

@@ -192,7 +192,7 @@ public class ExchangeTicketsDialog : ShopBase
     {
         Sound.PlayDecideSE();
 
-        BellevoFlurryManager.FlurryLogEventShopSubMenu(BellevoFlurryManager.ShopMenuType.ITEM);
+        BellevoFlurryManager.FlurryLogEventShopSubMenu((int)ShopSceneTab.TabKind.SHOP);
 
         // アイテムショップに飛ぶ
         SceneChanger.Instance.SceneChange(SceneChanger.SceneName.ITEM_SHOP);

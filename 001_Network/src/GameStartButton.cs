@@ -26,7 +26,7 @@ public class GameStartButton : MonoBehaviour
 			game.m_IsStarting = false;
 
 			deckLimit = new DeckLimit();
-			deckLimit.match_type = game.m_MatchType;
+			deckLimit.matchType = game.m_MatchType;
 
 			// Only cup and career matches feed extra limits into deckLimit; friendly and guild
 			// matches keep the defaults.
@@ -37,21 +37,21 @@ public class GameStartButton : MonoBehaviour
 				break;
 
 			case TheGame.MatchType.RepresentationGame:
-				deckLimit.cup_schedule_value = GameStateManager.mCurrentCupData.cup_schedule_value;
-				deckLimit.cup_type = GameStateManager.mCurrentCupData.cup_type;
+				deckLimit.cupScheduleValue = GameStateManager.mCurrentCupData.cup_schedule_value;
+				deckLimit.cupType = GameStateManager.mCurrentCupData.cup_type;
 				break;
 
 			case TheGame.MatchType.RegulationRepresentationGame:
-				deckLimit.regulation_cup_schedule_value = GameStateManager.mCurrentCupData.cup_schedule_value;
+				deckLimit.regulationCupScheduleValue = GameStateManager.mCurrentCupData.cup_schedule_value;
 				break;
 
 			case TheGame.MatchType.CareerMatch:
             case TheGame.MatchType.CareerRaidMatch:
-                deckLimit.league_id = CareerDataManager.Instance.GetLeagueId();
+                deckLimit.cupScheduleValue = CareerDataManager.Instance.GetLeagueId();
 				break;
 			}
 
-			deckLimit.InitRegulation(false);
+			deckLimit.Setup(false);
 		}
 		
 		teamManager = TeamManager.mInstance;
@@ -118,7 +118,7 @@ public class GameStartButton : MonoBehaviour
             }
             // When the deck fails, the callback rechecks the entered cup limit and releases the
             // lock; this method returns without starting.
-            if (!deckLimit.IsEnabledDeck(false, is_re, false, () =>
+            if (!deckLimit.CheckEntry(false, is_re, false, () =>
             {
                 CheckEntryCupLimit(game.m_MatchType);
                 GameStateManager.IsStartMatchNetwork = false;
@@ -154,7 +154,7 @@ public class GameStartButton : MonoBehaviour
                 if (game.m_MatchType == TheGame.MatchType.ArenaMatch && Arena.ArenaDataManager.IsTargetConfirmEntryAward())
                 {
                     bool isTarget = false;
-                    string msg = deckLimit.GetEntryText(TheGame.MatchType.ArenaMatch, null, deckLimit.cup_type, true, is_re, out isTarget, false, true, false);
+                    string msg = new RegulationLogic().GetRuleBookText(TheGame.MatchType.ArenaMatch, deckLimit.cupScheduleValue, deckLimit.cupType, true, is_re, ref isTarget, false, true, false);
                     if (isTarget && msg.Length > 0)
                     {
                         string check_msg = TextDataManager.Change("MSG_ARENA_D_FORMATION_REGULATION_03");
@@ -206,7 +206,7 @@ public class GameStartButton : MonoBehaviour
         if (eStartBtn != null)
         {
             // No entry-cup info on the button means there is nothing to check.
-            if (!eStartBtn.GetEntryCupInfo(out entryType))
+            if (!eStartBtn.GetEntryCupInfo(ref entryType))
             {
                 return true;
             }
@@ -234,22 +234,22 @@ public class GameStartButton : MonoBehaviour
             switch (type)
             {
                 case (int)CupType.SCHEDULE:
-                    limit.match_type = TheGame.MatchType.RepresentationGame;
-                    limit.cup_schedule_value = value;
+                    limit.matchType = TheGame.MatchType.RepresentationGame;
+                    limit.cupScheduleValue = value;
                     break;
 
                 case (int)CupType.REGULATION:
-                    limit.match_type = TheGame.MatchType.RegulationRepresentationGame;
-                    limit.regulation_cup_schedule_value = value;
+                    limit.matchType = TheGame.MatchType.RegulationRepresentationGame;
+                    limit.regulationCupScheduleValue = value;
                     break;
 
                 default:
                     return true;
             }
 
-            limit.InitRegulation(false);
+            limit.Setup(false);
 
-            if (!limit.IsEnabledDeck(false, true, true, null, false))
+            if (!limit.CheckEntry(false, true, true, null, false))
             {
                 return false;
             }
@@ -463,23 +463,15 @@ public class GameStartButton : MonoBehaviour
 				else if(_message.statusCode == Network.StatusCode.CUP_REGULATION_VIOLATION){
 					_error_text = TextDataManager.Change("MSG_COMMON_D_REGULATION");
 					List<RegulationCheck> rcs = null;
-					if(_message.targetApi == ApiType.EVENT_MATCHSTART ){
-						EventMatchStart _api = _message as EventMatchStart;
-						if(_api != null)
-						{
-							rcs = _api.mContract;
-						}
-					}else if(_message.targetApi == ApiType.CUPMATCHSTART ){
-						CupMatchStart _api = _message as CupMatchStart;
-						if(_api != null)
-						{
-							rcs = _api.mContract;
-						}
+					Network.MessageStartArenaMatch _api = _message as Network.MessageStartArenaMatch;
+					if(_api != null)
+					{
+						rcs = _api.mRegulationCheck;
 					}
-					// Violation details are added only for event and cup match start replies.
+					// Violation details are added only for match start replies that carry the regulation check.
 					if(rcs != null)
                     {
-						_error_text += DeckLimit.GetReginationWindowText(rcs,game);
+						_error_text += DeckLimit.GetViolationText(rcs, game.m_MatchType, deckLimit.cupType, (game.m_MatchType == TheGame.MatchType.RegulationRepresentationGame) ? deckLimit.regulationCupScheduleValue : deckLimit.cupScheduleValue);
 					}
 				} else {
 					_sceneChange = true;
@@ -640,7 +632,7 @@ public class GameStartButton : MonoBehaviour
 	{
 		EditTeamData edit = TeamManager.mInstance.mEditTeam;
 
-		if (message.isReceived)
+		if (message.IsSuccess())
         {
 			// Assumes the received message is a MessageSaveUserTeam; any other type would make api
 			// null here.

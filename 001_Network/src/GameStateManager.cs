@@ -84,6 +84,7 @@ public partial class GameStateManager : MonoBehaviour
 	{
 		Friend,
 		Free,
+		COM,
 	}
 
 	public enum ArenaMatchType
@@ -119,6 +120,7 @@ public partial class GameStateManager : MonoBehaviour
 		NATIONAL,
 		PHASE_4,
 		CONTINENT,
+		JP = NATIONAL,
 	}
 
 	public static CareerMatchType	mIsCareerMatchType;
@@ -1929,7 +1931,7 @@ public partial class GameStateManager : MonoBehaviour
 			}
 			
 			// ホームタウンからphase参照
-			int phase_id = DataBase.PhaseGroupsDataManager.GetPhaseId(phase, hometown_id);
+			int phase_id = PhaseGroupsDataManager.GetPhaseId(phase, hometown_id);
 			if(phase_id != -1 ){
 				
 				if( DataBase.ManagerBase<PhasesDataManager, PhasesData>.Count == 0 ) {
@@ -2165,4 +2167,82 @@ public partial class GameStateManager : MonoBehaviour
 	private static int m_userId;
 
 	private static LoginBonusAll m_bonusDataAll;
+
+	// 試合の状態
+	public static bool mIsMatchStarted = false;
+	public static bool mIsContinueMatch = false;
+	public static bool NoNeedCheckStatus = false;
+	public static bool mIsTutorial { get { return FormationTutorial.IsTutorialMatch(); } }
+	// 所持アイテム(ギルドユニフォーム)とリベンジマッチ無効は、このマネージャーのものを別名で読む
+	public static GameStateManager mPossessionItems { get { return GetInstance(); } }
+	public static GameStateManager lav { get { return GetInstance(); } }
+	public static bool lap { get { return DisableRematch; } }
+
+	// オープニングデモ: スキップ、サイン色紙の完成、サインアップするユーザーデータ
+	private bool m_isDemoSkip = false;
+	private bool m_isDemoSign = false;
+	private UserData m_demoUserData = null;
+	public bool GetDemoSkip() { return m_isDemoSkip; }
+	public void SetDemoSkip() { m_isDemoSkip = true; }
+	public bool GetDemoSign() { return m_isDemoSign; }
+	public void SetDemoSign() { m_isDemoSign = true; }
+	public void SetDemoUserData(UserData data) { m_demoUserData = data; }
+	public void RegisterDemoUserData()
+	{
+		new Network.MessageSignUp(callbackDemoSignUp, m_demoUserData).Send();
+	}
+	private bool callbackDemoSignUp(Network.Message message)
+	{
+		Network.MessageSignUp sign_up = message as Network.MessageSignUp;
+		if (message.state != Network.Message.State.COMPLETE || sign_up.isValid == false)
+		{
+			return false;
+		}
+		InitializeUserDataOnSignUp(sign_up);
+		return true;
+	}
+
+	// 画面側（トップ・その他・試合開始・ヘッダー）が読む状態
+	public static GameStateManager mGuild { get { return GetInstance(); } }
+	public static GameStateManager mBodyTextureManager { get { return GetInstance(); } }
+	// 試合開始の通信中
+	public static bool IsStartMatchNetwork = false;
+	// コミュニティ（フレンド）は制限なく開いている
+	public static bool mIsCommunityOpened = true;
+	public static bool law { get { return mIsCommunityOpened; } }
+	// 区分選択を SNS 欄の位置に出す新しい表示（既定は使わない）
+	public static bool isNewDivisionCommunicationPermission = false;
+	// 選べる区分が一つしかなければ区分選択は出さない
+	public static bool isAdjustDivision { get { return DivisionDataManager.Count <= 1; } }
+	public static bool isTitle { get { return SceneChanger.Instance.GetNowScene() == SceneChanger.SceneName.TITLE; } }
+	// キャリアのレイドに挑戦中（キャリアのマネージャーがまだ無ければ挑戦していない）
+	public static bool IsInEventRaid
+	{
+		get
+		{
+			CareerDataManager career = FindObjectOfType<CareerDataManager>();
+			return career != null && career.mCareerStatusResponse != null && career.mCareerStatusResponse.mChallengeRaid != null;
+		}
+	}
+	public static DateTime GetTimeZoneTypeTime(TimeZoneType time_zone_type) { return GetTimeZoneTypeTime((int)time_zone_type); }
+	// メニュー・ミニゲームが読む状態
+	public static GameStateManager mMyClub { get { return GetInstance(); } }
+	public static GameStateManager mLocalAssetsVarsion { get { return GetInstance(); } }
+	public static int CurrentUserId { get { return UserId; } }
+	public static bool DISABLE_UNION_FLG { get { return DisableUnion; } }
+	// カップのエントリー編成中・カップの再戦
+	public static bool mIsCupEntryEdit = false;
+	public static bool mIsCupReMatch = false;
+	public static bool IsExistTeacherData = false;
+	public static bool lbg = false;
+	// 個人トレーニング中の選手・回数・ゲーム
+	public static int mIndividualTrainingPlayerId = 0;
+	public static int mIndividualTrainingCoefficeient = 0;
+	public static int mIndividualTrainingGameId = 0;
+	public static bool mIndividualTrainingSpecialCostFlag = false;
+	// トレーニングも試合と同じ耐久力を使う
+	public static bool UserDataAddCostTraining(int add, bool test = false) { return UserDataAddCostMatch(add, test); }
+	public static class TIME_ZONE_TYPE { public const TimeZoneType JAPAN = TimeZoneType.JP; }
+	public static class TimeSoneTypeDefine { public const TimeZoneType JAPAN = TimeZoneType.JP; }
+	public static DateTime GetTimeZoneTypeTime(TimeZoneType time_zone_type, DateTime targetTime) { return GetTimeZoneTypeTime((int)time_zone_type, targetTime); }
 }

@@ -448,7 +448,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 			// MAIN move on. The result field is static, so only one dialog can be awaited at a
 			// time.
 			m_dialog_result = -1;
-			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE4")), BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE4")), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 			m_internal_state = INTERNAL_STATE.MAIN;
 			break;
 
@@ -471,7 +471,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 		switch (m_internal_state) {
 		case INTERNAL_STATE.INIT:
 			m_dialog_result = -1;
-			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE1")), BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPBEFORE1")), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 			m_internal_state = INTERNAL_STATE.MAIN;
 			break;
 			
@@ -491,7 +491,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 		switch (m_internal_state) {
 		case INTERNAL_STATE.INIT:
 			m_dialog_result = -1;
-			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDTOP1"), SaveDataManager.Data.m_FiredGuildName), BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDTOP1"), SaveDataManager.Data.m_FiredGuildName), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 			m_internal_state = INTERNAL_STATE.MAIN;
 			break;
 
@@ -522,7 +522,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 			int guildCupDay = mMessanger.GetGuildCupDay(scheduleId) + 1;
 
 			m_dialog_result = -1;
-			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_INTERVAL"), guildCupDay.ToString()), BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+			DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILDCUP_D_INTERVAL"), guildCupDay.ToString()), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 			m_internal_state = INTERNAL_STATE.MAIN;
 			break;
 
@@ -543,7 +543,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 		switch (m_internal_state) {
 		case INTERNAL_STATE.INIT:
 			m_dialog_result = -1;
-			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN3"), BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN3"), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 			m_internal_state = INTERNAL_STATE.MAIN;
 			break;
 
@@ -1027,7 +1027,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 				                     );
 			}
 		}
-		DialogManager.mInstance.CallAppliDialogBase(info, BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+		DialogManager.mInstance.CallAppliDialogBase(info, BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 		Sound.PlayDecideSE();
 	}
 
@@ -1058,7 +1058,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 
 
 	public void ClickAward() {
-		DialogManager.mInstance.CallAppliDialogBase("Webビュー", BaseDialog.ButtonType.Ok, new Dialog.Callback(this.CallBackDialogCommon));
+		DialogManager.mInstance.CallAppliDialogBase("Webビュー", BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
 		Sound.PlayDecideSE();
 	}
 

@@ -507,7 +507,7 @@ public class InAppPurchaseManager : MonoBehaviour
                 mRunningBuyProcess = false;
                 mErrorType = ERROR_TYPE.E_CREATE_API;
             });
-        var callback = new Api.Callback((message) =>
+        var callback = new MessageBase.ResponseCallback((message) =>
         {
             var purchase_message = (MessageCreatePayload)message;
             mStatusCode = purchase_message.mStatusCode;
@@ -557,7 +557,7 @@ public class InAppPurchaseManager : MonoBehaviour
         bool isInRecovery = (e.FinalErrorCallback != Miladex.Bfb.InAppPurchase.IapManager.DoNothing);
 
         // サーバに課金完了通知と申請メールの送信してもらう
-        var callback = new Api.Callback((message) =>
+        var callback = new MessageBase.ResponseCallback((message) =>
         {
             setDebugText("OnPurchased() callback");
             mIapShopItemAdditions = null;

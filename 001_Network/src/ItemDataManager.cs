@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Ionic.Zip;
+using PlayerAvatar;
 
 
 /// <summary>

@@ -542,7 +542,7 @@ public class ItemShopDialog : ShopBase
 				if (InAppPurchaseManager.GetInstance().IsExecute() == false)
 				{
 					InAppPurchaseManager.ERROR_TYPE error_type = InAppPurchaseManager.GetInstance().GetError();
-					if (error_type == InAppPurchaseManager.ERROR_TYPE.NONE)
+					if (error_type == InAppPurchaseManager.ERROR_TYPE.E_OK)
 					{
 						itemPurchaseDialog();
 					}

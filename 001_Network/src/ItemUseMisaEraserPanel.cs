@@ -183,19 +183,19 @@ public class ItemUseMisaEraserPanel : MonoBehaviour
 			{
 				// Each position gets a fixed shirt number, e.g. forwards always wear 9; a position
 				// not listed here keeps the number from the uniform info.
-				case Position.FORWARD:
+				case A.u.FW:
 					introAvatarInfo.uniformNumber = 9;
 					break;
 
-				case Position.MIDFIELDER:
+				case A.u.MF:
 					introAvatarInfo.uniformNumber = 7;
 					break;
 
-				case Position.DIFENDER:
+				case A.u.DF:
 					introAvatarInfo.uniformNumber = 5;
 					break;
 
-				case Position.GOALKEEPER:
+				case A.u.GK:
 					introAvatarInfo.uniformNumber = 1;
 					break;
 			}

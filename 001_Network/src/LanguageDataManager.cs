@@ -11,6 +11,27 @@ public class LanguageDataManager : DataBase.ManagerBase<LanguageDataManager, Lan
 	}
 
 	/// <summary>
+	/// 文言の {0}, {1}.. を引数で置き換える
+	/// </summary>
+	public static string Change(string text, string[] args)
+	{
+		return string.Format(text, args);
+	}
+
+	/// <summary>
+	/// 表示幅でのバイト数（半角 1、全角 2）
+	/// </summary>
+	public int GetByteCount(string text)
+	{
+		int count = 0;
+		foreach (char c in text)
+		{
+			count += (c < 0x80 || (c >= 0xFF61 && c <= 0xFF9F)) ? 1 : 2;
+		}
+		return count;
+	}
+
+	/// <summary>
 	/// Keeps languages whose publisher list contains 2. It returns null rather than an empty list
 	/// when none match.
 	/// </summary>

@@ -6,12 +6,8 @@ using System.Collections.Generic;
 /// </summary>
 [JsonSerializable]
 [System.Serializable]
-public class LoginItem
+public class LoginItem : AwardItem
 {
-	public int target_type;
-	public int target_value;
-	public int cnt;
-
 	/// <summary>
 	/// keyのアイテム配列を読む（keyが無い、配列でない、要素が読めない時はfalse）
 	/// </summary>

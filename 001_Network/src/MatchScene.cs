@@ -618,15 +618,14 @@ public class MatchScene : SceneBaseInMenuCommon
                 break;
             case GameStateManager.GameMode.Cup:
                 m_type = Type.CUP;
-                switch(GameStateManager.mCupGrade)
+                switch(GameStateManager.mCurrentCupData.mCupCategory)
                 {
-                    case CUP_GRADE.WORLD:
+                    case CUP_CATEGORY.WORLD:
                         m_type = Type.CUP;
                         break;
-                    // Challenge cups use CUP_WORLD, while WORLD grade and any other grade stay on
+                    // Challenge cups use CUP_WORLD, while WORLD and any other category stay on
                     // CUP.
-                    case CUP_GRADE.CHALLENGE_REGULARTION:
-                    case CUP_GRADE.CHALLENGE_NORMAL:
+                    case CUP_CATEGORY.CHALLENGE:
                         m_type = Type.CUP_WORLD;
                         break;
                 }
@@ -2092,7 +2091,7 @@ public class MatchScene : SceneBaseInMenuCommon
                         {
                             new Network.MessageRetireArenaMatch((Network.MessageBase message) =>
                             {
-                                if (message.IsSuccess)
+                                if (message.IsSuccess())
                                 {
                                     Arena.ArenaUtility.SceneChangeArenaLeague();
                                     return true;
@@ -2979,17 +2978,17 @@ public class MatchScene : SceneBaseInMenuCommon
         }
     }
 
-    bool callbackMessageGetCupHelpers(Network.MessageBase message)
+    bool callbackMessageGetCupHelpers(Network.Message message)
     {
         Network.MessageGetCupHelpers msg = (Network.MessageGetCupHelpers)message;
-        if (msg.IsSuccess == true)
+        if (msg.IsSuccess() == true)
         {
             GameStateManager.mCurrentCupData.mHelpers = msg.mHelpers;
             m_readyState = ReadyState.GO_TO_NEXT;
             return true;
         }
 
-        Network.StatusCode hoge = msg.StatusCode;
+        Network.StatusCode hoge = msg.statusCode;
         // A missing schedule returns true after showing the dialog, so only the dialog's route
         // back to the cup menu follows. The state stays WAIT_NETWORK_MESSAGE and no kick-off
         // happens.
@@ -3012,7 +3011,7 @@ public class MatchScene : SceneBaseInMenuCommon
     bool callbackMessageGetUserCupHelperSetting(Network.MessageBase message)
     {
         Network.MessageGetUserCupHelperSetting msg = (Network.MessageGetUserCupHelperSetting)message;
-        if (msg.IsSuccess == true)
+        if (msg.IsSuccess() == true)
         {
             GameStateManager.mCurrentCupData.mHelpers = null;
             int[] selectedUser = { msg.mCupHelperUserId1, msg.mCupHelperUserId2, msg.mCupHelperUserId3, msg.mCupHelperUserId4, msg.mCupHelperUserId5 };
@@ -3075,7 +3074,7 @@ public class MatchScene : SceneBaseInMenuCommon
     bool callbackMessageGetGuildCupHelpers(Network.MessageBase message)
     {
         Network.MessageGetGuildCupHelpers msg = (Network.MessageGetGuildCupHelpers)message;
-        if (msg.IsSuccess == true)
+        if (msg.IsSuccess() == true)
         {
             GameStateManager.mCurrentCupData.mHelpers = new List<CupHelper>();
             foreach (var helper in msg.mHelpers)

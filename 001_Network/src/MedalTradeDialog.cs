@@ -333,7 +333,7 @@ public class MedalTradeDialog : ShopBase
         msg = TextDataManager.Change(msg);
         msg = TextFormatter.Format(msg, new object[] { TextDataManager.Change("MSG_CLUBINFO_T_MEDAL") });
 
-        DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok);
+        DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null);
     }
 
     /// <summary>

@@ -1903,7 +1903,7 @@ public class MenuCommon : MonoBehaviour
 	{
 		Sound.PlayDecideSE();
 
-		new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[0]).Run();
+		new Network.MessageGetVersions(CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList[0]).Run();
 
 		GameStateManager.m_advertiseModeTimerEnable = false;
 	}
@@ -2212,7 +2212,7 @@ public class MenuCommon : MonoBehaviour
 				break;
 			case MenuCommon.SUBMENU_GAME_PANELS.FRIENDLY_MATCH:
 				m_nextScene = SceneChanger.SceneName.FRIENDLY_MATCH;
-				new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[4]).Run();
+				new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[4]).Run();
 				break;
 			default:
 				break;
@@ -2253,7 +2253,7 @@ public class MenuCommon : MonoBehaviour
 				break;
 			case MenuCommon.SUBMENU_TRAINING_PANELS.COACH:
 				m_nextScene = SceneChanger.SceneName.COACHING;
-				new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[6]).Run();
+				new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[6]).Run();
 				break;
 			case MenuCommon.SUBMENU_TRAINING_PANELS.ABROAD:
 				new Network.MessageGetAbroadTraining(this.CallbackMessageGetAbroadTraining, SceneDefine.m_MasterCheckList[7]).Run();
@@ -2283,29 +2283,29 @@ public class MenuCommon : MonoBehaviour
 			GameStateManager.mGameMode = GameStateManager.GameMode.Top;
 			// The master check list is indexed by the scene value here, but by fixed indexes in
 			// the other cases.
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
 			break;
 		case SUBMENU_TEAM_PANELS.STOCKYARD:
 			StockyardDataManager.mType = StockyardDataManager.StockyardType.DEFAULT;
 			m_nextScene = SceneChanger.SceneName.PLAYER_LIST;
 			GameStateManager.mGameMode = GameStateManager.GameMode.Top;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
 			break;
 		case SUBMENU_TEAM_PANELS.ITEM:
 			m_nextScene = SceneChanger.SceneName.ITEM;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[75]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[75]).Run();
 			break;
 		case SUBMENU_TEAM_PANELS.SELL:
 			m_nextScene = SceneChanger.SceneName.PLAYER_SELL_LIST;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
 			break;
 		case SUBMENU_TEAM_PANELS.USER:
 			// マスターチェック.
-			new Network.NetworkMessage_MasterCheck (CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList [0]).Run ();
+			new Network.MessageGetVersions (CallbackMessageMasterCheckClubInfo, OtherMasterDefine.m_MasterCheckList [0]).Run ();
 			break;
 		case SUBMENU_TEAM_PANELS.USER_FOOTBALLER:
 			m_nextScene = SceneChanger.SceneName.PLAYER_LIST;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[(int)m_nextScene]).Run();
 			break;
 		default:
 			break;
@@ -2334,11 +2334,11 @@ public class MenuCommon : MonoBehaviour
 			break;
 		case MenuCommon.SUBMENU_SCOUT_PANELS.MEDAL:
 			m_nextScene = SceneChanger.SceneName.MEDAL_TRADE;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[14]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[14]).Run();
 			break;
 		case MenuCommon.SUBMENU_SCOUT_PANELS.EXCHANGE_TICKETS:
 			m_nextScene = SceneChanger.SceneName.EXCHANGE_TICKETS;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[98]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[98]).Run();
 			break;
 		default:
 			break;
@@ -2348,7 +2348,7 @@ public class MenuCommon : MonoBehaviour
 	private void goShop()
 	{
 		this.m_nextScene = SceneChanger.SceneName.ITEM_SHOP;
-		new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[13]).Run();
+		new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[13]).Run();
 	}
 
 	private void onButtonClickArena()
@@ -2364,7 +2364,7 @@ public class MenuCommon : MonoBehaviour
 		{
 			TradeScene.mOpenType = TradeScene.OPEN_TYPE.FROM_OTHER_SCENE;
 			m_nextScene = SceneChanger.SceneName.TRADE;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[17]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[17]).Run();
 		}
 	}
 
@@ -2406,7 +2406,7 @@ public class MenuCommon : MonoBehaviour
 		case MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP:
 			{
 				m_nextScene = SceneChanger.SceneName.FRIEND;
-				new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[15]).Run();
+				new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[15]).Run();
 			}
 			break;
 		case SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE:
@@ -2451,7 +2451,7 @@ public class MenuCommon : MonoBehaviour
 		{
 		case MenuCommon.SUBMENU_OTHERS_PANELS.OPTION:
 			m_nextScene = SceneChanger.SceneName.OTHERS;
-			new Network.NetworkMessage_MasterCheck(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[18]).Run();
+			new Network.MessageGetVersions(CallbackMessageMasterCheck, SceneDefine.m_MasterCheckList[18]).Run();
 			GameStateManager.mOthersButtonIndex = index;
 			break;
 		case (MenuCommon.SUBMENU_OTHERS_PANELS.CHANGEUSERTERMINAL):
@@ -2570,7 +2570,7 @@ public class MenuCommon : MonoBehaviour
 	/// </summary>
 	private void callbackYoungProtect ()
 	{
-		new Network.NetworkMessage_MasterCheck(callbackGetMasterVersions, SceneDefine.m_MasterCheckList[13]).Run();
+		new Network.MessageGetVersions(callbackGetMasterVersions, SceneDefine.m_MasterCheckList[13]).Run();
 	}
 
 	/// <summary>
@@ -2580,7 +2580,7 @@ public class MenuCommon : MonoBehaviour
 	/// <returns></returns>
 	private bool callbackGetMasterVersions (Network.NetworkMessage base_message)
 	{
-		Network.NetworkMessage_MasterCheck msg = base_message as Network.NetworkMessage_MasterCheck;
+		Network.MessageGetVersions msg = base_message as Network.MessageGetVersions;
 		if (msg == null || false == msg.Successful)
 		{
 			return false;
@@ -2704,14 +2704,14 @@ public class MenuCommon : MonoBehaviour
 		}
 	}
 
-	private bool CallbackMessage(Network.NetworkMessage message)
+	private bool CallbackMessage(Network.Message message)
 	{
 		bool bRet = false;
 
-		switch (message.MessageId)
+		switch (message.api)
 		{
 		// キャリアステータス.
-		case Network.NetworkMessageId.GET_CAREER_STATS:
+		case Network.Api.aJSON_GCS:
 
 			Network.MessageGetCareerStats msg = (Network.MessageGetCareerStats)message;
 			if (msg.Successful)
@@ -2736,13 +2736,13 @@ public class MenuCommon : MonoBehaviour
 			break;
 
 		// リーグ開催可能判定.
-		case Network.NetworkMessageId.GET_POSSIBILITY_LEAGUE:
+		case Network.Api.aJSON_GAS:
 
-			Network.NetworkMessage_GetPossibilityLeague mes = (Network.NetworkMessage_GetPossibilityLeague)message;
+			Network.MessageGetAreaStats mes = (Network.MessageGetAreaStats)message;
 			if (mes.Successful)
 			{
-				CareerDataManager.Instance.mAreaStatusResponse.current_league_id = mes.mCareerLeagueId;
-				if (mes.mLeagues != null)
+				CareerDataManager.Instance.mAreaStatusResponse.current_league_id = mes.m_CurrentLeagueID;
+				if (mes.m_LeaguesStatus != null)
 				{
 					bool hitFlag = false;
 					if (CareerDataManager.Instance.mAreaStatusResponse.leagues == null)
@@ -2754,9 +2754,9 @@ public class MenuCommon : MonoBehaviour
 					// marks nothing as added.
 					foreach (var check in CareerDataManager.Instance.mAreaStatusResponse.leagues)
 					{
-						for (int ii = 0; ii < mes.mLeagues.Count; ++ii)
+						for (int ii = 0; ii < mes.m_LeaguesStatus.Count; ++ii)
 						{
-							if (mes.mLeagues[ii].career_league_id == check.id)
+							if (mes.m_LeaguesStatus[ii].career_league_id == check.id)
 							{
 								hitFlag = true;
 								break;
@@ -2773,13 +2773,13 @@ public class MenuCommon : MonoBehaviour
 					}
 					// Leagues that exist already are taken out and added again at the end in reply
 					// order, which keeps their PanelData objects.
-					for (int ii = 0; ii < mes.mLeagues.Count; ++ii)
+					for (int ii = 0; ii < mes.m_LeaguesStatus.Count; ++ii)
 					{
 						bool addflag = true;
 						CareerDataManager.PanelData panelData = null;
 						foreach (var value in CareerDataManager.Instance.mAreaStatusResponse.leagues)
 						{
-							if (value.id == mes.mLeagues[ii].career_league_id)
+							if (value.id == mes.m_LeaguesStatus[ii].career_league_id)
 							{
 								panelData = value;
 								CareerDataManager.Instance.mAreaStatusResponse.leagues.Remove(value);
@@ -2791,10 +2791,10 @@ public class MenuCommon : MonoBehaviour
 						{
 							panelData = new CareerDataManager.PanelData();
 						}
-						panelData.id = mes.mLeagues[ii].career_league_id;
+						panelData.id = mes.m_LeaguesStatus[ii].career_league_id;
 						panelData.clear = 0;
-						panelData.evaluations = mes.mLeagues[ii].league_evaluations;
-						panelData.league_drops = mes.mLeagues[ii].league_drops;
+						panelData.evaluations = mes.m_LeaguesStatus[ii].league_evaluations;
+						panelData.league_drops = mes.m_LeaguesStatus[ii].league_drops;
 						// Each '1' in the evaluation string counts as one clear, up to 3. Example:
 						// "1101" gives 3, and "11111" also gives 3.
 						for (int jj = panelData.evaluations.Length - 1; jj >= 0; --jj)
@@ -2819,12 +2819,12 @@ public class MenuCommon : MonoBehaviour
 						CareerDataManager.Instance.mAreaStatusResponse.leagues.Add(panelData);
 					}
 				}
-				if (mes.mCareerLeagueId != null)
+				if (mes.m_CurrentLeagueID != null)
 				{
-					if (mes.mCareerLeagueId != 0)
+					if (mes.m_CurrentLeagueID != 0)
 					{
-						CareerDataManager.Instance.mSelectLeagueNo[(int)CareerDataManager.Instance.mSelectTypeNo] = (int)mes.mCareerLeagueId;
-						new Network.NetworkMessage_GetLeagueSituation(this.CallbackMessage, (int)mes.mCareerLeagueId).Run();
+						CareerDataManager.Instance.mSelectLeagueNo[(int)CareerDataManager.Instance.mSelectTypeNo] = (int)mes.m_CurrentLeagueID;
+						new Network.MessageGetLeagueStats(this.CallbackMessage, (int)mes.m_CurrentLeagueID).Run();
 					}
 				}
 				bRet = true;
@@ -2833,15 +2833,15 @@ public class MenuCommon : MonoBehaviour
 			break;
 
 		// リーグ状況取得.
-		case Network.NetworkMessageId.GET_LEAGUE_SITUATION:
+		case Network.Api.aJSON_GLS:
 
-			Network.NetworkMessage_GetLeagueSituation mx = (Network.NetworkMessage_GetLeagueSituation)message;
+			Network.MessageGetLeagueStats mx = (Network.MessageGetLeagueStats)message;
 			if (mx.Successful)
 			{
 				// current_league_id must be non-null here. It was set from the possibility reply
 				// before this request was sent.
 				CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = CareerDataManager.Instance.mAreaStatusResponse.current_league_id.Value;
-				CareerLeaguesData leagueData = DataBase.CareerLeaguesDataManager.Get((int)CareerDataManager.Instance.mAreaStatusResponse.current_league_id);
+				CareerLeaguesData leagueData = CareerLeaguesDataManager.Get((int)CareerDataManager.Instance.mAreaStatusResponse.current_league_id);
 				CareerDataManager.PanelData result = null;
 				if (leagueData != null)
 				{
@@ -2877,7 +2877,7 @@ public class MenuCommon : MonoBehaviour
 
 
 		// インバイト情報取得.
-		case Network.NetworkMessageId.GET_TEACHERDISCIPLES:
+		case Network.Api.get_teacher_disciples:
 
 			Network.MessageGetTeacherDisciples mg = (Network.MessageGetTeacherDisciples)message;
 
@@ -2938,7 +2938,7 @@ public class MenuCommon : MonoBehaviour
 		return false;
 	}
 
-	private bool CallbackMessageDailyTraining(Network.NetworkMessage message)
+	private bool CallbackMessageDailyTraining(Network.Message message)
 	{
 		Network.MessageGetDailyTraining msg = (Network.MessageGetDailyTraining)message;
 		if (msg.Successful)
@@ -2999,7 +2999,7 @@ public class MenuCommon : MonoBehaviour
 	/// <returns></returns>
 	private bool CallbackMessageMasterCheck(Network.NetworkMessage message)
 	{
-		Network.NetworkMessage_MasterCheck msg = (Network.NetworkMessage_MasterCheck)message;
+		Network.MessageGetVersions msg = (Network.MessageGetVersions)message;
 		if (msg.Successful)
 		{
 			if (msg.mVersionsList != null)
@@ -3024,7 +3024,7 @@ public class MenuCommon : MonoBehaviour
 	/// <returns></returns>
 	private bool CallbackMessageMasterCheckClubInfo(Network.NetworkMessage message)
 	{
-		Network.NetworkMessage_MasterCheck msg = (Network.NetworkMessage_MasterCheck)message;
+		Network.MessageGetVersions msg = (Network.MessageGetVersions)message;
 		if (msg.Successful)
 		{
 			if (msg.mVersionsList != null)
@@ -3258,7 +3258,7 @@ public class MenuCommon : MonoBehaviour
 		var disables = TutorialManager.mInstance.GetButtonDisableValue();
 
 		bool isEnable = true;
-		if (disables[(int)DataBase.DisableButtonData.ButtonID.COIN] == 1)
+		if (disables[(int)TutorialManager.TopButtons.COIN] == 1)
 		{
 			isEnable = false; // 無効.
 		}
@@ -3266,7 +3266,7 @@ public class MenuCommon : MonoBehaviour
 		e_HeaderButton[(int)HEADER_BUTTON.ICCOIN_BUTTON].SetActive(isEnable);
 
 		isEnable = true;
-		if (disables[(int)DataBase.DisableButtonData.ButtonID.CHAT] == 1)
+		if (disables[(int)TutorialManager.TopButtons.CHAT] == 1)
 		{
 			isEnable = false; // 無効.
 		}
@@ -3275,14 +3275,14 @@ public class MenuCommon : MonoBehaviour
 		if (true == e_TeamEmblemImage.activeSelf)
 		{
 			isEnable = true;
-			if (disables[(int)DataBase.DisableButtonData.ButtonID.EMBLEM] == 1)
+			if (disables[(int)TutorialManager.TopButtons.EMBLEM] == 1)
 			{
 				isEnable = false; // 無効.
 			}
 			setHeaderButtonLock((int)HEADER_BUTTON.EMBLEM, isEnable, is_black);
 		}
 		isEnable = true;
-		if (disables[(int)DataBase.DisableButtonData.ButtonID.LV] == 1)
+		if (disables[(int)TutorialManager.TopButtons.LEVEL] == 1)
 		{
 			isEnable = false; // 無効.
 		}
@@ -3291,7 +3291,7 @@ public class MenuCommon : MonoBehaviour
 			e_LvTouchArea.SetActive(isEnable);
 		}
 		isEnable = true;
-		if (disables[(int)DataBase.DisableButtonData.ButtonID.MATCH_COST] == 1)
+		if (disables[(int)TutorialManager.TopButtons.MATCH_COST] == 1)
 		{
 			isEnable = false; // 無効.
 		}
@@ -3401,7 +3401,7 @@ public class MenuCommon : MonoBehaviour
 		int dispCount = 0;
 		FOOTER_MENUS dispTarget = FOOTER_MENUS.NUM;
 
-		int footer_ofs = (int)DataBase.DisableButtonData.ButtonID.FOOTER_TOP;
+		int footer_ofs = (int)TutorialManager.TopButtons.TOPMENU;
 		for (int i = footer_ofs; i < disables.Length && i < (footer_ofs + (int)MenuCommon.FOOTER_MENUS.NUM); i++)
 		{
 			if (disables[i] != 0)

@@ -50,6 +50,33 @@ public class NetworkManager : MonoBehaviour
 	}
 
 	public string sessionId { get; private set; }
+	public string SessionID { get { return sessionId; } }
+	public string session_id { get { return sessionId; } }
+	public string m_SessionID { get { return sessionId; } }
+
+	/// <summary>
+	/// The game's web site on the server in use (news, help and campaign pages).
+	/// </summary>
+	public string site_URL
+	{
+		get { return A.ServerSettings.Current != null ? A.ServerSettings.Current.websiteUrl : null; }
+	}
+
+	public string NimsHost
+	{
+		get { return site_URL; }
+	}
+
+	// この端末のID（Webページに渡す）
+	public string getUniqueID()
+	{
+		return mUUID;
+	}
+
+	public string GetMakePlayDataIDString()
+	{
+		return mUUID;
+	}
 
 	public bool IsLoggedIn
 	{

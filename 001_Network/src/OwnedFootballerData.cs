@@ -142,7 +142,7 @@ public class OwnedFootballerData : IDataAfterSetup
         {
             return this.m_leveledAbilities.Abilities[(int)ability_index];
         }
-        if (!PcFootballerData.CalcLeveledAbilities(this.pcData, this.level, out this.m_leveledAbilities, true, new int?(this.limit_break)))
+        if (!PcFootballerData.CalcLeveledAbilities(this.pcData, this.level, out this.m_leveledAbilities, true, this.limit_break))
         {
             this.m_abilityCalcLevel = 0;
             this.m_abilityCalcLimitBreak = 0;
@@ -643,7 +643,7 @@ public class OwnedFootballerData : IDataAfterSetup
         if (this.commonData != null && this.dynamicData != null)
         {
             //ポジション依存の取得方法処理
-            if (commonData.position_id == PositionIndex.GOALKEEPER)
+            if (commonData.position_id == A.u.GK)
             {
                 total = dynamicData.jump
                     + dynamicData.saving
@@ -680,7 +680,7 @@ public class OwnedFootballerData : IDataAfterSetup
         if (this.commonData != null && this.dynamicData != null)
         {
             //ポジション依存の取得方法処理
-            if (commonData.position_id == PositionIndex.GOALKEEPER)
+            if (commonData.position_id == A.u.GK)
             {
                 // Gives only the gain from the skill: the boosted sum minus the plain total, e.g.
                 // 480 boosted against 450 plain gives 30.
@@ -772,7 +772,7 @@ public class OwnedFootballerData : IDataAfterSetup
         UniformAvatarInfomation uAvatarInfo = new UniformAvatarInfomation();
         if (userData != null)
         {
-            if (this.commonData.position_id == PositionIndex.GOALKEEPER)
+            if (this.commonData.position_id == A.u.GK)
             {
                 uAvatarInfo.CopyFrom(userData.keeper_uniform);
                 uAvatarInfo.SetItem(userData.keeper_uniform_items);
@@ -781,7 +781,7 @@ public class OwnedFootballerData : IDataAfterSetup
                     texture = TeamManager.FastCreateUserUniformTexture(userData.keeper_uniform_items, false);
                 }
             }
-            else if (this.commonData.position_id != PositionIndex.NONE)
+            else if (this.commonData.position_id != A.u.NONE)
             {
                 uAvatarInfo.CopyFrom(userData.field_uniform);
                 uAvatarInfo.SetItem(userData.field_uniform_items);
@@ -796,7 +796,7 @@ public class OwnedFootballerData : IDataAfterSetup
             result.name = this.commonData.name;
         }
         texture = null;
-        if (this.commonData.position_id == PositionIndex.GOALKEEPER)
+        if (this.commonData.position_id == A.u.GK)
         {
             result.gameObject.tag = "Goal Keeper";
             GoalKeeper comp = result.gameObject.GetComponent<GoalKeeper>();
@@ -810,7 +810,7 @@ public class OwnedFootballerData : IDataAfterSetup
         else
         {
             // A footballer without a position gets no tag or player component.
-            if (this.commonData.position_id == PositionIndex.NONE)
+            if (this.commonData.position_id == A.u.NONE)
             {
                 return result;
             }

@@ -299,7 +299,7 @@ public class Player : MonoBehaviour
     public int UserID {
         // Helpers report the helper's user id, and the stored m_userID is ignored while
         // mHelperData is set.
-        get { return IsHelper ? mHelperData.UserID : m_userID; }
+        get { return IsHelper ? mHelperData.other_user.user_id : m_userID; }
         protected set { m_userID = value; }
     }
 

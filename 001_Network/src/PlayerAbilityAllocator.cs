@@ -86,7 +86,7 @@ public static class PlayerAbilityAllocator
 
         // 配分テーブル選出
         AbilityAllocationData.AbilityPosition position;
-        if (user_footballer.commonData.position_id == Footballer.FootballPosition.GK)
+        if (user_footballer.commonData.position_id == A.u.GK)
         {
             position = AbilityAllocationData.AbilityPosition.GK;
         }

@@ -449,7 +449,7 @@ public class PlayerEditWindow : MonoBehaviour {
 			uniformNumber = int.Parse (eInputFieldUniformNumber.text);
 		}
 		// 保存を開始する
-		new MessageSaveUserFootballer (callbackMessage, m_player.m_OwnedFootballerID, name, uniformNumber).Send ();
+		new MessageSaveUserFootballer (callbackMessage, m_player.m_OwnedFootballerID, name, uniformNumber, null).Send ();
 	}
 
 	/// <summary>

@@ -109,7 +109,7 @@ public class PlayerSellSelectionManager : LongShortSelectionManager
         // Reloads the user's team from the server and writes footballers, reserves and team data
         // into the local state before the count is refreshed; the handler returns false when the
         // request did not succeed.
-        var request = new Network.MessageGetUserTeam((A.ap message) =>
+        var request = new Network.MessageGetUserTeam((Network.MessageBase message) =>
         {
             if (message.lbp)
             {

@@ -83,7 +83,7 @@ public class ItemManager : MonoBehaviour
 			// Item shopping first goes through the young-player protection check; cancelling it
 			// still opens the shop, while answering no skips the shop.
 			ItemShopDialog.ShowYoungProtectIfNeed(
-				youngCancelCallback	:	() =>
+				callback	:	() =>
 				{
 					DialogManager.mInstance.CallShopListDialog(drawType,shop_item_id,
 						 (Dialog dialog, int result) =>
@@ -95,7 +95,7 @@ public class ItemManager : MonoBehaviour
 						 }
 					);
 				},
-				youngNoCallback	:
+				failCallback	:
 				() =>
 				{
 					if (callback != null) {
@@ -528,7 +528,7 @@ public class ItemManager : MonoBehaviour
 					// 使用できない
 					message = "MSG_ITEM_D_EXP_BOOTS_DISCONTINUATION_NOTICE";
 				}else{
-					new Network.MessageUseExpTicket(CallbackMessage, item_stack.item_id).Send();
+					new Network.MessageUseExpTicket(CallbackMessage, item_stack.item_id, null, null).Send();
 					user_use = true;
 				}
 				break;

@@ -461,12 +461,12 @@ public class ProfileWindow : MonoBehaviour
 		infomation.SetInfomation(uniform, player_data.position_id);
 		
 		switch (player_data.position_id) {
-		case AbilityParameter.Position.FORWARD:
-		case AbilityParameter.Position.MIDFIELDER:
-		case AbilityParameter.Position.DEFENDER:
+		case A.u.FW:
+		case A.u.MF:
+		case A.u.DF:
 			infomation.uniformNumber = DEFAULT_UNIFORM_NUMBER;
 			break;
-		case AbilityParameter.Position.GOALKEEPER:
+		case A.u.GK:
 			infomation.uniformNumber = DEFAULT_UNIFORM_NUMBER;
 			break;
 		}
@@ -746,7 +746,7 @@ public class ProfileWindow : MonoBehaviour
 					return	messageReceived.isOK;
 				},
 				m_player.m_OwnedFootballerID,
-				other_protect: requestOtherProtect ).Send();
+				null, null, requestOtherProtect ).Send();
 			
 		}
 	}
@@ -1928,7 +1928,7 @@ public class ProfileWindow : MonoBehaviour
                         showAwakeDialog();
                     }
                     return messageUpdateUserItemStacks.isOK;
-                }).Send();
+                }, null).Send();
         }
     }
 

@@ -8,6 +8,12 @@ using DataBase;
 [System.Serializable]
 public class RegionData : DataBase.DataBasis
 {
+  /// <summary>publisher の値（0:Miladex 2:apple 50:Miladex android）</summary>
+  public enum PublisherType
+  {
+    Miladex = 0,
+  }
+
   public readonly int id;
   public readonly string name;
   public readonly string country_code;

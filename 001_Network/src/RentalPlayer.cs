@@ -1117,7 +1117,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
                 // When a fetch fails, the tab toggles go back to the window that was showing and
                 // the screen returns to IDLE without rebuilding. When it succeeds, m_inited is
                 // cleared so the IDLE INIT step rebuilds for m_req_window.
-                if (mMessanger.mStatusCode != (int)Protocol.TOOL.RESPONSE_CODE.SUCCEED)
+                if (mMessanger.mStatusCode != Network.StatusCode.SUCCESS)
                 {
                     m_req_window = m_window;
                     set_window(m_req_window);
@@ -1148,7 +1148,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
             case INTERNAL_STATE.MAIN:
                 // When a save fails, the screen stays open and is rebuilt from the last fetched
                 // data, which drops the user's unsaved edits. Only a successful save closes it.
-                if (mMessanger.mStatusCode != (int)Protocol.TOOL.RESPONSE_CODE.SUCCEED)
+                if (mMessanger.mStatusCode != Network.StatusCode.SUCCESS)
                 {
                     m_inited = false;
                     m_next_state = STATE.IDLE;
@@ -1178,7 +1178,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
                 m_internal_state = INTERNAL_STATE.MAIN;
                 break;
             case INTERNAL_STATE.MAIN:
-                if (mMessanger.mStatusCode != (int)Protocol.TOOL.RESPONSE_CODE.SUCCEED)
+                if (mMessanger.mStatusCode != Network.StatusCode.SUCCESS)
                 {
                     m_req_window = m_window;
                     set_window(m_req_window);
@@ -1206,7 +1206,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
                 m_internal_state = INTERNAL_STATE.MAIN;
                 break;
             case INTERNAL_STATE.MAIN:
-                if (mMessanger.mStatusCode != (int)Protocol.TOOL.RESPONSE_CODE.SUCCEED)
+                if (mMessanger.mStatusCode != Network.StatusCode.SUCCESS)
                 {
                     m_inited = false;
                     m_next_state = STATE.IDLE;

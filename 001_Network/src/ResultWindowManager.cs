@@ -763,7 +763,7 @@ public class ResultWindowManager : MonoBehaviour
                                                                                 _msg.mRouteId,
                                                                                 _msg.mUriLogo);
 
-                        CareerDataManager.Instance.SetUpdatePanelData(_msg.mLeagueResultId);
+                        CareerDataManager.Instance.SetUpdatePanelData(_msg.mResultDropItems);
 
                         if (_msg.new_owned_footballers != null)
                         {

@@ -853,7 +853,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 		new MessageGetFriendChatRooms(callbackMessageGetFriendChatRooms).Send();
 	}
 
-	private bool callbackMessageGetFriendChatRooms(MessageBase _message)
+	private bool callbackMessageGetFriendChatRooms(Network.Message _message)
 	{
 		MessageGetFriendChatRooms _target = (MessageGetFriendChatRooms)_message;
 		bool _bSuccess = true;

@@ -205,7 +205,7 @@ public class SellCheckWindow : MonoBehaviour
 
     private void SendMessage()
     {
-        var request = new Network.MessageSellItem((A.ap message) =>
+        var request = new Network.MessageSellItem((Network.MessageBase message) =>
         {
             bool isSell = message.lbp;
             if (message.lbp)

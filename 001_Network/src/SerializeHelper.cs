@@ -98,4 +98,13 @@ public static class SerializeHelper {
 			}
 		}
 	}
+
+	// デバッグ表示用: 型名とインスタンスのフィールドを "名前=値" で並べる
+	static public string dump( this object obj ) {
+		var sb = new System.Text.StringBuilder( obj.GetType().Name );
+		foreach( FieldInfo f in obj.GetType().GetFields( BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance ) ) {
+			sb.Append( " " ).Append( f.Name ).Append( "=" ).Append( f.GetValue( obj ) );
+		}
+		return sb.ToString();
+	}
 }

@@ -6,11 +6,11 @@ public static class ServerDataDefine
 {
 	public static class MESSAGE_ID
 	{
-		public const Network.Api SOCIAL_LOGIN = Network.Api.social_user_info;
-		public const Network.Api SOCIAL_FRIENDSHIPS_SHOW = Network.Api.get_social_friendships;
-		public const Network.Api SOCIAL_REWARDS = Network.Api.get_user_sns_friend_awards;
-		public const Network.Api SET_DISP_SOCIAL_FRIENDS = Network.Api.set_disp_social_friend;
-		public const Network.Api SOCIAL_FRIENDSHIPS_PROPOSE = Network.Api.propose_social_friendships;
+		public const Network.Command SOCIAL_LOGIN = (Network.Command)Network.Api.social_user_info;
+		public const Network.Command SOCIAL_FRIENDSHIPS_SHOW = (Network.Command)Network.Api.get_social_friendships;
+		public const Network.Command SOCIAL_REWARDS = (Network.Command)Network.Api.get_user_sns_friend_awards;
+		public const Network.Command SET_DISP_SOCIAL_FRIENDS = (Network.Command)Network.Api.set_disp_social_friend;
+		public const Network.Command SOCIAL_FRIENDSHIPS_PROPOSE = (Network.Command)Network.Api.propose_social_friendships;
 	}
 
 	public static class STATUS_CODE

@@ -61,7 +61,7 @@ public class ShopItemData : DataBase.DataBasis
 						int? work_id = 0;
 						ShopItemContents item_contents = new ShopItemContents ();
 						work_id = 0;
-						if( !JsonUtility.GetData( data, "target_type", out work_id, null ) )
+						if( !JsonUtility.GetData( data, "target_type", out work_id ) )
 						{
 							return ;
 						}
@@ -69,14 +69,14 @@ public class ShopItemData : DataBase.DataBasis
 						item_contents.target_type = work_id != null ? (int)work_id : 0;
 						
 						work_id = 0;
-						if( !JsonUtility.GetData( data, "target_value", out work_id, null ) )
+						if( !JsonUtility.GetData( data, "target_value", out work_id ) )
 						{
 							return ;
 						}
 						
 						item_contents.target_value = work_id != null ? (int)work_id : 0;
 						work_id = 0;
-						if( !JsonUtility.GetData( data, "cnt", out work_id, null ) )
+						if( !JsonUtility.GetData( data, "cnt", out work_id ) )
 						{
 							return ;
 						}

@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class StatsData
 {
+    /// <summary>フォーメーション ID（formations の id）</summary>
+    public enum FORMATION
+    {
+        FORMATION_442_SANDTW = 1,   // 4-4-2
+    }
+
     private static StatsData m_Instance = null;
     public Result m_Result = new Result();
 

@@ -155,7 +155,7 @@ public class StockSelectionManager : LongShortSelectionManager {
 				return true;
 			}
 			return false;
-		}).Run();
+		}, null, null).Run();
 	}
 
 	public override void addPanel(PlayerPanelBase panel) {

@@ -130,7 +130,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 			// A time of zero or less leaves the time string empty.
 			if (m_TimeMin > 0) {
 				TimeSpan time = TimeSpan.FromMinutes(m_TimeMin);
-				time_str = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, time);
+				time_str = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, time, null, null, null);
 			}
 			string time_str2 = A.ak.bis (TextDataManager.Change ("MSG_STUDYABROAD_T_TIMELIMIT_NUM"), time_str);
 			if (m_IsSpecialTime) {

@@ -354,7 +354,7 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 		// Expects a child object named "Text2" under e_TimeCounter.
 		GameObject timecounter = e_TimeCounter.transform.Find("Text2").gameObject;
 		Text time = timecounter.GetComponent<Text>();
-		string str = RemainingTime.GetString( RemainingTime.RemainingType.DETAIL_DAY_2, (int)e_AbroadTimeSec );
+		string str = RemainingTime.GetString( RemainingTime.RemainingType.DETAIL_DAY_2, (int)e_AbroadTimeSec, null, null, null );
 		time.text = str;
 	}
 	

@@ -1171,7 +1171,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					{
 						if (result == 0)
 						{
-							GameStateManager.GotoTitle(isForceChangeToWWW: false);
+							GameStateManager.GotoTitle();
 						}
 					});
 					// END is not handled in Update, so the scene stays idle until the dialog
@@ -1305,7 +1305,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					// confirmation text.
 					int calTicketNum = mUserItemStock - m_AbroadTicketNum;
 					TimeSpan remainT = TimeSpan.FromMinutes(m_AbroadTime);
-					string min = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, remainT);
+					string min = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, remainT, null, null, null);
 
 					switch (m_AbroadRateSelect)
 					{
@@ -1609,7 +1609,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			if (m_AbroadTime > 0)
 			{
 				TimeSpan remainT = TimeSpan.FromMinutes(m_AbroadTime);
-				ticketText = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, remainT);
+				ticketText = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, remainT, null, null, null);
 			}
 			e_SettingScript.SetTextBaseNumText(1, ticketText);
 

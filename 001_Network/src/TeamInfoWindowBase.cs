@@ -33,7 +33,7 @@ public class TeamInfoWindowBase : MonoBehaviour
 		// keeps whatever its prefab or last call showed.
 		if ( _data != null ) {
 			// チーム名
-			ePlayerTeamName.text = TextDataManager.Change( "MSG_MATCH_T_STATS_14" ).Fix( _data.club_name );
+			ePlayerTeamName.text = TextDataManager.Change( "MSG_MATCH_T_STATS_14" ).WFormat( _data.club_name );
 
 			// プレイヤーの紋章画像
 			GameCommonManager.SetEmblemItemImage( ePlayerEmblem, (int)_data.emblem_item_id, true );

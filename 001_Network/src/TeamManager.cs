@@ -30,6 +30,15 @@ public class TeamManager : MonoBehaviour
 
     public delegate void CallbackLoadPlayer(Player player);
 
+    /// <summary>チームの枠（GK・フィールド10人・控え7人）。End がチームに入る人数</summary>
+    public enum eTeamSlot
+    {
+        GoalKeeper = 0,
+        FieldPlayer = 1,
+        SubPlayer = 11,
+        End = 18,
+    }
+
     public class playerIdData
     {
         public int id;
@@ -745,8 +754,8 @@ public class TeamManager : MonoBehaviour
                     if (game.m_MatchType != TheGame.MatchType.GuildMatch)
                     {
                         CupData cup_data = GameStateManager.mCurrentCupData;
-                        UnionCupType cup_type = cup_data.cup_type;
-                        if(cup_type == UnionCupType.TYPE_RANDOM_DUEL)
+                        CupType cup_type = cup_data.cup_type;
+                        if((int)cup_type == (int)CUP_TYPE.CUP_TYPE_RANDOM_DUEL)
                         {
                             // Random-duel cups also put the deck reserves in the waiting list, and
                             // each one raises the seed.

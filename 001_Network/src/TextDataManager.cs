@@ -38,6 +38,12 @@ public class TextDataManager : DataBase.ManagerBase<TextDataManager, TextData>
 		return data != null ? data.text : id;
 	}
 
+	/// <summary>文言を引いて、その {0}.. に引数を埋める</summary>
+	public static string Change(string id, params object[] args)
+	{
+		return string.Format(Change(id), args);
+	}
+
 	public static string Change(Key key)
 	{
 		return Change(key.ToString());
@@ -52,7 +58,7 @@ public class TextDataManager : DataBase.ManagerBase<TextDataManager, TextData>
 	/// <summary>
 	/// 表示幅に合わせた改行位置の調整。文字の幅は描画側にしか無いので、文字列はそのまま返す
 	/// </summary>
-	public static string HyphenationString(string text, GameObject text_object)
+	public static string HyphenationString(string text, GameObject text_object, bool is_word_wrap = false, bool is_keep_line = false)
 	{
 		return text;
 	}

@@ -2646,7 +2646,7 @@ public class TheGame : MonoBehaviour
 
 		var message = new MessageFinishGuildMatch(GiveUpGuildMatchCallback, m_TransactionKey, UnionCupDataManager.mGuildCupDay, m_SaveMyScore, m_SaveOpponentScore, m_ScoreFootballer, m_ScoreFootballerRemoveCutin, m_SaveMyFormation, m_SaveOpponentFormation, m_SaveMyPossession, m_SaveOpponentPossession, m_SaveMySkill, m_SaveOpponentSkill, m_SaveMyShootCount, m_SaveOpponentShootCount, m_SaveMySetPlayCount, m_SaveOpponentSetPlayCount, m_GameResult.m_PlayerEvaluations, m_GameResult.m_OpponentEvaluations, null, m_ExpList, m_AnualInfo, m_MasterDataVersion, formationData);
 
-		var co = message.Start();
+		message.Start();
 	}
 
 	/// <summary>
@@ -3253,7 +3253,7 @@ public class TheGame : MonoBehaviour
 
 		var message = new MessageFinishGuildMatch(OnGiveUpGuildMatchServer, m_TransactionKey, UnionCupDataManager.mGuildCupDay, m_SaveMyScore, m_SaveOpponentScore, m_ScoreFootballer, m_ScoreFootballerRemoveCutin, m_SaveMyFormation, m_SaveOpponentFormation, m_SaveMyPossession, m_SaveOpponentPossession, m_SaveMySkill, m_SaveOpponentSkill, m_SaveMyShootCount, m_SaveOpponentShootCount, m_SaveMySetPlayCount, m_SaveOpponentSetPlayCount, m_GameResult.m_PlayerEvaluations, m_GameResult.m_OpponentEvaluations, null, m_ExpList, m_AnualInfo, m_MasterDataVersion, formationData);
 
-		var co = message.Start();
+		message.Start();
 	}
 
 	/// <summary>

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
+using DataBase;
 
 public class TopBannerManager : MonoBehaviour {
 

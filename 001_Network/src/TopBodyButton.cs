@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
+using DataBase;
 
 public class TopBodyButton : MonoBehaviour
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using DataBase;
 
 public class TopScene : SceneBaseInMenuCommon
 {
@@ -609,10 +610,10 @@ public class TopScene : SceneBaseInMenuCommon
 		WebViewUrlData urlFromUrlType = WebViewUrlDataManager.GetUrlFromUrlType(GameStateManager.mUserData.mValue.division_id, GameStateManager.mUserRegionGroup, GameConstantDataManager.Get("URL_WEBVIEW_TYPE_SCHEDULE").intValue);
 		if (urlFromUrlType != null)
 		{
-			string mUserPass = NetworkManager.GetInstance().GetUserPass();
-			// Only placeholder {1} gets the user pass. mUrlParameter fills {0} if the stored URL
-			// contains that placeholder.
-			string argURL = StringUtil.Format(urlFromUrlType.GetURL() + "&user_id={1}", NetworkManager.GetInstance().mUrlParameter, mUserPass);
+			string mUserPass = GameStateManager.mUserData.mValue.user_id.ToString();
+			// Placeholder {1} gets the user id; {0}, if the stored URL contains it, the region (as
+			// the news view fills it).
+			string argURL = StringUtil.Format(urlFromUrlType.GetURL() + "&user_id={1}", GameStateManager.mUserData.mValue.region_id, mUserPass);
 			DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.UpClose, TextDataManager.Change("MSG_WEBSCHEDULE_T_TITLE_TOP"), TextDataManager.Change("MSG_WEBSCHEDULE_B_TODAYBUTTON"), argURL, false, delegate(Dialog dialog, int result)
 			{
 				// The schedule and event views open each other through their extra button. Closing
@@ -634,8 +635,8 @@ public class TopScene : SceneBaseInMenuCommon
 		WebViewUrlData urlFromUrlType = WebViewUrlDataManager.GetUrlFromUrlType(GameStateManager.mUserData.mValue.division_id, GameStateManager.mUserRegionGroup, GameConstantDataManager.Get("URL_WEBVIEW_TYPE_EVENT").intValue);
 		if (urlFromUrlType != null)
 		{
-			string mUserPass = NetworkManager.GetInstance().GetUserPass();
-			string argURL = StringUtil.Format(urlFromUrlType.GetURL() + "&user_id={1}", NetworkManager.GetInstance().mUrlParameter, mUserPass);
+			string mUserPass = GameStateManager.mUserData.mValue.user_id.ToString();
+			string argURL = StringUtil.Format(urlFromUrlType.GetURL() + "&user_id={1}", GameStateManager.mUserData.mValue.region_id, mUserPass);
 			DialogManager.mInstance.CallWebViewDialog(WebViewDialog.ButtonType.UpClose, TextDataManager.Change("MSG_WEBTODAY_T_TITLE_TOP"), TextDataManager.Change("MSG_WEBTODAY_B_SCHEDULEBUTTON"), argURL, true, delegate(Dialog dialog, int result)
 			{
 				if (result == 1)

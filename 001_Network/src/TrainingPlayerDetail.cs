@@ -252,7 +252,7 @@ public class TrainingPlayerDetail : ProfileInfo
 					// Uses the ID passed in, not the fallback above, so this can be null when the
 					// earlier lookup failed.
 					CommonFootballerData commonData = PcFootballerDataManager.Get(footballer_id);
-					uniformNumber = Team.GetDummyIndexInTeam(commonData.position_id);
+					uniformNumber = Team.GetDummyIndexInTeam((PositionType)commonData.position_id);
 				}
 			}
 		}
@@ -329,7 +329,7 @@ public class TrainingPlayerDetail : ProfileInfo
 			if(no == -1)
 			{
 				// -1 means no free team number, so a position-based number is used.
-				no = Team.GetDummyIndexInTeam(commonData.position_id);
+				no = Team.GetDummyIndexInTeam((PositionType)commonData.position_id);
 			}
 			m_avatar.UpdateUniformNumber(no);
 		}

@@ -295,8 +295,8 @@ public class UnionCupDataManager : MonoBehaviour
 	{
 		// Checks master versions first. Tournament info is requested only from the callback once
 		// masters are current.
-		ExecutableMasterCheck executableMasterCheck = new ExecutableMasterCheck(callbackMessageMasterCheck, SceneDefine.GetGuildEventSceneMasterCheckList(), false);
-		executableMasterCheck.Exec();
+		MessageGetVersions executableMasterCheck = new MessageGetVersions(callbackMessageMasterCheck, SceneDefine.GetGuildEventSceneMasterCheckList(), false);
+		executableMasterCheck.Send();
 	}
 
 	public void GoToUnionCupSceneFromResult()
@@ -349,8 +349,8 @@ public class UnionCupDataManager : MonoBehaviour
 			return result;
 		}
 
-		ExecutableMasterCheck masterCheckMessage = message as ExecutableMasterCheck;
-		if( masterCheckMessage != null && masterCheckMessage.mIsSuccess == true )
+		MessageGetVersions masterCheckMessage = message as MessageGetVersions;
+		if( masterCheckMessage != null && masterCheckMessage.IsSuccess() == true )
 		{
 			if( masterCheckMessage.mVersionsList != null )
 			{

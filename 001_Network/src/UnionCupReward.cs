@@ -412,10 +412,10 @@ public class UnionCupReward : SceneBaseInMenuCommon
 
 		if ((null != eUnionNameText) && isShowGuild)
 		{
-			eUnionNameText.text =  TextDataManager.Change("MSG_GUILDCUP_T_GUILDNAME").Format(guild.guild_name);
+			eUnionNameText.text =  TextDataManager.Change("MSG_GUILDCUP_T_GUILDNAME").Fmt(guild.guild_name);
 		}
 
-		eTitleText.text = TextDataManager.Change("MSG_GUILDCUP_T_RESULT_TITLE").Format();
+		eTitleText.text = TextDataManager.Change("MSG_GUILDCUP_T_RESULT_TITLE").Fmt();
 
 		//クラブカップ名
 		GuildCupSchedulesData checkData = GuildCupSchedulesDataManager.Get(messanger.mFinishedGuildCupResult.guild_cup_schedule_id);
@@ -425,7 +425,7 @@ public class UnionCupReward : SceneBaseInMenuCommon
 			cupName = checkData.name; 
 		}
 
-		eCupNameText.text = TextDataManager.Change("MSG_COMMON_T_TELOPDEFAULT01").Format(cupName);
+		eCupNameText.text = TextDataManager.Change("MSG_COMMON_T_TELOPDEFAULT01").Fmt(cupName);
 
 		//結果(ランキング)
 		int rank = messanger.mFinishedGuildCupResult.guild_ranking;
@@ -439,7 +439,7 @@ public class UnionCupReward : SceneBaseInMenuCommon
 			default:
 				{
 					eRankNumText.gameObject.SetActive(true);
-					eRankNumText.text = TextDataManager.Change("MSG_GUILDCUP_T_RANK04").Format(rank);
+					eRankNumText.text = TextDataManager.Change("MSG_GUILDCUP_T_RANK04").Fmt(rank);
 					eOtherRankText.gameObject.SetActive(true);
 					eOtherRankText.text = GameCommonManager.GetRankEndString(rank);
 				}
@@ -460,7 +460,7 @@ public class UnionCupReward : SceneBaseInMenuCommon
 		int inRank = messanger.mFinishedGuildCupResult.in_guild_ranking;
 		// Example: with in_guild_ranking 5 the text is the member-rank label, the formatted number
 		// 5, then the rank suffix from GetRankEndString.
-		eInUnionRankNumText.text = TextDataManager.Change("MSG_GUILDCUP_T_GUILDMEMBERRANK").Format() + TextDataManager.Change("MSG_GUILDCUP_T_RANK04").Format(inRank) + GameCommonManager.GetRankEndString(inRank);
+		eInUnionRankNumText.text = TextDataManager.Change("MSG_GUILDCUP_T_GUILDMEMBERRANK").Fmt() + TextDataManager.Change("MSG_GUILDCUP_T_RANK04").Fmt(inRank) + GameCommonManager.GetRankEndString(inRank);
 		eInUnionRankNumText.gameObject.SetActive(true);
 
 		//アイテム取得
@@ -642,11 +642,11 @@ public class UnionCupReward : SceneBaseInMenuCommon
 				
 				if ((checkSpecData != null) && !string.IsNullOrEmpty(checkSpecData.name))
 				{
-					eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER_SP").Format(checkSpecData.name,checkData.name,checkData.playing_year);
+					eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER_SP").Fmt(checkSpecData.name,checkData.name,checkData.playing_year);
 				}
 				else
 				{
-					eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER").Format(checkData.name,checkData.playing_year);
+					eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDPLAYER").Fmt(checkData.name,checkData.playing_year);
 				}
 			}
 		}
@@ -668,7 +668,7 @@ public class UnionCupReward : SceneBaseInMenuCommon
 				GameCommonManager.SetItemNumText(eItemNumText.gameObject, param.cnt);
 				
 				string str = checkData.name;
-				eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM").Format(str, param.cnt);
+				eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM").Fmt(str, param.cnt);
 			}
 		}
 	}
@@ -685,7 +685,7 @@ public class UnionCupReward : SceneBaseInMenuCommon
 		if (checkData != null)
 		{
 			//あれば結果コメントを上書き
-			resultComment = GameStateManager.GetAssistantMessage(checkData.text_key).Format();
+			resultComment = GameStateManager.GetAssistantMessage(checkData.text_key).Fmt();
 			// Tokens are replaced after formatting; $cup_name uses the already formatted cup name
 			// text.
 			resultComment = resultComment.Replace("$cup_name", this.eCupNameText.text);
@@ -900,7 +900,7 @@ public class UnionCupReward : SceneBaseInMenuCommon
 			this.eItemImage.enabled = null != this.eItemImage.texture;
 
 			this.eItemImageText.gameObject.SetActive(true);
-			eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM").Format( gData.name, award.cnt.ToString());
+			eItemImageText.text = GameStateManager.GetAssistantMessage("MSG_GUILDCUP_S_GUILDCUPREWORDITEM").Fmt( gData.name, award.cnt.ToString());
 		}
 
 	}

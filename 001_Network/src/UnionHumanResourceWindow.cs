@@ -137,7 +137,7 @@ public class UnionHumanResourceWindow : Dialog
 	public void ClickClose()
 	{
 		Sound.PlayCancelSE();
-		Finish( (int)Result.CLOSE );
+		Finish( (int)SELECT_BUTTON.CLOSE );
 		SetClose( true );
 	}
 
@@ -146,7 +146,7 @@ public class UnionHumanResourceWindow : Dialog
 		// A locked button shows a notice and leaves this window open with no result.
 		if( e_ButtonParam[ofs].m_BlockFlag )
 		{
-			string message = TextFormatter.Instance.Format(TextDataManager.Change("MSG_GUILD_D_ADMIN_NO_MEMBER"));
+			string message = TextFormatter.Format(TextDataManager.Change("MSG_GUILD_D_ADMIN_NO_MEMBER"));
 			DialogManager.mInstance.CallAppliDialogBase( message, BaseDialog.ButtonType.Ok, null );
 			Sound.PlayCancelSE();
 		}
@@ -154,7 +154,7 @@ public class UnionHumanResourceWindow : Dialog
 		{
 			m_selectedButtonType = e_ButtonParam[ofs].m_ButtonType;
 			Sound.PlayDecideSE();
-			Finish( (int)Result.YES );
+			Finish( (int)SELECT_BUTTON.YES );
 			SetClose( true );
 		}
 	}

@@ -458,7 +458,7 @@ public class UnionInfoWindow : Dialog
 			{	// 編集した
 				DialogManager.mInstance.CallAppliDialogBase(TextFormatter.Format( TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE") ), BaseDialog.ButtonType.YesNoClose,
 				delegate( Dialog dialog, int result ){
-					if( result == (int)Dialog.ResultCode.YES ) {
+					if( result == (int)Dialog.SELECT_BUTTON.YES ) {
 						this.Finish( (int)ResultType.Normal );
 						this.SetClose( true );
 					}
@@ -525,7 +525,7 @@ public class UnionInfoWindow : Dialog
 		string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT3"), m_guild.guild_name );
 		DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.YesNoClose,
 		delegate( Dialog dialog, int _result ){
-			if ( _result == (int)Dialog.ResultCode.YES ) {
+			if ( _result == (int)Dialog.SELECT_BUTTON.YES ) {
 				// The API type is set before the call so that Update knows which response it is
 				// waiting for and other buttons stay blocked until it arrives.
 				m_apiType = ApiType.AcceptScout;
@@ -567,7 +567,7 @@ public class UnionInfoWindow : Dialog
 		string str = TextFormatter.Format( TextDataManager.Change("MSG_GUILD_D_GUILDSEARCH2"), m_guild.guild_name );
 		DialogManager.mInstance.CallAppliDialogBase(str, BaseDialog.ButtonType.YesNoClose,
 		delegate( Dialog dialog, int _result ){
-			if ( _result == (int)Dialog.ResultCode.YES ) {
+			if ( _result == (int)Dialog.SELECT_BUTTON.YES ) {
 				m_apiType = ApiType.WithdrawPropose;
 				UnionMessenger.Instance.WithdrawGuildJoinProposals( m_guild.guild_id );
 			}

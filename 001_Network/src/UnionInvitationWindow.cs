@@ -380,7 +380,7 @@ public class UnionInvitationWindow : Dialog
 			// split across lines is still caught.
 			if (!NgWordDataManager.IsValid(text.Replace("\r", string.Empty).Replace("\n", string.Empty)) || !NgWordDataManager.IsValid(text.Replace("\r", string.Empty).Replace("\n", string.Empty)))
 			{
-				DialogManager.mInstance.CallAppliDialogBase(StringUtil.Format(TextDataManager.Change("MSG_COMMON_NGWORD")), BaseDialog.ButtonType.Ok);
+				DialogManager.mInstance.CallAppliDialogBase(StringUtil.Format(TextDataManager.Change("MSG_COMMON_NGWORD")), BaseDialog.ButtonType.Ok, null);
 				return;
 			}
 		}

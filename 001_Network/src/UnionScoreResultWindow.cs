@@ -198,7 +198,7 @@ public class UnionScoreResultWindow : MonoBehaviour
 
 		// 日付テキストを表示
 		string message = TextDataManager.Change( "MSG_MATCH_BEFORE_T_MATCHCLASS_04" );
-		e_StageTitle.text = message.Fix( _matchDay, _matchCnt, _maxDayGames );
+		e_StageTitle.text = message.Fmt( _matchDay, _matchCnt, _maxDayGames );
 
 
 		// 演出開始しなかったら演出の進行ステートを進める

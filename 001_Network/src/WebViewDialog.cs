@@ -429,7 +429,7 @@ public class WebViewDialog : Dialog
 		// against SCHEME.
 		if ( host == null ) return;
 
-		string scheme = Network.APP_URL_SCHEME.NXTOMO.GetStringValue() + "://";
+		string scheme = Network.APP_URL_SCHEME.SYLAVO.GetStringValue() + "://";
 		host = host.Replace( scheme, string.Empty );
 
 		// On the login bonus screen the target is handed to that scene rather than changing scenes
@@ -490,7 +490,7 @@ public class WebViewDialog : Dialog
 					}
 					else
 					{
-						SceneChanger.Instance.SceneChange( info.m_Scene, notChangeScaling:true );
+						SceneChanger.Instance.SceneChange( info.m_Scene );
 					}
 				}
 				// トップをさしてる場合

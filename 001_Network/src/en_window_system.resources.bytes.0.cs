@@ -547,6 +547,10 @@ public class GameCommonManager : MonoBehaviour
     {
         return SetPositionImage(obj, (PositionId)id);
     }
+    public static bool SetPositionImage(GameObject obj, A.u id)
+    {
+        return SetPositionImage(obj, (PositionId)id);
+    }
     public static bool SetPositionImage(ref Dictionary<int, Texture> tex_dict, GameObject obj, PositionId id)
     {
         return SetImageByDict(ref tex_dict, obj, (int)id, () => SetPositionImage(obj, id));

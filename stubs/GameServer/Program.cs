@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -59,9 +60,9 @@ namespace GameServer
                 catch (Exception) { return; }
                 string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 string endpoint = context.Request.Url.AbsolutePath.Trim('/');
-                if (endpoint.StartsWith("master/"))
+                if (endpoint == "master/" + PackName)
                 {
-                    serveFile(context, Path.Combine(m_dataDir, "master", Path.GetFileName(endpoint)));
+                    serveBytes(context, masterPack());
                     continue;
                 }
                 JsonObject request = (string.IsNullOrEmpty(body) ? null : JsonNode.Parse(body) as JsonObject) ?? new JsonObject();
@@ -74,17 +75,10 @@ namespace GameServer
             }
         }
 
-        private static void serveFile(HttpListenerContext context, string path)
+        private static void serveBytes(HttpListenerContext context, byte[] bytes)
         {
-            if (File.Exists(path))
-            {
-                byte[] bytes = File.ReadAllBytes(path);
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            }
-            else
-            {
-                context.Response.StatusCode = 404;
-            }
+            context.Response.ContentType = "application/zip";
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }
 
@@ -113,8 +107,9 @@ namespace GameServer
                 case "get_application_status":
                     return ok(readData("application_status.json"));
                 case "get_master_versions":
-                case "get_master_packs":
                     return ok(masterVersions());
+                case "get_master_packs":
+                    return ok(masterPacks());
                 case "sign_up":
                     return signUp(request, uuid);
                 case "login":
@@ -230,30 +225,83 @@ namespace GameServer
             };
         }
 
-        // The master tables and their versions (data/master_versions.json); each table's file is
-        // served from data/master/ at its file_url.
+        // The master pack the client downloads and unzips into its storage.
+        public const string PackName = "master_pack.zip";
+
+        // Each master table is a CSV under data/master named as the client names its file
+        // (<table>_o<os>_r<region>_<language>.csv); its version is the one data/master_versions.json
+        // gives the table, else 1.
+        private IEnumerable<string> masterFiles()
+        {
+            return Directory.GetFiles(Path.Combine(m_dataDir, "master"), "*.csv").OrderBy(f => f, StringComparer.Ordinal);
+        }
+
+        private static string tableName(string file)
+        {
+            string name = Path.GetFileNameWithoutExtension(file);
+            int os = name.LastIndexOf("_o", StringComparison.Ordinal);
+            return os < 0 ? name : name.Substring(0, os);
+        }
+
+        // get_master_versions: every table with its version ("versions").
         private JsonObject masterVersions()
         {
+            JsonObject known = readData("master_versions.json");
             var versions = new JsonArray();
-            foreach (var pair in readData("master_versions.json"))
+            foreach (string file in masterFiles())
             {
-                string file = Path.Combine(m_dataDir, "master", pair.Key);
+                string table = tableName(file);
                 versions.Add(new JsonObject
                 {
-                    ["data_name"] = pair.Key,
-                    ["file_url"] = "http://127.0.0.1:" + Port + "/master/" + pair.Key,
-                    ["version"] = pair.Value.DeepClone(),
-                    ["size"] = File.Exists(file) ? new FileInfo(file).Length : 0,
+                    ["data_name"] = table,
+                    ["version"] = known[table]?.DeepClone() ?? 1,
                 });
             }
             return new JsonObject
             {
                 ["versions"] = versions,
                 ["web_view_urls"] = new JsonArray(),
-                ["packs"] = new JsonArray(),
-                ["assetbundle_dl_size"] = 0,
                 ["server_time"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
             };
+        }
+
+        // get_master_packs: the versions and the one pack that holds every table.
+        private JsonObject masterPacks()
+        {
+            JsonObject answer = masterVersions();
+            answer["packs"] = new JsonArray
+            {
+                new JsonObject
+                {
+                    ["file_url"] = "http://127.0.0.1:" + Port + "/master/" + PackName,
+                    ["size"] = masterPack().Length,
+                },
+            };
+            answer["assetbundle_dl_size"] = 0;
+            return answer;
+        }
+
+        // The pack: a zip with one entry <file>.enc a table, the CSV text packed as a MessagePack
+        // string (str 16 or str 32).
+        private byte[] masterPack()
+        {
+            var zip = new MemoryStream();
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            {
+                foreach (string file in masterFiles())
+                {
+                    byte[] text = File.ReadAllBytes(file);
+                    using (Stream entry = archive.CreateEntry(Path.GetFileNameWithoutExtension(file) + ".enc").Open())
+                    {
+                        if (text.Length <= ushort.MaxValue)
+                            entry.Write(new byte[] { 0xDA, (byte)(text.Length >> 8), (byte)text.Length }, 0, 3);
+                        else
+                            entry.Write(new byte[] { 0xDB, (byte)(text.Length >> 24), (byte)(text.Length >> 16), (byte)(text.Length >> 8), (byte)text.Length }, 0, 5);
+                        entry.Write(text, 0, text.Length);
+                    }
+                }
+            }
+            return zip.ToArray();
         }
 
         /// <summary>

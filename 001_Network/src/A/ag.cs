@@ -32,5 +32,8 @@ namespace A
 		public StatusCode gxo { get { return statusCode; } }
 
 		public bool gxn { get { return IsSuccess(); } }
+
+		// The newer master tables the answer names.
+		public List<Versions> gxr { get { return mVersionsList; } }
 	}
 }

@@ -15,6 +15,12 @@ namespace A
 
 		public delegate bool ar(ap message, StatusCode statusCode);
 
+		// The callers of these messages take them as ap.
+		public new delegate bool CallbackDelegate(ap message);
+
+		// The item messages' callers read the status under this name.
+		public new StatusCode m_Result { get { return statusCode; } }
+
 		protected ap(ao api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base((Api)api, callback, errorDialogCallback, version_list, is_no_retry, option)
 		{
@@ -38,10 +44,6 @@ namespace A
 		public static bool bub(IDictionary data, out List<OwnedFootballerData> footballers) { return readArrayData(data, out footballers); }
 
 		protected IDictionary btv() { return GetHeaderData(); }
-
-		public bool lbp { get { return IsSuccess(); } }
-
-		public StatusCode lbq { get { return statusCode; } }
 
 		public static bool btw<T>(IDictionary data, object key, out T value) { return GetData(data, key, out value); }
 	}

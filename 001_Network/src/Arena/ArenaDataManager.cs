@@ -277,10 +277,10 @@ namespace Arena
             // master data from the returned version list, loads the arena tables, then sends the
             // arena info request with the caller's callback. Any other result returns false and no
             // arena info request is made here.
-            var api_method = new MasterCheckAndCombinationAllMaster(message => {
+            var api_method = new Network.MessageGetVersions(message => {
                 if (message.isNetworkError)
                 {
-                    GameTotalDataManager.GetInstance().SetupAll(((MasterCheckAndCombinationAllMaster)message).mVersionsList);
+                    GameTotalDataManager.GetInstance().SetupAll(((Network.MessageGetVersions)message).mVersionsList);
                     // Master setup must finish before mMessenger.GetArenaInfo, because the class,
                     // award and NPC lookups used afterwards read these tables.
                     masterDataSetup();
@@ -290,7 +290,7 @@ namespace Arena
                 return false;
             }, keys, false);
 
-            api_method.Run();
+            api_method.Send();
         }
 
         /// <summary>

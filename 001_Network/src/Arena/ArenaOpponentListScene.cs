@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using A;
+using MessageBase = Network.MessageBase;
 
 namespace Arena
 {

@@ -22,6 +22,7 @@ namespace DataBase
 			SerializeHelper.Constructor(this, info, context);
 		}
 	}
+}
 
 /// <summary>
 /// アンロックステージ管理クラス
@@ -188,5 +189,4 @@ public class UnlockContentStageManager
 			return ret.FormatWith(data.club_level);
 		}
 	}
-}
 }

@@ -622,7 +622,7 @@ namespace GuildClient
             player.mRarityType = data.other_pc_footballers_specialty_id;
             player.mNationalityID = data.nationality_id;
             player.mFootballerType = OwnedFootballerType.Pc;
-            player.mID = m_footballer_id;
+            player.m_PcFootballerID = m_footballer_id;
         }
 
         //キーパーの能力 をセッティング
@@ -646,7 +646,7 @@ namespace GuildClient
             player.mRarityType = data.other_pc_footballers_specialty_id;
             player.mNationalityID = data.nationality_id;
             player.mFootballerType = OwnedFootballerType.Pc;
-            player.mID = m_footballer_id;
+            player.m_PcFootballerID = m_footballer_id;
         }
 
         /// <summary>

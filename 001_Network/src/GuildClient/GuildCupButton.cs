@@ -115,7 +115,7 @@ namespace GuildClient
 				{
 
 
-					this.ePeriodText.text = TextUtility.Replace(TextDataManager.Change("MSG_COMMON_B_GUILDCUPTIME"), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.Local, DateTime.Parse(shedule_data.day_1_start_at)).ToString(GameCommonManager.GetYMD(false)), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.Local, DateTime.Parse(shedule_data.day_1_start_at)).ToString(GameCommonManager.GetHMS(false)), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.Local, DateTime.Parse(shedule_data.day_7_end_at)).ToString(GameCommonManager.GetYMD(false)), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.Local, DateTime.Parse(shedule_data.day_7_end_at)).ToString(GameCommonManager.GetHMS(false)));
+					this.ePeriodText.text = TextUtility.Replace(TextDataManager.Change("MSG_COMMON_B_GUILDCUPTIME"), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NATIONAL, DateTime.Parse(shedule_data.day_1_start_at)).ToString(GameCommonManager.GetYMD()), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NATIONAL, DateTime.Parse(shedule_data.day_1_start_at)).ToString(GameCommonManager.GetHMS(false)), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NATIONAL, DateTime.Parse(shedule_data.day_7_end_at)).ToString(GameCommonManager.GetYMD()), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NATIONAL, DateTime.Parse(shedule_data.day_7_end_at)).ToString(GameCommonManager.GetHMS(false)));
 
 					this.m_limit_time = this.eGuildScene.mMessanger.GetLimitTime(guild_cup_schedule_id, true);
 

@@ -695,7 +695,7 @@ public class GuildFreeLaunch : MonoBehaviour {
 				{
 					m_dialog_result = -1;
 					DialogManager.mInstance.CallAppliDialogBase(
-						TextUtil.Formatter.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD1")),
+						TextFormatter.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD1")),
 						BaseDialog.ButtonType.YesNo,
 						CallBackDialogCommon);
 					_internal_state = INTERNAL_STATE.MAIN;
@@ -783,7 +783,7 @@ public class GuildFreeLaunch : MonoBehaviour {
 			{
 					m_dialog_result = -1;
 					DialogManager.mInstance.CallAppliDialogBase(
-						TextUtil.Formatter.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD2"), eInputGuildName.text),
+						TextFormatter.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD2"), eInputGuildName.text),
 						BaseDialog.ButtonType.Ok,
 						CallBackDialogCommon);
 					
@@ -942,7 +942,7 @@ public class GuildFreeLaunch : MonoBehaviour {
 		{
 			m_dialog_result = -1;
 			DialogManager.mInstance.CallAppliDialogBase(
-				TextUtil.Formatter.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD3")),
+				TextFormatter.Format(TextDataManager.Change("MSG_GUILD_D_GUILDBUILD3")),
 				BaseDialog.ButtonType.Ok,
 				CallBackDialogCommon);
 			return false;
@@ -951,7 +951,7 @@ public class GuildFreeLaunch : MonoBehaviour {
 		{
 			m_dialog_result = -1;
 			DialogManager.mInstance.CallAppliDialogBase(
-				TextUtil.Formatter.Format(TextDataManager.Change("MSG_GUILD_D_NGWORD")),
+				TextFormatter.Format(TextDataManager.Change("MSG_GUILD_D_NGWORD")),
 				BaseDialog.ButtonType.Ok,
 				CallBackDialogCommon);
 			return false;
@@ -963,7 +963,7 @@ public class GuildFreeLaunch : MonoBehaviour {
 			&& !NgWordDataManager.IsValid(eInputComment.text.Replace("\r", string.Empty).Replace("\n", string.Empty))) {
 			m_dialog_result = -1;
 			DialogManager.mInstance.CallAppliDialogBase(
-				TextUtil.Formatter.Format(TextDataManager.Change("MSG_GUILD_D_NGWORD")),
+				TextFormatter.Format(TextDataManager.Change("MSG_GUILD_D_NGWORD")),
 				BaseDialog.ButtonType.Ok,
 				CallBackDialogCommon);
 			return false;

@@ -905,7 +905,7 @@ namespace GuildClient
 				}
 				break;
 			case INTERNAL_STATE.MAIN:
-				if(m_dialog_result == (int)CommonDialog.ButtonType.OK)
+				if(m_dialog_result == (int)BaseDialog.Result.Ok)
 				{
 					m_next_state = STATE.IDLE;
 					m_internal_state = INTERNAL_STATE.TERM;
@@ -937,10 +937,11 @@ namespace GuildClient
 			case INTERNAL_STATE.MAIN:
 				// A null m_confirm_text means no question was asked, so the save goes ahead
 				// without waiting for a dialog result.
-				if(m_dialog_result == (int)CommonDialog.ButtonType.YES  || m_confirm_text == null)
+				if(m_dialog_result == (int)BaseDialog.Result.Yes  || m_confirm_text == null)
 				{
 					eGuildScene.mMessanger.SaveGuild(m_field_uniform_items,
 					                                 m_keeper_uniform_items,
+					                                 null, null,		// 国籍と言語はこの画面では変えない
 					                                 m_emblem_id,
 					                                 get_guild_stance_id(),
 					                                 m_guild_message,
@@ -951,7 +952,7 @@ namespace GuildClient
 					m_confirm_text = null;
 					m_next_state = STATE.UPDATE;
 				}
-				else if(m_dialog_result == (int)CommonDialog.ButtonType.NO)
+				else if(m_dialog_result == (int)BaseDialog.Result.No)
 				{
 					//リセット
 					select_set();
@@ -978,7 +979,7 @@ namespace GuildClient
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			case INTERNAL_STATE.MAIN:
-				if(m_dialog_result == (int)CommonDialog.ButtonType.OK)
+				if(m_dialog_result == (int)BaseDialog.Result.Ok)
 				{
 					m_next_state = STATE.IDLE;
 				}
@@ -1001,14 +1002,14 @@ namespace GuildClient
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			case INTERNAL_STATE.MAIN:
-				if(m_dialog_result == (int)CommonDialog.ButtonType.YES)
+				if(m_dialog_result == (int)BaseDialog.Result.Yes)
 				{
 					// The request is sent here. LEAVE reads mStatusCode on entry to decide whether
 					// to show the result or fall back to IDLE.
 					eGuildScene.mMessanger.CancelGuildUsers();
 					m_next_state = STATE.LEAVE;
 				}
-				else if(m_dialog_result == (int)CommonDialog.ButtonType.NO)
+				else if(m_dialog_result == (int)BaseDialog.Result.No)
 				{
 					m_next_state = STATE.IDLE;
 				}
@@ -1027,7 +1028,7 @@ namespace GuildClient
 			case INTERNAL_STATE.INIT:
 				// On failure no dialog is shown, and the state returns to IDLE on the next frame
 				// through TERM.
-				if(eGuildScene.mMessanger.mStatusCode == GuildMessenger.STATUS_CODE.OK)
+				if(eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS)
 				{
 					m_dialog_result = -1;
 					DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO7"),eGuildScene.mMessanger.mGuild.guild_name), BaseDialog.ButtonType.Ok, CallBackDialogCommon, true, null,false);
@@ -1039,7 +1040,7 @@ namespace GuildClient
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			case INTERNAL_STATE.MAIN:
-				if(m_dialog_result == (int)CommonDialog.ButtonType.OK)
+				if(m_dialog_result == (int)BaseDialog.Result.Ok)
 				{
 					eGuildScene.GoToCommon();
 				}
@@ -1061,14 +1062,14 @@ namespace GuildClient
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			case INTERNAL_STATE.MAIN:
-				if(m_dialog_result == (int)CommonDialog.ButtonType.YES)
+				if(m_dialog_result == (int)BaseDialog.Result.Yes)
 				{
 					// Disband sends the same request as leave. DISBAND then checks mStatusCode in
 					// the same way.
 					eGuildScene.mMessanger.CancelGuildUsers();
 					m_next_state = STATE.DISBAND;
 				}
-				else if(m_dialog_result == (int)CommonDialog.ButtonType.NO)
+				else if(m_dialog_result == (int)BaseDialog.Result.No)
 				{
 					m_next_state = STATE.IDLE;
 				}
@@ -1086,7 +1087,7 @@ namespace GuildClient
 			switch(m_internal_state){
 			case INTERNAL_STATE.INIT:
 				// On failure the state returns to IDLE without a dialog.
-				if(eGuildScene.mMessanger.mStatusCode == GuildMessenger.STATUS_CODE.OK)
+				if(eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS)
 				{
 					m_dialog_result = -1;
 					DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO6"),eGuildScene.mMessanger.mGuild.guild_name), BaseDialog.ButtonType.Ok, CallBackDialogCommon, true, null,false);
@@ -1098,7 +1099,7 @@ namespace GuildClient
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			case INTERNAL_STATE.MAIN:
-				if(m_dialog_result == (int)CommonDialog.ButtonType.OK)
+				if(m_dialog_result == (int)BaseDialog.Result.Ok)
 				{
 					eGuildScene.GoToCommon();
 				}

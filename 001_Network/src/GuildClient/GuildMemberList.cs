@@ -293,21 +293,21 @@ namespace GuildClient
         // sub-leader dismisses themselves.
         if (m_confirm_name0 != null)
         {
-          DialogManager.mInstance.CallAppliDialogBase(ApplicationManager.GetText(TextDataManager.Change(m_confirm_text), m_confirm_name0), BaseDialog.ButtonType.YesNo, new Dialog.Callback(CallBackDialogCommon));
+          DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change(m_confirm_text), m_confirm_name0), BaseDialog.ButtonType.YesNo, new Dialog.Callback(CallBackDialogCommon));
         }
         else
         {
-          DialogManager.mInstance.CallAppliDialogBase(ApplicationManager.GetText(TextDataManager.Change(m_confirm_text)), BaseDialog.ButtonType.YesNo, new Dialog.Callback(CallBackDialogCommon));
+          DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change(m_confirm_text)), BaseDialog.ButtonType.YesNo, new Dialog.Callback(CallBackDialogCommon));
         }
 
         m_internal_state = INTERNAL_STATE.MAIN;
         break;
       case INTERNAL_STATE.MAIN:
-        if (m_dialog_result == (int)Dialog.Result.YES)
+        if (m_dialog_result == (int)Dialog.SELECT_BUTTON.YES)
         {
           m_next_state = STATE.PERSONNEL_SEND;
         }
-        else if (m_dialog_result == (int)Dialog.Result.NO)
+        else if (m_dialog_result == (int)Dialog.SELECT_BUTTON.NO)
         {
           m_next_state = m_prev_state;
         }
@@ -325,7 +325,7 @@ namespace GuildClient
         if (m_personnel != PERSONNEL.OTHER)
         {
           // 役職
-          eGuildScene.mMessanger.SaveGuild(m_guild.field_guild_uniform_items, m_guild.keeper_guild_uniform_items, m_guild.guild_emblem_guild_item_id, m_guild.guild_stance_id, m_guild.guild_comment,
+          eGuildScene.mMessanger.SaveGuild(m_guild.field_guild_uniform_items, m_guild.keeper_guild_uniform_items, m_guild.nationality_id, m_guild.language_id, m_guild.guild_emblem_guild_item_id, m_guild.guild_stance_id, m_guild.guild_comment,
                                            m_guild.master_user_id, m_guild.sub_master1_user_id, m_guild.sub_master2_user_id);
         }
         else
@@ -338,7 +338,7 @@ namespace GuildClient
       case INTERNAL_STATE.MAIN:
         // This is read one frame after the request was issued, and only because Update returns
         // early while the messenger is still connected, so the status belongs to this request.
-        if (eGuildScene.mMessanger.mStatusCode == MessageBase.MESSAGE_STATUS_CODE.OK)
+        if (eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS)
         {
           m_next_state = STATE.PERSONNEL_COMPLETE;
         }
@@ -364,20 +364,20 @@ namespace GuildClient
         // only, or both.
         if (m_complete_name0 == null)
         {
-          DialogManager.mInstance.CallAppliDialogBase(ApplicationManager.GetText(TextDataManager.Change(m_complete_text)), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
+          DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change(m_complete_text)), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
         }
         else if (m_complete_name1 == null)
         {
-          DialogManager.mInstance.CallAppliDialogBase(ApplicationManager.GetText(TextDataManager.Change(m_complete_text), m_complete_name0), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
+          DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change(m_complete_text), m_complete_name0), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
         }
         else
         {
-          DialogManager.mInstance.CallAppliDialogBase(ApplicationManager.GetText(TextDataManager.Change(m_complete_text), m_complete_name0, m_complete_name1), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
+          DialogManager.mInstance.CallAppliDialogBase(string.Format(TextDataManager.Change(m_complete_text), m_complete_name0, m_complete_name1), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
         }
         m_internal_state = INTERNAL_STATE.MAIN;
         break;
       case INTERNAL_STATE.MAIN:
-        if (m_dialog_result == (int)Dialog.Result.OK)
+        if (m_dialog_result == (int)Dialog.SELECT_BUTTON.OK)
         {
           eGuildScene.GoToCommon();
         }
@@ -712,10 +712,10 @@ namespace GuildClient
           // MASTER_CHANGE_LOGIN_DAY days. For example, with 7 days the cut-off is now minus 7
           // days, and a play time at or after it counts as recent.
           int day = GameConstantDataManager.Get("MASTER_CHANGE_LOGIN_DAY").intValue;
-          DateTime dt_n = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NOW).AddDays(day * -1);
+          DateTime dt_n = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.UTC).AddDays(day * -1);
           // The play time is converted to server-zone time, formatted, and parsed again before the
           // comparison.
-          DateTime dt_p = DateTime.Parse(GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.SERVER, DateTime.Parse(members[i].other_user.played_at)).ToString(GameCommonManager.GetYMDHMS()));
+          DateTime dt_p = DateTime.Parse(GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.UTC, DateTime.Parse(members[i].other_user.played_at)).ToString(GameCommonManager.GetYMDHMS()));
           if (dt_n.CompareTo(dt_p) <= 0)
           {
             is_sub_master_enable = true;
@@ -848,12 +848,12 @@ namespace GuildClient
         sub_master_num++;
       }
       // The maximum of 2 is a fixed string, matching the two sub-leader id fields.
-      eSubLeaderIconText.text = ApplicationManager.GetText(TextDataManager.Change("MSG_GUILD_T_SUBLEADERNUM"), sub_master_num.ToString(), "2");
+      eSubLeaderIconText.text = string.Format(TextDataManager.Change("MSG_GUILD_T_SUBLEADERNUM"), sub_master_num.ToString(), "2");
 
       eMemberIcon.SetActive(true);
       // Counts created panels rather than members, so a failed panel creation lowers the number
       // shown.
-      eMemberIconText.text = ApplicationManager.GetText(TextDataManager.Change("MSG_GUILD_T_GUILDMEMBERNUM2"), m_member_panels.Count.ToString(), GameConstantDataManager.Get("MAX_GUILD_USER").intValue.ToString());
+      eMemberIconText.text = string.Format(TextDataManager.Change("MSG_GUILD_T_GUILDMEMBERNUM2"), m_member_panels.Count.ToString(), GameConstantDataManager.Get("MAX_GUILD_USER").intValue.ToString());
 
       if (type == Type.Member)
       {

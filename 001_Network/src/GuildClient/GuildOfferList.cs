@@ -383,7 +383,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( eGuildScene.mMessanger.mStatusCode == GuildMessage.GUILD_RESULT.OK ) {
+				if( eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS ) {
 					eBaseWindow.gameObject.SetActive(false);
 				}else{
 					m_next_state = STATE.IDLE;
@@ -441,7 +441,7 @@ namespace GuildClient {
 			case INTERNAL_STATE.MAIN:			// メイン
 				// Only a successful search leaves this state. On any other code it stays in MAIN
 				// until back is pressed.
-				if( eGuildScene.mMessanger.mStatusCode == GuildMessage.GUILD_RESULT.OK ) {
+				if( eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS ) {
 					eBaseWindow.gameObject.SetActive(false);
 					m_refresh = true;
 					m_next_state = STATE.IDLE;
@@ -489,7 +489,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_OK ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.OK ) {
 					m_next_state = STATE.OFFER_APPLY_WINDOW;
 					m_internal_state = INTERNAL_STATE.TERM;
 				}
@@ -507,7 +507,7 @@ namespace GuildClient {
 		private void proc_offer_apply_confirm() {
 			switch(m_internal_state) {
 			case INTERNAL_STATE.INIT:			// 初期化
-				m_dialog_result = Dialog.RESULT_INVALID;
+				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase(
 					string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO10"),
 					              	eGuildScene.mMessanger.mGuildScoutCandidates[m_select_index].other_user.club_name),
@@ -518,11 +518,11 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_YES ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.YES ) {
 					// The scout window closes only on yes. No reopens it for editing.
 					eUserScout.gameObject.SetActive(false);
 					m_next_state = STATE.OFFER_APPLY;
-				}else if( m_dialog_result == Dialog.RESULT_NO ) {
+				}else if( m_dialog_result == (int)Dialog.SELECT_BUTTON.NO ) {
 					m_next_state = STATE.OFFER_APPLY_WINDOW;
 				}
 				break;
@@ -545,7 +545,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( eGuildScene.mMessanger.mStatusCode == GuildMessage.GUILD_RESULT.OK ) {
+				if( eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS ) {
 					m_next_state = STATE.OFFER_APPLY_COMPLETE;
 				}else{
 					m_next_state = STATE.IDLE;
@@ -562,7 +562,7 @@ namespace GuildClient {
 		private void proc_offer_apply_complete() {
 			switch(m_internal_state) {
 			case INTERNAL_STATE.INIT:			// 初期化
-				m_dialog_result = Dialog.RESULT_INVALID;
+				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase(
 					string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"),
 					              eGuildScene.mMessanger.mGuildScoutCandidates[m_select_index].other_user.club_name),
@@ -573,7 +573,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_OK ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.OK ) {
 					eBaseWindow.gameObject.SetActive(false);
 					m_refresh = true;
 					m_next_state = STATE.IDLE;
@@ -615,7 +615,7 @@ namespace GuildClient {
 				// The name is copied before the withdraw request. The completion dialog then uses
 				// this copy, not the list, which the request may change.
 				m_name_backup = eGuildScene.mMessanger.mGuildScoutCandidates[m_select_index].other_user.club_name;
-				m_dialog_result = Dialog.RESULT_INVALID;
+				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase(
 					string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO8"),
 					              m_name_backup),
@@ -626,10 +626,10 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_YES ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.YES ) {
 					eUserScout.gameObject.SetActive(false);
 					m_next_state = STATE.OFFER_DELETE;
-				}else if( m_dialog_result == Dialog.RESULT_NO ) {
+				}else if( m_dialog_result == (int)Dialog.SELECT_BUTTON.NO ) {
 					// No returns to the withdraw window and keeps the same selection.
 					m_next_state = STATE.OFFER_DELETE_WINDOW;
 				}
@@ -650,7 +650,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( eGuildScene.mMessanger.mStatusCode == GuildMessage.GUILD_RESULT.OK ) {
+				if( eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS ) {
 					m_next_state = STATE.OFFER_DELETE_COMPLETE;
 				}else{
 					m_next_state = STATE.IDLE;
@@ -667,7 +667,7 @@ namespace GuildClient {
 		private void proc_offer_delete_complete() {
 			switch(m_internal_state) {
 			case INTERNAL_STATE.INIT:			// 初期化
-				m_dialog_result = Dialog.RESULT_INVALID;
+				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase(
 					string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO11"),
 					              m_name_backup),
@@ -678,7 +678,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_OK ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.OK ) {
 					eBaseWindow.gameObject.SetActive(false);
 					m_refresh = true;
 					m_next_state = STATE.IDLE;
@@ -699,7 +699,7 @@ namespace GuildClient {
 				// Copied for the same reason as in the delete confirm: the completion dialog shows
 				// this name after the request.
 				m_name_backup = eGuildScene.mMessanger.mGuildInvited[m_select_index].other_user.club_name;
-				m_dialog_result = Dialog.RESULT_INVALID;
+				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase(
 					string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO8"),
 					              m_name_backup),
@@ -710,9 +710,9 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_YES ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.YES ) {
 					m_next_state = STATE.CANCEL;
-				}else if( m_dialog_result == Dialog.RESULT_NO ) {
+				}else if( m_dialog_result == (int)Dialog.SELECT_BUTTON.NO ) {
 					m_next_state = STATE.IDLE;
 				}
 				break;
@@ -733,7 +733,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( eGuildScene.mMessanger.mStatusCode == GuildMessage.GUILD_RESULT.OK ) {
+				if( eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS ) {
 					m_next_state = STATE.CANCEL_COMPLETE;
 				}else{
 					m_next_state = STATE.IDLE;
@@ -750,7 +750,7 @@ namespace GuildClient {
 		private void proc_cancel_complete() {
 			switch(m_internal_state) {
 			case INTERNAL_STATE.INIT:			// 初期化
-				m_dialog_result = Dialog.RESULT_INVALID;
+				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase(
 					string.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO11"),
 					              m_name_backup),
@@ -761,7 +761,7 @@ namespace GuildClient {
 				break;
 
 			case INTERNAL_STATE.MAIN:			// メイン
-				if( m_dialog_result == Dialog.RESULT_OK ) {
+				if( m_dialog_result == (int)Dialog.SELECT_BUTTON.OK ) {
 					// Returns to the invite list, which is rebuilt from mGuildInvited as it
 					// stands. No new fetch is made while m_offer_list is true.
 					m_next_state = STATE.OFFER_LIST;
@@ -969,7 +969,7 @@ namespace GuildClient {
 				// is the field text with its line breaks intact.
 				string offerValue = offer.Replace("\r", string.Empty).Replace("\n", string.Empty);
 				if( !NgWordDataManager.IsValid(offerValue) ) {
-					m_dialog_result = Dialog.RESULT_INVALID;
+					m_dialog_result = -1;
 					DialogManager.mInstance.CallAppliDialogBase(
 						TextDataManager.Change("MSG_GUILD_D_NGWORD"),
 						BaseDialog.ButtonType.Ok,

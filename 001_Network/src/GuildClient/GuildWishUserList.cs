@@ -332,7 +332,7 @@ namespace GuildClient
 					// Read in MAIN, which only runs once the connection has finished, so the
 					// status belongs to this accept request. Any failure returns to IDLE without
 					// refreshing.
-					if (eGuildScene.mMessanger.mStatusCode == Guild.StatusCode.Success) {
+					if (eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS) {
 						m_next_state = STATE.APPLY_COMPLETE;
 					} else {
 						m_next_state = STATE.IDLE;
@@ -428,7 +428,7 @@ namespace GuildClient
 					break;
 
 				case INTERNAL_STATE.MAIN:
-					if (eGuildScene.mMessanger.mStatusCode == Guild.StatusCode.Success) {
+					if (eGuildScene.mMessanger.mStatusCode == Network.StatusCode.SUCCESS) {
 						m_next_state = STATE.DENIAL_COMPLETE;
 					} else {
 						m_next_state = STATE.IDLE;

@@ -116,8 +116,8 @@ namespace GuildClient
 					// propose_time is parsed with the current culture and then converted to the
 					// JST display time. A string that cannot be parsed throws here and stops the
 					// panel from finishing its setup.
-					DateTime propose_date = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.jst, DateTime.Parse(member.propose_time));
-					eTextDate.text = string.Format(TextDataManager.Change("MSG_GUILD_T_APPLYTIME"), propose_date.ToString(GameCommonManager.GetYMD(false)), propose_date.ToString(GameCommonManager.GetHMS(false)));
+					DateTime propose_date = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.JP, DateTime.Parse(member.propose_time));
+					eTextDate.text = string.Format(TextDataManager.Change("MSG_GUILD_T_APPLYTIME"), propose_date.ToString(GameCommonManager.GetYMD()), propose_date.ToString(GameCommonManager.GetHMS(false)));
 				}
 			}
 		}

@@ -401,7 +401,7 @@ namespace GuildClient
         /// <summary>
         /// ギルドの取得のリクエストのとき.
         /// </summary>
-        private bool callbackGetGuild(Network.MessageBase message)
+        private bool callbackGetGuild(Network.Message message)
         {
             bool ret = false;
 
@@ -440,10 +440,10 @@ namespace GuildClient
                     ret = true;
 
                     // nullでないとき
-                    if (m.masterDBData != null)
+                    if (m.mVersionsList != null)
                     {
                         // マスターデータ更新
-                        GameTotalDataManager.mInstance.SetupAll(m.masterDBData, true);
+                        GameTotalDataManager.mInstance.SetupAll(m.mVersionsList, true);
                         // This only raises the flag. MasterDownload later shows the dialog and
                         // sends the player to the title.
                         mMasterDownload = true;
@@ -1800,7 +1800,7 @@ namespace GuildClient
         /// <summary>
         /// ギルドアチーブメントの一覧取得
         /// </summary>
-        public void GetGuildAchievements(int? guild_id)
+        public void GetGuildAchievements(int? guild_id = null)
         {
             mCommand = Network.Command.GET_GUILD_ACHIEVEMENTS;
 
@@ -1866,7 +1866,7 @@ namespace GuildClient
         /// <summary>
         /// ギルドお知らせの一覧取得
         /// </summary>
-        public void GetGuildNotices(int? guild_id, int? limit, int? offset)
+        public void GetGuildNotices(int? guild_id, int? limit = null, int? offset = null)
         {
             mCommand = Network.Command.GET_GUILD_NOTICES;
 

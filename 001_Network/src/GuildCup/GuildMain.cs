@@ -131,7 +131,7 @@ namespace GuildCup
                     }
                     // Both dates are parsed from the schedule strings and shown in the JST time
                     // zone as yyyy/MM/dd.
-                    this.eGuildCupPeriodText.text = string.Format(TextDataManager.Change("MSG_COMMON_T_GUILDCUPTIME"), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.JST, DateTime.Parse(data.day_1_start_at)).ToString("yyyy/MM/dd"), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.JST, DateTime.Parse(data.day_7_end_at)).ToString("yyyy/MM/dd"));
+                    this.eGuildCupPeriodText.text = string.Format(TextDataManager.Change("MSG_COMMON_T_GUILDCUPTIME"), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.JP, DateTime.Parse(data.day_1_start_at)).ToString("yyyy/MM/dd"), GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.JP, DateTime.Parse(data.day_7_end_at)).ToString("yyyy/MM/dd"));
                     this.eBtnCupInfo.gameObject.SetActive(!history);
                     this.eTimePanelImage.gameObject.SetActive(!history);
                     this.m_limit_time = this.eGuildEvent.mMessanger.GetLimitTime(currentGuildCupScheduleId, false);

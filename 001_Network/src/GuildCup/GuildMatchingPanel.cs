@@ -161,17 +161,17 @@ namespace GuildCup {
             // With a null user every club, guild and score field keeps whatever the last call
             // wrote; only the team strength line below is always rewritten.
             if(user != null) {
-                this.eClubNameText.text = TextDataManager.Change("MSG_GUILDCUP_T_CLUBNAME").Form(user.club_name);
-                this.eChatNameText.text = TextDataManager.Change("MSG_COMMON_T_CHATNAME").Form(user.short_club_name);
-                this.eClubLevelText.text = TextDataManager.Change("MSG_COMMON_T_LEVELNUM").Form(user.level.ToString());
-                this.eDivText.text = TextDataManager.Change("MSG_GUILDCUP_T_DIVISION").Form(user.division_id.ToString());
+                this.eClubNameText.text = TextDataManager.Change("MSG_GUILDCUP_T_CLUBNAME").Fmt(user.club_name);
+                this.eChatNameText.text = TextDataManager.Change("MSG_COMMON_T_CHATNAME").Fmt(user.short_club_name);
+                this.eClubLevelText.text = TextDataManager.Change("MSG_COMMON_T_LEVELNUM").Fmt(user.level.ToString());
+                this.eDivText.text = TextDataManager.Change("MSG_GUILDCUP_T_DIVISION").Fmt(user.division_id.ToString());
 
                 // Cleared first so a user with no matching nickname entry does not keep the
                 // previous user's title.
                 this.eNicknameText.text = string.Empty;
                 NickNameData nickname = NickNameDataManager.Get(user.nickname_id);
                 if(nickname != null) {
-                    this.eNicknameText.text = TextDataManager.Change("MSG_GUILDCUP_T_TITLE").Form(nickname.text);
+                    this.eNicknameText.text = TextDataManager.Change("MSG_GUILDCUP_T_TITLE").Fmt(nickname.text);
                 }
 
                 // A guild id of 0 means no guild: the emblem, guild name and all three scores are
@@ -191,15 +191,15 @@ namespace GuildCup {
                         this.eEmblemImage.texture = emblemData.LoadImage();
                         this.eEmblemImage.gameObject.SetActive(true);
                     }
-                    this.eGuildText.text = TextDataManager.Change("MSG_GUILDCUP_T_UNIONNAME").Form(user.guild_name);
+                    this.eGuildText.text = TextDataManager.Change("MSG_GUILDCUP_T_UNIONNAME").Fmt(user.guild_name);
                     this.eGuildText.gameObject.SetActive(true);
                     // A null score is shown as 0, so "no result yet" and a real zero look the
                     // same.
-                    this.eTodayScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT8").Form((today ?? 0).ToString());
+                    this.eTodayScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT8").Fmt((today ?? 0).ToString());
                     this.eTodayScoreText.gameObject.SetActive(true);
-                    this.eBestScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE5").Form((max ?? 0).ToString());
+                    this.eBestScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_BESTSCORE5").Fmt((max ?? 0).ToString());
                     this.eBestScoreText.gameObject.SetActive(true);
-                    this.eTotalScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT6").Form((total ?? 0).ToString());
+                    this.eTotalScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT6").Fmt((total ?? 0).ToString());
                     this.eTotalScoreText.gameObject.SetActive(true);
                 }
             }
@@ -210,7 +210,7 @@ namespace GuildCup {
             int bonus;
             // The first number is always the sum of the other two. For example, base totals of 900
             // and bonuses of 60 give 960, 900, 60.
-            this.eTeamText.text = TextDataManager.Change("MSG_GUILDCUP_T_TEAMPOWERVALUE2").Form(get_power(team, data, out param, out bonus).ToString(), param.ToString(), bonus.ToString());
+            this.eTeamText.text = TextDataManager.Change("MSG_GUILDCUP_T_TEAMPOWERVALUE2").Fmt(get_power(team, data, out param, out bonus).ToString(), param.ToString(), bonus.ToString());
         }
 
         //*************************************************************************
@@ -334,7 +334,7 @@ namespace GuildCup {
                             int total = data[k].GetTotal();
                             power += total;
                             param += total;
-                            int value = FieldPlayer.GetBonusTotalPoint(data[k], team, i, coaching);
+                            int value = FieldPlayer.GetBonusTotalPoint(data[k], null, team, i, coaching);
                             power += value;
                             bonus += value;
                             break;

@@ -132,11 +132,11 @@ namespace GuildCup {
 
 				eGuildNameText.text		= rank.guild.guild_name;
 				eClubNameText.text		= rank.guild.master_club_name;
-				eChatNameText.text		= TextDataManager.Change("MSG_COMMON_T_CHATNAME").Form(rank.guild.master_short_club_name);
+				eChatNameText.text		= TextDataManager.Change("MSG_COMMON_T_CHATNAME").Fmt(rank.guild.master_short_club_name);
 
 				// The point total is shown as a bare number; the unit text is set separately in
 				// localize.
-				eTotalPtsNumText.text	= "{0}".Form(rank.total_guild_get_point);
+				eTotalPtsNumText.text	= "{0}".Fmt(rank.total_guild_get_point);
 
 				this.eBtnProfile.gameObject.SetActive(true);
 			}

@@ -128,13 +128,13 @@ namespace GuildCup {
             }
             // The score is passed as a number while the day is passed as a string. Day 0 means no
             // result.
-            this.eBestScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_GUILDMEMBERRANK7").Form(score, big_day.ToString());
+            this.eBestScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_GUILDMEMBERRANK7").Fmt(score, big_day.ToString());
 
             int total = 0;
             if (eGuildEvent.mMessanger.mCurrentUserGuildCupResult != null) {
                 total = eGuildEvent.mMessanger.mCurrentUserGuildCupResult.week_total_point ?? 0;
             }
-            this.eTotalScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT2").Form( total );
+            this.eTotalScoreText.text = TextDataManager.Change("MSG_GUILDCUP_T_TOTALPOINT2").Fmt( total );
 
             if(this.eDayScore != null) {
                 for(int i = 0; i < this.eDayScore.Length; i++) {

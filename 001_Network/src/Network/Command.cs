@@ -1,8 +1,8 @@
 namespace Network
 {
 	/// <summary>
-	/// The endpoints under their endpoint names, as some messages, the guild, guild cup and arena screens name them.
-	/// Each is the Api member with that endpoint; a message's id gives it.
+	/// The endpoints under their endpoint names, as some messages and the guild, guild cup, helper
+	/// and arena screens name them. Each is the Api member with that endpoint; a message's id gives it.
 	/// </summary>
 	public enum Command
 	{
@@ -49,6 +49,12 @@ namespace Network
 		CHANGE_GUILD_CUP_MATCH_OPPONENT = Api.aJSON_CCO,
 		GET_GUILD_CUP_RANKS = Api.get_guild_cup_ranks,
 		GET_GUILD_CUP_RESULTS = Api.get_guild_cup_results,
+		GET_USER_TEAM = Api.aJSON_GUT,
+		SAVE_USER_CUP_HELPER_FOOTBALLER = Api.aJSON_SCF,
+		GET_USER_CUP_HELPER_SETTING = Api.get_user_cup_helper_setting,
+		SAVE_USER_CUP_HELPER_SETTING = Api.save_user_cup_helper_setting,
+		GET_USER_GUILD_CUP_HELPER_SETTING = Api.get_user_guild_cup_helper_setting,
+		SAVE_USER_GUILD_CUP_HELPER_SETTING = Api.aJSON_SCU,
 		ID9501_ARENA_GET_ARENA_INFO = Api.get_arena_info,
 		ID9504_ARENA_GET_RANKING_MATCH_OPPONENTS = Api.get_arena_match_opponents,
 		ID9505_ARENA_SELECT_ARENA_MATCH_OPPONENT = Api.select_arena_match_opponent,

@@ -25,6 +25,17 @@ namespace Network
 			public delegate bool CallbackError(MessageBase message, StatusCode statusCode);
 		}
 
+		// The answer's state under the name the teacher and friend screens read it by.
+		public bool m_Result { get { return IsSuccess(); } }
+
+		// The endpoint under the message-type names the bonus point screen compares it with.
+		public static class TYPE
+		{
+			public const Api AssignBonusPoint = Api.aJSON_ABP;
+		}
+
+		public Api GetMessageType() { return api; }
+
 		protected MessageBase(Api api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base(api, callback, errorDialogCallback, version_list, is_no_retry, option)
 		{

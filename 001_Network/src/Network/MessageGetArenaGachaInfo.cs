@@ -43,6 +43,19 @@ namespace Network
 			if (!GetData(data, "ticket_hold_count", out info.mTicketHoldCount)) return false;
 			if (!GetData(data, "quantity", out info.mQuantity)) return false;
 			if (!GetData(data, "new_flag", out info.mNewFlag)) return false;
+			if (!GetData(data, "badge_count", out info.mBadgeCount)) return false;
+			List<object> awards;
+			if (!GetData(data, "arena_gacha_results", out awards)) return false;
+			info.mGachaAwardList = new List<ArenaGachaResult>();
+			if (awards != null)
+			{
+				foreach (object award in awards)
+				{
+					ArenaGachaResult work;
+					if (!JsonHelper.FromJson(award as IDictionary, out work)) return false;
+					info.mGachaAwardList.Add(work);
+				}
+			}
 			mGachaInfo = info;
 			return true;
 		}

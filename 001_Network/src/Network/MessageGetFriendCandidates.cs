@@ -19,7 +19,7 @@ namespace Network
 
 		public List<OtherUser> mFriendCandidates { get; private set; }
 
-		public MessageGetFriendCandidates(MessageCallback _callback, int? _cnt, int _type, string _value, int? _own_nationality)
+		public MessageGetFriendCandidates(MessageCallback _callback, int? _cnt, int _type, string _value, int? _own_nationality = null)
 			: base(ApiType.GetFriendCandidates, _callback, null)
 		{
 			m_cnt = _cnt;

@@ -19,7 +19,7 @@ namespace Network
 
 		public List<Friend> mInvited { get; private set; }
 
-		public MessageGetFriendships(MessageCallback _callback, int? filterType, string filterValue)
+		public MessageGetFriendships(MessageCallback _callback, int? filterType = null, string filterValue = null)
 			: base(ApiType.GetFriendships, _callback, null)
 		{
 			m_filterType = filterType;

@@ -7,7 +7,7 @@ namespace Network
 	/// Loads a guild with its notices, cup status and pending invitation count. A null guild id
 	/// sends no id.
 	/// </summary>
-	public class MessageGetGuild : Message
+	public class MessageGetGuild : A.ag
 	{
 		private int? m_guildId;
 
@@ -23,8 +23,8 @@ namespace Network
 
 		public int mGuildInvitingCount;
 
-		public MessageGetGuild(MessageCallback callback, int? guildId, List<string> version_list = null)
-			: base(ApiType.GetGuild, callback, null, version_list)
+		public MessageGetGuild(A.ag.ca callback, int? guildId, List<string> version_list = null)
+			: base((A.af)ApiType.GetGuild, callback, null, version_list)
 		{
 			m_guildId = guildId;
 		}

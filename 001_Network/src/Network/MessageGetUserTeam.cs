@@ -15,7 +15,7 @@ namespace Network
 		/// A null targetUserId asks for the player's own teams; a value asks for another user's,
 		/// which changes what the response holds.
 		/// </summary>
-		public MessageGetUserTeam(MessageCallback.Callback callback, int? targetUserId, int? deckType, MessageCallback.CallbackError callbackErrorDialog = null)
+		public MessageGetUserTeam(MessageCallback.Callback callback, int? targetUserId = null, int? deckType = null, MessageCallback.CallbackError callbackErrorDialog = null)
 		: base(ProtocolDef.URL_GET_USER_TEAM, callback, callbackErrorDialog)
 		{
 			m_userId = targetUserId;

@@ -12,6 +12,7 @@ namespace Network
 		public CupResult mCurrentCupResult;
 		public List<GetCampaignItem>		mGetCampaignItems;	// 獲得したキャンペーンアイテム一覧
 		public GetItem						mResultDropItems;	// 獲得ドロップアイテムの配列 結果として手渡された物を反映させる
+		public UserData						mUserData;			// 試合後のユーザ情報（"user_data"、無ければ null）
 												
 		public MessageGiveUpCupMatch(MessageCallback.Callback callback, string transaction_key)
 		: base(ProtocolDef.URL_GIVE_UP_CUP_MATCH, callback)
@@ -75,6 +76,11 @@ namespace Network
 			}
 
 			if( !JsonHelper.FromJson(data, out mResultDropItems, "result_drop_items") )
+			{
+				return false;
+			}
+
+			if( !MatchResultMessage.ReadObject(data, "user_data", out mUserData) )
 			{
 				return false;
 			}

@@ -126,6 +126,8 @@ namespace Network
 				success = statusCode == StatusCode.SUCCESS;
 			}
 			responseData = data;
+			if (success)
+				readVersions(data);
 			isValid = CallbackNetworkContent(success, data, statusCode);
 			finish();
 		}
@@ -299,6 +301,9 @@ namespace Network
 		public void Post() { Send(); }
 		public void SendRequest() { Send(); }
 		public void SendAndRecv() { Send(); }
+		public void SendMessage() { Send(); }
+		public void btb() { Send(); }
+		public void run() { Send(); }
 
 		// The answer's state under the names the callers read it by.
 		public StatusCode status_code { get { return statusCode; } }
@@ -317,7 +322,79 @@ namespace Network
 		public bool isOK { get { return IsSuccess(); } }
 		public bool isNoError { get { return IsSuccess(); } }
 		public bool Success { get { return IsSuccess(); } }
+		public bool IsReceptionSuccess { get { return IsSuccess(); } }
+		public bool IsReceiveStatusGood { get { return IsSuccess(); } }
+		public bool succeed { get { return IsSuccess(); } }
+		public bool successful { get { return IsSuccess(); } }
+		public bool m_bSuccess { get { return IsSuccess(); } }
+		public bool lbp { get { return IsSuccess(); } }
+		public StatusCode lbq { get { return statusCode; } }
+		public bool isError { get { return !IsSuccess(); } }
+		public bool isFailed { get { return !IsSuccess(); } }
+		public bool isResponse { get { return state == State.COMPLETE; } }
+		public StatusCode procResult { get { return statusCode; } }
+		public StatusCode ReceptionStatus { get { return statusCode; } }
+		public StatusCode mStatus { get { return statusCode; } }
+		public StatusCode error_code { get { return statusCode; } }
+		public StatusCode response_status_code { get { return statusCode; } }
 		// The endpoint this message was sent to.
 		public Command id { get { return (Command)api; } }
+		public Api messageNumber { get { return api; } }
+		public Api type { get { return api; } }
+		public Api mType { get { return api; } }
+		public Api command { get { return api; } }
+		public Api mCommand { get { return api; } }
+		public Api mMessageType { get { return api; } }
+		public Api targetApi { get { return api; } }
+		public Command msgId { get { return id; } }
+		public Command message_id { get { return id; } }
+		public Command ApiStatusCode { get { return id; } }
+		public Command GetMessageID() { return id; }
+		public MessageId messageId { get { return (MessageId)api; } }
+		public MessageId mMessageId { get { return (MessageId)api; } }
+
+		// The same answer state under further names.
+		public bool IsErrorNone { get { return IsSuccess(); } }
+		public bool IsReceived { get { return IsSuccess(); } }
+		public bool isReceived { get { return IsSuccess(); } }
+		public bool IsSucceed { get { return IsSuccess(); } }
+		public bool mIsSucceed { get { return IsSuccess(); } }
+		public bool m_bIsSuccess { get { return IsSuccess(); } }
+		public bool mResult { get { return IsSuccess(); } }
+		public bool isSucceeded() { return IsSuccess(); }
+		public StatusCode sc { get { return statusCode; } }
+		public StatusCode Status { get { return statusCode; } }
+		public StatusCode statuscode { get { return statusCode; } }
+		public StatusCode status { get { return statusCode; } }
+		public StatusCode result { get { return statusCode; } }
+		public StatusCode m_ResultCode { get { return statusCode; } }
+
+		// The error dialog callback under the name the rental settings set it by.
+		public delegate bool DetailedErrorCallback(Message message, StatusCode statusCode);
+		public DetailedErrorCallback onDetailedError { set { mErrorDialogCallback = value; } }
+
+		// The master tables the answer names as newer than the client's ("versions"), null when
+		// it names none.
+		public List<Versions> mVersionsList { get; private set; }
+		public List<Versions> webResListsMaster { get { return mVersionsList; } }
+		public List<Versions> updated_master_versions { get { return mVersionsList; } }
+		public List<Versions> mMasterVersions { get { return mVersionsList; } }
+		public List<Versions> mMasterData { get { return mVersionsList; } }
+		public List<Versions> masterDBData { get { return mVersionsList; } }
+
+		private void readVersions(IDictionary data)
+		{
+			List<object> versions;
+			if (!GetData(data, "versions", out versions) || versions == null)
+				return;
+			var list = new List<Versions>();
+			foreach (object item in versions)
+			{
+				Versions version;
+				if (JsonHelper.FromJson(item as IDictionary, out version))
+					list.Add(version);
+			}
+			mVersionsList = list;
+		}
 	}
 }

@@ -39,6 +39,7 @@ namespace Network
 		public List<OwnedFootballerData>		mUserFootballers = null;
 		public List<RegulationCheck>			mRegulationCheck = null;
 		public List<TeamData>					mUserTeams = null;
+		public UserData							mUserData = null;		// 試合後のユーザ情報（"user_data"、無ければ null）
 		
 		public MessageSaveArenaMatch			(
 													Callback callback,
@@ -179,6 +180,10 @@ namespace Network
 			// The footballer list is read here and again further down; both reads come from the
 			// same data, and a failure at either one aborts the parse.
 			if(!GetContent(data, out mUserFootballers))
+			{
+				return false;
+			}
+			if(!MatchResultMessage.ReadObject(data, "user_data", out mUserData))
 			{
 				return false;
 			}

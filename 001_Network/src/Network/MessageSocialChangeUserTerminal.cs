@@ -36,7 +36,7 @@ namespace Network
             string pushNotification,
             string os,
             int is_data_check,
-            int? isRewriting
+            int? isRewriting = null
             )
             : base(MessageType.SOCIAL_CHANGE_USER_TERMINAL, callback)
         {

@@ -17,7 +17,7 @@ namespace Network
         private int? m_isRewriting;
 
 
-        public MessageSocialLogin(Callback callback, int snsId, string accsesstoken, int? isRewriting)
+        public MessageSocialLogin(Callback callback, int snsId, string accsesstoken, int? isRewriting = null)
             : base(MessageType.SOCIAL_LOGIN, callback)
         {
             m_snsId = snsId;

@@ -32,5 +32,12 @@ namespace Network
 		public const Api TRADE_PROPOSE_TRADE = Api.propose_trade;
 		public const Api USER_RECEIVE_USER_BOX_FOOTBALLER = Api.aJSON_RUB;
 		public const Api MESSAGE_GET_TEACHER_CANDIDATES = Api.get_teacher_candidates;
+		public const Api GET_USER_ITEM_STACKS = Api.get_user_item_stacks;
+		public const Api GET_USER_SHOPS = Api.get_user_shops;
+		public const Api PURCHASE_SHOP_ITEM = Api.purchase_shop_item;
+		public const Api MESSAGE_USE_REMATCH_RAID_MATCH = Api.aJSON_RRM;
+		public const Api MESSAGE_USE_REMATCH_CAREER_MATCH = Api.aJSON_URM;
+		public const Api MESSAGE_COMPLETE_CAREER_MATCH = Api.aJSON_SCM;
+		public const Api MESSAGE_COMPLETE_RAID_MATCH = Api.aJSON_RRA;
 	}
 }

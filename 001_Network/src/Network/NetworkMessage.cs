@@ -9,9 +9,10 @@ namespace Network
 	/// </summary>
 	public abstract class NetworkMessage : ResponseMessage
 	{
-		public delegate bool Callback(NetworkMessage message);
+		// Every message the menus send is a MessageBase, so a method taking any of its bases fits.
+		public delegate bool Callback(MessageBase message);
 
-		public delegate bool ErrorCallback(NetworkMessage message, StatusCode statusCode);
+		public delegate bool ErrorCallback(MessageBase message, StatusCode statusCode);
 
 		protected NetworkMessage(Api api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base(api, callback, errorDialogCallback, version_list, is_no_retry, option)

@@ -17,6 +17,9 @@ namespace Network
 		// Which of the match's messages this is; the match code switches on it.
 		public MessageKind mMessageKind;
 
+		// The answer's status, under the name the match code reads.
+		public StatusCode mApiStatusCode { get { return statusCode; } }
+
 		protected ResponseMessage(Api api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base(api, callback, errorDialogCallback, version_list, is_no_retry, option)
 		{

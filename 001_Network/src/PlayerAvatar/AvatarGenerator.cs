@@ -789,7 +789,7 @@ namespace PlayerAvatar
 			uni.CopyFrom(userData.UniformFor(pcf.position_id));
 			uni.SetItem(userData.UniformItemSetFor(pcf.position_id));
 
-			int uniformNumber = ClubInfoClient.Footballer.UniformNumber(pcf.position_id);
+			int uniformNumber = ClubInfoClient.Footballer.UniformNumber((PositionId)pcf.position_id);
 
 			var info = new PlayerAvatarInfomation();
 			info.number = uniformNumber;

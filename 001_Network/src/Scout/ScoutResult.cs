@@ -910,7 +910,7 @@ namespace Scout
 
             //ユニフォームの情報を設定
             UniformAvatarInfomation uniformAvatarInfo = new UniformAvatarInfomation();
-            switch (playerData.commonData.position_id)
+            switch ((int)playerData.commonData.position_id)
             {
                 case 1:
                 case 2:

@@ -215,7 +215,7 @@ namespace UnionClient {
 			if (m_avatar == null) {
                 // The dummy needs player_type set, because uData was never filled from user data
                 // on this path.
-                uData.player_type = is_field_player ? PlayerAvatarType.Field : PlayerAvatarType.Keeper;
+                uData.player_type = is_field_player ? PlayerAvatarType.FieldPlayer : PlayerAvatarType.GoalKeeper;
 				// Textures are loaded again because m_bodyTextures is still null when creation was
 				// skipped.
 				m_bodyTextures = LoadGuildUniformTextureCommon(uData, is_field_player, field_guild_uniform, keeper_guild_uniform);

@@ -150,7 +150,7 @@ namespace UnionClient
 			DialogManager.mInstance.CallAppliDialogBase(m_confirm_text, BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int _result)
 			{
 			// 閉じる
-			if (_result == (int)Dialog.Result.YES)
+			if (_result == (int)Dialog.SELECT_BUTTON.YES)
 			{
 					// Only a YES answer commits. The preview index becomes the stored choice, and
 					// the caller sees IsEnd true with IsCancel false.

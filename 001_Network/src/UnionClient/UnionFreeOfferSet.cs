@@ -146,7 +146,7 @@ namespace UnionClient
 			// Leaving only asks for confirmation when there is something to lose; otherwise it
 			// goes straight back.
 			if (isEdit()) {
-				string message = TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE").Format();
+				string message = TextDataManager.Change("MSG_COMMON_D_WINDOWCLOSE").Fmt();
 				
 				DialogManager.mInstance.CallAppliDialogBase(
 					message,
@@ -464,7 +464,7 @@ namespace UnionClient
 			{
 				// Setting text on an InputField raises its value-changed event, which sets
 				// m_isEdit. That is why m_isEdit is cleared at the end of this method.
-				e_SetAppealComment.text = TextDataManager.Change ("MSG_GUILD_T_OFFERMESSAGE").Format(m_appealComment);
+				e_SetAppealComment.text = TextDataManager.Change ("MSG_GUILD_T_OFFERMESSAGE").Fmt(m_appealComment);
 			}
 			
 			if (e_SetOfferButtonText != null)
@@ -523,7 +523,7 @@ namespace UnionClient
 			
 			if (e_CancelAppealCommentText != null)
 			{
-				e_CancelAppealCommentText.text = TextDataManager.Change("MSG_GUILD_T_OFFERMESSAGE").Format(m_appealComment);
+				e_CancelAppealCommentText.text = TextDataManager.Change("MSG_GUILD_T_OFFERMESSAGE").Fmt(m_appealComment);
 			}
 			
 			if (e_CancelOfferButtonText != null)
@@ -546,12 +546,12 @@ namespace UnionClient
 			if (m_type == Type.SET_OFFER) {
 				if (e_SetPlayNationalityButtonText != null)
 				{
-					e_SetPlayNationalityButtonText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDCOUNTRY").Format(text);
+					e_SetPlayNationalityButtonText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDCOUNTRY").Fmt(text);
 				}
 			} else {
 				if (e_CancelPlayNationalityText != null)
 				{
-					e_CancelPlayNationalityText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDCOUNTRY").Format(text);
+					e_CancelPlayNationalityText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDCOUNTRY").Fmt(text);
 				}
 			}
 		}
@@ -565,12 +565,12 @@ namespace UnionClient
 			if (m_type == Type.SET_OFFER) {
 				if (e_SetLanguageButtonText != null)
 				{
-					e_SetLanguageButtonText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDLANGUAGE").Format(text);
+					e_SetLanguageButtonText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDLANGUAGE").Fmt(text);
 				}
 			} else {
 				if (e_CancelLanguageText != null)
 				{
-					e_CancelLanguageText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDLANGUAGE").Format(text);
+					e_CancelLanguageText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDLANGUAGE").Fmt(text);
 				}
 			}
 		}
@@ -586,12 +586,12 @@ namespace UnionClient
 			if (m_type == Type.SET_OFFER) {
 				if (e_SetPlayStanceButtonText != null)
 				{
-					e_SetPlayStanceButtonText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDSTANCE").Format(text);
+					e_SetPlayStanceButtonText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDSTANCE").Fmt(text);
 				}
 			} else {
 				if (e_CancelPlayStanceText != null)
 				{
-					e_CancelPlayStanceText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDSTANCE").Format(text);
+					e_CancelPlayStanceText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDSTANCE").Fmt(text);
 				}
 			}
 		}
@@ -615,7 +615,7 @@ namespace UnionClient
 		
 		private void ngWordDialog()
 		{
-			string text = TextDataManager.Change ("MSG_COMMON_D_NGWORD").Format();
+			string text = TextDataManager.Change ("MSG_COMMON_D_NGWORD").Fmt();
 			
 			DialogManager.mInstance.CallAppliDialogBase(
 				text,
@@ -627,7 +627,7 @@ namespace UnionClient
 		
 		private void setOfferDialog()
 		{
-			string text = TextDataManager.Change ("MSG_GUILD_D_GUILDSCOUT2").Format();
+			string text = TextDataManager.Change ("MSG_GUILD_D_GUILDSCOUT2").Fmt();
 			DialogManager.mInstance.CallAppliDialogBase(
 				text,
 				BaseDialog.ButtonType.Ok,
@@ -641,7 +641,7 @@ namespace UnionClient
 		
 		private void cancelOfferDialog()
 		{
-			string text = TextDataManager.Change ("MSG_GUILD_D_GUILDSCOUT1").Format();
+			string text = TextDataManager.Change ("MSG_GUILD_D_GUILDSCOUT1").Fmt();
 			DialogManager.mInstance.CallAppliDialogBase(
 				text,
 				BaseDialog.ButtonType.YesNoClose,
@@ -659,7 +659,7 @@ namespace UnionClient
 		
 		private void deleteOfferDialog()
 		{
-			string text = TextDataManager.Change ("MSG_GUILD_D_DFFERCANCEL").Format();
+			string text = TextDataManager.Change ("MSG_GUILD_D_DFFERCANCEL").Fmt();
 			DialogManager.mInstance.CallAppliDialogBase(
 				text,
 				BaseDialog.ButtonType.Ok,

@@ -204,7 +204,7 @@ namespace UnionClient
 
 				msg = TextDataManager.Change(msg);
 				e_CampaignTelopScroll.AddString(msg);
-				e_CampaignTelopScroll.startTelop();
+				e_CampaignTelopScroll.startTelop(0);
 			}
 		}
 
@@ -379,7 +379,7 @@ namespace UnionClient
 				// or either sub leader.
 				if (m_dispType == DispType.MEMBER)
 				{
-					int uid = GameStateManager.GameUserData.user_id;
+					int uid = GameStateManager.UserId;
 					UnionUtility.UnionPosition pos = UnionUtility.CheckUnionPosition(uid);
 					if (pos == UnionUtility.UnionPosition.LEADER
 						|| pos == UnionUtility.UnionPosition.SUB_LEADER1
@@ -750,9 +750,9 @@ namespace UnionClient
 						// Waits for every other dialog to close before opening this one. While the
 						// dialog is open this check fails, so INIT does nothing until the callback
 						// moves the sub-state to END.
-						if (!DialogManager.Instance.IsExistDialogAll)
+						if (!DialogManager.mInstance.IsExistDialogAll)
 						{
-							var uid = GameStateManager.GameUserData.user_id;
+							var uid = GameStateManager.UserId;
 							var position = UnionUtility.CheckUnionPosition(uid);
 							if (position == UnionUtility.UnionPosition.LEADER
 								|| position == UnionUtility.UnionPosition.SUB_LEADER1
@@ -766,10 +766,10 @@ namespace UnionClient
 									retsource_type = UnionHumanResourceWindow.Type.SUB_LEADER;
 								}
 								// 人材資源ダイアログを呼び出す
-								DialogManager.Instance.CallUnionHumanResourceDialog(retsource_type, (dialog, _result) =>
+								DialogManager.mInstance.CallUnionHumanResourceDialog(retsource_type, (dialog, _result) =>
 								{
 									// OK の選択肢を選んだ場合
-									if (_result == (int)BaseDialog.ButtonPattern.Center)
+									if (_result == (int)BaseDialog.Result.Yes)
 									{
 										// The chosen action sets the display mode of the member
 										// panels. Any other result falls back to the plain member
@@ -838,7 +838,7 @@ namespace UnionClient
 					{
 						string msg = String.Empty;
 						msg = TextDataManager.Change("MSG_ERROR_34");	// リクエストに必要な要素がありませんでした。
-						DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 						m_subState = SubState.ERROR;
 					}
@@ -902,7 +902,7 @@ namespace UnionClient
 						}
 						else
 						{
-							manager.GetGuildScoutCandidates(null, m_lastSearchType, search_key_str);
+							manager.GetGuildScoutCandidates(null, (Network.MessageGetGuildScoutCandidates.SEARCH_TYPE)m_lastSearchType, search_key_str);
 							m_subState = SubState.RESULT;
 							break;
 						}
@@ -929,7 +929,7 @@ namespace UnionClient
 						}
 						if (!String.IsNullOrEmpty(msg))
 						{
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -941,7 +941,7 @@ namespace UnionClient
 				// Waits for the error dialog to close before returning to MAIN, so the next action
 				// cannot open a second dialog on top of it.
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_subState = SubState.END;
 					}
@@ -961,7 +961,7 @@ namespace UnionClient
 			{
 				SearchDialog sdialog = (SearchDialog)dialog;
 
-				m_lastSearchType		= sdialog.GetParamIdResult();
+				m_lastSearchType		= sdialog.GetParamIdResult( 0 );
 				m_searchKeyword			= String.Empty;
 				// The hometown search reads its selection from parameter slot 3. Every other type
 				// uses slot 1.
@@ -995,7 +995,7 @@ namespace UnionClient
 					// not send the request.
 					if (search_key_str.Length != GameConstantDataManager.Get("INVITATION_ID_DIGITS").intValue)
 					{
-						DialogManager.Instance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_USERID"), BaseDialog.ButtonType.Ok, (dialog2, result2) =>
+						DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_USERID"), BaseDialog.ButtonType.Ok, (dialog2, result2) =>
 						{
 						}, true);
 					}
@@ -1021,12 +1021,12 @@ namespace UnionClient
 			switch (m_subState)
 			{
 				case SubState.INIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 
-						DialogManager.Instance.CallUnionInvitationDialog(UnionInvitationWindow.Type.INVITATION, m_GuildScoutUserData, (dialog, _result) =>
+						DialogManager.mInstance.CallUnionInvitationDialog(UnionInvitationWindow.Type.INVITATION, m_GuildScoutUserData, (dialog, _result) =>
 						{
-							if (_result == (int)BaseDialog.ButtonPattern.Center)
+							if (_result == (int)BaseDialog.Result.Yes)
 							{
 								UnionMessenger.Instance.AcceptGuildJoinProposals(m_GuildScoutUserData.other_user.user_id);
 								m_subState = SubState.MAIN;
@@ -1047,7 +1047,7 @@ namespace UnionClient
 
 					if (manager.mStatusCode == Network.StatusCode.NONE)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO14"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO14"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 	
 						// Rebuilds the request list from mGuildInviting and refreshes the badge,
 						// so the request just handled is no longer shown.
@@ -1077,7 +1077,7 @@ namespace UnionClient
 						// A status with no mapped message ends without a dialog.
 						if (!String.IsNullOrEmpty(msg))
 						{
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -1087,7 +1087,7 @@ namespace UnionClient
 					break;
 
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_subState = SubState.END;
 					}
@@ -1103,11 +1103,11 @@ namespace UnionClient
 			switch (m_subState)
 			{
 				case SubState.INIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO15"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose, (dialog, _result) =>
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO15"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose, (dialog, _result) =>
 						{
-							if (_result == (int)BaseDialog.ButtonPattern.Center)
+							if (_result == (int)BaseDialog.Result.Yes)
 							{
 								UnionMessenger.Instance.DeclineGuildJoinProposals(m_GuildScoutUserData.other_user.user_id);
 								m_subState = SubState.MAIN;
@@ -1129,7 +1129,7 @@ namespace UnionClient
 
 					if (manager.mStatusCode == Network.StatusCode.NONE)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO16"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO16"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 
 						updateMemberList(manager.mGuildInviting, DispType.TO_JOIN);
 						setToJoinMemberBadge();
@@ -1152,7 +1152,7 @@ namespace UnionClient
 						}
 						if (!String.IsNullOrEmpty(msg))
 						{
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -1162,7 +1162,7 @@ namespace UnionClient
 					break;
 
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_subState = SubState.END;
 					}
@@ -1180,23 +1180,23 @@ namespace UnionClient
 			switch (m_subState)
 			{
 				case SubState.INIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 
-						DialogManager.Instance.CallUnionInvitationDialog(UnionInvitationWindow.Type.OFFER, m_GuildScoutUserData, (dialog, _result) =>
+						DialogManager.mInstance.CallUnionInvitationDialog(UnionInvitationWindow.Type.OFFER, m_GuildScoutUserData, (dialog, _result) =>
 						{
 							// The input text is read before the result is checked, so the message
 							// is captured whichever button closed the dialog.
 							m_InvitationMessage = dialog.gameObject.GetComponent<UnionInvitationWindow>().GetInputText();
 
-							if (_result == (int)BaseDialog.ButtonPattern.Center)
+							if (_result == (int)BaseDialog.Result.Yes)
 							{
 								// A second yes/no confirmation is shown before the offer is sent.
 								// Only Center on both dialogs sends it.
-								DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO10"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
+								DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO10"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
 									(dialog2, _result2) =>
 									{
-										if (_result2 == (int)BaseDialog.ButtonPattern.Center)
+										if (_result2 == (int)BaseDialog.Result.Yes)
 										{
 											UnionMessenger.Instance.ProposeGuildScouts(m_GuildScoutUserData.other_user.user_id, m_InvitationMessage);
 											m_subState = SubState.MAIN;
@@ -1223,7 +1223,7 @@ namespace UnionClient
 
 					if (manager.mStatusCode == Network.StatusCode.NONE)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO13"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 
 						// On success only the offered row is removed, by its index, so the rest of
 						// the search results stay in place.
@@ -1266,7 +1266,7 @@ namespace UnionClient
 						if (!String.IsNullOrEmpty(msg))
 						{
 
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -1276,7 +1276,7 @@ namespace UnionClient
 					break;
 
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_subState = SubState.END;
 					}
@@ -1292,11 +1292,11 @@ namespace UnionClient
 			switch (m_subState)
 			{
 				case SubState.INIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO8"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose, (dialog, _result) =>
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO8"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose, (dialog, _result) =>
 							{
-								if (_result == (int)BaseDialog.ButtonPattern.Center)
+								if (_result == (int)BaseDialog.Result.Yes)
 								{
 									UnionMessenger.Instance.WithdrawGuildScoutProposals(m_GuildScoutUserData.other_user.user_id);
 									m_subState = SubState.MAIN;
@@ -1318,7 +1318,7 @@ namespace UnionClient
 
 					if (manager.mStatusCode == Network.StatusCode.NONE)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO11"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO11"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 						updateMemberList(manager.mGuildInvited, DispType.OFFER);
 
 						m_subState = SubState.END;
@@ -1336,7 +1336,7 @@ namespace UnionClient
 						}
 						if (!String.IsNullOrEmpty(msg))
 						{
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -1346,7 +1346,7 @@ namespace UnionClient
 					break;
 
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						// After an error the offer list is reloaded from the server, not just
 						// returned to MAIN.
@@ -1366,19 +1366,19 @@ namespace UnionClient
 			switch (m_subState)
 			{
 				case SubState.INIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						// While a cup schedule is set, members cannot be expelled. The notice is
 						// shown and no request is sent.
 						if (manager.mCurrentGuildCupScheduleId != null)
 						{
-							DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER5")), BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER5")), BaseDialog.ButtonType.Ok, null, true);
 							m_subState = SubState.END;
 							break;
 						}
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER12"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose, (dialog, _result) =>
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER12"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose, (dialog, _result) =>
 						{
-							if (_result == (int)BaseDialog.ButtonPattern.Center)
+							if (_result == (int)BaseDialog.Result.Yes)
 							{
 								UnionMessenger.Instance.ForcedWithdrawGuilds(m_GuildScoutUserData.other_user.user_id);
 								m_subState = SubState.MAIN;
@@ -1399,7 +1399,7 @@ namespace UnionClient
 
 					if (manager.mStatusCode == Network.StatusCode.NONE)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER13"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER13"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 
 						// RESULT reloads the member list in expel mode, so further members can be
 						// expelled without reopening the resource menu.
@@ -1424,7 +1424,7 @@ namespace UnionClient
 
 						if (!String.IsNullOrEmpty(msg))
 						{
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -1434,7 +1434,7 @@ namespace UnionClient
 					break;
 
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_resourceSelectType = DispType.DISCHAGE;
 						m_state = State.MEMBERLIST_INIT;
@@ -1457,12 +1457,12 @@ namespace UnionClient
 		    switch (m_subState)
 		    {
 		        case SubState.INIT:
-		            if (!DialogManager.Instance.IsExistDialogAll)
+		            if (!DialogManager.mInstance.IsExistDialogAll)
 		            {
-		                DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER6"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
+		                DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER6"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
 		                    (dialog, _result) =>
 		                    {
-		                        if (_result == (int) BaseDialog.ButtonPattern.Center)
+		                        if (_result == (int) BaseDialog.Result.Yes)
 		                        {
 		                            int? user_id_1 = null;
 		                            int? user_id_2 = null;
@@ -1501,7 +1501,7 @@ namespace UnionClient
 
 		            if (manager.mStatusCode == Network.StatusCode.NONE)
 		            {
-		                DialogManager.Instance.CallAppliDialogBase(
+		                DialogManager.mInstance.CallAppliDialogBase(
 		                    String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER7"),
 		                        m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 		                m_subState = SubState.RESULT;
@@ -1533,7 +1533,7 @@ namespace UnionClient
 
 		                if (!String.IsNullOrEmpty(msg))
 		                {
-		                    DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+		                    DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 		                    m_subState = SubState.ERROR;
 		                    break;
@@ -1543,7 +1543,7 @@ namespace UnionClient
 		            break;
 
 		        case SubState.ERROR:
-		            if (!DialogManager.Instance.IsExistDialogAll)
+		            if (!DialogManager.mInstance.IsExistDialogAll)
 		            {
 		                m_resourceSelectType = DispType.MEMBER;
 		                m_state = State.MEMBERLIST_INIT;
@@ -1566,12 +1566,12 @@ namespace UnionClient
 		    switch (m_subState)
 		    {
 		        case SubState.INIT:
-		            if (!DialogManager.Instance.IsExistDialogAll)
+		            if (!DialogManager.mInstance.IsExistDialogAll)
 		            {
-		                DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER10"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
+		                DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER10"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
 		                    (dialog, _result) =>
 		                    {
-		                        if (_result == (int) BaseDialog.ButtonPattern.Center)
+		                        if (_result == (int) BaseDialog.Result.Yes)
 		                        {
 		                            int? user_id_1 = null;
 		                            int? user_id_2 = null;
@@ -1607,7 +1607,7 @@ namespace UnionClient
 
 		            if (manager.mStatusCode == Network.StatusCode.NONE)
 		            {
-		                DialogManager.Instance.CallAppliDialogBase(
+		                DialogManager.mInstance.CallAppliDialogBase(
 		                    String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER11"),
 		                        m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 
@@ -1647,7 +1647,7 @@ namespace UnionClient
 
 		                if (!String.IsNullOrEmpty(msg))
 		                {
-		                    DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+		                    DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 		                    m_subState = SubState.ERROR;
 		                    break;
@@ -1657,7 +1657,7 @@ namespace UnionClient
 		            break;
 
 		        case SubState.ERROR:
-		            if (!DialogManager.Instance.IsExistDialogAll)
+		            if (!DialogManager.mInstance.IsExistDialogAll)
 		            {
 		                m_resourceSelectType = DispType.MEMBER;
 		                m_state = State.MEMBERLIST_INIT;
@@ -1675,7 +1675,7 @@ namespace UnionClient
 					
 				// Waits for the success dialog to close before leaving the screen.
 				case SubState.EXIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_state = State.EXIT;
 					}
@@ -1688,12 +1688,12 @@ namespace UnionClient
 		    switch (m_subState)
 		    {
 		        case SubState.INIT:
-		            if (!DialogManager.Instance.IsExistDialogAll)
+		            if (!DialogManager.mInstance.IsExistDialogAll)
 		            {
-		                DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER1"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
+		                DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER1"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
 		                    (dialog, _result) =>
 		                    {
-		                        if (_result == (int) BaseDialog.ButtonPattern.Center)
+		                        if (_result == (int) BaseDialog.Result.Yes)
 		                        {
 		                            int? user_id_1 = null;
 		                            int? user_id_2 = null;
@@ -1730,7 +1730,7 @@ namespace UnionClient
 
 		            if (manager.mStatusCode == Network.StatusCode.NONE)
 		            {
-		                DialogManager.Instance.CallAppliDialogBase(
+		                DialogManager.mInstance.CallAppliDialogBase(
 		                    String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER2"),
 		                        m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 
@@ -1764,7 +1764,7 @@ namespace UnionClient
 
 		                if (!String.IsNullOrEmpty(msg))
 		                {
-		                    DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+		                    DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 		                    m_subState = SubState.ERROR;
 		                    break;
@@ -1774,7 +1774,7 @@ namespace UnionClient
 		            break;
 
 		        case SubState.ERROR:
-		            if (!DialogManager.Instance.IsExistDialogAll)
+		            if (!DialogManager.mInstance.IsExistDialogAll)
 		            {
 		                m_resourceSelectType = DispType.MEMBER;
 		                m_state = State.MEMBERLIST_INIT;
@@ -1786,7 +1786,7 @@ namespace UnionClient
 		            break;
 					
 				case SubState.EXIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_state = State.EXIT;
 					}
@@ -1799,12 +1799,12 @@ namespace UnionClient
 			switch (m_subState)
 			{
 				case SubState.INIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER3"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER3"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.YesNoClose,
 							(dialog, _result) =>
 							{
-								if (_result == (int)BaseDialog.ButtonPattern.Center)
+								if (_result == (int)BaseDialog.Result.Yes)
 								{
 									var user_id = GameStateManager.UserId;
 									// The eighth argument carries the current user's id. It is
@@ -1830,7 +1830,7 @@ namespace UnionClient
 
 					if (manager.mStatusCode == Network.StatusCode.NONE)
 					{
-						DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER4"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
+						DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_GUILD_D_GUILDMEMBER4"), m_GuildScoutUserData.other_user.club_name), BaseDialog.ButtonType.Ok, null, true);
 						m_subState = SubState.EXIT;
 					}
 					else
@@ -1859,7 +1859,7 @@ namespace UnionClient
 
 						if (!String.IsNullOrEmpty(msg))
 						{
-							DialogManager.Instance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
+							DialogManager.mInstance.CallAppliDialogBase(msg, BaseDialog.ButtonType.Ok, null, true);
 
 							m_subState = SubState.ERROR;
 							break;
@@ -1869,7 +1869,7 @@ namespace UnionClient
 					break;
 
 				case SubState.ERROR:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_resourceSelectType = DispType.MEMBER;
 						m_state = State.MEMBERLIST_INIT;
@@ -1881,7 +1881,7 @@ namespace UnionClient
 					break;
 					
 				case SubState.EXIT:
-					if (!DialogManager.Instance.IsExistDialogAll)
+					if (!DialogManager.mInstance.IsExistDialogAll)
 					{
 						m_state = State.EXIT;
 					}
@@ -1895,9 +1895,9 @@ namespace UnionClient
 		/// </summary>
 		public void proc_not_belong()
 		{
-			if (!DialogManager.Instance.IsExistDialogAll)
+			if (!DialogManager.mInstance.IsExistDialogAll)
 			{
-				DialogManager.Instance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_ERROR_33")), BaseDialog.ButtonType.Ok,
+				DialogManager.mInstance.CallAppliDialogBase(String.Format(TextDataManager.Change("MSG_ERROR_33")), BaseDialog.ButtonType.Ok,
 					(dialog, _result) =>
 					{
 						m_unionScene.GoToFreeTop();
@@ -2075,10 +2075,10 @@ namespace UnionClient
 						// The cutoff is now minus MASTER_CHANGE_LOGIN_DAY days, local time. For
 						// example, with 7 days, a leader whose last play was 8 days ago is
 						// switched to the dismiss display, and one who played 6 days ago is not.
-						DateTime inactiveDay = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TIME_ZONE_TYPE.LOCAL).AddDays(-passingDate);
+						DateTime inactiveDay = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NATIONAL).AddDays(-passingDate);
 						// played_at is parsed with DateTime.Parse, which throws on a string it
 						// cannot parse.
-						DateTime lastplay_time = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TIME_ZONE_TYPE.LOCAL, DateTime.Parse(data_list[i].other_user.played_at));
+						DateTime lastplay_time = GameStateManager.GetTimeZoneTypeTime(GameStateManager.TimeZoneType.NATIONAL, DateTime.Parse(data_list[i].other_user.played_at));
 						if (inactiveDay.CompareTo(lastplay_time) > 0)
 						{
 							disp_type = DispType.DISMISS_LEADER;

@@ -304,7 +304,7 @@ namespace UnionClient
                 {
                     // The division is shown only when GameStateManager.lau is false; otherwise the
                     // whole division base is hidden.
-                    bool global = (GameStateManager.lau == true) ? false : true;
+                    bool global = (GameStateManager.DisableDivision == true) ? false : true;
 
                     if (global == true)
                     {
@@ -433,7 +433,7 @@ namespace UnionClient
                                 // sub-leader slot free", so appointing is offered only to
                                 // positionless members while a slot remains.
                                 if ((pos == UnionUtility.UnionPosition.NO_POSITION) &&
-                                    (UnionUtility.GetBlankSubLeaderPosition() != UnionUtility.UnionPosition.LEADER))
+                                    (UnionUtility.GetBlankSubLeaderPosition() != (int)UnionUtility.UnionPosition.LEADER))
                                 {
                                     disp = true;
                                 }
@@ -445,7 +445,7 @@ namespace UnionClient
                                 if (pos != UnionUtility.UnionPosition.LEADER)
                                 {
                                     disp = true;
-                                    if (user_id == GameStateManager.user_id)
+                                    if (user_id == GameStateManager.UserId)
                                     {
                                         disp = false;
                                     }

@@ -69,6 +69,18 @@ namespace UnionClient
         /// <summary> スカウト・オファーを見ている連盟.</summary>
         public Guild mScoutGuildData { get; private set; }
 
+        /// <summary> 連盟情報ウィンドウで見ている連盟の決起ログ（最後に取得したもの）.</summary>
+        public List<GuildNotice> mGuildNoticeOther
+        {
+            get { return mGuildNotice; }
+        }
+
+        /// <summary> その決起ログの総数.</summary>
+        public int mNoticeTotalCountOther
+        {
+            get { return mNoticeTotalCount; }
+        }
+
         /// <summary>
         /// コネクト中か返す（ギルドの通信か勝敗表の通信のどちらか）
         /// </summary>
@@ -91,9 +103,9 @@ namespace UnionClient
         /// <summary>
         /// 連盟の検索
         /// </summary>
-        public void GetGuildCandidates(int? cnt, Network.MessageGetGuildCandidates.SEARCH_TYPE type, string value, UnionSearchMode mode, int? own_nationality)
+        public void GetGuildCandidates(int? cnt, int type, string value, UnionSearchMode mode, int? own_nationality)
         {
-            GetGuildCandidates(cnt, type, value, (GUILD_SEARCH)mode, own_nationality);
+            GetGuildCandidates(cnt, (Network.MessageGetGuildCandidates.SEARCH_TYPE)type, value, (GUILD_SEARCH)mode, own_nationality);
         }
 
         public void SetFreeForcusPanel(int panel)
@@ -120,6 +132,14 @@ namespace UnionClient
         public void SearchUserInit()
         {
             SearchInit();
+        }
+
+        /// <summary>
+        /// 申請・スカウトの一覧取得（種類はマスター定数 GUILD_USER_PROPOSAL_TYPE_* の値）
+        /// </summary>
+        public void GetGuildUserProposals(int type)
+        {
+            GetGuildUserProposals((GUILD_PROPOSALS_TYPE)type);
         }
     }
 }

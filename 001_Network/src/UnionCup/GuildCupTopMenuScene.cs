@@ -109,10 +109,10 @@ namespace UnionCup
 			case NetworkState.NONE:
 				break;
 			case NetworkState.GET_GUILD_CUP_RANKING:
-				Network.Messanger M = UnionCupDataManager.GetInstance().mMessanger;
+				Messanger M = UnionCupDataManager.GetInstance().mMessanger;
 				// A missing ranking still opens the screen, so the player sees an empty list
 				// rather than nothing happening.
-				if(((UC.eCommand)M.mCommand == UC.eCommand.GUILD_CUP_GET_RANKS && (int)M.mStatusCode == 0) ||
+				if((M.mCommand == Network.Command.GET_GUILD_CUP_RANKS && (int)M.mStatusCode == 0) ||
 				   M.mStatusCode == Network.StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
 				{
 					// A reused ranking only has its panels rebuilt and is shown again, avoiding a
@@ -338,7 +338,7 @@ namespace UnionCup
 
 		public void ClickLobby()
 		{
-			if( !GameStateManager.lar)
+			if( !GameStateManager.DisableUnion)
 			{
 		        SceneChanger.Instance.SceneChange(SceneChanger.SceneName.UNION, true);
 			}
@@ -348,7 +348,7 @@ namespace UnionCup
 	  
 	    public void ClickRanking()
 		{
-			if(!GameStateManager.lar && m_Manager != null)
+			if(!GameStateManager.DisableUnion && m_Manager != null)
 			{
 				m_state = NetworkState.GET_GUILD_CUP_RANKING;
 				// The request state is set before sending, so updateMessage picks up the reply.

@@ -114,13 +114,13 @@ namespace UnionCup
 			new Network.MessageGetGuild(callbackGetGuild, guild_id, checkList).Send();
 			m_connect = true;
 		}
-		private bool callbackGetGuild(MessageBase message)
+		private bool callbackGetGuild(Network.Message message)
 		{
 			bool ret = false;
 
 			if(message == null) { return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.GET_GUILD)
+			if(message.id == MessageCommand.GET_GUILD)
 			{
 				Network.MessageGetGuild msg = (Network.MessageGetGuild)message;
 				if(message.mSuccess == true)
@@ -130,9 +130,9 @@ namespace UnionCup
 					ret = true;
 
 					//Master更新
-					if(msg.mMasterData != null)
+					if(msg.mVersionsList != null)
 					{
-						GameTotalDataManager.mInstance.SetupAll(msg.mMasterData);
+						GameTotalDataManager.mInstance.SetupAll(msg.mVersionsList);
 						DialogManager.mInstance.AddNetworkAccess();
 						mMasterDownload = true;
 					}
@@ -166,7 +166,7 @@ namespace UnionCup
 			mGuild = null;
 			mFinishedGuildCupResult = null;
 
-			new Network.MessageGetGuildCupInfo(callback).Send();
+			new Network.MessageGetGuildCupInfo(new A.ap.aq(callback)).Send();
 			m_connect = true;
 		}
 
@@ -176,7 +176,7 @@ namespace UnionCup
 
 			if(message == null) { return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.GET_GUILD_CUP_INFO)
+			if(message.id == MessageCommand.GET_GUILD_CUP_INFO)
 			{
 				Network.MessageGetGuildCupInfo msg = (Network.MessageGetGuildCupInfo)message;
 				if(message.mSuccess == true)
@@ -245,7 +245,7 @@ namespace UnionCup
 
 			if(message == null) { return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.GET_GUILD_CUP_MATCH_OPPONENT)
+			if(message.id == MessageCommand.GET_GUILD_CUP_MATCH_OPPONENT)
 			{
 				Network.MessageGetGuildCupMatchOpponent msg = (Network.MessageGetGuildCupMatchOpponent)message;
 				if(message.mSuccess == true)
@@ -285,7 +285,7 @@ namespace UnionCup
 
 			if(message == null) { return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.GET_GUILD_CUP_HELPERS)
+			if(message.id == MessageCommand.GET_GUILD_CUP_HELPERS)
 			{
 				Network.MessageGetGuildCupHelpers msg = (Network.MessageGetGuildCupHelpers)message;
 				if(message.mSuccess == true)
@@ -326,7 +326,7 @@ namespace UnionCup
 
 			if(message == null) { return false; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.USE_REMATCH_GUILD_CUP)
+			if(message.id == MessageCommand.USE_REMATCH_GUILD_CUP)
 			{
 				Network.MessageUseRematchGuildCup msg = (Network.MessageUseRematchGuildCup)message;
 				if(message.mSuccess == true)
@@ -396,7 +396,7 @@ namespace UnionCup
 			// caller always gets a result.
 			if(message == null) { if(mMessageAfter != null) { mMessageAfter(ret); } return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.CHANGE_GUILD_CUP_MATCH_OPPONENT)
+			if(message.id == MessageCommand.CHANGE_GUILD_CUP_MATCH_OPPONENT)
 			{
 				Network.MessageChangeGuildCupMatchOpponent msg = (Network.MessageChangeGuildCupMatchOpponent)message;
 				if(message.mSuccess == true)
@@ -437,7 +437,7 @@ namespace UnionCup
 
 			if(message == null) { if(mMessageAfter != null) { mMessageAfter(ret); } return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.GET_GUILD_CUP_RANKS)
+			if(message.id == MessageCommand.GET_GUILD_CUP_RANKS)
 			{
 				Network.MessageGetGuildCupRanks msg = (Network.MessageGetGuildCupRanks)message;
 				if(message.mSuccess == true)
@@ -479,7 +479,7 @@ namespace UnionCup
 			// callback.
 			if(message == null) { return ret; }
 			mStatusCode = message.mStatusCode;
-			if(message.mCommand == MessageCommand.GET_GUILD_CUP_RESULTS)
+			if(message.id == MessageCommand.GET_GUILD_CUP_RESULTS)
 			{
 				Network.MessageGetGuildCupResults msg = (Network.MessageGetGuildCupResults)message;
 				if(message.mSuccess == true)

@@ -460,7 +460,7 @@ namespace UnionCup
 			{
 				DialogManager.mInstance.CallAppliDialogBase(
 					TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN4"), m_matchCountMax.ToString()),
-					BaseDialog.ButtonType.Ok);
+					BaseDialog.ButtonType.Ok, null);
 				return;
 			}
 		}
@@ -499,7 +499,7 @@ namespace UnionCup
 			    TextFormatter.Format(TextDataManager.Change("MSG_GUILDCUP_D_GUILDCUPUSERMAIN1"), itemName, m_matchCountMax, m_useWhistle.cnt),
 				BaseDialog.ButtonType.YesNo,
 				(Dialog dialog, int result) => {
-				if(result == (int)BaseDialog.ResultCode.YES)
+				if(result == (int)BaseDialog.SELECT_BUTTON.YES)
 				{
 					// Answering yes starts the reset request. It goes through the state machine,
 					// so the request is sent from proc_reset's INIT step.
@@ -593,7 +593,7 @@ namespace UnionCup
 				//1日の試合数終了しました。
 				DialogManager.mInstance.CallAppliDialogBase(
 					TextDataManager.Change("MSG_GUILDCUP_D_10GAMEFINISH"),
-					BaseDialog.ButtonType.Ok
+					BaseDialog.ButtonType.Ok, null
 					);
 			}
 			else
@@ -779,7 +779,7 @@ namespace UnionCup
 				break;
 				
 			case INTERNAL_STATE.MAIN:
-				if( m_dialog_result == (int)BaseDialog.ResultCode.OK)
+				if( m_dialog_result == (int)BaseDialog.SELECT_BUTTON.OK)
 				{
 					m_next_state = STATE.IDLE;
 				}
@@ -806,7 +806,7 @@ namespace UnionCup
 				break;
 				
 			case INTERNAL_STATE.MAIN:
-				if( m_dialog_result == (int)BaseDialog.ResultCode.OK)
+				if( m_dialog_result == (int)BaseDialog.SELECT_BUTTON.OK)
 				{
 					m_next_state = STATE.IDLE;
 				}
@@ -959,7 +959,7 @@ namespace UnionCup
 		private void openItemShopDialog(){
 			// The name is looked up by category, but the shop opens with the fixed
 			// UNION_WHISTLE_ID.
-			ItemData itemData = ItemDataManager.GetItemFromCategoryID(ItemCategoryId.UNION_WHISTLE);
+			ItemData itemData = ItemDataManager.GetItemFromCategoryID(ItemCategoryId.UNION_WHISTLE, 0);
 			string itemName = string.Empty;
 			if(itemData != null)
 			{
@@ -973,7 +973,7 @@ namespace UnionCup
 				                                message,
 				                                BaseDialog.ButtonType.YesNo,
 				                                (Dialog dialog, int result) => {
-							if(result == (int)BaseDialog.ResultCode.YES)
+							if(result == (int)BaseDialog.SELECT_BUTTON.YES)
 							{
 								// Opening the shop sets no state, so the screen keeps whatever
 								// next state the caller set.

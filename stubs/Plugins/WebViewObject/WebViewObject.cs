@@ -26,4 +26,9 @@ public class WebViewObject : MonoBehaviour
     {
         Visibility = v;
     }
+
+    public bool GetVisibility()
+    {
+        return Visibility;
+    }
 }

@@ -47,6 +47,9 @@ public class iTween : MonoBehaviour
     /// <summary>Pauses the tween until it is started again.</summary>
     public bool isPaused;
 
+    /// <summary>The tween has started (its delay is over) and is not finished.</summary>
+    public bool isRunning { get { return m_started && m_args != null; } }
+
     public static Hashtable Hash(params object[] args)
     {
         Hashtable table = new Hashtable(args.Length / 2);

@@ -1,0 +1,113 @@
+using UnityEngine;
+
+/// <summary>
+/// カップのシーン（SceneChanger の "Cup"）。
+/// カップ画面のパネル（CupMenuPanel、CupInfoPanel、CupRankingBase…）が使う定数と共通処理を持つ
+/// </summary>
+public class CupScene : SceneBaseInMenuCommon
+{
+	/// <summary>world_cup_type: 3年目（国内から世界まで3シーズン）のワールドカップ</summary>
+	public const int WORLDCUP_FIRST = 1;
+	/// <summary>world_cup_type: 4年目（大陸から）のワールドカップ</summary>
+	public const int WORLDCUP_SECOND = 2;
+	/// <summary>world_cup_type: エクセレンス（世界のみ）</summary>
+	public const int WORLDCUP_EXCELLENCE = 3;
+
+	/// <summary>国内カップ（エントリーカップ 4フェーズ）の決勝フェーズ番号</summary>
+	public const int FINAL_PHASE_IN_COUNTRY = 4;
+	/// <summary>大陸カップ（2フェーズ）の決勝フェーズ番号</summary>
+	public const int FINAL_PHASE_CONTINENT = 2;
+	/// <summary>世界カップ（2フェーズ）の決勝フェーズ番号</summary>
+	public const int FINAL_PHASE_WORLD = 2;
+
+	/// <summary>順位を表示する最下位（それより下は圏外）</summary>
+	public const int RANK_OUT_BOARDER = 999;
+
+	/// <summary>グレードの表記（target_rank_group で引く。0 はグレードなし、最後はビギナーカップだけのグレード）</summary>
+	public static readonly string[] GRADE_WORD = { string.Empty, "S", "A", "B", "C" };
+
+	/// <summary>カップの締め切り（CupMenuPanel が設定して返す）</summary>
+	public class CupClosingTime
+	{
+		public int m_time_zone;
+		public string m_startTime;
+		public string m_endTime;
+	}
+
+	void Awake()
+	{
+		SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.CUP, this);
+		this.ActivateScene(false, false);
+	}
+
+	protected override void init()
+	{
+		base.init();
+
+		MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.OTHER_NOFOOTER);
+		MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickBack);
+	}
+
+	void Update()
+	{
+		if (gameObject.activeInHierarchy)
+		{
+			BackButtonManager.Instance.BackButtonProc(gameObject);
+		}
+	}
+
+	public void OnButtonClickBack()
+	{
+		Sound.PlayCancelSE();
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP);
+	}
+
+	/// <summary>順位の表記（0 は順位なしの表記）</summary>
+	public static string GetRankStr(int rank)
+	{
+		if (rank == 0)
+		{
+			return TextDataManager.Change("MSG_COMMON_T_GAMEPOINT4") + TextDataManager.Change("MSG_COMMON_T_RANK04_UNIT");
+		}
+		return GameCommonManager.GetRankString(rank);
+	}
+
+	/// <summary>グレードアイコン（無い時は null）</summary>
+	public static Sprite LoadGradeSprite(CupGrade grade)
+	{
+		return Resources.Load<Sprite>("Scene/Cup/Sprite/Grade0" + (int)grade);
+	}
+
+	/// <summary>報酬の画像（選手・アイテム）を obj の AwardImage に描かせる</summary>
+	public static void SetAwardImage(GameObject obj, AwardImage.ITEM_PARAM param, RenderPlayer.CameraType type, string motion, RenderPlayer.ResolutionSize size)
+	{
+		foreach (Transform child in obj.transform)
+		{
+			GameObject.Destroy(child.gameObject);
+		}
+
+		AwardImage awardImage = obj.GetComponent<AwardImage>();
+		awardImage.SetCameraType(type);
+		awardImage.SetRenderMotion(motion);
+		awardImage.SetRenderTextureSize(size);
+		awardImage.SetParam(param);
+	}
+
+	/// <summary>締め切りまでの残り時間を obj の RemainingTime で数える</summary>
+	public static void SetRemainTime(GameObject obj, int time_zone_type, string end_at)
+	{
+		RemainingTime remainingTime = obj.GetComponent<RemainingTime>();
+		if (remainingTime == null)
+		{
+			remainingTime = obj.AddComponent<RemainingTime>();
+		}
+		remainingTime.SetType(RemainingTime.RemainingType.ALWAYS);
+		remainingTime.SetTime(time_zone_type, end_at);
+	}
+
+	/// <summary>カップキャンペーン報酬の名前（達成条件 achieve_hurdle）</summary>
+	public static string GetCampaignName(int cup_campaign_type, int achieve_hurdle)
+	{
+		return TextFormatter.Format(TextDataManager.Change("MSG_CUPTOP_T_CAMPAIGN_" + cup_campaign_type), achieve_hurdle);
+	}
+}
