@@ -249,7 +249,6 @@ public class Championship_01_Scene : SceneBaseInMenuCommon
                     ,   player_id
                     ,   isField 
                     ,   -1  //greatestTranscendencePoint
-                    ,   isAutoAnimation : true
                     );
                 }
 

@@ -186,7 +186,7 @@ public class ClubBasicInfoPanel : MonoBehaviour
     {
         if( e_ObjEmblemImage != null )
         {
-            GameCommonManager.SetEmblemItemImage( e_ObjEmblemImage, emblem_item_id, isDefaultCheck: true);
+            GameCommonManager.SetEmblemItemImage( e_ObjEmblemImage, emblem_item_id, true);
         }
     }
 
@@ -296,7 +296,7 @@ public class ClubBasicInfoPanel : MonoBehaviour
             e_TextPlayerName.text = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), pc_footballer_data.name, pc_footballer_data.playing_year);
         }
 
-        setHelperPosition( pc_footballer_data.position_id );
+        setHelperPosition( (PositionId)pc_footballer_data.position_id );
         setHelperRarity( pc_footballer_data.rarity_id );
 
         // The specialty image is hidden when no image could be set for the specialty id.

@@ -1048,7 +1048,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.EMBLEM
+                (int)ItemCategoryId.EMBLEM
             ).Send();
         }
     }
@@ -1066,7 +1066,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.ASSISTANT
+                (int)ItemCategoryId.ASSISTANT
             ).Send();
         }
     }
@@ -1086,7 +1086,7 @@ public class ClubInformation : MonoBehaviour
             // callbackMessageItemStack narrows the list to the part chosen through m_desWinMode.
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.UNIFORM
+                (int)ItemCategoryId.AVATAR
             ).Send();
         }
     }
@@ -1104,7 +1104,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.UNIFORM
+                (int)ItemCategoryId.AVATAR
             ).Send();
         }
     }
@@ -1122,7 +1122,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.UNIFORM
+                (int)ItemCategoryId.AVATAR
             ).Send();
         }
     }
@@ -1140,7 +1140,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.UNIFORM
+                (int)ItemCategoryId.AVATAR
             ).Send();
         }
     }
@@ -1158,7 +1158,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.UNIFORM
+                (int)ItemCategoryId.AVATAR
             ).Send();
         }
     }
@@ -1176,7 +1176,7 @@ public class ClubInformation : MonoBehaviour
             m_state = State.EMBLEM_UNIFORM_SETTING_WINDOW_MSG_WAIT;
             new MessageGetUserItemStacks(
                 callbackMessageItemStack,
-                (int)ItemData.ItemCategoryId.UNIFORM
+                (int)ItemCategoryId.AVATAR
             ).Send();
         }
     }
@@ -1864,7 +1864,7 @@ public class ClubInformation : MonoBehaviour
             {
                 // The friendship value is updated locally, without refetching, so the buttons
                 // switch to the pending layout at once.
-                m_otherUser.friendship = (int)OtherUser.FRIENDSHIP_BIT.Proposing;
+                m_otherUser.friendship = (int)OtherUser.Friendship.Proposing;
                 updateClubInfoArea();
             }
         }
@@ -1906,7 +1906,7 @@ public class ClubInformation : MonoBehaviour
             // フレンド状態を未フレンドにする.
             if( message.succeed )
             {
-                m_otherUser.friendship = (int)OtherUser.FRIENDSHIP_BIT.None;
+                m_otherUser.friendship = (int)OtherUser.Friendship.None;
                 updateClubInfoArea();
             }
         }
@@ -2073,8 +2073,8 @@ public class ClubInformation : MonoBehaviour
         {
             bool is_category_part_none = true;
 
-            int player_type = (int)ItemData.AvatarPlayerTypeId.FP;
-            int part_type   = (int)ItemData.AvatarPartTypeId.SHIRT;
+            int player_type = (int)PlayerAvatarType.FieldPlayer;
+            int part_type   = (int)ItemAvatarPartType.SHIRT;
 
             switch( m_desWinMode )
             {
@@ -2085,38 +2085,38 @@ public class ClubInformation : MonoBehaviour
 
             case ClubInfoClient.ClubInfoDesignSelectWindow.Mode.FP_UNIFORM_SHIRT:
                 is_category_part_none   = false;
-                player_type             = (int)ItemData.AvatarPlayerTypeId.FP;
-                part_type               = (int)ItemData.AvatarPartTypeId.SHIRT;
+                player_type             = (int)PlayerAvatarType.FieldPlayer;
+                part_type               = (int)ItemAvatarPartType.SHIRT;
                 break;
 
             case ClubInfoClient.ClubInfoDesignSelectWindow.Mode.FP_UNIFORM_PANTS:
                 is_category_part_none   = false;
-                player_type             = (int)ItemData.AvatarPlayerTypeId.FP;
-                part_type               = (int)ItemData.AvatarPartTypeId.PANTS;
+                player_type             = (int)PlayerAvatarType.FieldPlayer;
+                part_type               = (int)ItemAvatarPartType.TROUSERS;
                 break;
 
             case ClubInfoClient.ClubInfoDesignSelectWindow.Mode.FP_UNIFORM_SOCKS:
                 is_category_part_none   = false;
-                player_type             = (int)ItemData.AvatarPlayerTypeId.FP;
-                part_type               = (int)ItemData.AvatarPartTypeId.SOCKS;
+                player_type             = (int)PlayerAvatarType.FieldPlayer;
+                part_type               = (int)ItemAvatarPartType.SOCKS;
                 break;
 
             case ClubInfoClient.ClubInfoDesignSelectWindow.Mode.GK_UNIFORM_SHIRT:
                 is_category_part_none   = false;
-                player_type             = (int)ItemData.AvatarPlayerTypeId.GK;
-                part_type               = (int)ItemData.AvatarPartTypeId.SHIRT;
+                player_type             = (int)PlayerAvatarType.GoalKeeper;
+                part_type               = (int)ItemAvatarPartType.SHIRT;
                 break;
 
             case ClubInfoClient.ClubInfoDesignSelectWindow.Mode.GK_UNIFORM_PANTS:
                 is_category_part_none   = false;
-                player_type             = (int)ItemData.AvatarPlayerTypeId.GK;
-                part_type               = (int)ItemData.AvatarPartTypeId.PANTS;
+                player_type             = (int)PlayerAvatarType.GoalKeeper;
+                part_type               = (int)ItemAvatarPartType.TROUSERS;
                 break;
 
             case ClubInfoClient.ClubInfoDesignSelectWindow.Mode.GK_UNIFORM_SOCKS:
                 is_category_part_none   = false;
-                player_type             = (int)ItemData.AvatarPlayerTypeId.GK;
-                part_type               = (int)ItemData.AvatarPartTypeId.SOCKS;
+                player_type             = (int)PlayerAvatarType.GoalKeeper;
+                part_type               = (int)ItemAvatarPartType.SOCKS;
                 break;
             }
 
@@ -2594,7 +2594,7 @@ public class ClubInformation : MonoBehaviour
                     OpponentData opponentData = new OpponentData( m_otherUser.GetConvertUserData(),
                                                             message_get_user_team.mUserTeams[0], message_get_user_team.mUserFootballers );
 
-                    TeamManager.InstantiateOpposingTeam( opponentData, WorldDefine.OPPONENT_TYPE.OPPONENT_TYPE_PC_PLAYER );
+                    TeamManager.InstantiateOpposingTeam( opponentData, UserNPC_Flag.User );
 
                     TeamManager.mOtherClubInfo = true;
 
@@ -3154,7 +3154,7 @@ public class ClubInformation : MonoBehaviour
 
         DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.YesNoClose, delegate ( Dialog dialog, int result )
         {
-            if( result == (int)BaseDialog.SelectButton.Yes )
+            if( result == (int)BaseDialog.Result.Yes )
             {
                 // No処理なし.
                 new MessageProposeDisciples( callbackMessageInvite, m_otherUser.user_id ).Send();
@@ -3190,7 +3190,7 @@ public class ClubInformation : MonoBehaviour
             {
                 new MessageGetTeacherDisciples(
                     callbackMessageInvite,
-                    (int)EnvironmentDefine.TEACHER_SETTING_ID.NO,
+                    1,
                     SceneDefine.m_MasterCheckList[16]
                 ).Send();
             }

@@ -161,7 +161,7 @@ public class ClubMyInfoPanel : MonoBehaviour
 		e_TextGuildPointValue.text = string.Format(TextDataManager.Change("MSG_CLUBINFO_T_UNIONPENNANTNUM"), guild_point_string);
 		// The value text is always written, but the pennant label and its base are shown only when
 		// debug mode is off.
-		bool is_active = (GameStateManager.mDebugMode == false);
+		bool is_active = (Debug.isDebugBuild == false);
 		e_TextGuildPoint.gameObject.SetActive(is_active);
 		e_ObjGuildPointBase.SetActive(is_active);
 	}

@@ -2235,14 +2235,13 @@ public partial class GameStateManager : MonoBehaviour
 	public static bool mIsCupReMatch = false;
 	public static bool IsExistTeacherData = false;
 	public static bool lbg = false;
-	// 個人トレーニング中の選手・回数・ゲーム
-	public static int mIndividualTrainingPlayerId = 0;
-	public static int mIndividualTrainingCoefficeient = 0;
-	public static int mIndividualTrainingGameId = 0;
-	public static bool mIndividualTrainingSpecialCostFlag = false;
-	// トレーニングも試合と同じ耐久力を使う
-	public static bool UserDataAddCostTraining(int add, bool test = false) { return UserDataAddCostMatch(add, test); }
 	public static class TIME_ZONE_TYPE { public const TimeZoneType JAPAN = TimeZoneType.JP; }
 	public static class TimeSoneTypeDefine { public const TimeZoneType JAPAN = TimeZoneType.JP; }
 	public static DateTime GetTimeZoneTypeTime(TimeZoneType time_zone_type, DateTime targetTime) { return GetTimeZoneTypeTime((int)time_zone_type, targetTime); }
+	// クラブ情報・フレンド欄の表示モード（既定はどれも通常表示）
+	public static bool IsExtraMode = false;
+	public static bool mIsIndividual = false;
+	public static bool mIsPublicFriendly = false;
+	public static bool mIsFaith = false;
+	public static bool mIsHideGuildInfo = false;
 }

@@ -527,7 +527,7 @@ public class InAppPurchaseManager : MonoBehaviour
                 mRequestIapProcess = false;
                 mRunningBuyProcess = false;
                 purchase_message.EraseApiResultCallback();
-                if (purchase_message.mErrorReactionType.Equals(Api.ErrorReactionType.E_CLOSE))
+                if (purchase_message.mErrorReactionType.Equals(Network.Message.ErrorReactionType.E_CLOSE))
                 {
                     mErrorType = ERROR_TYPE.E_ERRORDIALOG_NOT_DISP_CLOSE;
                 }

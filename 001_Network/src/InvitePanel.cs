@@ -160,7 +160,7 @@ public class InvitePanel : MonoBehaviour {
 		if(e_DivisionObj != null) {
 			GameCommonManager.SetDivisionImage(e_DivisionObj, m_otherUser.division_id);
 			// 期間強化終了時はディビジョン非表示.
-			if(GameStateManager.isSeasonSpecial) {
+			if(GameStateManager.DisableDivision) {
 				e_DivisionObj.SetActive(false);
 			}
 			else {
@@ -383,7 +383,7 @@ public class InvitePanel : MonoBehaviour {
 				(Dialog dialog, int result) => {
 			
 			// Only YES sends the request; NO and close do nothing.
-			if(result == (int)Dialog.Result.YES) {
+			if(result == (int)BaseDialog.Result.Yes) {
 				// 弟子入りメッセージを送信する.
 				new Network.MessageProposeDisciples(CallbackMessage, m_otherUser.user_id).Request();
 			}
@@ -600,7 +600,7 @@ public class InvitePanel : MonoBehaviour {
 				BaseDialog.ButtonType.YesNoClose,
 				(Dialog dialog, int result) => {
 			
-			if(result == (int)Dialog.Result.YES) {
+			if(result == (int)BaseDialog.Result.Yes) {
 				// 弟子入り解除メッセージを送信する.
 				new Network.MessageCancelDisciples(CallbackMessage, m_otherUser.user_id).Request();
 			}

@@ -27,6 +27,8 @@ public class OtherUser
 	public long invitation_id;
 	public int language_id;
 	public int friendship;
+	// friendship の値（0: なし, 1: 申請中, 2: 申請されている, 3: フレンド）
+	public enum Friendship { NG = 0, None = NG, Proposing = 1, FRIEND = 3 }
 	public string friend_chat_room_no;
 	public int teacher_disciple;
 	public int level_supporter_cnt;

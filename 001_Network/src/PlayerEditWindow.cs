@@ -459,7 +459,7 @@ public class PlayerEditWindow : MonoBehaviour {
 	{
 		bool isSuccess = false;
 
-		switch ((MessageType)message.Type) {
+		switch (message.api) {
 
 			case MessageType.SAVE_USERFOOTBALLER:
 				if (message.Success) {

@@ -253,7 +253,7 @@ public class PlayerListSelectionManager : LongShortSelectionManager
 		var ids = m_selectedPlayers.Select( m => ( int )m.m_OwnedFootballerID ).ToList();
 		new MessageSendUserFootballerStocks( ( message ) =>
 		{
-			if( message.result )
+			if( message.IsSuccessful )
 			{
 				//	シーンスタックに入っている本情報と、送付完了後の情報を入れ替える（整合性のため）
 				m_selectedPlayers.Clear();
@@ -317,7 +317,7 @@ public class PlayerListSelectionManager : LongShortSelectionManager
 
 		new MessageSendUserFootballerStocks( ( message ) =>
 		        {
-					if( message.result )
+					if( message.IsSuccessful )
 					{
 						MessageSendUserFootballerStocks completed = ( MessageSendUserFootballerStocks )message;
 						Dictionary<long, OwnedFootballerData> resultData =

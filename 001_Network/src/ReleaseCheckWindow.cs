@@ -201,16 +201,16 @@ public class ReleaseCheckWindow : MonoBehaviour
 		foreach (var item in m_SendList)
 			list.Add(item.itemID);
 
-		new MessageSellUserBoxItem(delegate (MessageSellUserBoxItem.SendStruct message) 
+		new MessageSellUserBoxItem(delegate (MessageBase message) 
 		{
-			if (message.isDone)
+			if (message.IsSuccess())
 			{
 					ResultCallback(true);
 			}
 
-			// The return value reports whether the request has completed.
-			return message.isDone;
-		}, list.ToArray()).vStart();
+			// The return value reports whether the request succeeded.
+			return message.IsSuccess();
+		}, list.ToArray()).Send();
 	}
 
 	public void SetTouchFilter(bool active)

@@ -926,7 +926,7 @@ public class ResultWindowManager : MonoBehaviour
     public void SetTutorialNextButton()
     {
         eNext.GetComponent<Button>().enabled = true;
-        GameObject o = TutorialManager.GetInstance().SetButton(eNext, visibleCloneButton: true);
+        GameObject o = TutorialManager.GetInstance().SetButton(eNext);
         o.GetComponent<Button>().enabled = true;
         GameObject o2 = TutorialManager.mInstance.CloneObject(e_TutorialNextTap);
         o2.SetActive(true);

@@ -75,7 +75,7 @@ public class SNSCheck : MonoBehaviour
 
             m_SnsCheckSetList.Add (u_socials);
 
-            new Network.MessageSocialUserLoginCheck (new A.ap.aq (callbackSocialUserLoginCheckMessage), m_SnsCheckSetList).btb ();
+            new Network.MessageSocialUserLoginCheck (new Network.NetworkMessage.Callback (callbackSocialUserLoginCheckMessage), m_SnsCheckSetList).btb ();
 
             break;
         case SnsCheckState.FB_CHECK_CHECK_WAIT:
@@ -98,13 +98,13 @@ public class SNSCheck : MonoBehaviour
         return m_CheckEndFlag;
     }
 
-    private bool callbackSocialUserLoginCheckMessage( A.ap message )
+    private bool callbackSocialUserLoginCheckMessage( Network.MessageBase message )
     {
         bool result = false;
 
-        // Only messages whose lbn equals A.ao.gm are handled. Any other message returns false and
+        // Only the social log-in check reply is handled. Any other message returns false and
         // leaves the machine waiting.
-        if( message.lbn == A.ao.gm )
+        if( message.id == Network.ApiId.SOCIAL_USER_LOGIN_CHECK )
         {
             Network.MessageSocialUserLoginCheck response = message as Network.MessageSocialUserLoginCheck;
 

@@ -323,7 +323,7 @@ public class SNSConnector : MonoBehaviour {
     {
         bool busy = false;
         string dialogString = string.Empty;
-        if (message.id == Message.Id.ConnectSocialLogin)
+        if (message.id == ApiId.SOCIAL_LOGIN)
         {
             // The mask is cleared as soon as a social-login answer arrives. Each branch that
             // continues the flow masks the screen again.

@@ -144,7 +144,7 @@ public class SNSDeviceChange : MonoBehaviour
                     DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_SNS_DCHANGE_D_01"),BaseDialog.ButtonType.YesNoClose,
                         (dialog,result) =>
                         {
-                            if (result == (int)BaseDialog.Result.YES)
+                            if (result == (int)BaseDialog.Result.Yes)
                             {
                                 // Yes only raises the flag, and the wait state then moves on in
                                 // Update. Any other result, including close, cancels.
@@ -400,7 +400,7 @@ public class SNSDeviceChange : MonoBehaviour
                     m_firstCallFlag = false;
 
                     //紐付け用API ターミナル紐付け
-                    string id = NetworkManager.CurrentConfig.default_accesskey;  //保持情報の初期ID
+                    string id = NetworkManager.ConnectInfo.key;  //保持情報の初期ID
                     // 1 selects Facebook as the SNS type in every request here.
                     int device = 1;   //FACEBOOK固定
                     // The refreshed access token is sent as the SNS identification value.
@@ -430,7 +430,7 @@ public class SNSDeviceChange : MonoBehaviour
                     //確認後の2回目紐付け用API ターミナル紐付け
                     m_firstCallFlag = true;
 
-                    string id = NetworkManager.CurrentConfig.default_accesskey;  //保持情報の初期ID
+                    string id = NetworkManager.ConnectInfo.key;  //保持情報の初期ID
                     int device = 1;   //FACEBOOK固定
                     string snsIdentificationNum = FacebookManager.Instance.FBMAccessTokenRefreshGet();
                     string oldTerminalModel = GameStateManager.GetDeviceModel();
@@ -467,7 +467,7 @@ public class SNSDeviceChange : MonoBehaviour
         string dialogMessage = string.Empty;
 
         // Replies with another message id are not handled here and return false.
-        if (message.mMessageId == (MessageId)DefineIF.MSGID_SERVER_SOCIAL_USER_INFO_RESULT)
+        if (message.mMessageId == (MessageId)Api.social_user_info)
         {
             if (e_MaskObject != null)
             {
@@ -524,7 +524,7 @@ public class SNSDeviceChange : MonoBehaviour
                 DialogManager.mInstance.CallAppliDialogBase(dialogMessage, BaseDialog.ButtonType.YesNoClose,
                     (dialog,result) =>
                     {
-                        if (result == (int)BaseDialog.Result.YES)
+                        if (result == (int)BaseDialog.Result.Yes)
                         {
                             // Yes goes to the final pass: refresh the token, then send the
                             // confirmed terminal change.
@@ -614,7 +614,7 @@ public class SNSDeviceChange : MonoBehaviour
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.YesNoClose,
                     (dialog, result) =>
                     {
-                        if (result == (int)BaseDialog.Result.YES)
+                        if (result == (int)BaseDialog.Result.Yes)
                         {
                             // Going back to the 2nd pass fetches the user list again before any
                             // confirmation.
@@ -663,7 +663,7 @@ public class SNSDeviceChange : MonoBehaviour
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.YesNoClose,
                     (dialog,result) =>
                     {
-                        if (result == (int)BaseDialog.Result.YES)
+                        if (result == (int)BaseDialog.Result.Yes)
                         {
                             m_step = SnsChangeState.FB_CHANGE_FACEBOOK_LOGIN_2ND;
                         }
@@ -766,7 +766,7 @@ public class SNSDeviceChange : MonoBehaviour
         bool retFlg = false;
         string dialogMessage = string.Empty;
 
-        if (message.mMessageId == (MessageId)DefineIF.MSGID_SERVER_SOCIAL_CHANGE_USER_TERMINAL_RESULT)
+        if (message.mMessageId == (MessageId)Api.social_change_user_terminal)
         {
             // The mask is hidden before any dialog opens. Each branch shows it again once the
             // player closes the dialog or the step changes.
@@ -891,7 +891,7 @@ public class SNSDeviceChange : MonoBehaviour
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.YesNoClose,
                     (dialog,result) =>
                     {
-                        if (result == (int)BaseDialog.Result.YES)
+                        if (result == (int)BaseDialog.Result.Yes)
                         {
                             m_step = SnsChangeState.FB_CHANGE_FACEBOOK_LOGIN_2ND;
                         }
@@ -938,7 +938,7 @@ public class SNSDeviceChange : MonoBehaviour
                 DialogManager.mInstance.CallAppliDialogError(dialogMessage, BaseDialog.ButtonType.YesNoClose,
                     (dialog,result) =>
                     {
-                        if (result == (int)BaseDialog.Result.YES)
+                        if (result == (int)BaseDialog.Result.Yes)
                         {
                             // Yes retries through the user info pass. No or close cancels.
                             m_step = SnsChangeState.FB_CHANGE_FACEBOOK_LOGIN_2ND;

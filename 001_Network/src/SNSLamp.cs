@@ -95,7 +95,7 @@ public class SNSLamp : MonoBehaviour
             {
                 return Ret;
             }
-            if (TargetMessage.IsSuccess == false)
+            if (TargetMessage.IsSuccess() == false)
             {
                 //　バックでのランプ取得情報要求エラーはダイアログ無いで落とす
                 m_lampFlag = true;

@@ -387,7 +387,7 @@ public class SNSNext : MonoBehaviour
 
             // A successful first call is not treated as done. It triggers the second call, the one
             // with the extra argument.
-            if (!m_firstCallFlag && TargetMessage.IsSuccess)
+            if (!m_firstCallFlag && TargetMessage.IsSuccess())
             {
                 // 1回目かつ成功の場合
                 m_step = SnsState.FB_START_FACEBOOK_LOGIN_2ND;
@@ -395,7 +395,7 @@ public class SNSNext : MonoBehaviour
                 Ret = true;
                 return Ret;
             }
-            if (m_firstCallFlag && TargetMessage.IsSuccess)
+            if (m_firstCallFlag && TargetMessage.IsSuccess())
             {
                 //連携が完了しました
                 tempString = TextDataManager.Change("MSG_SNS_DCHANGE_D_04");
@@ -430,7 +430,7 @@ public class SNSNext : MonoBehaviour
                 tempString = TextDataManager.Change("MSG_SNSLINK_D_03");
                 // The numeric result code is inserted into the message so it appears in the error
                 // dialog.
-                tempString = Network.StringUtil.Format(tempString, new object[]{(int)TargetMessage.ResultCode});
+                tempString = StringUtil.Format(tempString, new object[]{(int)TargetMessage.ResultCode});
                 DialogManager.mInstance.CallAppliDialogError(tempString, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result)
                 {
                     m_step = SnsState.FB_START_FACEBOOK_FAILURE;
@@ -445,7 +445,7 @@ public class SNSNext : MonoBehaviour
             {
                 //アクセスできないユーザ
                 tempString = TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_002");
-                tempString = Network.StringUtil.Format(tempString, new object[]{(int)TargetMessage.ResultCode});
+                tempString = StringUtil.Format(tempString, new object[]{(int)TargetMessage.ResultCode});
                 DialogManager.mInstance.CallAppliDialogError(tempString, BaseDialog.ButtonType.Ok, delegate (Dialog dialog, int result)
                 {
                     m_step = SnsState.FB_START_FACEBOOK_FAILURE;

@@ -442,7 +442,7 @@ public class SNSPostDialog : MonoBehaviour
 			dialog_canvas.worldCamera.depth = camera_depth;
 			if( end_callback != null ){
 				// Only YES counts as a retry. NO and close both end the post as cancelled.
-				end_callback(result == (int)Dialog.Result.YES);
+				end_callback(result == (int)Dialog.SELECT_BUTTON.YES);
 			}
 		});
 		camera_depth = changeDialogCameraDepth(dialog_obj, out dialog_canvas);

@@ -80,6 +80,13 @@ public class SearchDialog : Dialog {
         CLOSE
     }
 
+    /// <summary> 選択結果の階層（GetParamIdResult の番号） </summary>
+    public enum SearchType {
+        PARAM1_CATEGORY = 0,
+        PARAM2_NATIONAL = 1,
+        PARAM4_HOMETOWN = 3,
+    }
+
     /// <summary> 検索要素 </summary>
     private enum SearchCategory {
         INVITATION_ID, // 招待ID

@@ -59,7 +59,7 @@ public class SkillTriggerBase : MonoBehaviour {
 						// so a Left branch skips the wait for them.
 						if( 
 							(int)e_BranchFootType == targetPlayer.mFoot ||
-							( targetPlayer.mFoot == Player.FOOT_BOTH && e_BranchFootType == PlayerTriggerBase.PreferredFootBranch.Right)			
+							( targetPlayer.mFoot == (int)FreeKick.Kicker.PreferredFoot.Both && e_BranchFootType == PlayerTriggerBase.PreferredFootBranch.Right)			
 							){
 							m_useBranchWait = true;
 						}

@@ -5,6 +5,16 @@ using System.Runtime.Serialization;
 [Serializable]
 public class SnsFriendAwardsData : DataBase.DataBasis
 {
+	/// <summary>報酬の target_type（選手・アイテムは AwardItem.TargetType と同じ値）</summary>
+	public enum AwardType
+	{
+		PLAYER = 1,				// 選手
+		ITEM = 2,				// アイテム
+		RETIRED_PLAYER = 3,		// OB 選手
+		MONEY = 5,				// クラブマネー（アイテム名で表示）
+		MEDAL = 6,				// メダル（アイテム名で表示）
+	}
+
 	public readonly int id;							// ID Sns付き
 	public readonly int sns_friend_count;			// フォローボタンを押したsnsの件数
 	public string sns_friend_award_items;			// フォローボタンを押したsnsの件数に対する報酬

@@ -137,7 +137,7 @@ public class StockSelectionManager : LongShortSelectionManager {
 
 	private void UpdateList() {
 		new MessageGetUserTeam(message => {
-			if(message.status) {
+			if(message.IsSuccessful) {
 				MessageGetUserTeam teamMessage = message as MessageGetUserTeam;
 				GameStateManager.mOwnedFootballerData.UpdateData(teamMessage.mUserFootballers);
 
@@ -231,7 +231,7 @@ public class StockSelectionManager : LongShortSelectionManager {
 		new MessageReceiveUserFootballerStocks(message => {
 			MessageReceiveUserFootballerStocks footballerMessage = message as MessageReceiveUserFootballerStocks;
 			if (footballerMessage != null) {
-				if (message.status || message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND) {
+				if (message.IsSuccessful || message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND) {
 					// The selection is cleared only on success. On failure it is kept and the
 					// counter refreshed so the user can retry.
 					m_selectedPlayers.Clear();
@@ -296,7 +296,7 @@ public class StockSelectionManager : LongShortSelectionManager {
 		new MessageReceiveUserFootballerStocks(message => {
 			MessageReceiveUserFootballerStocks stocksMessage = message as MessageReceiveUserFootballerStocks;
 			if (stocksMessage != null) {
-				if (message.status || message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND) {
+				if (message.IsSuccessful || message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND) {
 					if (finalRun) {
 						bool destNotFound = message.statusCode == StatusCode.FILTER_RESULT_NOT_FOUND;
 

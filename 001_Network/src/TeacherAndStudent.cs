@@ -543,7 +543,7 @@ using UnityEngine.UI;
 				GameObject.Destroy(m_avatar.gameObject);
 				m_avatar = null;
 			}
-			m_avatar = PlayerAvatar.AvatarController.Create(info);
+			m_avatar = PlayerAvatar.AvatarController.Create(info, true);
 			m_avatar.transform.SetParent(this.transform, false);
 			m_avatar.PlayAnimation(PlayerAvatar.AnimationId.F_Halfspeed);
 			m_avatar.gameObject.name = pf.name;
@@ -608,9 +608,9 @@ using UnityEngine.UI;
 			bool is_consumed_event = false;
 			InviteManager invg = InviteManager.Instance;
 
-			switch (message.GetMessageCode())
+			switch (message.api)
 			{
-				case MessageCode.messageCancelDisciples:
+				case Api.cancel_disciples:
 					{
 						MessageCancelDisciples cancelMessage = (MessageCancelDisciples)message;
 						if (cancelMessage.m_Result)
@@ -620,7 +620,7 @@ using UnityEngine.UI;
 						}
 						break;
 					}
-				case MessageCode.messageProposeFriendships:
+				case MessageType.DEVELOPMENT_PROPOSE_FRIENDSHIPS:
 					{
 						MessageProposeFriendships friendMessage = (MessageProposeFriendships)message;
 						if (friendMessage.m_Result)
@@ -660,7 +660,7 @@ using UnityEngine.UI;
 						}
 						break;
 					}
-				case MessageCode.messageGetTeacherDisciples:
+				case Api.get_teacher_disciples:
 					{
 						MessageGetTeacherDisciples disciplesMessage = (MessageGetTeacherDisciples)message;
 						if (disciplesMessage.m_Result)

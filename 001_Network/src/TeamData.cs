@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MiniJSON;
 
 [JsonSerializable]
 public class TeamData : IDataAfterSetup
@@ -369,7 +370,7 @@ public class TeamData : IDataAfterSetup
 
 	public override string ToString()
 	{
-		return Json.Serializer.Serialize(this);
+		return Json.Serialize(this.ToJson());
 	}
 
 	/// <summary>

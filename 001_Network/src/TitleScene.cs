@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// 未登録の端末は新規登録（初期登録シーン）へ、登録済みのユーザーはゲームを開始する。
 /// 初期登録が終わる（IsOpeningEnd）と、タップを待たずにログインしてゲームを開始する。
 /// </summary>
-public class TitleScene : SceneBase
+public partial class TitleScene : SceneBase
 {
 	public enum State
 	{
@@ -17,6 +17,7 @@ public class TitleScene : SceneBase
 		MAIN_START_CHECK,	// ログインの開始判定
 		TAP_WAIT,			// タップ待ち
 		LOGIN_WAIT,			// ログイン中
+		MASTER_WAIT,		// マスターデータの準備待ち
 		START_GAME,			// ゲーム開始済み
 		MAINTENANCE,		// メンテナンス中
 		VERSION_UP,			// バージョンアップが必要
@@ -32,6 +33,13 @@ public class TitleScene : SceneBase
 	public DeviceChangeView eDeviceChangeView;
 
 	private State m_state;
+
+	// マスターデータの準備ができたら始める処理
+	private System.Action m_onMasterReady;
+
+	// マスターデータの準備（TitleScene.Master.cs）。無い時は準備済みとして進む
+	partial void startMasterData();
+	partial void checkMasterData(ref bool ready);
 
 	private void Awake()
 	{
@@ -65,7 +73,27 @@ public class TitleScene : SceneBase
 					m_state = State.TAP_WAIT;
 				}
 				break;
+
+			case State.MASTER_WAIT:
+				bool ready = true;
+				checkMasterData(ref ready);
+				if (ready)
+				{
+					m_state = State.START_GAME;
+					m_onMasterReady();
+				}
+				break;
 		}
+	}
+
+	/// <summary>
+	/// マスターデータを準備してからゲームを開始する
+	/// </summary>
+	private void startGameAfterMaster(System.Action start)
+	{
+		m_onMasterReady = start;
+		m_state = State.MASTER_WAIT;
+		startMasterData();
 	}
 
 	/// <summary>
@@ -172,9 +200,11 @@ public class TitleScene : SceneBase
 		if (login.statusCode == Network.StatusCode.USER_NOT_FOUND)
 		{
 			// 未登録：登録前のユーザーでゲームを開始すると、初期登録シーンへ進む
-			m_state = State.START_GAME;
-			GameStateManager.StartGame(new UserData(), new List<TeamData>(), new Dictionary<long, OwnedFootballerData>(), new List<int>(), null, null);
-			GameStateManager.StartGame();
+			startGameAfterMaster(() =>
+			{
+				GameStateManager.StartGame(new UserData(), new List<TeamData>(), new Dictionary<long, OwnedFootballerData>(), new List<int>(), null, null);
+				GameStateManager.StartGame();
+			});
 			return true;
 		}
 		if (!login.IsSuccess())
@@ -198,9 +228,11 @@ public class TitleScene : SceneBase
 		info.mEntryCups = login.mEntryCups;
 		s_startGameInfo = null;
 
-		m_state = State.START_GAME;
-		GameStateManager.StartGame(info);
-		GameStateManager.StartGame();
+		startGameAfterMaster(() =>
+		{
+			GameStateManager.StartGame(info);
+			GameStateManager.StartGame();
+		});
 		return true;
 	}
 }

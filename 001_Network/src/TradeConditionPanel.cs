@@ -182,8 +182,8 @@ public class TradeConditionPanel : MonoBehaviour
 
         if( m_tradeOwnedFootballerData != null ){
             // Overrides the type chosen above: a record with id 0 has no owned id and opens as
-            // TRADE_DIRECT, so a gift-box entry with a non-zero id ends up as TRADE.
-            m_profileType = ( m_tradeOwnedFootballerData.id != 0 )? ProfileWindow.Type.TRADE : ProfileWindow.Type.TRADE_DIRECT;
+            // PRESENT_BOX, so a gift-box entry with a non-zero id ends up as TRADE.
+            m_profileType = ( m_tradeOwnedFootballerData.id != 0 )? ProfileWindow.Type.TRADE : ProfileWindow.Type.PRESENT_BOX;
         }
 
         // 選手の表示
@@ -314,8 +314,8 @@ public class TradeConditionPanel : MonoBehaviour
 					m_player.SetSkill( common_data.skill_id1 ,common_data.skill_id2 ,common_data.skill_id3 ,common_data.setplay_skill_id, common_data.passive_skill_id );
                 }
 				
-				// Only TRADE profiles pass the footballer record to the window; PRESENT_BOX and
-				// TRADE_DIRECT get null.
+				// Only TRADE profiles pass the footballer record to the window; PRESENT_BOX
+				// gets null.
 				OwnedFootballerData ofd = ( m_profileType == ProfileWindow.Type.TRADE )? m_tradeOwnedFootballerData : null;
 				profile_window.Init(
                     m_player,

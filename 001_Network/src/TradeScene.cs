@@ -222,7 +222,7 @@ public class TradeScene : SceneBaseInMenuCommon
 				e_CanvasFriend.SetCanvasTrade(e_CanvasTrade);
 			}
 		}
-		else if(message.m_bIsMaintenance == true)
+		else if(GameStateManager.Instance.mIsMaintenance == true)
 		{
 			result = false;
 		}

@@ -229,6 +229,8 @@ namespace UnityEngine
         public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
         public static RenderTexture GetTemporary(int width, int height, int depth) { return new RenderTexture(width, height, depth); }
         public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format) { return new RenderTexture(width, height, depth, format); }
+        public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite) { return new RenderTexture(width, height, depth, format, readWrite); }
+        public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing) { return new RenderTexture(width, height, depth, format, readWrite) { antiAliasing = antiAliasing }; }
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
     public enum SpriteMeshType { FullRect, Tight }

@@ -273,12 +273,11 @@ namespace Arena
             // Key 99 picks which master tables are checked before arena info is requested.
             var keys = SceneDefine.m_MasterCheckList[99];
 
-            // The callback continues only when message.isNetworkError is true: it rebuilds all
-            // master data from the returned version list, loads the arena tables, then sends the
-            // arena info request with the caller's callback. Any other result returns false and no
-            // arena info request is made here.
+            // On success the callback rebuilds all master data from the returned version list,
+            // loads the arena tables, then sends the arena info request with the caller's callback.
+            // Any other result returns false and no arena info request is made here.
             var api_method = new Network.MessageGetVersions(message => {
-                if (message.isNetworkError)
+                if (message.IsSuccess())
                 {
                     GameTotalDataManager.GetInstance().SetupAll(((Network.MessageGetVersions)message).mVersionsList);
                     // Master setup must finish before mMessenger.GetArenaInfo, because the class,

@@ -41,7 +41,7 @@ namespace Arena
 
             // The item is looked up by target_value, so target_value is taken to hold an item ID
             // once the reward is known to be an item.
-            ItemData item_data = DataBase.ItemDataManager.Get(awards_data.target_value);
+            ItemData item_data = ItemDataManager.Get(awards_data.target_value);
             if (item_data == null)
                 return false;
 

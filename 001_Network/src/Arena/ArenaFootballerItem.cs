@@ -207,7 +207,7 @@ namespace Arena
             GameCommonManager.SetPositionImage(
                 ref m_textureDictParam.m_PositionImage,
                 e_position.gameObject,
-                m_footballerData.commonData.position_id);
+                (PositionId)m_footballerData.commonData.position_id);
         }
 
         /// <summary>

@@ -878,7 +878,7 @@ namespace Arena
 
 				// ランキング開催前はダイアログのみ
 				if(rankingId <= 0){
-					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_ARENA_D_RANKING_NOT_OPEN"), BaseDialog.ButtonType.Ok);
+					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_ARENA_D_RANKING_NOT_OPEN"), BaseDialog.ButtonType.Ok, null);
 				}else{
 					DialogManager.mInstance.CallArenaRankingDetailDialog(rankingId, (Dialog dialog, int result) =>
 				    {

@@ -810,7 +810,7 @@ namespace Arena
 				// This dialog uses result 0 to confirm, unlike the others here, which use 1.
 				if( result == 0 )
 				{
-					ArenaDataManager.Instance.mMessenger.SelectArenaMatchOpponent ( arena_opponent.opponent_type , arena_opponent.opponent_id , ( MessageBase msg ) =>
+					ArenaDataManager.Instance.mMessenger.SelectArenaMatchOpponent ( arena_opponent.opponent_type , arena_opponent.opponent_id , ( Network.Message msg ) =>
 					{
 						if( ! msg.isNoError )
 						{
@@ -818,7 +818,7 @@ namespace Arena
 						}
 
 						ArenaUtility.SceneChangeMatch ( arena_opponent.opponent , ArenaDataManager.GetCachedLeagueType () );
-					} , ( MessageBase msg ) =>
+					} , ( Network.Message msg ) =>
 					{
 						// These two statuses mean the server data is stale, so this scene is
 						// reloaded to fetch fresh opponents.

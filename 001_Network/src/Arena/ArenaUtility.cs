@@ -5,6 +5,8 @@ using System.Linq;
 
 namespace Arena
 {
+	using MessageObject = Network.Message;
+
 	/// <summary>
 	/// Arenaユーティリティー
 	/// 全てスタティック関数
@@ -112,7 +114,7 @@ namespace Arena
 			{
 				// Only a schedule id mismatch is recovered from. Every other error code leaves the
 				// player on the current screen.
-				switch (msg.stataus_code)
+				switch (msg.status_code)
 				{
 					case Network.StatusCode.ARENA_GACHA_SCHEDULE_ID_NOT_MATCH:
 						break;
@@ -274,7 +276,7 @@ namespace Arena
 				{
 					switch (result)
 					{
-						case (int)BaseDialog.ButtonType.Yes:
+						case (int)BaseDialog.Result.Yes:
 							// Only the Yes button starts the opponent extraction. Any other result
 							// closes the dialog without action.
 							extractArenaMatchOpponents(arena_match_type);
@@ -319,7 +321,7 @@ namespace Arena
 														, BaseDialog.ButtonType.YesNo
 														, delegate (Dialog dialog, int result)
 														{
-															if (result == (int)BaseDialog.ButtonType.Yes)
+															if (result == (int)BaseDialog.Result.Yes)
 															{
 																extractArenaMatchOpponents(arena_match_type);
 															}

@@ -293,7 +293,7 @@ namespace ClubInfoClient
 			UserData user_data = GameStateManager.mUserData.mValue;
 
 			//ロビー生いUI更新する
-			GameStateManager.lobby.UpdateUserUniform(user_data);
+			GameStateManager.GetInstance().UpdateUserUniform(user_data);
 			if (TeamManager.IsExistInstance)
 				StartCoroutine(TeamManager.mInstance.UpdateTeamUniform());
 			

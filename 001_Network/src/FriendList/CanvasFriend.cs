@@ -3000,7 +3000,7 @@ namespace FriendList
 			string dialogText = TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_FRIENDREQUEST01"), new object[] { m_targetUser.club_name });
 			DialogManager.mInstance.CallAppliDialogBase(dialogText, BaseDialog.ButtonType.YesNoClose, (Dialog dialog, int result) =>
 			{
-				if (result == BaseDialog.BUTTON_RESULT_POSITIVE)
+				if (result == (int)BaseDialog.Result.Yes)
 				{
 					m_fbDialogWaitFlag = true;
 				}

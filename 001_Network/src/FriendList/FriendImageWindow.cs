@@ -463,7 +463,7 @@ namespace FriendList
             {
                 // Division images appear only when divisions are enabled and more than one exists.
                 // With a single division the icon stays hidden.
-                bool prog = !GameStateManager.IsDivisionHidden && DivisionDataManager.Count > 1;
+                bool prog = !GameStateManager.DisableDivision && DivisionDataManager.Count > 1;
                 if( prog )
                 {
                     GameCommonManager.SetDivisionImage( e_ObjDivision, division_id );

@@ -728,7 +728,7 @@ public class GuildFreeLaunch : MonoBehaviour {
         {
 			case INTERNAL_STATE.INIT:
 				{
-				if(KonnectChatInterface.ResultReceiver.CreateGroupPrivateRoom.IsReceived() == false)
+				if(KonnectChatInterface.ResultReceiver.CreateGroupPrivateRoom.Value == null)
 				{
 					break;
 				}

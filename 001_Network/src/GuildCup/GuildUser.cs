@@ -501,7 +501,7 @@ namespace GuildCup
                 case INTERNAL_STATE.MAIN:
                     {
                         // Stays in MAIN unless the code is SUCCESS.
-                        if (eGuildEvent.mMessanger.mStatusCode == global::Constants.Code.SUCCESS)
+                        if (eGuildEvent.mMessanger.mStatusCode == global::Network.StatusCode.SUCCESS)
                         {
                             m_next_state = STATE.RESET_SUCCESS;
                         }

@@ -225,7 +225,7 @@ namespace GuildCup
 			List<string> masterCheck = SceneDefine.m_MasterCheckList[4];
 			// The master check list at index 4 goes with the request; a reply carrying master data
 			// triggers the reload in the callback.
-			new Network.MessageGetGuild(new ag.ca(this.callbackGetGuild), guild_id, masterCheck).ash();
+			new Network.MessageGetGuild(this.callbackGetGuild, guild_id, masterCheck).Send();
 			// The flag is set after the send, and each callback clears it again on any non-null
 			// reply.
 			this.m_connect = true;
@@ -237,19 +237,19 @@ namespace GuildCup
 		/// null message returns before mStatusCode and m_connect are touched, so IsConnect stays
 		/// true until an error dialog appears.
 		/// </summary>
-		private bool callbackGetGuild(ag message)
+		private bool callbackGetGuild(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
+			this.mStatusCode = message.mStatusCode;
 			// The command check skips the cast below for a reply belonging to a different command.
-			if (message.gxl == (af)97)
+			if (message.id == Command.GET_GUILD)
 			{
 				Network.MessageGetGuild messageGetGuild = (Network.MessageGetGuild)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					// Null fields in a reply leave the previous cached value in place instead of
 					// clearing it. This pattern is repeated in every callback.
@@ -259,17 +259,17 @@ namespace GuildCup
 					}
 					this.mGuildInvitingCount = messageGetGuild.mGuildInvitingCount;
 					flag = true;
-					if (messageGetGuild.gxr != null)
+					if (messageGetGuild.mVersionsList != null)
 					{
 						// The master data is applied right away, but the network-access counter
 						// raised here is only lowered in MasterDownload. MasterDownload must
 						// therefore be polled until setup succeeds.
-						GameTotalDataManager.mInstance.SetupAll(messageGetGuild.gxr, true);
+						GameTotalDataManager.mInstance.SetupAll(messageGetGuild.mVersionsList, true);
 						DialogManager.mInstance.AddNetworkAccess();
 						this.mMasterDownload = true;
 					}
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					// Not belonging to a guild counts as a handled outcome, not a failure.
 					this.mNotBelong = true;
@@ -283,22 +283,22 @@ namespace GuildCup
 		public void GetGuildCupInfo()
 		{
 			this.mCommand = (af)67;
-			new Network.MessageGetGuildCupInfo(new ag.ca(this.callbackGetGuildCupInfo)).ash();
+			new Network.MessageGetGuildCupInfo(this.callbackGetGuildCupInfo).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackGetGuildCupInfo(ag message)
+		private bool callbackGetGuildCupInfo(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)67)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.GET_GUILD_CUP_INFO)
 			{
 				Network.MessageGetGuildCupInfo messageGetGuildCupInfo = (Network.MessageGetGuildCupInfo)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageGetGuildCupInfo.mCurrentUserGuildCupResult != null)
 					{
@@ -327,12 +327,12 @@ namespace GuildCup
 					}
 					flag = true;
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = false;
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_NOT_JOIN)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
 					flag = true;
 				}
@@ -358,22 +358,22 @@ namespace GuildCup
 				num = 0;
 			}
 			int guildCupDay = this.GetGuildCupDay(num);
-			new Network.MessageGetGuildCupMatchOpponent(new ag.ca(this.callbackGetGuildCupMatchOpponent), guildCupDay).ash();
+			new Network.MessageGetGuildCupMatchOpponent(this.callbackGetGuildCupMatchOpponent, guildCupDay).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackGetGuildCupMatchOpponent(ag message)
+		private bool callbackGetGuildCupMatchOpponent(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)68)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.GET_GUILD_CUP_MATCH_OPPONENT)
 			{
 				Network.MessageGetGuildCupMatchOpponent messageGetGuildCupMatchOpponent = (Network.MessageGetGuildCupMatchOpponent)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageGetGuildCupMatchOpponent.mOpponent != null)
 					{
@@ -390,29 +390,29 @@ namespace GuildCup
 						this.mTransactionKey = messageGetGuildCupMatchOpponent.mTransactionKey;
 					}
 					// The key from the reply is passed on as is, even when it is null.
-					bi.bsb().bsd(messageGetGuildCupMatchOpponent.mTransactionKey);
+					Logger.GetInstance().SetTransactionKey(messageGetGuildCupMatchOpponent.mTransactionKey);
 					flag = true;
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = false;
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_NOT_JOIN)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
 					// Each of these statuses is accepted as handled, so the caller has to read
 					// mStatusCode to tell them apart from success.
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_NOT_OPEN)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_OPEN)
 				{
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
 				{
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_UPPER_LIMIT_TODAY_MATCH)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_UPPER_LIMIT_TODAY_MATCH)
 				{
 					flag = true;
 				}
@@ -435,22 +435,22 @@ namespace GuildCup
 			}
 			int guildCupDay = this.GetGuildCupDay(num);
 			// The last argument is always sent as null from here.
-			new Network.MessageGetGuildCupHelpers(new ag.ca(this.callbackGetGuildCupHelpers), guildCupDay, default(int?)).ash();
+			new Network.MessageGetGuildCupHelpers(this.callbackGetGuildCupHelpers, guildCupDay, default(int?), null).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackGetGuildCupHelpers(ag message)
+		private bool callbackGetGuildCupHelpers(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)69)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.GET_GUILD_CUP_HELPERS)
 			{
 				Network.MessageGetGuildCupHelpers messageGetGuildCupHelpers = (Network.MessageGetGuildCupHelpers)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageGetGuildCupHelpers.mHelpers != null)
 					{
@@ -478,12 +478,12 @@ namespace GuildCup
 					}
 					flag = true;
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_NOT_JOIN)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
 					flag = true;
 				}
@@ -509,22 +509,22 @@ namespace GuildCup
 				num = 0;
 			}
 			int guildCupDay = this.GetGuildCupDay(num);
-			new Network.MessageUseRematchGuildCup(new ag.ca(this.callbackUseRematchGuildCup), guildCupDay).ash();
+			new Network.MessageUseRematchGuildCup(this.callbackUseRematchGuildCup, guildCupDay).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackUseRematchGuildCup(ag message)
+		private bool callbackUseRematchGuildCup(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)72)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.USE_REMATCH_GUILD_CUP)
 			{
 				Network.MessageUseRematchGuildCup messageUseRematchGuildCup = (Network.MessageUseRematchGuildCup)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageUseRematchGuildCup.mCurrentUserGuildCupResult != null)
 					{
@@ -538,12 +538,12 @@ namespace GuildCup
 					}
 					flag = true;
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_NOT_JOIN)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
 					flag = true;
 				}
@@ -565,22 +565,22 @@ namespace GuildCup
 				num = 0;
 			}
 			int guildCupDay = this.GetGuildCupDay(num);
-			new Network.MessageChangeGuildCupMatchOpponent(new ag.ca(this.callbackChangeGuildCupMatchOpponent), guildCupDay).ash();
+			new Network.MessageChangeGuildCupMatchOpponent(this.callbackChangeGuildCupMatchOpponent, guildCupDay).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackChangeGuildCupMatchOpponent(ag message)
+		private bool callbackChangeGuildCupMatchOpponent(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)73)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.CHANGE_GUILD_CUP_MATCH_OPPONENT)
 			{
 				Network.MessageChangeGuildCupMatchOpponent messageChangeGuildCupMatchOpponent = (Network.MessageChangeGuildCupMatchOpponent)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageChangeGuildCupMatchOpponent.mOpponent != null)
 					{
@@ -593,12 +593,12 @@ namespace GuildCup
 					this.mOpponentWeekTotalPoint = messageChangeGuildCupMatchOpponent.mOpponentWeekTotalPoint;
 					flag = true;
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_NOT_JOIN)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
 					flag = true;
 				}
@@ -614,22 +614,22 @@ namespace GuildCup
 		public void GetGuildCupRanks(int schedule_id)
 		{
 			this.mCommand = (af)74;
-			new Network.MessageGetGuildCupRanks(new ag.ca(this.callbackGetGuildCupRanks), schedule_id).ash();
+			new Network.MessageGetGuildCupRanks(this.callbackGetGuildCupRanks, schedule_id).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackGetGuildCupRanks(ag message)
+		private bool callbackGetGuildCupRanks(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)74)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.GET_GUILD_CUP_RANKS)
 			{
 				Network.MessageGetGuildCupRanks messageGetGuildCupRanks = (Network.MessageGetGuildCupRanks)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageGetGuildCupRanks.mGuildRankings != null)
 					{
@@ -637,16 +637,16 @@ namespace GuildCup
 					}
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
 				{
 					flag = true;
 				}
-				else if (message.gxo == global::Network.StatusCode.GUILD_NOT_BELONG)
+				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
 				{
 					flag = true;
 				}
@@ -662,22 +662,22 @@ namespace GuildCup
 		public void GetGuildCupResults(int guild_id, int schedule_id)
 		{
 			this.mCommand = (af)75;
-			new Network.MessageGetGuildCupResults(new ag.ca(this.callbackGetGuildCupResults), guild_id, schedule_id).ash();
+			new Network.MessageGetGuildCupResults(this.callbackGetGuildCupResults, guild_id, schedule_id).Send();
 			this.m_connect = true;
 		}
 
-		private bool callbackGetGuildCupResults(ag message)
+		private bool callbackGetGuildCupResults(Network.Message message)
 		{
 			bool flag = false;
 			if (message == null)
 			{
 				return flag;
 			}
-			this.mStatusCode = message.gxo;
-			if (message.gxl == (af)75)
+			this.mStatusCode = message.mStatusCode;
+			if (message.id == Command.GET_GUILD_CUP_RESULTS)
 			{
 				Network.MessageGetGuildCupResults messageGetGuildCupResults = (Network.MessageGetGuildCupResults)message;
-				if (message.gxn)
+				if (message.mSuccess)
 				{
 					if (messageGetGuildCupResults.mGuildCupResult != null)
 					{
@@ -685,7 +685,7 @@ namespace GuildCup
 					}
 					flag = true;
 				}
-				else if (message.gxo == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
+				else if (message.mStatusCode == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
 				{
 					flag = true;
 				}

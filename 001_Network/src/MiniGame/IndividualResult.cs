@@ -248,7 +248,7 @@ namespace MiniGame
 			                                                                         player_pre_param.footballer_id , player_pre_param.commonData.name ,
 			                                                                         player_pre_param.level ,player_now_param.level ,
 			                                                                         (int)player_pre_param.experience , (int)player_now_param.experience ,
-			                                                                         player_pre_param.level_experience , player_now_param.level_experience , player_now_param.limit_break );
+			                                                                         player_pre_param.level_experience , player_now_param.level_experience );
 			level_up.Add( report );
 			level_up.SetTitle(TextDataManager.Change("MSG_COACHING_T_RESULT_TITLE"));
 			level_up.StartReport( delegate{
@@ -294,7 +294,7 @@ namespace MiniGame
 
 				// The shown balance is normal points plus overflow points, matching what the spend
 				// call can draw from.
-				msg = TextFormatter.Format(msg, cost, user.match_point + user.match_point_over_flow );
+				msg = TextFormatter.Format(msg, cost, user.training_point + user.training_point_over_flow );
 				DialogManager.mInstance.CallAppliDialogBase( msg, BaseDialog.ButtonType.YesNoClose,
 				                                            delegate(Dialog dialog, int result) {
 					if( result == (int)(BaseDialog.Result.Yes) )

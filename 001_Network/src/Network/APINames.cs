@@ -4,8 +4,21 @@ namespace Network
 	/// The endpoints under the upper-case names some messages use. Each is the Api member with
 	/// that endpoint.
 	/// </summary>
-	public static class API
+	public class API
 	{
+		private static readonly API s_instance = new API();
+
+		public static API GetInstance()
+		{
+			return s_instance;
+		}
+
+		/// <summary>True when the server has opened a transaction for the match (it gave a key).</summary>
+		public bool CheckTransaction(string transaction_key)
+		{
+			return !string.IsNullOrEmpty(transaction_key);
+		}
+
 		public const Api RECEIVE_USER_FOOTBALLER_STOCKS = Api.aJSON_RUS;
 		public const Api RESET_BOX_GACHA = Api.reset_box_gacha;
 		public const Api RETIRE_ARENA_MATCH = Api.retire_arena_match;

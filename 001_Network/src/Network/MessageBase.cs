@@ -16,6 +16,8 @@ namespace Network
 
 		public delegate bool CallbackErrorDialog(MessageBase message, StatusCode statusCode);
 
+		public delegate bool EventDelegate(MessageBase message);
+
 		public delegate bool CallbackDelegateOnErrorDialog(MessageBase message, StatusCode statusCode);
 
 		public static class MessageCallback

@@ -14,6 +14,9 @@ namespace Network
 		public Opponent mOpponent;
 		public int? mOpponentGuildRanking;
 		public int? mOpponentWeekMaxPoint;
+		public int? mOpponentTodayPoint;
+		public int? mOpponentWeekMaxGetDay;
+		public int? mOpponentWeekTotalPoint;
 
 		public MessageChangeGuildCupMatchOpponent(ResponseCallback callback, int day, string transaction_key = null)
 			: base(Api.aJSON_CCO, callback)
@@ -39,7 +42,10 @@ namespace Network
 			return success
 				&& JsonHelper.TryJsonToObject(out mOpponent, data, "opponent")
 				&& GetData(data, "opponent_guild_ranking", out mOpponentGuildRanking)
-				&& GetData(data, "opponent_week_max_point", out mOpponentWeekMaxPoint);
+				&& GetData(data, "opponent_week_max_point", out mOpponentWeekMaxPoint)
+				&& GetData(data, "opponent_today_point", out mOpponentTodayPoint)
+				&& GetData(data, "opponent_week_max_get_day", out mOpponentWeekMaxGetDay)
+				&& GetData(data, "opponent_week_total_point", out mOpponentWeekTotalPoint);
 		}
 	}
 }

@@ -18,6 +18,10 @@ namespace Network
 
 		public FinishedGuildCupResult mFinishedGuildCupResult;
 
+		public List<FinishedGuildCupResult> mFinishedGuildCupResults;
+
+		public List<int> mPastGuildCupScheduleIds;
+
 		public System.Nullable<int> mCurrentGuildCupScheduleId;
 
 		public MessageGetGuildCupInfo(A.ap.aq _callback)
@@ -46,6 +50,21 @@ namespace Network
                 return false;
             if (!JsonHelper.FromJson<FinishedGuildCupResult>(data, out mFinishedGuildCupResult, "finished_guild_cup_result"))
                 return false;
+            List<object> list = null;
+            if (!A.ap.btw(data, (object)"finished_guild_cup_results", out list))
+                return false;
+            mFinishedGuildCupResults = list == null ? null : new List<FinishedGuildCupResult>();
+            for (int i = 0; list != null && i < list.Count; ++i)
+            {
+                FinishedGuildCupResult result;
+                if (!JsonHelper.FromJson<FinishedGuildCupResult>(list[i] as IDictionary, out result, null))
+                    return false;
+                mFinishedGuildCupResults.Add(result);
+            }
+            list = null;
+            if (!A.ap.btw(data, (object)"past_guild_cup_schedule_ids", out list))
+                return false;
+            mPastGuildCupScheduleIds = list == null ? null : list.ConvertAll(id => System.Convert.ToInt32(id));
             // The schedule id is nullable, so the field may stay null after a successful read.
             if (!A.ap.btw(data, (object)"current_guild_cup_schedule_id", out this.mCurrentGuildCupScheduleId))
                 return false;

@@ -18,6 +18,12 @@ namespace Network
 
 		public System.Nullable<int> mOpponentWeekMaxPoint;
 
+		public System.Nullable<int> mOpponentTodayPoint;
+
+		public System.Nullable<int> mOpponentWeekMaxGetDay;
+
+		public System.Nullable<int> mOpponentWeekTotalPoint;
+
 		public string mTransactionKey;
 
 		public MessageGetGuildCupMatchOpponent(A.ap.aq _callback, int nowPlayDay)
@@ -43,7 +49,7 @@ namespace Network
                 return false;
             // Ranking and week max point are nullable; the transaction key must be read for the
             // response to count as parsed.
-            if (!A.ap.btw(data, (object)"opponent_guild_ranking", out this.mOpponentGuildRanking) || !A.ap.btw(data, (object)"opponent_week_max_point", out this.mOpponentWeekMaxPoint) || !A.ap.btw(data, (object)"transaction_key", out this.mTransactionKey))
+            if (!A.ap.btw(data, (object)"opponent_guild_ranking", out this.mOpponentGuildRanking) || !A.ap.btw(data, (object)"opponent_week_max_point", out this.mOpponentWeekMaxPoint) || !A.ap.btw(data, (object)"opponent_today_point", out this.mOpponentTodayPoint) || !A.ap.btw(data, (object)"opponent_week_max_get_day", out this.mOpponentWeekMaxGetDay) || !A.ap.btw(data, (object)"opponent_week_total_point", out this.mOpponentWeekTotalPoint) || !A.ap.btw(data, (object)"transaction_key", out this.mTransactionKey))
                 return false;
             return true;
         }

@@ -20,6 +20,17 @@ namespace Network
 			STANCE,
 		}
 
+		// 検索の種類の表示名（SEARCH_TYPE の順）
+		public static readonly string[] TEXT_KEY =
+		{
+			"MSG_COMMON_T_USERID",
+			"MSG_COMMON_T_CLUBLEVEL",
+			"MSG_COMMON_T_HOMETOWN",
+			"MSG_COMMON_T_COUNTRYOFCITIZENSHIP",
+			"MSG_COMMON_T_GUILDLANGUAGESPACETITLE1",
+			"MSG_COMMON_T_GUILDSTANCESPACETITLE1",
+		};
+
 		private System.Nullable<int> m_cnt;
 		private int m_type;
 		private string m_value;

@@ -13,5 +13,7 @@ namespace Network
 		public const Command OTHER_USER_INFO = (Command)Api.get_teacher_disciples;
 		public const Command GET_USER_EXCHANGE_MEDALS = (Command)Api.get_user_exchanges;
 		public const Command EXCHANGE_MEDAL_ITEM = (Command)Api.exchange_medal_item;
+		public const Command MESSAGE_ID_GET_USER_EXCHANGE_TICKETS = (Command)Api.get_user_exchange_tickets;
+		public const Command MESSAGE_ID_EXCHANGE_TICKET = (Command)Api.exchange_ticket_item;
 	}
 }

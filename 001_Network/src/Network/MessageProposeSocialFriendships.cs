@@ -10,6 +10,12 @@ namespace Network
     /// </summary>
     public class MessageProposeSocialFriendships : MessageBase
     {
+        // 利用するSNSの種別（snsId）
+        public enum SOSIAL_LOGIN
+        {
+            Facebook = 1,
+        }
+
         // 引数で渡されたデータ
         private int    m_snsId;
         private string m_accsesstoken;

@@ -315,7 +315,7 @@ namespace Network
 		public bool mSuccess { get { return IsSuccess(); } }
 		public bool IsSuccessful { get { return IsSuccess(); } }
 		public bool Successful { get { return IsSuccess(); } }
-		public bool resultFlag { get { return IsSuccess(); } }
+		public bool resultFlag { get { return IsSuccess(); } set { isValid = value; } }
 		public bool receiveSuccess { get { return IsSuccess(); } }
 		public bool hasResponse { get { return IsSuccess(); } }
 		public bool statusCodeValid { get { return IsSuccess(); } }
@@ -342,8 +342,8 @@ namespace Network
 		public Api messageNumber { get { return api; } }
 		public Api type { get { return api; } }
 		public Api mType { get { return api; } }
-		public Api command { get { return api; } }
-		public Api mCommand { get { return api; } }
+		public Command command { get { return id; } }
+		public Command mCommand { get { return id; } }
 		public Api mMessageType { get { return api; } }
 		public Api targetApi { get { return api; } }
 		public Command msgId { get { return id; } }
@@ -396,5 +396,12 @@ namespace Network
 			}
 			mVersionsList = list;
 		}
+
+		// What the caller does on a refusal. The server sends none, so it stays E_NONE: the error
+		// dialog is shown and the screen stays open.
+		public enum ErrorReactionType { E_NONE, E_CLOSE }
+		public ErrorReactionType mErrorReactionType { get { return ErrorReactionType.E_NONE; } }
+		// The result callback is called once; erasing it keeps a finished message from calling it again.
+		public void EraseApiResultCallback() { m_callback = null; }
 	}
 }

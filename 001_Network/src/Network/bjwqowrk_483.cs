@@ -83,7 +83,7 @@ namespace Network
         public System.Collections.Generic.List<UserAbroad> mUserAbroads;
         public System.Collections.Generic.List<UserItemStack> mUserItemStacks;
         public MessageUseAbroadTicket(
-            A.ap.aq callback,
+            MessageBase.EventDelegate callback,
             int user_footballer_id,
             int abroad_slot,
             int abroad_training_id,

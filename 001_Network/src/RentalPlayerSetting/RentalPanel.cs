@@ -337,7 +337,7 @@ namespace RentalPlayerSetting
 			if( this.e_Division != null )
 			{
 				// During a pick-up event the division badge is hidden and its image is not loaded.
-				bool isPickUp	= !GameStateManager.isPickUpEvent;
+				bool isPickUp	= !GameStateManager.DisableDivision;
 				if( isPickUp )
 				{
 					GameCommonManager.SetDivisionImage( this.e_Division, division_id );

@@ -84,7 +84,7 @@ namespace Sys
         /// <summary>
         /// マルチスレッドで関数を走らせて終わったら指定関数を実行
         /// </summary>
-        public static void Run(Action threadFunc, Action endCallback)
+        public static void Run(Action threadFunc, Action endCallback = null)
         {
             RunAsync(() =>
             {

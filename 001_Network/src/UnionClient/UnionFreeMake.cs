@@ -84,7 +84,7 @@ namespace UnionClient
 			keeper.gloves_guild_item_id = initialItemId(GuildItemCategory.UNIFORM, 5, 1);
 
 			UnionMessenger.Instance.GuildSignUp(union_name, field, keeper,
-				GameStateManager.mUserData.mValue.nationality_id,
+				GameStateManager.mUserData.mValue.nationality_id ?? 0,
 				UnionUtility.LANGUAGE_ID_ALL_OK,
 				initialItemId(GuildItemCategory.EMBLEM, 0, 0),
 				0,
@@ -109,7 +109,7 @@ namespace UnionClient
 		// 初期アイテムの先頭のID（なければ0）
 		private static int initialItemId(GuildItemCategory category, int parts, int player)
 		{
-			List<GuildItemStack> stacks = GuildInitialItemStacksData.MakeListForGuildItemStack((int)category, parts, player);
+			List<GuildInitialItemStacksData> stacks = GuildInitialItemStacksDataManager.MakeList((int)category, parts, player);
 			return (stacks != null && stacks.Count > 0) ? stacks[0].guild_item_id : 0;
 		}
 	}

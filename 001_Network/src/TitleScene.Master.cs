@@ -1,0 +1,72 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// タイトル画面：ログイン後のマスターデータの準備
+/// 端末に前回のマスターがあれば読み込んでから、サーバーのマスターパックとバージョンを取得して
+/// GameTotalDataManager でセットアップする。準備は起動中に一度だけ。
+/// </summary>
+public partial class TitleScene
+{
+	// 起動中にマスターデータの準備が済んだか
+	private static bool s_isMasterReady = false;
+
+	partial void startMasterData()
+	{
+		if (!s_isMasterReady)
+		{
+			StartCoroutine(masterDataProcess());
+		}
+	}
+
+	partial void checkMasterData(ref bool ready)
+	{
+		ready = s_isMasterReady;
+	}
+
+	private IEnumerator masterDataProcess()
+	{
+		GameTotalDataManager manager = GameTotalDataManager.GetInstance();
+		manager.InitAllManager();
+		if (manager.FileExists())
+		{
+			// 前回保存したマスターを読み込む（ブート分、残り）
+			manager.LoadBinaryBoot();
+			manager.DecodeBootOfMulti();
+			while (manager.Preparation())
+			{
+				yield return null;
+			}
+			manager.LoadBinaryNotBoot();
+			manager.DecodeNotBootOfMulti();
+			while (manager.Preparation())
+			{
+				yield return null;
+			}
+		}
+		new Network.MessageGetMasterPacks(callbackMasterPacks).Send();
+	}
+
+	private bool callbackMasterPacks(Network.MessageBase message)
+	{
+		var packs = (Network.MessageGetMasterPacks)message;
+		if (!packs.IsSuccess())
+		{
+			// エラーダイアログは通信側で表示される。タップで再ログイン
+			m_state = State.TAP_WAIT;
+			return false;
+		}
+		GameTotalDataManager.mInstance.SetupAll(packs.mVersionsList, false, packs.mPackDlUrlList);
+		StartCoroutine(waitMasterSetup());
+		return true;
+	}
+
+	private IEnumerator waitMasterSetup()
+	{
+		while (!GameTotalDataManager.mInstance.IsSetupSuccess())
+		{
+			yield return null;
+		}
+		s_isMasterReady = true;
+	}
+}
