@@ -101,7 +101,13 @@ namespace UnityEngine
             Object result = null;
             string file = FindFile(path);
             string name = Path.GetFileName(path);
-            if (file != null && (type == null || type == typeof(Object) || typeof(TextAsset).IsAssignableFrom(type)))
+            if (file != null && file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
+            {
+                // A shipped prefab file holds the type name of the prefab's root component.
+                GameObject prefab = Prefab(name, Engine.FindType(File.ReadAllText(file).Trim()));
+                result = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)prefab.GetComponent(type) : prefab;
+            }
+            else if (file != null && (type == null || type == typeof(Object) || typeof(TextAsset).IsAssignableFrom(type)))
                 result = new TextAsset(name, File.ReadAllBytes(file));
             else if (type == null || type == typeof(Object))
                 result = LooksLikeTexturePath(path) ? (Object)new Texture2D(2, 2) { name = name } : Prefab(name, null);
