@@ -1043,7 +1043,7 @@ public class GameTotalDataManager : MonoBehaviour
 	public void SetupAll(List<Network.Versions> versions, bool is_ignore = false, List<string> pack_dl_list = null)
 	{
 		PreCheckAll();
-System.Console.WriteLine("DBG SetupAll packs=" + (pack_dl_list==null?"null":string.Join(",",pack_dl_list)) + " succLoad=" + m_isSuccessLoad + " exists=" + FileExists() + " saved=" + SaveDataManager.Data.first_packboot_saved);
+
 		m_isSetuping		= true;
 		mIsDlAstMaster		= false;
 
@@ -1427,7 +1427,6 @@ System.Console.WriteLine("DBG SetupAll packs=" + (pack_dl_list==null?"null":stri
                 yield break;
             }
 
-System.Console.WriteLine("DBG dl state=" + m_dlState + " path=" + zip_path);
             //アンジップ処理
             unzipFile(zip_path, m_storagePath);
             if (File.Exists(zip_path))
@@ -1466,7 +1465,6 @@ System.Console.WriteLine("DBG dl state=" + m_dlState + " path=" + zip_path);
         SaveDataManager.Data.first_packboot_saved = true;
         SaveDataManager.Save();
 
-System.Console.WriteLine("DBG boot setup start");
         // ブートデータのセットアップ
         SetupBootOfMulti();
         yield return null;
@@ -1527,7 +1525,6 @@ System.Console.WriteLine("DBG boot setup start");
             }
         }
 
-System.Console.WriteLine("DBG setup done ok=" + m_isSuccessSetup);
         //展開処理後にEncフォルダの中身の削除を行う
         string[] enc_file_list = Directory.GetFiles(m_storagePath, "*.enc");
         foreach (string file in enc_file_list)

@@ -255,6 +255,7 @@ namespace GameServer
                 {
                     ["data_name"] = table,
                     ["version"] = known[table]?.DeepClone() ?? 1,
+                    ["file_url"] = "",
                 });
             }
             return new JsonObject

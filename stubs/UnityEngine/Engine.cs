@@ -286,6 +286,7 @@ namespace UnityEngine
         /// <summary>One frame of the player loop: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, scene loads.</summary>
         public static void RunFrame(float deltaTime)
         {
+            System.Threading.Thread.Sleep(1); // a frame takes real time, as the player's does: worker threads the game polls get to run
             Networking.UnityWebRequest.WaitPending();
             Networking.UnityWebRequest.PollAll();
             Time.Advance(deltaTime);
