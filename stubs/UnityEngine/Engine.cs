@@ -210,6 +210,10 @@ namespace UnityEngine
                     if (!IsSerialized(f)) continue;
                     Type ft = ConcreteFor(f.FieldType);
                     object v = f.GetValue(c);
+                    // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
+                    if (v is GameObject[] gos && depth <= 4)
+                        for (int i = 0; i < gos.Length; i++)
+                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));

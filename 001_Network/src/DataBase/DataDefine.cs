@@ -44,6 +44,7 @@ namespace DataBase
 			typeof(FootballerLevelDataManager),
 			typeof(PcFootballerDataManager),
 			typeof(ItemDataManager),
+			typeof(AssistantDataManager),
 			typeof(AssistantTextsDataManager),
 			typeof(TipsDataManager),
 			typeof(TopBannerDataManager),
@@ -55,14 +56,14 @@ namespace DataBase
 		public static readonly bool[] IsBootDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
-			false, false, false, false, false, false, false, false, false, false, false, false,
+			false, false, false, false, false, false, false, false, false, false, false, false, false,
 		};
 
 		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
 		public static readonly bool[] IsStayDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
-			true, true, true, true, true, true, true, true, true, true, true, true,
+			true, true, true, true, true, true, true, true, true, true, true, true, true,
 		};
 	}
 }
