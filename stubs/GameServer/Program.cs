@@ -15,7 +15,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public class Server
+    public partial class Server
     {
         // Network.StatusCode values the stand-in answers with.
         public const int SUCCESS = 0;
@@ -31,6 +31,10 @@ namespace GameServer
         private int m_nextUserId = 1;
         private long m_nextFootballerId = 1;
 
+        // The answers of the parts' endpoints for a known user (user, request -> answer); each part's
+        // file beside this one adds its own in its register method.
+        private readonly Dictionary<string, Func<JsonObject, JsonObject, JsonObject>> m_endpoints = new Dictionary<string, Func<JsonObject, JsonObject, JsonObject>>();
+
         public int Port { get; private set; }
 
         public Server(int port, string dataDir)
@@ -38,7 +42,22 @@ namespace GameServer
             Port = port;
             m_dataDir = dataDir;
             m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            registerScreens();
+            registerMenus();
+            registerMatch();
+            registerCareer();
+            registerMiniGames();
+            registerSocial();
+            registerPlatform();
         }
+
+        partial void registerScreens();
+        partial void registerMenus();
+        partial void registerMatch();
+        partial void registerCareer();
+        partial void registerMiniGames();
+        partial void registerSocial();
+        partial void registerPlatform();
 
         public void Start()
         {
@@ -135,6 +154,9 @@ namespace GameServer
                         ["user_formations"] = user["user_formations"].DeepClone(),
                     });
             }
+            Func<JsonObject, JsonObject, JsonObject> handler;
+            if (m_endpoints.TryGetValue(endpoint, out handler))
+                return handler(user, request);
             return status(REQUIREMENTS);
         }
 
