@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// The tests' way to the game after log-in: the game server stand-in in this process on a free
+/// loopback port, a user it knows, and the player started with that device and logged in.
+/// </summary>
+public static class Session
+{
+    private static GameServer.Server s_server;
+
+    /// <summary>The server stand-in's address (started on first use).</summary>
+    public static string Url
+    {
+        get
+        {
+            if (s_server == null)
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                s_server = new GameServer.Server(port, Path.Combine(AppContext.BaseDirectory, "data"));
+                s_server.Start();
+            }
+            return "http://127.0.0.1:" + s_server.Port;
+        }
+    }
+
+    /// <summary>One call of the server as a client sends it; the answer.</summary>
+    public static JsonObject Call(string endpoint, JsonObject request, string uuid = null)
+    {
+        using (var client = new HttpClient())
+        {
+            var content = new StringContent(request.ToJsonString(), Encoding.UTF8, "application/json");
+            if (uuid != null)
+                content.Headers.Add("Uuid", uuid);
+            return (JsonObject)JsonNode.Parse(client.PostAsync(Url + "/" + endpoint, content).Result.Content.ReadAsStringAsync().Result);
+        }
+    }
+
+    /// <summary>A device the server knows: signed up earlier with the tutorial done.</summary>
+    public static string KnownUser(string clubName)
+    {
+        string uuid = Guid.NewGuid().ToString();
+        Assert.Equal(0, (int)Call("sign_up", new JsonObject { ["club_name"] = clubName, ["short_club_name"] = clubName }, uuid)["status_code"]);
+        int complete = EventFlagExtensions.ToID(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE);
+        Assert.Equal(0, (int)Call("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
+        return uuid;
+    }
+
+    public static bool IsActive(SceneChanger.SceneName name)
+    {
+        return SceneChanger.IsInstance && SceneChanger.Instance.IsActive(name) && !SceneChanger.Instance.IsSceneChanging;
+    }
+
+    /// <summary>
+    /// The player started with the device of a known user, logged in from the title with a tap,
+    /// and on Top (the log-in bonus, when the game shows it first, left with its own button).
+    /// </summary>
+    public static Runner StartAtTop(string clubName = "FC Session")
+    {
+        string uuid = KnownUser(clubName);
+        TitleScene.IsOpeningEnd = false;
+        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Url);
+        PlayerPrefs.SetString("UUID", uuid);
+        Assert.True(PlayerStart.Boot(runner, 30 * 60));
+        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        runner.RunFrames(30);
+        runner.Execute("click eStartButton");
+        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 120));
+        return runner;
+    }
+}
