@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// タイトル画面：ログイン後のマスターデータの準備
 /// 端末に前回のマスターがあれば読み込んでから、サーバーのマスターパックとバージョンを取得して
-/// GameTotalDataManager でセットアップする。準備は起動中に一度だけ。
+/// GameTotalDataManager でセットアップし、アセットバンドルを揃える。準備は起動中に一度だけ。
 /// </summary>
 public partial class TitleScene
 {
@@ -66,6 +66,26 @@ public partial class TitleScene
 		while (!GameTotalDataManager.mInstance.IsSetupSuccess())
 		{
 			yield return null;
+		}
+
+		// マスターのアセットバンドル一覧で、端末に無い・古いものをダウンロードする
+		AssetBundleLoader.DownloadResult? result = null;
+		AssetBundleLoader loader = AssetBundleLoader.mInstance;
+		loader.CheckAssetBundles(r => result = r);
+		while (result == null)
+		{
+			yield return null;
+			// 1 件終わるごとに続きから再開する
+			if (result == null && !loader.mIsDownload)
+			{
+				loader.CheckAssetBundles(r => result = r, false);
+			}
+		}
+		if (result != AssetBundleLoader.DownloadResult.SUCCESS)
+		{
+			// タップでやり直す
+			m_state = State.TAP_WAIT;
+			yield break;
 		}
 		s_isMasterReady = true;
 	}

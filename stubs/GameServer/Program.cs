@@ -84,6 +84,14 @@ namespace GameServer
                     serveBytes(context, masterPack());
                     continue;
                 }
+                if (endpoint.StartsWith("resources/"))
+                {
+                    // An asset bundle the client downloads (data/master/assetbundles*.csv lists them): the
+                    // art is not here, so each is a blank bundle, the format's signature and its path, which
+                    // the engine stand-in opens as an empty bundle.
+                    serveBytes(context, Encoding.UTF8.GetBytes("UnityFS\0" + endpoint));
+                    continue;
+                }
                 JsonObject request = (string.IsNullOrEmpty(body) ? null : JsonNode.Parse(body) as JsonObject) ?? new JsonObject();
                 JsonObject answer = Answer(endpoint, request, context.Request.Headers["Uuid"]);
                 Console.WriteLine("[GameServer] " + endpoint + " -> " + answer["status_code"]);
@@ -182,7 +190,12 @@ namespace GameServer
             }
             var teams = new JsonArray();
             foreach (JsonObject item in ((JsonArray)start["user_teams"]).Cast<JsonObject>())
-                teams.Add(withDefaults("TeamData", item));
+            {
+                JsonObject team = withDefaults("TeamData", item);
+                foreach (var slot in item.Where(pair => pair.Key.StartsWith("user_footballer_id")))
+                    team[slot.Key] = footballers[(int)slot.Value]["id"].DeepClone();
+                teams.Add(team);
+            }
             var user = new JsonObject
             {
                 ["uuid"] = uuid,

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace DataBase
 {
@@ -51,19 +52,15 @@ namespace DataBase
 			typeof(TeamTacticsDataManager),
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
+			typeof(AssetBundleDataManager),
 		};
 
-		public static readonly bool[] IsBootDB = new bool[]
-		{
-			true, true, true, true, true, true, true, true,
-			false, false, false, false, false, false, false, false, false, false, false, false, false,
-		};
+		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
+		private static readonly int BOOT_COUNT = 8;
+
+		public static readonly bool[] IsBootDB = AllManager.Select((type, index) => index < BOOT_COUNT).ToArray();
 
 		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
-		public static readonly bool[] IsStayDB = new bool[]
-		{
-			true, true, true, true, true, true, true, true,
-			true, true, true, true, true, true, true, true, true, true, true, true, true,
-		};
+		public static readonly bool[] IsStayDB = AllManager.Select(type => true).ToArray();
 	}
 }
