@@ -117,6 +117,7 @@ namespace UnityEngine
             else if (type.IsAssignableFrom(typeof(Texture2D))) result = new Texture2D(2, 2);
             else if (typeof(ScriptableObject).IsAssignableFrom(type)) result = ScriptableObject.CreateInstance(type);
             else if (typeof(TextAsset).IsAssignableFrom(type)) result = null;
+            else if (Engine.BlankAsset(type) is Object blank) result = blank;
             else { try { result = (Object)Activator.CreateInstance(type, true); } catch { result = null; } }
             if (result != null) { result.name = name; s_cache[key] = result; }
             return result;

@@ -257,7 +257,7 @@ namespace UnityEngine
             return null;
         }
         /// <summary>Missing art: a blank texture, sprite, material, clip or font for a serialized field the scene file would have set.</summary>
-        static Object BlankAsset(Type ft)
+        internal static Object BlankAsset(Type ft)
         {
             if (ft == typeof(Texture) || ft == typeof(Texture2D)) return new Texture2D(2, 2);
             if (ft == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));

@@ -53,6 +53,9 @@ namespace DataBase
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
 			typeof(AssetBundleDataManager),
+			typeof(FormationDataManager),
+			typeof(PositionBonusDataManager),
+			typeof(MatchConstantDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
