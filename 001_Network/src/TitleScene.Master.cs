@@ -56,6 +56,10 @@ public partial class TitleScene
 			m_state = State.TAP_WAIT;
 			return false;
 		}
+		// Web ビューの URL はセーブデータ経由で WebViewUrlDataManager が読む
+		SaveDataManager.Data.m_WebViewUrls = packs.mWebViewUrls;
+		SaveDataManager.Save();
+		WebViewUrlDataManager.Instance.Reset();
 		GameTotalDataManager.mInstance.SetupAll(packs.mVersionsList, false, packs.mPackDlUrlList);
 		StartCoroutine(waitMasterSetup());
 		return true;

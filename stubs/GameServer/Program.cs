@@ -296,7 +296,7 @@ namespace GameServer
             return new JsonObject
             {
                 ["versions"] = versions,
-                ["web_view_urls"] = new JsonArray(),
+                ["web_view_urls"] = File.ReadAllText(Path.Combine(m_dataDir, "web_view_urls.csv")).Replace("{server}", "http://127.0.0.1:" + Port),
                 ["server_time"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
             };
         }

@@ -1,5 +1,6 @@
 // Engine stand-in (not Unity): assets - Resources reads data files under a part's Resources folder; art and prefabs come back as blank placeholders.
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -103,8 +104,22 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             if (file != null && file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
             {
-                // A shipped prefab file holds the type name of the prefab's root component.
-                GameObject prefab = Prefab(name, Engine.FindType(File.ReadAllText(file).Trim()));
+                // A shipped prefab file holds the type name of the prefab's root component on its first line;
+                // the lines after it are "inactive" when the prefab is saved with its root inactive, and
+                // "field: value" for a value the prefab sets in a serialized field of that component.
+                string[] lines = File.ReadAllLines(file);
+                Type rootType = Engine.FindType(lines[0].Trim());
+                GameObject prefab = Prefab(name, rootType);
+                foreach (string line in lines.Skip(1))
+                {
+                    int colon = line.IndexOf(':');
+                    if (line.Trim() == "inactive") prefab.m_activeSelf = false;
+                    else if (colon > 0 && rootType != null)
+                    {
+                        var field = rootType.GetField(line.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        field?.SetValue(prefab.GetComponent(rootType), Convert.ChangeType(line.Substring(colon + 1).Trim(), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
+                }
                 result = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)prefab.GetComponent(type) : prefab;
             }
             else if (file != null && (type == null || type == typeof(Object) || typeof(TextAsset).IsAssignableFrom(type)))

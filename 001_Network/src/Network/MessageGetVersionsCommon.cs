@@ -10,6 +10,9 @@ namespace Network
 	/// </summary>
 	public partial class MessageGetVersions
 	{
+		/// <summary>The web view URLs as the table's CSV text, which the save data keeps for WebViewUrlDataManager.</summary>
+		public string mWebViewUrls { get; private set; }
+
 		protected void CommonContent(IDictionary data)
 		{
 			data.Add("region_id", m_region_id);
@@ -44,18 +47,9 @@ namespace Network
 					setMessage.mVersionsDlSizes[version] = size;
 				setMessage.mVersionsList.Add(version);
 			}
-			List<object> urls;
-			if (GetData(data, "web_view_urls", out urls) && urls != null)
-			{
-				setMessage.m_WebViewUrlsList = new List<WebViewUrlData>();
-				foreach (object item in urls)
-				{
-					WebViewUrlData url;
-					if (!JsonHelper.FromJson(item as IDictionary, out url))
-						return false;
-					setMessage.m_WebViewUrlsList.Add(url);
-				}
-			}
+			string urls;
+			if (GetData(data, "web_view_urls", out urls))
+				setMessage.mWebViewUrls = urls;
 			return true;
 		}
 	}
