@@ -18,6 +18,8 @@ public static class PlayerStart
         var changer = Engine.FindType("SceneChanger");
         var table = changer?.GetField("SCENE_NAME_TBL", BindingFlags.NonPublic | BindingFlags.Static);
         var runner = new Runner(dataDir, table != null ? (string[])table.GetValue(null) : new[] { FirstScene });
+        // The game's clips call its AnimationControler's OnAnimationStart and OnAnimationFinish at their start and end.
+        Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");

@@ -141,8 +141,34 @@ namespace UnityEngine
         public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { return m_params.TryGetValue(id, out var v) && v is float f ? f : 0f; }
-        public void SetTrigger(string name) { m_params[StringToHash(name)] = true; }
-        public void SetTrigger(int id) { m_params[id] = true; }
+        public void SetTrigger(string name) { m_params[StringToHash(name)] = true; StartClip(); }
+        public void SetTrigger(int id) { m_params[id] = true; StartClip(); }
+
+        /// <summary>The animation events the game's clips send to their object at a clip's start and at its end. The clips
+        /// (art) are not here: the start (stubs/Player) names the events from the game's convention; null sends none.</summary>
+        public static string[] ClipEvents;
+        /// <summary>How long a played state's clip runs, in game seconds.</summary>
+        public const float ClipLength = 0.5f;
+        static readonly List<Animator> s_playing = new List<Animator>();
+        float m_clipStart = -1f, m_clipEnd = -1f;
+        void StartClip()
+        {
+            if (ClipEvents == null) return;
+            m_clipStart = Time.time;
+            m_clipEnd = Time.time + ClipLength;
+            if (!s_playing.Contains(this)) s_playing.Add(this);
+        }
+        /// <summary>The animation step of a frame: clips started or ended since the last one send their events.</summary>
+        internal static void StepClips()
+        {
+            foreach (var a in s_playing.ToArray())
+            {
+                if (!IsAlive(a)) { s_playing.Remove(a); continue; }
+                if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+                if (a.m_clipStart >= 0f) { a.m_clipStart = -1f; a.gameObject.SendMessage(ClipEvents[0], SendMessageOptions.DontRequireReceiver); }
+                if (Time.time + 1e-5f >= a.m_clipEnd) { s_playing.Remove(a); a.gameObject.SendMessage(ClipEvents[ClipEvents.Length - 1], SendMessageOptions.DontRequireReceiver); }
+            }
+        }
         public void ResetTrigger(string name) { m_params.Remove(StringToHash(name)); }
         public void ResetTrigger(int id) { m_params.Remove(id); }
         public bool IsParameterControlledByCurve(string name) { return false; }
@@ -153,6 +179,7 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
+            StartClip();
             int l = Math.Max(0, layer);
             m_layerState[l] = stateNameHash;
             m_layerStart[l] = Time.time - (float.IsInfinity(normalizedTime) ? 0 : normalizedTime);

@@ -320,6 +320,7 @@ namespace UnityEngine
                         if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "FixedUpdate");
                 foreach (var mb in s_behaviours.ToArray())
                     if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "Update");
+                Animator.StepClips();
                 foreach (var mb in s_behaviours.ToArray())
                 {
                     if (!Object.IsAlive(mb) || mb.m_invokes.Count == 0 || !mb.gameObject.activeInHierarchy) continue;

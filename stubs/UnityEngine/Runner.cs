@@ -171,6 +171,25 @@ namespace UnityEngine.StandIn
             return "clicked " + PathOf(target);
         }
 
+        /// <summary>A tap on a button whose onClick the scene file wires to METHOD (no file here holds that wiring): the
+        /// public METHOD of the game's component at PATH or above it is called, as the wired listener would be.</summary>
+        public string Click(string path, string method)
+        {
+            var go = Find(path);
+            if (go == null) return "not found: " + path;
+            if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
+            for (var t = go.transform; t != null; t = t.parent)
+                foreach (var c in t.gameObject.m_components.ToArray())
+                {
+                    var m = Object.IsAlive(c) && c is MonoBehaviour ? c.GetType().GetMethod(method, System.Type.EmptyTypes) : null;
+                    if (m == null) continue;
+                    try { m.Invoke(c, null); }
+                    catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, c); }
+                    return "clicked " + PathOf(go) + " (" + c.GetType().Name + "." + method + ")";
+                }
+            return "no " + method + " at or above " + PathOf(go);
+        }
+
         /// <summary>Types TEXT into the InputField under PATH, as a person typing then leaving the field.</summary>
         public string Type(string path, string text)
         {
@@ -207,7 +226,13 @@ namespace UnityEngine.StandIn
                     return "frame " + Time.frameCount + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture) + "s";
                 case "scenes": return Scenes().TrimEnd();
                 case "tree": return Tree(rest).TrimEnd();
-                case "click": return rest.Length == 0 ? "usage: click PATH" : Click(rest);
+                case "click":
+                    {
+                        // PATH, or PATH METHOD for a button the scene file wires to a method
+                        int s3 = rest.LastIndexOf(' ');
+                        if (rest.Length == 0) return "usage: click PATH [METHOD]";
+                        return s3 > 0 && Find(rest) == null ? Click(rest.Substring(0, s3), rest.Substring(s3 + 1)) : Click(rest);
+                    }
                 case "type":
                     {
                         // PATH TEXT: the path is the first word, or a quoted string
@@ -218,7 +243,7 @@ namespace UnityEngine.StandIn
                     }
                 case "back": return Back();
                 case "quit": Application.Quit(); return "quit";
-                default: return "commands: frames N | scenes | tree [PATH] | click PATH | type PATH TEXT | back | quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD] | type PATH TEXT | back | quit";
             }
         }
     }
