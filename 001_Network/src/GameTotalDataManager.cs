@@ -637,8 +637,31 @@ public class GameTotalDataManager : MonoBehaviour
     {
         return IsWorkingOfMulti(this.m_notBootListThreads);        
     }
+    // 開始したワーカーのうち、まだ終わっていない数。スレッドが動き出す前（working が立つ前）も作業中と数える
+    private int m_runningWorkers;
+
+    private void runWorker(Action work)
+    {
+        System.Threading.Interlocked.Increment(ref m_runningWorkers);
+        Sys.ThreadManager.Run(() =>
+        {
+            try
+            {
+                work();
+            }
+            finally
+            {
+                System.Threading.Interlocked.Decrement(ref m_runningWorkers);
+            }
+        });
+    }
+
     private bool IsWorkingOfMulti(List<Thread> list)
     {
+        if (m_runningWorkers > 0)
+        {
+            return true;
+        }
         foreach (Thread thi in list)
         {
             if (thi.working)
@@ -663,14 +686,14 @@ public class GameTotalDataManager : MonoBehaviour
     {     
         PreCheckAll();
         this.m_decodeCount = 0;
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 0); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 1); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 2); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 3); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 4); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 5); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 6); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_notBootListThreads, 7); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 0); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 1); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 2); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 3); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 4); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 5); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 6); });
+        runWorker(() => { DecodeOf(ref this.m_notBootListThreads, 7); });
     }
     public void LoadBinaryBoot()
     {
@@ -684,14 +707,14 @@ public class GameTotalDataManager : MonoBehaviour
     {
         PreCheckAll();
         this.m_decodeCount = 0;
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 0); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 1); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 2); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 3); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 4); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 5); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 6); });
-        Sys.ThreadManager.Run(() => { DecodeOf(ref this.m_bootListThreads, 7); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 0); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 1); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 2); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 3); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 4); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 5); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 6); });
+        runWorker(() => { DecodeOf(ref this.m_bootListThreads, 7); });
     }
 
     
@@ -796,28 +819,28 @@ public class GameTotalDataManager : MonoBehaviour
         this.m_decodeCount = 0;
         if (is_act_0)
         {
-            Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 0); });
+            runWorker(() => { SetupOf(ref this.m_notBootListThreads, 0); });
         }
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 1); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 2); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 3); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 4); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 5); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 6); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_notBootListThreads, 7); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 1); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 2); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 3); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 4); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 5); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 6); });
+        runWorker(() => { SetupOf(ref this.m_notBootListThreads, 7); });
     }
     public void SetupBootOfMulti()
     {
         PreCheckSetupOther();
         this.m_decodeCount = 0;
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 0); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 1); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 2); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 3); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 4); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 5);  });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 6); });
-        Sys.ThreadManager.Run(() => { SetupOf(ref this.m_bootListThreads, 7); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 0); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 1); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 2); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 3); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 4); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 5); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 6); });
+        runWorker(() => { SetupOf(ref this.m_bootListThreads, 7); });
     }
 
     /// <summary>

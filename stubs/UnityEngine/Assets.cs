@@ -106,7 +106,8 @@ namespace UnityEngine
             {
                 // A shipped prefab file holds the type name of the prefab's root component on its first line;
                 // the lines after it are "inactive" when the prefab is saved with its root inactive, and
-                // "field: value" for a value the prefab sets in a serialized field of that component.
+                // "field: value" for a value the prefab sets in a serialized field of that component: a
+                // text or number, a comma-separated list for an array, the slot count for an array of objects.
                 string[] lines = File.ReadAllLines(file);
                 Type rootType = Engine.FindType(lines[0].Trim());
                 GameObject prefab = Prefab(name, rootType);
@@ -117,7 +118,7 @@ namespace UnityEngine
                     else if (colon > 0 && rootType != null)
                     {
                         var field = rootType.GetField(line.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        field?.SetValue(prefab.GetComponent(rootType), Convert.ChangeType(line.Substring(colon + 1).Trim(), field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        if (field != null) field.SetValue(prefab.GetComponent(rootType), PrefabValue(prefab, field, line.Substring(colon + 1).Trim()));
                     }
                 }
                 result = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)prefab.GetComponent(type) : prefab;
@@ -136,6 +137,26 @@ namespace UnityEngine
             else { try { result = (Object)Activator.CreateInstance(type, true); } catch { result = null; } }
             if (result != null) { result.name = name; s_cache[key] = result; }
             return result;
+        }
+        static object PrefabValue(GameObject prefab, FieldInfo field, string text)
+        {
+            Type type = field.FieldType;
+            if (!type.IsArray) return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+            Type element = type.GetElementType();
+            if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
+            {
+                var slots = Array.CreateInstance(element, int.Parse(text));
+                for (int i = 0; i < slots.Length; i++)
+                {
+                    var go = Engine.PlaceholderChild(prefab, field.Name);
+                    slots.SetValue(element == typeof(GameObject) ? (object)go : go.GetComponent(element), i);
+                }
+                return slots;
+            }
+            string[] items = text.Length == 0 ? new string[0] : text.Split(',');
+            var values = Array.CreateInstance(element, items.Length);
+            for (int i = 0; i < items.Length; i++) values.SetValue(Convert.ChangeType(items[i].Trim(), element, System.Globalization.CultureInfo.InvariantCulture), i);
+            return values;
         }
         /// <summary>A blank prefab: an asset GameObject named after the path; it holds the game's component of that name (or the asked type), fields filled with blanks.</summary>
         static GameObject Prefab(string name, Type component)

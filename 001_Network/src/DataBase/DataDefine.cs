@@ -56,6 +56,7 @@ namespace DataBase
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
+			typeof(CampaignSchedulesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>

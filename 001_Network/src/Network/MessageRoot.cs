@@ -135,7 +135,17 @@ namespace Network
 		private void finish()
 		{
 			if (m_callback != null)
-				m_callback.DynamicInvoke(this);
+			{
+				try
+				{
+					m_callback.DynamicInvoke(this);
+				}
+				catch (System.Reflection.TargetInvocationException e)
+				{
+					// The callback's own exception, as a direct call would throw it.
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				}
+			}
 			if (statusCode != StatusCode.SUCCESS && !isErrorDialogTaken())
 				ShowErrorDialog();
 		}
