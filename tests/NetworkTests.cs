@@ -11,72 +11,23 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// Log-in and the server: the player reaches the game's server stand-in (started as its own
-/// process on a free loopback port) through its --server setting; the title signs a new device
+/// Log-in and the server: the player reaches the game's server stand-in (in this process on a free
+/// loopback port) through its --server setting; the title signs a new device
 /// up, logs a known user in, and a refused call shows the game's error dialog.
 /// </summary>
-public class NetworkTests : IDisposable
+public class NetworkTests
 {
-    private readonly Process m_server;
-    private readonly string m_url;
     private readonly string m_dataDir = Directory.CreateTempSubdirectory("network").FullName;
 
-    public NetworkTests()
+    private static bool answers(string endpoint, JsonObject request, string uuid)
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        m_url = "http://127.0.0.1:" + port;
-
-        string root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "Game.csproj")))
-            root = Path.GetDirectoryName(root);
-        var start = new ProcessStartInfo("dotnet", "run --project " + Path.Combine(root, "stubs", "GameServer") + " -- --port " + port)
-        {
-            RedirectStandardOutput = true,
-            UseShellExecute = false,
-        };
-        m_server = Process.Start(start);
-        m_server.BeginOutputReadLine();
-        for (int i = 0; i < 1200 && !answers("get_application_status", new JsonObject(), null); i++)
-            System.Threading.Thread.Sleep(100);
-    }
-
-    public void Dispose()
-    {
-        m_server.Kill(true);
-    }
-
-    // One call of the server, as a client sends it; its status_code (-1 when it does not answer).
-    private int call(string endpoint, JsonObject request, string uuid)
-    {
-        try
-        {
-            using (var client = new HttpClient())
-            {
-                var content = new StringContent(request.ToJsonString(), Encoding.UTF8, "application/json");
-                if (uuid != null)
-                    content.Headers.Add("Uuid", uuid);
-                string text = client.PostAsync(m_url + "/" + endpoint, content).Result.Content.ReadAsStringAsync().Result;
-                return (int)JsonNode.Parse(text)["status_code"];
-            }
-        }
-        catch (Exception)
-        {
-            return -1;
-        }
-    }
-
-    private bool answers(string endpoint, JsonObject request, string uuid)
-    {
-        return call(endpoint, request, uuid) == 0;
+        return (int)Session.Call(endpoint, request, uuid)["status_code"] == 0;
     }
 
     private Runner startOnTitle()
     {
         TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(m_dataDir, m_url);
+        Runner runner = PlayerStart.Create(m_dataDir, Session.Url);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
         Assert.True(runner.RunUntil(() => SceneChanger.Instance.IsActive(SceneChanger.SceneName.TITLE)
             && !SceneChanger.Instance.IsSceneChanging, 30 * 60));
@@ -88,7 +39,7 @@ public class NetworkTests : IDisposable
         return SceneChanger.Instance.IsActive(name) && !SceneChanger.Instance.IsSceneChanging;
     }
 
-    [Fact(Skip = "not run to the end yet: the initial registration throws on the blank avatar placeholders (RegistrationForm.Start, AvatarGenerator.Generate)")]
+    [Fact(Skip = "not run to the end yet: the registration form's inputs are not open to typing on the stand-in")]
     public void NewUserSignsUpAndTheGameStarts()
     {
         Runner runner = startOnTitle();
@@ -116,27 +67,18 @@ public class NetworkTests : IDisposable
         Assert.True(runner.RunUntil(() => !isActive(SceneChanger.SceneName.TITLE), 30 * 60));
     }
 
-    [Fact(Skip = "not run to the end yet: after the log-in the game does not reach Top or the log-in bonus on the stand-in")]
+    [Fact]
     public void KnownUserLogsInAgainWithTheKeptData()
     {
         // An earlier session of this device signed up and finished the tutorial.
-        string uuid = Guid.NewGuid().ToString();
-        Assert.True(answers("sign_up", new JsonObject { ["club_name"] = "FC Kept", ["short_club_name"] = "Kept" }, uuid));
-        int complete = EventFlagExtensions.ToID(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE);
-        Assert.True(answers("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid));
+        string uuid = Session.KnownUser("FC Kept");
 
-        TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(m_dataDir, m_url);
-        PlayerPrefs.SetString("UUID", uuid);
-        Assert.True(PlayerStart.Boot(runner, 30 * 60));
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TITLE), 30 * 60));
-        runner.RunFrames(30);
-        runner.Execute("click eStartButton");
+        Session.StartAtTop(uuid: uuid);
 
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP) || isActive(SceneChanger.SceneName.LOGIN_BONUS), 30 * 60));
         Assert.True(NetworkManager.Instance.IsLoggedIn);
         Assert.Equal("FC Kept", GameStateManager.mUserData.mValue.club_name);
-        Assert.Equal(complete, GameStateManager.TutorialStatus);
+        Assert.True(GameStateManager.mUserData.mValue.CompletedTutorial);
+        Assert.Equal(11, GameStateManager.mOwnedFootballerData.mValue.Count);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -52,7 +53,10 @@ public static class Session
     {
         string uuid = Guid.NewGuid().ToString();
         Assert.Equal(0, (int)Call("sign_up", new JsonObject { ["club_name"] = clubName, ["short_club_name"] = clubName }, uuid)["status_code"]);
-        int complete = EventFlagExtensions.ToID(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE);
+        // The tutorial step the server's master data numbers as the last one.
+        string step = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
+            .First(line => line.Contains(",V260_TUTORIAL_STATUS_COMPLETE,"));
+        int complete = int.Parse(step.Substring(0, step.IndexOf(',')));
         Assert.Equal(0, (int)Call("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
         return uuid;
     }
@@ -63,12 +67,12 @@ public static class Session
     }
 
     /// <summary>
-    /// The player started with the device of a known user, logged in from the title with a tap,
-    /// and on Top (the log-in bonus, when the game shows it first, left with its own button).
+    /// The player started with the device of a known user (a new one unless given), logged in from
+    /// the title with a tap, the news the log-in screens open closed with its button, and on Top.
     /// </summary>
-    public static Runner StartAtTop(string clubName = "FC Session")
+    public static Runner StartAtTop(string clubName = "FC Session", string uuid = null)
     {
-        string uuid = KnownUser(clubName);
+        uuid = uuid ?? KnownUser(clubName);
         TitleScene.IsOpeningEnd = false;
         Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Url);
         PlayerPrefs.SetString("UUID", uuid);
@@ -76,6 +80,13 @@ public static class Session
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
         runner.RunFrames(30);
         runner.Execute("click eStartButton");
+        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP) || DialogManager.mInstance.IsExistWebViewDialog, 30 * 120));
+        if (DialogManager.mInstance.IsExistWebViewDialog)
+        {
+            // Once it has opened.
+            runner.RunFrames(30);
+            runner.Execute("click WebViewDialog/eButtonClose OnButtonClickClose");
+        }
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 120));
         return runner;
     }
