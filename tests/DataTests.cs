@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -12,39 +11,19 @@ using Xunit;
 public class DataTests
 {
     [Fact]
-    public void ManagersHoldTheServedMasterRowsAndAnswerLookUpsById()
+    public void AfterLogInTheManagersHoldTheServedRowsAndAnswerLookUpsById()
     {
-        StartFresh();
-        SaveDataManager.Data.first_packboot_saved = true;
-
-        // What a master pack leaves in the storage folder: one .enc a table, the CSV as a MessagePack
-        // string. GameTotalDataManager then sets every registered table up from it, as after a master
-        // update.
-        var versions = new List<Network.Versions>();
-        GameTotalDataManager.mInstance.InitAllManager();
-        foreach (Type type in DataBase.DataDefine.AllManager)
-        {
-            var manager = (DataBase.IManagerBase)type.GetMethod("GetInstance", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy).Invoke(null, null);
-            string name = manager.GetBaseNamePlus(false);
-            File.WriteAllBytes(AppUtil.GetAppDataPath() + name + ".enc", Enc(File.ReadAllText(Path.Combine(MasterDir(), name + ".csv"))));
-            versions.Add(new Network.Versions(manager.DatabaseName, string.Empty, 3));
-        }
-        GameTotalDataManager.mInstance.SetupAll(versions);
-        // Each table is set up on a worker thread that the coroutine polls once a frame (for at most
-        // 1000 frames); the frames here take a little real time, as on a device.
-        for (int frame = 0; frame < 3000 && !GameTotalDataManager.mInstance.IsSetupSuccess(); frame++)
-        {
-            Engine.RunFrame(1f / 30f);
-            System.Threading.Thread.Sleep(1);
-        }
-        Assert.True(GameTotalDataManager.mInstance.IsSetupSuccess());
+        // The title's log-in downloads the server stand-in's master pack and sets every table up.
+        Session.StartAtTop("FC Data");
 
         Assert.Equal("Taro Yamada", PcFootballerDataManager.Get(1001).name);
         Assert.Equal(60, PcFootballerDataManager.Get(1002).ability_kick_power);
         Assert.Equal("Scout ticket", ItemDataManager.Get(2).name);
         Assert.Equal("London", AreaDataManager.Get(3).name);
         Assert.Equal("Retry", TextDataManager.Change("MSG_COMMON_B_RETRY"));
-        Assert.Equal(3, ItemDataManager.GetMasterVersion());
+        Assert.Equal(1, ItemDataManager.GetMasterVersion());
+        // The club's footballers are read against the served rows.
+        Assert.All(GameStateManager.mOwnedFootballerData.mValue.Values, footballer => Assert.NotNull(footballer.commonData));
 
         // A missing id: the managers give null, the text table gives the id back.
         Assert.Null(PcFootballerDataManager.Get(9999));
@@ -122,20 +101,5 @@ public class DataTests
         var stream = new MemoryStream();
         new MsgPack.ObjectPacker().Pack(stream, csv);
         return stream.ToArray();
-    }
-
-    private static string MasterDir()
-    {
-        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-        {
-            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
-            {
-                if (File.Exists(Path.Combine(dir.FullName, "Game.csproj")))
-                {
-                    return Path.Combine(dir.FullName, "stubs", "GameServer", "data", "master");
-                }
-            }
-        }
-        throw new DirectoryNotFoundException("Game.csproj");
     }
 }
