@@ -53,6 +53,10 @@ namespace DataBase
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
 			typeof(AssetBundleDataManager),
+			// match
+			typeof(FormationDataManager),
+			typeof(MatchConstantDataManager),
+			typeof(FriendMatchDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
