@@ -53,8 +53,8 @@ namespace DataBase
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
 			typeof(AssetBundleDataManager),
-			// match
 			typeof(FormationDataManager),
+			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
 			typeof(FriendMatchDataManager),
 		};
