@@ -206,7 +206,7 @@ public class MenuCommon : MonoBehaviour
 	/// ３．チャット	
 	/// ４．エンブレム	
 	/// </summary>
-	public GameObject[] e_HeaderButton = null;
+	public GameObject[] e_HeaderButton = new GameObject[(int)HEADER_BUTTON.NUM];
 
 	/// <summary>
 	/// 下メニュー制御用.

@@ -46,7 +46,7 @@ public class MenuFooter : MonoBehaviour
 
 	private static float MENU_BUTTON_VISIBLE_THRESHOLD;
 
-	public GameObject[] e_badges;
+	public GameObject[] e_badges = new GameObject[3];
 
 	public EventTrigger[] e_EventTriggers;
 

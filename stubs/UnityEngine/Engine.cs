@@ -203,50 +203,64 @@ namespace UnityEngine
         internal static void FillSerializedFields(Component c, int depth)
         {
             if (c == null) return;
-            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            FillSerializedFields(c, c, depth);
+        }
+        /// <summary>The fields of target (the component, or a serializable class it holds, whose own fields the file also sets); blanks go under c.</summary>
+        static void FillSerializedFields(object target, Component c, int depth)
+        {
+            for (Type t = target.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!IsSerialized(f)) continue;
                     Type ft = ConcreteFor(f.FieldType);
-                    object v = f.GetValue(c);
+                    object v = f.GetValue(target);
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     if (v is GameObject[] gos && depth <= 4)
                         for (int i = 0; i < gos.Length; i++)
                             if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
+                    // the same for an array of components: each empty slot a blank child holding the component
+                    if (v is Component[] comps && depth <= 4 && !ConcreteFor(ft.GetElementType()).IsAbstract)
+                        for (int i = 0; i < comps.Length; i++)
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                    if (v != null && PlainSerializable(ft) && depth <= 4) { FillSerializedFields(v, c, depth + 1); continue; }
                     if (v != null && !(v is Object uo && !uo)) continue;
-                    if (ft == typeof(string)) f.SetValue(c, "");
-                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > 4) continue;
                         // a reference to the game's component that an object above holds (a window's scene, say) points at that one
-                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform.parent, ft) : null;
-                        if (above != null) { f.SetValue(c, above); continue; }
+                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
+                        if (above != null) { f.SetValue(target, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
                         go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = false;
-                        if (ft == typeof(GameObject)) f.SetValue(c, go);
-                        else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, go.transform);
+                        if (ft == typeof(GameObject)) f.SetValue(target, go);
+                        else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
                         else
                         {
                             var added = go.AddComponentNoActivate(ft);
                             if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
-                            f.SetValue(c, added);
+                            f.SetValue(target, added);
                         }
                         if (go.activeInHierarchy) go.Activate();
                     }
-                    else if (BlankAsset(ft) is Object blank) f.SetValue(c, blank);
-                    else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null && depth <= 4)
+                    else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
+                    else if (PlainSerializable(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= 4)
                     {
-                        try { f.SetValue(c, Activator.CreateInstance(ft)); } catch { }
+                        try { object plain = Activator.CreateInstance(ft); f.SetValue(target, plain); FillSerializedFields(plain, c, depth + 1); } catch { }
                     }
                     else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
-                        f.SetValue(c, Activator.CreateInstance(ft));
+                        f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        static bool PlainSerializable(Type ft)
+        {
+            return ft.IsClass && !ft.IsArray && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && !(ft.Namespace ?? "").StartsWith("System");
         }
         static Component InParents(Transform t, Type type)
         {

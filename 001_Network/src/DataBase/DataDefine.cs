@@ -56,7 +56,6 @@ namespace DataBase
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
-			typeof(FriendMatchDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
