@@ -203,10 +203,10 @@ namespace UnityEngine
         internal static void FillSerializedFields(Component c, int depth)
         {
             if (c == null) return;
-            FillSerializedFields(c, c, depth);
+            FillFields(c, c, depth);
         }
-        /// <summary>The fields of target (the component, or a serializable class it holds, whose own fields the file also sets); blanks go under c.</summary>
-        static void FillSerializedFields(object target, Component c, int depth)
+        /// <summary>The serialized fields of target, a component or a serializable class a component holds; blank children go under owner.</summary>
+        static void FillFields(object target, Component c, int depth)
         {
             for (Type t = target.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
             {
@@ -223,7 +223,8 @@ namespace UnityEngine
                     if (v is Component[] comps && depth <= 4 && !ConcreteFor(ft.GetElementType()).IsAbstract)
                         for (int i = 0; i < comps.Length; i++)
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
-                    if (v != null && PlainSerializable(ft) && depth <= 4) { FillSerializedFields(v, c, depth + 1); continue; }
+                    // a serializable class the code made itself: the scene file fills its fields too
+                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= 4) FillFields(v, c, depth + 1);
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -249,18 +250,18 @@ namespace UnityEngine
                         if (go.activeInHierarchy) go.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
-                    else if (PlainSerializable(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= 4)
+                    else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= 4)
                     {
-                        try { object plain = Activator.CreateInstance(ft); f.SetValue(target, plain); FillSerializedFields(plain, c, depth + 1); } catch { }
+                        try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillFields(created, c, depth + 1); } catch { }
                     }
                     else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
         }
-        static bool PlainSerializable(Type ft)
+        static bool IsSerializableClass(Type ft)
         {
-            return ft.IsClass && !ft.IsArray && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && !(ft.Namespace ?? "").StartsWith("System");
+            return ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && !(ft.Namespace ?? "").StartsWith("System") && !typeof(Object).IsAssignableFrom(ft);
         }
         static Component InParents(Transform t, Type type)
         {
@@ -334,6 +335,7 @@ namespace UnityEngine
                         if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "FixedUpdate");
                 foreach (var mb in s_behaviours.ToArray())
                     if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "Update");
+                Animator.StepClips();
                 foreach (var mb in s_behaviours.ToArray())
                 {
                     if (!Object.IsAlive(mb) || mb.m_invokes.Count == 0 || !mb.gameObject.activeInHierarchy) continue;
