@@ -206,7 +206,7 @@ public class MenuCommon : MonoBehaviour
 	/// ３．チャット	
 	/// ４．エンブレム	
 	/// </summary>
-	public GameObject[] e_HeaderButton = new GameObject[(int)HEADER_BUTTON.NUM];
+	public GameObject[] e_HeaderButton = null;
 
 	/// <summary>
 	/// 下メニュー制御用.
