@@ -8,12 +8,17 @@ using UnityEngine;
 /// </summary>
 public partial class TitleScene
 {
-	// 起動中にマスターデータの準備が済んだか
-	private static bool s_isMasterReady = false;
+	// マスターデータの準備が済んだ GameTotalDataManager（起動ごとに作られるので、今の起動で済んだかが分かる）
+	private static GameTotalDataManager s_masterReadyManager = null;
+
+	private static bool isMasterReady
+	{
+		get { return s_masterReadyManager != null && s_masterReadyManager == GameTotalDataManager.mInstance; }
+	}
 
 	partial void startMasterData()
 	{
-		if (!s_isMasterReady)
+		if (!isMasterReady)
 		{
 			StartCoroutine(masterDataProcess());
 		}
@@ -21,7 +26,7 @@ public partial class TitleScene
 
 	partial void checkMasterData(ref bool ready)
 	{
-		ready = s_isMasterReady;
+		ready = isMasterReady;
 	}
 
 	private IEnumerator masterDataProcess()
@@ -91,6 +96,6 @@ public partial class TitleScene
 			m_state = State.TAP_WAIT;
 			yield break;
 		}
-		s_isMasterReady = true;
+		s_masterReadyManager = GameTotalDataManager.mInstance;
 	}
 }
