@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json.Nodes;
 using com.adjust.sdk;
 using Miladex.Bfb.InAppPurchase;
 using MsgPack;
@@ -12,8 +13,9 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The platform layer: MsgPack packing, the store through the game's Google Play IAP manager on
-/// the billing stand-in, and tracking events through TrackingManager.
+/// The platform layer: MsgPack packing, and the coin shop's purchase from the player through the
+/// game's Google Play IAP manager on the billing stand-in to the server stand-in, with its
+/// tracking event through TrackingManager.
 /// </summary>
 public class PlatformTests
 {
@@ -44,77 +46,71 @@ public class PlatformTests
     }
 
     [Fact]
-    public void StoreRefusesAPurchaseAsUnpaid()
+    public void CoinPurchaseIsRefusedAsUnpaidByTheStoreWithTheGamesMessage()
     {
-        var store = StartStore(out Runner runner, out Host host);
-        IapManager.PurchaseFailedEventArgs failed = null;
-        IapManager.PurchasedEventArgs purchased = null;
-        store.PurchaseFailed += (sender, e) => failed = e;
-        store.Purchased += (sender, e) => purchased = e;
-        store.EnableTransactionEvents();
+        Runner runner = Session.StartAtTop("FC Unpaid");
+        ItemShopDialog shop = OpenCoinShop(runner);
 
-        host.StartCoroutine(store.WaitForProductsAndRequestPayment("coin_100", 1, null, IapManager.BytesFromString("payload"), error => { }));
+        BuyCoins(runner, shop, "100 coins");
 
-        Assert.True(runner.RunUntil(() => failed != null, 30));
-        Assert.Null(purchased);
-        store.DisableTransactionEvents();
+        // The store stand-in cancels the payment; the shop shows the game's purchase error.
+        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 30));
+        string expected = TextDataManager.Change("MSG_ERROR_89").FormatWith((int)InAppPurchaseManager.ERROR_TYPE.E_PURCHASE_FAILED);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<BaseDialog>(), dialog => dialog.GetMessage() == expected);
+        Assert.Equal(0, (int)ServerUser()["toll_money"]);
     }
 
     [Fact]
-    public void PurchaseThatTheTestPaysIsHandedOnAndConsumed()
+    public void CoinPurchaseThatTheTestPaysIsCreditedByTheServerAndTracked()
     {
-        var store = StartStore(out Runner runner, out Host host);
-        IapManager.PurchasedEventArgs purchased = null;
-        store.Purchased += (sender, e) => purchased = e;
-        store.EnableTransactionEvents();
-        GoogleIAB.PayNextPurchaseByTest("coin_100");
+        Runner runner = Session.StartAtTop("FC Paid");
+        ItemShopDialog shop = OpenCoinShop(runner);
+        int freeBefore = (int)ServerUser()["free_money"];
+        int tracked = AdjustAndroid.s_trackedEvents.Count;
+        GoogleIAB.PayNextPurchaseByTest("coin_500");
 
-        host.StartCoroutine(store.WaitForProductsAndRequestPayment("coin_100", 1, null, IapManager.BytesFromString("payload"), error => { }));
+        BuyCoins(runner, shop, "500 coins");
 
-        Assert.True(runner.RunUntil(() => purchased != null, 30));
-        Assert.Equal("coin_100", purchased.ProductID);
-        Assert.Equal("payload", IapManager.StringFromBytes(purchased.RequestData));
-        Assert.Contains("\"productId\":\"coin_100\"", purchased.SignedPurchaseJson);
-
-        IapManager.IapError finished = IapManager.IapError.Invalid;
-        Assert.Equal(IapManager.IapError.None, store.FinishTransaction(purchased.TransactionID, (id, error) => finished = error));
-        Assert.True(runner.RunUntil(() => finished != IapManager.IapError.Invalid, 30));
-        Assert.Equal(IapManager.IapError.None, finished);
-        store.DisableTransactionEvents();
-    }
-
-    [Fact]
-    public void BillingEventGoesThroughTrackingManagerToTheTrackingService()
-    {
-        new Runner(Directory.CreateTempSubdirectory("tracking").FullName);
-        TrackingServices.TrackingManager.sInstance.Init();
-        int before = AdjustAndroid.s_trackedEvents.Count;
-
-        TrackingServices.TrackingManager.sInstance.TrackEventBilling(480, 3);
-
-        AdjustEvent sent = AdjustAndroid.s_trackedEvents.Skip(before).Single();
-        Assert.Equal(BelleVoAdjustEvents.BILLING_03.GetLabel(), sent.eventToken);
-        Assert.Equal(480.0, sent.revenue);
-        Assert.Equal("JPY", sent.currency);
+        // purchase_money_googleplay credits the pack and its bonus; the game consumes the purchase,
+        // reports the billing and shows what was bought.
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<BfbCoinBuyDialog>() != null, 30 * 30));
+        Assert.False(InAppPurchaseManager.GetInstance().IsExecute());
+        Assert.Equal(InAppPurchaseManager.ERROR_TYPE.E_OK, InAppPurchaseManager.GetInstance().GetError());
+        JsonObject user = ServerUser();
+        Assert.Equal(500, (int)user["toll_money"]);
+        Assert.Equal(freeBefore + 50, (int)user["free_money"]);
+        AdjustEvent billing = AdjustAndroid.s_trackedEvents.Skip(tracked).Single();
+        Assert.Equal(BelleVoAdjustEvents.BILLING_03.GetLabel(), billing.eventToken);
+        Assert.Equal(480.0, billing.revenue);
+        Assert.Equal("JPY", billing.currency);
     }
 
     /// <summary>
-    /// Billing set up and the inventory of one product received, as InAppPurchaseManager does it.
+    /// The coin shop opened from the header's coin button, as the player opens it on Top: the
+    /// master check, the shop dialog, the store set up and the coin packs listed.
     /// </summary>
-    private static AndroidGooglePlayIapManager StartStore(out Runner runner, out Host host)
+    private static ItemShopDialog OpenCoinShop(Runner runner)
     {
-        runner = new Runner(Directory.CreateTempSubdirectory("store").FullName);
-        host = new GameObject("host").AddComponent<Host>();
-        var store = (AndroidGooglePlayIapManager)IapManager.Instance;
-        host.StartCoroutine(AndroidGooglePlayIapManager.InitInAppBillingAndWaitForDone("key"));
-        Assert.True(runner.RunUntil(store.CanMakePayments, 30));
-        store.EnableProductEvents();
-        store.PrepareProducts(new[] { "coin_100" });
-        Assert.True(runner.RunUntil(store.IsInventoryStateEnd, 30));
-        return store;
+        MenuCommon.Instance.OnButtonClickBfbCoin();
+        ItemShopDialog shop = null;
+        Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 60));
+        return shop;
     }
 
-    public class Host : MonoBehaviour
+    /// <summary>The player taps the pack and the purchase button of the pack's dialog.</summary>
+    private static void BuyCoins(Runner runner, ItemShopDialog shop, string pack)
     {
+        ButtonItem button = shop.GetComponentsInChildren<ButtonItem>().Single(b => b.eTextItemName.text == pack);
+        button.OnButtonClick();
+        ItemDialog dialog = null;
+        Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectOfType<ItemDialog>()) != null, 30 * 10));
+        runner.RunFrames(30);
+        dialog.OnButtonClickPurchase();
+    }
+
+    /// <summary>The user's data as the server stand-in keeps it.</summary>
+    private static JsonObject ServerUser()
+    {
+        return (JsonObject)Session.Call("get_user", new JsonObject(), PlayerPrefs.GetString("UUID"))["other_user"];
     }
 }

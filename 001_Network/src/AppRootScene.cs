@@ -51,6 +51,9 @@ public class AppRootScene : MonoBehaviour
         // ソーシャルネットワークプラグイン実行
         SocialNetwork.CreateInstance() ;
 
+        // トラッキングサービスの初期化
+        TrackingServices.TrackingManager.sInstance.Init();
+
         m_state = STATE.IDLE;
 
         string country = string.Empty;
