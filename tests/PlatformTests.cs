@@ -48,7 +48,7 @@ public class PlatformTests
     [Fact]
     public void CoinPurchaseIsRefusedAsUnpaidByTheStoreWithTheGamesMessage()
     {
-        Runner runner = Session.StartAtTop("FC Unpaid");
+        Runner runner = LoggedIn("FC Unpaid");
         ItemShopDialog shop = OpenCoinShop(runner);
 
         BuyCoins(runner, shop, "100 coins");
@@ -63,7 +63,7 @@ public class PlatformTests
     [Fact]
     public void CoinPurchaseThatTheTestPaysIsCreditedByTheServerAndTracked()
     {
-        Runner runner = Session.StartAtTop("FC Paid");
+        Runner runner = LoggedIn("FC Paid");
         ItemShopDialog shop = OpenCoinShop(runner);
         int freeBefore = (int)ServerUser()["free_money"];
         int tracked = AdjustAndroid.s_trackedEvents.Count;
@@ -83,6 +83,22 @@ public class PlatformTests
         Assert.Equal(BelleVoAdjustEvents.BILLING_03.GetLabel(), billing.eventToken);
         Assert.Equal(480.0, billing.revenue);
         Assert.Equal("JPY", billing.currency);
+    }
+
+    // TEMP until StartAtTop reaches Top on main: logged in, the master data set up.
+    private static Runner LoggedIn(string club)
+    {
+        string uuid = Session.KnownUser(club);
+        TitleScene.IsOpeningEnd = false;
+        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Session.Url);
+        PlayerPrefs.SetString("UUID", uuid);
+        Assert.True(PlayerStart.Boot(runner, 30 * 60));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        runner.RunFrames(30);
+        runner.Execute("click eStartButton");
+        Assert.True(runner.RunUntil(() => !Session.IsActive(SceneChanger.SceneName.TITLE) && !SceneChanger.Instance.IsSceneChanging && GameTotalDataManager.mInstance.IsSetupSuccess(), 30 * 120));
+        runner.RunFrames(30);
+        return runner;
     }
 
     /// <summary>

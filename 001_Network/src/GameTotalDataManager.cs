@@ -1259,15 +1259,12 @@ public class GameTotalDataManager : MonoBehaviour
 			mIsDecoding = false;
 		}
 
-        // When skipping, setup is left marked as in progress and SUCCESS is never set.
-        if (is_ignore == false)
-		{
-            m_setupState = SETUP_STATE.SUCCESS;
+        // 後回しにできるテーブルを飛ばした時も、セットアップはここで終わる
+        m_setupState = SETUP_STATE.SUCCESS;
 
-            m_isSetuping = false;
+        m_isSetuping = false;
 
-            GameStateManager.GetInstance().SetLoadingCircle(false, true);
-		}
+        GameStateManager.GetInstance().SetLoadingCircle(false, true);
 		
 		yield return new WaitForEndOfFrame();
 	}
