@@ -300,6 +300,12 @@ public class InAppPurchaseManager : MonoBehaviour
         m_remainingRecoveryApiCalls = 0;
         var manager = Miladex.Bfb.InAppPurchase.IapManager.Instance as Miladex.Bfb.InAppPurchase.AndroidGooglePlayIapManager;
         manager.InitRecovery();
+        // 直前に始めた初期化の完了を待ってから復旧する
+        if (!mIsInitialized && mIapInitializer != null)
+        {
+            yield return mIapInitializer;
+            yield return null;
+        }
         if (mIsInitialized)
         {
             yield return this.StartCoroutine(manager.WaitForProducts((error) =>

@@ -214,6 +214,18 @@ namespace UnityEngine
                     if (v is GameObject[] gos && depth <= 4)
                         for (int i = 0; i < gos.Length; i++)
                             if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
+                    // the same for an array of components: each empty slot gets a blank child holding the component
+                    if (v is Component[] cs && depth <= 4 && !cs.GetType().GetElementType().IsAbstract)
+                        for (int i = 0; i < cs.Length; i++)
+                            if (!cs[i])
+                            {
+                                var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true };
+                                g.transform.SetParentInternal(c.transform);
+                                g.m_isAsset = false;
+                                var added = cs[i] = g.AddComponentNoActivate(cs.GetType().GetElementType());
+                                if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
+                                if (g.activeInHierarchy) g.Activate();
+                            }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
