@@ -53,6 +53,9 @@ namespace DataBase
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
 			typeof(AssetBundleDataManager),
+			typeof(FormationDataManager),
+			typeof(PositionBonusDataManager),
+			typeof(MatchConstantDataManager),
 			typeof(IapShopItemDataManager),
 			typeof(IapShopItemAdditionsDataManager),
 		};
