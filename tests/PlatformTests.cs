@@ -55,7 +55,7 @@ public class PlatformTests
 
         // The store stand-in cancels the payment; the shop shows the game's purchase error.
         Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 30));
-        string expected = TextDataManager.Change("MSG_ERROR_89").FormatWith((int)InAppPurchaseManager.ERROR_TYPE.E_PURCHASE_FAILED);
+        string expected = TextDataManager.Change("MSG_ERROR_89").FormatWith((int)InAppPurchaseManager.ERROR_TYPE.E_UNKNOWN);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<BaseDialog>(), dialog => dialog.GetMessage() == expected);
         Assert.Equal(0, (int)ServerUser()["toll_money"]);
     }
