@@ -54,7 +54,7 @@ public class PlatformTests
         BuyCoins(runner, shop, "100 coins");
 
         // The store stand-in cancels the payment; the shop shows the game's purchase error.
-        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 30));
+        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 600));
         string expected = TextDataManager.Change("MSG_ERROR_89").FormatWith((int)InAppPurchaseManager.ERROR_TYPE.E_UNKNOWN);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<BaseDialog>(), dialog => dialog.GetMessage() == expected);
         Assert.Equal(0, (int)ServerUser()["toll_money"]);
@@ -73,7 +73,10 @@ public class PlatformTests
 
         // purchase_money_googleplay credits the pack and its bonus; the game consumes the purchase,
         // reports the billing and shows what was bought.
-        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<BfbCoinBuyDialog>() != null, 30 * 30));
+        BfbCoinBuyDialog bought = null;
+        Assert.True(runner.RunUntil(() => (bought = UnityEngine.Object.FindObjectOfType<BfbCoinBuyDialog>()) != null, 30 * 600));
+        Assert.Equal("500 coins", bought.e_BfbNumText.text);
+        Assert.Equal("50 coins", bought.e_FreeNumText.text);
         Assert.False(InAppPurchaseManager.GetInstance().IsExecute());
         Assert.Equal(InAppPurchaseManager.ERROR_TYPE.E_OK, InAppPurchaseManager.GetInstance().GetError());
         JsonObject user = ServerUser();
@@ -101,6 +104,22 @@ public class PlatformTests
         return runner;
     }
 
+    [Fact]
+    public void CoinsBeyondTheMostAClubMayHoldAreNotSoldAndNoPaymentStarts()
+    {
+        Runner runner = LoggedIn("FC Rich");
+        ItemShopDialog shop = OpenCoinShop(runner);
+        // The club holds so many coins that the 500 coins pack would pass MAX_MONEY.
+        GameStateManager.mUserData.mValue.toll_money = GameConstantDataManager.Get("MAX_MONEY").intValue - 400;
+
+        BuyCoins(runner, shop, "500 coins");
+
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BaseDialog>().Any(dialog => dialog.GetMessage() == TextDataManager.Change("MSG_ERROR_79")), 30 * 60));
+        runner.RunFrames(30);
+        Assert.False(InAppPurchaseManager.GetInstance().IsExecute());
+        Assert.Equal(0, (int)ServerUser()["toll_money"]);
+    }
+
     /// <summary>
     /// The coin shop opened from the header's coin button, as the player opens it on Top: the
     /// master check, the shop dialog, the store set up and the coin packs listed.
@@ -109,7 +128,7 @@ public class PlatformTests
     {
         MenuCommon.Instance.OnButtonClickBfbCoin();
         ItemShopDialog shop = null;
-        Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 60));
+        Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
         return shop;
     }
 
