@@ -120,6 +120,24 @@ public class PlatformTests
         Assert.Equal(0, (int)ServerUser()["toll_money"]);
     }
 
+    [Fact]
+    public void PaidPurchaseTheStoreStillHoldsIsCreditedWhenTheCoinShopOpens()
+    {
+        Runner runner = LoggedIn("FC Recovered");
+        // An earlier payment for the 100 coins pack that the store took and the game never handed
+        // on (the app was closed before): its payload came from the server, the store holds it.
+        string uuid = PlayerPrefs.GetString("UUID");
+        string payload = (string)Session.Call("create_payload", new JsonObject { ["iap_shop_item_id"] = 1 }, uuid)["payload"];
+        GoogleIAB.PayNextPurchaseByTest("coin_100");
+        GoogleIAB.purchaseProduct("coin_100", payload);
+
+        // Opening the shop recovers it: sent to the server, credited, consumed.
+        OpenCoinShop(runner);
+
+        Assert.Equal(100, (int)ServerUser()["toll_money"]);
+        Assert.Equal(InAppPurchaseManager.ERROR_TYPE.E_OK, InAppPurchaseManager.GetInstance().GetError());
+    }
+
     /// <summary>
     /// The coin shop opened from the header's coin button, as the player opens it on Top: the
     /// master check, the shop dialog, the store set up and the coin packs listed.

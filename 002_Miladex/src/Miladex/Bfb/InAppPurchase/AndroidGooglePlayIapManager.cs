@@ -308,7 +308,7 @@ namespace Miladex.Bfb.InAppPurchase
 					break;
 				}
 				Debug.Log("WaitForProductsAndRequestPaymentInternal: recovery started");
-				foreach (GooglePurchase p in Purchases) {
+				foreach (GooglePurchase p in Purchases.ToArray()) {
 					Debug.Log("WaitForProductsAndRequestPaymentInternal: remaining purchase = " + p);
 					// Invalid marks "no answer yet". Whichever handler finishes the purchase has
 					// to call the callback with some other value, or this wait never ends.
