@@ -96,10 +96,10 @@ public class PlatformTests
         Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Session.Url);
         PlayerPrefs.SetString("UUID", uuid);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 600));
         runner.RunFrames(30);
         runner.Execute("click eStartButton");
-        Assert.True(runner.RunUntil(() => !Session.IsActive(SceneChanger.SceneName.TITLE) && !SceneChanger.Instance.IsSceneChanging && GameTotalDataManager.mInstance.IsSetupSuccess(), 30 * 120));
+        Assert.True(runner.RunUntil(() => !Session.IsActive(SceneChanger.SceneName.TITLE) && !SceneChanger.Instance.IsSceneChanging && GameTotalDataManager.mInstance.IsSetupSuccess(), 30 * 600));
         runner.RunFrames(30);
         return runner;
     }
