@@ -138,6 +138,31 @@ public class PlatformTests
         Assert.Equal(InAppPurchaseManager.ERROR_TYPE.E_OK, InAppPurchaseManager.GetInstance().GetError());
     }
 
+    [Fact]
+    public void PaidPurchaseTheServerHasCreditedIsConsumedWithoutCreditingItAgain()
+    {
+        Runner runner = LoggedIn("FC Credited");
+        // An earlier payment that reached the server (credited) but whose consumption the app
+        // never saw: the store still holds it.
+        string uuid = PlayerPrefs.GetString("UUID");
+        string payload = (string)Session.Call("create_payload", new JsonObject { ["iap_shop_item_id"] = 1 }, uuid)["payload"];
+        GooglePurchase paid = null;
+        Action<GooglePurchase> keep = purchase => paid = purchase;
+        GoogleIABManager.purchaseSucceededEvent += keep;
+        GoogleIAB.PayNextPurchaseByTest("coin_100");
+        GoogleIAB.purchaseProduct("coin_100", payload);
+        Assert.True(runner.RunUntil(() => paid != null, 30));
+        GoogleIABManager.purchaseSucceededEvent -= keep;
+        Session.Call("purchase_money_googleplay", new JsonObject { ["signature"] = "", ["signed_purchase"] = paid.originalJson }, uuid);
+
+        // The shop's recovery sends it again; the server answers it was already purchased, and the
+        // game consumes it all the same.
+        OpenCoinShop(runner);
+
+        Assert.Equal(100, (int)ServerUser()["toll_money"]);
+        Assert.Equal((int)Network.StatusCode.ALREADY_PURCHASED, InAppPurchaseManager.GetInstance().GetStatusCode());
+    }
+
     /// <summary>
     /// The coin shop opened from the header's coin button, as the player opens it on Top: the
     /// master check, the shop dialog, the store set up and the coin packs listed.
