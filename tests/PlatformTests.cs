@@ -1,12 +1,9 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using com.adjust.sdk;
-using Miladex.Bfb.InAppPurchase;
 using MsgPack;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -88,22 +85,6 @@ public class PlatformTests
         Assert.Equal("JPY", billing.currency);
     }
 
-    // TEMP until StartAtTop reaches Top on main: logged in, the master data set up.
-    private static Runner LoggedIn(string club)
-    {
-        string uuid = Session.KnownUser(club);
-        TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Session.Url);
-        PlayerPrefs.SetString("UUID", uuid);
-        Assert.True(PlayerStart.Boot(runner, 30 * 60));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 600));
-        runner.RunFrames(30);
-        runner.Execute("click eStartButton");
-        Assert.True(runner.RunUntil(() => !Session.IsActive(SceneChanger.SceneName.TITLE) && !SceneChanger.Instance.IsSceneChanging && GameTotalDataManager.mInstance.IsSetupSuccess(), 30 * 600));
-        runner.RunFrames(30);
-        return runner;
-    }
-
     [Fact]
     public void CoinsBeyondTheMostAClubMayHoldAreNotSoldAndNoPaymentStarts()
     {
@@ -161,6 +142,24 @@ public class PlatformTests
 
         Assert.Equal(100, (int)ServerUser()["toll_money"]);
         Assert.Equal((int)Network.StatusCode.ALREADY_PURCHASED, InAppPurchaseManager.GetInstance().GetStatusCode());
+    }
+
+    // The player logged in from the title with a tap and the master data set up. Session.StartAtTop
+    // takes the place of this once the log-in of a known user reaches Top (it is taken to the initial
+    // registration now); the coin shop opens from any scene after the title.
+    private static Runner LoggedIn(string club)
+    {
+        string uuid = Session.KnownUser(club);
+        TitleScene.IsOpeningEnd = false;
+        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Session.Url);
+        PlayerPrefs.SetString("UUID", uuid);
+        Assert.True(PlayerStart.Boot(runner, 30 * 60));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 600));
+        runner.RunFrames(30);
+        runner.Execute("click eStartButton");
+        Assert.True(runner.RunUntil(() => !Session.IsActive(SceneChanger.SceneName.TITLE) && !SceneChanger.Instance.IsSceneChanging && GameTotalDataManager.mInstance.IsSetupSuccess(), 30 * 600));
+        runner.RunFrames(30);
+        return runner;
     }
 
     /// <summary>
