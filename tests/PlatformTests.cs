@@ -45,7 +45,7 @@ public class PlatformTests
     [Fact]
     public void CoinPurchaseIsRefusedAsUnpaidByTheStoreWithTheGamesMessage()
     {
-        Runner runner = LoggedIn("FC Unpaid");
+        Runner runner = Session.StartAtTop("FC Unpaid");
         ItemShopDialog shop = OpenCoinShop(runner);
 
         BuyCoins(runner, shop, "100 coins");
@@ -60,7 +60,7 @@ public class PlatformTests
     [Fact]
     public void CoinPurchaseThatTheTestPaysIsCreditedByTheServerAndTracked()
     {
-        Runner runner = LoggedIn("FC Paid");
+        Runner runner = Session.StartAtTop("FC Paid");
         ItemShopDialog shop = OpenCoinShop(runner);
         int freeBefore = (int)ServerUser()["free_money"];
         int tracked = AdjustAndroid.s_trackedEvents.Count;
@@ -88,7 +88,7 @@ public class PlatformTests
     [Fact]
     public void CoinsBeyondTheMostAClubMayHoldAreNotSoldAndNoPaymentStarts()
     {
-        Runner runner = LoggedIn("FC Rich");
+        Runner runner = Session.StartAtTop("FC Rich");
         ItemShopDialog shop = OpenCoinShop(runner);
         // The club holds so many coins that the 500 coins pack would pass MAX_MONEY.
         GameStateManager.mUserData.mValue.toll_money = GameConstantDataManager.Get("MAX_MONEY").intValue - 400;
@@ -104,7 +104,7 @@ public class PlatformTests
     [Fact]
     public void PaidPurchaseTheStoreStillHoldsIsCreditedWhenTheCoinShopOpens()
     {
-        Runner runner = LoggedIn("FC Recovered");
+        Runner runner = Session.StartAtTop("FC Recovered");
         // An earlier payment for the 100 coins pack that the store took and the game never handed
         // on (the app was closed before): its payload came from the server, the store holds it.
         string uuid = PlayerPrefs.GetString("UUID");
@@ -122,7 +122,7 @@ public class PlatformTests
     [Fact]
     public void PaidPurchaseTheServerHasCreditedIsConsumedWithoutCreditingItAgain()
     {
-        Runner runner = LoggedIn("FC Credited");
+        Runner runner = Session.StartAtTop("FC Credited");
         // An earlier payment that reached the server (credited) but whose consumption the app
         // never saw: the store still holds it.
         string uuid = PlayerPrefs.GetString("UUID");
@@ -142,24 +142,6 @@ public class PlatformTests
 
         Assert.Equal(100, (int)ServerUser()["toll_money"]);
         Assert.Equal((int)Network.StatusCode.ALREADY_PURCHASED, InAppPurchaseManager.GetInstance().GetStatusCode());
-    }
-
-    // The player logged in from the title with a tap and the master data set up. Session.StartAtTop
-    // takes the place of this once the log-in of a known user reaches Top (it is taken to the initial
-    // registration now); the coin shop opens from any scene after the title.
-    private static Runner LoggedIn(string club)
-    {
-        string uuid = Session.KnownUser(club);
-        TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Session.Url);
-        PlayerPrefs.SetString("UUID", uuid);
-        Assert.True(PlayerStart.Boot(runner, 30 * 60));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 600));
-        runner.RunFrames(30);
-        runner.Execute("click eStartButton");
-        Assert.True(runner.RunUntil(() => !Session.IsActive(SceneChanger.SceneName.TITLE) && !SceneChanger.Instance.IsSceneChanging && GameTotalDataManager.mInstance.IsSetupSuccess(), 30 * 600));
-        runner.RunFrames(30);
-        return runner;
     }
 
     /// <summary>
