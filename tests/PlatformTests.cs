@@ -88,17 +88,19 @@ public class PlatformTests
     [Fact]
     public void CoinsBeyondTheMostAClubMayHoldAreNotSoldAndNoPaymentStarts()
     {
-        Runner runner = Session.StartAtTop("FC Rich");
-        ItemShopDialog shop = OpenCoinShop(runner);
         // The club holds so many coins that the 500 coins pack would pass MAX_MONEY.
-        GameStateManager.mUserData.mValue.toll_money = GameConstantDataManager.Get("MAX_MONEY").intValue - 400;
+        string uuid = Session.KnownUser("FC Rich");
+        Session.Call("save_user", new JsonObject { ["toll_money"] = 99999600 }, uuid);
+        Runner runner = Session.StartAtTop("FC Rich", uuid);
+        Assert.True(GameStateManager.mUserData.mValue.toll_money + 500 > GameConstantDataManager.Get("MAX_MONEY").intValue);
+        ItemShopDialog shop = OpenCoinShop(runner);
 
         BuyCoins(runner, shop, "500 coins");
 
         Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BaseDialog>().Any(dialog => dialog.GetMessage() == TextDataManager.Change("MSG_ERROR_79")), 30 * 60));
         runner.RunFrames(30);
         Assert.False(InAppPurchaseManager.GetInstance().IsExecute());
-        Assert.Equal(0, (int)ServerUser()["toll_money"]);
+        Assert.Equal(99999600, (int)ServerUser()["toll_money"]);
     }
 
     [Fact]
