@@ -57,6 +57,8 @@ namespace DataBase
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
 			typeof(CampaignSchedulesDataManager),
+			typeof(IapShopItemDataManager),
+			typeof(IapShopItemAdditionsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
