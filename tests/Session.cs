@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -61,6 +62,19 @@ public static class Session
         return uuid;
     }
 
+    /// <summary>
+    /// Each test's player is another device's first launch, but this process outlives them: what lives
+    /// as long as the app's process or the device (the purchase front, the store's purchases) starts
+    /// over as it would there.
+    /// </summary>
+    public static void NewDevice()
+    {
+        const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(Miladex.Bfb.InAppPurchase.IapManager).GetField("s_instance", statics).SetValue(null, null);
+        foreach (FieldInfo field in new[] { typeof(GoogleIAB).GetField("s_owned", statics), typeof(GoogleIABManager).GetField("s_answers", statics) })
+            field.FieldType.GetMethod("Clear").Invoke(field.GetValue(null), null);
+    }
+
     public static bool IsActive(SceneChanger.SceneName name)
     {
         return SceneChanger.IsInstance && SceneChanger.Instance.IsActive(name) && !SceneChanger.Instance.IsSceneChanging;
@@ -73,6 +87,7 @@ public static class Session
     public static Runner StartAtTop(string clubName = "FC Session", string uuid = null)
     {
         uuid = uuid ?? KnownUser(clubName);
+        NewDevice();
         TitleScene.IsOpeningEnd = false;
         Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Url);
         PlayerPrefs.SetString("UUID", uuid);
