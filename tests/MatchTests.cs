@@ -25,7 +25,7 @@ public class MatchTests
     {
         string rival = Session.KnownUser("FC Rival");
         string uuid = Session.KnownUser("FC Friendly");
-        Runner runner = loggedIn(uuid);
+        Runner runner = Session.StartAtTop(uuid: uuid);
 
         // The opponent the player picked in the friendly match list (free match tab), loaded by the
         // list's own message and handed to the match screen as the list's answer does.
@@ -116,21 +116,6 @@ public class MatchTests
     }
 
     // ---- helpers ----
-
-    // The player started with a known user's device and logged in from the title. Until the log-in
-    // reaches Top (Session.StartAtTop), it stops at the first scene after the title.
-    private static Runner loggedIn(string uuid)
-    {
-        TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("match").FullName, Session.Url);
-        PlayerPrefs.SetString("UUID", uuid);
-        Assert.True(PlayerStart.Boot(runner, 30 * 60));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
-        runner.RunFrames(30);
-        runner.Execute("click eStartButton");
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP) || Session.IsActive(SceneChanger.SceneName.INITIAL_REGISTRATION), 30 * 120));
-        return runner;
-    }
 
     private static string login(string uuid)
     {
