@@ -20,6 +20,8 @@ public static class PlayerStart
         var runner = new Runner(dataDir, table != null ? (string[])table.GetValue(null) : new[] { FirstScene });
         // The game's clips call its AnimationControler's OnAnimationStart and OnAnimationFinish at their start and end.
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
+        // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene };
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");

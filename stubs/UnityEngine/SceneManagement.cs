@@ -148,6 +148,14 @@ namespace UnityEngine.SceneManagement
             if (type == null) Debug.LogWarning("[SceneManager] scene '" + p.name + "': no component " + p.name + "Scene or " + p.name + "; the scene is empty");
             var root = Engine.CreateRootWith(p.name, type, scene);
             root.m_scene = scene;
+            foreach (string objectName in SceneObjects != null ? SceneObjects(p.name) : new string[0])
+            {
+                Type held = Engine.FindType(objectName);
+                if (held == null || !typeof(MonoBehaviour).IsAssignableFrom(held) || held.IsAbstract) continue;
+                var child = Engine.CreateRootWith(objectName, held, scene);
+                child.transform.SetParentInternal(root.transform);
+                child.m_isAsset = false;
+            }
             root.m_isAsset = false;
             Debug.Log("[SceneManager] loaded scene " + p.name + (type != null ? " (" + type.Name + ")" : ""));
             Time.LevelLoaded();
@@ -158,6 +166,10 @@ namespace UnityEngine.SceneManagement
             sceneLoaded?.Invoke(scene, p.mode);
             return scene;
         }
+
+        /// <summary>The other objects a scene's file holds under its root, by their component's name (the start, stubs/Player,
+        /// names them from the game's scenes); null: the root component alone.</summary>
+        public static Func<string, string[]> SceneObjects;
 
         /// <summary>The game's root component for a scene: NameScene, else Name (a MonoBehaviour of the loaded assemblies).</summary>
         public static Type FindSceneType(string name)
