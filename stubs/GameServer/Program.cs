@@ -152,6 +152,7 @@ namespace GameServer
                         ["user_teams"] = user["user_teams"].DeepClone(),
                         ["user_footballers"] = user["user_footballers"].DeepClone(),
                         ["user_formations"] = user["user_formations"].DeepClone(),
+                        ["cup_type"] = 0, ["target_schedule_value"] = null,
                     });
             }
             Func<JsonObject, JsonObject, JsonObject> handler;

@@ -51,12 +51,17 @@ namespace DataBase
 			typeof(TeamTacticsDataManager),
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
+			typeof(ShopItemDataManager),
+			typeof(GachaSchedulesDataManager),
+			typeof(GachaStepsDataManager),
+			typeof(GachaUnitsDataManager),
 		};
 
 		public static readonly bool[] IsBootDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
 			false, false, false, false, false, false, false, false, false, false, false, false, false,
+			false, false, false, false,
 		};
 
 		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
@@ -64,6 +69,7 @@ namespace DataBase
 		{
 			true, true, true, true, true, true, true, true,
 			true, true, true, true, true, true, true, true, true, true, true, true, true,
+			true, true, true, true,
 		};
 	}
 }
