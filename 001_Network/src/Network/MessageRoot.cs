@@ -127,7 +127,10 @@ namespace Network
 			}
 			responseData = data;
 			if (success)
+			{
 				readVersions(data);
+				readUser(data);
+			}
 			isValid = CallbackNetworkContent(success, data, statusCode);
 			finish();
 		}
@@ -381,6 +384,18 @@ namespace Network
 		public List<Versions> mMasterVersions { get { return mVersionsList; } }
 		public List<Versions> mMasterData { get { return mVersionsList; } }
 		public List<Versions> masterDBData { get { return mVersionsList; } }
+
+		/// <summary>
+		/// The user's data an answer carries ("user": what a purchase, sale or scout paid or earned)
+		/// becomes the game's user data once the game has started; the previous one stays as
+		/// mPrevValue.
+		/// </summary>
+		private static void readUser(IDictionary data)
+		{
+			UserData user;
+			if (GameStateManager.mUserData.mValue != null && data.Contains("user") && JsonHelper.FromJson(data, out user, "user") && user != null)
+				GameStateManager.mUserData.UpdateData(user);
+		}
 
 		private void readVersions(IDictionary data)
 		{
