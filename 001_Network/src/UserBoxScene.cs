@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Network;
 
 /// <summary>
 /// ユーザーボックスのシーン（SceneChanger の "UserBox"）。
-/// プレゼント・受取履歴・送付履歴の PresentPanel から受け取り・売却を頼まれ、サーバーに送る
+/// ボックスのプレゼントを PresentPanel で並べ、その受け取り・売却をサーバーに送って一覧を取り直す
 /// </summary>
 public class UserBoxScene : SceneBaseInMenuCommon
 {
@@ -31,7 +32,13 @@ public class UserBoxScene : SceneBaseInMenuCommon
 		}
 	}
 
+	/// <summary>プレゼント一覧の1行の元（非表示）と、行を並べる先</summary>
+	public PresentPanel ePresentPanel;
+	public Transform eContent;
+
 	private bool m_connect;
+
+	private readonly List<PresentPanel> m_panels = new List<PresentPanel>();
 
 	void Awake()
 	{
@@ -45,6 +52,39 @@ public class UserBoxScene : SceneBaseInMenuCommon
 
 		MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.OTHER_NOFOOTER);
 		MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickBack);
+
+		ePresentPanel.gameObject.SetActive(false);
+		requestItems();
+	}
+
+	/// <summary>ボックスのアイテム（プレゼント）を取得して一覧に並べる</summary>
+	private void requestItems()
+	{
+		m_connect = true;
+		new MessageGetUserBoxItems(message =>
+		{
+			m_connect = false;
+			MessageGetUserBoxItems items = message as MessageGetUserBoxItems;
+			if (!message.IsSuccessful)
+			{
+				return false;
+			}
+			foreach (PresentPanel panel in m_panels)
+			{
+				Destroy(panel.gameObject);
+			}
+			m_panels.Clear();
+			foreach (UserBox item in items.mItems)
+			{
+				PresentPanel panel = Instantiate(ePresentPanel, eContent);
+				panel.gameObject.SetActive(true);
+				panel.SetUser(this);
+				panel.SetType(Type.PRESENT);
+				panel.SetUserBoxData(item);
+				m_panels.Add(panel);
+			}
+			return true;
+		}, null, null, null).Send();
 	}
 
 	void Update()
@@ -72,7 +112,26 @@ public class UserBoxScene : SceneBaseInMenuCommon
 		new MessageReceiveUserBoxItem(message =>
 		{
 			m_connect = false;
-			return message.IsSuccessful;
+			if (!message.IsSuccessful)
+			{
+				return false;
+			}
+			// 受け取った選手・アイテムを反映して一覧を取り直す
+			MessageReceiveUserBoxItem received = message as MessageReceiveUserBoxItem;
+			GameStateManager.UpdateTeamData(received.mUserTeams);
+			if (received.mUserFootballers != null)
+			{
+				GameStateManager.OwnedFootballerDataReSetup(received.mUserFootballers.ToDictionary(footballer => footballer.id));
+			}
+			if (received.mReceiveItemResults != null)
+			{
+				foreach (ReceiveItemResult result in received.mReceiveItemResults)
+				{
+					GameStateManager.IncItemStack(result.item_id, result.after_cnt - result.before_cnt);
+				}
+			}
+			requestItems();
+			return true;
 		}, new List<int> { id }, null).Send();
 	}
 
@@ -87,6 +146,10 @@ public class UserBoxScene : SceneBaseInMenuCommon
 		new MessageSellUserBoxItem(message =>
 		{
 			m_connect = false;
+			if (message.IsSuccessful)
+			{
+				requestItems();
+			}
 			return message.IsSuccessful;
 		}, id).Send();
 	}
