@@ -93,6 +93,7 @@ namespace GameServer
 				});
 			};
 			m_endpoints["receive_user_box_item"] = receiveUserBoxItem;
+			m_endpoints["sell_user_box_item"] = sellUserBoxItem;
 		}
 
 		// save_user_team: the deck of deck_num takes the sent formation and footballers.
@@ -415,6 +416,32 @@ namespace GameServer
 				["receive_item_results"] = results,
 				["absorb_result"] = null,
 				["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
+			});
+		}
+
+		// sell_user_box_item: the box entries of ids sold for their sell price in game points.
+		private JsonObject sellUserBoxItem(JsonObject user, JsonObject request)
+		{
+			JsonArray box = userBox(user);
+			var ids = ((JsonArray)request["ids"] ?? new JsonArray()).Select(id => (int)id).ToList();
+			List<JsonNode> sold = box.Where(entry => ids.Contains((int)entry["id"])).ToList();
+			if (sold.Count == 0 || sold.Count != ids.Count)
+				return status(USER_ITEM_NOT_FOUND);
+			int gain = 0;
+			foreach (JsonNode entry in sold)
+			{
+				bool footballer = (int)entry["target_type"] == TARGET_FOOTBALLER;
+				Dictionary<string, string> master = masterRow(footballer ? "pc_footballers" : "items", (int)entry["target_value"]);
+				gain += (master != null ? int.Parse(master[footballer ? "other_sell_price" : "sell_price"]) : 0) * (int)entry["cnt"];
+				box.Remove(entry);
+			}
+			var userData = (JsonObject)user["user"];
+			userData["game_point"] = (int)userData["game_point"] + gain;
+			return ok(new JsonObject
+			{
+				["game_point"] = gain,
+				["get_items"] = new JsonArray(),
+				["user"] = userData.DeepClone(),
 			});
 		}
 
