@@ -31,6 +31,10 @@ namespace GameServer
 		private const int TARGET_FOOTBALLER = 1;
 		private const int TARGET_ITEM = 2;
 
+		// What became of a draw (the ADD_FOOTBALLER_TO_USER_FOOTBALLER and ADD_ITEM_TO_STAKS constants).
+		private const int DRAWN_TO_CLUB = 1;
+		private const int DRAWN_TO_ITEMS = 6;
+
 		// MessageSellItem.ItemType
 		private const int SELL_ITEM = 1;
 		private const int SELL_DECK_MEMBER = 2;
@@ -247,7 +251,7 @@ namespace GameServer
 					addItem(user, value, count);
 				results.Add(new JsonObject
 				{
-					["gacha_result"] = 1,
+					["gacha_result"] = type == TARGET_FOOTBALLER ? DRAWN_TO_CLUB : DRAWN_TO_ITEMS,
 					["target_type"] = type,
 					["target_value"] = value,
 					["cnt"] = count,
