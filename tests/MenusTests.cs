@@ -16,11 +16,25 @@ public class MenusTests
 {
 	private Runner m_runner;
 
+	// A device the server knows, its tutorial done (the step's id read from the tutorials table the
+	// server ships, as the client's table is not loaded before the first log-in).
+	private static string knownUser(string club)
+	{
+		string uuid = Guid.NewGuid().ToString();
+		Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = club, ["short_club_name"] = club }, uuid)["status_code"]);
+		string complete = System.IO.File.ReadLines(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
+			.Select(line => line.Split(',')).First(cells => cells.Length > 1 && cells[1] == TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE.ToString())[0];
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = int.Parse(complete) }, uuid)["status_code"]);
+		return uuid;
+	}
+
 	// The player started with a known user's device and logged in from the title.
 	private void logIn(string club)
 	{
-		string uuid = Session.KnownUser(club);
+		string uuid = knownUser(club);
 		TitleScene.IsOpeningEnd = false;
+		// A new player is a new run of the app: the title sets the master data up again.
+		typeof(TitleScene).GetField("s_isMasterReady", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		m_runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("menus").FullName, Session.Url);
 		PlayerPrefs.SetString("UUID", uuid);
 		Assert.True(PlayerStart.Boot(m_runner, 30 * 60));
@@ -33,7 +47,8 @@ public class MenusTests
 	// The master pack set up after the log-in holds the tables the menu reads.
 	private void loaded(Func<bool> tables)
 	{
-		Assert.True(m_runner.RunUntil(tables, 30 * 60));
+		// The set-up runs on worker threads: up to ten minutes of frames (each takes real time).
+		Assert.True(m_runner.RunUntil(tables, 30 * 600));
 	}
 
 	// One message sent as the menus send it; the answered message.
