@@ -56,6 +56,7 @@ namespace DataBase
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
+			typeof(CampaignSchedulesDataManager),
 			typeof(ShopItemDataManager),
 			typeof(GachaSchedulesDataManager),
 			typeof(GachaStepsDataManager),
