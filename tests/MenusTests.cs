@@ -165,4 +165,24 @@ public class MenusTests
 		var after = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
 		Assert.DoesNotContain(after.mItems, i => i.id == drinks.id);
 	}
+
+	[Fact(Skip = "not run to the end yet: Top does not come up after the log-in bonus on the stand-in (MenuFooter.updateTrainingBadge, GameStateManager.IsBeginnerCampaignTarget); the box's list was seen reached from the log-in bonus")]
+	public void ItemReceivedInTheUserBoxScene()
+	{
+		m_runner = Session.StartAtTop("FC Box Scene");
+		// Top's box button.
+		UnityEngine.Object.FindObjectOfType<TopScene>().OnButtonClickBox();
+		UserBoxScene scene = null;
+		Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 60));
+
+		// The box's presents listed: three drinks and a footballer; the drinks received.
+		int drinksBefore = GameStateManager.HaveItemStack(1);
+		PresentPanel drinks = scene.GetComponentsInChildren<PresentPanel>().First(panel => panel.eItemObject.activeSelf);
+		int id = drinks.GetId();
+		drinks.OnButtonClickReceiveItem();
+
+		Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
+		Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
+		Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
+	}
 }
