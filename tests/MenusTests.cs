@@ -14,175 +14,175 @@ using Xunit;
 /// </summary>
 public class MenusTests
 {
-	private Runner m_runner;
+    private Runner m_runner;
 
-	// A device the server knows, its tutorial done (the step's id read from the tutorials table the
-	// server ships, as the client's table is not loaded before the first log-in).
-	private static string knownUser(string club)
-	{
-		string uuid = Guid.NewGuid().ToString();
-		Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = club, ["short_club_name"] = club }, uuid)["status_code"]);
-		string complete = System.IO.File.ReadLines(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
-			.Select(line => line.Split(',')).First(cells => cells.Length > 1 && cells[1] == TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE.ToString())[0];
-		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = int.Parse(complete) }, uuid)["status_code"]);
-		return uuid;
-	}
+    // A device the server knows, its tutorial done (the step's id read from the tutorials table the
+    // server ships, as the client's table is not loaded before the first log-in).
+    private static string knownUser(string club)
+    {
+        string uuid = Guid.NewGuid().ToString();
+        Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = club, ["short_club_name"] = club }, uuid)["status_code"]);
+        string complete = System.IO.File.ReadLines(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
+            .Select(line => line.Split(',')).First(cells => cells.Length > 1 && cells[1] == TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE.ToString())[0];
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = int.Parse(complete) }, uuid)["status_code"]);
+        return uuid;
+    }
 
-	// The player started with a known user's device and logged in from the title.
-	private void logIn(string club)
-	{
-		string uuid = knownUser(club);
-		TitleScene.IsOpeningEnd = false;
-		// A new player is a new run of the app: the title sets the master data up again.
-		typeof(TitleScene).GetField("s_isMasterReady", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-		m_runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("menus").FullName, Session.Url);
-		PlayerPrefs.SetString("UUID", uuid);
-		Assert.True(PlayerStart.Boot(m_runner, 30 * 60));
-		Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
-		m_runner.RunFrames(30);
-		m_runner.Execute("click eStartButton");
-		Assert.True(m_runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn, 30 * 60));
-	}
+    // The player started with a known user's device and logged in from the title.
+    private void logIn(string club)
+    {
+        string uuid = knownUser(club);
+        TitleScene.IsOpeningEnd = false;
+        // A new player is a new run of the app: the title sets the master data up again.
+        typeof(TitleScene).GetField("s_isMasterReady", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        m_runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("menus").FullName, Session.Url);
+        PlayerPrefs.SetString("UUID", uuid);
+        Assert.True(PlayerStart.Boot(m_runner, 30 * 60));
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        m_runner.RunFrames(30);
+        m_runner.Execute("click eStartButton");
+        Assert.True(m_runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn, 30 * 60));
+    }
 
-	// The master pack set up after the log-in holds the tables the menu reads.
-	private void loaded(Func<bool> tables)
-	{
-		// The set-up runs on worker threads: up to ten minutes of frames (each takes real time).
-		Assert.True(m_runner.RunUntil(tables, 30 * 600));
-	}
+    // The master pack set up after the log-in holds the tables the menu reads.
+    private void loaded(Func<bool> tables)
+    {
+        // The set-up runs on worker threads: up to ten minutes of frames (each takes real time).
+        Assert.True(m_runner.RunUntil(tables, 30 * 600));
+    }
 
-	// One message sent as the menus send it; the answered message.
-	private T send<T>(Func<Func<MessageBase, bool>, T> make) where T : NetworkMessage
-	{
-		MessageBase answered = null;
-		T message = make(m => { answered = m; return true; });
-		message.Send();
-		Assert.True(m_runner.RunUntil(() => answered != null, 30 * 30));
-		return message;
-	}
+    // One message sent as the menus send it; the answered message.
+    private T send<T>(Func<Func<MessageBase, bool>, T> make) where T : NetworkMessage
+    {
+        MessageBase answered = null;
+        T message = make(m => { answered = m; return true; });
+        message.Send();
+        Assert.True(m_runner.RunUntil(() => answered != null, 30 * 30));
+        return message;
+    }
 
-	private MessageGetUserTeam getUserTeam()
-	{
-		MessageGetUserTeam got = send(done => new MessageGetUserTeam(m => done(m)));
-		Assert.True(got.IsSuccess());
-		return got;
-	}
+    private MessageGetUserTeam getUserTeam()
+    {
+        MessageGetUserTeam got = send(done => new MessageGetUserTeam(m => done(m)));
+        Assert.True(got.IsSuccess());
+        return got;
+    }
 
-	[Fact]
-	public void FormationAndAStarterChangedSavedAndSeenAgain()
-	{
-		logIn("FC Formation");
-		MessageGetUserTeam opened = getUserTeam();
-		TeamData team = opened.mUserTeams.First(t => t.main_deck_flag == 1);
-		long reserve = opened.mUserFootballers.Keys.First(id => !team.IsPlayerInTeam(id));
+    [Fact]
+    public void FormationAndAStarterChangedSavedAndSeenAgain()
+    {
+        logIn("FC Formation");
+        MessageGetUserTeam opened = getUserTeam();
+        TeamData team = opened.mUserTeams.First(t => t.main_deck_flag == 1);
+        long reserve = opened.mUserFootballers.Keys.First(id => !team.IsPlayerInTeam(id));
 
-		// Another formation, and a reserve in for the first starter.
-		TeamData edited = team.Clone() as TeamData;
-		edited.formation_id = 2;
-		edited.user_footballer_id1 = reserve;
-		var saved = send(done => new MessageSaveUserTeam(m => done(m), null, edited.deck_num, edited));
-		Assert.True(saved.IsSuccess());
-		GameStateManager.UpdateTeamData(saved.mUserTeams);
+        // Another formation, and a reserve in for the first starter.
+        TeamData edited = team.Clone() as TeamData;
+        edited.formation_id = 2;
+        edited.user_footballer_id1 = reserve;
+        var saved = send(done => new MessageSaveUserTeam(m => done(m), null, edited.deck_num, edited));
+        Assert.True(saved.IsSuccess());
+        GameStateManager.UpdateTeamData(saved.mUserTeams);
 
-		// Reopened, the formation screen reads the team again.
-		TeamData reopened = getUserTeam().mUserTeams.First(t => t.deck_num == team.deck_num);
-		Assert.Equal(2, reopened.formation_id);
-		Assert.Equal(reserve, reopened.user_footballer_id1);
-		Assert.Equal(team.user_footballer_id2, reopened.user_footballer_id2);
-	}
+        // Reopened, the formation screen reads the team again.
+        TeamData reopened = getUserTeam().mUserTeams.First(t => t.deck_num == team.deck_num);
+        Assert.Equal(2, reopened.formation_id);
+        Assert.Equal(reserve, reopened.user_footballer_id1);
+        Assert.Equal(team.user_footballer_id2, reopened.user_footballer_id2);
+    }
 
-	[Fact]
-	public void FootballersListedAndOneSold()
-	{
-		logIn("FC Sale");
-		MessageGetUserTeam listed = getUserTeam();
-		TeamData team = listed.mUserTeams.First(t => t.main_deck_flag == 1);
-		OwnedFootballerData reserve = listed.mUserFootballers.Values.First(f => !team.IsPlayerInTeam(f.id));
-		int before = (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"];
+    [Fact]
+    public void FootballersListedAndOneSold()
+    {
+        logIn("FC Sale");
+        MessageGetUserTeam listed = getUserTeam();
+        TeamData team = listed.mUserTeams.First(t => t.main_deck_flag == 1);
+        OwnedFootballerData reserve = listed.mUserFootballers.Values.First(f => !team.IsPlayerInTeam(f.id));
+        int before = (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"];
 
-		var sold = send(done => new MessageSellItem(m => done(m), new List<SellItem> { new SellItem((int)MessageSellItem.ItemType.DECK_MEMBER, (int)reserve.id, 1) }));
+        var sold = send(done => new MessageSellItem(m => done(m), new List<SellItem> { new SellItem((int)MessageSellItem.ItemType.DECK_MEMBER, (int)reserve.id, 1) }));
 
-		Assert.True(sold.IsSuccess());
-		Assert.DoesNotContain(sold.mUserFootballers, f => f.id == reserve.id);
-		Assert.Equal(listed.mUserFootballers.Count - 1, sold.mUserFootballers.Count);
-		loaded(() => PcFootballerDataManager.Count > 0);
-		int price = PcFootballerDataManager.Get(reserve.footballer_id).other_sell_price;
-		Assert.Equal(before + price, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
-	}
+        Assert.True(sold.IsSuccess());
+        Assert.DoesNotContain(sold.mUserFootballers, f => f.id == reserve.id);
+        Assert.Equal(listed.mUserFootballers.Count - 1, sold.mUserFootballers.Count);
+        loaded(() => PcFootballerDataManager.Count > 0);
+        int price = PcFootballerDataManager.Get(reserve.footballer_id).other_sell_price;
+        Assert.Equal(before + price, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
+    }
 
-	[Fact]
-	public void ScoutedOnceFromTheScoutsDraws()
-	{
-		logIn("FC Scout");
-		var scouts = send(done => new MessageGetPlayGachas(m => done(m)));
-		Assert.True(scouts.IsSuccess());
-		UserGacha scout = scouts.mUserGachas.Single();
-		loaded(() => GachaStepsDataManager.Count > 0 && GachaUnitsDataManager.Count > 0);
+    [Fact]
+    public void ScoutedOnceFromTheScoutsDraws()
+    {
+        logIn("FC Scout");
+        var scouts = send(done => new MessageGetPlayGachas(m => done(m)));
+        Assert.True(scouts.IsSuccess());
+        UserGacha scout = scouts.mUserGachas.Single();
+        loaded(() => GachaStepsDataManager.Count > 0 && GachaUnitsDataManager.Count > 0);
 
-		var played = send(done => new MessagePlayGacha(m => done(m), null, scout.gacha_schedule_id, scout.step, null, new List<MasterVersion>(), new List<int>(), false));
+        var played = send(done => new MessagePlayGacha(m => done(m), null, scout.gacha_schedule_id, scout.step, null, new List<MasterVersion>(), new List<int>(), false));
 
-		Assert.True(played.IsSuccess());
-		GachaResult drawn = played.mGachaResults.Single();
-		GachaStepsData step = GachaStepsDataManager.AllData.Single(s => s.gacha_schedule_id == scout.gacha_schedule_id && s.step == scout.step);
-		Assert.Contains(GachaUnitsDataManager.AllData, u => u.gacha_group == step.gacha_group && u.target_type == drawn.target_type && u.target_value == drawn.target_value);
-		Assert.Equal(1, played.mUserGachas.Single().play_total);
-	}
+        Assert.True(played.IsSuccess());
+        GachaResult drawn = played.mGachaResults.Single();
+        GachaStepsData step = GachaStepsDataManager.AllData.Single(s => s.gacha_schedule_id == scout.gacha_schedule_id && s.step == scout.step);
+        Assert.Contains(GachaUnitsDataManager.AllData, u => u.gacha_group == step.gacha_group && u.target_type == drawn.target_type && u.target_value == drawn.target_value);
+        Assert.Equal(1, played.mUserGachas.Single().play_total);
+    }
 
-	[Fact]
-	public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
-	{
-		logIn("FC Shop");
-		loaded(() => ShopItemDataManager.Count > 0);
-		ShopItemData drink = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.ClubMoney);
+    [Fact]
+    public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
+    {
+        logIn("FC Shop");
+        loaded(() => ShopItemDataManager.Count > 0);
+        ShopItemData drink = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.ClubMoney);
 
-		var bought = send(done => new MessagePurchaseShopItem(m => done(m), drink.id, 1, drink.cost_type, new List<MasterVersion>(), new List<int>()));
+        var bought = send(done => new MessagePurchaseShopItem(m => done(m), drink.id, 1, drink.cost_type, new List<MasterVersion>(), new List<int>()));
 
-		Assert.True(bought.IsSuccess());
-		Assert.Equal(1, bought.mUserShops.Single(s => s.shop_item_id == drink.id).buy_count);
-		Assert.Contains(bought.mUserItemStacks, s => s.item_id == drink.shop_item_contents_list[0].target_value);
-		Assert.Equal(10000 - drink.cost_value, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
+        Assert.True(bought.IsSuccess());
+        Assert.Equal(1, bought.mUserShops.Single(s => s.shop_item_id == drink.id).buy_count);
+        Assert.Contains(bought.mUserItemStacks, s => s.item_id == drink.shop_item_contents_list[0].target_value);
+        Assert.Equal(10000 - drink.cost_value, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
 
-		// The coins held (100) are fewer than the pack's price: the server refuses with the shop's status.
-		ShopItemData pack = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.BfbCoin);
-		var refused = send(done => new MessagePurchaseShopItem(m => done(m), pack.id, 1, pack.cost_type, new List<MasterVersion>(), new List<int>()));
-		Assert.Equal(StatusCode.NOT_ENOUGH_MONEY, refused.statusCode);
-	}
+        // The coins held (100) are fewer than the pack's price: the server refuses with the shop's status.
+        ShopItemData pack = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.BfbCoin);
+        var refused = send(done => new MessagePurchaseShopItem(m => done(m), pack.id, 1, pack.cost_type, new List<MasterVersion>(), new List<int>()));
+        Assert.Equal(StatusCode.NOT_ENOUGH_MONEY, refused.statusCode);
+    }
 
-	[Fact]
-	public void ItemReceivedFromTheUserBox()
-	{
-		logIn("FC Box");
-		var box = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-		Assert.True(box.IsSuccess());
-		UserBox drinks = box.mItems.First(i => i.target_type == 2);
+    [Fact]
+    public void ItemReceivedFromTheUserBox()
+    {
+        logIn("FC Box");
+        var box = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
+        Assert.True(box.IsSuccess());
+        UserBox drinks = box.mItems.First(i => i.target_type == 2);
 
-		var received = send(done => new MessageReceiveUserBoxItem(m => done(m), new List<int> { drinks.id }, null));
+        var received = send(done => new MessageReceiveUserBoxItem(m => done(m), new List<int> { drinks.id }, null));
 
-		Assert.True(received.IsSuccess());
-		ReceiveItemResult result = received.mReceiveItemResults.Single();
-		Assert.Equal(drinks.target_value, result.item_id);
-		Assert.Equal(result.before_cnt + drinks.cnt, result.after_cnt);
-		var after = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-		Assert.DoesNotContain(after.mItems, i => i.id == drinks.id);
-	}
+        Assert.True(received.IsSuccess());
+        ReceiveItemResult result = received.mReceiveItemResults.Single();
+        Assert.Equal(drinks.target_value, result.item_id);
+        Assert.Equal(result.before_cnt + drinks.cnt, result.after_cnt);
+        var after = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
+        Assert.DoesNotContain(after.mItems, i => i.id == drinks.id);
+    }
 
-	[Fact(Skip = "not run to the end yet: Top does not come up after the log-in bonus on the stand-in (MenuFooter.updateTrainingBadge, GameStateManager.IsBeginnerCampaignTarget); the box's list was seen reached from the log-in bonus")]
-	public void ItemReceivedInTheUserBoxScene()
-	{
-		m_runner = Session.StartAtTop("FC Box Scene");
-		// Top's box button.
-		UnityEngine.Object.FindObjectOfType<TopScene>().OnButtonClickBox();
-		UserBoxScene scene = null;
-		Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 60));
+    [Fact(Skip = "not run to the end yet: Top does not come up after the log-in bonus on the stand-in (MenuFooter.updateTrainingBadge, GameStateManager.IsBeginnerCampaignTarget); the box's list was seen reached from the log-in bonus")]
+    public void ItemReceivedInTheUserBoxScene()
+    {
+        m_runner = Session.StartAtTop("FC Box Scene");
+        // Top's box button.
+        UnityEngine.Object.FindObjectOfType<TopScene>().OnButtonClickBox();
+        UserBoxScene scene = null;
+        Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 60));
 
-		// The box's presents listed: three drinks and a footballer; the drinks received.
-		int drinksBefore = GameStateManager.HaveItemStack(1);
-		PresentPanel drinks = scene.GetComponentsInChildren<PresentPanel>().First(panel => panel.eItemObject.activeSelf);
-		int id = drinks.GetId();
-		drinks.OnButtonClickReceiveItem();
+        // The box's presents listed: three drinks and a footballer; the drinks received.
+        int drinksBefore = GameStateManager.HaveItemStack(1);
+        PresentPanel drinks = scene.GetComponentsInChildren<PresentPanel>().First(panel => panel.eItemObject.activeSelf);
+        int id = drinks.GetId();
+        drinks.OnButtonClickReceiveItem();
 
-		Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
-		Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
-		Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
-	}
+        Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
+        Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
+        Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
+    }
 }

@@ -12,533 +12,533 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-	public partial class Server
-	{
-		// Network.StatusCode values the menus' endpoints answer with.
-		public const int NOT_ENOUGH_GAME_POINT = 1078;
-		public const int NOT_ENOUGH_MONEY = 1084;
-		public const int NOT_ENOUGH_MEDAL = 1083;
-		public const int USER_FOOTBALLER_NOT_FOUND = 1113;
-		public const int USER_ITEM_NOT_FOUND = 11;
-		public const int ITEM_CANNOT_SELL_ON_DECK = 1068;
+    public partial class Server
+    {
+        // Network.StatusCode values the menus' endpoints answer with.
+        public const int NOT_ENOUGH_GAME_POINT = 1078;
+        public const int NOT_ENOUGH_MONEY = 1084;
+        public const int NOT_ENOUGH_MEDAL = 1083;
+        public const int USER_FOOTBALLER_NOT_FOUND = 1113;
+        public const int USER_ITEM_NOT_FOUND = 11;
+        public const int ITEM_CANNOT_SELL_ON_DECK = 1068;
 
-		// The shop's and the scout's cost types (ItemDialog.CostType, COST_TYPE_* constants).
-		private const int COST_GAME_POINT = 1;
-		private const int COST_MONEY = 2;
-		private const int COST_MEDAL = 3;
+        // The shop's and the scout's cost types (ItemDialog.CostType, COST_TYPE_* constants).
+        private const int COST_GAME_POINT = 1;
+        private const int COST_MONEY = 2;
+        private const int COST_MEDAL = 3;
 
-		// The target types of awards and box entries (TARGET_TYPE_* constants).
-		private const int TARGET_FOOTBALLER = 1;
-		private const int TARGET_ITEM = 2;
+        // The target types of awards and box entries (TARGET_TYPE_* constants).
+        private const int TARGET_FOOTBALLER = 1;
+        private const int TARGET_ITEM = 2;
 
-		// What became of a draw (the ADD_FOOTBALLER_TO_USER_FOOTBALLER and ADD_ITEM_TO_STAKS constants).
-		private const int DRAWN_TO_CLUB = 1;
-		private const int DRAWN_TO_ITEMS = 6;
+        // What became of a draw (the ADD_FOOTBALLER_TO_USER_FOOTBALLER and ADD_ITEM_TO_STAKS constants).
+        private const int DRAWN_TO_CLUB = 1;
+        private const int DRAWN_TO_ITEMS = 6;
 
-		// MessageSellItem.ItemType
-		private const int SELL_ITEM = 1;
-		private const int SELL_DECK_MEMBER = 2;
+        // MessageSellItem.ItemType
+        private const int SELL_ITEM = 1;
+        private const int SELL_DECK_MEMBER = 2;
 
-		private static readonly string[] s_teamSlots =
-		{
-			"user_footballer_id1", "user_footballer_id2", "user_footballer_id3", "user_footballer_id4", "user_footballer_id5",
-			"user_footballer_id6", "user_footballer_id7", "user_footballer_id8", "user_footballer_id9", "user_footballer_id10",
-			"user_footballer_id_keeper", "user_footballer_id_bench1", "user_footballer_id_bench2", "user_footballer_id_bench3",
-			"user_footballer_id_bench4", "user_footballer_id_bench5", "user_footballer_id_bench6", "user_footballer_id_bench7",
-		};
+        private static readonly string[] s_teamSlots =
+        {
+            "user_footballer_id1", "user_footballer_id2", "user_footballer_id3", "user_footballer_id4", "user_footballer_id5",
+            "user_footballer_id6", "user_footballer_id7", "user_footballer_id8", "user_footballer_id9", "user_footballer_id10",
+            "user_footballer_id_keeper", "user_footballer_id_bench1", "user_footballer_id_bench2", "user_footballer_id_bench3",
+            "user_footballer_id_bench4", "user_footballer_id_bench5", "user_footballer_id_bench6", "user_footballer_id_bench7",
+        };
 
-		private readonly Random m_random = new Random();
-		private int m_nextBoxId = 1;
+        private readonly Random m_random = new Random();
+        private int m_nextBoxId = 1;
 
-		partial void registerMenus()
-		{
-			m_endpoints["save_user_team"] = saveUserTeam;
-			// The club house's stock of footballers (none is sent there here).
-			m_endpoints["get_user_footballer_stocks"] = (user, request) => ok(new JsonObject
-			{
-				["user_footballer_stocks"] = list(user, "user_footballer_stocks").DeepClone(),
-				["total_count"] = list(user, "user_footballer_stocks").Count,
-				["filter_count"] = list(user, "user_footballer_stocks").Count,
-			});
-			m_endpoints["sell_item"] = sellItem;
-			m_endpoints["get_play_gachas"] = (user, request) => ok(new JsonObject
-			{
-				["user_gachas"] = userGachas(user),
-				["user_tickets"] = new JsonArray(),
-				["retry_gacha_status"] = null,
-			});
-			m_endpoints["play_gacha"] = playGacha;
-			m_endpoints["get_user_shops"] = (user, request) => ok(new JsonObject
-			{
-				["user_shops"] = list(user, "user_shops").DeepClone(),
-				["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
-			});
-			m_endpoints["purchase_shop_item"] = purchaseShopItem;
-			m_endpoints["get_user_item_stacks"] = (user, request) =>
-			{
-				int category = (int?)request["category"] ?? 0;
-				var items = new JsonArray();
-				foreach (JsonObject stack in list(user, "user_item_stacks").Cast<JsonObject>())
-				{
-					if (category == 0 || (int)stack["category"] == category)
-						items.Add(stack.DeepClone());
-				}
-				return ok(new JsonObject { ["items"] = items });
-			};
-			m_endpoints["get_user_box_items"] = (user, request) =>
-			{
-				JsonArray box = userBox(user);
-				return ok(new JsonObject
-				{
-					["items"] = box.DeepClone(),
-					["user_clubhouse_cnt"] = ((JsonArray)user["user_footballers"]).Count,
-					["total_count"] = box.Count,
-					["footballer_count"] = box.Count(entry => (int)entry["target_type"] == TARGET_FOOTBALLER),
-				});
-			};
-			m_endpoints["receive_user_box_item"] = receiveUserBoxItem;
-			m_endpoints["sell_user_box_item"] = sellUserBoxItem;
-		}
+        partial void registerMenus()
+        {
+            m_endpoints["save_user_team"] = saveUserTeam;
+            // The club house's stock of footballers (none is sent there here).
+            m_endpoints["get_user_footballer_stocks"] = (user, request) => ok(new JsonObject
+            {
+                ["user_footballer_stocks"] = list(user, "user_footballer_stocks").DeepClone(),
+                ["total_count"] = list(user, "user_footballer_stocks").Count,
+                ["filter_count"] = list(user, "user_footballer_stocks").Count,
+            });
+            m_endpoints["sell_item"] = sellItem;
+            m_endpoints["get_play_gachas"] = (user, request) => ok(new JsonObject
+            {
+                ["user_gachas"] = userGachas(user),
+                ["user_tickets"] = new JsonArray(),
+                ["retry_gacha_status"] = null,
+            });
+            m_endpoints["play_gacha"] = playGacha;
+            m_endpoints["get_user_shops"] = (user, request) => ok(new JsonObject
+            {
+                ["user_shops"] = list(user, "user_shops").DeepClone(),
+                ["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
+            });
+            m_endpoints["purchase_shop_item"] = purchaseShopItem;
+            m_endpoints["get_user_item_stacks"] = (user, request) =>
+            {
+                int category = (int?)request["category"] ?? 0;
+                var items = new JsonArray();
+                foreach (JsonObject stack in list(user, "user_item_stacks").Cast<JsonObject>())
+                {
+                    if (category == 0 || (int)stack["category"] == category)
+                        items.Add(stack.DeepClone());
+                }
+                return ok(new JsonObject { ["items"] = items });
+            };
+            m_endpoints["get_user_box_items"] = (user, request) =>
+            {
+                JsonArray box = userBox(user);
+                return ok(new JsonObject
+                {
+                    ["items"] = box.DeepClone(),
+                    ["user_clubhouse_cnt"] = ((JsonArray)user["user_footballers"]).Count,
+                    ["total_count"] = box.Count,
+                    ["footballer_count"] = box.Count(entry => (int)entry["target_type"] == TARGET_FOOTBALLER),
+                });
+            };
+            m_endpoints["receive_user_box_item"] = receiveUserBoxItem;
+            m_endpoints["sell_user_box_item"] = sellUserBoxItem;
+        }
 
-		// save_user_team: the deck of deck_num takes the sent formation and footballers.
-		private JsonObject saveUserTeam(JsonObject user, JsonObject request)
-		{
-			int deckNum = (int?)request["deck_num"] ?? 0;
-			var footballers = new HashSet<long>(((JsonArray)user["user_footballers"]).Select(f => (long)f["id"]));
-			foreach (string slot in s_teamSlots)
-			{
-				if (request[slot] != null && !footballers.Contains((long)request[slot]))
-					return status(USER_FOOTBALLER_NOT_FOUND);
-			}
-			var teams = (JsonArray)user["user_teams"];
-			var team = teams.Cast<JsonObject>().FirstOrDefault(t => (int)t["deck_num"] == deckNum);
-			if (team == null)
-			{
-				team = withDefaults("TeamData", new JsonObject { ["deck_num"] = deckNum });
-				teams.Add(team);
-			}
-			foreach (string key in withDefaults("TeamData", new JsonObject()).Select(pair => pair.Key).ToList())
-			{
-				if (key != "deck_num" && request.ContainsKey(key))
-					team[key] = request[key]?.DeepClone();
-			}
-			// The slots a request leaves out are empty (MessageSaveUserTeam sends only the filled ones).
-			foreach (string slot in s_teamSlots)
-			{
-				if (!request.ContainsKey(slot))
-					team[slot] = null;
-			}
-			return ok(new JsonObject
-			{
-				["get_campaign_items"] = new JsonArray(),
-				["regulation_check"] = new JsonArray(),
-				["user_teams"] = teams.DeepClone(),
-			});
-		}
+        // save_user_team: the deck of deck_num takes the sent formation and footballers.
+        private JsonObject saveUserTeam(JsonObject user, JsonObject request)
+        {
+            int deckNum = (int?)request["deck_num"] ?? 0;
+            var footballers = new HashSet<long>(((JsonArray)user["user_footballers"]).Select(f => (long)f["id"]));
+            foreach (string slot in s_teamSlots)
+            {
+                if (request[slot] != null && !footballers.Contains((long)request[slot]))
+                    return status(USER_FOOTBALLER_NOT_FOUND);
+            }
+            var teams = (JsonArray)user["user_teams"];
+            var team = teams.Cast<JsonObject>().FirstOrDefault(t => (int)t["deck_num"] == deckNum);
+            if (team == null)
+            {
+                team = withDefaults("TeamData", new JsonObject { ["deck_num"] = deckNum });
+                teams.Add(team);
+            }
+            foreach (string key in withDefaults("TeamData", new JsonObject()).Select(pair => pair.Key).ToList())
+            {
+                if (key != "deck_num" && request.ContainsKey(key))
+                    team[key] = request[key]?.DeepClone();
+            }
+            // The slots a request leaves out are empty (MessageSaveUserTeam sends only the filled ones).
+            foreach (string slot in s_teamSlots)
+            {
+                if (!request.ContainsKey(slot))
+                    team[slot] = null;
+            }
+            return ok(new JsonObject
+            {
+                ["get_campaign_items"] = new JsonArray(),
+                ["regulation_check"] = new JsonArray(),
+                ["user_teams"] = teams.DeepClone(),
+            });
+        }
 
-		// sell_item: footballers (not in a team) or items for their sell price in game points.
-		private JsonObject sellItem(JsonObject user, JsonObject request)
-		{
-			var sold = JsonNode.Parse((string)request["sell_items"] ?? "[]") as JsonArray ?? new JsonArray();
-			var footballers = (JsonArray)user["user_footballers"];
-			var inTeams = new HashSet<long>();
-			foreach (JsonObject team in ((JsonArray)user["user_teams"]).Cast<JsonObject>())
-			{
-				foreach (string slot in s_teamSlots)
-				{
-					if (team[slot] != null)
-						inTeams.Add((long)team[slot]);
-				}
-			}
-			int gain = 0;
-			foreach (JsonObject entry in sold.Cast<JsonObject>())
-			{
-				int type = (int)entry["sell_target_type"];
-				long value = (long)entry["sell_target_value"];
-				if (type == SELL_DECK_MEMBER)
-				{
-					JsonNode footballer = footballers.FirstOrDefault(f => (long)f["id"] == value);
-					if (footballer == null)
-						return status(USER_FOOTBALLER_NOT_FOUND);
-					if (inTeams.Contains(value))
-						return status(ITEM_CANNOT_SELL_ON_DECK);
-				}
-				else if (type == SELL_ITEM && itemCount(user, (int)value) < (int)entry["sell_target_cnt"])
-					return status(USER_ITEM_NOT_FOUND);
-			}
-			foreach (JsonObject entry in sold.Cast<JsonObject>())
-			{
-				int type = (int)entry["sell_target_type"];
-				long value = (long)entry["sell_target_value"];
-				int count = (int)entry["sell_target_cnt"];
-				if (type == SELL_DECK_MEMBER)
-				{
-					JsonNode footballer = footballers.First(f => (long)f["id"] == value);
-					Dictionary<string, string> master = masterRow("pc_footballers", (int)footballer["footballer_id"]);
-					gain += master != null ? int.Parse(master["other_sell_price"]) : 0;
-					footballers.Remove(footballer);
-				}
-				else
-				{
-					Dictionary<string, string> master = masterRow("items", (int)value);
-					gain += (master != null ? int.Parse(master["sell_price"]) : 0) * count;
-					addItem(user, (int)value, -count);
-				}
-			}
-			var userData = (JsonObject)user["user"];
-			userData["game_point"] = (int)userData["game_point"] + gain;
-			return ok(new JsonObject
-			{
-				["user_footballers"] = footballers.DeepClone(),
-				["user_teams"] = user["user_teams"].DeepClone(),
-				["get_items"] = new JsonArray(),
-				["user"] = userData.DeepClone(),
-			});
-		}
+        // sell_item: footballers (not in a team) or items for their sell price in game points.
+        private JsonObject sellItem(JsonObject user, JsonObject request)
+        {
+            var sold = JsonNode.Parse((string)request["sell_items"] ?? "[]") as JsonArray ?? new JsonArray();
+            var footballers = (JsonArray)user["user_footballers"];
+            var inTeams = new HashSet<long>();
+            foreach (JsonObject team in ((JsonArray)user["user_teams"]).Cast<JsonObject>())
+            {
+                foreach (string slot in s_teamSlots)
+                {
+                    if (team[slot] != null)
+                        inTeams.Add((long)team[slot]);
+                }
+            }
+            int gain = 0;
+            foreach (JsonObject entry in sold.Cast<JsonObject>())
+            {
+                int type = (int)entry["sell_target_type"];
+                long value = (long)entry["sell_target_value"];
+                if (type == SELL_DECK_MEMBER)
+                {
+                    JsonNode footballer = footballers.FirstOrDefault(f => (long)f["id"] == value);
+                    if (footballer == null)
+                        return status(USER_FOOTBALLER_NOT_FOUND);
+                    if (inTeams.Contains(value))
+                        return status(ITEM_CANNOT_SELL_ON_DECK);
+                }
+                else if (type == SELL_ITEM && itemCount(user, (int)value) < (int)entry["sell_target_cnt"])
+                    return status(USER_ITEM_NOT_FOUND);
+            }
+            foreach (JsonObject entry in sold.Cast<JsonObject>())
+            {
+                int type = (int)entry["sell_target_type"];
+                long value = (long)entry["sell_target_value"];
+                int count = (int)entry["sell_target_cnt"];
+                if (type == SELL_DECK_MEMBER)
+                {
+                    JsonNode footballer = footballers.First(f => (long)f["id"] == value);
+                    Dictionary<string, string> master = masterRow("pc_footballers", (int)footballer["footballer_id"]);
+                    gain += master != null ? int.Parse(master["other_sell_price"]) : 0;
+                    footballers.Remove(footballer);
+                }
+                else
+                {
+                    Dictionary<string, string> master = masterRow("items", (int)value);
+                    gain += (master != null ? int.Parse(master["sell_price"]) : 0) * count;
+                    addItem(user, (int)value, -count);
+                }
+            }
+            var userData = (JsonObject)user["user"];
+            userData["game_point"] = (int)userData["game_point"] + gain;
+            return ok(new JsonObject
+            {
+                ["user_footballers"] = footballers.DeepClone(),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["get_items"] = new JsonArray(),
+                ["user"] = userData.DeepClone(),
+            });
+        }
 
-		// The user's progress on each scout of the gacha_schedules table.
-		private JsonArray userGachas(JsonObject user)
-		{
-			if (user["user_gachas"] == null)
-			{
-				var gachas = new JsonArray();
-				foreach (Dictionary<string, string> schedule in masterRows("gacha_schedules"))
-				{
-					gachas.Add(new JsonObject
-					{
-						["gacha_schedule_id"] = int.Parse(schedule["id"]),
-						["step"] = 1,
-						["step_end_time"] = "",
-						["play_now_step"] = 0,
-						["play_total"] = 0,
-						["rare1_num"] = 0, ["rare2_num"] = 0, ["rare3_num"] = 0, ["rare4_num"] = 0,
-						["rare5_num"] = 0, ["rare6_num"] = 0, ["rare7_num"] = 0, ["rare7s_num"] = 0,
-						["day_free1"] = new JsonObject { ["is_free"] = 0, ["start_at"] = "", ["end_at"] = "" },
-						["day_free2"] = new JsonObject { ["is_free"] = 0, ["start_at"] = "", ["end_at"] = "" },
-					});
-				}
-				user["user_gachas"] = gachas;
-			}
-			return (JsonArray)user["user_gachas"].DeepClone();
-		}
+        // The user's progress on each scout of the gacha_schedules table.
+        private JsonArray userGachas(JsonObject user)
+        {
+            if (user["user_gachas"] == null)
+            {
+                var gachas = new JsonArray();
+                foreach (Dictionary<string, string> schedule in masterRows("gacha_schedules"))
+                {
+                    gachas.Add(new JsonObject
+                    {
+                        ["gacha_schedule_id"] = int.Parse(schedule["id"]),
+                        ["step"] = 1,
+                        ["step_end_time"] = "",
+                        ["play_now_step"] = 0,
+                        ["play_total"] = 0,
+                        ["rare1_num"] = 0, ["rare2_num"] = 0, ["rare3_num"] = 0, ["rare4_num"] = 0,
+                        ["rare5_num"] = 0, ["rare6_num"] = 0, ["rare7_num"] = 0, ["rare7s_num"] = 0,
+                        ["day_free1"] = new JsonObject { ["is_free"] = 0, ["start_at"] = "", ["end_at"] = "" },
+                        ["day_free2"] = new JsonObject { ["is_free"] = 0, ["start_at"] = "", ["end_at"] = "" },
+                    });
+                }
+                user["user_gachas"] = gachas;
+            }
+            return (JsonArray)user["user_gachas"].DeepClone();
+        }
 
-		// play_gacha: the step's cost is paid, then continue_num draws from the step's gacha group,
-		// each unit chosen by its weight; drawn footballers join the club.
-		private JsonObject playGacha(JsonObject user, JsonObject request)
-		{
-			int scheduleId = (int?)request["gacha_schedule_id"] ?? 0;
-			int step = (int?)request["step"] ?? 0;
-			Dictionary<string, string> schedule = masterRow("gacha_schedules", scheduleId);
-			Dictionary<string, string> stepRow = masterRows("gacha_steps").FirstOrDefault(row =>
-				int.Parse(row["gacha_schedule_id"]) == scheduleId && int.Parse(row["step"]) == step);
-			if (schedule == null || stepRow == null)
-				return status(INVALID_REQUEST_PARAMETER);
-			int refused = pay(user, int.Parse(schedule["cost_type"]), int.Parse(stepRow["cost_value"]));
-			if (refused != SUCCESS)
-				return status(refused);
-			int group = int.Parse(stepRow["gacha_group"]);
-			List<Dictionary<string, string>> units = masterRows("gacha_units").Where(row => int.Parse(row["gacha_group"]) == group).ToList();
-			var results = new JsonArray();
-			for (int i = 0; i < Math.Max(1, int.Parse(stepRow["continue_num"])) && units.Count > 0; i++)
-			{
-				Dictionary<string, string> unit = draw(units);
-				int type = int.Parse(unit["target_type"]);
-				int value = int.Parse(unit["target_value"]);
-				int count = m_random.Next(int.Parse(unit["cnt_min"]), int.Parse(unit["cnt_max"]) + 1);
-				if (type == TARGET_FOOTBALLER)
-					addFootballer(user, value);
-				else if (type == TARGET_ITEM)
-					addItem(user, value, count);
-				results.Add(new JsonObject
-				{
-					["gacha_result"] = type == TARGET_FOOTBALLER ? DRAWN_TO_CLUB : DRAWN_TO_ITEMS,
-					["target_type"] = type,
-					["target_value"] = value,
-					["cnt"] = count,
-					["user_box_id"] = null,
-				});
-			}
-			var gacha = ((JsonArray)userGachas(user).DeepClone()).Cast<JsonObject>().FirstOrDefault(g => (int)g["gacha_schedule_id"] == scheduleId);
-			foreach (JsonObject kept in ((JsonArray)user["user_gachas"]).Cast<JsonObject>())
-			{
-				if ((int)kept["gacha_schedule_id"] == scheduleId)
-				{
-					kept["play_total"] = (int)kept["play_total"] + 1;
-					kept["play_now_step"] = step;
-				}
-			}
-			return ok(new JsonObject
-			{
-				["gacha_results"] = results,
-				["transaction_key"] = Guid.NewGuid().ToString("N"),
-				["retry_end_time"] = "",
-				["retry_num"] = 0,
-				["user_gachas"] = userGachas(user),
-				["user_tickets"] = new JsonArray(),
-				["user_teams"] = user["user_teams"].DeepClone(),
-				["user_footballers"] = user["user_footballers"].DeepClone(),
-				["user"] = user["user"].DeepClone(),
-			});
-		}
+        // play_gacha: the step's cost is paid, then continue_num draws from the step's gacha group,
+        // each unit chosen by its weight; drawn footballers join the club.
+        private JsonObject playGacha(JsonObject user, JsonObject request)
+        {
+            int scheduleId = (int?)request["gacha_schedule_id"] ?? 0;
+            int step = (int?)request["step"] ?? 0;
+            Dictionary<string, string> schedule = masterRow("gacha_schedules", scheduleId);
+            Dictionary<string, string> stepRow = masterRows("gacha_steps").FirstOrDefault(row =>
+                int.Parse(row["gacha_schedule_id"]) == scheduleId && int.Parse(row["step"]) == step);
+            if (schedule == null || stepRow == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            int refused = pay(user, int.Parse(schedule["cost_type"]), int.Parse(stepRow["cost_value"]));
+            if (refused != SUCCESS)
+                return status(refused);
+            int group = int.Parse(stepRow["gacha_group"]);
+            List<Dictionary<string, string>> units = masterRows("gacha_units").Where(row => int.Parse(row["gacha_group"]) == group).ToList();
+            var results = new JsonArray();
+            for (int i = 0; i < Math.Max(1, int.Parse(stepRow["continue_num"])) && units.Count > 0; i++)
+            {
+                Dictionary<string, string> unit = draw(units);
+                int type = int.Parse(unit["target_type"]);
+                int value = int.Parse(unit["target_value"]);
+                int count = m_random.Next(int.Parse(unit["cnt_min"]), int.Parse(unit["cnt_max"]) + 1);
+                if (type == TARGET_FOOTBALLER)
+                    addFootballer(user, value);
+                else if (type == TARGET_ITEM)
+                    addItem(user, value, count);
+                results.Add(new JsonObject
+                {
+                    ["gacha_result"] = type == TARGET_FOOTBALLER ? DRAWN_TO_CLUB : DRAWN_TO_ITEMS,
+                    ["target_type"] = type,
+                    ["target_value"] = value,
+                    ["cnt"] = count,
+                    ["user_box_id"] = null,
+                });
+            }
+            var gacha = ((JsonArray)userGachas(user).DeepClone()).Cast<JsonObject>().FirstOrDefault(g => (int)g["gacha_schedule_id"] == scheduleId);
+            foreach (JsonObject kept in ((JsonArray)user["user_gachas"]).Cast<JsonObject>())
+            {
+                if ((int)kept["gacha_schedule_id"] == scheduleId)
+                {
+                    kept["play_total"] = (int)kept["play_total"] + 1;
+                    kept["play_now_step"] = step;
+                }
+            }
+            return ok(new JsonObject
+            {
+                ["gacha_results"] = results,
+                ["transaction_key"] = Guid.NewGuid().ToString("N"),
+                ["retry_end_time"] = "",
+                ["retry_num"] = 0,
+                ["user_gachas"] = userGachas(user),
+                ["user_tickets"] = new JsonArray(),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+                ["user"] = user["user"].DeepClone(),
+            });
+        }
 
-		private Dictionary<string, string> draw(List<Dictionary<string, string>> units)
-		{
-			int total = units.Sum(unit => int.Parse(unit["weight"]));
-			int pick = m_random.Next(Math.Max(1, total));
-			foreach (Dictionary<string, string> unit in units)
-			{
-				pick -= int.Parse(unit["weight"]);
-				if (pick < 0)
-					return unit;
-			}
-			return units[units.Count - 1];
-		}
+        private Dictionary<string, string> draw(List<Dictionary<string, string>> units)
+        {
+            int total = units.Sum(unit => int.Parse(unit["weight"]));
+            int pick = m_random.Next(Math.Max(1, total));
+            foreach (Dictionary<string, string> unit in units)
+            {
+                pick -= int.Parse(unit["weight"]);
+                if (pick < 0)
+                    return unit;
+            }
+            return units[units.Count - 1];
+        }
 
-		// purchase_shop_item: count of the shop item for its cost in the sent payment method; the
-		// goods (shop_item_contents) go to the items held.
-		private JsonObject purchaseShopItem(JsonObject user, JsonObject request)
-		{
-			int shopItemId = (int?)request["shop_item_id"] ?? 0;
-			int count = Math.Max(1, (int?)request["count"] ?? 1);
-			Dictionary<string, string> shopItem = masterRow("shop_items", shopItemId);
-			if (shopItem == null)
-				return status(INVALID_REQUEST_PARAMETER);
-			int costType = int.Parse(shopItem["cost_type"]);
-			int refused = pay(user, costType, int.Parse(shopItem["cost_value"]) * count);
-			if (refused != SUCCESS)
-				return status(refused);
-			var bought = new JsonArray();
-			foreach (JsonObject goods in ((JsonArray)JsonNode.Parse(shopItem["shop_item_contents"])).Cast<JsonObject>())
-			{
-				int cnt = (int)goods["cnt"] * count;
-				if ((int)goods["target_type"] == TARGET_ITEM)
-					addItem(user, (int)goods["target_value"], cnt);
-				bought.Add(new JsonObject { ["target_type"] = goods["target_type"].DeepClone(), ["target_value"] = goods["target_value"].DeepClone(), ["cnt"] = cnt });
-			}
-			JsonArray shops = list(user, "user_shops");
-			var shop = shops.Cast<JsonObject>().FirstOrDefault(s => (int)s["shop_item_id"] == shopItemId);
-			if (shop == null)
-			{
-				shop = new JsonObject { ["shop_item_id"] = shopItemId, ["buy_count"] = 0, ["shop_close_time"] = "" };
-				shops.Add(shop);
-			}
-			shop["buy_count"] = (int)shop["buy_count"] + count;
-			return ok(new JsonObject
-			{
-				["user_shops"] = shops.DeepClone(),
-				["buy_results"] = bought,
-				["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
-				["user"] = user["user"].DeepClone(),
-			});
-		}
+        // purchase_shop_item: count of the shop item for its cost in the sent payment method; the
+        // goods (shop_item_contents) go to the items held.
+        private JsonObject purchaseShopItem(JsonObject user, JsonObject request)
+        {
+            int shopItemId = (int?)request["shop_item_id"] ?? 0;
+            int count = Math.Max(1, (int?)request["count"] ?? 1);
+            Dictionary<string, string> shopItem = masterRow("shop_items", shopItemId);
+            if (shopItem == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            int costType = int.Parse(shopItem["cost_type"]);
+            int refused = pay(user, costType, int.Parse(shopItem["cost_value"]) * count);
+            if (refused != SUCCESS)
+                return status(refused);
+            var bought = new JsonArray();
+            foreach (JsonObject goods in ((JsonArray)JsonNode.Parse(shopItem["shop_item_contents"])).Cast<JsonObject>())
+            {
+                int cnt = (int)goods["cnt"] * count;
+                if ((int)goods["target_type"] == TARGET_ITEM)
+                    addItem(user, (int)goods["target_value"], cnt);
+                bought.Add(new JsonObject { ["target_type"] = goods["target_type"].DeepClone(), ["target_value"] = goods["target_value"].DeepClone(), ["cnt"] = cnt });
+            }
+            JsonArray shops = list(user, "user_shops");
+            var shop = shops.Cast<JsonObject>().FirstOrDefault(s => (int)s["shop_item_id"] == shopItemId);
+            if (shop == null)
+            {
+                shop = new JsonObject { ["shop_item_id"] = shopItemId, ["buy_count"] = 0, ["shop_close_time"] = "" };
+                shops.Add(shop);
+            }
+            shop["buy_count"] = (int)shop["buy_count"] + count;
+            return ok(new JsonObject
+            {
+                ["user_shops"] = shops.DeepClone(),
+                ["buy_results"] = bought,
+                ["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
+                ["user"] = user["user"].DeepClone(),
+            });
+        }
 
-		// The price taken from the user's balance of the cost type; the status when it is short.
-		private static int pay(JsonObject user, int costType, int price)
-		{
-			var userData = (JsonObject)user["user"];
-			switch (costType)
-			{
-				case COST_GAME_POINT:
-					if ((int)userData["game_point"] < price)
-						return NOT_ENOUGH_GAME_POINT;
-					userData["game_point"] = (int)userData["game_point"] - price;
-					return SUCCESS;
-				case COST_MONEY:
-					int free = (int)userData["free_money"], toll = (int)userData["toll_money"];
-					if (free + toll < price)
-						return NOT_ENOUGH_MONEY;
-					userData["free_money"] = free - Math.Min(free, price);
-					userData["toll_money"] = toll - (price - Math.Min(free, price));
-					return SUCCESS;
-				case COST_MEDAL:
-					if ((int)userData["medal"] < price)
-						return NOT_ENOUGH_MEDAL;
-					userData["medal"] = (int)userData["medal"] - price;
-					return SUCCESS;
-			}
-			return INVALID_REQUEST_PARAMETER;
-		}
+        // The price taken from the user's balance of the cost type; the status when it is short.
+        private static int pay(JsonObject user, int costType, int price)
+        {
+            var userData = (JsonObject)user["user"];
+            switch (costType)
+            {
+                case COST_GAME_POINT:
+                    if ((int)userData["game_point"] < price)
+                        return NOT_ENOUGH_GAME_POINT;
+                    userData["game_point"] = (int)userData["game_point"] - price;
+                    return SUCCESS;
+                case COST_MONEY:
+                    int free = (int)userData["free_money"], toll = (int)userData["toll_money"];
+                    if (free + toll < price)
+                        return NOT_ENOUGH_MONEY;
+                    userData["free_money"] = free - Math.Min(free, price);
+                    userData["toll_money"] = toll - (price - Math.Min(free, price));
+                    return SUCCESS;
+                case COST_MEDAL:
+                    if ((int)userData["medal"] < price)
+                        return NOT_ENOUGH_MEDAL;
+                    userData["medal"] = (int)userData["medal"] - price;
+                    return SUCCESS;
+            }
+            return INVALID_REQUEST_PARAMETER;
+        }
 
-		// The user box: what was sent to the user to receive (start.json "user_box" at first).
-		private JsonArray userBox(JsonObject user)
-		{
-			if (user["user_box"] == null)
-			{
-				var box = new JsonArray();
-				foreach (JsonObject entry in ((JsonArray)readData("start.json")["user_box"] ?? new JsonArray()).Cast<JsonObject>())
-				{
-					box.Add(new JsonObject
-					{
-						["id"] = m_nextBoxId++,
-						["present_reason_id"] = entry["present_reason_id"]?.DeepClone() ?? 1,
-						["send_user_id"] = 0,
-						["send_club_name"] = "",
-						["target_type"] = entry["target_type"].DeepClone(),
-						["target_value"] = entry["target_value"].DeepClone(),
-						["cnt"] = entry["cnt"].DeepClone(),
-						["clubhouse_level"] = 0,
-						["clubhouse_other_can_trade"] = 0,
-						["receive_end_time"] = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd HH:mm:ss"),
-						["target_sub_type"] = null,
-						["limit_break"] = 0,
-					});
-				}
-				user["user_box"] = box;
-			}
-			return (JsonArray)user["user_box"];
-		}
+        // The user box: what was sent to the user to receive (start.json "user_box" at first).
+        private JsonArray userBox(JsonObject user)
+        {
+            if (user["user_box"] == null)
+            {
+                var box = new JsonArray();
+                foreach (JsonObject entry in ((JsonArray)readData("start.json")["user_box"] ?? new JsonArray()).Cast<JsonObject>())
+                {
+                    box.Add(new JsonObject
+                    {
+                        ["id"] = m_nextBoxId++,
+                        ["present_reason_id"] = entry["present_reason_id"]?.DeepClone() ?? 1,
+                        ["send_user_id"] = 0,
+                        ["send_club_name"] = "",
+                        ["target_type"] = entry["target_type"].DeepClone(),
+                        ["target_value"] = entry["target_value"].DeepClone(),
+                        ["cnt"] = entry["cnt"].DeepClone(),
+                        ["clubhouse_level"] = 0,
+                        ["clubhouse_other_can_trade"] = 0,
+                        ["receive_end_time"] = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd HH:mm:ss"),
+                        ["target_sub_type"] = null,
+                        ["limit_break"] = 0,
+                    });
+                }
+                user["user_box"] = box;
+            }
+            return (JsonArray)user["user_box"];
+        }
 
-		// receive_user_box_item: the box entries of box_receive_ids go to the club.
-		private JsonObject receiveUserBoxItem(JsonObject user, JsonObject request)
-		{
-			JsonArray box = userBox(user);
-			var ids = ((JsonArray)request["box_receive_ids"] ?? new JsonArray()).Select(id => (int)id).ToList();
-			List<JsonNode> taken = box.Where(entry => ids.Contains((int)entry["id"])).ToList();
-			if (taken.Count == 0 || taken.Count != ids.Count)
-				return status(USER_ITEM_NOT_FOUND);
-			var results = new JsonArray();
-			foreach (JsonNode entry in taken)
-			{
-				int type = (int)entry["target_type"], value = (int)entry["target_value"], count = (int)entry["cnt"];
-				if (type == TARGET_FOOTBALLER)
-				{
-					for (int i = 0; i < count; i++)
-						addFootballer(user, value);
-				}
-				else if (type == TARGET_ITEM)
-				{
-					int before = itemCount(user, value);
-					addItem(user, value, count);
-					results.Add(new JsonObject { ["item_id"] = value, ["receive_result"] = 1, ["before_cnt"] = before, ["after_cnt"] = itemCount(user, value) });
-				}
-				box.Remove(entry);
-			}
-			return ok(new JsonObject
-			{
-				["user_footballers"] = user["user_footballers"].DeepClone(),
-				["user_teams"] = user["user_teams"].DeepClone(),
-				["receive_item_results"] = results,
-				["absorb_result"] = null,
-				["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
-			});
-		}
+        // receive_user_box_item: the box entries of box_receive_ids go to the club.
+        private JsonObject receiveUserBoxItem(JsonObject user, JsonObject request)
+        {
+            JsonArray box = userBox(user);
+            var ids = ((JsonArray)request["box_receive_ids"] ?? new JsonArray()).Select(id => (int)id).ToList();
+            List<JsonNode> taken = box.Where(entry => ids.Contains((int)entry["id"])).ToList();
+            if (taken.Count == 0 || taken.Count != ids.Count)
+                return status(USER_ITEM_NOT_FOUND);
+            var results = new JsonArray();
+            foreach (JsonNode entry in taken)
+            {
+                int type = (int)entry["target_type"], value = (int)entry["target_value"], count = (int)entry["cnt"];
+                if (type == TARGET_FOOTBALLER)
+                {
+                    for (int i = 0; i < count; i++)
+                        addFootballer(user, value);
+                }
+                else if (type == TARGET_ITEM)
+                {
+                    int before = itemCount(user, value);
+                    addItem(user, value, count);
+                    results.Add(new JsonObject { ["item_id"] = value, ["receive_result"] = 1, ["before_cnt"] = before, ["after_cnt"] = itemCount(user, value) });
+                }
+                box.Remove(entry);
+            }
+            return ok(new JsonObject
+            {
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["receive_item_results"] = results,
+                ["absorb_result"] = null,
+                ["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
+            });
+        }
 
-		// sell_user_box_item: the box entries of ids sold for their sell price in game points.
-		private JsonObject sellUserBoxItem(JsonObject user, JsonObject request)
-		{
-			JsonArray box = userBox(user);
-			var ids = ((JsonArray)request["ids"] ?? new JsonArray()).Select(id => (int)id).ToList();
-			List<JsonNode> sold = box.Where(entry => ids.Contains((int)entry["id"])).ToList();
-			if (sold.Count == 0 || sold.Count != ids.Count)
-				return status(USER_ITEM_NOT_FOUND);
-			int gain = 0;
-			foreach (JsonNode entry in sold)
-			{
-				bool footballer = (int)entry["target_type"] == TARGET_FOOTBALLER;
-				Dictionary<string, string> master = masterRow(footballer ? "pc_footballers" : "items", (int)entry["target_value"]);
-				gain += (master != null ? int.Parse(master[footballer ? "other_sell_price" : "sell_price"]) : 0) * (int)entry["cnt"];
-				box.Remove(entry);
-			}
-			var userData = (JsonObject)user["user"];
-			userData["game_point"] = (int)userData["game_point"] + gain;
-			return ok(new JsonObject
-			{
-				["game_point"] = gain,
-				["get_items"] = new JsonArray(),
-				["user"] = userData.DeepClone(),
-			});
-		}
+        // sell_user_box_item: the box entries of ids sold for their sell price in game points.
+        private JsonObject sellUserBoxItem(JsonObject user, JsonObject request)
+        {
+            JsonArray box = userBox(user);
+            var ids = ((JsonArray)request["ids"] ?? new JsonArray()).Select(id => (int)id).ToList();
+            List<JsonNode> sold = box.Where(entry => ids.Contains((int)entry["id"])).ToList();
+            if (sold.Count == 0 || sold.Count != ids.Count)
+                return status(USER_ITEM_NOT_FOUND);
+            int gain = 0;
+            foreach (JsonNode entry in sold)
+            {
+                bool footballer = (int)entry["target_type"] == TARGET_FOOTBALLER;
+                Dictionary<string, string> master = masterRow(footballer ? "pc_footballers" : "items", (int)entry["target_value"]);
+                gain += (master != null ? int.Parse(master[footballer ? "other_sell_price" : "sell_price"]) : 0) * (int)entry["cnt"];
+                box.Remove(entry);
+            }
+            var userData = (JsonObject)user["user"];
+            userData["game_point"] = (int)userData["game_point"] + gain;
+            return ok(new JsonObject
+            {
+                ["game_point"] = gain,
+                ["get_items"] = new JsonArray(),
+                ["user"] = userData.DeepClone(),
+            });
+        }
 
-		private void addFootballer(JsonObject user, int pcFootballerId)
-		{
-			JsonObject footballer = withDefaults("OwnedFootballerData", new JsonObject { ["footballer_type"] = 1, ["footballer_id"] = pcFootballerId, ["level"] = 1 });
-			footballer["id"] = m_nextFootballerId++;
-			((JsonArray)user["user_footballers"]).Add(footballer);
-		}
+        private void addFootballer(JsonObject user, int pcFootballerId)
+        {
+            JsonObject footballer = withDefaults("OwnedFootballerData", new JsonObject { ["footballer_type"] = 1, ["footballer_id"] = pcFootballerId, ["level"] = 1 });
+            footballer["id"] = m_nextFootballerId++;
+            ((JsonArray)user["user_footballers"]).Add(footballer);
+        }
 
-		private static int itemCount(JsonObject user, int itemId)
-		{
-			JsonNode stack = list(user, "user_item_stacks").FirstOrDefault(s => (int)s["item_id"] == itemId);
-			return stack == null ? 0 : (int)stack["cnt"];
-		}
+        private static int itemCount(JsonObject user, int itemId)
+        {
+            JsonNode stack = list(user, "user_item_stacks").FirstOrDefault(s => (int)s["item_id"] == itemId);
+            return stack == null ? 0 : (int)stack["cnt"];
+        }
 
-		// count more (or fewer) of an item held; an item none is left of goes from the list.
-		private void addItem(JsonObject user, int itemId, int count)
-		{
-			JsonArray stacks = list(user, "user_item_stacks");
-			var stack = stacks.Cast<JsonObject>().FirstOrDefault(s => (int)s["item_id"] == itemId);
-			if (stack == null)
-			{
-				Dictionary<string, string> item = masterRow("items", itemId);
-				stack = new JsonObject { ["item_id"] = itemId, ["category"] = item != null ? int.Parse(item["category"]) : 0, ["cnt"] = 0 };
-				stacks.Add(stack);
-			}
-			stack["cnt"] = (int)stack["cnt"] + count;
-			if ((int)stack["cnt"] <= 0)
-				stacks.Remove(stack);
-		}
+        // count more (or fewer) of an item held; an item none is left of goes from the list.
+        private void addItem(JsonObject user, int itemId, int count)
+        {
+            JsonArray stacks = list(user, "user_item_stacks");
+            var stack = stacks.Cast<JsonObject>().FirstOrDefault(s => (int)s["item_id"] == itemId);
+            if (stack == null)
+            {
+                Dictionary<string, string> item = masterRow("items", itemId);
+                stack = new JsonObject { ["item_id"] = itemId, ["category"] = item != null ? int.Parse(item["category"]) : 0, ["cnt"] = 0 };
+                stacks.Add(stack);
+            }
+            stack["cnt"] = (int)stack["cnt"] + count;
+            if ((int)stack["cnt"] <= 0)
+                stacks.Remove(stack);
+        }
 
-		// A list kept on the user under key, made empty on first use.
-		private static JsonArray list(JsonObject user, string key)
-		{
-			if (user[key] == null)
-				user[key] = new JsonArray();
-			return (JsonArray)user[key];
-		}
+        // A list kept on the user under key, made empty on first use.
+        private static JsonArray list(JsonObject user, string key)
+        {
+            if (user[key] == null)
+                user[key] = new JsonArray();
+            return (JsonArray)user[key];
+        }
 
-		// ---- master tables (data/master/<table>_o0_r0_<language>.csv) ----
+        // ---- master tables (data/master/<table>_o0_r0_<language>.csv) ----
 
-		private Dictionary<string, string> masterRow(string table, int id)
-		{
-			return masterRows(table).FirstOrDefault(row => row.ContainsKey("id") && row["id"] == id.ToString());
-		}
+        private Dictionary<string, string> masterRow(string table, int id)
+        {
+            return masterRows(table).FirstOrDefault(row => row.ContainsKey("id") && row["id"] == id.ToString());
+        }
 
-		private List<Dictionary<string, string>> masterRows(string table)
-		{
-			var rows = new List<Dictionary<string, string>>();
-			string file = masterFiles().FirstOrDefault(f => tableName(f) == table);
-			if (file == null)
-				return rows;
-			string[] header = null;
-			foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
-			{
-				if (line.Length == 0 || line.StartsWith("@"))
-					continue;
-				List<string> cells = csvCells(line);
-				if (header == null)
-				{
-					header = cells.ToArray();
-					continue;
-				}
-				var row = new Dictionary<string, string>();
-				for (int i = 0; i < header.Length && i < cells.Count; i++)
-					row[header[i]] = cells[i];
-				rows.Add(row);
-			}
-			return rows;
-		}
+        private List<Dictionary<string, string>> masterRows(string table)
+        {
+            var rows = new List<Dictionary<string, string>>();
+            string file = masterFiles().FirstOrDefault(f => tableName(f) == table);
+            if (file == null)
+                return rows;
+            string[] header = null;
+            foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
+            {
+                if (line.Length == 0 || line.StartsWith("@"))
+                    continue;
+                List<string> cells = csvCells(line);
+                if (header == null)
+                {
+                    header = cells.ToArray();
+                    continue;
+                }
+                var row = new Dictionary<string, string>();
+                for (int i = 0; i < header.Length && i < cells.Count; i++)
+                    row[header[i]] = cells[i];
+                rows.Add(row);
+            }
+            return rows;
+        }
 
-		// One CSV line's cells; a quoted cell may hold commas and doubled quotes.
-		private static List<string> csvCells(string line)
-		{
-			var cells = new List<string>();
-			var cell = new StringBuilder();
-			bool quoted = false;
-			for (int i = 0; i < line.Length; i++)
-			{
-				char c = line[i];
-				if (quoted)
-				{
-					if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
-					else if (c == '"') quoted = false;
-					else cell.Append(c);
-				}
-				else if (c == '"') quoted = true;
-				else if (c == ',') { cells.Add(cell.ToString()); cell.Clear(); }
-				else cell.Append(c);
-			}
-			cells.Add(cell.ToString());
-			return cells;
-		}
-	}
+        // One CSV line's cells; a quoted cell may hold commas and doubled quotes.
+        private static List<string> csvCells(string line)
+        {
+            var cells = new List<string>();
+            var cell = new StringBuilder();
+            bool quoted = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (quoted)
+                {
+                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
+                    else if (c == '"') quoted = false;
+                    else cell.Append(c);
+                }
+                else if (c == '"') quoted = true;
+                else if (c == ',') { cells.Add(cell.ToString()); cell.Clear(); }
+                else cell.Append(c);
+            }
+            cells.Add(cell.ToString());
+            return cells;
+        }
+    }
 }
