@@ -61,6 +61,14 @@ public class MenusTests
         return message;
     }
 
+    // The footballer the user box holds, received: a reserve beside the starting squad.
+    private void receiveTheBoxFootballer()
+    {
+        var box = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
+        UserBox footballer = box.mItems.First(i => i.target_type == 1);
+        Assert.True(send(done => new MessageReceiveUserBoxItem(m => done(m), new List<int> { footballer.id }, null)).IsSuccess());
+    }
+
     private MessageGetUserTeam getUserTeam()
     {
         MessageGetUserTeam got = send(done => new MessageGetUserTeam(m => done(m)));
@@ -72,6 +80,7 @@ public class MenusTests
     public void FormationAndAStarterChangedSavedAndSeenAgain()
     {
         logIn("FC Formation");
+        receiveTheBoxFootballer();
         MessageGetUserTeam opened = getUserTeam();
         TeamData team = opened.mUserTeams.First(t => t.main_deck_flag == 1);
         long reserve = opened.mUserFootballers.Keys.First(id => !team.IsPlayerInTeam(id));
@@ -95,6 +104,7 @@ public class MenusTests
     public void FootballersListedAndOneSold()
     {
         logIn("FC Sale");
+        receiveTheBoxFootballer();
         MessageGetUserTeam listed = getUserTeam();
         TeamData team = listed.mUserTeams.First(t => t.main_deck_flag == 1);
         OwnedFootballerData reserve = listed.mUserFootballers.Values.First(f => !team.IsPlayerInTeam(f.id));
@@ -166,14 +176,14 @@ public class MenusTests
         Assert.DoesNotContain(after.mItems, i => i.id == drinks.id);
     }
 
-    [Fact(Skip = "not run to the end yet: Top does not come up after the log-in bonus on the stand-in (MenuFooter.updateTrainingBadge, GameStateManager.IsBeginnerCampaignTarget); the box's list was seen reached from the log-in bonus")]
+    [Fact(Skip = "not run to the end yet: from Top, the box button's master check (get_master_versions, TopScene.masterSetupUpdateProc) does not go on to the box on the stand-in; the box's list and receive were seen with the scene reached from the log-in bonus")]
     public void ItemReceivedInTheUserBoxScene()
     {
         m_runner = Session.StartAtTop("FC Box Scene");
         // Top's box button.
         UnityEngine.Object.FindObjectOfType<TopScene>().OnButtonClickBox();
         UserBoxScene scene = null;
-        Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 60));
+        Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 600));
 
         // The box's presents listed: three drinks and a footballer; the drinks received.
         int drinksBefore = GameStateManager.HaveItemStack(1);

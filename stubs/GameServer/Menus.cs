@@ -22,7 +22,7 @@ namespace GameServer
         public const int USER_ITEM_NOT_FOUND = 11;
         public const int ITEM_CANNOT_SELL_ON_DECK = 1068;
 
-        // The shop's and the scout's cost types (ItemDialog.CostType, COST_TYPE_* constants).
+        // The shop's cost types (ItemDialog.CostType); a scout's are the COST_TYPE_* constants.
         private const int COST_GAME_POINT = 1;
         private const int COST_MONEY = 2;
         private const int COST_MEDAL = 3;
@@ -30,10 +30,6 @@ namespace GameServer
         // The target types of awards and box entries (TARGET_TYPE_* constants).
         private const int TARGET_FOOTBALLER = 1;
         private const int TARGET_ITEM = 2;
-
-        // What became of a draw (the ADD_FOOTBALLER_TO_USER_FOOTBALLER and ADD_ITEM_TO_STAKS constants).
-        private const int DRAWN_TO_CLUB = 1;
-        private const int DRAWN_TO_ITEMS = 6;
 
         // MessageSellItem.ItemType
         private const int SELL_ITEM = 1;
@@ -233,7 +229,11 @@ namespace GameServer
                 int.Parse(row["gacha_schedule_id"]) == scheduleId && int.Parse(row["step"]) == step);
             if (schedule == null || stepRow == null)
                 return status(INVALID_REQUEST_PARAMETER);
-            int refused = pay(user, int.Parse(schedule["cost_type"]), int.Parse(stepRow["cost_value"]));
+            int scheduleCost = int.Parse(schedule["cost_type"]);
+            int costType = scheduleCost == constant("COST_TYPE_GAME_POINT") ? COST_GAME_POINT
+                : scheduleCost == constant("COST_TYPE_MONEY") ? COST_MONEY
+                : scheduleCost == constant("COST_TYPE_MEDAL") ? COST_MEDAL : 0;
+            int refused = pay(user, costType, int.Parse(stepRow["cost_value"]));
             if (refused != SUCCESS)
                 return status(refused);
             int group = int.Parse(stepRow["gacha_group"]);
@@ -251,7 +251,7 @@ namespace GameServer
                     addItem(user, value, count);
                 results.Add(new JsonObject
                 {
-                    ["gacha_result"] = type == TARGET_FOOTBALLER ? DRAWN_TO_CLUB : DRAWN_TO_ITEMS,
+                    ["gacha_result"] = constant(type == TARGET_FOOTBALLER ? "ADD_FOOTBALLER_TO_USER_FOOTBALLER" : "ADD_ITEM_TO_STAKS"),
                     ["target_type"] = type,
                     ["target_value"] = value,
                     ["cnt"] = count,
@@ -487,6 +487,12 @@ namespace GameServer
         }
 
         // ---- master tables (data/master/<table>_o0_r0_<language>.csv) ----
+
+        // A number of the game_constants table, by its name.
+        private int constant(string name)
+        {
+            return int.Parse(masterRows("game_constants").First(row => row["name"] == name)["value"]);
+        }
 
         private Dictionary<string, string> masterRow(string table, int id)
         {
