@@ -57,6 +57,8 @@ namespace DataBase
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
 			typeof(CampaignSchedulesDataManager),
+			typeof(IapShopItemDataManager),
+			typeof(IapShopItemAdditionsDataManager),
 			typeof(ShopItemDataManager),
 			typeof(GachaSchedulesDataManager),
 			typeof(GachaStepsDataManager),
