@@ -33,8 +33,6 @@ public class MenusTests
     {
         string uuid = knownUser(club);
         TitleScene.IsOpeningEnd = false;
-        // A new player is a new run of the app: the title sets the master data up again.
-        typeof(TitleScene).GetField("s_isMasterReady", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
         m_runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("menus").FullName, Session.Url);
         PlayerPrefs.SetString("UUID", uuid);
         Assert.True(PlayerStart.Boot(m_runner, 30 * 60));

@@ -5,9 +5,7 @@
 // the master tables under data/master.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -486,65 +484,12 @@ namespace GameServer
             return (JsonArray)user[key];
         }
 
-        // ---- master tables (data/master/<table>_o0_r0_<language>.csv) ----
+        // ---- master tables: masterRow, masterRowByName and masterRows (Platform.cs) read data/master ----
 
         // A number of the game_constants table, by its name.
         private int constant(string name)
         {
-            return int.Parse(masterRows("game_constants").First(row => row["name"] == name)["value"]);
-        }
-
-        private Dictionary<string, string> masterRow(string table, int id)
-        {
-            return masterRows(table).FirstOrDefault(row => row.ContainsKey("id") && row["id"] == id.ToString());
-        }
-
-        private List<Dictionary<string, string>> masterRows(string table)
-        {
-            var rows = new List<Dictionary<string, string>>();
-            string file = masterFiles().FirstOrDefault(f => tableName(f) == table);
-            if (file == null)
-                return rows;
-            string[] header = null;
-            foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
-            {
-                if (line.Length == 0 || line.StartsWith("@"))
-                    continue;
-                List<string> cells = csvCells(line);
-                if (header == null)
-                {
-                    header = cells.ToArray();
-                    continue;
-                }
-                var row = new Dictionary<string, string>();
-                for (int i = 0; i < header.Length && i < cells.Count; i++)
-                    row[header[i]] = cells[i];
-                rows.Add(row);
-            }
-            return rows;
-        }
-
-        // One CSV line's cells; a quoted cell may hold commas and doubled quotes.
-        private static List<string> csvCells(string line)
-        {
-            var cells = new List<string>();
-            var cell = new StringBuilder();
-            bool quoted = false;
-            for (int i = 0; i < line.Length; i++)
-            {
-                char c = line[i];
-                if (quoted)
-                {
-                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
-                    else if (c == '"') quoted = false;
-                    else cell.Append(c);
-                }
-                else if (c == '"') quoted = true;
-                else if (c == ',') { cells.Add(cell.ToString()); cell.Clear(); }
-                else cell.Append(c);
-            }
-            cells.Add(cell.ToString());
-            return cells;
+            return int.Parse(masterRowByName("game_constants", name)["value"]);
         }
     }
 }
