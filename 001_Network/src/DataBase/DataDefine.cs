@@ -59,6 +59,10 @@ namespace DataBase
 			typeof(CampaignSchedulesDataManager),
 			typeof(IapShopItemDataManager),
 			typeof(IapShopItemAdditionsDataManager),
+			typeof(ShopItemDataManager),
+			typeof(GachaSchedulesDataManager),
+			typeof(GachaStepsDataManager),
+			typeof(GachaUnitsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
