@@ -141,7 +141,7 @@ namespace UnityEngine
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() { return AsyncOperation.Done(); }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object { return Object.FindObjectsOfType<T>(true); }
-        public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.FindAll(type, true).ToArray(); }
+        public static Object[] FindObjectsOfTypeAll(Type type) { return Object.Typed(Engine.FindAll(type, true).ToArray(), type); }
         public static T GetBuiltinResource<T>(string path) where T : Object { return Load<T>(path); }
     }
 

@@ -221,6 +221,9 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > 4) continue;
+                        // a reference to the game's component that an object above holds (a window's scene, say) points at that one
+                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform, ft) : null;
+                        if (above != null) { f.SetValue(c, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
                         go.transform.SetParentInternal(c.transform);
@@ -244,6 +247,15 @@ namespace UnityEngine
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
+        }
+        static Component InParents(Transform t, Type type)
+        {
+            for (; t != null; t = t.parent)
+            {
+                var found = t.gameObject.GetComponentNoPlaceholder(type);
+                if (found) return found;
+            }
+            return null;
         }
         /// <summary>Missing art: a blank texture, sprite, material, clip or font for a serialized field the scene file would have set.</summary>
         static Object BlankAsset(Type ft)

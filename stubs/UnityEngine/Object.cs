@@ -108,7 +108,15 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object { return Engine.FindAll(typeof(T), includeInactive).Cast<T>().ToArray(); }
         public static Object FindObjectOfType(Type type) { return Engine.FindAll(type, false).FirstOrDefault(); }
         public static Object FindObjectOfType(Type type, bool includeInactive) { return Engine.FindAll(type, includeInactive).FirstOrDefault(); }
-        public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type, false).ToArray(); }
+        public static Object[] FindObjectsOfType(Type type) { return Typed(Engine.FindAll(type, false).ToArray(), type); }
+        /// <summary>As the engine does, the array is of the asked type, so a cast to it (as Player[]) holds.</summary>
+        internal static Object[] Typed(Object[] found, Type type)
+        {
+            if (!typeof(Object).IsAssignableFrom(type)) return found;
+            var typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
+        }
     }
 
     public partial class GameObject : Object

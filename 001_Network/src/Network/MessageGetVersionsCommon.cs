@@ -55,8 +55,21 @@ namespace Network
 						return false;
 					setMessage.m_WebViewUrlsList.Add(url);
 				}
+				// WebViewUrlDataManager sets itself up from the saved CSV of this list.
+				SaveDataManager.Data.m_WebViewUrls = toCsv(setMessage.m_WebViewUrlsList);
 			}
 			return true;
+		}
+
+		// The list as a table: a header of WebViewUrlData's fields, one row an entry.
+		private static string toCsv(List<WebViewUrlData> urls)
+		{
+			var fields = typeof(WebViewUrlData).GetFields();
+			var lines = new List<string>();
+			lines.Add(string.Join(",", System.Array.ConvertAll(fields, f => f.Name)));
+			foreach (WebViewUrlData url in urls)
+				lines.Add(string.Join(",", System.Array.ConvertAll(fields, f => System.Convert.ToString(f.GetValue(url)))));
+			return string.Join("\n", lines.ToArray());
 		}
 	}
 }
