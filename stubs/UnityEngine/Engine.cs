@@ -252,13 +252,12 @@ namespace UnityEngine
         {
             for (; t != null; t = t.parent)
             {
-                var found = t.gameObject.GetComponentNoPlaceholder(type);
-                if (found) return found;
+                foreach (var found in t.gameObject.m_components) if (Object.IsAlive(found) && type.IsInstanceOfType(found)) return found;
             }
             return null;
         }
         /// <summary>Missing art: a blank texture, sprite, material, clip or font for a serialized field the scene file would have set.</summary>
-        static Object BlankAsset(Type ft)
+        internal static Object BlankAsset(Type ft)
         {
             if (ft == typeof(Texture) || ft == typeof(Texture2D)) return new Texture2D(2, 2);
             if (ft == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
@@ -321,6 +320,7 @@ namespace UnityEngine
                         if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "FixedUpdate");
                 foreach (var mb in s_behaviours.ToArray())
                     if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "Update");
+                Animator.StepClips();
                 foreach (var mb in s_behaviours.ToArray())
                 {
                     if (!Object.IsAlive(mb) || mb.m_invokes.Count == 0 || !mb.gameObject.activeInHierarchy) continue;

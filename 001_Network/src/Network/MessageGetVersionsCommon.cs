@@ -10,6 +10,9 @@ namespace Network
 	/// </summary>
 	public partial class MessageGetVersions
 	{
+		/// <summary>The web view URLs as the table's CSV text, which the save data keeps for WebViewUrlDataManager.</summary>
+		public string mWebViewUrls { get; private set; }
+
 		protected void CommonContent(IDictionary data)
 		{
 			data.Add("region_id", m_region_id);
@@ -44,32 +47,10 @@ namespace Network
 					setMessage.mVersionsDlSizes[version] = size;
 				setMessage.mVersionsList.Add(version);
 			}
-			List<object> urls;
-			if (GetData(data, "web_view_urls", out urls) && urls != null)
-			{
-				setMessage.m_WebViewUrlsList = new List<WebViewUrlData>();
-				foreach (object item in urls)
-				{
-					WebViewUrlData url;
-					if (!JsonHelper.FromJson(item as IDictionary, out url))
-						return false;
-					setMessage.m_WebViewUrlsList.Add(url);
-				}
-				// WebViewUrlDataManager sets itself up from the saved CSV of this list.
-				SaveDataManager.Data.m_WebViewUrls = toCsv(setMessage.m_WebViewUrlsList);
-			}
+			string urls;
+			if (GetData(data, "web_view_urls", out urls))
+				setMessage.mWebViewUrls = urls;
 			return true;
-		}
-
-		// The list as a table: a header of WebViewUrlData's fields, one row an entry.
-		private static string toCsv(List<WebViewUrlData> urls)
-		{
-			var fields = typeof(WebViewUrlData).GetFields();
-			var lines = new List<string>();
-			lines.Add(string.Join(",", System.Array.ConvertAll(fields, f => f.Name)));
-			foreach (WebViewUrlData url in urls)
-				lines.Add(string.Join(",", System.Array.ConvertAll(fields, f => System.Convert.ToString(f.GetValue(url)))));
-			return string.Join("\n", lines.ToArray());
 		}
 	}
 }
