@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
+/// <summary>
+/// The home screens from the player after log-in: Top, the daily log-in bonus, the Others settings.
+/// </summary>
 [Collection("engine")]
 public class ScreensTests
 {
@@ -16,10 +21,110 @@ public class ScreensTests
 			TutorialsDataManager.Instance.Setup(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv")), 1);
 	}
 
+	// The server stand-in's kept state of a user (the tests' own look at it).
+	private static JsonObject serverUser(string uuid)
+	{
+		object server = typeof(Session).GetField("s_server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		var users = (Dictionary<string, JsonObject>)server.GetType().GetField("m_usersByUuid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
+		return users[uuid];
+	}
+
+	// The player started with the device of uuid and logged in from the title.
+	private static Runner logIn(string uuid)
+	{
+		TitleScene.IsOpeningEnd = false;
+		Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("screens").FullName, Session.Url);
+		PlayerPrefs.SetString("UUID", uuid);
+		Assert.True(PlayerStart.Boot(runner, 30 * 60));
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+		runner.RunFrames(30);
+		runner.Execute("click eStartButton");
+		return runner;
+	}
+
 	[Fact]
-	public void TopShowsTheClubMoneyAndNotices()
+	public void TopShowsTheClubNameAndMoney()
 	{
 		Runner runner = Session.StartAtTop("FC Screens");
-		Assert.True(Session.IsActive(SceneChanger.SceneName.TOP));
+
+		Assert.Equal("FC Screens", TopScene.Instance.e_ClubName.text);
+		Assert.Contains(GameStateManager.mUserData.mValue.game_point.ToString(), MenuCommon.Instance.e_MoneyText.text);
+	}
+
+	[Fact]
+	public void TheDailyLogInBonusIsShownAndReceived()
+	{
+		string uuid = Session.KnownUser("FC Bonus");
+		// The club last logged in yesterday.
+		serverUser(uuid)["login_bonus_date"] = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd");
+		int before = (int)serverUser(uuid)["user"]["game_point"];
+
+		Runner runner = logIn(uuid);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LOGIN_BONUS), 30 * 60));
+		Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal(1, LoginBonusScene.mLoginBonusAll.mNormal.get_login_bonus_day);
+
+		// The day's money is the club's at once; the assistant's pages tapped through lead to Top.
+		Assert.Equal(before + 1000, GameStateManager.mUserData.mValue.game_point);
+		Assert.Equal(before + 1000, (int)serverUser(uuid)["user"]["game_point"]);
+		Assert.True(runner.RunUntil(() =>
+		{
+			if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
+				window.eSecretaryWindow.OnButtonClick();
+			return Session.IsActive(SceneChanger.SceneName.TOP);
+		}, 30 * 60));
+	}
+
+	[Fact]
+	public void ALogInLaterTheSameDayGivesNoBonus()
+	{
+		string uuid = Session.KnownUser("FC Again");
+		serverUser(uuid)["login_bonus_date"] = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd");
+		Assert.NotNull(Session.Call("login", new JsonObject { ["uuid"] = uuid })["login_bonuses"]);
+		int after = (int)serverUser(uuid)["user"]["game_point"];
+
+		JsonObject again = Session.Call("login", new JsonObject { ["uuid"] = uuid });
+		Assert.Equal(0, (int)again["today_first_play"]);
+		Assert.Null(again["login_bonuses"]);
+		Assert.Equal(after, (int)again["user"]["game_point"]);
+	}
+
+	[Fact]
+	public void OthersKeepsThePasswordAndRefusesAShortOne()
+	{
+		Runner runner = Session.StartAtTop("FC Others");
+		string uuid = PlayerPrefs.GetString("UUID");
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.OTHERS);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+
+		// The password of the device move, as the data-transfer menu opens it.
+		PassSetting.CreateInstance();
+		PassSetting.Instance.gameObject.SetActive(true);
+		runner.RunFrames(2);
+
+		// Too short: the screen's own check refuses it and nothing is sent.
+		PassSetting.Instance.e_InputField.text = "abC1";
+		PassSetting.Instance.OnClickOk();
+		runner.RunFrames(30);
+		Assert.True(DialogManager.mInstance.IsExistErrorDialog);
+		Assert.Null(serverUser(uuid)["password"]);
+		DialogManager.mInstance.AllClose();
+		runner.RunFrames(30);
+
+		PassSetting.Instance.e_InputField.text = "abcDEF12";
+		PassSetting.Instance.OnClickOk();
+		Assert.True(runner.RunUntil(() => serverUser(uuid)["password"] != null, 30 * 30));
+		Assert.Equal("abcDEF12", (string)serverUser(uuid)["password"]);
+	}
+
+	[Fact]
+	public void TheServerRefusesAPasswordOutOfFormat()
+	{
+		string uuid = Session.KnownUser("FC Format");
+		foreach (string password in new[] { "abcdefgh1", "ABCDEFG12", "abcDEFghi", "abcDEF1", "abcDEF12abcDEF123", "abc DEF12" })
+			Assert.Equal(1115, (int)Session.Call("save_user_password", new JsonObject { ["password"] = password }, uuid)["status_code"]);
+		Assert.Null(serverUser(uuid)["password"]);
+		Assert.Equal(0, (int)Session.Call("save_user_password", new JsonObject { ["password"] = "abcDEF12" }, uuid)["status_code"]);
 	}
 }

@@ -227,6 +227,7 @@ namespace GameServer
             answer["use_agreement"] = 1;
             answer["limit_level"] = null;
             answer["jwt"] = session;
+            onLogin(user, answer);
             return ok(answer);
         }
 
