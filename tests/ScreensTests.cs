@@ -42,10 +42,38 @@ public class ScreensTests
 		return runner;
 	}
 
+	// The screens the log-in shows before Top left as the player leaves them: the news page closed,
+	// the assistant's pages of a bonus tapped through.
+	private static bool leaveLogInScreensToTop(Runner runner)
+	{
+		WebViewDialog closed = null;
+		return runner.RunUntil(() =>
+		{
+			WebViewDialog news = UnityEngine.Object.FindObjectOfType<WebViewDialog>();
+			// the close button is tapped once the page has opened
+			if (news && news != closed && typeof(WebViewDialog).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(news).ToString() == "Normal")
+			{
+				news.OnButtonClickClose();
+				closed = news;
+			}
+			Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
+			if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
+				window.eSecretaryWindow.OnButtonClick();
+			return Session.IsActive(SceneChanger.SceneName.TOP);
+		}, 30 * 120);
+	}
+
+	private static Runner startAtTop(string clubName)
+	{
+		Runner runner = logIn(Session.KnownUser(clubName));
+		Assert.True(leaveLogInScreensToTop(runner));
+		return runner;
+	}
+
 	[Fact]
 	public void TopShowsTheClubNameAndMoney()
 	{
-		Runner runner = Session.StartAtTop("FC Screens");
+		Runner runner = startAtTop("FC Screens");
 
 		Assert.Equal("FC Screens", TopScene.Instance.e_ClubName.text);
 		Assert.Contains(GameStateManager.mUserData.mValue.game_point.ToString(), MenuCommon.Instance.e_MoneyText.text);
@@ -68,12 +96,7 @@ public class ScreensTests
 		// The day's money is the club's at once; the assistant's pages tapped through lead to Top.
 		Assert.Equal(before + 1000, GameStateManager.mUserData.mValue.game_point);
 		Assert.Equal(before + 1000, (int)serverUser(uuid)["user"]["game_point"]);
-		Assert.True(runner.RunUntil(() =>
-		{
-			if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
-				window.eSecretaryWindow.OnButtonClick();
-			return Session.IsActive(SceneChanger.SceneName.TOP);
-		}, 30 * 60));
+		Assert.True(leaveLogInScreensToTop(runner));
 	}
 
 	[Fact]
@@ -93,7 +116,7 @@ public class ScreensTests
 	[Fact]
 	public void OthersKeepsThePasswordAndRefusesAShortOne()
 	{
-		Runner runner = Session.StartAtTop("FC Others");
+		Runner runner = startAtTop("FC Others");
 		string uuid = PlayerPrefs.GetString("UUID");
 		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.OTHERS);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));

@@ -92,6 +92,8 @@ namespace UnityEngine
             bool active = clone.m_activeSelf;
             clone.m_activeSelf = false;
             foreach (var kv in map) if (kv.Value is GameObject g) g.m_isAsset = false;
+            // a copy of a blank object: the fields its prefab would set and the blank left empty (made too deep) are filled now
+            foreach (var kv in map.ToArray()) if (kv.Value is Component fc && !(fc is Transform) && fc.gameObject.m_placeholder) Engine.FillSerializedFields(fc, 1);
             if (parent != null) clone.transform.SetParent(parent, worldSpace);
             if (position.HasValue) clone.transform.position = position.Value;
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
@@ -462,9 +464,10 @@ namespace UnityEngine
         internal override void OnActivated()
         {
             if (!m_awoken) { m_awoken = true; CallAwake(); }
-            if (m_enabled && !m_destroyed && m_gameObject.activeInHierarchy) CallEnable();
+            // once an enable: a child its parent's OnEnable already switched on is not enabled again by the same activation
+            if (m_enabled && !m_destroyed && m_gameObject.activeInHierarchy && !m_enabledCalled) CallEnable();
         }
-        internal override void OnDeactivated() { if (m_enabled) CallDisable(); }
+        internal override void OnDeactivated() { if (m_enabled && m_enabledCalled) CallDisable(); }
         internal virtual void CallAwake() { }
         internal virtual void CallEnable() { m_enabledCalled = true; }
         internal virtual void CallDisable() { m_enabledCalled = false; }
