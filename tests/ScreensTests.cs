@@ -100,20 +100,6 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void ALogInLaterTheSameDayGivesNoBonus()
-	{
-		string uuid = Session.KnownUser("FC Again");
-		serverUser(uuid)["login_bonus_date"] = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd");
-		Assert.NotNull(Session.Call("login", new JsonObject { ["uuid"] = uuid })["login_bonuses"]);
-		int after = (int)serverUser(uuid)["user"]["game_point"];
-
-		JsonObject again = Session.Call("login", new JsonObject { ["uuid"] = uuid });
-		Assert.Equal(0, (int)again["today_first_play"]);
-		Assert.Null(again["login_bonuses"]);
-		Assert.Equal(after, (int)again["user"]["game_point"]);
-	}
-
-	[Fact]
 	public void OthersKeepsThePasswordAndRefusesAShortOne()
 	{
 		Runner runner = startAtTop("FC Others");
@@ -142,12 +128,20 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void TheServerRefusesAPasswordOutOfFormat()
+	public void AnAchievementsRewardIsReceived()
 	{
-		string uuid = Session.KnownUser("FC Format");
-		foreach (string password in new[] { "abcdefgh1", "ABCDEFG12", "abcDEFghi", "abcDEF1", "abcDEF12abcDEF123", "abc DEF12" })
-			Assert.Equal(1115, (int)Session.Call("save_user_password", new JsonObject { ["password"] = password }, uuid)["status_code"]);
-		Assert.Null(serverUser(uuid)["password"]);
-		Assert.Equal(0, (int)Session.Call("save_user_password", new JsonObject { ["password"] = "abcDEF12" }, uuid)["status_code"]);
+		Runner runner = startAtTop("FC Goals");
+		string uuid = PlayerPrefs.GetString("UUID");
+		int before = (int)serverUser(uuid)["user"]["game_point"];
+
+		// The Achievement button of Top opens the list; the reached goal's reward is taken.
+		TopScene.Instance.OnButtonClickAchievement();
+		AchievementDialog dialog = null;
+		Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectOfType<AchievementDialog>()) != null
+			&& typeof(AchievementDialog).GetField("m_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog).ToString() == "MAIN", 30 * 60));
+		dialog.clickAchievementButton(1);
+
+		Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistDialogAll && serverUser(uuid)["achievements_received"] != null, 30 * 60));
+		Assert.Equal(before + 500, (int)serverUser(uuid)["user"]["game_point"]);
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's server (not part of this source): the home screens' endpoints - the daily
-// log-in bonus given with the log-in, and the password an Others setting keeps for moving devices.
+// log-in bonus given with the log-in, the password an Others setting keeps for moving devices, and the
+// achievements with their rewards.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -11,10 +12,15 @@ namespace GameServer
     {
         // Network.StatusCode the password setting answers for a password out of its format.
         public const int USER_PASSWORD_FORMAT_ERROR = 1115;
+        // Network.StatusCode the achievement reward answers when the goal is not reached or already paid.
+        public const int REQUIREMENTS_NOT_ACHIEVED = 62;
+        public const int ALREADY_RECEIVED = 1004;
 
         partial void registerScreens()
         {
             m_endpoints["save_user_password"] = saveUserPassword;
+            m_endpoints["get_user_achievements"] = (user, request) => ok(userAchievements(user));
+            m_endpoints["receive_achievement_award"] = receiveAchievementAward;
         }
 
         // The log-in's bonus: on the first log-in of a day (server time) the next of the five days is
@@ -81,6 +87,94 @@ namespace GameServer
             user["password"] = password;
             user["terminal_changed_at"] = now;
             return ok(new JsonObject { ["terminal_changed_at"] = now });
+        }
+    
+        // The achievements table as the client reads it (data/master), a row a goal.
+        private JsonObject[] achievements()
+        {
+            string file = System.IO.Path.Combine(m_dataDir, "master", "achievements_o0_r0_en.csv");
+            var rows = new System.Collections.Generic.List<JsonObject>();
+            using (var parser = new Microsoft.VisualBasic.FileIO.TextFieldParser(file))
+            {
+                parser.SetDelimiters(",");
+                parser.HasFieldsEnclosedInQuotes = true;
+                parser.CommentTokens = new[] { "@" };
+                string[] header = parser.ReadFields();
+                while (!parser.EndOfData)
+                {
+                    string[] cells = parser.ReadFields();
+                    var row = new JsonObject();
+                    for (int i = 0; i < header.Length && i < cells.Length; i++)
+                        row[header[i]] = cells[i];
+                    rows.Add(row);
+                }
+            }
+            return rows.ToArray();
+        }
+
+        // A goal's state: 1 its reward received, 2 reached with the reward waiting, 0 not reached;
+        // the value counted is the club's level.
+        private int achievementStatus(JsonObject user, JsonObject achievement, out int value)
+        {
+            value = (int?)user["user"]["level"] ?? 0;
+            var received = user["achievements_received"] as JsonObject;
+            if (received != null && received[(string)achievement["id"]] != null)
+                return 1;
+            return value >= int.Parse((string)achievement["desired_value"]) ? 2 : 0;
+        }
+
+        // get_user_achievements: the goals by list (four lists) and their counted values.
+        private JsonObject userAchievements(JsonObject user)
+        {
+            var lists = new JsonArray { new JsonArray(), new JsonArray(), new JsonArray(), new JsonArray() };
+            var statuses = new JsonArray();
+            var received = user["achievements_received"] as JsonObject;
+            foreach (JsonObject achievement in achievements())
+            {
+                int value;
+                int status = achievementStatus(user, achievement, out value);
+                string id = (string)achievement["id"];
+                ((JsonArray)lists[int.Parse((string)achievement["achievement_type"])]).Add(new JsonObject
+                {
+                    ["id"] = int.Parse(id),
+                    ["achievement_status"] = status,
+                    ["last_updated"] = received?[id]?.DeepClone(),
+                });
+                statuses.Add(new JsonObject { ["achievement_id"] = int.Parse(id), ["value"] = value });
+            }
+            return new JsonObject { ["get_achievements"] = lists, ["achievement_statuses"] = statuses };
+        }
+
+        // receive_achievement_award: a reached goal's reward given once.
+        private JsonObject receiveAchievementAward(JsonObject user, JsonObject request)
+        {
+            int id = (int?)request["achievement_id"] ?? 0;
+            JsonObject achievement = achievements().FirstOrDefault(a => int.Parse((string)a["id"]) == id);
+            if (achievement == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            int value;
+            int state = achievementStatus(user, achievement, out value);
+            if (state == 1)
+                return status(ALREADY_RECEIVED);
+            if (state != 2)
+                return status(REQUIREMENTS_NOT_ACHIEVED);
+            var results = new JsonArray();
+            foreach (JsonObject item in ((JsonArray)JsonNode.Parse((string)achievement["achievement_award_items"])).Cast<JsonObject>())
+            {
+                giveItem(user, (int)item["target_type"], (int)item["target_value"], (int)item["cnt"]);
+                // get_result: GetItem.SendType, money added to the points (8) or an item to the store (5)
+                bool money = (int)item["target_type"] == 2 && (int)item["target_value"] == gameConstant("GAME_POINT_ITEM_ID");
+                results.Add(new JsonObject { ["get_result"] = money ? 8 : 5, ["target_type"] = item["target_type"].DeepClone(), ["target_value"] = item["target_value"].DeepClone(), ["cnt"] = item["cnt"].DeepClone() });
+            }
+            var received = user["achievements_received"] as JsonObject ?? new JsonObject();
+            received[id.ToString()] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+            user["achievements_received"] = received;
+            return ok(new JsonObject
+            {
+                ["award_results"] = results,
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+            });
         }
     }
 }
