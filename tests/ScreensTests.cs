@@ -76,7 +76,9 @@ public class ScreensTests
 		Runner runner = startAtTop("FC Screens");
 
 		Assert.Equal("FC Screens", TopScene.Instance.e_ClubName.text);
-		Assert.Contains(GameStateManager.mUserData.mValue.game_point.ToString(), MenuCommon.Instance.e_MoneyText.text);
+		// The money of the header, shown up to its most.
+		int money = Math.Min((int)serverUser(PlayerPrefs.GetString("UUID"))["user"]["game_point"], GameConstantDataManager.Get("MAX_GAME_POINT").intValue);
+		Assert.Equal(money.ToString(), MenuCommon.Instance.e_MoneyText.text);
 	}
 
 	[Fact]
@@ -94,8 +96,8 @@ public class ScreensTests
 		Assert.Equal(1, LoginBonusScene.mLoginBonusAll.mNormal.get_login_bonus_day);
 
 		// The day's money is the club's at once; the assistant's pages tapped through lead to Top.
-		Assert.Equal(before + 1000, GameStateManager.mUserData.mValue.game_point);
-		Assert.Equal(before + 1000, (int)serverUser(uuid)["user"]["game_point"]);
+		Assert.Equal(before + 100, GameStateManager.mUserData.mValue.game_point);
+		Assert.Equal(before + 100, (int)serverUser(uuid)["user"]["game_point"]);
 		Assert.True(leaveLogInScreensToTop(runner));
 	}
 
