@@ -106,10 +106,10 @@ public class ScreensTests
 	{
 		Runner runner = startAtTop("FC Others");
 		string uuid = PlayerPrefs.GetString("UUID");
-		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.OTHERS);
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
 
-		// The password of the device move, as the data-transfer menu opens it.
+		// Others in the footer; the device move's password setting, as its choice of ways opens it.
+		MenuCommon.Instance.OnButtonClickFooterMenu((int)MenuCommon.FOOTER_MENUS.OTHERS);
+		runner.RunFrames(30);
 		PassSetting.CreateInstance();
 		PassSetting.Instance.gameObject.SetActive(true);
 		runner.RunFrames(2);
