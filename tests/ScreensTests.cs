@@ -33,6 +33,8 @@ public class ScreensTests
 	private static Runner logIn(string uuid)
 	{
 		TitleScene.IsOpeningEnd = false;
+		// A start of the app: the master data is made ready again (once a start).
+		typeof(TitleScene).GetField("s_isMasterReady", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("screens").FullName, Session.Url);
 		PlayerPrefs.SetString("UUID", uuid);
 		Assert.True(PlayerStart.Boot(runner, 30 * 60));
