@@ -219,6 +219,10 @@ namespace UnityEngine
                     if (v is GameObject[] gos && depth <= 4)
                         for (int i = 0; i < gos.Length; i++)
                             if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
+                    // the same for an array of components: each empty slot a blank child holding the component
+                    if (v is Component[] comps && depth <= 4 && !ConcreteFor(ft.GetElementType()).IsAbstract)
+                        for (int i = 0; i < comps.Length; i++)
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
                     // a serializable class the code made itself: the scene file fills its fields too
                     if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= 4) FillFields(v, c, depth + 1);
                     if (v != null && !(v is Object uo && !uo)) continue;
@@ -229,7 +233,7 @@ namespace UnityEngine
                     {
                         if (depth > 4) continue;
                         // a reference to the game's component that an object above holds (a window's scene, say) points at that one
-                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform, ft) : null;
+                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
                         if (above != null) { f.SetValue(target, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
