@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// The home screens from the player after log-in: Top, the daily log-in bonus, the Others settings.
+/// </summary>
+[Collection("engine")]
+public class ScreensTests
+{
+	public ScreensTests()
+	{
+		// The tutorial's step ids are the tutorials table's; the known user's finished tutorial is
+		// saved before the game has loaded any master data.
+		if (TutorialsDataManager.Count == 0L)
+			TutorialsDataManager.Instance.Setup(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv")), 1);
+	}
+
+	// The server stand-in's kept state of a user (the tests' own look at it).
+	private static JsonObject serverUser(string uuid)
+	{
+		object server = typeof(Session).GetField("s_server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		var users = (Dictionary<string, JsonObject>)server.GetType().GetField("m_usersByUuid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
+		return users[uuid];
+	}
+
+	// The player started with the device of uuid and logged in from the title.
+	private static Runner logIn(string uuid)
+	{
+		TitleScene.IsOpeningEnd = false;
+		Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("screens").FullName, Session.Url);
+		PlayerPrefs.SetString("UUID", uuid);
+		Assert.True(PlayerStart.Boot(runner, 30 * 60));
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+		runner.RunFrames(30);
+		runner.Execute("click eStartButton");
+		return runner;
+	}
+
+	// The screens the log-in shows before Top left as the player leaves them: the news page closed,
+	// the assistant's pages of a bonus tapped through.
+	private static bool leaveLogInScreensToTop(Runner runner)
+	{
+		WebViewDialog closed = null;
+		return runner.RunUntil(() =>
+		{
+			WebViewDialog news = UnityEngine.Object.FindObjectOfType<WebViewDialog>();
+			// the close button is tapped once the page has opened
+			if (news && news != closed && typeof(WebViewDialog).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(news).ToString() == "Normal")
+			{
+				news.OnButtonClickClose();
+				closed = news;
+			}
+			Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
+			if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
+				window.eSecretaryWindow.OnButtonClick();
+			return Session.IsActive(SceneChanger.SceneName.TOP);
+		}, 30 * 120);
+	}
+
+	private static Runner startAtTop(string clubName)
+	{
+		Runner runner = logIn(Session.KnownUser(clubName));
+		Assert.True(leaveLogInScreensToTop(runner));
+		return runner;
+	}
+
+	[Fact]
+	public void TopShowsTheClubNameAndMoney()
+	{
+		Runner runner = startAtTop("FC Screens");
+
+		Assert.Equal("FC Screens", TopScene.Instance.e_ClubName.text);
+		// The money of the header, shown up to its most.
+		int money = Math.Min((int)serverUser(PlayerPrefs.GetString("UUID"))["user"]["game_point"], GameConstantDataManager.Get("MAX_GAME_POINT").intValue);
+		Assert.Equal(money.ToString(), MenuCommon.Instance.e_MoneyText.text);
+	}
+
+	[Fact]
+	public void TheDailyLogInBonusIsShownAndReceived()
+	{
+		string uuid = Session.KnownUser("FC Bonus");
+		// The club last logged in yesterday.
+		serverUser(uuid)["login_bonus_date"] = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd");
+		int before = (int)serverUser(uuid)["user"]["game_point"];
+
+		Runner runner = logIn(uuid);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LOGIN_BONUS), 30 * 60));
+		Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal(1, LoginBonusScene.mLoginBonusAll.mNormal.get_login_bonus_day);
+
+		// The day's money is the club's at once; the assistant's pages tapped through lead to Top.
+		Assert.Equal(before + 100, GameStateManager.mUserData.mValue.game_point);
+		Assert.Equal(before + 100, (int)serverUser(uuid)["user"]["game_point"]);
+		Assert.True(leaveLogInScreensToTop(runner));
+	}
+
+	[Fact]
+	public void OthersKeepsThePasswordAndRefusesAShortOne()
+	{
+		Runner runner = startAtTop("FC Others");
+		string uuid = PlayerPrefs.GetString("UUID");
+
+		// Others in the footer; the device move's password setting, as its choice of ways opens it.
+		MenuCommon.Instance.OnButtonClickFooterMenu((int)MenuCommon.FOOTER_MENUS.OTHERS);
+		runner.RunFrames(30);
+		PassSetting.CreateInstance();
+		PassSetting.Instance.gameObject.SetActive(true);
+		runner.RunFrames(2);
+
+		// Too short: the screen's own check refuses it and nothing is sent.
+		PassSetting.Instance.e_InputField.text = "abC1";
+		PassSetting.Instance.OnClickOk();
+		runner.RunFrames(30);
+		Assert.True(DialogManager.mInstance.IsExistErrorDialog);
+		Assert.Null(serverUser(uuid)["password"]);
+		DialogManager.mInstance.AllClose();
+		runner.RunFrames(30);
+
+		PassSetting.Instance.e_InputField.text = "abcDEF12";
+		PassSetting.Instance.OnClickOk();
+		Assert.True(runner.RunUntil(() => serverUser(uuid)["password"] != null, 30 * 30));
+		Assert.Equal("abcDEF12", (string)serverUser(uuid)["password"]);
+	}
+
+	[Fact]
+	public void AnAchievementsRewardIsReceived()
+	{
+		Runner runner = startAtTop("FC Goals");
+		string uuid = PlayerPrefs.GetString("UUID");
+		int before = (int)serverUser(uuid)["user"]["game_point"];
+
+		// The Achievement button of Top opens the list; the reached goal's reward is taken.
+		TopScene.Instance.OnButtonClickAchievement();
+		AchievementDialog dialog = null;
+		Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectOfType<AchievementDialog>()) != null
+			&& typeof(AchievementDialog).GetField("m_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog).ToString() == "MAIN", 30 * 60));
+		dialog.clickAchievementButton(1);
+
+		Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistDialogAll && serverUser(uuid)["achievements_received"] != null, 30 * 60));
+		Assert.Equal(before + 500, (int)serverUser(uuid)["user"]["game_point"]);
+	}
+}
