@@ -51,19 +51,20 @@ namespace DataBase
 			typeof(TeamTacticsDataManager),
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
+			typeof(AdvertiseDemoDataManager),
 		};
 
 		public static readonly bool[] IsBootDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
-			false, false, false, false, false, false, false, false, false, false, false, false, false,
+			false, false, false, false, false, false, false, false, false, false, false, false, false, false,
 		};
 
 		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
 		public static readonly bool[] IsStayDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
-			true, true, true, true, true, true, true, true, true, true, true, true, true,
+			true, true, true, true, true, true, true, true, true, true, true, true, true, true,
 		};
 	}
 }
