@@ -52,19 +52,26 @@ namespace DataBase
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
 			typeof(AdvertiseDemoDataManager),
+			typeof(CareerModesDataManager),
+			typeof(CareerAreasDataManager),
+			typeof(CareerLeaguesDataManager),
+			typeof(NpcClubDataManager),
+			typeof(CareerRaidsDataManager),
+			typeof(RegulationDataManager),
+			typeof(RegulationCupScheduleDataManager),
 		};
 
 		public static readonly bool[] IsBootDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
-			false, false, false, false, false, false, false, false, false, false, false, false, false, false,
+			false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false,
 		};
 
 		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
 		public static readonly bool[] IsStayDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
-			true, true, true, true, true, true, true, true, true, true, true, true, true, true,
+			true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true, true,
 		};
 	}
 }

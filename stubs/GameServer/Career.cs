@@ -1,0 +1,537 @@
+// Stand-in for the game's server (not part of this source): the career part's endpoints. A user's
+// career is kept under the user's "career" key: the area and league entered, the league table of
+// that league (the club and the league's rival clubs, career_leagues.official_game_npc_club_ids with
+// their names from npc_clubs), the games played, the open match's transaction, and the league raid
+// that appeared. Leagues, areas, rival clubs and raids come from the master tables under data/master.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        // Network.StatusCode values of the career endpoints.
+        public const int CAREER_RAID_EXPIRED = 1019;
+        public const int NOT_ENOUGH_MATCH_POINT = 1082;
+        public const int TRANSACTION_NOT_FOUND = 1111;
+
+        // LeagueRanking.opponent_type (UserNPC_Flag).
+        private const int OPPONENT_USER = 0;
+        private const int OPPONENT_NPC = 1;
+
+        partial void registerCareer()
+        {
+            m_endpoints["get_career_stats"] = (user, request) => ok(careerStats(user));
+            m_endpoints["get_area_stats"] = getAreaStats;
+            m_endpoints["get_league_stats"] = getLeagueStats;
+            m_endpoints["save_entry_league"] = saveEntryLeague;
+            m_endpoints["retire_league"] = retireLeague;
+            m_endpoints["get_career_match_opponent"] = getCareerMatchOpponent;
+            m_endpoints["start_career_match"] = (user, request) => startCareerMatch(user, request, "match");
+            m_endpoints["save_career_match"] = saveCareerMatch;
+            m_endpoints["get_career_raid_match_opponent"] = getCareerRaidMatchOpponent;
+            m_endpoints["start_career_raid_match"] = (user, request) => startCareerMatch(user, request, "raid_match");
+            m_endpoints["save_career_raid_match"] = saveCareerRaidMatch;
+            m_endpoints["retire_raid"] = retireRaid;
+            m_endpoints["get_user_career_raid_results"] = getUserCareerRaidResults;
+        }
+
+        private static JsonObject career(JsonObject user)
+        {
+            if (user["career"] == null)
+                user["career"] = new JsonObject();
+            return (JsonObject)user["career"];
+        }
+
+        // get_career_stats (and retire_raid): the area entered, the areas open to the club (every
+        // normal area of career_areas, area_type 1) and the raid that appeared.
+        private JsonObject careerStats(JsonObject user)
+        {
+            JsonObject state = career(user);
+            var areas = new JsonArray();
+            foreach (Dictionary<string, string> area in masterTable("career_areas").Where(a => a["area_type"] == "1"))
+            {
+                int id = int.Parse(area["id"]);
+                areas.Add(new JsonObject
+                {
+                    ["career_area_id"] = id,
+                    ["area_evaluations"] = null,
+                    ["total_entry_league_num"] = (int?)state["entries_" + id] ?? 0,
+                });
+            }
+            return new JsonObject
+            {
+                ["current_normal_area_id"] = state["area_id"]?.DeepClone(),
+                ["current_event_area_id"] = null,
+                ["open_normal_areas"] = areas,
+                ["open_event_areas"] = new JsonArray(),
+                ["challenge_raid"] = state["raid"]?.DeepClone(),
+                ["formation_ids"] = null,
+            };
+        }
+
+        // get_area_stats: the league entered in the area and each league of the area.
+        private JsonObject getAreaStats(JsonObject user, JsonObject request)
+        {
+            int areaId = (int?)request["area_id"] ?? 0;
+            JsonObject state = career(user);
+            var leagues = new JsonArray();
+            foreach (Dictionary<string, string> league in masterTable("career_leagues").Where(l => l["career_area_id"] == areaId.ToString()))
+            {
+                int id = int.Parse(league["id"]);
+                leagues.Add(new JsonObject
+                {
+                    ["career_league_id"] = id,
+                    ["league_evaluations"] = null,
+                    ["league_drops"] = null,
+                    ["entry_league_num"] = (int?)state["entries_league_" + id] ?? 0,
+                });
+            }
+            if (leagues.Count == 0)
+                return status(INVALID_REQUEST_PARAMETER);
+            bool here = (int?)state["area_id"] == areaId;
+            return ok(new JsonObject
+            {
+                ["current_league_id"] = here ? state["league_id"]?.DeepClone() : null,
+                ["leagues_status"] = leagues,
+            });
+        }
+
+        // get_league_stats: the table of the league entered.
+        private JsonObject getLeagueStats(JsonObject user, JsonObject request)
+        {
+            int leagueId = (int?)request["league_id"] ?? 0;
+            if ((int?)career(user)["league_id"] != leagueId)
+                return status(INVALID_REQUEST_PARAMETER);
+            return ok(leagueStats(user));
+        }
+
+        // save_entry_league: enters the league (leaving the one entered before) with a fresh table.
+        private JsonObject saveEntryLeague(JsonObject user, JsonObject request)
+        {
+            int leagueId = (int?)request["league_id"] ?? 0;
+            Dictionary<string, string> league = masterRow("career_leagues", leagueId);
+            if (league == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            JsonObject state = career(user);
+            int areaId = int.Parse(league["career_area_id"]);
+            state["area_id"] = areaId;
+            state["league_id"] = leagueId;
+            state["played"] = 0;
+            state["streak"] = 0;
+            state["transaction_key"] = null;
+            state["entries_" + areaId] = ((int?)state["entries_" + areaId] ?? 0) + 1;
+            state["entries_league_" + leagueId] = ((int?)state["entries_league_" + leagueId] ?? 0) + 1;
+            var userData = (JsonObject)user["user"];
+            var table = new JsonArray { tableRow(OPPONENT_USER, (int)userData["user_id"], (string)userData["club_name"], userData["nationality_id"], userData["emblem_item_id"]) };
+            foreach (int npcId in rivals(league))
+            {
+                Dictionary<string, string> npc = masterRow("npc_clubs", npcId);
+                if (npc != null)
+                    table.Add(tableRow(OPPONENT_NPC, npcId, npc["club_name"], int.Parse(npc["nationality_id"]), int.Parse(npc["emblem_item_id"])));
+            }
+            state["table"] = table;
+            return ok(leagueStats(user));
+        }
+
+        // retire_league: leaves the league entered.
+        private JsonObject retireLeague(JsonObject user, JsonObject request)
+        {
+            JsonObject state = career(user);
+            if ((int?)state["league_id"] != ((int?)request["league_id"] ?? 0))
+                return status(INVALID_REQUEST_PARAMETER);
+            state["league_id"] = null;
+            state["table"] = null;
+            state["transaction_key"] = null;
+            return ok(new JsonObject());
+        }
+
+        // get_career_match_opponent: the next rival of the league (the match point cost is paid
+        // here) with a transaction the match's result is saved under.
+        private JsonObject getCareerMatchOpponent(JsonObject user, JsonObject request)
+        {
+            JsonObject state = career(user);
+            int leagueId = (int?)request["league_id"] ?? 0;
+            if ((int?)state["league_id"] != leagueId)
+                return status(INVALID_REQUEST_PARAMETER);
+            Dictionary<string, string> league = masterRow("career_leagues", leagueId);
+            JsonObject next = nextRival(user, league);
+            if (next == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            var userData = (JsonObject)user["user"];
+            int cost = int.Parse(league["match_point_cost"]);
+            int points = (int?)userData["match_point"] ?? 0;
+            if (points < cost)
+                return status(NOT_ENOUGH_MATCH_POINT);
+            userData["match_point"] = points - cost;
+            string key = Guid.NewGuid().ToString("N");
+            state["transaction_key"] = key;
+            state["opponent_id"] = next["user_id"].DeepClone();
+            Dictionary<string, string> npc = masterRow("npc_clubs", (int)next["user_id"]);
+            return ok(new JsonObject
+            {
+                ["transaction_key"] = key,
+                ["other_user"] = next,
+                ["user_team"] = npcTeam(npc),
+                ["user_footballers"] = new JsonArray(),
+                ["param_correction_seed"] = leagueId * 1000 + (int)state["played"],
+            });
+        }
+
+        // start_career_match / start_career_raid_match: the first half is played under the open
+        // transaction; the answer is the club as it stands.
+        private JsonObject startCareerMatch(JsonObject user, JsonObject request, string kind)
+        {
+            JsonObject state = career(user);
+            string key = kind == "match" ? (string)state["transaction_key"] : (string)state["raid_transaction_key"];
+            if (key == null || key != (string)request["transaction_key"])
+                return status(TRANSACTION_NOT_FOUND);
+            return ok(matchAnswer(user));
+        }
+
+        // save_career_match: the result goes into the league table (3 points a win, 1 a draw) and the
+        // transaction is closed; a raid appears once the league's advent_rate adds up to 100.
+        private JsonObject saveCareerMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject state = career(user);
+            string key = (string)state["transaction_key"];
+            if (key == null || key != (string)request["transaction_key"] || (int?)state["league_id"] != (int?)request["league_id"])
+                return status(TRANSACTION_NOT_FOUND);
+            int userScore = (int?)request["user_score"] ?? 0;
+            int opponentScore = (int?)request["opponent_score"] ?? 0;
+            var table = (JsonArray)state["table"];
+            var userData = (JsonObject)user["user"];
+            JsonObject own = table.Cast<JsonObject>().First(r => (int)r["opponent_type"] == OPPONENT_USER);
+            JsonObject rival = table.Cast<JsonObject>().FirstOrDefault(r => (int)r["opponent_type"] == OPPONENT_NPC && (int)r["opponent_id"] == (int)state["opponent_id"]);
+            addResult(own, userScore, opponentScore);
+            if (rival != null)
+                addResult(rival, opponentScore, userScore);
+            state["played"] = (int)state["played"] + 1;
+            state["streak"] = userScore > opponentScore ? (int)state["streak"] + 1 : 0;
+            state["transaction_key"] = null;
+            Dictionary<string, string> league = masterRow("career_leagues", (int)state["league_id"]);
+            int advent = ((int?)state["raid_advent"] ?? 0) + int.Parse(league["advent_rate"]);
+            JsonObject appeared = null;
+            if (state["raid"] == null && advent >= 100)
+            {
+                advent -= 100;
+                Dictionary<string, string> raid = masterTable("career_raids").FirstOrDefault();
+                if (raid != null)
+                {
+                    appeared = new JsonObject
+                    {
+                        ["career_raid_id"] = int.Parse(raid["id"]),
+                        ["raid_level"] = int.Parse(raid["raid_first_level"]),
+                        ["win"] = 0,
+                        ["lose"] = 0,
+                        ["draw"] = 0,
+                        ["raid_stay_time"] = raid["end_at"],
+                        ["match_point_cost"] = int.Parse(league["match_point_cost"]),
+                        ["raid_drops"] = null,
+                    };
+                    state["raid"] = appeared;
+                }
+            }
+            state["raid_advent"] = advent;
+            JsonObject answer = matchAnswer(user);
+            foreach (var pair in leagueStats(user))
+                answer[pair.Key] = pair.Value?.DeepClone();
+            answer["result_league_awards"] = new JsonArray();
+            answer["result_area_awards"] = new JsonArray();
+            answer["appear_raid"] = appeared?.DeepClone();
+            return ok(answer);
+        }
+
+        // get_career_raid_match_opponent: the raid club of the raid that appeared, at its level.
+        private JsonObject getCareerRaidMatchOpponent(JsonObject user, JsonObject request)
+        {
+            JsonObject state = career(user);
+            var raid = (JsonObject)state["raid"];
+            if (raid == null || (int)raid["career_raid_id"] != ((int?)request["career_raid_id"] ?? 0))
+                return status(CAREER_RAID_EXPIRED);
+            var userData = (JsonObject)user["user"];
+            int cost = (int)raid["match_point_cost"];
+            int points = (int?)userData["match_point"] ?? 0;
+            if (points < cost)
+                return status(NOT_ENOUGH_MATCH_POINT);
+            userData["match_point"] = points - cost;
+            Dictionary<string, string> row = masterRow("career_raids", (int)raid["career_raid_id"]);
+            int level = (int)raid["raid_level"];
+            string key = Guid.NewGuid().ToString("N");
+            state["raid_transaction_key"] = key;
+            // The raid club: its own footballer as the captain up front (slot 10), the other slots
+            // from the footballers the master holds.
+            int boss = int.Parse(row["pc_footballer_id"]);
+            List<int> others = masterTable("pc_footballers").Select(f => int.Parse(f["id"])).Where(id => id != boss).ToList();
+            var team = withDefaults("TeamData", new JsonObject { ["deck_num"] = 1, ["formation_id"] = 1, ["main_deck_flag"] = 1 });
+            for (int i = 1; i <= 11; i++)
+            {
+                int id = i == 10 ? boss : others[(i - 1) % others.Count];
+                team[i == 11 ? "user_footballer_id_keeper" : "user_footballer_id" + i] = id;
+            }
+            team["role_captain_num"] = 10;
+            return ok(new JsonObject
+            {
+                ["user_team"] = team,
+                ["transaction_key"] = key,
+                ["club_power"] = level,
+                ["skill1_level"] = level,
+                ["skill2_level"] = level,
+                ["skill3_level"] = level,
+                ["setplay_skill_level"] = level,
+                ["param_correction_seed"] = (int)raid["career_raid_id"] * 1000 + level,
+            });
+        }
+
+        // save_career_raid_match: a win raises the raid's level (up to raid_max_level); the raid's
+        // record is kept with the results.
+        private JsonObject saveCareerRaidMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject state = career(user);
+            var raid = (JsonObject)state["raid"];
+            string key = (string)state["raid_transaction_key"];
+            if (raid == null || key == null || key != (string)request["transaction_key"])
+                return status(TRANSACTION_NOT_FOUND);
+            int userScore = (int?)request["user_score"] ?? 0;
+            int opponentScore = (int?)request["opponent_score"] ?? 0;
+            Dictionary<string, string> row = masterRow("career_raids", (int)raid["career_raid_id"]);
+            if (userScore > opponentScore)
+            {
+                raid["win"] = (int)raid["win"] + 1;
+                raid["raid_level"] = Math.Min((int)raid["raid_level"] + 1, int.Parse(row["raid_max_level"]));
+            }
+            else if (userScore < opponentScore)
+                raid["lose"] = (int)raid["lose"] + 1;
+            else
+                raid["draw"] = (int)raid["draw"] + 1;
+            state["raid_transaction_key"] = null;
+            if (state["raid_results"] == null)
+                state["raid_results"] = new JsonArray();
+            ((JsonArray)state["raid_results"]).Add(raid.DeepClone());
+            JsonObject answer = matchAnswer(user);
+            answer["user_career_raid_result"] = raid.DeepClone();
+            return ok(answer);
+        }
+
+        // retire_raid: the raid is left; the answer is the career's state.
+        private JsonObject retireRaid(JsonObject user, JsonObject request)
+        {
+            JsonObject state = career(user);
+            var raid = (JsonObject)state["raid"];
+            if (raid == null || (int)raid["career_raid_id"] != ((int?)request["career_raid_id"] ?? 0))
+                return status(CAREER_RAID_EXPIRED);
+            state["raid"] = null;
+            state["raid_transaction_key"] = null;
+            return ok(careerStats(user));
+        }
+
+        // get_user_career_raid_results: the raid records of the club, newest first, a page of them.
+        private JsonObject getUserCareerRaidResults(JsonObject user, JsonObject request)
+        {
+            var results = ((JsonArray)career(user)["raid_results"])?.Cast<JsonObject>().Reverse().ToList() ?? new List<JsonObject>();
+            int offset = (int?)request["offset"] ?? 0;
+            int limit = (int?)request["limit"] ?? results.Count;
+            var page = new JsonArray();
+            foreach (JsonObject result in results.Skip(offset).Take(limit))
+                page.Add(result.DeepClone());
+            return ok(new JsonObject { ["user_career_raid_results"] = page, ["total_count"] = results.Count });
+        }
+
+        // The league entered: the club's result, the table in rank order and the next rival (null
+        // once the league's official games are played).
+        private JsonObject leagueStats(JsonObject user)
+        {
+            JsonObject state = career(user);
+            Dictionary<string, string> league = masterRow("career_leagues", (int)state["league_id"]);
+            var ranked = ((JsonArray)state["table"]).Cast<JsonObject>()
+                .OrderByDescending(r => (int)r["point"]).ThenByDescending(r => (int)r["goal_diff"]).ThenBy(r => (int)r["opponent_type"]).ToList();
+            var rankings = new JsonArray();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                ranked[i]["ranking"] = i + 1;
+                rankings.Add(ranked[i].DeepClone());
+            }
+            JsonObject own = ranked.First(r => (int)r["opponent_type"] == OPPONENT_USER);
+            return new JsonObject
+            {
+                ["user_career_league_result"] = new JsonObject
+                {
+                    ["point"] = own["point"].DeepClone(),
+                    ["goal_diff"] = own["goal_diff"].DeepClone(),
+                    ["ranking"] = own["ranking"].DeepClone(),
+                    ["win"] = own["win"].DeepClone(),
+                    ["lose"] = own["lose"].DeepClone(),
+                    ["draw"] = own["draw"].DeepClone(),
+                    ["play_now_league"] = state["played"].DeepClone(),
+                    ["consecutive_victory"] = state["streak"].DeepClone(),
+                },
+                ["league_rankings"] = rankings,
+                ["next_match_user"] = nextRival(user, league),
+            };
+        }
+
+        // The rival of the next official game: the league's rivals in turn (twice round with
+        // home_and_away); null once official_game_num games are played.
+        private JsonObject nextRival(JsonObject user, Dictionary<string, string> league)
+        {
+            int played = (int?)career(user)["played"] ?? 0;
+            List<int> order = rivals(league);
+            if (league["home_and_away"] == "1")
+                order = order.Concat(order).ToList();
+            if (order.Count == 0 || played >= int.Parse(league["official_game_num"]))
+                return null;
+            Dictionary<string, string> npc = masterRow("npc_clubs", order[played % order.Count]);
+            return new JsonObject
+            {
+                ["user_id"] = int.Parse(npc["id"]),
+                ["division_id"] = ((JsonObject)user["user"])["division_id"]?.DeepClone(),
+                ["emblem_item_id"] = int.Parse(npc["emblem_item_id"]),
+                ["club_name"] = npc["club_name"],
+                ["short_club_name"] = npc["short_club_name"],
+                ["level"] = 1,
+                ["nationality_id"] = int.Parse(npc["nationality_id"]),
+                ["hometown_id"] = 0,
+                ["club_phrase_id"] = int.Parse(npc["club_phrase_id"]),
+                ["nickname_id"] = int.Parse(npc["nickname_id"]),
+                ["field_uniform_items"] = uniformItems(npc["field_uniform_items"]),
+                ["keeper_uniform_items"] = uniformItems(npc["keeper_uniform_items"]),
+                ["friend_count"] = 0,
+            };
+        }
+
+        // The league's rival clubs (career_leagues.official_game_npc_club_ids).
+        private static List<int> rivals(Dictionary<string, string> league)
+        {
+            var ids = new List<int>();
+            if (!string.IsNullOrEmpty(league["official_game_npc_club_ids"]))
+            {
+                foreach (JsonNode item in (JsonArray)JsonNode.Parse(league["official_game_npc_club_ids"]))
+                    ids.Add((int)item["npc_club_id"]);
+            }
+            return ids;
+        }
+
+        // An NPC club's team: its formation and its master footballers in their slots.
+        private JsonObject npcTeam(Dictionary<string, string> npc)
+        {
+            var team = withDefaults("TeamData", new JsonObject { ["deck_num"] = 1, ["main_deck_flag"] = 1, ["formation_id"] = int.Parse(npc["formation_id"]) });
+            for (int i = 1; i <= 10; i++)
+                team["user_footballer_id" + i] = int.Parse(npc["pc_footballer_id" + i]);
+            team["user_footballer_id_keeper"] = int.Parse(npc["pc_footballer_id_keeper"]);
+            foreach (string role in new[] { "role_kicker_fk_short_num", "role_kicker_fk_long_num", "role_kicker_ck_left_num", "role_kicker_ck_right_num", "role_kicker_pk_num", "role_captain_num" })
+                team[role] = int.Parse(npc[role]);
+            return team;
+        }
+
+        private static JsonObject uniformItems(string json)
+        {
+            return string.IsNullOrEmpty(json) ? new JsonObject
+            {
+                ["shirt_item_id"] = 0, ["pants_item_id"] = 0, ["socks_item_id"] = 0, ["shoes_item_id"] = 0, ["gloves_item_id"] = 0,
+            } : (JsonObject)JsonNode.Parse(json);
+        }
+
+        private static JsonObject tableRow(int type, int id, string clubName, JsonNode nationality, JsonNode emblem)
+        {
+            return new JsonObject
+            {
+                ["opponent_type"] = type,
+                ["opponent_id"] = id,
+                ["club_name"] = clubName,
+                ["nationality_id"] = nationality?.DeepClone() ?? 0,
+                ["emblem_item_id"] = emblem?.DeepClone() ?? 0,
+                ["point"] = 0,
+                ["goal_diff"] = 0,
+                ["ranking"] = 0,
+                ["win"] = 0,
+                ["lose"] = 0,
+                ["draw"] = 0,
+            };
+        }
+
+        private static void addResult(JsonObject row, int scored, int conceded)
+        {
+            string key = scored > conceded ? "win" : scored < conceded ? "lose" : "draw";
+            row[key] = (int)row[key] + 1;
+            row["point"] = (int)row["point"] + (scored > conceded ? 3 : scored == conceded ? 1 : 0);
+            row["goal_diff"] = (int)row["goal_diff"] + scored - conceded;
+        }
+
+        // A match result's answer: the club and its footballers as they stand.
+        private static JsonObject matchAnswer(JsonObject user)
+        {
+            return new JsonObject
+            {
+                ["user_data"] = user["user"].DeepClone(),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+                ["user_item_stacks"] = new JsonArray(),
+                ["game_result_data"] = null,
+            };
+        }
+
+        private Dictionary<string, string> masterRow(string table, int id)
+        {
+            return masterTable(table).FirstOrDefault(row => row["id"] == id.ToString());
+        }
+
+        // The rows of a master table (the CSV under data/master named after it; a header row, "@"
+        // comment lines, quoted fields with "" for a quote).
+        private IEnumerable<Dictionary<string, string>> masterTable(string table)
+        {
+            string file = masterFiles().FirstOrDefault(f => tableName(f) == table);
+            if (file == null)
+                yield break;
+            string[] header = null;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.Length == 0 || line.StartsWith("@"))
+                    continue;
+                List<string> fields = csvFields(line);
+                if (header == null)
+                {
+                    header = fields.ToArray();
+                    continue;
+                }
+                var row = new Dictionary<string, string>();
+                for (int i = 0; i < header.Length; i++)
+                    row[header[i]] = i < fields.Count ? fields[i] : string.Empty;
+                yield return row;
+            }
+        }
+
+        private static List<string> csvFields(string line)
+        {
+            var fields = new List<string>();
+            var field = new StringBuilder();
+            bool quoted = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (quoted)
+                {
+                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"')
+                        field.Append(line[++i]);
+                    else if (c == '"')
+                        quoted = false;
+                    else
+                        field.Append(c);
+                }
+                else if (c == '"')
+                    quoted = true;
+                else if (c == ',')
+                {
+                    fields.Add(field.ToString());
+                    field.Clear();
+                }
+                else
+                    field.Append(c);
+            }
+            fields.Add(field.ToString());
+            return fields;
+        }
+    }
+}
