@@ -135,7 +135,9 @@ namespace GameServer
                     table.Add(tableRow(OPPONENT_NPC, npcId, npc["club_name"], int.Parse(npc["nationality_id"]), int.Parse(npc["emblem_item_id"])));
             }
             state["table"] = table;
-            return ok(leagueStats(user));
+            JsonObject answer = leagueStats(user);
+            answer["user_badges"] = withDefaults("UserBadges", new JsonObject());
+            return ok(answer);
         }
 
         // retire_league: leaves the league entered.
@@ -385,7 +387,14 @@ namespace GameServer
             if (order.Count == 0 || played >= int.Parse(league["official_game_num"]))
                 return null;
             Dictionary<string, string> npc = masterRow("npc_clubs", order[played % order.Count]);
-            return new JsonObject
+            // An OtherUser: the rival club's own values, the fields a club of the server has (friends,
+            // guild, trade) empty.
+            var rival = new JsonObject();
+            foreach (string key in new[] { "friend_inviting_count", "friend_invited_count", "tutorial_status", "helper_pc_footballer_id", "invitation_id", "language_id", "friendship", "teacher_disciple", "level_supporter_cnt", "trade_alive", "total_login_day", "guild_id", "guild_point", "guild_emblem_guild_item_id", "guild_nationality_id", "client_edition" })
+                rival[key] = 0;
+            foreach (string key in new[] { "helper_user_footballer", "friend_chat_room_no", "trade_created_at", "played_at", "guild_name" })
+                rival[key] = null;
+            foreach (var pair in new JsonObject
             {
                 ["user_id"] = int.Parse(npc["id"]),
                 ["division_id"] = ((JsonObject)user["user"])["division_id"]?.DeepClone(),
@@ -400,7 +409,9 @@ namespace GameServer
                 ["field_uniform_items"] = uniformItems(npc["field_uniform_items"]),
                 ["keeper_uniform_items"] = uniformItems(npc["keeper_uniform_items"]),
                 ["friend_count"] = 0,
-            };
+            })
+                rival[pair.Key] = pair.Value?.DeepClone();
+            return rival;
         }
 
         // The league's rival clubs (career_leagues.official_game_npc_club_ids).
