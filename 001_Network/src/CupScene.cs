@@ -46,6 +46,41 @@ public class CupScene : SceneBaseInMenuCommon
 
 		MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.OTHER_NOFOOTER);
 		MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickBack);
+
+		selectCup();
+	}
+
+	/// <summary>
+	/// 表示するカップ：エントリーできるカップ（get_possibility_cup の答え）のスケジュールカップ、無ければレギュレーションカップの最初のもの
+	/// </summary>
+	private void selectCup()
+	{
+		Network.MessageGetPossibilityCup possibility = GameStateManager.mCurrentCupData.mPossibilityCup.mMessage;
+		if (possibility == null)
+		{
+			return;
+		}
+		if (possibility.mCupScheduleIds != null && possibility.mCupScheduleIds.Count > 0)
+		{
+			GameStateManager.mCurrentCupData.cupType = CupType.SCHEDULE;
+			GameStateManager.mCurrentCupData.scheduleValue = possibility.mCupScheduleIds[0];
+		}
+		else if (possibility.mRegulationCupScheduleIds != null && possibility.mRegulationCupScheduleIds.Count > 0)
+		{
+			GameStateManager.mCurrentCupData.cupType = CupType.REGULATION;
+			GameStateManager.mCurrentCupData.scheduleValue = possibility.mRegulationCupScheduleIds[0];
+		}
+	}
+
+	/// <summary>
+	/// スタメン設定（CupMenuPanel の e_BtnStartersSet）：選んだカップにエントリーするチームをフォーメーションで組む
+	/// </summary>
+	public void OnButtonClickStartersSet()
+	{
+		Sound.PlayDecideSE();
+		GameStateManager.mGameMode = GameStateManager.GameMode.Cup;
+		GameStateManager.mIsCupEntryEdit = true;
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION);
 	}
 
 	void Update()

@@ -38,6 +38,7 @@ namespace GameServer
             m_endpoints["save_career_raid_match"] = saveCareerRaidMatch;
             m_endpoints["retire_raid"] = retireRaid;
             m_endpoints["get_user_career_raid_results"] = getUserCareerRaidResults;
+            m_endpoints["get_possibility_cup"] = getPossibilityCup;
         }
 
         private static JsonObject career(JsonObject user)
@@ -341,6 +342,30 @@ namespace GameServer
             foreach (JsonObject result in results.Skip(offset).Take(limit))
                 page.Add(result.DeepClone());
             return ok(new JsonObject { ["user_career_raid_results"] = page, ["total_count"] = results.Count });
+        }
+
+        // get_possibility_cup: the cups the club can enter now (the regulation cups of
+        // regulation_cup_schedules inside their entry time) and the cups it has entered.
+        private JsonObject getPossibilityCup(JsonObject user, JsonObject request)
+        {
+            var regulationCups = new JsonArray();
+            DateTime now = DateTime.UtcNow;
+            foreach (Dictionary<string, string> cup in masterTable("regulation_cup_schedules"))
+            {
+                if (DateTime.Parse(cup["entry_start_at"]) <= now && now < DateTime.Parse(cup["entry_end_at"]))
+                    regulationCups.Add(int.Parse(cup["id"]));
+            }
+            return ok(new JsonObject
+            {
+                ["current_cups"] = user["current_cups"]?.DeepClone() ?? new JsonArray(),
+                ["cup_schedule_ids"] = new JsonArray(),
+                ["regulation_cup_schedule_ids"] = regulationCups,
+                ["challenge_cup_schedule_id"] = null,
+                ["beginner_cup_schedule_id"] = null,
+                ["finished_cup_results"] = new JsonArray(),
+                ["get_campaign_items"] = null,
+                ["cup_all_play_campaign_award_world_cup_groups"] = new JsonArray(),
+            });
         }
 
         // The league entered: the club's result, the table in rank order and the next rival (null
