@@ -2512,6 +2512,7 @@ public class TheGame : MonoBehaviour
 					{
 						sceneData.mUser_footballers = payReceivedData.mUserFootballers.ToDictionary(footballer => footballer.id);
 					}
+					CareerDataManager.Instance.SetSaveCareerMatchResponse(payReceivedData.mUserCareerLeagueResult, payReceivedData.mLeagueRankings, payReceivedData.mNextMatchUser, payReceivedData.mResultLeagueAwards, payReceivedData.mResultAreaAwards, payReceivedData.mAppearRaid);
 					break;
 				}
 			case MessageKind.FinishCareerRaidMatch:

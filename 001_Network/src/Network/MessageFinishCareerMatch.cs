@@ -12,6 +12,14 @@ namespace Network
 		private int m_opponentType;
 		private int m_opponentId;
 
+		// 試合後のリーグ(キャリアマッチ放棄の応答と同じ)
+		public UserCareerLeagueResult mUserCareerLeagueResult;
+		public List<LeagueRanking> mLeagueRankings;
+		public OtherUser mNextMatchUser;
+		public List<ResultCareerAward> mResultLeagueAwards;
+		public List<ResultCareerAward> mResultAreaAwards;
+		public UserCareerRaidResult mAppearRaid;
+
 		public MessageFinishCareerMatch(Handler callback, string transaction_key, int league_id, int opponent_type, int opponent_id,
 			int user_score, int opponent_score,
 			List<ScorerFootballer> user_scorer_footballers, List<ScorerFootballer> opponent_scorer_footballers,
@@ -51,6 +59,16 @@ namespace Network
 			data.Add("league_id", m_leagueId);
 			data.Add("opponent_type", m_opponentType);
 			data.Add("opponent_id", m_opponentId);
+		}
+
+		protected override bool ReadContent(IDictionary data)
+		{
+			return ReadObject(data, "user_career_league_result", out mUserCareerLeagueResult)
+				&& ReadList(data, "league_rankings", out mLeagueRankings)
+				&& ReadObject(data, "next_match_user", out mNextMatchUser)
+				&& ReadList(data, "result_league_awards", out mResultLeagueAwards)
+				&& ReadList(data, "result_area_awards", out mResultAreaAwards)
+				&& ReadObject(data, "appear_raid", out mAppearRaid);
 		}
 	}
 }
