@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -27,6 +28,25 @@ public class CareerTests
     private static bool shows(string text)
     {
         return Object.FindObjectsOfType<UnityEngine.UI.Text>().Any(t => t.isActiveAndEnabled && t.text != null && t.text.Contains(text));
+    }
+
+    private const int FRAMES = 30 * 60;
+
+    // The panel of the career screen's list for the area or league, clicked as the player taps it.
+    private static bool clickPanel(Runner runner, int id)
+    {
+        AreaObject panel = null;
+        if (!runner.RunUntil(() => (panel = Object.FindObjectsOfType<AreaObject>().FirstOrDefault(a => a.mIsUse && a.gameObject.activeInHierarchy && a.GetId() == id)) != null, FRAMES))
+            return false;
+        runner.Execute("click " + Runner.PathOf(panel.gameObject));
+        return true;
+    }
+
+    private static void answerYes(Runner runner)
+    {
+        BaseDialog dialog = null;
+        Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, FRAMES));
+        dialog.OnButtonClickYes();
     }
 
     [Fact]
@@ -75,5 +95,59 @@ public class CareerTests
         Assert.True(shows(rule));
         Assert.Equal((int)CupType.NONE, SaveDataManager.Data.m_EntryCupType);
         Assert.Null(GameStateManager.mCurrentCupData.next_game_info);
+    }
+
+    [Fact]
+    public void CareerLeagueEntryPlaysItsNextMatchToTheLeagueTable()
+    {
+        Runner runner = Session.StartAtTop("FC League");
+
+        // The game menu's career: the areas open to the club.
+        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
+
+        // The area, its league (Local League: the rivals Harbor Rovers and Hill United), the entry
+        // confirmed; the league's next match starts against its first rival.
+        Assert.True(clickPanel(runner, 1));
+        Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mAreaStatusResponse.leagues.Count == 1, FRAMES));
+        runner.RunFrames(30);
+        Assert.True(clickPanel(runner, 1));
+        answerYes(runner);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal(GameStateManager.GameMode.Career, GameStateManager.mGameMode);
+        Assert.Equal(GameStateManager.CareerMatchType.Official, GameStateManager.mIsCareerMatchType);
+        Assert.Equal(3, CareerDataManager.Instance.mLeagueRanking.Count);
+
+        // The match is played to its end; its result stands in the league table, which the
+        // player opens from the league.
+        Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, 30 * 600));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
+        Object.FindObjectOfType<CareerAreaItemController>().OnClickRankButton(null, null);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
+        LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
+        Assert.Equal(1, own.win + own.draw + own.lose);
+        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_LEAGUERANKING_T_RANKING"), own.ranking, "FC League", own.point, own.win, own.draw, own.lose, own.goal_diff)));
+    }
+
+    [Fact]
+    public void RaidMatchIsTakenPartIn()
+    {
+        Runner runner = Session.StartAtTop("FC Raid");
+        string uuid = PlayerPrefs.GetString("UUID");
+
+        // Earlier, the club entered a league and won its first match there; a raid appeared.
+        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
+        JsonObject opponent = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid);
+        JsonObject saved = Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = opponent["transaction_key"]?.DeepClone(), ["user_score"] = 2, ["opponent_score"] = 1 }, uuid);
+        Assert.NotNull(saved["appear_raid"]);
+
+        // The game menu's career goes to the raid; its match starts against the raid club.
+        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER_RAID), FRAMES));
+        Assert.True(shows("Storm Raiders"));
+        Object.FindObjectOfType<CareerRaidScene>().OnButtonClickMatch();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
+        Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());
     }
 }
