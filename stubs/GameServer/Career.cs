@@ -1,8 +1,9 @@
-// Stand-in for the game's server (not part of this source): the career part's endpoints. A user's
-// career is kept under the user's "career" key: the area and league entered, the league table of
-// that league (the club and the league's rival clubs, career_leagues.official_game_npc_club_ids with
-// their names from npc_clubs), the games played, the open match's transaction, and the league raid
-// that appeared. Leagues, areas, rival clubs and raids come from the master tables under data/master.
+// Stand-in for the game's server (not part of this source): the career part's endpoints (career,
+// league raid, the cups open for entry). A user's career is kept under the user's "career" key: the
+// area and league entered, the league table of that league (the club and the league's rival clubs,
+// career_leagues.official_game_npc_club_ids with their names from npc_clubs), the games played, the
+// open match's transaction, and the league raid that appeared. Leagues, areas, rival clubs, raids and
+// cups come from the master tables under data/master.
 using System;
 using System.Collections.Generic;
 using System.IO;
