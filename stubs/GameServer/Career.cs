@@ -272,9 +272,10 @@ namespace GameServer
             int boss = int.Parse(row["pc_footballer_id"]);
             List<int> others = masterTable("pc_footballers").Select(f => int.Parse(f["id"])).Where(id => id != boss).ToList();
             var team = withDefaults("TeamData", new JsonObject { ["deck_num"] = 1, ["formation_id"] = 1, ["main_deck_flag"] = 1 });
+            int next = 0;
             for (int i = 1; i <= 11; i++)
             {
-                int id = i == 10 ? boss : others[(i - 1) % others.Count];
+                int id = i == 10 ? boss : others[next++ % others.Count];
                 team[i == 11 ? "user_footballer_id_keeper" : "user_footballer_id" + i] = id;
             }
             team["role_captain_num"] = 10;
