@@ -55,8 +55,9 @@ public class CareerTests
         Runner runner = Session.StartAtTop("FC Advertise");
         var played = new List<SceneChanger.SceneName>();
 
-        // The division's demos (advertise_demos: scenes 02, 01, 03 with seq 2, 1, 3) play one at a
-        // time in seq order, then the demo ends with none shown.
+        // The demos of the club's division (advertise_demos: scenes 02, 01, 03 with seq 2, 1, 3; 04
+        // is another division's, 05's time is over) play one at a time in seq order, then the demo
+        // ends with none shown.
         bool ended = runner.RunUntil(() =>
         {
             foreach (SceneChanger.SceneName name in s_advertiseScenes.Where(isShown))
