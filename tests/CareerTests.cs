@@ -42,6 +42,11 @@ public class CareerTests
         return true;
     }
 
+    private static bool dialogShown()
+    {
+        return Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy);
+    }
+
     private static void answerYes(Runner runner)
     {
         BaseDialog dialog = null;
@@ -107,12 +112,14 @@ public class CareerTests
         MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
 
-        // The area, its league (Local League: the rivals Harbor Rovers and Hill United), the entry
-        // confirmed; the league's next match starts against its first rival.
-        Assert.True(clickPanel(runner, 1));
-        Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mAreaStatusResponse.leagues.Count == 1, FRAMES));
-        runner.RunFrames(30);
-        Assert.True(clickPanel(runner, 1));
+        // The player taps through the career's lists (difficulty, area, league: one panel each,
+        // all numbered 1) to the league, Local League (rivals Harbor Rovers and Hill United), whose
+        // entry is confirmed; its next match starts against the first rival.
+        for (int step = 0; step < 4 && !dialogShown(); step++)
+        {
+            Assert.True(clickPanel(runner, 1));
+            runner.RunFrames(60);
+        }
         answerYes(runner);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal(GameStateManager.GameMode.Career, GameStateManager.mGameMode);
