@@ -104,6 +104,23 @@ public class CareerTests
     }
 
     [Fact]
+    public void RegulationButtonOfTheEntryShowsTheCupsRules()
+    {
+        Runner runner = Session.StartAtTop("FC Rulebook");
+        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), 30 * 30));
+        Object.FindObjectOfType<CupScene>().OnButtonClickStartersSet();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 30));
+
+        // The formation's regulation button: the rule book of the cup being entered, its name and
+        // its rule.
+        Object.FindObjectOfType<FormationMenu.TacticalManager>().OnClickRegulationBtn();
+        runner.RunFrames(10);
+        Assert.True(shows("Rookie Rules"));
+        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_ARENA_T_REGULATION_LIMIT_RARITY_MAX"), 1)));
+    }
+
+    [Fact]
     public void CareerLeagueEntryPlaysItsNextMatchToTheLeagueTable()
     {
         Runner runner = Session.StartAtTop("FC League");

@@ -62,7 +62,6 @@ public class CupData
 
 	public CupType cupType = CupType.NONE;
 	public int scheduleValue;
-	public int periodId;
 	public int stadiumId;
 	public int winFootballerExp;
 	public int loseFootballerExp;
@@ -82,6 +81,7 @@ public class CupData
 	public CupType cup_type { get { return cupType; } set { cupType = value; } }
 	public CupType mTargetEntryCupType { get { return cupType; } set { cupType = value; } }
 	public int cup_schedule_value { get { return scheduleValue; } set { scheduleValue = value; } }
+	public int periodId { get { return scheduleValue; } set { scheduleValue = value; } }
 	public int mStadiumID { get { return stadiumId; } set { stadiumId = value; } }
 	public int mAwardWinExp { get { return winFootballerExp; } set { winFootballerExp = value; } }
 	public int mAwardLoseExp { get { return loseFootballerExp; } set { loseFootballerExp = value; } }
