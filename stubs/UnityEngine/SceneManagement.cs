@@ -159,10 +159,13 @@ namespace UnityEngine.SceneManagement
             return scene;
         }
 
-        /// <summary>The game's root component for a scene: NameScene, else Name (a MonoBehaviour of the loaded assemblies).</summary>
+        /// <summary>The game's root component for a scene: NameScene, else Name (a MonoBehaviour of the loaded assemblies); a scene
+        /// whose root component has another name ships a file Scenes/Name.unity in a part of the game naming it on its first line.</summary>
         public static Type FindSceneType(string name)
         {
-            foreach (var n in new[] { name + "Scene", name })
+            string repository = Resources.FindRepositoryRoot();
+            string file = repository == null ? null : new[] { "001_Network", "002_Miladex" }.Select(part => System.IO.Path.Combine(repository, part, "Scenes", name + ".unity")).FirstOrDefault(System.IO.File.Exists);
+            foreach (var n in (file != null ? new[] { System.IO.File.ReadLines(file).First().Trim() } : new string[0]).Concat(new[] { name + "Scene", name }))
             {
                 var t = Engine.FindType(n);
                 if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract) return t;
