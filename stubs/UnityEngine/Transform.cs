@@ -24,7 +24,12 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount { get { return m_children.Count; } }
         public bool hasChanged { get; set; }
-        public Transform GetChild(int index) { return m_children[index]; }
+        public Transform GetChild(int index)
+        {
+            // A blank placeholder has the children its scene or prefab file would hold: blank ones, made when asked for.
+            while (index >= m_children.Count && m_gameObject.m_placeholder) Engine.PlaceholderChild(m_gameObject, "Child" + m_children.Count);
+            return m_children[index];
+        }
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
