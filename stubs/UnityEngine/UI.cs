@@ -554,7 +554,9 @@ namespace UnityEngine.UI
         public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
         [Serializable] public partial class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 m_Normalized = new Vector2(0, 1);
-        public RectTransform content { get; set; }
+        RectTransform m_content;
+        // A blank placeholder's scroll view has the content its scene file would hold: a blank one, made when asked for.
+        public RectTransform content { get { if (m_content == null && gameObject.m_placeholder) m_content = Engine.PlaceholderChild(gameObject, "Content").AddComponent<RectTransform>(); return m_content; } set { m_content = value; } }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
