@@ -99,7 +99,7 @@ public class AreaObject : MonoBehaviour, IPointerClickHandler
 		}
 	}
 
-	/// <summary>選べない（グレー表示の）パネルはタップに応えない</summary>
+	/// <summary>パネルの有効表示（CareerAreaSelect は通常エリア・リーグのパネルにも false を渡す。タップの可否ではない）</summary>
 	public void SetEnable(bool enable)
 	{
 		m_IsEnable = enable;
@@ -117,7 +117,7 @@ public class AreaObject : MonoBehaviour, IPointerClickHandler
 
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		if (m_IsEnable && m_callback != null)
+		if (m_callback != null)
 		{
 			m_callback(m_param);
 		}
