@@ -555,8 +555,8 @@ namespace UnityEngine.UI
         [Serializable] public partial class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 m_Normalized = new Vector2(0, 1);
         RectTransform m_content;
-        // A blank placeholder's scroll view has the content its scene file would hold: a blank one, made when asked for.
-        public RectTransform content { get { if (m_content == null && gameObject.m_placeholder) m_content = Engine.PlaceholderChild(gameObject, "Content").AddComponent<RectTransform>(); return m_content; } set { m_content = value; } }
+        // on a blank placeholder, the content the scene file would have set is a blank child
+        public RectTransform content { get { if (m_content == null && gameObject.m_placeholder) m_content = (RectTransform)Engine.PlaceholderChild(gameObject, "Content").transform; return m_content; } set { m_content = value; } }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;

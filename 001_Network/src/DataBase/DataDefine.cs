@@ -57,6 +57,8 @@ namespace DataBase
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
 			typeof(CampaignSchedulesDataManager),
+			typeof(IapShopItemDataManager),
+			typeof(IapShopItemAdditionsDataManager),
 			typeof(AdvertiseDemoDataManager),
 			typeof(CareerModesDataManager),
 			typeof(CareerAreasDataManager),
