@@ -18,7 +18,6 @@ namespace GameServer
         // Network.StatusCode values of the career endpoints.
         public const int CAREER_RAID_EXPIRED = 1019;
         public const int NOT_ENOUGH_MATCH_POINT = 1082;
-        public const int TRANSACTION_NOT_FOUND = 1111;
 
         // LeagueRanking.opponent_type (UserNPC_Flag).
         private const int OPPONENT_USER = 0;
@@ -116,7 +115,7 @@ namespace GameServer
         private JsonObject saveEntryLeague(JsonObject user, JsonObject request)
         {
             int leagueId = (int?)request["league_id"] ?? 0;
-            Dictionary<string, string> league = masterRow("career_leagues", leagueId);
+            Dictionary<string, string> league = careerRow("career_leagues", leagueId);
             if (league == null)
                 return status(INVALID_REQUEST_PARAMETER);
             JsonObject state = career(user);
@@ -132,7 +131,7 @@ namespace GameServer
             var table = new JsonArray { tableRow(OPPONENT_USER, (int)userData["user_id"], (string)userData["club_name"], userData["nationality_id"], userData["emblem_item_id"]) };
             foreach (int npcId in rivals(league))
             {
-                Dictionary<string, string> npc = masterRow("npc_clubs", npcId);
+                Dictionary<string, string> npc = careerRow("npc_clubs", npcId);
                 if (npc != null)
                     table.Add(tableRow(OPPONENT_NPC, npcId, npc["club_name"], int.Parse(npc["nationality_id"]), int.Parse(npc["emblem_item_id"])));
             }
@@ -162,7 +161,7 @@ namespace GameServer
             int leagueId = (int?)request["league_id"] ?? 0;
             if ((int?)state["league_id"] != leagueId)
                 return status(INVALID_REQUEST_PARAMETER);
-            Dictionary<string, string> league = masterRow("career_leagues", leagueId);
+            Dictionary<string, string> league = careerRow("career_leagues", leagueId);
             JsonObject next = nextRival(user, league);
             if (next == null)
                 return status(INVALID_REQUEST_PARAMETER);
@@ -175,7 +174,7 @@ namespace GameServer
             string key = Guid.NewGuid().ToString("N");
             state["transaction_key"] = key;
             state["opponent_id"] = next["user_id"].DeepClone();
-            Dictionary<string, string> npc = masterRow("npc_clubs", (int)next["user_id"]);
+            Dictionary<string, string> npc = careerRow("npc_clubs", (int)next["user_id"]);
             return ok(new JsonObject
             {
                 ["transaction_key"] = key,
@@ -217,7 +216,7 @@ namespace GameServer
             state["played"] = (int)state["played"] + 1;
             state["streak"] = userScore > opponentScore ? (int)state["streak"] + 1 : 0;
             state["transaction_key"] = null;
-            Dictionary<string, string> league = masterRow("career_leagues", (int)state["league_id"]);
+            Dictionary<string, string> league = careerRow("career_leagues", (int)state["league_id"]);
             int advent = ((int?)state["raid_advent"] ?? 0) + int.Parse(league["advent_rate"]);
             JsonObject appeared = null;
             if (state["raid"] == null && advent >= 100)
@@ -263,7 +262,7 @@ namespace GameServer
             if (points < cost)
                 return status(NOT_ENOUGH_MATCH_POINT);
             userData["match_point"] = points - cost;
-            Dictionary<string, string> row = masterRow("career_raids", (int)raid["career_raid_id"]);
+            Dictionary<string, string> row = careerRow("career_raids", (int)raid["career_raid_id"]);
             int level = (int)raid["raid_level"];
             string key = Guid.NewGuid().ToString("N");
             state["raid_transaction_key"] = key;
@@ -303,7 +302,7 @@ namespace GameServer
                 return status(TRANSACTION_NOT_FOUND);
             int userScore = (int?)request["user_score"] ?? 0;
             int opponentScore = (int?)request["opponent_score"] ?? 0;
-            Dictionary<string, string> row = masterRow("career_raids", (int)raid["career_raid_id"]);
+            Dictionary<string, string> row = careerRow("career_raids", (int)raid["career_raid_id"]);
             if (userScore > opponentScore)
             {
                 raid["win"] = (int)raid["win"] + 1;
@@ -375,7 +374,7 @@ namespace GameServer
         private JsonObject leagueStats(JsonObject user)
         {
             JsonObject state = career(user);
-            Dictionary<string, string> league = masterRow("career_leagues", (int)state["league_id"]);
+            Dictionary<string, string> league = careerRow("career_leagues", (int)state["league_id"]);
             var ranked = ((JsonArray)state["table"]).Cast<JsonObject>()
                 .OrderByDescending(r => (int)r["point"]).ThenByDescending(r => (int)r["goal_diff"]).ThenBy(r => (int)r["opponent_type"]).ToList();
             var rankings = new JsonArray();
@@ -413,7 +412,7 @@ namespace GameServer
                 order = order.Concat(order).ToList();
             if (order.Count == 0 || played >= int.Parse(league["official_game_num"]))
                 return null;
-            Dictionary<string, string> npc = masterRow("npc_clubs", order[played % order.Count]);
+            Dictionary<string, string> npc = careerRow("npc_clubs", order[played % order.Count]);
             // An OtherUser: the rival club's own values, the fields a club of the server has (friends,
             // guild, trade) empty.
             var rival = new JsonObject();
@@ -511,7 +510,7 @@ namespace GameServer
             };
         }
 
-        private Dictionary<string, string> masterRow(string table, int id)
+        private Dictionary<string, string> careerRow(string table, int id)
         {
             return masterTable(table).FirstOrDefault(row => row["id"] == id.ToString());
         }
@@ -528,7 +527,7 @@ namespace GameServer
             {
                 if (line.Length == 0 || line.StartsWith("@"))
                     continue;
-                List<string> fields = csvFields(line);
+                List<string> fields = careerCsvFields(line);
                 if (header == null)
                 {
                     header = fields.ToArray();
@@ -541,7 +540,7 @@ namespace GameServer
             }
         }
 
-        private static List<string> csvFields(string line)
+        private static List<string> careerCsvFields(string line)
         {
             var fields = new List<string>();
             var field = new StringBuilder();
