@@ -22,6 +22,8 @@ public static class PlayerStart
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
         // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene };
+        // The scenes whose root component is not named after them.
+        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : null;
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");

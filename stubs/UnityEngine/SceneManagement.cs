@@ -171,10 +171,15 @@ namespace UnityEngine.SceneManagement
         /// names them from the game's scenes); null: the root component alone.</summary>
         public static Func<string, string[]> SceneObjects;
 
+        /// <summary>The root component of a scene whose file names it otherwise than NameScene or Name (the start names
+        /// them); null for the others.</summary>
+        public static Func<string, string> SceneRoot;
+
         /// <summary>The game's root component for a scene: NameScene, else Name (a MonoBehaviour of the loaded assemblies).</summary>
         public static Type FindSceneType(string name)
         {
-            foreach (var n in new[] { name + "Scene", name })
+            string named = SceneRoot != null ? SceneRoot(name) : null;
+            foreach (var n in (named != null ? new[] { named } : new string[0]).Concat(new[] { name + "Scene", name }))
             {
                 var t = Engine.FindType(n);
                 if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract) return t;

@@ -63,6 +63,14 @@ namespace DataBase
 			typeof(GachaSchedulesDataManager),
 			typeof(GachaStepsDataManager),
 			typeof(GachaUnitsDataManager),
+			typeof(AdvertiseDemoDataManager),
+			typeof(CareerModesDataManager),
+			typeof(CareerAreasDataManager),
+			typeof(CareerLeaguesDataManager),
+			typeof(NpcClubDataManager),
+			typeof(CareerRaidsDataManager),
+			typeof(RegulationDataManager),
+			typeof(RegulationCupScheduleDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
