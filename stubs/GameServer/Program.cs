@@ -79,6 +79,7 @@ namespace GameServer
                 catch (Exception) { return; }
                 string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 string endpoint = context.Request.Url.AbsolutePath.Trim('/');
+                if (endpoint == "chat/websocket" && context.Request.IsWebSocketRequest) { m_chat.Accept(context); continue; }
                 if (endpoint == "master/" + PackName)
                 {
                     serveBytes(context, masterPack());

@@ -1,0 +1,421 @@
+// Stand-in for the game server's social side (not part of this source): friends (search,
+// proposals and the lists the friend screen shows), guilds (made, read, saved, their members and
+// notices) and the chat rooms these give. A user's friends are kept on its object:
+// "social_inviting" and "social_friends", each an object of other user id -> time; guilds in
+// m_guilds, a user's own in its data's guild_id.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        // Network.StatusCode values of the social side.
+        public const int ALREADY_FRIEND = 1001;
+        public const int GUILD_NOT_BELONG = 33;
+        public const int GUILD_ALREADY_BELONGS = 128;
+        public const int GUILD_NOT_FOUND = 1057;
+
+        // GuildNoticeType
+        private const int NOTICE_ADMISSION = 1;
+        private const int NOTICE_MESSAGE_CHANGE = 9;
+        private const int NOTICE_STANCE_CHANGE = 10;
+        private const int NOTICE_UNIFORM_CHANGE = 11;
+        private const int NOTICE_EMBLEM_CHANGE = 12;
+
+        // The guilds by id (Guild), each with its notices under "notices" (newest last).
+        private readonly Dictionary<int, JsonObject> m_guilds = new Dictionary<int, JsonObject>();
+        private int m_nextGuildId = 1;
+
+        // The chat server on the same port (/chat/websocket).
+        private readonly ChatServer m_chat = new ChatServer();
+
+        // OtherUser.friendship: none, proposing (sent), invited (received), friend.
+        private const int FRIENDSHIP_NONE = 0;
+        private const int FRIENDSHIP_PROPOSING = 1;
+        private const int FRIENDSHIP_INVITED = 2;
+        private const int FRIENDSHIP_FRIEND = 3;
+
+        // FriendList.SearchSetting.Type
+        private const int SEARCH_INVITATION_ID = 1;
+        private const int SEARCH_CLUB_NAME = 2;
+        private const int SEARCH_CLUB_LEVEL = 3;
+        private const int SEARCH_HOME_TOWN = 4;
+        private const int SEARCH_NATIONALITY = 5;
+
+        // The OtherUser fields read from the user's own data (UserData) under the same name.
+        private static readonly string[] OTHER_USER_FIELDS =
+        {
+            "user_id", "division_id", "emblem_item_id", "club_name", "short_club_name", "level",
+            "nationality_id", "hometown_id", "club_phrase_id", "nickname_id", "field_uniform_items",
+            "keeper_uniform_items", "tutorial_status", "helper_pc_footballer_id", "invitation_id",
+            "language_id", "level_supporter_cnt", "played_at", "total_login_day", "guild_id",
+            "guild_name", "guild_point", "guild_emblem_guild_item_id", "guild_nationality_id",
+        };
+
+        partial void registerSocial()
+        {
+            m_endpoints["get_friend_candidates"] = getFriendCandidates;
+            m_endpoints["get_friendships"] = (user, request) => ok(friendships(user));
+            m_endpoints["propose_friendships"] = proposeFriendships;
+            m_endpoints["accept_friendship_proposals"] = acceptFriendshipProposals;
+            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(userById((int?)request["user_id"] ?? 0), user);
+            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, userById((int?)request["user_id"] ?? 0));
+            m_endpoints["guild_sign_up"] = guildSignUp;
+            m_endpoints["get_guild"] = getGuild;
+            m_endpoints["save_guild"] = saveGuild;
+            m_endpoints["get_guild_users"] = getGuildUsers;
+            m_endpoints["get_guild_notices"] = getGuildNotices;
+            m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(userById(id)); };
+        }
+
+        private static int userId(JsonObject user)
+        {
+            return (int)user["user"]["user_id"];
+        }
+
+        private JsonObject userById(int id)
+        {
+            return m_usersByUuid.Values.FirstOrDefault(x => userId(x) == id);
+        }
+
+        // A state object kept on the user (created empty on first use).
+        private static JsonObject kept(JsonObject user, string key)
+        {
+            if (!(user[key] is JsonObject value))
+                user[key] = value = new JsonObject();
+            return value;
+        }
+
+        private static bool has(JsonObject user, string key, int otherId)
+        {
+            return kept(user, key).ContainsKey(otherId.ToString());
+        }
+
+        private static int friendship(JsonObject user, JsonObject other)
+        {
+            int otherId = userId(other);
+            if (has(user, "social_friends", otherId))
+                return FRIENDSHIP_FRIEND;
+            if (has(user, "social_inviting", otherId))
+                return FRIENDSHIP_PROPOSING;
+            if (has(other, "social_inviting", userId(user)))
+                return FRIENDSHIP_INVITED;
+            return FRIENDSHIP_NONE;
+        }
+
+        /// <summary>
+        /// Another user as the viewer sees it (OtherUser): its club and its friendship with the viewer.
+        /// </summary>
+        private JsonObject otherUser(JsonObject viewer, JsonObject other)
+        {
+            var data = (JsonObject)other["user"];
+            var values = new JsonObject();
+            foreach (string key in OTHER_USER_FIELDS)
+            {
+                if (data[key] != null)
+                    values[key] = data[key].DeepClone();
+            }
+            values["friend_count"] = kept(other, "social_friends").Count;
+            values["friendship"] = friendship(viewer, other);
+            if ((int)values["friendship"] == FRIENDSHIP_FRIEND)
+                values["friend_chat_room_no"] = friendRoom(userId(viewer), userId(other));
+            return withDefaults("OtherUser", values);
+        }
+
+        // The chat room of two friends.
+        private static string friendRoom(int a, int b)
+        {
+            return "friend-" + Math.Min(a, b) + "-" + Math.Max(a, b);
+        }
+
+        private static string now()
+        {
+            return DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        // get_friend_candidates: the other users whose club matches the search (type, value), at most cnt.
+        private JsonObject getFriendCandidates(JsonObject user, JsonObject request)
+        {
+            int type = (int?)request["type"] ?? 0;
+            string value = (string)request["value"] ?? "";
+            int count = (int?)request["cnt"] ?? int.MaxValue;
+            var found = new JsonArray();
+            foreach (JsonObject other in m_usersByUuid.Values)
+            {
+                if (other == user || found.Count >= count)
+                    continue;
+                var data = (JsonObject)other["user"];
+                bool match;
+                switch (type)
+                {
+                    case SEARCH_INVITATION_ID: match = data["invitation_id"]?.ToString() == value; break;
+                    case SEARCH_CLUB_NAME: match = ((string)data["club_name"] ?? "").IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0; break;
+                    case SEARCH_CLUB_LEVEL: match = data["level"]?.ToString() == value; break;
+                    case SEARCH_HOME_TOWN: match = data["hometown_id"]?.ToString() == value; break;
+                    case SEARCH_NATIONALITY: match = data["nationality_id"]?.ToString() == value; break;
+                    default: return status(INVALID_REQUEST_PARAMETER);
+                }
+                if (match)
+                    found.Add(otherUser(user, other));
+            }
+            return ok(new JsonObject { ["friend_candidates"] = found });
+        }
+
+        // get_friendships: the friends, the proposals sent (inviting) and received (invited), each {other_user, propose_time}.
+        private JsonObject friendships(JsonObject user)
+        {
+            var friends = new JsonArray();
+            var inviting = new JsonArray();
+            var invited = new JsonArray();
+            foreach (JsonObject other in m_usersByUuid.Values)
+            {
+                if (other == user)
+                    continue;
+                string otherId = userId(other).ToString();
+                JsonArray list;
+                JsonNode time;
+                switch (friendship(user, other))
+                {
+                    case FRIENDSHIP_FRIEND: list = friends; time = kept(user, "social_friends")[otherId]; break;
+                    case FRIENDSHIP_PROPOSING: list = inviting; time = kept(user, "social_inviting")[otherId]; break;
+                    case FRIENDSHIP_INVITED: list = invited; time = kept(other, "social_inviting")[userId(user).ToString()]; break;
+                    default: continue;
+                }
+                list.Add(new JsonObject { ["other_user"] = otherUser(user, other), ["propose_time"] = time?.DeepClone() });
+            }
+            return new JsonObject { ["friends"] = friends, ["inviting"] = inviting, ["invited"] = invited };
+        }
+
+        // propose_friendships: a proposal to user_id; one already received from that user makes the two friends.
+        private JsonObject proposeFriendships(JsonObject user, JsonObject request)
+        {
+            JsonObject other = userById((int?)request["user_id"] ?? 0);
+            if (other == null || other == user)
+                return status(USER_NOT_FOUND);
+            switch (friendship(user, other))
+            {
+                case FRIENDSHIP_FRIEND:
+                    return status(ALREADY_FRIEND);
+                case FRIENDSHIP_INVITED:
+                    return acceptFriendshipProposals(user, request);
+            }
+            kept(user, "social_inviting")[userId(other).ToString()] = now();
+            return ok(new JsonObject());
+        }
+
+        // accept_friendship_proposals: the proposal received from user_id accepted.
+        private JsonObject acceptFriendshipProposals(JsonObject user, JsonObject request)
+        {
+            JsonObject other = userById((int?)request["user_id"] ?? 0);
+            if (other == null || friendship(user, other) != FRIENDSHIP_INVITED)
+                return status(USER_NOT_FOUND);
+            kept(other, "social_inviting").Remove(userId(user).ToString());
+            kept(user, "social_friends")[userId(other).ToString()] = now();
+            kept(other, "social_friends")[userId(user).ToString()] = now();
+            return ok(new JsonObject());
+        }
+
+        // decline (by the receiver) or withdraw (by the sender): the proposal is dropped.
+        private JsonObject dropProposal(JsonObject sender, JsonObject receiver)
+        {
+            if (sender == null || receiver == null || !kept(sender, "social_inviting").Remove(userId(receiver).ToString()))
+                return status(USER_NOT_FOUND);
+            return ok(new JsonObject());
+        }
+    
+        // The user's guild (null when it belongs to none).
+        private JsonObject guildOf(JsonObject user)
+        {
+            JsonObject guild;
+            m_guilds.TryGetValue((int?)user["user"]["guild_id"] ?? 0, out guild);
+            return guild;
+        }
+
+        private IEnumerable<JsonObject> membersOf(JsonObject guild)
+        {
+            return m_usersByUuid.Values.Where(x => guildOf(x) == guild);
+        }
+
+        // A guild as the client reads it (Guild): its kept fields and its member count.
+        private JsonObject guildData(JsonObject guild)
+        {
+            var values = (JsonObject)guild.DeepClone();
+            values.Remove("notices");
+            values["guild_member_count"] = membersOf(guild).Count();
+            return withDefaults("Guild", values);
+        }
+
+        private static void addNotice(JsonObject guild, int type, JsonObject user)
+        {
+            ((JsonArray)guild["notices"]).Add(new JsonObject
+            {
+                ["guild_notice_type"] = type,
+                ["target_user_id"] = userId(user),
+                ["target_club_name"] = user["user"]["club_name"]?.DeepClone(),
+                ["guild_id"] = guild["guild_id"].DeepClone(),
+                ["guild_name"] = guild["guild_name"].DeepClone(),
+                ["guild_target_value1"] = null,
+                ["guild_target_value2"] = null,
+                ["guild_target_value3"] = null,
+                ["display_date"] = now(),
+            });
+        }
+
+        // The newest notices first, from offset, at most limit.
+        private static JsonArray notices(JsonObject guild, int offset, int limit)
+        {
+            var all = ((JsonArray)guild["notices"]).Reverse().Skip(offset).Take(limit);
+            return new JsonArray(all.Select(x => x.DeepClone()).ToArray());
+        }
+
+        // guild_sign_up: a new guild with the user as its master and only member.
+        private JsonObject guildSignUp(JsonObject user, JsonObject request)
+        {
+            if (guildOf(user) != null)
+                return status(GUILD_ALREADY_BELONGS);
+            string name = (string)request["guild_name"];
+            if (string.IsNullOrEmpty(name))
+                return status(INVALID_REQUEST_PARAMETER);
+            var data = (JsonObject)user["user"];
+            int id = m_nextGuildId++;
+            var guild = new JsonObject
+            {
+                ["guild_id"] = id,
+                ["master_user_id"] = userId(user),
+                ["master_club_name"] = data["club_name"]?.DeepClone(),
+                ["master_short_club_name"] = data["short_club_name"]?.DeepClone(),
+                ["division_id"] = data["division_id"]?.DeepClone(),
+                ["guild_name"] = name,
+                ["guild_search_no"] = id,
+                ["notices"] = new JsonArray(),
+            };
+            foreach (string key in new[] { "field_guild_uniform_items", "keeper_guild_uniform_items", "nationality_id", "language_id", "guild_emblem_guild_item_id", "guild_stance_id", "guild_comment" })
+            {
+                if (request[key] != null)
+                    guild[key] = request[key].DeepClone();
+            }
+            m_guilds[id] = guild;
+            data["guild_id"] = id;
+            data["guild_name"] = name;
+            data["guild_chat_room_no"] = "guild-" + id;
+            data["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"]?.DeepClone() ?? 0;
+            data["guild_nationality_id"] = guild["nationality_id"]?.DeepClone() ?? 0;
+            addNotice(guild, NOTICE_ADMISSION, user);
+            return ok(new JsonObject());
+        }
+
+        // get_guild: the guild asked for (guild_id), else the user's own, with its newest notices.
+        private JsonObject getGuild(JsonObject user, JsonObject request)
+        {
+            JsonObject guild;
+            int? id = (int?)request["guild_id"];
+            if (id == null)
+            {
+                guild = guildOf(user);
+                if (guild == null)
+                    return status(GUILD_NOT_BELONG);
+            }
+            else if (!m_guilds.TryGetValue(id.Value, out guild))
+                return status(GUILD_NOT_FOUND);
+            return ok(new JsonObject
+            {
+                ["guild"] = guildData(guild),
+                ["guild_inviting_count"] = 0,
+                ["current_guild_cup_schedule_id"] = null,
+                ["current_guild_cup_result"] = null,
+                ["guild_notices"] = notices(guild, 0, 20),
+                ["total_count"] = ((JsonArray)guild["notices"]).Count,
+            });
+        }
+
+        // save_guild: the master or a sub master changes the guild; each change is told in a notice.
+        private JsonObject saveGuild(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildOf(user);
+            if (guild == null)
+                return status(GUILD_NOT_BELONG);
+            int id = userId(user);
+            if (id != (int?)guild["master_user_id"] && id != (int?)guild["sub_master1_user_id"] && id != (int?)guild["sub_master2_user_id"])
+                return status(REQUIREMENTS);
+            var changes = new[]
+            {
+                ("guild_comment", NOTICE_MESSAGE_CHANGE),
+                ("guild_stance_id", NOTICE_STANCE_CHANGE),
+                ("guild_emblem_guild_item_id", NOTICE_EMBLEM_CHANGE),
+                ("field_guild_uniform_items", NOTICE_UNIFORM_CHANGE),
+                ("keeper_guild_uniform_items", NOTICE_UNIFORM_CHANGE),
+                ("nationality_id", 0),
+                ("language_id", 0),
+                ("master_user_id", 0),
+                ("sub_master1_user_id", 0),
+                ("sub_master2_user_id", 0),
+            };
+            var told = new HashSet<int>();
+            foreach (var (key, notice) in changes)
+            {
+                if (request[key] == null || JsonNode.DeepEquals(request[key], guild[key]))
+                    continue;
+                guild[key] = request[key].DeepClone();
+                if (notice != 0 && told.Add(notice))
+                    addNotice(guild, notice, user);
+            }
+            return ok(new JsonObject());
+        }
+
+        // get_guild_users: the members of the guild asked for, else of the user's own.
+        private JsonObject getGuildUsers(JsonObject user, JsonObject request)
+        {
+            JsonObject guild;
+            int? id = (int?)request["guild_id"];
+            if (id == null)
+                guild = guildOf(user);
+            else
+                m_guilds.TryGetValue(id.Value, out guild);
+            if (guild == null)
+                return status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND);
+            var members = new JsonArray();
+            foreach (JsonObject member in membersOf(guild))
+                members.Add(new JsonObject { ["other_user"] = otherUser(user, member), ["comment"] = "", ["propose_time"] = "" });
+            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = new JsonArray(), ["guild_invited"] = new JsonArray() });
+        }
+
+        // get_guild_notices: a page of a guild's notices, newest first.
+        private JsonObject getGuildNotices(JsonObject user, JsonObject request)
+        {
+            JsonObject guild;
+            int? id = (int?)request["guild_id"];
+            if (id == null)
+                guild = guildOf(user);
+            else
+                m_guilds.TryGetValue(id.Value, out guild);
+            if (guild == null)
+                return status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND);
+            return ok(new JsonObject
+            {
+                ["guild_notice"] = notices(guild, (int?)request["offset"] ?? 0, (int?)request["limit"] ?? 20),
+                ["total_count"] = ((JsonArray)guild["notices"]).Count,
+            });
+        }
+
+        // The chat rooms of a user (room_states): its guild's and one a friend.
+        private JsonArray chatRooms(JsonObject user)
+        {
+            var rooms = new JsonArray();
+            if (user == null)
+                return rooms;
+            long time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            JsonObject guild = guildOf(user);
+            if (guild != null)
+                rooms.Add(new JsonObject { ["rid"] = user["user"]["guild_chat_room_no"].DeepClone(), ["unread"] = 0, ["timestamp"] = time, ["target"] = new JsonObject { ["id"] = guild["guild_id"].DeepClone(), ["type"] = "group" } });
+            foreach (var pair in kept(user, "social_friends"))
+            {
+                int friendId = int.Parse(pair.Key);
+                rooms.Add(new JsonObject { ["rid"] = friendRoom(userId(user), friendId), ["unread"] = 0, ["timestamp"] = time, ["target"] = new JsonObject { ["id"] = friendId, ["type"] = "direct" } });
+            }
+            return rooms;
+        }
+    }
+}
