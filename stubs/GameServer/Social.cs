@@ -1,6 +1,6 @@
 // Stand-in for the game server's social side (not part of this source): friends (search,
 // proposals and the lists the friend screen shows), guilds (made, read, saved, their members and
-// notices) and the chat rooms these give. A user's friends are kept on its object:
+// notices), trades between friends and the chat rooms these give. A user's friends are kept on its object:
 // "social_inviting" and "social_friends", each an object of other user id -> time; guilds in
 // m_guilds, a user's own in its data's guild_id.
 using System;
@@ -17,6 +17,12 @@ namespace GameServer
         public const int GUILD_NOT_BELONG = 33;
         public const int GUILD_ALREADY_BELONGS = 128;
         public const int GUILD_NOT_FOUND = 1057;
+        public const int TRADE_ALREADY_OTHER_USER = 1108;
+        public const int USER_FOOTBALLER_NOT_FOUND = 1113;
+
+        // The trades proposed (Trade, from the proposer's side), alive until accepted or cancelled.
+        private readonly List<JsonObject> m_trades = new List<JsonObject>();
+        private int m_nextTradeId = 1;
 
         // GuildNoticeType
         private const int NOTICE_ADMISSION = 1;
@@ -68,6 +74,8 @@ namespace GameServer
             m_endpoints["save_guild"] = saveGuild;
             m_endpoints["get_guild_users"] = getGuildUsers;
             m_endpoints["get_guild_notices"] = getGuildNotices;
+            m_endpoints["get_trade"] = getTrade;
+            m_endpoints["propose_trade"] = proposeTrade;
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(userById(id)); };
         }
 
@@ -416,6 +424,85 @@ namespace GameServer
                 rooms.Add(new JsonObject { ["rid"] = friendRoom(userId(user), friendId), ["unread"] = 0, ["timestamp"] = time, ["target"] = new JsonObject { ["id"] = friendId, ["type"] = "direct" } });
             }
             return rooms;
+        }
+    
+        // The alive trade the user is in (with other, when given).
+        private JsonObject tradeOf(JsonObject user, JsonObject other = null)
+        {
+            int id = userId(user);
+            return m_trades.FirstOrDefault(x => (int)x["alive"] == 1
+                && ((int)x["from_user_id"] == id || (int)x["to_user_id"] == id)
+                && (other == null || (int)x["from_user_id"] == userId(other) || (int)x["to_user_id"] == userId(other)));
+        }
+
+        // A trade as one of its users sees it: the other user beside it.
+        private JsonObject tradeData(JsonObject user, JsonObject trade)
+        {
+            int otherId = (int)trade["from_user_id"] == userId(user) ? (int)trade["to_user_id"] : (int)trade["from_user_id"];
+            JsonObject values = (JsonObject)trade.DeepClone();
+            values["other_user"] = otherUser(user, userById(otherId));
+            return withDefaults("Trade", values);
+        }
+
+        // get_trade: the user's alive trade (with target_user_id when given), its friends to trade
+        // with, its footballers and items.
+        private JsonObject getTrade(JsonObject user, JsonObject request)
+        {
+            JsonObject target = null;
+            if (request["target_user_id"] != null && (target = userById((int)request["target_user_id"])) == null)
+                return status(USER_NOT_FOUND);
+            JsonObject trade = tradeOf(user, target);
+            if (target != null && trade == null && tradeOf(target) != null)
+                return status(TRADE_ALREADY_OTHER_USER);
+            return ok(new JsonObject
+            {
+                ["trade"] = trade == null ? null : tradeData(user, trade),
+                ["friends"] = friendships(user)["friends"].DeepClone(),
+                ["trade_notify"] = null,
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+                ["user_item_stacks"] = new JsonArray(),
+            });
+        }
+
+        // propose_trade: a trade offered to a friend (to_user_id) with up to three of the user's
+        // own footballers; neither may be in another trade.
+        private JsonObject proposeTrade(JsonObject user, JsonObject request)
+        {
+            JsonObject other = userById((int?)request["to_user_id"] ?? 0);
+            if (other == null || friendship(user, other) != FRIENDSHIP_FRIEND)
+                return status(USER_NOT_FOUND);
+            if (tradeOf(user) != null || tradeOf(other) != null)
+                return status(TRADE_ALREADY_OTHER_USER);
+            var trade = new JsonObject
+            {
+                ["id"] = m_nextTradeId,
+                ["alive"] = 1,
+                ["from_user_id"] = userId(user),
+                ["to_user_id"] = userId(other),
+                ["from_user_trade_items"] = request["user_trade_item_list"]?.DeepClone() ?? new JsonArray(),
+                ["from_user_box_trade_footballers"] = request["user_box_trade_footballer_list"]?.DeepClone() ?? new JsonArray(),
+            };
+            var footballers = (JsonArray)user["user_footballers"];
+            for (int i = 1; i <= 3; i++)
+            {
+                long? id = (long?)request["user_footballer_id" + i];
+                if (id == null)
+                    continue;
+                JsonNode footballer = footballers.FirstOrDefault(x => (long)x["id"] == id);
+                if (footballer == null)
+                    return status(USER_FOOTBALLER_NOT_FOUND);
+                trade["from_user_footballer_id" + i] = id;
+                trade["from_pc_footballer_id" + i] = footballer["footballer_id"]?.DeepClone();
+            }
+            if (trade["from_user_footballer_id1"] == null && ((JsonArray)trade["from_user_box_trade_footballers"]).Count == 0)
+                return status(INVALID_REQUEST_PARAMETER);
+            m_nextTradeId++;
+            m_trades.Add(trade);
+            return ok(new JsonObject
+            {
+                ["trade"] = tradeData(user, trade),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+            });
         }
     }
 }
