@@ -76,6 +76,11 @@ namespace GameServer
             m_endpoints["get_guild_notices"] = getGuildNotices;
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
+            m_endpoints["get_chat_member"] = getChatMember;
+            m_endpoints["get_friend_chat_rooms"] = (user, request) => ok(new JsonObject
+            {
+                ["friend_chat_rooms"] = new JsonArray(kept(user, "social_friends").Select(x => (JsonNode)friendRoom(userId(user), int.Parse(x.Key))).ToArray()),
+            });
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(userById(id)); };
         }
 
@@ -406,6 +411,19 @@ namespace GameServer
                 ["guild_notice"] = notices(guild, (int?)request["offset"] ?? 0, (int?)request["limit"] ?? 20),
                 ["total_count"] = ((JsonArray)guild["notices"]).Count,
             });
+        }
+
+        // get_chat_member: whom the user chats with, its friends and its guild's members.
+        private JsonObject getChatMember(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildOf(user);
+            var members = new JsonArray();
+            if (guild != null)
+            {
+                foreach (JsonObject member in membersOf(guild))
+                    members.Add(new JsonObject { ["other_user"] = otherUser(user, member), ["comment"] = "", ["propose_time"] = "" });
+            }
+            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members });
         }
 
         // The chat rooms of a user (room_states): its guild's and one a friend.
