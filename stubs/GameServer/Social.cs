@@ -1,6 +1,7 @@
 // Stand-in for the game server's social side (not part of this source): friends (search,
 // proposals and the lists the friend screen shows), guilds (made, read, saved, their members and
-// notices), trades between friends and the chat rooms these give. A user's friends are kept on its object:
+// notices), trades between friends, the arena (a club's class, tickets and the opponents drawn
+// for it, other users) and the chat rooms these give. A user's friends are kept on its object:
 // "social_inviting" and "social_friends", each an object of other user id -> time; guilds in
 // m_guilds, a user's own in its data's guild_id.
 using System;
@@ -19,6 +20,12 @@ namespace GameServer
         public const int GUILD_NOT_FOUND = 1057;
         public const int TRADE_ALREADY_OTHER_USER = 1108;
         public const int USER_FOOTBALLER_NOT_FOUND = 1113;
+
+        // The arena: a new club's class level and tickets; the opponents drawn at a time.
+        private const int ARENA_START_CLASS = 1;
+        private const int ARENA_START_TICKETS = 10;
+        private const int ARENA_OPPONENTS = 3;
+        private const int ARENA_OPPONENT_PC = 1;
 
         // The trades proposed (Trade, from the proposer's side), alive until accepted or cancelled.
         private readonly List<JsonObject> m_trades = new List<JsonObject>();
@@ -76,6 +83,9 @@ namespace GameServer
             m_endpoints["get_guild_notices"] = getGuildNotices;
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
+            m_endpoints["get_arena_info"] = (user, request) => ok(arenaInfo(user));
+            m_endpoints["get_arena_match_opponents"] = getArenaMatchOpponents;
+            m_endpoints["select_arena_match_opponent"] = selectArenaMatchOpponent;
             m_endpoints["get_chat_member"] = getChatMember;
             m_endpoints["get_friend_chat_rooms"] = (user, request) => ok(new JsonObject
             {
@@ -521,6 +531,120 @@ namespace GameServer
                 ["trade"] = tradeData(user, trade),
                 ["user_footballers"] = user["user_footballers"].DeepClone(),
             });
+        }
+    
+        // The user's arena state ("social_arena": class, league_point, arena_ticket, cached_opponent_data).
+        private static JsonObject arena(JsonObject user)
+        {
+            if (!(user["social_arena"] is JsonObject state))
+            {
+                user["social_arena"] = state = new JsonObject
+                {
+                    ["class"] = ARENA_START_CLASS,
+                    ["league_point"] = 0,
+                    ["arena_ticket"] = ARENA_START_TICKETS,
+                    ["cached_opponent_data"] = null,
+                };
+            }
+            return state;
+        }
+
+        // get_arena_info: the user's class, points, tickets and the opponents it has drawn; no
+        // ranking season is running.
+        private JsonObject arenaInfo(JsonObject user)
+        {
+            JsonObject state = arena(user);
+            var answer = new JsonObject
+            {
+                ["last_ranking_awards"] = null,
+                ["last_entry_award_ranking_id"] = 0,
+                ["last_entry_awards"] = null,
+                ["current_ranking_id"] = 0,
+                ["next_ranking_id"] = 0,
+                ["after_next_ranking_id"] = 0,
+                ["next_ranking_entry_period_flag"] = 0,
+                ["arena_gacha_schedule_id"] = 0,
+                ["current_rank"] = 0,
+                ["can_entry_ranking"] = 0,
+                ["can_entry_promotion"] = 0,
+                ["today_match_result"] = null,
+                ["current_class_match_result"] = null,
+                ["current_ranking_today_match_results"] = null,
+                ["current_ranking_match_result"] = null,
+                ["scout_badge_count"] = 0,
+            };
+            foreach (string key in new[] { "class", "league_point", "arena_ticket", "cached_opponent_data" })
+                answer[key] = state[key]?.DeepClone();
+            return answer;
+        }
+
+        // One of the user's own teams as an opponent shows it: its main deck and its footballers.
+        private JsonObject opponent(JsonObject viewer, JsonObject other)
+        {
+            var teams = (JsonArray)other["user_teams"];
+            JsonNode team = teams.FirstOrDefault(x => (int?)x["main_deck_flag"] == 1) ?? teams.FirstOrDefault();
+            return new JsonObject
+            {
+                ["other_user"] = otherUser(viewer, other),
+                ["user_team"] = team?.DeepClone(),
+                ["user_footballers"] = other["user_footballers"].DeepClone(),
+            };
+        }
+
+        // get_arena_match_opponents: other clubs drawn as opponents for a match of league_type; the
+        // match's tickets (the class's cost, master arena_classes) are spent on the draw.
+        private JsonObject getArenaMatchOpponents(JsonObject user, JsonObject request)
+        {
+            JsonObject state = arena(user);
+            int cost = arenaClassCost((int)state["class"]);
+            if ((int)state["arena_ticket"] < cost)
+                return status(REQUIREMENTS);
+            var opponents = new JsonArray();
+            foreach (JsonObject other in m_usersByUuid.Values.Where(x => x != user && ((JsonArray)x["user_teams"]).Count > 0).Take(ARENA_OPPONENTS))
+            {
+                opponents.Add(new JsonObject
+                {
+                    ["opponent_type"] = ARENA_OPPONENT_PC,
+                    ["opponent_id"] = userId(other),
+                    ["opponent"] = opponent(user, other),
+                    ["match_result"] = new JsonObject { ["win"] = 0, ["lose"] = 0, ["draw"] = 0 },
+                });
+            }
+            state["arena_ticket"] = (int)state["arena_ticket"] - cost;
+            state["cached_opponent_data"] = new JsonObject
+            {
+                ["league_type"] = request["league_type"]?.DeepClone() ?? 0,
+                ["arena_ranking_id"] = request["arena_ranking_schedules_id"]?.DeepClone() ?? 0,
+                ["arena_opponent_list"] = new JsonObject { ["arena_opponents"] = opponents, ["cost"] = cost },
+                ["selected_arena_opponent"] = null,
+            };
+            return ok(new JsonObject { ["arena_ticket"] = state["arena_ticket"].DeepClone(), ["cached_opponent_data"] = state["cached_opponent_data"].DeepClone() });
+        }
+
+        // select_arena_match_opponent: one of the opponents drawn (opponent_type, opponent_id) chosen for the match.
+        private JsonObject selectArenaMatchOpponent(JsonObject user, JsonObject request)
+        {
+            var cached = arena(user)["cached_opponent_data"] as JsonObject;
+            JsonNode chosen = (cached?["arena_opponent_list"]?["arena_opponents"] as JsonArray)?.FirstOrDefault(x =>
+                (int)x["opponent_type"] == ((int?)request["opponent_type"] ?? 0) && (int)x["opponent_id"] == ((int?)request["opponent_id"] ?? 0));
+            if (chosen == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            cached["selected_arena_opponent"] = chosen.DeepClone();
+            return ok(new JsonObject { ["cached_opponent_data"] = cached.DeepClone() });
+        }
+
+        // The arena tickets a league match takes in a class (master arena_classes, by level).
+        private int arenaClassCost(int level)
+        {
+            string[] lines = System.IO.File.ReadAllLines(System.IO.Path.Combine(m_dataDir, "master", "arena_classes_o0_r0_all.csv"));
+            string[] header = lines[0].Split(',');
+            foreach (string line in lines.Skip(1).Where(x => !x.StartsWith("@")))
+            {
+                string[] values = line.Split(',');
+                if (values[Array.IndexOf(header, "level")] == level.ToString())
+                    return int.Parse(values[Array.IndexOf(header, "cost")]);
+            }
+            return 0;
         }
     }
 }
