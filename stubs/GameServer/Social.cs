@@ -81,6 +81,9 @@ namespace GameServer
             m_endpoints["save_guild"] = saveGuild;
             m_endpoints["get_guild_users"] = getGuildUsers;
             m_endpoints["get_guild_notices"] = getGuildNotices;
+            // No club proposes to join or scouts here yet: the proposals of a user are none.
+            m_endpoints["get_guild_user_proposals"] = (user, request) => guildOf(user) != null ? status(GUILD_ALREADY_BELONGS)
+                : ok(new JsonObject { ["guild_statuses"] = new JsonArray(), ["guild_scout_user"] = null });
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
             m_endpoints["get_arena_info"] = (user, request) => ok(arenaInfo(user));
