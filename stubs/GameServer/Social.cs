@@ -19,7 +19,7 @@ namespace GameServer
         public const int GUILD_ALREADY_BELONGS = 128;
         public const int GUILD_NOT_FOUND = 1057;
         public const int TRADE_ALREADY_OTHER_USER = 1108;
-        public const int USER_FOOTBALLER_NOT_FOUND = 1113;
+        private const int TRADE_FOOTBALLER_NOT_FOUND = 1113; // Network.StatusCode.USER_FOOTBALLER_NOT_FOUND
 
         // The arena: a new club's class level and tickets; the opponents drawn at a time.
         private const int ARENA_START_CLASS = 1;
@@ -74,8 +74,8 @@ namespace GameServer
             m_endpoints["get_friendships"] = (user, request) => ok(friendships(user));
             m_endpoints["propose_friendships"] = proposeFriendships;
             m_endpoints["accept_friendship_proposals"] = acceptFriendshipProposals;
-            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(userById((int?)request["user_id"] ?? 0), user);
-            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, userById((int?)request["user_id"] ?? 0));
+            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(socialUser((int?)request["user_id"] ?? 0), user);
+            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, socialUser((int?)request["user_id"] ?? 0));
             m_endpoints["guild_sign_up"] = guildSignUp;
             m_endpoints["get_guild"] = getGuild;
             m_endpoints["save_guild"] = saveGuild;
@@ -92,42 +92,42 @@ namespace GameServer
             m_endpoints["get_chat_member"] = getChatMember;
             m_endpoints["get_friend_chat_rooms"] = (user, request) => ok(new JsonObject
             {
-                ["friend_chat_rooms"] = new JsonArray(kept(user, "social_friends").Select(x => (JsonNode)friendRoom(userId(user), int.Parse(x.Key))).ToArray()),
+                ["friend_chat_rooms"] = new JsonArray(socialState(user, "social_friends").Select(x => (JsonNode)friendRoom(socialId(user), int.Parse(x.Key))).ToArray()),
             });
-            m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(userById(id)); };
+            m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
 
-        private static int userId(JsonObject user)
+        private static int socialId(JsonObject user)
         {
             return (int)user["user"]["user_id"];
         }
 
-        private JsonObject userById(int id)
+        private JsonObject socialUser(int id)
         {
-            return m_usersByUuid.Values.FirstOrDefault(x => userId(x) == id);
+            return m_usersByUuid.Values.FirstOrDefault(x => socialId(x) == id);
         }
 
         // A state object kept on the user (created empty on first use).
-        private static JsonObject kept(JsonObject user, string key)
+        private static JsonObject socialState(JsonObject user, string key)
         {
             if (!(user[key] is JsonObject value))
                 user[key] = value = new JsonObject();
             return value;
         }
 
-        private static bool has(JsonObject user, string key, int otherId)
+        private static bool socialHas(JsonObject user, string key, int otherId)
         {
-            return kept(user, key).ContainsKey(otherId.ToString());
+            return socialState(user, key).ContainsKey(otherId.ToString());
         }
 
-        private static int friendship(JsonObject user, JsonObject other)
+        private static int friendshipOf(JsonObject user, JsonObject other)
         {
-            int otherId = userId(other);
-            if (has(user, "social_friends", otherId))
+            int otherId = socialId(other);
+            if (socialHas(user, "social_friends", otherId))
                 return FRIENDSHIP_FRIEND;
-            if (has(user, "social_inviting", otherId))
+            if (socialHas(user, "social_inviting", otherId))
                 return FRIENDSHIP_PROPOSING;
-            if (has(other, "social_inviting", userId(user)))
+            if (socialHas(other, "social_inviting", socialId(user)))
                 return FRIENDSHIP_INVITED;
             return FRIENDSHIP_NONE;
         }
@@ -135,7 +135,7 @@ namespace GameServer
         /// <summary>
         /// Another user as the viewer sees it (OtherUser): its club and its friendship with the viewer.
         /// </summary>
-        private JsonObject otherUser(JsonObject viewer, JsonObject other)
+        private JsonObject otherUserOf(JsonObject viewer, JsonObject other)
         {
             var data = (JsonObject)other["user"];
             var values = new JsonObject();
@@ -144,10 +144,10 @@ namespace GameServer
                 if (data[key] != null)
                     values[key] = data[key].DeepClone();
             }
-            values["friend_count"] = kept(other, "social_friends").Count;
-            values["friendship"] = friendship(viewer, other);
+            values["friend_count"] = socialState(other, "social_friends").Count;
+            values["friendship"] = friendshipOf(viewer, other);
             if ((int)values["friendship"] == FRIENDSHIP_FRIEND)
-                values["friend_chat_room_no"] = friendRoom(userId(viewer), userId(other));
+                values["friend_chat_room_no"] = friendRoom(socialId(viewer), socialId(other));
             return withDefaults("OtherUser", values);
         }
 
@@ -157,7 +157,7 @@ namespace GameServer
             return "friend-" + Math.Min(a, b) + "-" + Math.Max(a, b);
         }
 
-        private static string now()
+        private static string socialNow()
         {
             return DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
         }
@@ -185,7 +185,7 @@ namespace GameServer
                     default: return status(INVALID_REQUEST_PARAMETER);
                 }
                 if (match)
-                    found.Add(otherUser(user, other));
+                    found.Add(otherUserOf(user, other));
             }
             return ok(new JsonObject { ["friend_candidates"] = found });
         }
@@ -200,17 +200,17 @@ namespace GameServer
             {
                 if (other == user)
                     continue;
-                string otherId = userId(other).ToString();
+                string otherId = socialId(other).ToString();
                 JsonArray list;
                 JsonNode time;
-                switch (friendship(user, other))
+                switch (friendshipOf(user, other))
                 {
-                    case FRIENDSHIP_FRIEND: list = friends; time = kept(user, "social_friends")[otherId]; break;
-                    case FRIENDSHIP_PROPOSING: list = inviting; time = kept(user, "social_inviting")[otherId]; break;
-                    case FRIENDSHIP_INVITED: list = invited; time = kept(other, "social_inviting")[userId(user).ToString()]; break;
+                    case FRIENDSHIP_FRIEND: list = friends; time = socialState(user, "social_friends")[otherId]; break;
+                    case FRIENDSHIP_PROPOSING: list = inviting; time = socialState(user, "social_inviting")[otherId]; break;
+                    case FRIENDSHIP_INVITED: list = invited; time = socialState(other, "social_inviting")[socialId(user).ToString()]; break;
                     default: continue;
                 }
-                list.Add(new JsonObject { ["other_user"] = otherUser(user, other), ["propose_time"] = time?.DeepClone() });
+                list.Add(new JsonObject { ["other_user"] = otherUserOf(user, other), ["propose_time"] = time?.DeepClone() });
             }
             return new JsonObject { ["friends"] = friends, ["inviting"] = inviting, ["invited"] = invited };
         }
@@ -218,36 +218,36 @@ namespace GameServer
         // propose_friendships: a proposal to user_id; one already received from that user makes the two friends.
         private JsonObject proposeFriendships(JsonObject user, JsonObject request)
         {
-            JsonObject other = userById((int?)request["user_id"] ?? 0);
+            JsonObject other = socialUser((int?)request["user_id"] ?? 0);
             if (other == null || other == user)
                 return status(USER_NOT_FOUND);
-            switch (friendship(user, other))
+            switch (friendshipOf(user, other))
             {
                 case FRIENDSHIP_FRIEND:
                     return status(ALREADY_FRIEND);
                 case FRIENDSHIP_INVITED:
                     return acceptFriendshipProposals(user, request);
             }
-            kept(user, "social_inviting")[userId(other).ToString()] = now();
+            socialState(user, "social_inviting")[socialId(other).ToString()] = socialNow();
             return ok(new JsonObject());
         }
 
         // accept_friendship_proposals: the proposal received from user_id accepted.
         private JsonObject acceptFriendshipProposals(JsonObject user, JsonObject request)
         {
-            JsonObject other = userById((int?)request["user_id"] ?? 0);
-            if (other == null || friendship(user, other) != FRIENDSHIP_INVITED)
+            JsonObject other = socialUser((int?)request["user_id"] ?? 0);
+            if (other == null || friendshipOf(user, other) != FRIENDSHIP_INVITED)
                 return status(USER_NOT_FOUND);
-            kept(other, "social_inviting").Remove(userId(user).ToString());
-            kept(user, "social_friends")[userId(other).ToString()] = now();
-            kept(other, "social_friends")[userId(user).ToString()] = now();
+            socialState(other, "social_inviting").Remove(socialId(user).ToString());
+            socialState(user, "social_friends")[socialId(other).ToString()] = socialNow();
+            socialState(other, "social_friends")[socialId(user).ToString()] = socialNow();
             return ok(new JsonObject());
         }
 
         // decline (by the receiver) or withdraw (by the sender): the proposal is dropped.
         private JsonObject dropProposal(JsonObject sender, JsonObject receiver)
         {
-            if (sender == null || receiver == null || !kept(sender, "social_inviting").Remove(userId(receiver).ToString()))
+            if (sender == null || receiver == null || !socialState(sender, "social_inviting").Remove(socialId(receiver).ToString()))
                 return status(USER_NOT_FOUND);
             return ok(new JsonObject());
         }
@@ -260,7 +260,7 @@ namespace GameServer
             return guild;
         }
 
-        private IEnumerable<JsonObject> membersOf(JsonObject guild)
+        private IEnumerable<JsonObject> guildMembersOf(JsonObject guild)
         {
             return m_usersByUuid.Values.Where(x => guildOf(x) == guild);
         }
@@ -270,28 +270,28 @@ namespace GameServer
         {
             var values = (JsonObject)guild.DeepClone();
             values.Remove("notices");
-            values["guild_member_count"] = membersOf(guild).Count();
+            values["guild_member_count"] = guildMembersOf(guild).Count();
             return withDefaults("Guild", values);
         }
 
-        private static void addNotice(JsonObject guild, int type, JsonObject user)
+        private static void addGuildNotice(JsonObject guild, int type, JsonObject user)
         {
             ((JsonArray)guild["notices"]).Add(new JsonObject
             {
                 ["guild_notice_type"] = type,
-                ["target_user_id"] = userId(user),
+                ["target_user_id"] = socialId(user),
                 ["target_club_name"] = user["user"]["club_name"]?.DeepClone(),
                 ["guild_id"] = guild["guild_id"].DeepClone(),
                 ["guild_name"] = guild["guild_name"].DeepClone(),
                 ["guild_target_value1"] = null,
                 ["guild_target_value2"] = null,
                 ["guild_target_value3"] = null,
-                ["display_date"] = now(),
+                ["display_date"] = socialNow(),
             });
         }
 
         // The newest notices first, from offset, at most limit.
-        private static JsonArray notices(JsonObject guild, int offset, int limit)
+        private static JsonArray guildNoticesPage(JsonObject guild, int offset, int limit)
         {
             var all = ((JsonArray)guild["notices"]).Reverse().Skip(offset).Take(limit);
             return new JsonArray(all.Select(x => x.DeepClone()).ToArray());
@@ -310,7 +310,7 @@ namespace GameServer
             var guild = new JsonObject
             {
                 ["guild_id"] = id,
-                ["master_user_id"] = userId(user),
+                ["master_user_id"] = socialId(user),
                 ["master_club_name"] = data["club_name"]?.DeepClone(),
                 ["master_short_club_name"] = data["short_club_name"]?.DeepClone(),
                 ["division_id"] = data["division_id"]?.DeepClone(),
@@ -329,7 +329,7 @@ namespace GameServer
             data["guild_chat_room_no"] = "guild-" + id;
             data["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"]?.DeepClone() ?? 0;
             data["guild_nationality_id"] = guild["nationality_id"]?.DeepClone() ?? 0;
-            addNotice(guild, NOTICE_ADMISSION, user);
+            addGuildNotice(guild, NOTICE_ADMISSION, user);
             return ok(new JsonObject());
         }
 
@@ -352,7 +352,7 @@ namespace GameServer
                 ["guild_inviting_count"] = 0,
                 ["current_guild_cup_schedule_id"] = null,
                 ["current_guild_cup_result"] = null,
-                ["guild_notices"] = notices(guild, 0, 20),
+                ["guild_notices"] = guildNoticesPage(guild, 0, 20),
                 ["total_count"] = ((JsonArray)guild["notices"]).Count,
             });
         }
@@ -363,7 +363,7 @@ namespace GameServer
             JsonObject guild = guildOf(user);
             if (guild == null)
                 return status(GUILD_NOT_BELONG);
-            int id = userId(user);
+            int id = socialId(user);
             if (id != (int?)guild["master_user_id"] && id != (int?)guild["sub_master1_user_id"] && id != (int?)guild["sub_master2_user_id"])
                 return status(REQUIREMENTS);
             var changes = new[]
@@ -386,7 +386,7 @@ namespace GameServer
                     continue;
                 guild[key] = request[key].DeepClone();
                 if (notice != 0 && told.Add(notice))
-                    addNotice(guild, notice, user);
+                    addGuildNotice(guild, notice, user);
             }
             return ok(new JsonObject());
         }
@@ -403,8 +403,8 @@ namespace GameServer
             if (guild == null)
                 return status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND);
             var members = new JsonArray();
-            foreach (JsonObject member in membersOf(guild))
-                members.Add(new JsonObject { ["other_user"] = otherUser(user, member), ["comment"] = "", ["propose_time"] = "" });
+            foreach (JsonObject member in guildMembersOf(guild))
+                members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
             return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = new JsonArray(), ["guild_invited"] = new JsonArray() });
         }
 
@@ -421,7 +421,7 @@ namespace GameServer
                 return status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND);
             return ok(new JsonObject
             {
-                ["guild_notice"] = notices(guild, (int?)request["offset"] ?? 0, (int?)request["limit"] ?? 20),
+                ["guild_notice"] = guildNoticesPage(guild, (int?)request["offset"] ?? 0, (int?)request["limit"] ?? 20),
                 ["total_count"] = ((JsonArray)guild["notices"]).Count,
             });
         }
@@ -433,8 +433,8 @@ namespace GameServer
             var members = new JsonArray();
             if (guild != null)
             {
-                foreach (JsonObject member in membersOf(guild))
-                    members.Add(new JsonObject { ["other_user"] = otherUser(user, member), ["comment"] = "", ["propose_time"] = "" });
+                foreach (JsonObject member in guildMembersOf(guild))
+                    members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
             }
             return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members });
         }
@@ -449,10 +449,10 @@ namespace GameServer
             JsonObject guild = guildOf(user);
             if (guild != null)
                 rooms.Add(new JsonObject { ["rid"] = user["user"]["guild_chat_room_no"].DeepClone(), ["unread"] = 0, ["timestamp"] = time, ["target"] = new JsonObject { ["id"] = guild["guild_id"].DeepClone(), ["type"] = "group" } });
-            foreach (var pair in kept(user, "social_friends"))
+            foreach (var pair in socialState(user, "social_friends"))
             {
                 int friendId = int.Parse(pair.Key);
-                rooms.Add(new JsonObject { ["rid"] = friendRoom(userId(user), friendId), ["unread"] = 0, ["timestamp"] = time, ["target"] = new JsonObject { ["id"] = friendId, ["type"] = "direct" } });
+                rooms.Add(new JsonObject { ["rid"] = friendRoom(socialId(user), friendId), ["unread"] = 0, ["timestamp"] = time, ["target"] = new JsonObject { ["id"] = friendId, ["type"] = "direct" } });
             }
             return rooms;
         }
@@ -460,18 +460,18 @@ namespace GameServer
         // The alive trade the user is in (with other, when given).
         private JsonObject tradeOf(JsonObject user, JsonObject other = null)
         {
-            int id = userId(user);
+            int id = socialId(user);
             return m_trades.FirstOrDefault(x => (int)x["alive"] == 1
                 && ((int)x["from_user_id"] == id || (int)x["to_user_id"] == id)
-                && (other == null || (int)x["from_user_id"] == userId(other) || (int)x["to_user_id"] == userId(other)));
+                && (other == null || (int)x["from_user_id"] == socialId(other) || (int)x["to_user_id"] == socialId(other)));
         }
 
         // A trade as one of its users sees it: the other user beside it.
         private JsonObject tradeData(JsonObject user, JsonObject trade)
         {
-            int otherId = (int)trade["from_user_id"] == userId(user) ? (int)trade["to_user_id"] : (int)trade["from_user_id"];
+            int otherId = (int)trade["from_user_id"] == socialId(user) ? (int)trade["to_user_id"] : (int)trade["from_user_id"];
             JsonObject values = (JsonObject)trade.DeepClone();
-            values["other_user"] = otherUser(user, userById(otherId));
+            values["other_user"] = otherUserOf(user, socialUser(otherId));
             return withDefaults("Trade", values);
         }
 
@@ -480,7 +480,7 @@ namespace GameServer
         private JsonObject getTrade(JsonObject user, JsonObject request)
         {
             JsonObject target = null;
-            if (request["target_user_id"] != null && (target = userById((int)request["target_user_id"])) == null)
+            if (request["target_user_id"] != null && (target = socialUser((int)request["target_user_id"])) == null)
                 return status(USER_NOT_FOUND);
             JsonObject trade = tradeOf(user, target);
             if (target != null && trade == null && tradeOf(target) != null)
@@ -499,8 +499,8 @@ namespace GameServer
         // own footballers; neither may be in another trade.
         private JsonObject proposeTrade(JsonObject user, JsonObject request)
         {
-            JsonObject other = userById((int?)request["to_user_id"] ?? 0);
-            if (other == null || friendship(user, other) != FRIENDSHIP_FRIEND)
+            JsonObject other = socialUser((int?)request["to_user_id"] ?? 0);
+            if (other == null || friendshipOf(user, other) != FRIENDSHIP_FRIEND)
                 return status(USER_NOT_FOUND);
             if (tradeOf(user) != null || tradeOf(other) != null)
                 return status(TRADE_ALREADY_OTHER_USER);
@@ -508,8 +508,8 @@ namespace GameServer
             {
                 ["id"] = m_nextTradeId,
                 ["alive"] = 1,
-                ["from_user_id"] = userId(user),
-                ["to_user_id"] = userId(other),
+                ["from_user_id"] = socialId(user),
+                ["to_user_id"] = socialId(other),
                 ["from_user_trade_items"] = request["user_trade_item_list"]?.DeepClone() ?? new JsonArray(),
                 ["from_user_box_trade_footballers"] = request["user_box_trade_footballer_list"]?.DeepClone() ?? new JsonArray(),
             };
@@ -521,7 +521,7 @@ namespace GameServer
                     continue;
                 JsonNode footballer = footballers.FirstOrDefault(x => (long)x["id"] == id);
                 if (footballer == null)
-                    return status(USER_FOOTBALLER_NOT_FOUND);
+                    return status(TRADE_FOOTBALLER_NOT_FOUND);
                 trade["from_user_footballer_id" + i] = id;
                 trade["from_pc_footballer_id" + i] = footballer["footballer_id"]?.DeepClone();
             }
@@ -537,7 +537,7 @@ namespace GameServer
         }
     
         // The user's arena state ("social_arena": class, league_point, arena_ticket, cached_opponent_data).
-        private static JsonObject arena(JsonObject user)
+        private static JsonObject arenaOf(JsonObject user)
         {
             if (!(user["social_arena"] is JsonObject state))
             {
@@ -556,7 +556,7 @@ namespace GameServer
         // ranking season is running.
         private JsonObject arenaInfo(JsonObject user)
         {
-            JsonObject state = arena(user);
+            JsonObject state = arenaOf(user);
             var answer = new JsonObject
             {
                 ["last_ranking_awards"] = null,
@@ -582,13 +582,13 @@ namespace GameServer
         }
 
         // One of the user's own teams as an opponent shows it: its main deck and its footballers.
-        private JsonObject opponent(JsonObject viewer, JsonObject other)
+        private JsonObject arenaOpponentOf(JsonObject viewer, JsonObject other)
         {
             var teams = (JsonArray)other["user_teams"];
             JsonNode team = teams.FirstOrDefault(x => (int?)x["main_deck_flag"] == 1) ?? teams.FirstOrDefault();
             return new JsonObject
             {
-                ["other_user"] = otherUser(viewer, other),
+                ["other_user"] = otherUserOf(viewer, other),
                 ["user_team"] = team?.DeepClone(),
                 ["user_footballers"] = other["user_footballers"].DeepClone(),
             };
@@ -598,7 +598,7 @@ namespace GameServer
         // match's tickets (the class's cost, master arena_classes) are spent on the draw.
         private JsonObject getArenaMatchOpponents(JsonObject user, JsonObject request)
         {
-            JsonObject state = arena(user);
+            JsonObject state = arenaOf(user);
             int cost = arenaClassCost((int)state["class"]);
             if ((int)state["arena_ticket"] < cost)
                 return status(REQUIREMENTS);
@@ -608,8 +608,8 @@ namespace GameServer
                 opponents.Add(new JsonObject
                 {
                     ["opponent_type"] = ARENA_OPPONENT_PC,
-                    ["opponent_id"] = userId(other),
-                    ["opponent"] = opponent(user, other),
+                    ["opponent_id"] = socialId(other),
+                    ["opponent"] = arenaOpponentOf(user, other),
                     ["match_result"] = new JsonObject { ["win"] = 0, ["lose"] = 0, ["draw"] = 0 },
                 });
             }
@@ -627,7 +627,7 @@ namespace GameServer
         // select_arena_match_opponent: one of the opponents drawn (opponent_type, opponent_id) chosen for the match.
         private JsonObject selectArenaMatchOpponent(JsonObject user, JsonObject request)
         {
-            var cached = arena(user)["cached_opponent_data"] as JsonObject;
+            var cached = arenaOf(user)["cached_opponent_data"] as JsonObject;
             JsonNode chosen = (cached?["arena_opponent_list"]?["arena_opponents"] as JsonArray)?.FirstOrDefault(x =>
                 (int)x["opponent_type"] == ((int?)request["opponent_type"] ?? 0) && (int)x["opponent_id"] == ((int?)request["opponent_id"] ?? 0));
             if (chosen == null)
