@@ -89,6 +89,8 @@ namespace GameServer
             m_endpoints["get_arena_info"] = (user, request) => ok(arenaInfo(user));
             m_endpoints["get_arena_match_opponents"] = getArenaMatchOpponents;
             m_endpoints["select_arena_match_opponent"] = selectArenaMatchOpponent;
+            m_endpoints["start_arena_match"] = startArenaMatch;
+            m_endpoints["save_arena_match"] = saveArenaMatch;
             m_endpoints["get_chat_member"] = getChatMember;
             m_endpoints["get_friend_chat_rooms"] = (user, request) => ok(new JsonObject
             {
@@ -636,8 +638,55 @@ namespace GameServer
             return ok(new JsonObject { ["cached_opponent_data"] = cached.DeepClone() });
         }
 
+        // start_arena_match: the match against the chosen opponent begins; a transaction opens for its result.
+        private JsonObject startArenaMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject state = arenaOf(user);
+            if (state["cached_opponent_data"]?["selected_arena_opponent"] == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            string key = Guid.NewGuid().ToString("N");
+            state["transaction_key"] = key;
+            return ok(new JsonObject { ["transaction_key"] = key, ["field_effect_id"] = 0, ["regulation_check"] = null });
+        }
+
+        // save_arena_match: the result closes the transaction; the class's points for a win, draw
+        // or loss (master arena_classes) are added to the league points.
+        private JsonObject saveArenaMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject state = arenaOf(user);
+            if ((string)state["transaction_key"] == null || (string)state["transaction_key"] != (string)request["transaction_key"])
+                return status(INVALID_REQUEST_PARAMETER);
+            int userScore = (int?)request["user_score"] ?? 0;
+            int opponentScore = (int?)request["opponent_score"] ?? 0;
+            string result = userScore > opponentScore ? "win" : userScore < opponentScore ? "lose" : "draw";
+            int points = int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
+            state["league_point"] = (int)state["league_point"] + points;
+            state["streak_count"] = result == "win" ? ((int?)state["streak_count"] ?? 0) + 1 : 0;
+            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            state["transaction_key"] = null;
+            state["cached_opponent_data"] = null;
+            return ok(new JsonObject
+            {
+                ["user_footballers"] = new JsonArray(),
+                ["user_data"] = user["user"].DeepClone(),
+                ["league_type"] = leagueType,
+                ["get_point"] = points,
+                ["league_point"] = state["league_point"].DeepClone(),
+                ["streak_count"] = state["streak_count"].DeepClone(),
+                ["result_awards"] = new JsonArray(),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["regulation_check"] = null,
+            });
+        }
+
         // The arena tickets a league match takes in a class (master arena_classes, by level).
         private int arenaClassCost(int level)
+        {
+            return int.Parse(arenaClass(level)?["cost"] ?? "0");
+        }
+
+        // A class's row of the master arena_classes (by level), column name -> value.
+        private Dictionary<string, string> arenaClass(int level)
         {
             string[] lines = System.IO.File.ReadAllLines(System.IO.Path.Combine(m_dataDir, "master", "arena_classes_o0_r0_all.csv"));
             string[] header = lines[0].Split(',');
@@ -645,9 +694,9 @@ namespace GameServer
             {
                 string[] values = line.Split(',');
                 if (values[Array.IndexOf(header, "level")] == level.ToString())
-                    return int.Parse(values[Array.IndexOf(header, "cost")]);
+                    return header.Select((name, i) => (name, value: i < values.Length ? values[i] : "")).ToDictionary(x => x.name, x => x.value);
             }
-            return 0;
+            return null;
         }
     }
 }
