@@ -17,6 +17,14 @@ public class SocialTests
 	private const int FRAMES = 30 * 60;
 	private const string WAITING = "not run to the end yet: the log-in does not reach Top on the stand-in (Session.StartAtTop)";
 
+	public SocialTests()
+	{
+		// The known users' finished tutorial is saved by its step id, the tutorials table's, before
+		// the game has loaded any master data.
+		if (TutorialsDataManager.Count == 0L)
+			TutorialsDataManager.Instance.Setup(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv")), 1);
+	}
+
 	// ---- the jobs ----
 
 	[Fact(Skip = WAITING)]
