@@ -146,6 +146,9 @@ namespace GameServer
                 if (data[key] != null)
                     values[key] = data[key].DeepClone();
             }
+            // The stand-in keeps no play times: a club that never played shows as having played now.
+            if (string.IsNullOrEmpty((string)values["played_at"]))
+                values["played_at"] = socialNow();
             values["friend_count"] = socialState(other, "social_friends").Count;
             values["friendship"] = friendshipOf(viewer, other);
             if ((int)values["friendship"] == FRIENDSHIP_FRIEND)
