@@ -159,9 +159,18 @@ namespace UnityEngine.SceneManagement
             return scene;
         }
 
-        /// <summary>The game's root component for a scene: NameScene, else Name (a MonoBehaviour of the loaded assemblies).</summary>
+        /// <summary>The game's root component for a scene: the one a shipped scene file names (a part's Scenes/Name.unity,
+        /// its first line), else NameScene, else Name (a MonoBehaviour of the loaded assemblies).</summary>
         public static Type FindSceneType(string name)
         {
+            string repository = Resources.FindRepositoryRoot();
+            foreach (var part in new[] { "001_Network", "002_Miladex" })
+            {
+                string file = repository == null ? null : System.IO.Path.Combine(repository, part, "Scenes", name + ".unity");
+                if (file == null || !System.IO.File.Exists(file)) continue;
+                var named = Engine.FindType(System.IO.File.ReadLines(file).First().Trim());
+                if (named != null && typeof(MonoBehaviour).IsAssignableFrom(named)) return named;
+            }
             foreach (var n in new[] { name + "Scene", name })
             {
                 var t = Engine.FindType(n);

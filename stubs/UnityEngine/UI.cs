@@ -563,8 +563,10 @@ namespace UnityEngine.UI
         public bool inertia { get; set; } = true;
         public float decelerationRate { get; set; } = 0.135f;
         public float scrollSensitivity { get; set; } = 1f;
-        public Scrollbar horizontalScrollbar { get; set; }
-        public Scrollbar verticalScrollbar { get; set; }
+        // a placeholder scroll view, as its scene file would hold it, has its scroll bars as children
+        Scrollbar m_horizontalScrollbar, m_verticalScrollbar;
+        public Scrollbar horizontalScrollbar { get { if (m_horizontalScrollbar == null && gameObject.m_placeholder) m_horizontalScrollbar = Engine.PlaceholderChild(gameObject, "Scrollbar Horizontal").GetComponent<Scrollbar>(); return m_horizontalScrollbar; } set { m_horizontalScrollbar = value; } }
+        public Scrollbar verticalScrollbar { get { if (m_verticalScrollbar == null && gameObject.m_placeholder) m_verticalScrollbar = Engine.PlaceholderChild(gameObject, "Scrollbar Vertical").GetComponent<Scrollbar>(); return m_verticalScrollbar; } set { m_verticalScrollbar = value; } }
         public ScrollbarVisibility horizontalScrollbarVisibility { get; set; }
         public ScrollbarVisibility verticalScrollbarVisibility { get; set; }
         public float horizontalScrollbarSpacing { get; set; }

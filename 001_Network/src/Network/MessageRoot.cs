@@ -134,11 +134,12 @@ namespace Network
 
 		private void finish()
 		{
+			object handled = null;
 			if (m_callback != null)
 			{
 				try
 				{
-					m_callback.DynamicInvoke(this);
+					handled = m_callback.DynamicInvoke(this);
 				}
 				catch (System.Reflection.TargetInvocationException e)
 				{
@@ -146,7 +147,8 @@ namespace Network
 					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 				}
 			}
-			if (statusCode != StatusCode.SUCCESS && !isErrorDialogTaken())
+			// A callback that answers true has dealt with the reply's status itself.
+			if (statusCode != StatusCode.SUCCESS && !(handled is bool && (bool)handled) && !isErrorDialogTaken())
 				ShowErrorDialog();
 		}
 
