@@ -15,15 +15,9 @@ using Xunit;
 public class SocialTests
 {
 	private const int FRAMES = 30 * 60;
-	private const string WAITING = "not run to the end yet: the log-in does not reach Top on the stand-in (Session.StartAtTop)";
-
-	public SocialTests()
-	{
-		// The known users' finished tutorial is saved by its step id, the tutorials table's, before
-		// the game has loaded any master data.
-		if (TutorialsDataManager.Count == 0L)
-			TutorialsDataManager.Instance.Setup(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv")), 1);
-	}
+	private const string WAITING = "not run to the end yet: the constants the social screens read (SEARCH_FRIEND_LIST_NUMBER, INVITATION_ID_DIGITS, "
+		+ "PRESENT_LIMIT_LOGIN_DAY, MAX_ARENA_TICKET, GUILD_USER_PROPOSAL_TYPE_JOIN/SCOUT, MAX_CHAT_MSG_NUM) are not in game_constants: "
+		+ "a row added there stops the log-in's master set-up on the stand-in";
 
 	// ---- the jobs ----
 
@@ -32,7 +26,6 @@ public class SocialTests
 	{
 		Session.KnownUser("FC Rival Search");
 		Runner runner = Session.StartAtTop("FC Seeker");
-		MenuCommon.Instance.OnButtonClickCommunity((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		CanvasFriend canvas = UnityEngine.Object.FindObjectOfType<CanvasFriend>();
 
@@ -142,14 +135,18 @@ public class SocialTests
 
 		// A league match: its tickets confirmed, the opponents drawn.
 		league.OnClickButtonLeagueMatch();
-		answerDialog(runner, BaseDialog.Result.Yes);
+		Arena.ArenaMatchConfirmDialog confirm = null;
+		Assert.True(runner.RunUntil(() => (confirm = active<Arena.ArenaMatchConfirmDialog>()) != null, FRAMES));
+		confirm.OnClickButtonYes();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
 		ArenaOpponent rival = Arena.ArenaDataManager.Instance.mCachedOpponentData.arena_opponent_list.arena_opponents.First(x => x.opponent.other_user.club_name == "FC Arena Rival");
 
 		// The rival picked from the list and confirmed: the match starts against it.
 		UnityEngine.Object.FindObjectOfType<Arena.ArenaOpponentListScene>().SelectOpponent(rival);
-		answerDialog(runner, BaseDialog.Result.Ok);
+		Arena.ArenaMatchOpponentConfirmDialog pick = null;
+		Assert.True(runner.RunUntil(() => (pick = active<Arena.ArenaMatchOpponentConfirmDialog>()) != null, FRAMES));
+		pick.OnClickButtonYes();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
 		Assert.Equal("FC Arena Rival", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
@@ -161,7 +158,7 @@ public class SocialTests
 		string partnerUuid = Session.KnownUser("FC Swap Partner");
 		Runner runner = Session.StartAtTop("FC Swapper");
 		befriend(partnerUuid, PlayerPrefs.GetString("UUID"));
-		MenuCommon.Instance.OnButtonClickTrade();
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TRADE, true);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 		FriendImageWindow partner = null;
 		Assert.True(runner.RunUntil(() => (partner = shown("FC Swap Partner")) != null, FRAMES));
@@ -202,7 +199,7 @@ public class SocialTests
 	public void AnInvitationIdOfTheWrongLengthIsRefusedWithoutASearch()
 	{
 		Runner runner = Session.StartAtTop("FC Id Typist");
-		MenuCommon.Instance.OnButtonClickCommunity((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
+		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FRIEND, true);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		CanvasFriend canvas = UnityEngine.Object.FindObjectOfType<CanvasFriend>();
 		canvas.OnButtonClickSearch();
@@ -271,15 +268,7 @@ public class SocialTests
 		string uuid = Session.KnownUser(clubName);
 		device?.Invoke(uuid);
 		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["content_status"] = (int)stage }, uuid)["status_code"]);
-		TitleScene.IsOpeningEnd = false;
-		Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("social").FullName, Session.Url);
-		PlayerPrefs.SetString("UUID", uuid);
-		Assert.True(PlayerStart.Boot(runner, FRAMES));
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), FRAMES));
-		runner.RunFrames(30);
-		runner.Execute("click eStartButton");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 120));
-		return runner;
+		return Session.StartAtTop(clubName, uuid);
 	}
 
 	// Two clubs made friends on the server: the one proposes, the other accepts.
