@@ -57,6 +57,12 @@ namespace DataBase
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
 			typeof(CampaignSchedulesDataManager),
+			typeof(IapShopItemDataManager),
+			typeof(IapShopItemAdditionsDataManager),
+			typeof(ShopItemDataManager),
+			typeof(GachaSchedulesDataManager),
+			typeof(GachaStepsDataManager),
+			typeof(GachaUnitsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
