@@ -23,7 +23,7 @@ public static class PlayerStart
         // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene };
         // The scenes whose root component is not named after them.
-        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : null;
+        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene" : null;
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");
