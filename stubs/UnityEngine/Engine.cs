@@ -214,6 +214,10 @@ namespace UnityEngine
                     if (v is GameObject[] gos && depth <= 4)
                         for (int i = 0; i < gos.Length; i++)
                             if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
+                    // the same for an array of components the code sized itself: each empty slot gets a blank child holding one
+                    if (v is Component[] comps && depth <= 4 && ft.GetElementType() is Type et && !et.IsAbstract)
+                        for (int i = 0; i < comps.Length; i++)
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(et); if (et.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -221,6 +225,8 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > 4) continue;
+                        // a game component its own parents hold (a child's link back to its scene root): the file refers to that one
+                        if (ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && c.transform.parent != null && c.transform.parent.GetComponentInParent(ft) is Component up) { f.SetValue(c, up); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
                         go.transform.SetParentInternal(c.transform);

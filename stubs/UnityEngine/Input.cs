@@ -36,10 +36,13 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_nextDown = new HashSet<KeyCode>();
         /// <summary>Presses and releases a key during the next frame (the player's "back" presses Escape, Android's back key).</summary>
         public static void QueueKeyPress(KeyCode key) { s_nextDown.Add(key); }
+        static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
+        /// <summary>Presses a key (a finger on the screen is Mouse0) from the next frame and keeps it down until it is let go; a touch drags by moving mousePosition meanwhile.</summary>
+        public static void HoldKey(KeyCode key, bool held) { if (held) { s_nextDown.Add(key); s_held.Add(key); } else s_held.Remove(key); }
         internal static void BeginFrame()
         {
-            s_up.Clear(); s_up.UnionWith(s_pressed); s_pressed.Clear();
-            s_down.Clear(); s_down.UnionWith(s_nextDown); s_pressed.UnionWith(s_nextDown); s_nextDown.Clear();
+            s_up.Clear(); s_up.UnionWith(s_pressed); s_up.ExceptWith(s_held); s_pressed.IntersectWith(s_held); s_down.Clear();
+            s_down.UnionWith(s_nextDown); s_pressed.UnionWith(s_nextDown); s_nextDown.Clear();
         }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_pressed.Contains(key); }

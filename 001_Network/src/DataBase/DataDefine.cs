@@ -51,12 +51,18 @@ namespace DataBase
 			typeof(TeamTacticsDataManager),
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
+			// mini-games and training
+			typeof(CampaignSchedulesDataManager),
+			typeof(DailyTrainingScheduleDataManager),
+			typeof(DailyTrainingGameDataManager),
+			typeof(CoachesDataManager),
 		};
 
 		public static readonly bool[] IsBootDB = new bool[]
 		{
 			true, true, true, true, true, true, true, true,
 			false, false, false, false, false, false, false, false, false, false, false, false, false,
+			false, false, false, false,
 		};
 
 		/// <summary>セットアップ後もメモリに残すテーブル（false はキャッシュファイルから必要な時に読み直す）</summary>
@@ -64,6 +70,7 @@ namespace DataBase
 		{
 			true, true, true, true, true, true, true, true,
 			true, true, true, true, true, true, true, true, true, true, true, true, true,
+			true, true, true, true,
 		};
 	}
 }

@@ -344,7 +344,7 @@ namespace MiniGame
 		public void ResetGradeEffect()
 		{
 			if (this.eGrade) {
-				this.eGrade.ResetEffect(TrainingCommon.TrainingDefine.Grade.None);
+				this.eGrade.ResetEffect();
 			}
 		}
 		

@@ -1,0 +1,291 @@
+// Stand-in for the game's server (not part of this source): the mini-games' and training's
+// endpoints. The daily training keeps the day's total and best points per user and hands out a
+// turn at each start; the turn's scored hits come back with the save. Coaching spends coach items
+// on a footballer and raises its experience and level by the master data's numbers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		// Network.StatusCode values these endpoints answer with.
+		public const int DAILY_TRAINING_CHANGE_DATE = 1031;
+		public const int DAILY_TRAINING_NOT_FOUND = 1033;
+		public const int INVALID_REQUEST_BODY = 1060;
+		public const int NOT_ENOUGH_GAME_POINT = 1078;
+		public const int NOT_ENOUGH_ITEM = 1080;
+		public const int TRAINING_FOOTBALLER_MAX_LEVEL = 1109;
+		public const int USER_FOOTBALLER_NOT_FOUND = 1113;
+
+		// The item category of coaches (the client asks its coach list with it).
+		private const int COACH_ITEM_CATEGORY = 7;
+		// AwardItem.TargetType.ITEM
+		private const int TARGET_TYPE_ITEM = 2;
+
+		partial void registerMiniGames()
+		{
+			m_endpoints["get_daily_training"] = getDailyTraining;
+			m_endpoints["start_daily_training"] = startDailyTraining;
+			m_endpoints["save_daily_training"] = saveDailyTraining;
+			m_endpoints["get_user_item_stacks"] = getUserItemStacks;
+			m_endpoints["use_coach"] = useCoach;
+		}
+
+		// The day of the daily training: the schedules are kept in UTC and the day turns at 4:00.
+		private static DateTime trainingDay()
+		{
+			return DateTime.UtcNow.AddHours(-4).Date;
+		}
+
+		// Today's schedule row (daily_training_schedules), null when none is set for the weekday.
+		private Dictionary<string, string> todaysSchedule()
+		{
+			int weekday = (int)trainingDay().DayOfWeek;
+			return readMaster("daily_training_schedules").FirstOrDefault(row => int.Parse(row["week_num"]) == weekday);
+		}
+
+		// The user's daily training of today: the points start again each day.
+		private JsonObject dailyTraining(JsonObject user)
+		{
+			string day = trainingDay().ToString("yyyy-MM-dd");
+			var training = user["daily_training"] as JsonObject;
+			if (training == null || (string)training["day"] != day)
+			{
+				training = new JsonObject { ["day"] = day, ["total_point"] = 0, ["max_point"] = 0, ["turn"] = 0, ["games"] = "" };
+				user["daily_training"] = training;
+			}
+			return training;
+		}
+
+		private JsonObject getDailyTraining(JsonObject user, JsonObject request)
+		{
+			Dictionary<string, string> schedule = todaysSchedule();
+			if (schedule == null)
+				return status(DAILY_TRAINING_NOT_FOUND);
+			JsonObject training = dailyTraining(user);
+			return ok(new JsonObject
+			{
+				["daily_training_game_type"] = int.Parse(schedule["daily_training_game_type"]),
+				["daily_total_point"] = training["total_point"].DeepClone(),
+				["daily_max_point"] = training["max_point"].DeepClone(),
+			});
+		}
+
+		// A turn of today's game: the games string the save must send back.
+		private JsonObject startDailyTraining(JsonObject user, JsonObject request)
+		{
+			Dictionary<string, string> schedule = todaysSchedule();
+			int gameId = (int?)request["daily_training_game_id"] ?? 0;
+			if (schedule == null || gameId != int.Parse(schedule["daily_training_game_type"]))
+				return status(INVALID_REQUEST_BODY);
+			JsonObject training = dailyTraining(user);
+			int turn = (int)training["turn"] + 1;
+			training["turn"] = turn;
+			training["games"] = new JsonObject { ["day"] = training["day"].DeepClone(), ["game_id"] = gameId, ["turn"] = turn }.ToJsonString();
+			return ok(new JsonObject
+			{
+				["daily_training_games"] = training["games"].DeepClone(),
+				["versions"] = null,
+			});
+		}
+
+		// The turn's score is the sum of its hits' points; the day keeps the total and the best,
+		// and each award of today's schedule that the best or the total reaches for the first time
+		// is given.
+		private JsonObject saveDailyTraining(JsonObject user, JsonObject request)
+		{
+			JsonObject training = dailyTraining(user);
+			string games = (string)request["daily_training_games"];
+			if (string.IsNullOrEmpty(games) || games != (string)training["games"])
+				return status(games != null && games.Contains("\"day\":") && !games.Contains((string)training["day"]) ? DAILY_TRAINING_CHANGE_DATE : INVALID_REQUEST_BODY);
+			training["games"] = "";
+			int score = 0;
+			foreach (JsonObject result in ((request["daily_training_results"] as JsonArray) ?? new JsonArray()).OfType<JsonObject>())
+				score += (int?)result["earn_point"] ?? 0;
+			int oldMax = (int)training["max_point"], oldTotal = (int)training["total_point"];
+			int max = Math.Max(oldMax, score), total = oldTotal + score;
+			training["max_point"] = max;
+			training["total_point"] = total;
+
+			var bonuses = new JsonArray();
+			var gotItems = new JsonArray();
+			Dictionary<string, string> schedule = todaysSchedule();
+			string awards = schedule == null ? null : schedule["normal_awards"];
+			foreach (JsonObject award in ((string.IsNullOrEmpty(awards) ? null : JsonNode.Parse(awards) as JsonArray) ?? new JsonArray()).OfType<JsonObject>())
+			{
+				int type = (int)award["daily_training_award_type"], need = (int)award["point_cnt"];
+				// Awards of the total (TOTAL_POINT_*: 5 and 7) count the day's total, the others
+				// the best turn.
+				bool byTotal = type == 5 || type == 7;
+				int before = byTotal ? oldTotal : oldMax, now = byTotal ? total : max;
+				if (before >= need || now < need)
+					continue;
+				var items = (JsonArray)(award["daily_training_items"] ?? new JsonArray()).DeepClone();
+				bonuses.Add(new JsonObject { ["daily_training_award_type"] = type, ["result_bonus_items"] = items });
+				foreach (JsonObject item in items.OfType<JsonObject>())
+				{
+					if ((int)item["target_type"] != TARGET_TYPE_ITEM)
+						continue;
+					addItem(user, (int)item["target_value"], (int)item["cnt"]);
+					gotItems.Add(new JsonObject { ["target_type"] = TARGET_TYPE_ITEM, ["target_value"] = item["target_value"].DeepClone(), ["cnt"] = item["cnt"].DeepClone(), ["send_type"] = 5 });
+				}
+			}
+			return ok(new JsonObject
+			{
+				["daily_total_point"] = total,
+				["daily_max_point"] = max,
+				["result_bonuses"] = bonuses,
+				["get_items"] = gotItems,
+			});
+		}
+
+		// The user's item stacks ("user_items": item id -> count).
+		private static JsonObject userItems(JsonObject user)
+		{
+			var items = user["user_items"] as JsonObject;
+			if (items == null)
+			{
+				items = new JsonObject();
+				user["user_items"] = items;
+			}
+			return items;
+		}
+
+		private static void addItem(JsonObject user, int itemId, int count)
+		{
+			JsonObject items = userItems(user);
+			items[itemId.ToString()] = ((int?)items[itemId.ToString()] ?? 0) + count;
+		}
+
+		private JsonObject getUserItemStacks(JsonObject user, JsonObject request)
+		{
+			int? category = (int?)request["category"];
+			Dictionary<string, Dictionary<string, string>> master = readMaster("items").ToDictionary(row => row["id"]);
+			var stacks = new JsonArray();
+			foreach (var pair in userItems(user))
+			{
+				Dictionary<string, string> item;
+				int itemCategory = master.TryGetValue(pair.Key, out item) ? int.Parse(item["category"]) : 0;
+				if ((int)pair.Value > 0 && (category == null || category == itemCategory))
+					stacks.Add(new JsonObject { ["item_id"] = int.Parse(pair.Key), ["category"] = itemCategory, ["cnt"] = pair.Value.DeepClone() });
+			}
+			return ok(new JsonObject { ["items"] = stacks });
+		}
+
+		// Coaching: each coach given adds its experience (scaled by COACH_POSITIONMATCH_POINT_RATIO
+		// / 10 where it coaches the footballer's position, or every position) and costs its club
+		// money; the footballer climbs the levels of footballer_levels with it.
+		private JsonObject useCoach(JsonObject user, JsonObject request)
+		{
+			long footballerId = (long?)request["user_footballer_id"] ?? 0;
+			JsonObject footballer = ((JsonArray)user["user_footballers"]).OfType<JsonObject>().FirstOrDefault(f => (long)f["id"] == footballerId);
+			if (footballer == null)
+				return status(USER_FOOTBALLER_NOT_FOUND);
+			Dictionary<string, string> pc = readMaster("pc_footballers").FirstOrDefault(row => row["id"] == footballer["footballer_id"].ToString());
+			int position = pc == null ? 0 : int.Parse(pc["position_id"]);
+			int rarity = pc == null ? 1 : int.Parse(pc["rarity_id"]);
+			int ratio = int.Parse(readMaster("game_constants").First(row => row["name"] == "COACH_POSITIONMATCH_POINT_RATIO")["value"]);
+			List<Dictionary<string, string>> coaches = readMaster("coaches");
+			JsonObject items = userItems(user);
+
+			int exp = 0, money = 0;
+			var used = new Dictionary<string, int>();
+			foreach (JsonObject ticket in ((request["item_ids"] as JsonArray) ?? new JsonArray()).OfType<JsonObject>())
+			{
+				string itemId = ticket["item_id"].ToString();
+				int count = (int?)ticket["cnt"] ?? 1;
+				Dictionary<string, string> coach = coaches.FirstOrDefault(row => row["item_id"] == itemId);
+				used[itemId] = (used.TryGetValue(itemId, out int before) ? before : 0) + count;
+				if (coach == null || ((int?)items[itemId] ?? 0) < used[itemId])
+					return status(NOT_ENOUGH_ITEM);
+				int coachPosition = int.Parse(coach["position_id"]);
+				int one = int.Parse(coach["footballer_exp"]);
+				if (coachPosition == 0 || coachPosition == position)
+					one = (int)(one * (ratio / 10f));
+				exp += one * count;
+				money += int.Parse(coach["club_money_cost"]) * count;
+			}
+			if (exp == 0)
+				return status(INVALID_REQUEST_PARAMETER);
+			var userData = (JsonObject)user["user"];
+			if ((int)userData["game_point"] < money)
+				return status(NOT_ENOUGH_GAME_POINT);
+
+			// footballer_levels: the experience each level needs to reach the next, for the rarity.
+			Dictionary<int, int> needs = readMaster("footballer_levels").Where(row => int.Parse(row["rarity_id"]) == rarity)
+				.ToDictionary(row => int.Parse(row["level"]), row => int.Parse(row["experience"]));
+			int maxLevel = needs.Count == 0 ? 1 : needs.Keys.Max();
+			int level = (int)footballer["level"], levelExp = (int)footballer["level_experience"];
+			if (level >= maxLevel)
+				return status(TRAINING_FOOTBALLER_MAX_LEVEL);
+			int rest = exp;
+			while (level < maxLevel && needs.TryGetValue(level, out int need) && rest >= need - levelExp)
+			{
+				rest -= need - levelExp;
+				levelExp = 0;
+				level++;
+			}
+			levelExp = level >= maxLevel ? 0 : levelExp + rest;
+
+			foreach (var pair in used)
+				items[pair.Key] = (int)items[pair.Key] - pair.Value;
+			userData["game_point"] = (int)userData["game_point"] - money;
+			footballer["level"] = level;
+			footballer["level_experience"] = levelExp;
+			footballer["experience"] = (long)footballer["experience"] + exp;
+			return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone() });
+		}
+
+		// The rows of a master table's CSV (data/master/<table>_o0_r0_*.csv) by
+		// column name; "@" lines are comments.
+		private List<Dictionary<string, string>> readMaster(string table)
+		{
+			string dir = Path.Combine(m_dataDir, "master");
+			string file = Directory.GetFiles(dir, table + "_o0_r0_*.csv").First();
+			var rows = new List<Dictionary<string, string>>();
+			string[] header = null;
+			foreach (string line in File.ReadAllLines(file))
+			{
+				if (line.Length == 0 || line.StartsWith("@"))
+					continue;
+				List<string> cells = csvCells(line);
+				if (header == null)
+				{
+					header = cells.ToArray();
+					continue;
+				}
+				var row = new Dictionary<string, string>();
+				for (int i = 0; i < header.Length; i++)
+					row[header[i]] = i < cells.Count ? cells[i] : "";
+				rows.Add(row);
+			}
+			return rows;
+		}
+
+		private static List<string> csvCells(string line)
+		{
+			var cells = new List<string>();
+			var cell = new System.Text.StringBuilder();
+			bool quoted = false;
+			for (int i = 0; i < line.Length; i++)
+			{
+				char c = line[i];
+				if (quoted)
+				{
+					if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
+					else if (c == '"') quoted = false;
+					else cell.Append(c);
+				}
+				else if (c == '"') quoted = true;
+				else if (c == ',') { cells.Add(cell.ToString()); cell.Clear(); }
+				else cell.Append(c);
+			}
+			cells.Add(cell.ToString());
+			return cells;
+		}
+	}
+}
