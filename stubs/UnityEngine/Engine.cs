@@ -225,8 +225,9 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > 4) continue;
-                        // a game component its own parents hold (a child's link back to its scene root): the file refers to that one
-                        if (ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && c.transform.parent != null && c.transform.parent.GetComponentInParent(ft) is Component up) { f.SetValue(c, up); continue; }
+                        // a reference to the game's component that an object above holds (a window's scene, say) points at that one
+                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform.parent, ft) : null;
+                        if (above != null) { f.SetValue(c, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
                         go.transform.SetParentInternal(c.transform);
@@ -251,8 +252,16 @@ namespace UnityEngine
                 }
             }
         }
+        static Component InParents(Transform t, Type type)
+        {
+            for (; t != null; t = t.parent)
+            {
+                foreach (var found in t.gameObject.m_components) if (Object.IsAlive(found) && type.IsInstanceOfType(found)) return found;
+            }
+            return null;
+        }
         /// <summary>Missing art: a blank texture, sprite, material, clip or font for a serialized field the scene file would have set.</summary>
-        static Object BlankAsset(Type ft)
+        internal static Object BlankAsset(Type ft)
         {
             if (ft == typeof(Texture) || ft == typeof(Texture2D)) return new Texture2D(2, 2);
             if (ft == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
@@ -315,6 +324,7 @@ namespace UnityEngine
                         if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "FixedUpdate");
                 foreach (var mb in s_behaviours.ToArray())
                     if (Object.IsAlive(mb) && mb.m_started && mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "Update");
+                Animator.StepClips();
                 foreach (var mb in s_behaviours.ToArray())
                 {
                     if (!Object.IsAlive(mb) || mb.m_invokes.Count == 0 || !mb.gameObject.activeInHierarchy) continue;
