@@ -131,7 +131,7 @@ namespace GameServer
 					if ((int)item["target_type"] != TARGET_TYPE_ITEM)
 						continue;
 					addItem(user, (int)item["target_value"], (int)item["cnt"]);
-					gotItems.Add(new JsonObject { ["target_type"] = TARGET_TYPE_ITEM, ["target_value"] = item["target_value"].DeepClone(), ["cnt"] = item["cnt"].DeepClone(), ["send_type"] = 5 });
+					gotItems.Add(new JsonObject { ["target_type"] = TARGET_TYPE_ITEM, ["target_value"] = item["target_value"].DeepClone(), ["cnt"] = item["cnt"].DeepClone(), ["get_result"] = 5 });
 				}
 			}
 			return ok(new JsonObject
