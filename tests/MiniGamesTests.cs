@@ -124,4 +124,70 @@ public class MiniGamesTests
         Assert.True(runner.RunUntil(() => ballEffect.activeSelf, 30 * 5));
         Assert.True(Session.IsActive(SceneChanger.SceneName.FREE_KICK));
     }
+    [Fact(Skip = NOT_ON_TOP)]
+    public void MissedShotScoresNothingAndRetiringLeavesUnsaved()
+    {
+        Runner runner = dailyTraining("FC Miss");
+        Assert.True(runner.RunUntil(() => !manager.IsCommonStart(), 30 * 10));
+        runner.RunFrames(40);
+
+        // Retiring from the pause goes back to the daily training, nothing saved.
+        runner.Execute("back");
+        tap<BaseDialog>(runner, dialog => dialog.OnButtonClickYes());
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, (int)server("get_daily_training")["daily_total_point"]);
+
+        // Played again: the ball goes wide of goal and target (the scene's time for the shot runs
+        // out), a miss scores 0 and the turn is saved with it.
+        Object.FindObjectOfType<DailyTrainingScene>().ClickStartButton();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FREE_KICK), 30 * 30));
+        Assert.True(runner.RunUntil(() => !manager.IsCommonStart(), 30 * 10));
+        runner.RunFrames(40);
+        flick(runner);
+        Assert.True(runner.RunUntil(() => ballEffect.activeSelf, 30 * 5));
+        Assert.True(runner.RunUntil(() => manager.eResult.eOkButton.gameObject.activeInHierarchy, 30 * 20));
+        Assert.Equal(0, manager.eHeader.Score);
+        Assert.Equal(0, GameStateManager.mDailyTrainingMaxPoint);
+        Assert.Empty((JsonArray)server("get_user_item_stacks", new JsonObject { ["category"] = (int)ItemCategoryId.COACH })["items"]);
+    }
+
+    [Fact(Skip = NOT_ON_TOP)]
+    public void CoachingRaisesTheFootballerByTheCoachTheDailyTrainingAwarded()
+    {
+        Runner runner = Session.StartAtTop("FC Coaching");
+        // An earlier daily training today: 10 points, the bronze award's coach.
+        JsonObject turn = server("start_daily_training", new JsonObject { ["daily_training_game_id"] = 4 });
+        server("save_daily_training", new JsonObject { ["daily_training_games"] = turn["daily_training_games"].DeepClone(), ["daily_training_results"] = new JsonArray { new JsonObject { ["earn_point"] = 10 } } });
+        MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.COACH);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.COACHING), 30 * 30));
+        coach(runner);
+    }
+
+    /// <summary>
+    /// The footballer picked from the list (the panel hands its Player over), the bronze coach
+    /// set on him, and the start: the server's answer raises him and the report shows it.
+    /// </summary>
+    private static void coach(Runner runner)
+    {
+        CoachingScene scene = Object.FindObjectOfType<CoachingScene>();
+        OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[1];
+        Assert.Equal(1, before.level);
+        Player player = new GameObject("Player").AddComponent<Player>();
+        player.m_OwnedFootballerID = before.id;
+        player.mPositionCategory = (int)before.commonData.position_id;
+        scene.clickButtonEvent(player);
+        scene.SetSelectedCoach(new System.Collections.Generic.List<int> { 901 });
+        scene.CalcCoachExp();
+        scene.ClickStartButton();
+
+        // Coach 901 coaches every position: 60 experience times COACH_POSITIONMATCH_POINT_RATIO
+        // 15 / 10 is 90. Level 1 needs none (footballer_levels), level 2 needs 100: level 2 with 90.
+        tap<LevelUpDialog>(runner, dialog => dialog.OnButtonClickOk());
+        Assert.True(runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[1].level == 2, 30 * 10));
+        OwnedFootballerData after = GameStateManager.mOwnedFootballerData.mValue[1];
+        Assert.Equal(90, after.level_experience);
+        Assert.Equal(90, after.experience);
+        Assert.Empty((JsonArray)server("get_user_item_stacks", new JsonObject { ["category"] = (int)ItemCategoryId.COACH })["items"]);
+    }
 }
