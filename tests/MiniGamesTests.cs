@@ -5,23 +5,60 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The mini-games and training, from the player on Top: the daily training's game (today a free
-/// kick) played to its result and saved, a pause in the middle of it, and coaching with the coach
-/// the daily training awarded.
+/// The mini-games and training after log-in: the daily training's game (today a free kick) played
+/// to its result and saved, a pause in the middle of it, and coaching with the coach the daily
+/// training awarded. Until the log-in reaches Top (Session.StartAtTop), the scenes are loaded
+/// through SceneChanger, as the training menu's buttons do once its answer is in.
 /// The free kick's ball flies by the physics engine, which the stand-in does not run: once the
 /// player's flick has kicked the ball, the test reports where the ball went as the scene's zones
 /// would (FreeKickScene's Great/Goal, what the ball's triggers call).
 /// </summary>
 public class MiniGamesTests
 {
-    private const string NOT_ON_TOP = "not run to the end yet: the log-in does not reach Top on the stand-in (Session.StartAtTop)";
+    private static Runner s_runner;
 
-    private static Runner dailyTraining(string clubName)
+    /// <summary>
+    /// The player logged in (one log-in for these tests: a second one in the same process does not
+    /// set the master data up again), the scene loaded through SceneChanger.
+    /// </summary>
+    private static Runner loggedIn(SceneChanger.SceneName scene)
     {
-        Runner runner = Session.StartAtTop(clubName);
-        // The training footer's daily training: today's game comes from the server's schedule.
-        MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.DAILY);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
+        if (s_runner == null)
+        {
+            string uuid = Session.KnownUser("FC Training");
+            TitleScene.IsOpeningEnd = false;
+            Runner runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("minigames").FullName, Session.Url);
+            PlayerPrefs.SetString("UUID", uuid);
+            Assert.True(PlayerStart.Boot(runner, 30 * 60));
+            Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+            runner.RunFrames(30);
+            runner.Execute("click eStartButton");
+            Assert.True(runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn && GameTotalDataManager.mInstance.IsSetupSuccess() && GameStateManager.mOwnedFootballerData?.mValue != null, 30 * 60));
+            s_runner = runner;
+            // The news the log-in shows (the log-in bonus's web view), closed by the player as it
+            // comes up.
+            runner.RunUntil(() =>
+            {
+                foreach (WebViewDialog news in Object.FindObjectsOfType<WebViewDialog>())
+                    news.OnButtonClickClose();
+                return false;
+            }, 30 * 5);
+        }
+        // Today's training is asked again on entry, as the training menu does.
+        GameStateManager.mDailyTrainingGameId = 0;
+        Assert.True(s_runner.RunUntil(() => !SceneChanger.Instance.IsSceneChanging && SceneChanger.Instance.SceneChange(scene), 30 * 30));
+        Assert.True(s_runner.RunUntil(() => Session.IsActive(scene), 30 * 30));
+        // The log-in's guide (the initial registration's assistant) is not part of these scenes.
+        foreach (SecretaryManager secretary in Object.FindObjectsOfType<SecretaryManager>())
+            Object.Destroy(secretary.gameObject);
+        s_runner.RunFrames(30);
+        return s_runner;
+    }
+
+    private static Runner dailyTraining()
+    {
+        Runner runner = loggedIn(SceneChanger.SceneName.DAILY_TRAINING);
+        // Today's game comes from the server's schedule: a free kick.
         Assert.Equal((int)DailyTrainingDefine.GameType.FREE_KICK, Object.FindObjectOfType<DailyTrainingScene>().e_Type);
         Object.FindObjectOfType<DailyTrainingScene>().ClickStartButton();
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FREE_KICK), 30 * 30));
@@ -62,6 +99,13 @@ public class MiniGamesTests
         Assert.True(runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; button(dialog); return false; }, 30 * 5));
     }
 
+    /// <summary>The bronze coaches (item 901) the server says the club holds.</summary>
+    private static int coaches()
+    {
+        JsonArray items = (JsonArray)server("get_user_item_stacks", new JsonObject { ["category"] = (int)ItemCategoryId.COACH })["items"];
+        return items.Where(item => (int)item["item_id"] == 901).Sum(item => (int)item["cnt"]);
+    }
+
     private static JsonObject server(string endpoint, JsonObject request = null)
     {
         request = request ?? new JsonObject();
@@ -69,10 +113,12 @@ public class MiniGamesTests
         return Session.Call(endpoint, request);
     }
 
-    [Fact(Skip = NOT_ON_TOP)]
+    [Fact]
     public void FreeKickOfTheDailyTrainingScoresTheShotAndSavesIt()
     {
-        Runner runner = dailyTraining("FC Free Kick");
+        Runner runner = dailyTraining();
+        JsonObject before = server("get_daily_training");
+        int totalBefore = (int)before["daily_total_point"], maxBefore = (int)before["daily_max_point"], coachesBefore = coaches();
         Assert.True(runner.RunUntil(() => !manager.IsCommonStart(), 30 * 10));
         runner.RunFrames(40);
 
@@ -87,23 +133,25 @@ public class MiniGamesTests
         Assert.True(runner.RunUntil(() => manager.IsCommonFinish(), 30 * 10));
         Assert.Equal(10, manager.eHeader.Score);
         Assert.True(runner.RunUntil(() => manager.eResult.eOkButton.gameObject.activeInHierarchy, 30 * 20));
-        Assert.Equal(10, GameStateManager.mDailyTrainingMaxPoint);
-        Assert.Equal(10, GameStateManager.mDailyTrainingTotalPoint);
-        Assert.Equal(10, (int)server("get_daily_training")["daily_total_point"]);
+        Assert.Equal(System.Math.Max(maxBefore, 10), GameStateManager.mDailyTrainingMaxPoint);
+        Assert.Equal(totalBefore + 10, GameStateManager.mDailyTrainingTotalPoint);
+        Assert.Equal(totalBefore + 10, (int)server("get_daily_training")["daily_total_point"]);
 
-        // 10 points reach the bronze award: its coach is handed over; then no more play today.
+        // The day's best reaching 5 points for the first time wins the bronze award: its coach is
+        // handed over. Then no more play today.
         manager.eResult.OnClickOk();
-        tap<AwardDialog>(runner, dialog => dialog.OnButtonClickOk());
+        bool bronze = maxBefore < 5;
+        if (bronze)
+            tap<AwardDialog>(runner, dialog => dialog.OnButtonClickOk());
         tap<BaseDialog>(runner, dialog => dialog.OnButtonClickNo());
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
-        JsonArray items = (JsonArray)server("get_user_item_stacks", new JsonObject { ["category"] = (int)ItemCategoryId.COACH })["items"];
-        Assert.Equal(901, (int)items.Single()["item_id"]);
+        Assert.Equal(coachesBefore + (bronze ? 1 : 0), coaches());
     }
 
-    [Fact(Skip = NOT_ON_TOP)]
+    [Fact]
     public void PauseHoldsTheFreeKickUntilResumed()
     {
-        Runner runner = dailyTraining("FC Pause");
+        Runner runner = dailyTraining();
         Assert.True(runner.RunUntil(() => !manager.IsCommonStart(), 30 * 10));
         runner.RunFrames(40);
 
@@ -124,10 +172,13 @@ public class MiniGamesTests
         Assert.True(runner.RunUntil(() => ballEffect.activeSelf, 30 * 5));
         Assert.True(Session.IsActive(SceneChanger.SceneName.FREE_KICK));
     }
-    [Fact(Skip = NOT_ON_TOP)]
+
+    [Fact]
     public void MissedShotScoresNothingAndRetiringLeavesUnsaved()
     {
-        Runner runner = dailyTraining("FC Miss");
+        Runner runner = dailyTraining();
+        JsonObject before = server("get_daily_training");
+        int totalBefore = (int)before["daily_total_point"], maxBefore = (int)before["daily_max_point"], coachesBefore = coaches();
         Assert.True(runner.RunUntil(() => !manager.IsCommonStart(), 30 * 10));
         runner.RunFrames(40);
 
@@ -136,7 +187,7 @@ public class MiniGamesTests
         tap<BaseDialog>(runner, dialog => dialog.OnButtonClickYes());
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(0, (int)server("get_daily_training")["daily_total_point"]);
+        Assert.Equal(totalBefore, (int)server("get_daily_training")["daily_total_point"]);
 
         // Played again: the ball goes wide of goal and target (the scene's time for the shot runs
         // out), a miss scores 0 and the turn is saved with it.
@@ -148,27 +199,31 @@ public class MiniGamesTests
         Assert.True(runner.RunUntil(() => ballEffect.activeSelf, 30 * 5));
         Assert.True(runner.RunUntil(() => manager.eResult.eOkButton.gameObject.activeInHierarchy, 30 * 20));
         Assert.Equal(0, manager.eHeader.Score);
-        Assert.Equal(0, GameStateManager.mDailyTrainingMaxPoint);
-        Assert.Empty((JsonArray)server("get_user_item_stacks", new JsonObject { ["category"] = (int)ItemCategoryId.COACH })["items"]);
+        Assert.Equal(maxBefore, GameStateManager.mDailyTrainingMaxPoint);
+        Assert.Equal(totalBefore, (int)server("get_daily_training")["daily_total_point"]);
+        Assert.Equal(coachesBefore, coaches());
     }
 
-    [Fact(Skip = NOT_ON_TOP)]
+    [Fact]
     public void CoachingRaisesTheFootballerByTheCoachTheDailyTrainingAwarded()
     {
-        Runner runner = Session.StartAtTop("FC Coaching");
-        // An earlier daily training today: 10 points, the bronze award's coach.
-        JsonObject turn = server("start_daily_training", new JsonObject { ["daily_training_game_id"] = 4 });
-        server("save_daily_training", new JsonObject { ["daily_training_games"] = turn["daily_training_games"].DeepClone(), ["daily_training_results"] = new JsonArray { new JsonObject { ["earn_point"] = 10 } } });
-        MenuCommon.Instance.OnButtonClickTraining((int)MenuCommon.SUBMENU_TRAINING_PANELS.COACH);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.COACHING), 30 * 30));
-        coach(runner);
+        Runner runner = loggedIn(SceneChanger.SceneName.COACHING);
+        // The bronze coach from an earlier daily training today (10 points), unless held already.
+        if (coaches() == 0)
+        {
+            JsonObject turn = server("start_daily_training", new JsonObject { ["daily_training_game_id"] = 4 });
+            server("save_daily_training", new JsonObject { ["daily_training_games"] = turn["daily_training_games"].DeepClone(), ["daily_training_results"] = new JsonArray { new JsonObject { ["earn_point"] = 10 } } });
+        }
+        int held = coaches();
+        Assert.True(held > 0);
+        coach(runner, held);
     }
 
     /// <summary>
     /// The footballer picked from the list (the panel hands its Player over), the bronze coach
     /// set on him, and the start: the server's answer raises him and the report shows it.
     /// </summary>
-    private static void coach(Runner runner)
+    private static void coach(Runner runner, int held)
     {
         CoachingScene scene = Object.FindObjectOfType<CoachingScene>();
         OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[1];
@@ -188,6 +243,6 @@ public class MiniGamesTests
         OwnedFootballerData after = GameStateManager.mOwnedFootballerData.mValue[1];
         Assert.Equal(90, after.level_experience);
         Assert.Equal(90, after.experience);
-        Assert.Empty((JsonArray)server("get_user_item_stacks", new JsonObject { ["category"] = (int)ItemCategoryId.COACH })["items"]);
+        Assert.Equal(held - 1, coaches());
     }
 }
