@@ -18,8 +18,8 @@ public class MiniGamesTests
     private static Runner s_runner;
 
     /// <summary>
-    /// The player logged in (one log-in for these tests: a second one in the same process does not
-    /// set the master data up again), the scene loaded through SceneChanger.
+    /// The player logged in (one log-in serves these tests, one user: their checks count from what
+    /// the server holds before), the scene loaded through SceneChanger.
     /// </summary>
     private static Runner loggedIn(SceneChanger.SceneName scene)
     {
