@@ -7,50 +7,45 @@ using Xunit;
 /// <summary>
 /// The mini-games and training after log-in: the daily training's game (today a free kick) played
 /// to its result and saved, a pause in the middle of it, and coaching with the coach the daily
-/// training awarded. Until the log-in reaches Top (Session.StartAtTop), the scenes are loaded
-/// through SceneChanger, as the training menu's buttons do once its answer is in.
+/// training awarded. From Top the scenes are loaded through SceneChanger, as the training menu's
+/// buttons do once its answer is in.
 /// The free kick's ball flies by the physics engine, which the stand-in does not run: once the
 /// player's flick has kicked the ball, the test reports where the ball went as the scene's zones
 /// would (FreeKickScene's Great/Goal, what the ball's triggers call).
 /// </summary>
-public class MiniGamesTests
+public class MiniGamesTests : System.IDisposable
 {
     private static Runner s_runner;
 
     /// <summary>
-    /// The player logged in (one log-in serves these tests, one user: their checks count from what
-    /// the server holds before), the scene loaded through SceneChanger.
+    /// The master data is set up once a run of the app (TitleScene): a later test's new player in
+    /// this process starts the app anew, and sets it up again.
+    /// </summary>
+    private static void newRunOfTheApp()
+    {
+        typeof(TitleScene).GetField("s_isMasterReady", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+    }
+
+    public void Dispose()
+    {
+        newRunOfTheApp();
+    }
+
+    /// <summary>
+    /// The player on Top (one log-in serves these tests, one user: their checks count from what the
+    /// server holds before), the scene loaded through SceneChanger.
     /// </summary>
     private static Runner loggedIn(SceneChanger.SceneName scene)
     {
         if (s_runner == null)
         {
-            string uuid = Session.KnownUser("FC Training");
-            TitleScene.IsOpeningEnd = false;
-            Runner runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("minigames").FullName, Session.Url);
-            PlayerPrefs.SetString("UUID", uuid);
-            Assert.True(PlayerStart.Boot(runner, 30 * 60));
-            Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
-            runner.RunFrames(30);
-            runner.Execute("click eStartButton");
-            Assert.True(runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn && GameTotalDataManager.mInstance.IsSetupSuccess() && GameStateManager.mOwnedFootballerData?.mValue != null, 30 * 60));
-            s_runner = runner;
-            // The news the log-in shows (the log-in bonus's web view), closed by the player as it
-            // comes up.
-            runner.RunUntil(() =>
-            {
-                foreach (WebViewDialog news in Object.FindObjectsOfType<WebViewDialog>())
-                    news.OnButtonClickClose();
-                return false;
-            }, 30 * 5);
+            newRunOfTheApp();
+            s_runner = Session.StartAtTop("FC Training");
         }
         // Today's training is asked again on entry, as the training menu does.
         GameStateManager.mDailyTrainingGameId = 0;
         Assert.True(s_runner.RunUntil(() => !SceneChanger.Instance.IsSceneChanging && SceneChanger.Instance.SceneChange(scene), 30 * 30));
         Assert.True(s_runner.RunUntil(() => Session.IsActive(scene), 30 * 30));
-        // The log-in's guide (the initial registration's assistant) is not part of these scenes.
-        foreach (SecretaryManager secretary in Object.FindObjectsOfType<SecretaryManager>())
-            Object.Destroy(secretary.gameObject);
         s_runner.RunFrames(30);
         return s_runner;
     }
@@ -226,7 +221,8 @@ public class MiniGamesTests
     private static void coach(Runner runner, int held)
     {
         CoachingScene scene = Object.FindObjectOfType<CoachingScene>();
-        OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[1];
+        OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue.Values.OrderBy(footballer => footballer.id).First();
+        long id = before.id;
         Assert.Equal(1, before.level);
         Player player = new GameObject("Player").AddComponent<Player>();
         player.m_OwnedFootballerID = before.id;
@@ -236,13 +232,14 @@ public class MiniGamesTests
         scene.CalcCoachExp();
         scene.ClickStartButton();
 
-        // Coach 901 coaches every position: 60 experience times COACH_POSITIONMATCH_POINT_RATIO
-        // 15 / 10 is 90. Level 1 needs none (footballer_levels), level 2 needs 100: level 2 with 90.
+        // Coach 901 coaches every position: its 60 experience times COACH_POSITIONMATCH_POINT_RATIO
+        // / 10 (game_constants: 1) is 6. Level 1 needs none (footballer_levels), level 2 needs 100:
+        // level 2 with 6.
         tap<LevelUpDialog>(runner, dialog => dialog.OnButtonClickOk());
-        Assert.True(runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[1].level == 2, 30 * 10));
-        OwnedFootballerData after = GameStateManager.mOwnedFootballerData.mValue[1];
-        Assert.Equal(90, after.level_experience);
-        Assert.Equal(90, after.experience);
+        Assert.True(runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[id].level == 2, 30 * 10));
+        OwnedFootballerData after = GameStateManager.mOwnedFootballerData.mValue[id];
+        Assert.Equal(6, after.level_experience);
+        Assert.Equal(before.experience + 6, after.experience);
         Assert.Equal(held - 1, coaches());
     }
 }
