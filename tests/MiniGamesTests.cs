@@ -13,23 +13,9 @@ using Xunit;
 /// player's flick has kicked the ball, the test reports where the ball went as the scene's zones
 /// would (FreeKickScene's Great/Goal, what the ball's triggers call).
 /// </summary>
-public class MiniGamesTests : System.IDisposable
+public class MiniGamesTests
 {
     private static Runner s_runner;
-
-    /// <summary>
-    /// The master data is set up once a run of the app (TitleScene): a later test's new player in
-    /// this process starts the app anew, and sets it up again.
-    /// </summary>
-    private static void newRunOfTheApp()
-    {
-        typeof(TitleScene).GetField("s_isMasterReady", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-    }
-
-    public void Dispose()
-    {
-        newRunOfTheApp();
-    }
 
     /// <summary>
     /// The player on Top (one log-in serves these tests, one user: their checks count from what the
@@ -39,7 +25,6 @@ public class MiniGamesTests : System.IDisposable
     {
         if (s_runner == null)
         {
-            newRunOfTheApp();
             s_runner = Session.StartAtTop("FC Training");
         }
         // Today's training is asked again on entry, as the training menu does.

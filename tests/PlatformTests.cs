@@ -1,19 +1,18 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
+using System.Text.Json.Nodes;
 using com.adjust.sdk;
-using Miladex.Bfb.InAppPurchase;
 using MsgPack;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The platform layer: MsgPack packing, the store through the game's Google Play IAP manager on
-/// the billing stand-in, and tracking events through TrackingManager.
+/// The platform layer: MsgPack packing, and the coin shop's purchase from the player through the
+/// game's Google Play IAP manager on the billing stand-in to the server stand-in, with its
+/// tracking event through TrackingManager.
 /// </summary>
 public class PlatformTests
 {
@@ -44,77 +43,135 @@ public class PlatformTests
     }
 
     [Fact]
-    public void StoreRefusesAPurchaseAsUnpaid()
+    public void CoinPurchaseIsRefusedAsUnpaidByTheStoreWithTheGamesMessage()
     {
-        var store = StartStore(out Runner runner, out Host host);
-        IapManager.PurchaseFailedEventArgs failed = null;
-        IapManager.PurchasedEventArgs purchased = null;
-        store.PurchaseFailed += (sender, e) => failed = e;
-        store.Purchased += (sender, e) => purchased = e;
-        store.EnableTransactionEvents();
+        Runner runner = Session.StartAtTop("FC Unpaid");
+        ItemShopDialog shop = OpenCoinShop(runner);
 
-        host.StartCoroutine(store.WaitForProductsAndRequestPayment("coin_100", 1, null, IapManager.BytesFromString("payload"), error => { }));
+        BuyCoins(runner, shop, "100 coins");
 
-        Assert.True(runner.RunUntil(() => failed != null, 30));
-        Assert.Null(purchased);
-        store.DisableTransactionEvents();
+        // The store stand-in cancels the payment; the shop shows the game's purchase error.
+        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 600));
+        string expected = TextDataManager.Change("MSG_ERROR_89").FormatWith((int)InAppPurchaseManager.ERROR_TYPE.E_UNKNOWN);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<BaseDialog>(), dialog => dialog.GetMessage() == expected);
+        Assert.Equal(0, (int)ServerUser()["toll_money"]);
     }
 
     [Fact]
-    public void PurchaseThatTheTestPaysIsHandedOnAndConsumed()
+    public void CoinPurchaseThatTheTestPaysIsCreditedByTheServerAndTracked()
     {
-        var store = StartStore(out Runner runner, out Host host);
-        IapManager.PurchasedEventArgs purchased = null;
-        store.Purchased += (sender, e) => purchased = e;
-        store.EnableTransactionEvents();
+        Runner runner = Session.StartAtTop("FC Paid");
+        ItemShopDialog shop = OpenCoinShop(runner);
+        int freeBefore = (int)ServerUser()["free_money"];
+        int tracked = AdjustAndroid.s_trackedEvents.Count;
+        GoogleIAB.PayNextPurchaseByTest("coin_500");
+
+        BuyCoins(runner, shop, "500 coins");
+
+        // purchase_money_googleplay credits the pack and its bonus; the game consumes the purchase,
+        // reports the billing and shows what was bought.
+        BfbCoinBuyDialog bought = null;
+        Assert.True(runner.RunUntil(() => (bought = UnityEngine.Object.FindObjectOfType<BfbCoinBuyDialog>()) != null, 30 * 600));
+        Assert.Equal("500 coins", bought.e_BfbNumText.text);
+        Assert.Equal("50 coins", bought.e_FreeNumText.text);
+        Assert.False(InAppPurchaseManager.GetInstance().IsExecute());
+        Assert.Equal(InAppPurchaseManager.ERROR_TYPE.E_OK, InAppPurchaseManager.GetInstance().GetError());
+        JsonObject user = ServerUser();
+        Assert.Equal(500, (int)user["toll_money"]);
+        Assert.Equal(freeBefore + 50, (int)user["free_money"]);
+        AdjustEvent billing = AdjustAndroid.s_trackedEvents.Skip(tracked).Single();
+        Assert.Equal(BelleVoAdjustEvents.BILLING_03.GetLabel(), billing.eventToken);
+        Assert.Equal(480.0, billing.revenue);
+        Assert.Equal("JPY", billing.currency);
+    }
+
+    [Fact]
+    public void CoinsBeyondTheMostAClubMayHoldAreNotSoldAndNoPaymentStarts()
+    {
+        // The club holds so many coins that the 500 coins pack would pass MAX_MONEY.
+        string uuid = Session.KnownUser("FC Rich");
+        Session.Call("save_user", new JsonObject { ["toll_money"] = 99999600 }, uuid);
+        Runner runner = Session.StartAtTop("FC Rich", uuid);
+        Assert.True(GameStateManager.mUserData.mValue.toll_money + 500 > GameConstantDataManager.Get("MAX_MONEY").intValue);
+        ItemShopDialog shop = OpenCoinShop(runner);
+
+        BuyCoins(runner, shop, "500 coins");
+
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BaseDialog>().Any(dialog => dialog.GetMessage() == TextDataManager.Change("MSG_ERROR_79")), 30 * 60));
+        runner.RunFrames(30);
+        Assert.False(InAppPurchaseManager.GetInstance().IsExecute());
+        Assert.Equal(99999600, (int)ServerUser()["toll_money"]);
+    }
+
+    [Fact]
+    public void PaidPurchaseTheStoreStillHoldsIsCreditedWhenTheCoinShopOpens()
+    {
+        Runner runner = Session.StartAtTop("FC Recovered");
+        // An earlier payment for the 100 coins pack that the store took and the game never handed
+        // on (the app was closed before): its payload came from the server, the store holds it.
+        string uuid = PlayerPrefs.GetString("UUID");
+        string payload = (string)Session.Call("create_payload", new JsonObject { ["iap_shop_item_id"] = 1 }, uuid)["payload"];
         GoogleIAB.PayNextPurchaseByTest("coin_100");
+        GoogleIAB.purchaseProduct("coin_100", payload);
 
-        host.StartCoroutine(store.WaitForProductsAndRequestPayment("coin_100", 1, null, IapManager.BytesFromString("payload"), error => { }));
+        // Opening the shop recovers it: sent to the server, credited, consumed.
+        OpenCoinShop(runner);
 
-        Assert.True(runner.RunUntil(() => purchased != null, 30));
-        Assert.Equal("coin_100", purchased.ProductID);
-        Assert.Equal("payload", IapManager.StringFromBytes(purchased.RequestData));
-        Assert.Contains("\"productId\":\"coin_100\"", purchased.SignedPurchaseJson);
-
-        IapManager.IapError finished = IapManager.IapError.Invalid;
-        Assert.Equal(IapManager.IapError.None, store.FinishTransaction(purchased.TransactionID, (id, error) => finished = error));
-        Assert.True(runner.RunUntil(() => finished != IapManager.IapError.Invalid, 30));
-        Assert.Equal(IapManager.IapError.None, finished);
-        store.DisableTransactionEvents();
+        Assert.Equal(100, (int)ServerUser()["toll_money"]);
+        Assert.Equal(InAppPurchaseManager.ERROR_TYPE.E_OK, InAppPurchaseManager.GetInstance().GetError());
     }
 
     [Fact]
-    public void BillingEventGoesThroughTrackingManagerToTheTrackingService()
+    public void PaidPurchaseTheServerHasCreditedIsConsumedWithoutCreditingItAgain()
     {
-        new Runner(Directory.CreateTempSubdirectory("tracking").FullName);
-        TrackingServices.TrackingManager.sInstance.Init();
-        int before = AdjustAndroid.s_trackedEvents.Count;
+        Runner runner = Session.StartAtTop("FC Credited");
+        // An earlier payment that reached the server (credited) but whose consumption the app
+        // never saw: the store still holds it.
+        string uuid = PlayerPrefs.GetString("UUID");
+        string payload = (string)Session.Call("create_payload", new JsonObject { ["iap_shop_item_id"] = 1 }, uuid)["payload"];
+        GooglePurchase paid = null;
+        Action<GooglePurchase> keep = purchase => paid = purchase;
+        GoogleIABManager.purchaseSucceededEvent += keep;
+        GoogleIAB.PayNextPurchaseByTest("coin_100");
+        GoogleIAB.purchaseProduct("coin_100", payload);
+        Assert.True(runner.RunUntil(() => paid != null, 30));
+        GoogleIABManager.purchaseSucceededEvent -= keep;
+        Session.Call("purchase_money_googleplay", new JsonObject { ["signature"] = "", ["signed_purchase"] = paid.originalJson }, uuid);
 
-        TrackingServices.TrackingManager.sInstance.TrackEventBilling(480, 3);
+        // The shop's recovery sends it again; the server answers it was already purchased, and the
+        // game consumes it all the same.
+        OpenCoinShop(runner);
 
-        AdjustEvent sent = AdjustAndroid.s_trackedEvents.Skip(before).Single();
-        Assert.Equal(BelleVoAdjustEvents.BILLING_03.GetLabel(), sent.eventToken);
-        Assert.Equal(480.0, sent.revenue);
-        Assert.Equal("JPY", sent.currency);
+        Assert.Equal(100, (int)ServerUser()["toll_money"]);
+        Assert.Equal((int)Network.StatusCode.ALREADY_PURCHASED, InAppPurchaseManager.GetInstance().GetStatusCode());
     }
 
     /// <summary>
-    /// Billing set up and the inventory of one product received, as InAppPurchaseManager does it.
+    /// The coin shop opened from the header's coin button, as the player opens it on Top: the
+    /// master check, the shop dialog, the store set up and the coin packs listed.
     /// </summary>
-    private static AndroidGooglePlayIapManager StartStore(out Runner runner, out Host host)
+    private static ItemShopDialog OpenCoinShop(Runner runner)
     {
-        runner = new Runner(Directory.CreateTempSubdirectory("store").FullName);
-        host = new GameObject("host").AddComponent<Host>();
-        var store = (AndroidGooglePlayIapManager)IapManager.Instance;
-        host.StartCoroutine(AndroidGooglePlayIapManager.InitInAppBillingAndWaitForDone("key"));
-        Assert.True(runner.RunUntil(store.CanMakePayments, 30));
-        store.EnableProductEvents();
-        store.PrepareProducts(new[] { "coin_100" });
-        Assert.True(runner.RunUntil(store.IsInventoryStateEnd, 30));
-        return store;
+        MenuCommon.Instance.OnButtonClickBfbCoin();
+        ItemShopDialog shop = null;
+        Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        return shop;
     }
 
-    public class Host : MonoBehaviour
+    /// <summary>The player taps the pack and the purchase button of the pack's dialog.</summary>
+    private static void BuyCoins(Runner runner, ItemShopDialog shop, string pack)
     {
+        ButtonItem button = shop.GetComponentsInChildren<ButtonItem>().Single(b => b.eTextItemName.text == pack);
+        button.OnButtonClick();
+        ItemDialog dialog = null;
+        Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectOfType<ItemDialog>()) != null, 30 * 10));
+        runner.RunFrames(30);
+        dialog.OnButtonClickPurchase();
+    }
+
+    /// <summary>The user's data as the server stand-in keeps it.</summary>
+    private static JsonObject ServerUser()
+    {
+        return (JsonObject)Session.Call("get_user", new JsonObject(), PlayerPrefs.GetString("UUID"))["other_user"];
     }
 }

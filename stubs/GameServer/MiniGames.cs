@@ -15,7 +15,6 @@ namespace GameServer
 		// Network.StatusCode values these endpoints answer with.
 		public const int DAILY_TRAINING_CHANGE_DATE = 1031;
 		public const int DAILY_TRAINING_NOT_FOUND = 1033;
-		public const int INVALID_REQUEST_BODY = 1060;
 		public const int NOT_ENOUGH_GAME_POINT = 1078;
 		public const int NOT_ENOUGH_ITEM = 1080;
 		public const int TRAINING_FOOTBALLER_MAX_LEVEL = 1109;

@@ -56,8 +56,10 @@ namespace DataBase
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
 			typeof(MatchConstantDataManager),
-			// mini-games and training
 			typeof(CampaignSchedulesDataManager),
+			typeof(IapShopItemDataManager),
+			typeof(IapShopItemAdditionsDataManager),
+			// mini-games and training
 			typeof(DailyTrainingScheduleDataManager),
 			typeof(DailyTrainingGameDataManager),
 			typeof(CoachesDataManager),
