@@ -71,6 +71,10 @@ namespace DataBase
 			typeof(CareerRaidsDataManager),
 			typeof(RegulationDataManager),
 			typeof(RegulationCupScheduleDataManager),
+			// mini-games and training
+			typeof(DailyTrainingScheduleDataManager),
+			typeof(DailyTrainingGameDataManager),
+			typeof(CoachesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
