@@ -81,8 +81,9 @@ public class NetworkTests
         Runner runner = startOnTitle();
         Network.MessageBase answered = null;
 
-        // Not logged in and unknown to the server: saving is refused.
-        new Network.MessageSaveUser(message => { answered = message; return true; }, null, 1L).Send();
+        // Not logged in and unknown to the server: saving is refused, and the callback leaves the
+        // refusal to the network layer (answers false), as the game's callbacks do.
+        new Network.MessageSaveUser(message => { answered = message; return false; }, null, 1L).Send();
         Assert.True(runner.RunUntil(() => answered != null, 30 * 30));
 
         Assert.Equal(Network.StatusCode.USER_NOT_FOUND, answered.statusCode);
