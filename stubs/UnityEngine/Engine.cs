@@ -234,6 +234,8 @@ namespace UnityEngine
                         if (depth > 4) continue;
                         // a reference to the game's component that an object above holds (a window's scene, say) points at that one
                         Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
+                        // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
+                        if (above == null && ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft)) above = SceneRootOf(ft);
                         if (above != null) { f.SetValue(target, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
@@ -262,6 +264,13 @@ namespace UnityEngine
         static bool IsSerializableClass(Type ft)
         {
             return ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && !(ft.Namespace ?? "").StartsWith("System") && !typeof(Object).IsAssignableFrom(ft);
+        }
+        static Component SceneRootOf(Type type)
+        {
+            foreach (var go in s_gameObjects)
+                if (!go.m_destroyed && !go.m_isAsset && go.transform.parent == null && go.m_scene.IsValid())
+                    foreach (var found in go.m_components) if (Object.IsAlive(found) && type.IsInstanceOfType(found)) return found;
+            return null;
         }
         static Component InParents(Transform t, Type type)
         {
