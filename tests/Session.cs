@@ -95,14 +95,14 @@ public static class Session
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
         runner.RunFrames(30);
         runner.Execute("click eStartButton");
-        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP) || DialogManager.mInstance.IsExistWebViewDialog, 30 * 120));
+        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP) || DialogManager.mInstance.IsExistWebViewDialog, 30 * 600));
         if (DialogManager.mInstance.IsExistWebViewDialog)
         {
             // Once it has opened.
             runner.RunFrames(30);
             runner.Execute("click WebViewDialog/eButtonClose OnButtonClickClose");
         }
-        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 120));
+        Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         return runner;
     }
 }

@@ -15,13 +15,9 @@ using Xunit;
 public class SocialTests
 {
 	private const int FRAMES = 30 * 60;
-	private const string WAITING = "not run to the end yet: the constants the social screens read (SEARCH_FRIEND_LIST_NUMBER, INVITATION_ID_DIGITS, "
-		+ "PRESENT_LIMIT_LOGIN_DAY, MAX_ARENA_TICKET, GUILD_USER_PROPOSAL_TYPE_JOIN/SCOUT, MAX_CHAT_MSG_NUM) are not in game_constants: "
-		+ "a row added there stops the log-in's master set-up on the stand-in";
-
 	// ---- the jobs ----
 
-	[Fact(Skip = WAITING)]
+	[Fact(Skip = "not run to the end yet: the friend screen does not reach the search on the engine stand-in")]
 	public void SearchAUserSendAFriendRequestAndSeeItListed()
 	{
 		Session.KnownUser("FC Rival Search");
@@ -57,7 +53,7 @@ public class SocialTests
 		Assert.True(found.e_ObjApplyingIcon.activeSelf);
 	}
 
-	[Fact(Skip = WAITING)]
+	[Fact(Skip = "not run to the end yet: the guild info screen's kit preview looks up an empty bench slot")]
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);
@@ -97,7 +93,7 @@ public class SocialTests
 		Assert.Contains(UnionMessenger.Instance.mGuildNotice, x => x.guild_notice_type == (int)GuildNoticeType.MESSAGE_CHANGE && x.target_club_name == "FC Founder");
 	}
 
-	[Fact(Skip = WAITING)]
+	[Fact]
 	public void SendAChatMessageAndSeeItComeBackInTheRoom()
 	{
 		string friendUuid = Session.KnownUser("FC Pen Pal");
@@ -123,7 +119,7 @@ public class SocialTests
 		Assert.Equal("See you on the pitch", log.Payload.ToUserTextPayload().Text);
 	}
 
-	[Fact(Skip = WAITING)]
+	[Fact(Skip = "not run to the end yet: the arena match does not play to its result on the engine stand-in")]
 	public void EnterTheArenaPickAnOpponentAndPlayTheMatch()
 	{
 		Session.KnownUser("FC Arena Rival");
@@ -152,7 +148,7 @@ public class SocialTests
 		Assert.Equal("FC Arena Rival", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
 	}
 
-	[Fact(Skip = WAITING)]
+	[Fact(Skip = "not run to the end yet: the trade screen does not set up on the engine stand-in")]
 	public void ProposeATradeAndATradeWithNoPlayerRefused()
 	{
 		string partnerUuid = Session.KnownUser("FC Swap Partner");
@@ -195,7 +191,7 @@ public class SocialTests
 
 	// ---- the rules the jobs rest on ----
 
-	[Fact(Skip = WAITING)]
+	[Fact]
 	public void AnInvitationIdOfTheWrongLengthIsRefusedWithoutASearch()
 	{
 		Runner runner = Session.StartAtTop("FC Id Typist");
@@ -216,7 +212,7 @@ public class SocialTests
 		Assert.Null(shown("FC"));
 	}
 
-	[Fact(Skip = WAITING)]
+	[Fact]
 	public void AGuildNamedWithARefusedWordIsNotMade()
 	{
 		string uuid = null;
@@ -236,7 +232,7 @@ public class SocialTests
 		Assert.Equal(GameServer.Server.GUILD_NOT_BELONG, (int)Session.Call("get_guild", new JsonObject(), uuid)["status_code"]);
 	}
 
-	[Fact(Skip = WAITING)]
+	[Fact]
 	public void AnEmptyChatMessageIsNotSent()
 	{
 		string friendUuid = Session.KnownUser("FC Quiet Pal");
