@@ -6,8 +6,9 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The friendly match: the opponent chosen, the match screen's start, TheGame computing the first
-/// half from the two teams and reporting it to the server stand-in, the result saved with its rewards.
+/// The friendly match: the opponent chosen, the match screen's start, TheGame computing each half from
+/// the two teams and reporting it to the server stand-in, the chances' cut scenes played (or skipped) to
+/// the result screen, the result saved with its rewards.
 /// </summary>
 public class MatchTests
 {
@@ -16,57 +17,81 @@ public class MatchTests
     private const int INVALID_TRANSACTION_STATE = 1063;
     private const int USER_NOT_FOUND = 1114;
 
-    // The friendly_matches row's footballer experience for a win and a loss.
+    // The friendly_matches row's footballer experience for a win, a loss and a draw.
     private const int WIN_EXP = 30;
     private const int LOSE_EXP = 10;
+    private const int DRAW_EXP = 20;
 
     [Fact]
-    public void AFriendlyMatchStartsFromTheMatchScreenAndTheGameComputesTheFirstHalf()
+    public void AFriendlyMatchIsPlayedToItsResultWithTheScoreTheScorersAndTheServersRewards()
     {
         string rival = Session.KnownUser("FC Rival");
         string uuid = Session.KnownUser("FC Friendly");
         Runner runner = Session.StartAtTop(uuid: uuid);
+        TheGame game = startFriendlyMatch(runner, rival);
 
-        // The opponent the player picked in the friendly match list (free match tab), loaded by the
-        // list's own message and handed to the match screen as the list's answer does.
-        new Network.MessageGetFriendMatchOpponent(userId(rival), message =>
+        // The first half's cut scenes play to their end and the formation opens at half time; its
+        // start button plays the second half, whose result the game reports to the server.
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+
+        // Ten chances shared out from the two teams' strength, each a finish pattern the attacking team's
+        // formation weighs (formation 1 plays patterns 0 to 3); the score and scorers are their goals.
+        A.cr result = game.m_GameResult;
+        Assert.All(result.m_FirstHalfChances.Concat(result.m_SecondHalfChances), c => Assert.InRange(c.m_FinishPatternID, 0, 3));
+        FinishPattern[] goals = result.m_FirstHalfChances.Concat(result.m_SecondHalfChances).Where(c => c.m_LevelOfSuccess == FinishPattern.Result.Goaled).ToArray();
+        Assert.Equal(goals.Count(c => c.m_IsPlayerTeamOffence), result.dxx);
+        Assert.Equal(goals.Count(c => !c.m_IsPlayerTeamOffence), result.dxy);
+        Assert.Equal(goals.Where(c => c.m_IsPlayerTeamOffence).Select(c => c.m_ShooterID).OrderBy(id => id), result.dyf.Take(result.dxx).OrderBy(id => id));
+
+        // The result window shows that score and names each scorer.
+        ResultWindowManager window = Object.FindObjectOfType<ResultWindowManager>();
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), result.dxx), window.ePlayerPoint.text);
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42_ENEMY"), result.dxy), window.eOpponentPoint.text);
+        for (int i = 0; i < result.dxx; i++)
         {
-            Opponent opponent = ((Network.MessageGetFriendMatchOpponent)message).mOpponent;
-            GameStateManager.mGameMode = GameStateManager.GameMode.FriendlyMatch;
-            GameStateManager.mIsFriendlyMatchType = GameStateManager.FriendlyMatchType.Free;
-            MatchSceneData.GetInstance().m_FriendlyMatchOpponentData = new OpponentData(opponent.other_user.GetConvertUserData(), opponent.user_team, opponent.user_footballers);
-            MatchSceneData.GetInstance().m_OpponentOtherUser = opponent.other_user;
-            SceneChanger.Instance.SceneChange(SceneChanger.SceneName.MATCH, true);
-            return true;
-        }).Send();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
+            Player scorer = game.m_PlayerTeam.SearchPlayerData(result.dyf[i]);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), scorer.mUserFootballerName ?? scorer.mName, scorer.mPlayingYear),
+                window.ePlayerPointPanael.transform.Find("NameText" + i).GetComponent<UnityEngine.UI.Text>().text);
+        }
 
-        // The match screen's start button: the game object made, the opponent's team built, on to the formation.
-        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
-        TheGame game = Object.FindObjectOfType<TheGame>();
-        Assert.Equal(TheGame.MatchType.FriendlyMatch, game.m_MatchType);
-        Assert.Equal("FC Rival", TeamManager.mInstance.mOpposingTeam.mTeamName);
+        // The rewards the server gave the footballers who played (the friendly_matches row's experience for
+        // the result) are the ones the game holds for the result screen.
+        int rowExp = result.dxx > result.dxy ? WIN_EXP : result.dxx < result.dxy ? LOSE_EXP : DRAW_EXP;
+        var rewarded = MatchSceneData.GetInstance().mUser_footballers;
+        Assert.NotEmpty(rewarded);
+        JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = login(uuid) });
+        foreach (OwnedFootballerData footballer in rewarded.Values)
+        {
+            Assert.True(footballer.experience >= rowExp);
+            Assert.Equal(footballer.experience, (long)team["user_footballers"].AsArray().First(f => (long)f["id"] == footballer.id)["experience"]);
+        }
+    }
 
-        // The formation's start button (the menu turns avatar building back on once its panels are up).
-        runner.RunFrames(60);
-        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
-        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
-        start.Init(game);
-        start.StartTheGame();
-        Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), 30 * 120));
+    [Fact]
+    public void ACutSceneSkippedWithItsButtonGoesOnToTheNextStateOfTheMatch()
+    {
+        string rival = Session.KnownUser("FC Rival");
+        Runner runner = Session.StartAtTop("FC Skipper");
+        TheGame game = startFriendlyMatch(runner, rival);
 
-        // Five chances shared out from the two teams' strength, each a finish pattern the attacking
-        // team's formation weighs (formation 1 plays patterns 0 to 3), the first one's cut scene loaded.
-        FinishPattern[] chances = game.m_GameResult.m_FirstHalfChances;
-        Assert.Equal(TheGame.CHANCE_TIMES, chances.Length);
-        Assert.All(chances, c => Assert.InRange(c.m_FinishPatternID, 0, 3));
-        Assert.Contains(chances, c => c.m_IsPlayerTeamOffence);
-        Assert.True(runner.RunUntil(() => SceneChanger.Instance.IsLoaded(CutScene.GetSceneName(chances[0].m_FinishPatternID)), 30 * 10));
+        // The skip button counts once the scene has faded in: the first half's other scenes are skipped
+        // and the formation opens at half time.
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 60));
+        Assert.Equal(0, game.m_CutSceneIndex);
+        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 30));
+        Assert.True(game.m_Is2ndHalf);
 
-        // The half-time report opened the server's transaction against that opponent: the result saves once.
-        JsonObject saved = Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(rival), 1, 0));
-        Assert.Equal(0, (int)saved["status_code"]);
+        // The match goes on: the second half starts, and its skip leads to the result.
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 120));
+        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
+        SceneChanger.SceneName shown = game.m_GameResult.dxx > game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_WIN
+            : game.m_GameResult.dxx < game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
+        Assert.True(runner.RunUntil(() => CutScene.mScene == shown, 30 * 30));
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
     }
 
     [Fact]
@@ -116,6 +141,40 @@ public class MatchTests
     }
 
     // ---- helpers ----
+
+    // The opponent picked in the friendly match list (free match tab), loaded by the list's own message and
+    // handed to the match screen as the list's answer does; the match screen's start, then the formation's
+    // start button: the first half computed and its first cut scene playing.
+    private static TheGame startFriendlyMatch(Runner runner, string rival)
+    {
+        new Network.MessageGetFriendMatchOpponent(userId(rival), message =>
+        {
+            Opponent opponent = ((Network.MessageGetFriendMatchOpponent)message).mOpponent;
+            GameStateManager.mGameMode = GameStateManager.GameMode.FriendlyMatch;
+            GameStateManager.mIsFriendlyMatchType = GameStateManager.FriendlyMatchType.Free;
+            MatchSceneData.GetInstance().m_FriendlyMatchOpponentData = new OpponentData(opponent.other_user.GetConvertUserData(), opponent.user_team, opponent.user_footballers);
+            MatchSceneData.GetInstance().m_OpponentOtherUser = opponent.other_user;
+            SceneChanger.Instance.SceneChange(SceneChanger.SceneName.MATCH, true);
+            return true;
+        }).Send();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
+        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        TheGame game = Object.FindObjectOfType<TheGame>();
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
+        return game;
+    }
+
+    // The formation's start button (the menu turns avatar building back on once its panels are up).
+    private static void pressStart(Runner runner, TheGame game)
+    {
+        runner.RunFrames(60);
+        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
+        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
+        start.Init(game);
+        start.StartTheGame();
+    }
 
     private static string login(string uuid)
     {

@@ -1,5 +1,6 @@
 // The start (not Unity): the player's part - loads scene AppRoot through the engine stand-in, runs frames at 1/30 s, prints the log, reads typed commands.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -20,10 +21,13 @@ public static class PlayerStart
         var runner = new Runner(dataDir, table != null ? (string[])table.GetValue(null) : new[] { FirstScene });
         // The game's clips call its AnimationControler's OnAnimationStart and OnAnimationFinish at their start and end.
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
-        // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
-        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene };
+        // A cut scene's file holds, beside the scene's root component: its director (the CutScene CS_<scene> or
+        // <scene>, the penalty kick's CutScene_PK, else the plain CutScene), its skip button and its end trigger,
+        // and the run of its paths (CutSceneRun).
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = CutSceneObjects;
         // The scenes whose root component is not named after them.
-        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene" : null;
+        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
+            : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene" : null;
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");
@@ -31,6 +35,15 @@ public static class PlayerStart
             PlayerPrefs.Save();
         }
         return runner;
+    }
+
+    static string[] CutSceneObjects(string scene)
+    {
+        Type root = UnityEngine.SceneManagement.SceneManager.FindSceneType(scene), cut = Engine.FindType("CutScene"), cutBase = Engine.FindType("SceneBaseForCut");
+        if (root == null || cut == null || cutBase == null || !cutBase.IsAssignableFrom(root)) return new string[0];
+        string director = new[] { "CS_" + scene, scene, scene == "PenaltyKick" ? "CutScene_PK" : null }
+            .FirstOrDefault(name => name != null && Engine.FindType(name) is Type t && cut.IsAssignableFrom(t) && !t.IsAbstract) ?? "CutScene";
+        return new[] { director, "SceneSkipButton", "EndTrigger", nameof(CutSceneRun) };
     }
 
     /// <summary>Loads AppRoot and runs until the first scene after it has loaded (at most maxFrames).</summary>

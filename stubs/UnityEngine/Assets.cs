@@ -74,6 +74,8 @@ namespace UnityEngine
             {
                 string d = Path.Combine(r, dir);
                 if (!Directory.Exists(d)) continue;
+                // a name with its file's extension (an asset bundle's "Player.prefab") names that file
+                if (Path.GetExtension(file) == ".prefab" && File.Exists(Path.Combine(d, file))) return Path.Combine(d, file);
                 foreach (var f in Directory.GetFiles(d, file + ".*"))
                 {
                     string ext = Path.GetExtension(f).ToLowerInvariant();

@@ -239,8 +239,10 @@ namespace UnityEngine
                         if (above != null) { f.SetValue(target, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
-                        go.transform.SetParentInternal(c.transform);
-                        go.m_isAsset = false;
+                        // a game component's field named for a prefab ("...Prefab", "...Preafab") refers to an asset outside every scene
+                        bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
+                        if (!prefab) go.transform.SetParentInternal(c.transform);
+                        go.m_isAsset = prefab;
                         if (ft == typeof(GameObject)) f.SetValue(target, go);
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
                         else

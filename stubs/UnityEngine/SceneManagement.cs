@@ -155,6 +155,8 @@ namespace UnityEngine.SceneManagement
                 var child = Engine.CreateRootWith(objectName, held, scene);
                 child.transform.SetParentInternal(root.transform);
                 child.m_isAsset = false;
+                // the file holds this object as named: it answers for the components it holds, and makes up no others
+                child.m_placeholder = false;
             }
             root.m_isAsset = false;
             Debug.Log("[SceneManager] loaded scene " + p.name + (type != null ? " (" + type.Name + ")" : ""));

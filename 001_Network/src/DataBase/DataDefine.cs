@@ -75,6 +75,11 @@ namespace DataBase
 			typeof(DailyTrainingScheduleDataManager),
 			typeof(DailyTrainingGameDataManager),
 			typeof(CoachesDataManager),
+			// the match
+			typeof(FinishPatternsDataManager),
+			typeof(FinishPatternCutScenesDataManager),
+			typeof(FinishPatternPlayerSelectionManager),
+			typeof(MatchStatsCoachResultDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
