@@ -17,11 +17,12 @@ public class SocialTests
 	private const int FRAMES = 30 * 60;
 	// ---- the jobs ----
 
-	[Fact(Skip = "not run to the end yet: the friend screen does not reach the search on the engine stand-in")]
+	[Fact]
 	public void SearchAUserSendAFriendRequestAndSeeItListed()
 	{
 		Session.KnownUser("FC Rival Search");
 		Runner runner = Session.StartAtTop("FC Seeker");
+		MenuCommon.Instance.OnButtonClickCommunity((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		CanvasFriend canvas = UnityEngine.Object.FindObjectOfType<CanvasFriend>();
 
@@ -201,6 +202,12 @@ public class SocialTests
 		canvas.OnButtonClickSearch();
 		runner.RunFrames(5);
 		FriendSearchSet search = active<FriendSearchSet>();
+		search.OnClickButtonSelect0();
+		runner.RunFrames(5);
+		ChoiceOkWindow choice = UnityEngine.Object.FindObjectOfType<ChoiceOkWindow>();
+		choice.Select(0);
+		choice.OnClickOkBtn();
+		runner.RunFrames(5);
 		search.e_InputField[1].text = "123";
 		runner.RunFrames(2);
 		search.OnClickOK();

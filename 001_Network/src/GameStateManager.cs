@@ -459,6 +459,8 @@ public partial class GameStateManager : MonoBehaviour
 				footballer.AfterSetup();
 			}
 		}
+		// ログイン時に読んだユーザーデータもマスター準備後にセットアップする
+		user_data.AfterSetup();
 		// Runs after the setup handlers are attached, so UserDataSetup and the team refresh fire
 		// for this data.
 		mUserData.InitialData(user_data); // 各管理クラスのStartが動く前に初期化
