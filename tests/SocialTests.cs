@@ -149,13 +149,20 @@ public class SocialTests
 		Assert.Equal("FC Arena Rival", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
 	}
 
-	[Fact(Skip = "not run to the end yet: the trade screen does not set up on the engine stand-in")]
+	[Fact]
 	public void ProposeATradeAndATradeWithNoPlayerRefused()
 	{
+		// Trades are open to clubs that have played on seven days (PRESENT_LIMIT_LOGIN_DAY).
 		string partnerUuid = Session.KnownUser("FC Swap Partner");
-		Runner runner = Session.StartAtTop("FC Swapper");
-		befriend(partnerUuid, PlayerPrefs.GetString("UUID"));
-		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TRADE, true);
+		string uuid = Session.KnownUser("FC Swapper");
+		foreach (string device in new[] { partnerUuid, uuid })
+			Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, device)["status_code"]);
+		befriend(partnerUuid, uuid);
+		// The footballer of the present box taken into the reserves (the team's eleven stay out of trades).
+		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Swapper", uuid);
+		MenuCommon.Instance.OnButtonClickTrade();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 		FriendImageWindow partner = null;
 		Assert.True(runner.RunUntil(() => (partner = shown("FC Swap Partner")) != null, FRAMES));
@@ -167,10 +174,10 @@ public class SocialTests
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
 		trade.OnClickYesButton();
 		answerDialog(runner, BaseDialog.Result.Yes);
-		BaseDialog refusal = active<BaseDialog>();
-		Assert.NotNull(refusal);
-		Assert.Contains(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"), refusal.eMessageText.text);
-		answerDialog(runner, BaseDialog.Result.Ok);
+		BaseDialog refusal = null;
+		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
+		refusal.OnButtonClickOk();
+		runner.RunFrames(30);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
 		// A player chosen from the reserves, and the proposal sent.
@@ -182,9 +189,7 @@ public class SocialTests
 		Assert.Single(trade.GetSendUserPlayerList());
 		trade.OnClickYesButton();
 		answerDialog(runner, BaseDialog.Result.Yes);
-		BaseDialog done = null;
-		Assert.True(runner.RunUntil(() => (done = active<BaseDialog>()) != null, FRAMES));
-		Assert.Contains("FC Swap Partner", done.eMessageText.text);
+		Assert.True(runner.RunUntil(() => saying("FC Swap Partner") != null, FRAMES));
 		JsonNode proposed = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"];
 		Assert.Equal("FC Swapper", (string)proposed["other_user"]["club_name"]);
 		Assert.Equal(trade.GetSendUserPlayerList()[0].id, (long)proposed["from_user_footballer_id1"]);
@@ -294,6 +299,8 @@ public class SocialTests
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
+		// Its buttons answer from the frame after it has come in.
+		runner.RunFrames(3);
 		switch (result)
 		{
 			case BaseDialog.Result.Ok: dialog.OnButtonClickOk(); break;
@@ -301,6 +308,13 @@ public class SocialTests
 			case BaseDialog.Result.No: dialog.OnButtonClickNo(); break;
 		}
 		runner.RunFrames(5);
+	}
+
+	// The open dialog whose message holds the text, if one does.
+	private static BaseDialog saying(string text)
+	{
+		return UnityEngine.Object.FindObjectsOfType<BaseDialog>()
+			.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eMessageText != null && x.eMessageText.text.Contains(text));
 	}
 
 	// The user window of the friend screen that shows a club, if one does.

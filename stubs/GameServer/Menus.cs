@@ -449,7 +449,8 @@ namespace GameServer
 
         private void addFootballer(JsonObject user, int pcFootballerId)
         {
-            JsonObject footballer = withDefaults("OwnedFootballerData", new JsonObject { ["footballer_type"] = 1, ["footballer_id"] = pcFootballerId, ["level"] = 1 });
+            // A footballer scouted or received may be given and traded on (as the client's SetupUserGachaResult/SetupUserBox set it).
+            JsonObject footballer = withDefaults("OwnedFootballerData", new JsonObject { ["footballer_type"] = 1, ["footballer_id"] = pcFootballerId, ["level"] = 1, ["other_can_present"] = 1, ["other_can_trade"] = 1 });
             footballer["id"] = m_nextFootballerId++;
             ((JsonArray)user["user_footballers"]).Add(footballer);
         }
