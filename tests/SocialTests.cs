@@ -54,7 +54,7 @@ public class SocialTests
 		Assert.True(found.e_ObjApplyingIcon.activeSelf);
 	}
 
-	[Fact(Skip = "not run to the end yet: the guild info screen's kit preview looks up an empty bench slot")]
+	[Fact]
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);

@@ -428,6 +428,12 @@ namespace GuildClient
                         // 取得したデータをクラスに保存
                         mGuild = m.mGuild;
                     }
+                    // ギルドと一緒に届いた決起ログ
+                    if (m.mGuildNotice != null)
+                    {
+                        mGuildNotice = m.mGuildNotice;
+                        mNoticeTotalCount = m.mTotalCount;
+                    }
                     mGuildInvitingCount = m.mGuildInvitingCount;
                     mCurrentGuildCupScheduleId = m.mCurrentGuildCupScheduleId;
                     if (m.mCurrentGuildCupResult != null)
