@@ -33,32 +33,64 @@ public class NetworkTests
         return SceneChanger.Instance.IsActive(name) && !SceneChanger.Instance.IsSceneChanging;
     }
 
-    [Fact(Skip = "not run to the end yet: the registration form's inputs are not open to typing on the stand-in")]
+    // A typed command of the player that must reach its target (a click or a typing, not "not found" or "not editable").
+    private static void does(Runner runner, string command)
+    {
+        string answer = runner.Execute(command);
+        Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
+    }
+
+    // The select dialog (city, hometown) open, its first choice taken with its OK button.
+    private static void choose(Runner runner)
+    {
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SelectWindowDialog>() != null, 30 * 10));
+        runner.RunFrames(5);
+        does(runner, "click CanvasBackDialog/(Clone)/eButtonOk OnButtonClickOk");
+        runner.RunFrames(15);
+    }
+
+    [Fact]
     public void NewUserSignsUpAndTheGameStarts()
     {
         Runner runner = startOnTitle();
 
         // The server does not know this device: the title's log-in leads to the initial
-        // registration, where the form signs the club up.
+        // registration, whose assistant's guide is tapped away.
         runner.RunFrames(30);
         runner.Execute("click eStartButton");
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.INITIAL_REGISTRATION), 30 * 60));
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.INITIAL_REGISTRATION)
+            && UnityEngine.Object.FindObjectOfType<SecretaryManager>() != null, 30 * 60));
+        runner.RunFrames(10);
+        does(runner, "click CanvasSecretary/(Clone)/ePanel Close");
+        runner.RunFrames(10);
 
-        RegistrationForm form = UnityEngine.Object.FindObjectOfType<RegistrationForm>();
-        form.eInputClubNameText.text = "FC Network";
-        form.OnInputTextClubNameEnd();
-        form.eInputChatNameText.text = "Net";
-        form.OnInputTextChatNameEnd();
-        form.OnButtonYes();
+        // The form's inputs open one by one: city, hometown, then the two names (their end of
+        // editing wired by the scene file), and the confirmation.
+        does(runner, "click eCityButton OnButtonClickCity");
+        choose(runner);
+        does(runner, "click eHometownButton OnButtonClickHometown");
+        choose(runner);
+        does(runner, "type eInputClubNameText FC Network");
+        does(runner, "click eInputClubNameText OnInputTextClubNameEnd");
+        does(runner, "type eInputChatNameText Net");
+        does(runner, "click eInputChatNameText OnInputTextChatNameEnd");
+        does(runner, "click eYesBtn OnButtonClickOk");
+        runner.RunFrames(5);
+        does(runner, "click eDialogObj OnButtonYes");
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<RegistrationForm>().IsSignedUp, 30 * 30));
         string uuid = PlayerPrefs.GetString("UUID");
-        Assert.True(runner.RunUntil(() => answers("login", new JsonObject { ["uuid"] = uuid }, null), 30 * 30));
+        Assert.True(answers("login", new JsonObject { ["uuid"] = uuid }, null));
 
-        // The registration done, the title logs in without a tap and the game starts.
-        TitleScene.IsOpeningEnd = true;
-        SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TITLE);
-        Assert.True(runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn, 30 * 60));
+        // The club's look is left as it is; the title logs in without a tap and the game starts
+        // at the tutorial's next step, the scout.
+        runner.RunFrames(10);
+        does(runner, "click e_ClubCustomizationWindow/e_ClubInfoWindow OnClickClose");
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.SCOUT), 30 * 60));
+        Assert.True(NetworkManager.Instance.IsLoggedIn);
         Assert.Equal("FC Network", GameStateManager.mUserData.mValue.club_name);
-        Assert.True(runner.RunUntil(() => !isActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        Assert.Equal("NET", GameStateManager.mUserData.mValue.short_club_name);
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_CLUB_CUSTOMIZED.ToID(), GameStateManager.TutorialStatus);
+        Assert.True(GameStateManager.mUserData.mValue.hometown_id > 0);
     }
 
     [Fact]

@@ -54,6 +54,17 @@ public partial class TitleScene : SceneBase
 		eStartButton.onClick.AddListener(OnStartButton);
 	}
 
+	/// <summary>
+	/// 再表示（初期登録の終了など）。ゲームを開始した後に戻った時は状態確認からやり直す
+	/// </summary>
+	protected override void init()
+	{
+		if (m_state == State.START_GAME)
+		{
+			m_state = State.LOADING;
+		}
+	}
+
 	private void Update()
 	{
 		switch (m_state)
@@ -77,7 +88,8 @@ public partial class TitleScene : SceneBase
 			case State.MASTER_WAIT:
 				bool ready = true;
 				checkMasterData(ref ready);
-				if (ready)
+				// タイトルへの遷移（初期登録からの戻り）が終わってから次のシーンへ
+				if (ready && !SceneChanger.Instance.IsSceneChanging)
 				{
 					m_state = State.START_GAME;
 					m_onMasterReady();

@@ -41,6 +41,7 @@ namespace DataBase
 			// not boot
 			typeof(NationalityDataManager),
 			typeof(AreaDataManager),
+			typeof(HometownDataManager),
 			typeof(RarityDataManager),
 			typeof(FootballerLevelDataManager),
 			typeof(PcFootballerDataManager),
