@@ -74,28 +74,68 @@ public class MenusTests
         return got;
     }
 
+    // The formation screen from the team menu on Top, set up: the team read from the server, loaded and shown on the
+    // field, the loading image gone.
+    private FormationMenu.FormationEditMenu openFormation()
+    {
+        MenuCommon.Instance.OnButtonClickTeam((int)MenuCommon.SUBMENU_TEAM_PANELS.USER_TEAM);
+        FormationMenu.FormationEditMenu menu = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
+            && (menu = UnityEngine.Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
+            && TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.TeamSetUp && !NowLoadingImage.Instance.IsEnable(), 30 * 600));
+        return menu;
+    }
+
+    private static long[] fieldIds(Team team)
+    {
+        return team.mFieldPlayers.Select(p => p.GetComponent<Player>().m_OwnedFootballerID).ToArray();
+    }
+
     [Fact]
     public void FormationAndAStarterChangedSavedAndSeenAgain()
     {
-        logIn("FC Formation");
+        m_runner = Session.StartAtTop("FC Formation");
         receiveTheBoxFootballer();
-        MessageGetUserTeam opened = getUserTeam();
-        TeamData team = opened.mUserTeams.First(t => t.main_deck_flag == 1);
-        long reserve = opened.mUserFootballers.Keys.First(id => !team.IsPlayerInTeam(id));
+        FormationMenu.FormationEditMenu menu = openFormation();
+        Team team = TeamManager.mInstance.mPlayerTeam;
+        TeamData saved = GameStateManager.GetTeamData(GameStateManager.GetCurrentMainDeckNum());
+        Assert.Equal(saved.formation_id, team.SelectedFormationIndex + 1);
+        Assert.Equal(saved.fieldPlayers.OrderBy(id => id), fieldIds(team).OrderBy(id => id));
 
-        // Another formation, and a reserve in for the first starter.
-        TeamData edited = team.Clone() as TeamData;
-        edited.formation_id = 2;
-        edited.user_footballer_id1 = reserve;
-        var saved = send(done => new MessageSaveUserTeam(m => done(m), null, edited.deck_num, edited));
-        Assert.True(saved.IsSuccess());
-        GameStateManager.UpdateTeamData(saved.mUserTeams);
+        // Another formation from the list.
+        int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
+        menu.ChangeFormation(formation);
+        // The reserve list opened, and its footballer dropped on the first field player (DragPanel.DropAction).
+        menu.OnClickReserveBtn();
+        Player starter = team.mFieldPlayers[0].GetComponent<Player>();
+        Player reserve = team.mReserves.First(r => r != null).GetComponent<Player>();
+        long starterId = starter.m_OwnedFootballerID, reserveId = reserve.m_OwnedFootballerID;
+        menu.ChangeReserveListMember(starter, reserve);
+        team.ChangePlayer(starter, reserve, true);
+        team.UpdateTeamData();
 
-        // Reopened, the formation screen reads the team again.
-        TeamData reopened = getUserTeam().mUserTeams.First(t => t.deck_num == team.deck_num);
-        Assert.Equal(2, reopened.formation_id);
-        Assert.Equal(reserve, reopened.user_footballer_id1);
-        Assert.Equal(team.user_footballer_id2, reopened.user_footballer_id2);
+        // Saved with the save button, its question answered yes and the saved message closed.
+        menu.eTacticalList.eStartBtn.OnClickSaveBtn();
+        tap("MSG_FORMATION_D_DECKCHECK_01", dialog => dialog.OnButtonClickYes());
+        tap("MSG_FORMATION_D_DECKCHECK_05", dialog => dialog.OnButtonClickOk());
+
+        // The server keeps it; back to Top, and the formation screen opened again reads it.
+        Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
+        menu.BackToScene();
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
+        openFormation();
+        team = TeamManager.mInstance.mPlayerTeam;
+        Assert.Equal(formation, team.SelectedFormationIndex);
+        Assert.Contains(reserveId, fieldIds(team));
+        Assert.DoesNotContain(starterId, fieldIds(team));
+    }
+
+    /// <summary>The player taps a button of the dialog with the message once it shows, until the dialog has gone.</summary>
+    private void tap(string message, Action<BaseDialog> button)
+    {
+        BaseDialog dialog = null;
+        Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == TextDataManager.Change(message))) != null, 30 * 60));
+        Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; button(dialog); return false; }, 30 * 60));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // The start (not Unity): the player's part - loads scene AppRoot through the engine stand-in, runs frames at 1/30 s, prints the log, reads typed commands.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -21,7 +22,14 @@ public static class PlayerStart
         // The game's clips call its AnimationControler's OnAnimationStart and OnAnimationFinish at their start and end.
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
         // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
-        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene };
+        // The formation scene's menu object holds its edit menu (FormationScene finds it by name, as FormationMenu.Base); the
+        // menus showing footballers' panels hold the panels' effects (PanelEffectManage, which nothing else makes).
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene }
+            .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
+            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
+        // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
+        // formation's reserve list is made from its prefab when first opened (createReserveList).
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList" };
         // The scenes whose root component is not named after them.
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene" : null;
         if (!string.IsNullOrEmpty(serverUrl))

@@ -178,8 +178,14 @@ namespace UnityEngine
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             var c = go.AddComponentNoActivate(type);
             FillSerializedFields(c, 1);
+            BlankArt(c);
             if (go.activeInHierarchy) c.OnActivated();
             return c;
+        }
+        /// <summary>A blank object's image shows the art its file sets: a blank sprite.</summary>
+        static void BlankArt(Component c)
+        {
+            if (c is UI.Image image && image.sprite == null) image.sprite = (Sprite)BlankAsset(typeof(Sprite));
         }
         /// <summary>The engine's usual concrete component for an abstract one a field or a call names.</summary>
         static Type ConcreteFor(Type type)
@@ -197,6 +203,15 @@ namespace UnityEngine
             if (go.activeInHierarchy) go.Activate();
             return go;
         }
+
+        /// <summary>What only run time makes (from a prefab the game's code instantiates), so its scene and prefab files leave
+        /// it empty: a component type ("TheGame") whose fields stay empty everywhere, or one field ("Type.field") (the start,
+        /// stubs/Player, names them).</summary>
+        public static string[] RuntimeOnly = new string[0];
+        /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
+        internal static List<GameObject> s_heldBeside;
+        /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
+        const int FillDepth = 6;
 
         /// <summary>Fills what the scene or prefab file would have set: each null serialized Component/GameObject field gets a blank
         /// child named after the field; null strings, arrays and lists become empty, as Unity's deserialization leaves them.</summary>
@@ -216,26 +231,36 @@ namespace UnityEngine
                     Type ft = ConcreteFor(f.FieldType);
                     object v = f.GetValue(target);
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
-                    if (v is GameObject[] gos && depth <= 4)
+                    if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
                             if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
-                    if (v is Component[] comps && depth <= 4 && !ConcreteFor(ft.GetElementType()).IsAbstract)
+                    if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                         for (int i = 0; i < comps.Length; i++)
-                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                    // an array of art: each empty slot blank art
+                    if (v is Object[] arts && BlankAsset(ft.GetElementType()) != null)
+                        for (int i = 0; i < arts.Length; i++) if (!arts[i]) arts[i] = BlankAsset(ft.GetElementType());
+                    // an array of a serializable class: Unity's deserialization leaves no empty slot
+                    if (v is Array arr && arr.Rank == 1 && IsSerializableClass(ft.GetElementType()) && ft.GetElementType().GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
+                        for (int i = 0; i < arr.Length; i++)
+                            if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
-                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= 4) FillFields(v, c, depth + 1);
+                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillFields(v, c, depth + 1);
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
-                        if (depth > 4) continue;
+                        if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
                         // a reference to the game's component that an object above holds (a window's scene, say) points at that one
                         Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
                         // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
                         if (above == null && ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft)) above = SceneRootOf(ft);
+                        // or, from a scene's root, at the object of that type its scene file holds beside it
+                        if (above == null && c.transform.parent == null && s_heldBeside != null && ft.Assembly != typeof(Engine).Assembly)
+                            foreach (GameObject held in s_heldBeside) if (held.GetComponentNoPlaceholder(ft) is Component h) { above = h; break; }
                         if (above != null) { f.SetValue(target, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
@@ -246,13 +271,14 @@ namespace UnityEngine
                         else
                         {
                             var added = go.AddComponentNoActivate(ft);
+                            BlankArt(added);
                             if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
                             f.SetValue(target, added);
                         }
                         if (go.activeInHierarchy) go.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
-                    else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= 4)
+                    else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
                     {
                         try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillFields(created, c, depth + 1); } catch { }
                     }
@@ -284,6 +310,7 @@ namespace UnityEngine
         internal static Object BlankAsset(Type ft)
         {
             if (ft == typeof(Texture) || ft == typeof(Texture2D)) return new Texture2D(2, 2);
+            if (ft == typeof(RenderTexture)) return new RenderTexture(2, 2, 0);
             if (ft == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
             if (ft == typeof(Material)) return new Material((Shader)null);
             if (ft == typeof(AudioClip)) return new AudioClip();
@@ -300,7 +327,7 @@ namespace UnityEngine
         }
 
         /// <summary>Makes a GameObject holding the component of the given type with its serialized fields filled, inactive until activated.</summary>
-        internal static GameObject CreateRootWith(string name, Type type, Scene scene)
+        internal static GameObject CreateRootWith(string name, Type type, Scene scene, bool fill = true)
         {
             var go = new GameObject(name);
             go.m_scene = scene;
@@ -309,7 +336,7 @@ namespace UnityEngine
             if (type != null)
             {
                 var c = go.AddComponentNoActivate(type);
-                FillSerializedFields(c, 1);
+                if (fill) FillSerializedFields(c, 1);
             }
             return go;
         }

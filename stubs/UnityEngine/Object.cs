@@ -251,8 +251,21 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             var found = FindInChildren(type, includeInactive);
-            if (found == null && m_placeholder) return Engine.PlaceholderComponent(this, type);
+            // none held: the first blank placeholder here or below takes it on, as its scene or prefab file would hold it
+            var holder = found == null ? FirstPlaceholder(includeInactive) : null;
+            if (holder != null) return Engine.PlaceholderComponent(holder, type);
             return found;
+        }
+        GameObject FirstPlaceholder(bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy && !isAsset) return null;
+            if (m_placeholder) return this;
+            foreach (var child in m_transform.m_children)
+            {
+                var g = IsAlive(child) ? child.gameObject.FirstPlaceholder(includeInactive) : null;
+                if (g != null) return g;
+            }
+            return null;
         }
         Component FindInChildren(Type type, bool includeInactive)
         {

@@ -146,16 +146,24 @@ namespace UnityEngine.SceneManagement
             if (p.mode == LoadSceneMode.Single || s_active == 0 || Get(s_active) == null || !Get(s_active).loaded) s_active = data.handle;
             Type type = FindSceneType(p.name);
             if (type == null) Debug.LogWarning("[SceneManager] scene '" + p.name + "': no component " + p.name + "Scene or " + p.name + "; the scene is empty");
-            var root = Engine.CreateRootWith(p.name, type, scene);
+            var root = Engine.CreateRootWith(p.name, type, scene, false);
             root.m_scene = scene;
-            foreach (string objectName in SceneObjects != null ? SceneObjects(p.name) : new string[0])
+            var madeBeside = new List<GameObject>();
+            foreach (string entry in SceneObjects != null ? SceneObjects(p.name) : new string[0])
             {
-                Type held = Engine.FindType(objectName);
+                // "Name" (an object named after its component) or "Name:Component"
+                string objectName = entry.Split(':')[0];
+                Type held = Engine.FindType(entry.Substring(entry.IndexOf(':') + 1));
                 if (held == null || !typeof(MonoBehaviour).IsAssignableFrom(held) || held.IsAbstract) continue;
                 var child = Engine.CreateRootWith(objectName, held, scene);
                 child.transform.SetParentInternal(root.transform);
                 child.m_isAsset = false;
+                madeBeside.Add(child);
             }
+            // the root's fields last: a reference to an object its file holds beside it points at that one
+            Engine.s_heldBeside = madeBeside;
+            try { if (type != null) Engine.FillSerializedFields(root.GetComponentNoPlaceholder(type), 1); }
+            finally { Engine.s_heldBeside = null; }
             root.m_isAsset = false;
             Debug.Log("[SceneManager] loaded scene " + p.name + (type != null ? " (" + type.Name + ")" : ""));
             Time.LevelLoaded();
@@ -167,8 +175,8 @@ namespace UnityEngine.SceneManagement
             return scene;
         }
 
-        /// <summary>The other objects a scene's file holds under its root, by their component's name (the start, stubs/Player,
-        /// names them from the game's scenes); null: the root component alone.</summary>
+        /// <summary>The other objects a scene's file holds under its root, by their component's name, or "Name:Component" for
+        /// one named otherwise (the start, stubs/Player, names them from the game's scenes); null: the root component alone.</summary>
         public static Func<string, string[]> SceneObjects;
 
         /// <summary>The root component of a scene whose file names it otherwise than NameScene or Name (the start names
