@@ -158,6 +158,9 @@ namespace UnityEngine.SceneManagement
                 var child = Engine.CreateRootWith(objectName, held, scene);
                 child.transform.SetParentInternal(root.transform);
                 child.m_isAsset = false;
+                // the file holds this object as named: it answers for the components it holds, and makes up no others;
+                // one named otherwise than its component is a part of the scene's tree, blank below as the root is
+                child.m_placeholder = entry.Contains(':');
                 madeBeside.Add(child);
             }
             // the root's fields last: a reference to an object its file holds beside it points at that one
