@@ -23,8 +23,15 @@ public static class PlayerStart
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
         // A cut scene's file holds, beside the scene's root component: its director (the CutScene CS_<scene> or
         // <scene>, the penalty kick's CutScene_PK, else the plain CutScene), its skip button and its end trigger,
-        // and the run of its paths (CutSceneRun).
-        UnityEngine.SceneManagement.SceneManager.SceneObjects = CutSceneObjects;
+        // and the run of its paths (CutSceneRun). The formation scene's menu object holds its edit menu (FormationScene
+        // finds it by name, as FormationMenu.Base); the menus showing footballers' panels hold the panels' effects
+        // (PanelEffectManage, which nothing else makes).
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
+            .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
+            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
+        // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
+        // formation's reserve list is made from its prefab when first opened (createReserveList).
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList" };
         // The scenes whose root component is not named after them.
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene" : null;
