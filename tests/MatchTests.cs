@@ -94,6 +94,46 @@ public class MatchTests
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
     }
 
+    [Fact(Skip = "after the first match's result the match screen's start does not reach the formation yet (the result window's Next, PushNextButton, is not run here)")]
+    public void ASecondMatchWithAnotherFormationIsComputedFromThatTeam()
+    {
+        string rival = Session.KnownUser("FC Rival");
+        string uuid = Session.KnownUser("FC Reshaped");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        TheGame game = startFriendlyMatch(runner, rival);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+
+        // The second match with formation 2 (4-3-3): the team saved through the game's own save message,
+        // its answer taken as the formation screen's save takes it, then the match screen's start.
+        TeamData edited = TeamManager.mInstance.mEditTeam.m_CurrentTeamData;
+        edited.formation_id = 2;
+        bool saved = false;
+        new Network.MessageSaveUserTeam(message =>
+        {
+            var answer = (Network.MessageSaveUserTeam)message;
+            GameStateManager.UpdateTeamData(answer.mUserTeams);
+            TeamManager.mInstance.mEditTeam.Reload();
+            return saved = answer.success;
+        }, null, edited.deck_num, edited, 0).Send();
+        Assert.True(runner.RunUntil(() => saved, 30 * 30));
+        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        Assert.Equal(2, TeamManager.mInstance.mPlayerTeam.mFormationID);
+        game = Object.FindObjectOfType<TheGame>();
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => game.m_GameResult.m_FirstHalfChances[0] != null && !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
+        JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = login(uuid) });
+        Assert.Equal(2, (int)team["user_teams"].AsArray().First(t => (int)t["main_deck_flag"] == 1)["formation_id"]);
+
+        // The player's chances are the patterns formation 2 weighs (5, 9 and 11), the opponent's those of its 4-4-2.
+        FinishPattern[] chances = game.m_GameResult.m_FirstHalfChances;
+        Assert.All(chances.Where(c => c.m_IsPlayerTeamOffence), c => Assert.Contains(c.m_FinishPatternID, new[] { 5, 9, 11 }));
+        Assert.All(chances.Where(c => !c.m_IsPlayerTeamOffence), c => Assert.InRange(c.m_FinishPatternID, 0, 3));
+        Assert.Contains(chances, c => c.m_IsPlayerTeamOffence);
+    }
+
     [Fact]
     public void TheResultSavesOnceAgainstTheOpponentItStartedWith()
     {
