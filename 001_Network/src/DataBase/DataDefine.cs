@@ -75,6 +75,16 @@ namespace DataBase
 			typeof(DailyTrainingScheduleDataManager),
 			typeof(DailyTrainingGameDataManager),
 			typeof(CoachesDataManager),
+			// the arena
+			typeof(ArenaClassesDataManager),
+			typeof(ArenaClassAwardsDataManager),
+			typeof(ArenaNpcClubDataManager),
+			typeof(ArenaFormationLayoutDataManager),
+			typeof(ArenaRankingScheduleDataManager),
+			typeof(ArenaRankingAwardsDataManager),
+			typeof(ArenaBannerTypesDataManager),
+			typeof(FieldEffectsDataManager),
+			typeof(FieldEffectConditionsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
