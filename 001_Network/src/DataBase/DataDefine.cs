@@ -75,6 +75,11 @@ namespace DataBase
 			typeof(DailyTrainingScheduleDataManager),
 			typeof(DailyTrainingGameDataManager),
 			typeof(CoachesDataManager),
+			// the match
+			typeof(FinishPatternsDataManager),
+			typeof(FinishPatternCutScenesDataManager),
+			typeof(FinishPatternPlayerSelectionManager),
+			typeof(MatchStatsCoachResultDataManager),
 			// the arena
 			typeof(ArenaClassesDataManager),
 			typeof(ArenaClassAwardsDataManager),
