@@ -124,7 +124,8 @@ public class SocialTests
 	public void EnterTheArenaPickAnOpponentAndPlayTheMatch()
 	{
 		Session.KnownUser("FC Arena Rival");
-		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4);
+		string uuid = null;
+		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
 		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		Arena.ArenaLeagueScene league = UnityEngine.Object.FindObjectOfType<Arena.ArenaLeagueScene>();
@@ -147,6 +148,22 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
 		Assert.Equal(rival.opponent.other_user.club_name, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+
+		// Played from the match screen's start: the arena's match begun on the server, both halves
+		// played, and the result sent: the class's points for it added to the league points.
+		UnityEngine.Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
+		pressStart(runner, game);
+		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
+		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+		pressStart(runner, game);
+		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
+		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
+		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
+		int points = score > against ? 10 : score < against ? 0 : 5;
+		Assert.Equal(points, MatchSceneData.GetInstance().mGetArenaLeaguePoint);
+		Assert.Equal(points, (int)Session.Call("get_arena_info", new JsonObject(), uuid)["league_point"]);
 	}
 
 	[Fact]
@@ -286,6 +303,16 @@ public class SocialTests
 		int accepter = (int)Session.Call("get_user", new JsonObject(), accepterUuid)["other_user"]["user_id"];
 		Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = accepter }, proposerUuid)["status_code"]);
 		Assert.Equal(0, (int)Session.Call("accept_friendship_proposals", new JsonObject { ["user_id"] = proposer }, accepterUuid)["status_code"]);
+	}
+
+	// The formation's start button (the menu turns avatar building back on once its panels are up).
+	private static void pressStart(Runner runner, TheGame game)
+	{
+		runner.RunFrames(60);
+		PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
+		var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
+		start.Init(game);
+		start.StartTheGame();
 	}
 
 	// The first active object with a component of the type.

@@ -26,6 +26,7 @@ namespace GameServer
         private const int ARENA_START_TICKETS = 10;
         private const int ARENA_OPPONENTS = 3;
         private const int ARENA_OPPONENT_PC = 1;
+        private const int ARENA_DECK_NUM = 101;
 
         // The trades proposed (Trade, from the proposer's side), alive until accepted or cancelled.
         private readonly List<JsonObject> m_trades = new List<JsonObject>();
@@ -542,10 +543,22 @@ namespace GameServer
         }
     
         // The user's arena state ("social_arena": class, league_point, arena_ticket, cached_opponent_data).
+        // A club that comes to the arena gets its arena deck (TeamData spare_deck_flag1), made from its main deck.
         private static JsonObject arenaOf(JsonObject user)
         {
             if (!(user["social_arena"] is JsonObject state))
             {
+                var teams = (JsonArray)user["user_teams"];
+                JsonNode main = teams.FirstOrDefault(x => (int?)x["main_deck_flag"] == 1);
+                if (main != null && !teams.Any(x => (int?)x["spare_deck_flag1"] == 1))
+                {
+                    var deck = (JsonObject)main.DeepClone();
+                    deck["deck_num"] = ARENA_DECK_NUM;
+                    deck["deck_name"] = ARENA_DECK_NUM.ToString();
+                    deck["main_deck_flag"] = 0;
+                    deck["spare_deck_flag1"] = 1;
+                    teams.Add(deck);
+                }
                 user["social_arena"] = state = new JsonObject
                 {
                     ["class"] = ARENA_START_CLASS,

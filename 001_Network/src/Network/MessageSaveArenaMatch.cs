@@ -69,6 +69,7 @@ namespace Network
 
 									) : base(API.SAVE_ARENA_MATCH, callback)
 		{
+			mMessageKind = MessageKind.SaveArenaMatch;
 			m_transactionKey				= transaction_key;
 			m_leagueType					= league_type;
 			m_targetScheduleValue			= target_schedule_value;

@@ -90,6 +90,7 @@ namespace Network
             )
             : base(MessageType.START_ARENA_MATCH, callback, err)
         {
+            mMessageKind = MessageKind.StartArenaMatch;
             m_leagueType = league_type;
             m_targetScheduleValue = target_schedule_value;
             m_arena_class_id = arena_class_id;
