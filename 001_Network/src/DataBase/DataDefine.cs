@@ -81,6 +81,16 @@ namespace DataBase
 			typeof(FinishPatternCutScenesDataManager),
 			typeof(FinishPatternPlayerSelectionManager),
 			typeof(MatchStatsCoachResultDataManager),
+			// the arena
+			typeof(ArenaClassesDataManager),
+			typeof(ArenaClassAwardsDataManager),
+			typeof(ArenaNpcClubDataManager),
+			typeof(ArenaFormationLayoutDataManager),
+			typeof(ArenaRankingScheduleDataManager),
+			typeof(ArenaRankingAwardsDataManager),
+			typeof(ArenaBannerTypesDataManager),
+			typeof(FieldEffectsDataManager),
+			typeof(FieldEffectConditionsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
