@@ -77,7 +77,7 @@ public class CareerTests
         Assert.Equal(new[] { SceneChanger.SceneName.ADVERTISE01, SceneChanger.SceneName.ADVERTISE02, SceneChanger.SceneName.ADVERTISE03 }, played);
     }
 
-    [Fact(Skip = "not run to the end yet: the formation screen in cup entry mode does not set up on the engine stand-in")]
+    [Fact(Skip = "not run to the end yet: after a match earlier in the test process, a later launch's formation screen does not set up (TeamManager's team shown is null in FormationEditMenu.Init)")]
     public void CupEntryWithATeamBreakingTheRegulationIsRefused()
     {
         Runner runner = Session.StartAtTop("FC Regulation");
@@ -90,9 +90,7 @@ public class CareerTests
 
         // The starting line-up for the entry, then the entry with the club's starting team (its
         // field players are of rarity 2).
-        Object.FindObjectOfType<CupScene>().OnButtonClickStartersSet();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 30));
-        Object.FindObjectOfType<FormationMenu.StartButton>().OnClickEntryBtn();
+        openEntryFormation(runner).eTacticalList.eStartBtn.OnClickEntryBtn();
         runner.RunFrames(30);
 
         // Refused with the rule it breaks; nothing entered.
@@ -103,35 +101,104 @@ public class CareerTests
         Assert.Null(GameStateManager.mCurrentCupData.next_game_info);
     }
 
-    [Fact(Skip = "not run to the end yet: the formation screen in cup entry mode does not set up on the engine stand-in")]
+    [Fact]
     public void RegulationButtonOfTheEntryShowsTheCupsRules()
     {
         Runner runner = Session.StartAtTop("FC Rulebook");
         MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), 30 * 30));
-        Object.FindObjectOfType<CupScene>().OnButtonClickStartersSet();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 30));
+        FormationMenu.FormationEditMenu menu = openEntryFormation(runner);
 
         // The formation's regulation button: the rule book of the cup being entered, its name and
         // its rule.
-        Object.FindObjectOfType<FormationMenu.TacticalManager>().OnClickRegulationBtn();
+        menu.eTacticalList.OnClickRegulationBtn();
         runner.RunFrames(10);
         Assert.True(shows("Rookie Rules"));
         Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_ARENA_T_REGULATION_LIMIT_RARITY_MAX"), 1)));
     }
 
-    [Fact(Skip = "not run to the end yet: the match's cut scenes do not play to the result on the engine stand-in")]
+    [Fact]
     public void CareerLeagueEntryPlaysItsNextMatchToTheLeagueTable()
     {
         Runner runner = Session.StartAtTop("FC League");
 
-        // The game menu's career: the areas open to the club.
+        // The league entered from the career's lists; its next match starts against the first
+        // rival, with the league's table of three clubs.
+        enterLeague(runner);
+        Assert.Equal(GameStateManager.GameMode.Career, GameStateManager.mGameMode);
+        Assert.Equal(GameStateManager.CareerMatchType.Official, GameStateManager.mIsCareerMatchType);
+        Assert.Equal(3, CareerDataManager.Instance.mLeagueRanking.Count);
+
+        // The match is played to its end; its result stands in the league table, which the
+        // player opens from the league the match screen's back button returns to.
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.CareerMatch, game.m_MatchType);
+        Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, FRAMES));
+        Object.FindObjectOfType<MatchScene>().OnButtonClickBack();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
+        // The league's rank button (CareerAreaItemController.OnClickRankButton).
+        SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LEAGUE_RANKING);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
+        LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        Assert.Equal(scored > conceded ? 3 : scored == conceded ? 1 : 0, own.point);
+        Assert.Equal(scored - conceded, own.goal_diff);
+        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_LEAGUERANKING_T_RANKING"), own.ranking, "FC League", own.point, own.win, own.draw, own.lose, own.goal_diff)));
+    }
+
+    [Fact]
+    public void RaidMatchIsTakenPartIn()
+    {
+        Runner runner = Session.StartAtTop("FC Raid");
+        string uuid = PlayerPrefs.GetString("UUID");
+
+        // A league match played (Local League's advent rate is 100): a raid appeared. The result's
+        // next button goes on to the league's result, where the raid club comes on; its button
+        // goes to the raid.
+        enterLeague(runner);
+        playMatch(runner);
+        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), FRAMES));
+        Assert.NotNull(CareerDataManager.Instance.mCareerStatusResponse.mChallengeRaid);
+        Object.FindObjectOfType<LeagueResultScene>().OnButtonClickCareerRaid();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER_RAID), FRAMES));
+        Assert.True(shows("Storm Raiders"));
+        Object.FindObjectOfType<CareerRaidScene>().OnButtonClickMatch();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
+        Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());
+
+        // The raid match is played to its end; the raid's record holds its result, and a win
+        // raises the raid's level (from its first level, 1).
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.CareerRaidMatch, game.m_MatchType);
+        JsonObject record = null;
+        Assert.True(runner.RunUntil(() => (record = Session.Call("get_user_career_raid_results", new JsonObject(), uuid)["user_career_raid_results"].AsArray().FirstOrDefault()?.AsObject()) != null, FRAMES));
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        Assert.Equal(scored > conceded ? 1 : 0, (int)record["win"]);
+        Assert.Equal(scored < conceded ? 1 : 0, (int)record["lose"]);
+        Assert.Equal(scored == conceded ? 1 : 0, (int)record["draw"]);
+        Assert.Equal(scored > conceded ? 2 : 1, (int)record["raid_level"]);
+    }
+
+    // The cup's starting line-up button: the formation screen in cup entry mode, set up.
+    private static FormationMenu.FormationEditMenu openEntryFormation(Runner runner)
+    {
+        Object.FindObjectOfType<CupScene>().OnButtonClickStartersSet();
+        FormationMenu.FormationEditMenu menu = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
+            && (menu = Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
+            && TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.TeamSetUp, 30 * 600));
+        return menu;
+    }
+
+    // The game menu's career, then the player taps through the career's lists (difficulty, area,
+    // league: one panel each, all numbered 1) to the league, Local League (rivals Harbor Rovers and
+    // Hill United), whose entry is confirmed; the match screen of its next match.
+    private static void enterLeague(Runner runner)
+    {
         MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
-
-        // The player taps through the career's lists (difficulty, area, league: one panel each,
-        // all numbered 1) to the league, Local League (rivals Harbor Rovers and Hill United), whose
-        // entry is confirmed; its next match starts against the first rival.
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
             Assert.True(clickPanel(runner, 1));
@@ -139,40 +206,28 @@ public class CareerTests
         }
         answerYes(runner);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
-        Assert.Equal(GameStateManager.GameMode.Career, GameStateManager.mGameMode);
-        Assert.Equal(GameStateManager.CareerMatchType.Official, GameStateManager.mIsCareerMatchType);
-        Assert.Equal(3, CareerDataManager.Instance.mLeagueRanking.Count);
-
-        // The match is played to its end; its result stands in the league table, which the
-        // player opens from the league.
-        Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, 30 * 600));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
-        Object.FindObjectOfType<CareerAreaItemController>().OnClickRankButton(null, null);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
-        LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
-        Assert.Equal(1, own.win + own.draw + own.lose);
-        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_LEAGUERANKING_T_RANKING"), own.ranking, "FC League", own.point, own.win, own.draw, own.lose, own.goal_diff)));
     }
 
-    [Fact(Skip = "not run to the end yet: the raid match is left on its match screen, and a later launch in the same test process then stops after the master download")]
-    public void RaidMatchIsTakenPartIn()
+    // The match screen's start, the formation's start button for each half (the menu turns avatar
+    // building back on once its panels are up), the chances' cut scenes played to the result.
+    private static TheGame playMatch(Runner runner)
     {
-        Runner runner = Session.StartAtTop("FC Raid");
-        string uuid = PlayerPrefs.GetString("UUID");
+        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+        TheGame game = Object.FindObjectOfType<TheGame>();
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        return game;
+    }
 
-        // Earlier, the club entered a league and won its first match there; a raid appeared.
-        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
-        JsonObject opponent = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid);
-        JsonObject saved = Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = opponent["transaction_key"]?.DeepClone(), ["user_score"] = 2, ["opponent_score"] = 1 }, uuid);
-        Assert.NotNull(saved["appear_raid"]);
-
-        // The game menu's career goes to the raid; its match starts against the raid club.
-        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER_RAID), FRAMES));
-        Assert.True(shows("Storm Raiders"));
-        Object.FindObjectOfType<CareerRaidScene>().OnButtonClickMatch();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
-        Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
-        Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());
+    private static void pressStart(Runner runner, TheGame game)
+    {
+        runner.RunFrames(60);
+        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
+        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
+        start.Init(game);
+        start.StartTheGame();
     }
 }

@@ -193,14 +193,26 @@ namespace GameServer
             string key = kind == "match" ? (string)state["transaction_key"] : (string)state["raid_transaction_key"];
             if (key == null || key != (string)request["transaction_key"])
                 return status(TRANSACTION_NOT_FOUND);
-            return ok(matchAnswer(user));
+            JsonObject answer = matchAnswer(user);
+            if (kind == "raid_match")
+            {
+                // The raid's footballer experience for each result: the league's it appeared in.
+                Dictionary<string, string> league = careerRow("career_leagues", (int)state["league_id"]);
+                foreach (string result in new[] { "win", "lose", "draw" })
+                    answer["award_" + result + "_exp"] = int.Parse(league["award_" + result + "_footballer_exp"]);
+            }
+            return ok(answer);
         }
 
         // save_career_match: the result goes into the league table (3 points a win, 1 a draw) and the
-        // transaction is closed; a raid appears once the league's advent_rate adds up to 100.
+        // transaction is closed; a raid appears once the league's advent_rate adds up to 100. The
+        // result screen's next button posts the closed transaction again to complete the match
+        // (MessageUseCompleteCareerMatch): it gets the answer the result got, counted once.
         private JsonObject saveCareerMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = career(user);
+            if (state["saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
+                return ok((JsonObject)saved["answer"].DeepClone());
             string key = (string)state["transaction_key"];
             if (key == null || key != (string)request["transaction_key"] || (int?)state["league_id"] != (int?)request["league_id"])
                 return status(TRANSACTION_NOT_FOUND);
@@ -246,6 +258,8 @@ namespace GameServer
             answer["result_league_awards"] = new JsonArray();
             answer["result_area_awards"] = new JsonArray();
             answer["appear_raid"] = appeared?.DeepClone();
+            answer["league_result_id"] = (int)state["played"];
+            state["saved"] = new JsonObject { ["transaction_key"] = key, ["answer"] = answer.DeepClone() };
             return ok(answer);
         }
 
@@ -266,17 +280,15 @@ namespace GameServer
             int level = (int)raid["raid_level"];
             string key = Guid.NewGuid().ToString("N");
             state["raid_transaction_key"] = key;
-            // The raid club: its own footballer as the captain up front (slot 10), the other slots
-            // from the footballers the master holds.
+            // The raid club: its own footballer as the captain up front (slot 10), the other field
+            // slots from the master's outfield footballers, a goalkeeper (position 4) in goal.
             int boss = int.Parse(row["pc_footballer_id"]);
-            List<int> others = masterTable("pc_footballers").Select(f => int.Parse(f["id"])).Where(id => id != boss).ToList();
+            List<Dictionary<string, string>> footballers = masterTable("pc_footballers").Where(f => int.Parse(f["id"]) != boss).ToList();
+            List<int> others = footballers.Where(f => f["position_id"] != "4").Select(f => int.Parse(f["id"])).ToList();
             var team = withDefaults("TeamData", new JsonObject { ["deck_num"] = 1, ["formation_id"] = 1, ["main_deck_flag"] = 1 });
-            int next = 0;
-            for (int i = 1; i <= 11; i++)
-            {
-                int id = i == 10 ? boss : others[next++ % others.Count];
-                team[i == 11 ? "user_footballer_id_keeper" : "user_footballer_id" + i] = id;
-            }
+            for (int i = 1; i <= 10; i++)
+                team["user_footballer_id" + i] = i == 10 ? boss : others[(i - 1) % others.Count];
+            team["user_footballer_id_keeper"] = int.Parse(footballers.First(f => f["position_id"] == "4")["id"]);
             team["role_captain_num"] = 10;
             return ok(new JsonObject
             {
@@ -292,10 +304,13 @@ namespace GameServer
         }
 
         // save_career_raid_match: a win raises the raid's level (up to raid_max_level); the raid's
-        // record is kept with the results.
+        // record is kept with the results. As with the league's, the result screen's next button
+        // posts the closed transaction again (MessageUseCompleteRaidMatch) and gets the same answer.
         private JsonObject saveCareerRaidMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = career(user);
+            if (state["raid_saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
+                return ok((JsonObject)saved["answer"].DeepClone());
             var raid = (JsonObject)state["raid"];
             string key = (string)state["raid_transaction_key"];
             if (raid == null || key == null || key != (string)request["transaction_key"])
@@ -318,6 +333,11 @@ namespace GameServer
             ((JsonArray)state["raid_results"]).Add(raid.DeepClone());
             JsonObject answer = matchAnswer(user);
             answer["user_career_raid_result"] = raid.DeepClone();
+            answer["league_result_id"] = (int?)state["played"] ?? 0;
+            answer["raid_match_result_id"] = ((JsonArray)state["raid_results"]).Count;
+            answer["next_league_id"] = state["league_id"]?.DeepClone();
+            answer["next_raid_league_id"] = null;
+            state["raid_saved"] = new JsonObject { ["transaction_key"] = key, ["answer"] = answer.DeepClone() };
             return ok(answer);
         }
 
