@@ -94,19 +94,28 @@ public class MatchTests
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
     }
 
-    [Fact(Skip = "after the first match's result the match screen's start does not reach the formation yet (the result window's Next, PushNextButton, is not run here)")]
+    [Fact]
     public void ASecondMatchWithAnotherFormationIsComputedFromThatTeam()
     {
         string rival = Session.KnownUser("FC Rival");
         string uuid = Session.KnownUser("FC Reshaped");
         Runner runner = Session.StartAtTop(uuid: uuid);
-        TheGame game = startFriendlyMatch(runner, rival);
-        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        pressStart(runner, game);
-        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
 
-        // The second match with formation 2 (4-3-3): the team saved through the game's own save message,
-        // its answer taken as the formation screen's save takes it, then the match screen's start.
+        // A first match with the club's 4-4-2 (formation 1), its scenes skipped to the result, and the
+        // result window's Next back to the friendly match list.
+        TheGame game = startFriendlyMatch(runner, rival);
+        Assert.All(game.m_GameResult.m_FirstHalfChances, c => Assert.InRange(c.m_FinishPatternID, 0, 3));
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        pressStart(runner, game);
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
+        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        runner.RunFrames(90);
+
+        // The team saved with formation 2 (4-3-3) through the game's own save message, its answer taken as
+        // the formation screen's save takes it.
         TeamData edited = TeamManager.mInstance.mEditTeam.m_CurrentTeamData;
         edited.formation_id = 2;
         bool saved = false;
@@ -118,16 +127,13 @@ public class MatchTests
             return saved = answer.success;
         }, null, edited.deck_num, edited, 0).Send();
         Assert.True(runner.RunUntil(() => saved, 30 * 30));
-        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
-        Assert.Equal(2, TeamManager.mInstance.mPlayerTeam.mFormationID);
-        game = Object.FindObjectOfType<TheGame>();
-        pressStart(runner, game);
-        Assert.True(runner.RunUntil(() => game.m_GameResult.m_FirstHalfChances[0] != null && !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
         JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = login(uuid) });
         Assert.Equal(2, (int)team["user_teams"].AsArray().First(t => (int)t["main_deck_flag"] == 1)["formation_id"]);
 
-        // The player's chances are the patterns formation 2 weighs (5, 9 and 11), the opponent's those of its 4-4-2.
+        // The second match: the player's chances are the patterns formation 2 weighs (5, 9 and 11), the
+        // opponent's those of its 4-4-2.
+        game = startFriendlyMatch(runner, rival);
+        Assert.Equal(2, game.m_PlayerTeam.mFormationID);
         FinishPattern[] chances = game.m_GameResult.m_FirstHalfChances;
         Assert.All(chances.Where(c => c.m_IsPlayerTeamOffence), c => Assert.Contains(c.m_FinishPatternID, new[] { 5, 9, 11 }));
         Assert.All(chances.Where(c => !c.m_IsPlayerTeamOffence), c => Assert.InRange(c.m_FinishPatternID, 0, 3));
@@ -198,12 +204,24 @@ public class MatchTests
             return true;
         }).Send();
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
-        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        // The start button answers once the screen's versus animation is over (a tap before it does nothing).
+        for (int tap = 0; tap < 10 && !Session.IsActive(SceneChanger.SceneName.FORMATION); tap++)
+        {
+            Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+            runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 6);
+        }
+        Assert.True(Session.IsActive(SceneChanger.SceneName.FORMATION));
         TheGame game = Object.FindObjectOfType<TheGame>();
         pressStart(runner, game);
         Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
         return game;
+    }
+
+    // The cut scene's skip button, once the scene has faded in.
+    private static void skipToTheNextState(Runner runner)
+    {
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 120));
+        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
     }
 
     // The formation's start button (the menu turns avatar building back on once its panels are up).

@@ -383,7 +383,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets every scene: a fresh player (tests start from here).</summary>
         public static void Reset()
         {
-            foreach (var go in s_gameObjects.ToArray()) if (!go.m_destroyed && go.transform.parent == null) { try { go.DestroyNow(); } catch (Exception e) { Debug.LogException(e); } }
+            // an OnDestroy may make new objects (a singleton's Instance): they go too, so no object of this run outlives it
+            for (int pass = 0; pass < 8 && s_gameObjects.Any(go => !go.m_destroyed && go.transform.parent == null); pass++)
+                foreach (var go in s_gameObjects.ToArray()) if (!go.m_destroyed && go.transform.parent == null) { try { go.DestroyNow(); } catch (Exception e) { Debug.LogException(e); } }
             s_gameObjects.Clear(); s_behaviours.Clear(); s_traced.Clear(); s_tracedUpdate.Clear(); s_destroyQueue.Clear(); s_endOfFrame.Clear();
             SceneManager.ResetAll();
             Time.ResetAll();
