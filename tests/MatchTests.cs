@@ -141,6 +141,26 @@ public class MatchTests
     }
 
     [Fact]
+    public void AMatchWhoseResultTheServerHasAlreadyTakenEndsWithoutAResult()
+    {
+        string rival = Session.KnownUser("FC Rival");
+        string uuid = Session.KnownUser("FC Twice");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        TheGame game = startFriendlyMatch(runner, rival);
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+
+        // The match's transaction closed meanwhile (its result saved from elsewhere): the game's own
+        // report at the end is refused, the match's data is dropped and no result scene is shown.
+        Assert.Equal(0, (int)Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(rival), 0, 0))["status_code"]);
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => !game, 30 * 120));
+        runner.RunFrames(30 * 5);
+        Assert.DoesNotContain(CutScene.mScene, new[] { SceneChanger.SceneName.RESULT_WIN, SceneChanger.SceneName.RESULT_LOSE, SceneChanger.SceneName.RESULT_DRAW });
+        Assert.Null(Object.FindObjectOfType<TheGame>());
+    }
+
+    [Fact]
     public void TheResultSavesOnceAgainstTheOpponentItStartedWith()
     {
         string rival = Session.KnownUser("FC Rival");
