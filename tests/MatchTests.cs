@@ -45,7 +45,9 @@ public class MatchTests
         Assert.Equal(goals.Count(c => !c.m_IsPlayerTeamOffence), result.dxy);
         Assert.Equal(goals.Where(c => c.m_IsPlayerTeamOffence).Select(c => c.m_ShooterID).OrderBy(id => id), result.dyf.Take(result.dxx).OrderBy(id => id));
 
-        // The result window shows that score and names each scorer.
+        // The result scene played is the one of that score, and the result window shows the score and
+        // names each scorer.
+        Assert.Equal(result.dxx > result.dxy ? SceneChanger.SceneName.RESULT_WIN : result.dxx < result.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW, CutScene.mScene);
         ResultWindowManager window = Object.FindObjectOfType<ResultWindowManager>();
         Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), result.dxx), window.ePlayerPoint.text);
         Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42_ENEMY"), result.dxy), window.eOpponentPoint.text);
