@@ -64,13 +64,12 @@ public static class Session
 
     /// <summary>
     /// Each test's player is another device's first launch, but this process outlives them: what lives
-    /// as long as the app's process or the device (the purchase front, the store's purchases) starts
-    /// over as it would there.
+    /// as long as the device (the store's purchases) starts over as it would there. The app's own
+    /// process state starts over with each player (PlayerStart.Create).
     /// </summary>
     public static void NewDevice()
     {
         const BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
-        typeof(Miladex.Bfb.InAppPurchase.IapManager).GetField("s_instance", statics).SetValue(null, null);
         foreach (FieldInfo field in new[] { typeof(GoogleIAB).GetField("s_owned", statics), typeof(GoogleIABManager).GetField("s_answers", statics) })
             field.FieldType.GetMethod("Clear").Invoke(field.GetValue(null), null);
     }

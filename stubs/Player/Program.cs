@@ -1,6 +1,10 @@
 // The start (not Unity): the player's part - loads scene AppRoot through the engine stand-in, runs frames at 1/30 s, prints the log, reads typed commands.
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -14,10 +18,16 @@ public static class PlayerStart
     public static Runner Create(string dataDir, string serverUrl)
     {
         // The game's assembly is loaded first so the stand-in finds its scene components by name.
-        Assembly.Load("Game");
+        Assembly game = Assembly.Load("Game");
         var changer = Engine.FindType("SceneChanger");
         var table = changer?.GetField("SCENE_NAME_TBL", BindingFlags.NonPublic | BindingFlags.Static);
+        // The earlier player's process has ended before this one starts: the game's worker threads still in flight (its
+        // ThreadManager counts them) finish first, so none of them reaches into the new player's objects.
+        var inFlight = Engine.FindType("Sys.ThreadManager")?.GetField("sThreadCount");
+        for (var waited = Stopwatch.StartNew(); inFlight != null && (int)inFlight.GetValue(null) > 0 && waited.Elapsed.TotalSeconds < 60; )
+            Thread.Sleep(1);
         var runner = new Runner(dataDir, table != null ? (string[])table.GetValue(null) : new[] { FirstScene });
+        StartStatics(game);
         // The game's clips call its AnimationControler's OnAnimationStart and OnAnimationFinish at their start and end.
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
         // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
@@ -31,6 +41,35 @@ public static class PlayerStart
             PlayerPrefs.Save();
         }
         return runner;
+    }
+
+    /// <summary>A new player is a new launch, a new process of the app: the game's static fields start over as a launch finds
+    /// them (an earlier player's flags, caches and singletons in this process are not the new one's). Each type's fields go back
+    /// to their defaults and its initializer runs again; a second round lets initializers that read other types' fields see
+    /// those at their start too.</summary>
+    static unsafe void StartStatics(Assembly game)
+    {
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        var types = new HashSet<Type>();
+        // The game's types and the game's generic bases they close (the singletons' instances).
+        foreach (var type in game.GetTypes())
+            if (!type.IsGenericTypeDefinition && !type.Name.Contains('<'))
+                for (var t = type; t != null && t.Assembly == game; t = t.BaseType) types.Add(t);
+        var initializers = new List<ConstructorInfo>();
+        foreach (var type in types)
+        {
+            var fields = type.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+            if (fields.Length == 0) continue;
+            foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (type.TypeInitializer != null) initializers.Add(type.TypeInitializer);
+        }
+        // Invoking a type initializer through reflection only runs it once per process; its code is called directly instead.
+        for (int round = 0; round < 2; round++)
+            foreach (var initializer in initializers)
+            {
+                try { ((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())(); }
+                catch (Exception e) { if (round == 1) UnityEngine.Debug.LogException(e); }
+            }
     }
 
     /// <summary>Loads AppRoot and runs until the first scene after it has loaded (at most maxFrames).</summary>

@@ -216,7 +216,9 @@ namespace DataBase
             }
 
 			string languageStr = "_all";
+            // 作業スレッドが並んでテーブル名を作るので、言語テーブルの一時セットアップから解放までは一度に一つ
             if (languageId > 0)
+            lock (typeof(LanguageDataManager))
             {
                 bool initializeFlag = false;
                 if (LanguageDataManager.Count == 0L)
