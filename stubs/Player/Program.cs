@@ -30,10 +30,20 @@ public static class PlayerStart
         StartStatics(game);
         // The game's clips call its AnimationControler's OnAnimationStart and OnAnimationFinish at their start and end.
         Animator.ClipEvents = new[] { "OnAnimationStart", "OnAnimationFinish" };
-        // A cut scene's file holds its director, the CutScene CS_<scene>, beside the scene's root component.
-        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => new[] { "CS_" + scene };
+        // A cut scene's file holds, beside the scene's root component: its director (the CutScene CS_<scene> or
+        // <scene>, the penalty kick's CutScene_PK, else the plain CutScene), its skip button and its end trigger,
+        // and the run of its paths (CutSceneRun). The formation scene's menu object holds its edit menu (FormationScene
+        // finds it by name, as FormationMenu.Base); the menus showing footballers' panels hold the panels' effects
+        // (PanelEffectManage, which nothing else makes).
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
+            .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
+            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
+        // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
+        // formation's reserve list is made from its prefab when first opened (createReserveList).
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList" };
         // The scenes whose root component is not named after them.
-        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene" : null;
+        UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
+            : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene" : null;
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");
@@ -70,6 +80,15 @@ public static class PlayerStart
                 try { ((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())(); }
                 catch (Exception e) { if (round == 1) UnityEngine.Debug.LogException(e); }
             }
+    }
+
+    static string[] CutSceneObjects(string scene)
+    {
+        Type root = UnityEngine.SceneManagement.SceneManager.FindSceneType(scene), cut = Engine.FindType("CutScene"), cutBase = Engine.FindType("SceneBaseForCut");
+        if (root == null || cut == null || cutBase == null || !cutBase.IsAssignableFrom(root)) return new string[0];
+        string director = new[] { "CS_" + scene, scene, scene == "PenaltyKick" ? "CutScene_PK" : null }
+            .FirstOrDefault(name => name != null && Engine.FindType(name) is Type t && cut.IsAssignableFrom(t) && !t.IsAbstract) ?? "CutScene";
+        return new[] { director, "SceneSkipButton", "EndTrigger", nameof(CutSceneRun) };
     }
 
     /// <summary>Loads AppRoot and runs until the first scene after it has loaded (at most maxFrames).</summary>
