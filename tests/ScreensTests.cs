@@ -146,4 +146,21 @@ public class ScreensTests
 		Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistDialogAll && serverUser(uuid)["achievements_received"] != null, 30 * 60));
 		Assert.Equal(before + 500, (int)serverUser(uuid)["user"]["game_point"]);
 	}
+
+	[Fact]
+	public void TopShowsTheNoticesTheServerKeeps()
+	{
+		// Another club proposed friendship to this one: the server keeps it as a notice not read yet.
+		string uuid = Session.KnownUser("FC Noticed");
+		string friend = Session.KnownUser("FC Proposer");
+		Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = (int)serverUser(uuid)["user"]["user_id"] }, friend)["status_code"]);
+
+		Runner runner = logIn(uuid);
+		Assert.True(leaveLogInScreensToTop(runner));
+
+		// Top's badge round (get_badge) shows the count on the news button.
+		Assert.True(runner.RunUntil(() => GameStateManager.mUserBadge != null && GameStateManager.mUserBadge.user_notice_cnt == 1, 30 * 60));
+		runner.RunFrames(2);
+		Assert.Equal("1", runner.TextOf("News_Btn/News_window/News_Text"));
+	}
 }

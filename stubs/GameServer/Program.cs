@@ -153,7 +153,7 @@ namespace GameServer
                     return saveUser(user, request);
                 case "get_badge":
                     JsonObject badge = masterVersions();
-                    badge["user_badges"] = withDefaults("UserBadges", new JsonObject());
+                    badge["user_badges"] = userBadges(user);
                     return ok(badge);
                 case "get_user_team":
                     return ok(new JsonObject

@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not part of this source): the home screens' endpoints - the daily
-// log-in bonus given with the log-in, the password an Others setting keeps for moving devices, and the
-// achievements with their rewards.
+// log-in bonus given with the log-in, the password an Others setting keeps for moving devices, the
+// achievements with their rewards, and the user's notices with the badge that counts them.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -21,10 +21,58 @@ namespace GameServer
             m_endpoints["save_user_password"] = saveUserPassword;
             m_endpoints["get_user_achievements"] = (user, request) => ok(userAchievements(user));
             m_endpoints["receive_achievement_award"] = receiveAchievementAward;
+            m_endpoints["get_user_notices"] = getUserNotices;
+            m_endpoints["save_user_notices"] = (user, request) =>
+            {
+                // The notice opened: read from now on.
+                var read = user["notices_read"] as JsonObject ?? new JsonObject();
+                read[((int?)request["id"] ?? 0).ToString()] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+                user["notices_read"] = read;
+                return ok(new JsonObject());
+            };
+        }
+
+        // The user's notices, newest first, from what the server keeps: each friendship proposal the
+        // user has received (the proposer's social_inviting) is a NOTICE_TYPE_FRIEND_PROPOSE notice,
+        // numbered by the proposer's user id; read_flag 1 once save_user_notices has opened it.
+        private JsonObject[] userNotices(JsonObject user)
+        {
+            int userId = (int)user["user"]["user_id"];
+            var read = user["notices_read"] as JsonObject;
+            return m_usersByUuid.Values
+                .Where(other => (other["social_inviting"] as JsonObject)?[userId.ToString()] != null)
+                .Select(other => new JsonObject
+                {
+                    ["id"] = (int)other["user"]["user_id"],
+                    ["notice_type"] = gameConstant("NOTICE_TYPE_FRIEND_PROPOSE"),
+                    ["target_user_id"] = (int)other["user"]["user_id"],
+                    ["target_club_name"] = other["user"]["club_name"]?.DeepClone(),
+                    ["read_flag"] = read?[other["user"]["user_id"].ToString()] != null ? 1 : 0,
+                    ["display_date"] = other["social_inviting"][userId.ToString()].DeepClone(),
+                })
+                .OrderByDescending(notice => (string)notice["display_date"])
+                .ToArray();
+        }
+
+        // get_user_notices: a page of the notices (offset, limit) and how many there are.
+        private JsonObject getUserNotices(JsonObject user, JsonObject request)
+        {
+            JsonObject[] notices = userNotices(user);
+            var page = new JsonArray();
+            foreach (JsonObject notice in notices.Skip((int?)request["offset"] ?? 0).Take((int?)request["limit"] ?? notices.Length))
+                page.Add(notice);
+            return ok(new JsonObject { ["user_notices"] = page, ["total_count"] = notices.Length });
+        }
+
+        // The badges of Top and the footer (get_badge, log-in): the notices not read yet are counted.
+        private JsonObject userBadges(JsonObject user)
+        {
+            return withDefaults("UserBadges", new JsonObject { ["user_notice_cnt"] = userNotices(user).Count(notice => (int)notice["read_flag"] == 0) });
         }
 
         // The log-in's bonus: on the first log-in of a day (server time) the next of the five days is
-        // given and its items added to the club; the answer carries the five days and today's day.
+        // given and its items added to the club; the answer carries the five days and today's day, and
+        // the badges.
         partial void onLogin(JsonObject user, JsonObject answer);
         partial void onLogin(JsonObject user, JsonObject answer)
         {
@@ -33,6 +81,7 @@ namespace GameServer
             // The day of the sign-up counts as given: a club's first log-in starts the count.
             if (user["login_bonus_date"] == null)
                 user["login_bonus_date"] = today;
+            answer["user_badges"] = userBadges(user);
             bool first = (string)user["login_bonus_date"] != today;
             answer["today_first_play"] = first ? 1 : 0;
             if (!first)
