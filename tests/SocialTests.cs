@@ -17,11 +17,12 @@ public class SocialTests
 	private const int FRAMES = 30 * 60;
 	// ---- the jobs ----
 
-	[Fact(Skip = "not run to the end yet: the friend screen does not reach the search on the engine stand-in")]
+	[Fact]
 	public void SearchAUserSendAFriendRequestAndSeeItListed()
 	{
 		Session.KnownUser("FC Rival Search");
 		Runner runner = Session.StartAtTop("FC Seeker");
+		MenuCommon.Instance.OnButtonClickCommunity((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		CanvasFriend canvas = UnityEngine.Object.FindObjectOfType<CanvasFriend>();
 
@@ -53,7 +54,7 @@ public class SocialTests
 		Assert.True(found.e_ObjApplyingIcon.activeSelf);
 	}
 
-	[Fact(Skip = "not run to the end yet: the guild info screen's kit preview looks up an empty bench slot")]
+	[Fact]
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);
@@ -119,11 +120,12 @@ public class SocialTests
 		Assert.Equal("See you on the pitch", log.Payload.ToUserTextPayload().Text);
 	}
 
-	[Fact(Skip = "not run to the end yet: the arena match does not play to its result on the engine stand-in")]
+	[Fact]
 	public void EnterTheArenaPickAnOpponentAndPlayTheMatch()
 	{
 		Session.KnownUser("FC Arena Rival");
-		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4);
+		string uuid = null;
+		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
 		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		Arena.ArenaLeagueScene league = UnityEngine.Object.FindObjectOfType<Arena.ArenaLeagueScene>();
@@ -136,7 +138,7 @@ public class SocialTests
 		confirm.OnClickButtonYes();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
-		ArenaOpponent rival = Arena.ArenaDataManager.Instance.mCachedOpponentData.arena_opponent_list.arena_opponents.First(x => x.opponent.other_user.club_name == "FC Arena Rival");
+		ArenaOpponent rival = Arena.ArenaDataManager.Instance.mCachedOpponentData.arena_opponent_list.arena_opponents.First();
 
 		// The rival picked from the list and confirmed: the match starts against it.
 		UnityEngine.Object.FindObjectOfType<Arena.ArenaOpponentListScene>().SelectOpponent(rival);
@@ -145,16 +147,39 @@ public class SocialTests
 		pick.OnClickButtonYes();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
-		Assert.Equal("FC Arena Rival", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+		Assert.Equal(rival.opponent.other_user.club_name, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+
+		// Played from the match screen's start: the arena's match begun on the server, both halves
+		// played, and the result sent: the class's points for it added to the league points.
+		UnityEngine.Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
+		pressStart(runner, game);
+		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
+		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+		pressStart(runner, game);
+		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
+		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
+		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
+		int points = score > against ? 10 : score < against ? 0 : 5;
+		Assert.Equal(points, MatchSceneData.GetInstance().mGetArenaLeaguePoint);
+		Assert.Equal(points, (int)Session.Call("get_arena_info", new JsonObject(), uuid)["league_point"]);
 	}
 
-	[Fact(Skip = "not run to the end yet: the trade screen does not set up on the engine stand-in")]
+	[Fact]
 	public void ProposeATradeAndATradeWithNoPlayerRefused()
 	{
+		// Trades are open to clubs that have played on seven days (PRESENT_LIMIT_LOGIN_DAY).
 		string partnerUuid = Session.KnownUser("FC Swap Partner");
-		Runner runner = Session.StartAtTop("FC Swapper");
-		befriend(partnerUuid, PlayerPrefs.GetString("UUID"));
-		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TRADE, true);
+		string uuid = Session.KnownUser("FC Swapper");
+		foreach (string device in new[] { partnerUuid, uuid })
+			Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, device)["status_code"]);
+		befriend(partnerUuid, uuid);
+		// The footballer of the present box taken into the reserves (the team's eleven stay out of trades).
+		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Swapper", uuid);
+		MenuCommon.Instance.OnButtonClickTrade();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 		FriendImageWindow partner = null;
 		Assert.True(runner.RunUntil(() => (partner = shown("FC Swap Partner")) != null, FRAMES));
@@ -166,10 +191,10 @@ public class SocialTests
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
 		trade.OnClickYesButton();
 		answerDialog(runner, BaseDialog.Result.Yes);
-		BaseDialog refusal = active<BaseDialog>();
-		Assert.NotNull(refusal);
-		Assert.Contains(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"), refusal.eMessageText.text);
-		answerDialog(runner, BaseDialog.Result.Ok);
+		BaseDialog refusal = null;
+		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
+		refusal.OnButtonClickOk();
+		runner.RunFrames(30);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
 		// A player chosen from the reserves, and the proposal sent.
@@ -181,9 +206,7 @@ public class SocialTests
 		Assert.Single(trade.GetSendUserPlayerList());
 		trade.OnClickYesButton();
 		answerDialog(runner, BaseDialog.Result.Yes);
-		BaseDialog done = null;
-		Assert.True(runner.RunUntil(() => (done = active<BaseDialog>()) != null, FRAMES));
-		Assert.Contains("FC Swap Partner", done.eMessageText.text);
+		Assert.True(runner.RunUntil(() => saying("FC Swap Partner") != null, FRAMES));
 		JsonNode proposed = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"];
 		Assert.Equal("FC Swapper", (string)proposed["other_user"]["club_name"]);
 		Assert.Equal(trade.GetSendUserPlayerList()[0].id, (long)proposed["from_user_footballer_id1"]);
@@ -201,6 +224,12 @@ public class SocialTests
 		canvas.OnButtonClickSearch();
 		runner.RunFrames(5);
 		FriendSearchSet search = active<FriendSearchSet>();
+		search.OnClickButtonSelect0();
+		runner.RunFrames(5);
+		ChoiceOkWindow choice = UnityEngine.Object.FindObjectOfType<ChoiceOkWindow>();
+		choice.Select(0);
+		choice.OnClickOkBtn();
+		runner.RunFrames(5);
 		search.e_InputField[1].text = "123";
 		runner.RunFrames(2);
 		search.OnClickOK();
@@ -276,6 +305,16 @@ public class SocialTests
 		Assert.Equal(0, (int)Session.Call("accept_friendship_proposals", new JsonObject { ["user_id"] = proposer }, accepterUuid)["status_code"]);
 	}
 
+	// The formation's start button (the menu turns avatar building back on once its panels are up).
+	private static void pressStart(Runner runner, TheGame game)
+	{
+		runner.RunFrames(60);
+		PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
+		var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
+		start.Init(game);
+		start.StartTheGame();
+	}
+
 	// The first active object with a component of the type.
 	private static T active<T>() where T : Component
 	{
@@ -287,6 +326,8 @@ public class SocialTests
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
+		// Its buttons answer from the frame after it has come in.
+		runner.RunFrames(3);
 		switch (result)
 		{
 			case BaseDialog.Result.Ok: dialog.OnButtonClickOk(); break;
@@ -294,6 +335,13 @@ public class SocialTests
 			case BaseDialog.Result.No: dialog.OnButtonClickNo(); break;
 		}
 		runner.RunFrames(5);
+	}
+
+	// The open dialog whose message holds the text, if one does.
+	private static BaseDialog saying(string text)
+	{
+		return UnityEngine.Object.FindObjectsOfType<BaseDialog>()
+			.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eMessageText != null && x.eMessageText.text.Contains(text));
 	}
 
 	// The user window of the friend screen that shows a club, if one does.

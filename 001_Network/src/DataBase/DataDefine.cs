@@ -76,6 +76,21 @@ namespace DataBase
 			typeof(DailyTrainingScheduleDataManager),
 			typeof(DailyTrainingGameDataManager),
 			typeof(CoachesDataManager),
+			// the match
+			typeof(FinishPatternsDataManager),
+			typeof(FinishPatternCutScenesDataManager),
+			typeof(FinishPatternPlayerSelectionManager),
+			typeof(MatchStatsCoachResultDataManager),
+			// the arena
+			typeof(ArenaClassesDataManager),
+			typeof(ArenaClassAwardsDataManager),
+			typeof(ArenaNpcClubDataManager),
+			typeof(ArenaFormationLayoutDataManager),
+			typeof(ArenaRankingScheduleDataManager),
+			typeof(ArenaRankingAwardsDataManager),
+			typeof(ArenaBannerTypesDataManager),
+			typeof(FieldEffectsDataManager),
+			typeof(FieldEffectConditionsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
