@@ -163,4 +163,38 @@ public class ScreensTests
 		runner.RunFrames(2);
 		Assert.Equal("1", runner.TextOf("News_Btn/News_window/News_Text"));
 	}
+
+	[Fact]
+	public void TheTutorialsEndLeadsIntoTop()
+	{
+		// A club whose tutorial match is over (the career's tutorial match saves MATCH_END).
+		string uuid = Session.KnownUser("FC Tutored");
+		int matchEnd = TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID();
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = matchEnd }, uuid)["status_code"]);
+
+		// Top shows the game's summary guide, its pages turned as a person does.
+		Runner runner = logIn(uuid);
+		Assert.True(leaveLogInScreensToTop(runner));
+		Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
+		runner.RunFrames(5);
+		Assert.Equal("1/2", runner.TextOf("e_pageText"));
+		Assert.StartsWith("clicked", runner.Execute("click e_nextButton OnClickButtonNext"));
+		runner.RunFrames(5);
+		Assert.Equal("2/2", runner.TextOf("e_pageText"));
+		Assert.StartsWith("clicked", runner.Execute("click e_okButton OnClickButtonOK"));
+
+		// The assistant's word closed, the finished tutorial is saved on the server, and the game goes
+		// through the log-in bonus back to Top.
+		// (a tap shows the whole of the text, the next closes it)
+		int complete = TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE.ToID();
+		int frames = 0;
+		Assert.True(runner.RunUntil(() =>
+		{
+			if (++frames % 15 == 0)
+				runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+			return (int)serverUser(uuid)["user"]["v260_tutorial_status"] == complete;
+		}, 30 * 30));
+		Assert.True(leaveLogInScreensToTop(runner));
+		Assert.True(GameStateManager.mUserData.mValue.CompletedTutorial);
+	}
 }

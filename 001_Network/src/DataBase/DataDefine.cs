@@ -53,6 +53,7 @@ namespace DataBase
 			typeof(TeamTacticsDataManager),
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
+			typeof(SimpleTutorialsDataManager),
 			typeof(AssetBundleDataManager),
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
