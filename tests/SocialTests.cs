@@ -164,6 +164,11 @@ public class SocialTests
 		int points = score > against ? 10 : score < against ? 0 : 5;
 		Assert.Equal(points, MatchSceneData.GetInstance().mGetArenaLeaguePoint);
 		Assert.Equal(points, (int)Session.Call("get_arena_info", new JsonObject(), uuid)["league_point"]);
+
+		// Back in the arena, its league points are the ones the server added.
+		Arena.ArenaUtility.SceneChangeArenaLeague();
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+		Assert.Equal(points, Arena.ArenaDataManager.Instance.mMessenger.mResponseArenaInfo.m_LeaguePoint);
 	}
 
 	[Fact]
@@ -239,6 +244,34 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
 		Assert.Equal(TextDataManager.Change("MSG_COMMON_D_USERID"), refusal.eMessageText.text);
 		Assert.Null(shown("FC"));
+	}
+
+	[Fact]
+	public void AFriendAlreadyInAnotherTradeIsRefusedByName()
+	{
+		string partnerUuid = Session.KnownUser("FC Busy Trader");
+		string otherUuid = Session.KnownUser("FC First Offer");
+		string uuid = Session.KnownUser("FC Late Offer");
+		foreach (string device in new[] { partnerUuid, otherUuid, uuid })
+			Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, device)["status_code"]);
+		befriend(otherUuid, partnerUuid);
+		befriend(uuid, partnerUuid);
+		// Another club's proposal to the partner is alive.
+		int partnerId = (int)Session.Call("get_user", new JsonObject(), partnerUuid)["other_user"]["user_id"];
+		long offered = (long)Session.Call("get_user_team", new JsonObject(), otherUuid)["user_footballers"][0]["id"];
+		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = partnerId, ["user_footballer_id1"] = offered }, otherUuid)["status_code"]);
+
+		Runner runner = Session.StartAtTop("FC Late Offer", uuid);
+		MenuCommon.Instance.OnButtonClickTrade();
+		FriendImageWindow partner = null;
+		Assert.True(runner.RunUntil(() => (partner = shown("FC Busy Trader")) != null, FRAMES));
+		partner.OnClickYes();
+
+		// The trade screen tells whom it cannot trade with and does not open.
+		string refusal = string.Format(TextDataManager.Change("MSG_TRADE_D_TRADEFAIL"), "FC Busy Trader");
+		Assert.True(runner.RunUntil(() => saying(refusal) != null, FRAMES));
+		Assert.Null(active<CanvasTrade>());
+		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
 	}
 
 	[Fact]

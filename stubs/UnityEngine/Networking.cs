@@ -107,7 +107,8 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
-        public bool isDone { get { return m_done; } }
+        // As on the player, a sent request is done from the frame after its answer came (PollAll), never within the frame that sent it.
+        public bool isDone { get { return m_op != null ? m_op.isDone : m_done; } }
         public bool isNetworkError { get { return result == Result.ConnectionError; } }
         public bool isHttpError { get { return result == Result.ProtocolError; } }
         public bool isModifiable { get { return m_op == null; } }
