@@ -77,7 +77,7 @@ public class CareerTests
         Assert.Equal(new[] { SceneChanger.SceneName.ADVERTISE01, SceneChanger.SceneName.ADVERTISE02, SceneChanger.SceneName.ADVERTISE03 }, played);
     }
 
-    [Fact(Skip = "not run to the end yet: after a match earlier in the test process, a later launch's formation screen does not set up (TeamManager's team shown is null in FormationEditMenu.Init)")]
+    [Fact]
     public void CupEntryWithATeamBreakingTheRegulationIsRefused()
     {
         Runner runner = Session.StartAtTop("FC Regulation");
@@ -181,14 +181,16 @@ public class CareerTests
         Assert.Equal(scored > conceded ? 2 : 1, (int)record["raid_level"]);
     }
 
-    // The cup's starting line-up button: the formation screen in cup entry mode, set up.
+    // The cup's starting line-up button: the formation screen in cup entry mode, set up with its
+    // entry button shown.
     private static FormationMenu.FormationEditMenu openEntryFormation(Runner runner)
     {
         Object.FindObjectOfType<CupScene>().OnButtonClickStartersSet();
         FormationMenu.FormationEditMenu menu = null;
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
             && (menu = Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
-            && TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.TeamSetUp, 30 * 600));
+            && TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.TeamSetUp
+            && menu.eTacticalList.eStartBtn.eButtons[(int)FormationMenu.Type.Entry].gameObject.activeInHierarchy, 30 * 600));
         return menu;
     }
 
