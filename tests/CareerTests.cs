@@ -31,6 +31,7 @@ public class CareerTests
     }
 
     private const int FRAMES = 30 * 60;
+    private const int TRANSACTION_NOT_FOUND = 1111;
 
     // The panel of the career screen's list for the area or league, clicked as the player taps it.
     private static bool clickPanel(Runner runner, int id)
@@ -179,6 +180,28 @@ public class CareerTests
         Assert.Equal(scored < conceded ? 1 : 0, (int)record["lose"]);
         Assert.Equal(scored == conceded ? 1 : 0, (int)record["draw"]);
         Assert.Equal(scored > conceded ? 2 : 1, (int)record["raid_level"]);
+    }
+
+    [Fact]
+    public void ALeagueResultCountsOnceUnderTheTransactionItsMatchOpened()
+    {
+        string uuid = Session.KnownUser("FC Ledger");
+        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
+        JsonObject result(JsonNode key, int scored, int conceded) => new JsonObject { ["league_id"] = 1, ["transaction_key"] = key?.DeepClone(), ["user_score"] = scored, ["opponent_score"] = conceded };
+
+        // No result without the transaction of a match started against the league's next rival.
+        Assert.Equal(TRANSACTION_NOT_FOUND, (int)Session.Call("save_career_match", result("no-such-key", 1, 0), uuid)["status_code"]);
+        JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
+
+        // A win: 3 points; the result screen's next button posts it again to complete the match,
+        // and gets the same table, the win counted once.
+        JsonObject saved = Session.Call("save_career_match", result(key, 2, 0), uuid);
+        JsonObject completed = Session.Call("save_career_match", result(key, 2, 0), uuid);
+        Assert.Equal(saved.ToJsonString(), completed.ToJsonString());
+        JsonNode own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 1 }, uuid)["user_career_league_result"];
+        Assert.Equal(1, (int)own["win"]);
+        Assert.Equal(3, (int)own["point"]);
+        Assert.Equal(1, (int)own["play_now_league"]);
     }
 
     // The cup's starting line-up button: the formation screen in cup entry mode, set up with its
