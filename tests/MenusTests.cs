@@ -59,12 +59,13 @@ public class MenusTests
         return message;
     }
 
-    // The footballer the user box holds, received: a reserve beside the starting squad.
-    private void receiveTheBoxFootballer()
+    // A known club that received the footballer its user box holds (before this log-in): a reserve beside the starters.
+    private static string clubWithAReserve(string club)
     {
-        var box = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-        UserBox footballer = box.mItems.First(i => i.target_type == 1);
-        Assert.True(send(done => new MessageReceiveUserBoxItem(m => done(m), new List<int> { footballer.id }, null)).IsSuccess());
+        string uuid = Session.KnownUser(club);
+        JsonNode footballer = ((JsonArray)Session.Call("get_user_box_items", new JsonObject(), uuid)["items"]).First(i => (int)i["target_type"] == 1);
+        Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)footballer["id"]) }, uuid)["status_code"]);
+        return uuid;
     }
 
     private MessageGetUserTeam getUserTeam()
@@ -94,8 +95,7 @@ public class MenusTests
     [Fact]
     public void FormationAndAStarterChangedSavedAndSeenAgain()
     {
-        m_runner = Session.StartAtTop("FC Formation");
-        receiveTheBoxFootballer();
+        m_runner = Session.StartAtTop("FC Formation", clubWithAReserve("FC Formation"));
         FormationMenu.FormationEditMenu menu = openFormation();
         Team team = TeamManager.mInstance.mPlayerTeam;
         TeamData saved = GameStateManager.GetTeamData(GameStateManager.GetCurrentMainDeckNum());
@@ -138,24 +138,53 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; button(dialog); return false; }, 30 * 60));
     }
 
-    [Fact]
-    public void FootballersListedAndOneSold()
+    private static int gamePoint()
     {
-        logIn("FC Sale");
-        receiveTheBoxFootballer();
-        MessageGetUserTeam listed = getUserTeam();
-        TeamData team = listed.mUserTeams.First(t => t.main_deck_flag == 1);
-        OwnedFootballerData reserve = listed.mUserFootballers.Values.First(f => !team.IsPlayerInTeam(f.id));
-        int before = (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"];
+        return (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"];
+    }
 
-        var sold = send(done => new MessageSellItem(m => done(m), new List<SellItem> { new SellItem((int)MessageSellItem.ItemType.DECK_MEMBER, (int)reserve.id, 1) }));
+    private static List<Player> listed(PlayerPanelManager panels)
+    {
+        return Enumerable.Range(0, panels.PlayerCount).Select(panels.GetPlayer).ToList();
+    }
 
-        Assert.True(sold.IsSuccess());
-        Assert.DoesNotContain(sold.mUserFootballers, f => f.id == reserve.id);
-        Assert.Equal(listed.mUserFootballers.Count - 1, sold.mUserFootballers.Count);
+    [Fact]
+    public void FootballersListedByAnotherKeyAndOneSold()
+    {
+        m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));
+        int owned = getUserTeam().mUserFootballers.Count;
+        // The team menu's sell button: every footballer listed.
+        MenuCommon.Instance.OnButtonClickTeam((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
+        PlayerSellList list = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST)
+            && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
+
+        // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
+        list.OnClickSortBtn();
+        PlayerSort.SortManager sort = null;
+        Assert.True(m_runner.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null, 30 * 60));
+        sort.OnClickSortType((int)PlayerSort.Define.SortType.KickPower);
+        sort.OnClickOrder();
+        sort.OnClickOK();
+        Assert.Equal(1001, listed(list.ePanelManager)[0].m_PcFootballerID);
+        Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingSellList.mType);
+
+        // The reserve tapped into the sell box, the sell button and the check window's sell: the server pays its price.
+        Player reserve = listed(list.ePanelManager).First(p => !TeamManager.mInstance.mEditTeam.m_CurrentTeamData.IsPlayerInTeam(p.m_OwnedFootballerID));
+        long soldId = reserve.m_OwnedFootballerID;
+        int before = gamePoint();
+        list.eSelManager.ShortPress(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)));
+        list.OnClickSellBtn();
+        list.eSellManager.eCheckWindow.OnClickSellBtn();
+        // The money held is past the most a club may hold: the check window asks first.
+        tap("MSG_COMMON_D_LIMITOVER03", dialog => dialog.OnButtonClickYes());
+        tap("MSG_GACHARESULT_D_CHECK09", dialog => dialog.OnButtonClickOk());
+
+        Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
+        Assert.DoesNotContain(listed(list.ePanelManager), p => p.m_OwnedFootballerID == soldId);
+        Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(soldId));
         loaded(() => PcFootballerDataManager.Count > 0);
-        int price = PcFootballerDataManager.Get(reserve.footballer_id).other_sell_price;
-        Assert.Equal(before + price, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
+        Assert.Equal(before + PcFootballerDataManager.Get(reserve.m_PcFootballerID).other_sell_price, gamePoint());
     }
 
     [Fact]

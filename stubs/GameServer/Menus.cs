@@ -145,16 +145,20 @@ namespace GameServer
                 }
             }
             int gain = 0;
+            // A footballer is named by its own id, or by its footballer id (the sell list and the scout's sale send that
+            // one): the club's first of it outside the teams.
+            Func<long, JsonNode> named = value => footballers.FirstOrDefault(f => (long)f["id"] == value)
+                ?? footballers.FirstOrDefault(f => (int)f["footballer_id"] == value && !inTeams.Contains((long)f["id"]));
             foreach (JsonObject entry in sold.Cast<JsonObject>())
             {
                 int type = (int)entry["sell_target_type"];
                 long value = (long)entry["sell_target_value"];
                 if (type == SELL_DECK_MEMBER)
                 {
-                    JsonNode footballer = footballers.FirstOrDefault(f => (long)f["id"] == value);
+                    JsonNode footballer = named(value);
                     if (footballer == null)
                         return status(USER_FOOTBALLER_NOT_FOUND);
-                    if (inTeams.Contains(value))
+                    if (inTeams.Contains((long)footballer["id"]))
                         return status(ITEM_CANNOT_SELL_ON_DECK);
                 }
                 else if (type == SELL_ITEM && itemCount(user, (int)value) < (int)entry["sell_target_cnt"])
@@ -167,7 +171,7 @@ namespace GameServer
                 int count = (int)entry["sell_target_cnt"];
                 if (type == SELL_DECK_MEMBER)
                 {
-                    JsonNode footballer = footballers.First(f => (long)f["id"] == value);
+                    JsonNode footballer = named(value);
                     Dictionary<string, string> master = masterRow("pc_footballers", (int)footballer["footballer_id"]);
                     gain += master != null ? int.Parse(master["other_sell_price"]) : 0;
                     footballers.Remove(footballer);

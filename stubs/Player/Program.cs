@@ -30,8 +30,16 @@ public static class PlayerStart
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
-        // formation's reserve list is made from its prefab when first opened (createReserveList).
-        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList" };
+        // formation's reserve list is made from its prefab when first opened (createReserveList); a sell list refers to
+        // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
+        // copied (PlayerPanelBase.CopyPanel).
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase" };
+        // A sell list's panels, selection and sell button share the scene's one sell box.
+        Engine.OnePerScene = new[] { "SellListManager" };
+        // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
+        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
+        // The footballers' sell list's check window sells footballers.
+        Engine.FileValues["SellCheckWindow.eItemType"] = "DECK_MEMBER";
         // The scenes whose root component is not named after them.
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene" : null;

@@ -204,10 +204,15 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>What only run time makes (from a prefab the game's code instantiates), so its scene and prefab files leave
-        /// it empty: a component type ("TheGame") whose fields stay empty everywhere, or one field ("Type.field") (the start,
-        /// stubs/Player, names them).</summary>
+        /// <summary>What the game's scene and prefab files leave empty, as run time makes or finds it: a component type
+        /// ("TheGame", made from a prefab), or one field ("Type.field") (the start, stubs/Player, names them).</summary>
         public static string[] RuntimeOnly = new string[0];
+        /// <summary>The game's components a scene holds one of: every reference in the scene points at that one (the start,
+        /// stubs/Player, names them).</summary>
+        public static string[] OnePerScene = new string[0];
+        /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
+        /// where the field holds its default (the start, stubs/Player, names them).</summary>
+        public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -230,6 +235,8 @@ namespace UnityEngine
                     if (!IsSerialized(f)) continue;
                     Type ft = ConcreteFor(f.FieldType);
                     object v = f.GetValue(target);
+                    if ((ft.IsPrimitive || ft.IsEnum) && FileValues.TryGetValue(t.FullName + "." + f.Name, out string set) && v.Equals(Activator.CreateInstance(ft)))
+                        f.SetValue(target, ft.IsEnum ? Enum.Parse(ft, set) : Convert.ChangeType(set, ft, System.Globalization.CultureInfo.InvariantCulture));
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
@@ -261,6 +268,8 @@ namespace UnityEngine
                         // or, from a scene's root, at the object of that type its scene file holds beside it
                         if (above == null && c.transform.parent == null && s_heldBeside != null && ft.Assembly != typeof(Engine).Assembly)
                             foreach (GameObject held in s_heldBeside) if (held.GetComponentNoPlaceholder(ft) is Component h) { above = h; break; }
+                        // or at the one its scene holds
+                        if (above == null && Array.IndexOf(OnePerScene, ft.FullName) >= 0) above = InTree(c.transform.root, ft);
                         if (above != null) { f.SetValue(target, above); continue; }
                         var go = new GameObject(f.Name) { m_placeholder = true };
                         go.m_isAsset = true;
@@ -299,6 +308,12 @@ namespace UnityEngine
                 if (!go.m_destroyed && !go.m_isAsset && go.transform.parent == null && go.m_scene.IsValid())
                     foreach (var found in go.m_components) if (Object.IsAlive(found) && type.IsInstanceOfType(found)) return found;
             return null;
+        }
+        static Component InTree(Transform t, Type type)
+        {
+            var found = t.gameObject.GetComponentNoPlaceholder(type);
+            for (int i = 0; found == null && i < t.m_children.Count; i++) found = InTree(t.m_children[i], type);
+            return found;
         }
         static Component InParents(Transform t, Type type)
         {
