@@ -45,7 +45,9 @@ public class MatchTests
         Assert.Equal(goals.Count(c => !c.m_IsPlayerTeamOffence), result.dxy);
         Assert.Equal(goals.Where(c => c.m_IsPlayerTeamOffence).Select(c => c.m_ShooterID).OrderBy(id => id), result.dyf.Take(result.dxx).OrderBy(id => id));
 
-        // The result window shows that score and names each scorer.
+        // The result scene played is the one of that score, and the result window shows the score and
+        // names each scorer.
+        Assert.Equal(result.dxx > result.dxy ? SceneChanger.SceneName.RESULT_WIN : result.dxx < result.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW, CutScene.mScene);
         ResultWindowManager window = Object.FindObjectOfType<ResultWindowManager>();
         Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), result.dxx), window.ePlayerPoint.text);
         Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42_ENEMY"), result.dxy), window.eOpponentPoint.text);
@@ -92,6 +94,72 @@ public class MatchTests
             : game.m_GameResult.dxx < game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
         Assert.True(runner.RunUntil(() => CutScene.mScene == shown, 30 * 30));
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
+    }
+
+    [Fact]
+    public void ASecondMatchWithAnotherFormationIsComputedFromThatTeam()
+    {
+        string rival = Session.KnownUser("FC Rival");
+        string uuid = Session.KnownUser("FC Reshaped");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // A first match with the club's 4-4-2 (formation 1), its scenes skipped to the result, and the
+        // result window's Next back to the friendly match list.
+        TheGame game = startFriendlyMatch(runner, rival);
+        Assert.All(game.m_GameResult.m_FirstHalfChances, c => Assert.InRange(c.m_FinishPatternID, 0, 3));
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        pressStart(runner, game);
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
+        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        runner.RunFrames(90);
+
+        // The team saved with formation 2 (4-3-3) through the game's own save message, its answer taken as
+        // the formation screen's save takes it.
+        TeamData edited = TeamManager.mInstance.mEditTeam.m_CurrentTeamData;
+        edited.formation_id = 2;
+        bool saved = false;
+        new Network.MessageSaveUserTeam(message =>
+        {
+            var answer = (Network.MessageSaveUserTeam)message;
+            GameStateManager.UpdateTeamData(answer.mUserTeams);
+            TeamManager.mInstance.mEditTeam.Reload();
+            return saved = answer.success;
+        }, null, edited.deck_num, edited, 0).Send();
+        Assert.True(runner.RunUntil(() => saved, 30 * 30));
+        JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = login(uuid) });
+        Assert.Equal(2, (int)team["user_teams"].AsArray().First(t => (int)t["main_deck_flag"] == 1)["formation_id"]);
+
+        // The second match: the player's chances are the patterns formation 2 weighs (5, 9 and 11), the
+        // opponent's those of its 4-4-2.
+        game = startFriendlyMatch(runner, rival);
+        Assert.Equal(2, game.m_PlayerTeam.mFormationID);
+        FinishPattern[] chances = game.m_GameResult.m_FirstHalfChances;
+        Assert.All(chances.Where(c => c.m_IsPlayerTeamOffence), c => Assert.Contains(c.m_FinishPatternID, new[] { 5, 9, 11 }));
+        Assert.All(chances.Where(c => !c.m_IsPlayerTeamOffence), c => Assert.InRange(c.m_FinishPatternID, 0, 3));
+        Assert.Contains(chances, c => c.m_IsPlayerTeamOffence);
+    }
+
+    [Fact]
+    public void AMatchWhoseResultTheServerHasAlreadyTakenEndsWithoutAResult()
+    {
+        string rival = Session.KnownUser("FC Rival");
+        string uuid = Session.KnownUser("FC Twice");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        TheGame game = startFriendlyMatch(runner, rival);
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+
+        // The match's transaction closed meanwhile (its result saved from elsewhere): the game's own
+        // report at the end is refused, the match's data is dropped and no result scene is shown.
+        Assert.Equal(0, (int)Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(rival), 0, 0))["status_code"]);
+        pressStart(runner, game);
+        Assert.True(runner.RunUntil(() => !game, 30 * 120));
+        runner.RunFrames(30 * 5);
+        Assert.DoesNotContain(CutScene.mScene, new[] { SceneChanger.SceneName.RESULT_WIN, SceneChanger.SceneName.RESULT_LOSE, SceneChanger.SceneName.RESULT_DRAW });
+        Assert.Null(Object.FindObjectOfType<TheGame>());
     }
 
     [Fact]
@@ -158,12 +226,24 @@ public class MatchTests
             return true;
         }).Send();
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
-        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        // The start button answers once the screen's versus animation is over (a tap before it does nothing).
+        for (int tap = 0; tap < 10 && !Session.IsActive(SceneChanger.SceneName.FORMATION); tap++)
+        {
+            Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+            runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 6);
+        }
+        Assert.True(Session.IsActive(SceneChanger.SceneName.FORMATION));
         TheGame game = Object.FindObjectOfType<TheGame>();
         pressStart(runner, game);
         Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
         return game;
+    }
+
+    // The cut scene's skip button, once the scene has faded in.
+    private static void skipToTheNextState(Runner runner)
+    {
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 120));
+        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
     }
 
     // The formation's start button (the menu turns avatar building back on once its panels are up).

@@ -120,11 +120,12 @@ public class SocialTests
 		Assert.Equal("See you on the pitch", log.Payload.ToUserTextPayload().Text);
 	}
 
-	[Fact(Skip = "not run to the end yet: the arena match does not play to its result on the engine stand-in")]
+	[Fact]
 	public void EnterTheArenaPickAnOpponentAndPlayTheMatch()
 	{
 		Session.KnownUser("FC Arena Rival");
-		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4);
+		string uuid = null;
+		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
 		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		Arena.ArenaLeagueScene league = UnityEngine.Object.FindObjectOfType<Arena.ArenaLeagueScene>();
@@ -137,7 +138,7 @@ public class SocialTests
 		confirm.OnClickButtonYes();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
-		ArenaOpponent rival = Arena.ArenaDataManager.Instance.mCachedOpponentData.arena_opponent_list.arena_opponents.First(x => x.opponent.other_user.club_name == "FC Arena Rival");
+		ArenaOpponent rival = Arena.ArenaDataManager.Instance.mCachedOpponentData.arena_opponent_list.arena_opponents.First();
 
 		// The rival picked from the list and confirmed: the match starts against it.
 		UnityEngine.Object.FindObjectOfType<Arena.ArenaOpponentListScene>().SelectOpponent(rival);
@@ -146,7 +147,28 @@ public class SocialTests
 		pick.OnClickButtonYes();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
-		Assert.Equal("FC Arena Rival", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+		Assert.Equal(rival.opponent.other_user.club_name, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+
+		// Played from the match screen's start: the arena's match begun on the server, both halves
+		// played, and the result sent: the class's points for it added to the league points.
+		UnityEngine.Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
+		pressStart(runner, game);
+		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
+		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+		pressStart(runner, game);
+		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
+		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
+		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
+		int points = score > against ? 10 : score < against ? 0 : 5;
+		Assert.Equal(points, MatchSceneData.GetInstance().mGetArenaLeaguePoint);
+		Assert.Equal(points, (int)Session.Call("get_arena_info", new JsonObject(), uuid)["league_point"]);
+
+		// Back in the arena, its league points are the ones the server added.
+		Arena.ArenaUtility.SceneChangeArenaLeague();
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+		Assert.Equal(points, Arena.ArenaDataManager.Instance.mMessenger.mResponseArenaInfo.m_LeaguePoint);
 	}
 
 	[Fact]
@@ -225,6 +247,34 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AFriendAlreadyInAnotherTradeIsRefusedByName()
+	{
+		string partnerUuid = Session.KnownUser("FC Busy Trader");
+		string otherUuid = Session.KnownUser("FC First Offer");
+		string uuid = Session.KnownUser("FC Late Offer");
+		foreach (string device in new[] { partnerUuid, otherUuid, uuid })
+			Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, device)["status_code"]);
+		befriend(otherUuid, partnerUuid);
+		befriend(uuid, partnerUuid);
+		// Another club's proposal to the partner is alive.
+		int partnerId = (int)Session.Call("get_user", new JsonObject(), partnerUuid)["other_user"]["user_id"];
+		long offered = (long)Session.Call("get_user_team", new JsonObject(), otherUuid)["user_footballers"][0]["id"];
+		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = partnerId, ["user_footballer_id1"] = offered }, otherUuid)["status_code"]);
+
+		Runner runner = Session.StartAtTop("FC Late Offer", uuid);
+		MenuCommon.Instance.OnButtonClickTrade();
+		FriendImageWindow partner = null;
+		Assert.True(runner.RunUntil(() => (partner = shown("FC Busy Trader")) != null, FRAMES));
+		partner.OnClickYes();
+
+		// The trade screen tells whom it cannot trade with and does not open.
+		string refusal = string.Format(TextDataManager.Change("MSG_TRADE_D_TRADEFAIL"), "FC Busy Trader");
+		Assert.True(runner.RunUntil(() => saying(refusal) != null, FRAMES));
+		Assert.Null(active<CanvasTrade>());
+		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
+	}
+
+	[Fact]
 	public void AGuildNamedWithARefusedWordIsNotMade()
 	{
 		string uuid = null;
@@ -286,6 +336,16 @@ public class SocialTests
 		int accepter = (int)Session.Call("get_user", new JsonObject(), accepterUuid)["other_user"]["user_id"];
 		Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = accepter }, proposerUuid)["status_code"]);
 		Assert.Equal(0, (int)Session.Call("accept_friendship_proposals", new JsonObject { ["user_id"] = proposer }, accepterUuid)["status_code"]);
+	}
+
+	// The formation's start button (the menu turns avatar building back on once its panels are up).
+	private static void pressStart(Runner runner, TheGame game)
+	{
+		runner.RunFrames(60);
+		PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
+		var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
+		start.Init(game);
+		start.StartTheGame();
 	}
 
 	// The first active object with a component of the type.

@@ -41,6 +41,7 @@ namespace DataBase
 			// not boot
 			typeof(NationalityDataManager),
 			typeof(AreaDataManager),
+			typeof(HometownDataManager),
 			typeof(RarityDataManager),
 			typeof(FootballerLevelDataManager),
 			typeof(PcFootballerDataManager),
@@ -52,6 +53,7 @@ namespace DataBase
 			typeof(TeamTacticsDataManager),
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
+			typeof(SimpleTutorialsDataManager),
 			typeof(AssetBundleDataManager),
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
@@ -80,6 +82,16 @@ namespace DataBase
 			typeof(FinishPatternCutScenesDataManager),
 			typeof(FinishPatternPlayerSelectionManager),
 			typeof(MatchStatsCoachResultDataManager),
+			// the arena
+			typeof(ArenaClassesDataManager),
+			typeof(ArenaClassAwardsDataManager),
+			typeof(ArenaNpcClubDataManager),
+			typeof(ArenaFormationLayoutDataManager),
+			typeof(ArenaRankingScheduleDataManager),
+			typeof(ArenaRankingAwardsDataManager),
+			typeof(ArenaBannerTypesDataManager),
+			typeof(FieldEffectsDataManager),
+			typeof(FieldEffectConditionsDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
