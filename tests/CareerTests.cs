@@ -240,19 +240,10 @@ public class CareerTests
         Object.FindObjectOfType<MatchScene>().GoToFormationScene();
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         return game;
-    }
-
-    private static void pressStart(Runner runner, TheGame game)
-    {
-        runner.RunFrames(60);
-        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
-        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
-        start.Init(game);
-        start.StartTheGame();
     }
 }

@@ -33,7 +33,7 @@ public class MatchTests
         // The first half's cut scenes play to their end and the formation opens at half time; its
         // start button plays the second half, whose result the game reports to the server.
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
 
         // Ten chances shared out from the two teams' strength, each a finish pattern the attacking team's
@@ -87,7 +87,7 @@ public class MatchTests
         Assert.True(game.m_Is2ndHalf);
 
         // The match goes on: the second half starts, and its skip leads to the result.
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 120));
         runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
         SceneChanger.SceneName shown = game.m_GameResult.dxx > game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_WIN
@@ -109,7 +109,7 @@ public class MatchTests
         Assert.All(game.m_GameResult.m_FirstHalfChances, c => Assert.InRange(c.m_FinishPatternID, 0, 3));
         skipToTheNextState(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         skipToTheNextState(runner);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
         Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
@@ -155,7 +155,7 @@ public class MatchTests
         // The match's transaction closed meanwhile (its result saved from elsewhere): the game's own
         // report at the end is refused, the match's data is dropped and no result scene is shown.
         Assert.Equal(0, (int)Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(rival), 0, 0))["status_code"]);
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         Assert.True(runner.RunUntil(() => !game, 30 * 120));
         runner.RunFrames(30 * 5);
         Assert.DoesNotContain(CutScene.mScene, new[] { SceneChanger.SceneName.RESULT_WIN, SceneChanger.SceneName.RESULT_LOSE, SceneChanger.SceneName.RESULT_DRAW });
@@ -234,7 +234,7 @@ public class MatchTests
         }
         Assert.True(Session.IsActive(SceneChanger.SceneName.FORMATION));
         TheGame game = Object.FindObjectOfType<TheGame>();
-        pressStart(runner, game);
+        Session.PressStart(runner, game);
         Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
         return game;
     }
@@ -246,15 +246,6 @@ public class MatchTests
         runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
     }
 
-    // The formation's start button (the menu turns avatar building back on once its panels are up).
-    private static void pressStart(Runner runner, TheGame game)
-    {
-        runner.RunFrames(60);
-        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
-        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
-        start.Init(game);
-        start.StartTheGame();
-    }
 
     private static string login(string uuid)
     {

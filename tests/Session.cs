@@ -104,4 +104,14 @@ public static class Session
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         return runner;
     }
+
+    /// <summary>The formation's start button at half time (the menu turns avatar building back on once its panels are up).</summary>
+    public static void PressStart(Runner runner, TheGame game)
+    {
+        runner.RunFrames(60);
+        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
+        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
+        start.Init(game);
+        start.StartTheGame();
+    }
 }

@@ -154,10 +154,10 @@ public class SocialTests
 		UnityEngine.Object.FindObjectOfType<MatchScene>().GoToFormationScene();
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
 		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
-		pressStart(runner, game);
+		Session.PressStart(runner, game);
 		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
 		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-		pressStart(runner, game);
+		Session.PressStart(runner, game);
 		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
 		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
 		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
@@ -338,15 +338,6 @@ public class SocialTests
 		Assert.Equal(0, (int)Session.Call("accept_friendship_proposals", new JsonObject { ["user_id"] = proposer }, accepterUuid)["status_code"]);
 	}
 
-	// The formation's start button (the menu turns avatar building back on once its panels are up).
-	private static void pressStart(Runner runner, TheGame game)
-	{
-		runner.RunFrames(60);
-		PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
-		var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
-		start.Init(game);
-		start.StartTheGame();
-	}
 
 	// The first active object with a component of the type.
 	private static T active<T>() where T : Component
