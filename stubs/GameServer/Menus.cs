@@ -200,8 +200,13 @@ namespace GameServer
             if (user["user_gachas"] == null)
             {
                 var gachas = new JsonArray();
+                // the tutorial's scouts only while the user's tutorial has its scout ahead
+                int[] tutorialScouts = { constant("TUTORIAL_FIVE_GACHA_SCHEDULE_ID"), constant("TUTORIAL_RETRY_GACHA_SCHEDULE_ID") };
+                bool inTutorial = ((int?)user["user"]["v260_tutorial_status"] ?? 0) <= int.Parse(masterRows("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_PLAY_GACHA")["id"]);
                 foreach (Dictionary<string, string> schedule in masterRows("gacha_schedules"))
                 {
+                    if (!inTutorial && tutorialScouts.Contains(int.Parse(schedule["id"])))
+                        continue;
                     gachas.Add(new JsonObject
                     {
                         ["gacha_schedule_id"] = int.Parse(schedule["id"]),

@@ -49,9 +49,19 @@ public static class PlayerStart
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.
         Engine.FileValues["SellCheckWindow.eItemType"] = "DECK_MEMBER";
-        // The scenes whose root component is not named after them.
+        // A scout's detail shows two costs (a ticket and the scout's own currency).
+        Engine.FileValues["Scout.ScoutDetail.eCost"] = "2";
+        // A scout's staging scenes hold the drawn footballer.
+        Engine.FileValues["ScoutDirectorPartAScene.eFootballer"] = "1";
+        Engine.FileValues["ScoutDirectorPartBScene.eFootballer"] = "1";
+        // A scout's result: the three skill headings and skills of a footballer, a panel per kind drawn (footballer, item, coach, trainer).
+        Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
+        Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
+        Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
+        // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
-            : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene" : null;
+            : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
+            : scene.StartsWith("ScoutDirectorPart") && scene.Contains("_") ? scene.Substring(0, scene.IndexOf('_')) + "Scene" : null;
         if (!string.IsNullOrEmpty(serverUrl))
         {
             var key = Engine.FindType("A.ServerSettings")?.GetField("ServerUrlKey");

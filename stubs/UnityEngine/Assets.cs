@@ -308,7 +308,8 @@ namespace UnityEngine
     public partial class Material : Object
     {
         readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
-        public Material(Shader shader) { this.shader = shader; }
+        // the blank art's materials (no shader named) hold a blank shader, as every material in the engine holds one
+        public Material(Shader shader) { this.shader = shader ?? new Shader(); }
         public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; foreach (var kv in source.m_props) m_props[kv.Key] = kv.Value; }
         public Material(string contents) { }
         public Shader shader { get; set; }
