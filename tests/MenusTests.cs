@@ -226,24 +226,6 @@ public class MenusTests
     }
 
     [Fact]
-    public void ItemReceivedFromTheUserBox()
-    {
-        logIn("FC Box");
-        var box = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-        Assert.True(box.IsSuccess());
-        UserBox drinks = box.mItems.First(i => i.target_type == 2);
-
-        var received = send(done => new MessageReceiveUserBoxItem(m => done(m), new List<int> { drinks.id }, null));
-
-        Assert.True(received.IsSuccess());
-        ReceiveItemResult result = received.mReceiveItemResults.Single();
-        Assert.Equal(drinks.target_value, result.item_id);
-        Assert.Equal(result.before_cnt + drinks.cnt, result.after_cnt);
-        var after = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-        Assert.DoesNotContain(after.mItems, i => i.id == drinks.id);
-    }
-
-    [Fact(Skip = "not run to the end yet: from Top, the box button's master check (get_master_versions, TopScene.masterSetupUpdateProc) does not go on to the box on the stand-in; the box's list and receive were seen with the scene reached from the log-in bonus")]
     public void ItemReceivedInTheUserBoxScene()
     {
         m_runner = Session.StartAtTop("FC Box Scene");

@@ -152,7 +152,7 @@ namespace GameServer
                 case "save_user":
                     return saveUser(user, request);
                 case "get_badge":
-                    JsonObject badge = masterVersions();
+                    JsonObject badge = request["check_masters"] != null ? masterVersions() : new JsonObject();
                     badge["user_badges"] = userBadges(user);
                     return ok(badge);
                 case "get_user_team":
