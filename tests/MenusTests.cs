@@ -8,9 +8,9 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The menus a club is managed with: the formation saved and seen again, the footballers listed
-/// and one sold, a scout, the item shop and the user box, each through the game's own messages to
-/// the server stand-in after the log-in.
+/// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
+/// the footballers sorted and one sold, and an item received in the user box, each on its screen
+/// from Top; a scout and the item shop through the game's own messages to the server stand-in.
 /// </summary>
 public class MenusTests
 {
