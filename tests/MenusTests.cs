@@ -9,8 +9,9 @@ using Xunit;
 
 /// <summary>
 /// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
-/// the footballers sorted and one sold, and an item received in the user box, each on its screen
-/// from Top; a scout and the item shop through the game's own messages to the server stand-in.
+/// the footballers sorted and one sold, an item bought in the shop and one received in the user box,
+/// each on its screen from Top; a scout and the shop's refusal through the game's own messages to
+/// the server stand-in.
 /// </summary>
 public class MenusTests
 {
@@ -208,16 +209,33 @@ public class MenusTests
     [Fact]
     public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
     {
-        logIn("FC Shop");
-        loaded(() => ShopItemDataManager.Count > 0);
-        ShopItemData drink = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.ClubMoney);
+        m_runner = Session.StartAtTop("FC Shop");
+        // The header's shop, its item tab, the drink's button, its purchase and the question answered yes.
+        MenuCommon.Instance.OnButtonClickBfbCoin();
+        ItemShopDialog shop = null;
+        Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        shop.eToggle[1].isOn = true;
+        shop.OnButtonClickToggleItem();
+        ButtonItem button = null;
+        Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == "Stamina drink")) != null, 30 * 60));
+        ShopItemData drink = ShopItemDataManager.AllData.Single(i => i.name == "Stamina drink");
+        Assert.Equal((int)ItemDialog.CostType.ClubMoney, drink.cost_type);
+        int before = GameStateManager.mUserData.mValue.game_point, drinks = GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value);
+        m_runner.RunFrames(60);
+        button.OnButtonClick();
+        ItemDialog item = null;
+        Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectOfType<ItemDialog>()) != null, 30 * 60));
+        m_runner.RunFrames(30);
+        item.OnButtonClickPurchase();
+        ItemBuyDialog confirm = null;
+        Assert.True(m_runner.RunUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 10));
+        m_runner.RunFrames(30);
+        confirm.OnButtonClickYes();
 
-        var bought = send(done => new MessagePurchaseShopItem(m => done(m), drink.id, 1, drink.cost_type, new List<MasterVersion>(), new List<int>()));
-
-        Assert.True(bought.IsSuccess());
-        Assert.Equal(1, bought.mUserShops.Single(s => s.shop_item_id == drink.id).buy_count);
-        Assert.Contains(bought.mUserItemStacks, s => s.item_id == drink.shop_item_contents_list[0].target_value);
-        Assert.Equal(10000 - drink.cost_value, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
+        // The money drops by the price, here and on the server, and the drink is held.
+        Assert.True(m_runner.RunUntil(() => GameStateManager.mUserData.mValue.game_point == before - drink.cost_value, 30 * 60));
+        Assert.Equal(before - drink.cost_value, gamePoint());
+        Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value));
 
         // The coins held (100) are fewer than the pack's price: the server refuses with the shop's status.
         ShopItemData pack = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.BfbCoin);

@@ -64,7 +64,7 @@ namespace GameServer
             m_endpoints["play_gacha"] = playGacha;
             m_endpoints["get_user_shops"] = (user, request) => ok(new JsonObject
             {
-                ["user_shops"] = list(user, "user_shops").DeepClone(),
+                ["user_shops"] = userShops(user).DeepClone(),
                 ["user_item_stacks"] = list(user, "user_item_stacks").DeepClone(),
             });
             m_endpoints["purchase_shop_item"] = purchaseShopItem;
@@ -194,6 +194,19 @@ namespace GameServer
             });
         }
 
+        // The shop's goods the user sees (the shop_items table; the client lists the shop from these), each with what
+        // the user bought of it.
+        private JsonArray userShops(JsonObject user)
+        {
+            JsonArray shops = list(user, "user_shops");
+            foreach (Dictionary<string, string> row in masterRows("shop_items"))
+            {
+                if (!shops.Any(s => (int)s["shop_item_id"] == int.Parse(row["id"])))
+                    shops.Add(new JsonObject { ["shop_item_id"] = int.Parse(row["id"]), ["buy_count"] = 0, ["shop_close_time"] = "" });
+            }
+            return shops;
+        }
+
         // The user's progress on each scout of the gacha_schedules table.
         private JsonArray userGachas(JsonObject user)
         {
@@ -317,13 +330,8 @@ namespace GameServer
                     addItem(user, (int)goods["target_value"], cnt);
                 bought.Add(new JsonObject { ["target_type"] = goods["target_type"].DeepClone(), ["target_value"] = goods["target_value"].DeepClone(), ["cnt"] = cnt });
             }
-            JsonArray shops = list(user, "user_shops");
-            var shop = shops.Cast<JsonObject>().FirstOrDefault(s => (int)s["shop_item_id"] == shopItemId);
-            if (shop == null)
-            {
-                shop = new JsonObject { ["shop_item_id"] = shopItemId, ["buy_count"] = 0, ["shop_close_time"] = "" };
-                shops.Add(shop);
-            }
+            JsonArray shops = userShops(user);
+            var shop = shops.Cast<JsonObject>().First(s => (int)s["shop_item_id"] == shopItemId);
             shop["buy_count"] = (int)shop["buy_count"] + count;
             return ok(new JsonObject
             {
