@@ -9,8 +9,8 @@ using Xunit;
 
 /// <summary>
 /// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
-/// the footballers sorted and one sold, an item bought in the shop and one received in the user box,
-/// each on its screen from Top; a scout and the shop's refusal through the game's own messages to
+/// the footballers sorted and one sold, an item bought in the shop and a buy it refuses, and an item
+/// received in the user box, each on its screen from Top; a scout through the game's own messages to
 /// the server stand-in.
 /// </summary>
 public class MenusTests
@@ -210,37 +210,51 @@ public class MenusTests
     public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
     {
         m_runner = Session.StartAtTop("FC Shop");
-        // The header's shop, its item tab, the drink's button, its purchase and the question answered yes.
+        // The header's shop and its item tab.
         MenuCommon.Instance.OnButtonClickBfbCoin();
         ItemShopDialog shop = null;
         Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
         shop.eToggle[1].isOn = true;
         shop.OnButtonClickToggleItem();
-        ButtonItem button = null;
-        Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == "Stamina drink")) != null, 30 * 60));
+
+        // The ticket pack costs 300 coins, the club holds 100: the shop says the coins are short and sends nothing.
+        ShopItemData pack = ShopItemDataManager.AllData.Single(i => i.name == "Scout ticket pack");
+        Assert.True(GameStateManager.mUserData.mValue.free_money + GameStateManager.mUserData.mValue.toll_money < pack.cost_value);
+        buy(shop, pack.name);
+        tap("MSG_COMMON_D_SHORTAGE_COIN", dialog => dialog.OnButtonClickOk());
+        // It offers coins instead: declined, nothing bought.
+        tap("MSG_COMMON_D_BUYMONEY", dialog => dialog.OnButtonClickNo());
+        Assert.Equal(0, shop.mUserShops.Single(s => s.shop_item_id == pack.id).buy_count);
+
+        // The drink costs in-game money: the money drops by the price, here and on the server, and the drink is held.
         ShopItemData drink = ShopItemDataManager.AllData.Single(i => i.name == "Stamina drink");
         Assert.Equal((int)ItemDialog.CostType.ClubMoney, drink.cost_type);
         int before = GameStateManager.mUserData.mValue.game_point, drinks = GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value);
+        buy(shop, drink.name);
+        Assert.True(m_runner.RunUntil(() => GameStateManager.mUserData.mValue.game_point == before - drink.cost_value, 30 * 60));
+        Assert.Equal(before - drink.cost_value, gamePoint());
+        Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value));
+
+        // The server refuses the pack too, with the status the shop reads.
+        var refused = send(done => new MessagePurchaseShopItem(m => done(m), pack.id, 1, pack.cost_type, new List<MasterVersion>(), new List<int>()));
+        Assert.Equal(StatusCode.NOT_ENOUGH_MONEY, refused.statusCode);
+    }
+
+    /// <summary>The player taps the good's button, the purchase of its dialog and yes to the question.</summary>
+    private void buy(ItemShopDialog shop, string good)
+    {
+        ButtonItem button = null;
+        Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == good)) != null, 30 * 60));
         m_runner.RunFrames(60);
         button.OnButtonClick();
         ItemDialog item = null;
-        Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectOfType<ItemDialog>()) != null, 30 * 60));
+        Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
         m_runner.RunFrames(30);
         item.OnButtonClickPurchase();
         ItemBuyDialog confirm = null;
         Assert.True(m_runner.RunUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 10));
         m_runner.RunFrames(30);
         confirm.OnButtonClickYes();
-
-        // The money drops by the price, here and on the server, and the drink is held.
-        Assert.True(m_runner.RunUntil(() => GameStateManager.mUserData.mValue.game_point == before - drink.cost_value, 30 * 60));
-        Assert.Equal(before - drink.cost_value, gamePoint());
-        Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value));
-
-        // The coins held (100) are fewer than the pack's price: the server refuses with the shop's status.
-        ShopItemData pack = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.BfbCoin);
-        var refused = send(done => new MessagePurchaseShopItem(m => done(m), pack.id, 1, pack.cost_type, new List<MasterVersion>(), new List<int>()));
-        Assert.Equal(StatusCode.NOT_ENOUGH_MONEY, refused.statusCode);
     }
 
     [Fact]
