@@ -8,9 +8,10 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The menus a club is managed with: the formation saved and seen again, the footballers listed
-/// and one sold, a scout, the item shop and the user box, each through the game's own messages to
-/// the server stand-in after the log-in.
+/// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
+/// the footballers sorted and one sold, an item bought in the shop and a buy it refuses, and an item
+/// received in the user box, each on its screen from Top; a scout through the game's own messages to
+/// the server stand-in.
 /// </summary>
 public class MenusTests
 {
@@ -208,42 +209,55 @@ public class MenusTests
     [Fact]
     public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
     {
-        logIn("FC Shop");
-        loaded(() => ShopItemDataManager.Count > 0);
-        ShopItemData drink = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.ClubMoney);
+        m_runner = Session.StartAtTop("FC Shop");
+        // The header's shop and its item tab.
+        MenuCommon.Instance.OnButtonClickBfbCoin();
+        ItemShopDialog shop = null;
+        Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        shop.eToggle[1].isOn = true;
+        shop.OnButtonClickToggleItem();
 
-        var bought = send(done => new MessagePurchaseShopItem(m => done(m), drink.id, 1, drink.cost_type, new List<MasterVersion>(), new List<int>()));
+        // The ticket pack costs 300 coins, the club holds 100: the shop says the coins are short and sends nothing.
+        ShopItemData pack = ShopItemDataManager.AllData.Single(i => i.name == "Scout ticket pack");
+        Assert.True(GameStateManager.mUserData.mValue.free_money + GameStateManager.mUserData.mValue.toll_money < pack.cost_value);
+        buy(shop, pack.name);
+        tap("MSG_COMMON_D_SHORTAGE_COIN", dialog => dialog.OnButtonClickOk());
+        // It offers coins instead: declined, nothing bought.
+        tap("MSG_COMMON_D_BUYMONEY", dialog => dialog.OnButtonClickNo());
+        Assert.Equal(0, shop.mUserShops.Single(s => s.shop_item_id == pack.id).buy_count);
 
-        Assert.True(bought.IsSuccess());
-        Assert.Equal(1, bought.mUserShops.Single(s => s.shop_item_id == drink.id).buy_count);
-        Assert.Contains(bought.mUserItemStacks, s => s.item_id == drink.shop_item_contents_list[0].target_value);
-        Assert.Equal(10000 - drink.cost_value, (int)Session.Call("get_user", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["other_user"]["game_point"]);
+        // The drink costs in-game money: the money drops by the price, here and on the server, and the drink is held.
+        ShopItemData drink = ShopItemDataManager.AllData.Single(i => i.name == "Stamina drink");
+        Assert.Equal((int)ItemDialog.CostType.ClubMoney, drink.cost_type);
+        int before = GameStateManager.mUserData.mValue.game_point, drinks = GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value);
+        buy(shop, drink.name);
+        Assert.True(m_runner.RunUntil(() => GameStateManager.mUserData.mValue.game_point == before - drink.cost_value, 30 * 60));
+        Assert.Equal(before - drink.cost_value, gamePoint());
+        Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value));
 
-        // The coins held (100) are fewer than the pack's price: the server refuses with the shop's status.
-        ShopItemData pack = ShopItemDataManager.AllData.First(i => i.cost_type == (int)ItemDialog.CostType.BfbCoin);
+        // The server refuses the pack too, with the status the shop reads.
         var refused = send(done => new MessagePurchaseShopItem(m => done(m), pack.id, 1, pack.cost_type, new List<MasterVersion>(), new List<int>()));
         Assert.Equal(StatusCode.NOT_ENOUGH_MONEY, refused.statusCode);
     }
 
-    [Fact]
-    public void ItemReceivedFromTheUserBox()
+    /// <summary>The player taps the good's button, the purchase of its dialog and yes to the question.</summary>
+    private void buy(ItemShopDialog shop, string good)
     {
-        logIn("FC Box");
-        var box = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-        Assert.True(box.IsSuccess());
-        UserBox drinks = box.mItems.First(i => i.target_type == 2);
-
-        var received = send(done => new MessageReceiveUserBoxItem(m => done(m), new List<int> { drinks.id }, null));
-
-        Assert.True(received.IsSuccess());
-        ReceiveItemResult result = received.mReceiveItemResults.Single();
-        Assert.Equal(drinks.target_value, result.item_id);
-        Assert.Equal(result.before_cnt + drinks.cnt, result.after_cnt);
-        var after = send(done => new MessageGetUserBoxItems(m => done(m), null, null, null));
-        Assert.DoesNotContain(after.mItems, i => i.id == drinks.id);
+        ButtonItem button = null;
+        Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == good)) != null, 30 * 60));
+        m_runner.RunFrames(60);
+        button.OnButtonClick();
+        ItemDialog item = null;
+        Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
+        m_runner.RunFrames(30);
+        item.OnButtonClickPurchase();
+        ItemBuyDialog confirm = null;
+        Assert.True(m_runner.RunUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 10));
+        m_runner.RunFrames(30);
+        confirm.OnButtonClickYes();
     }
 
-    [Fact(Skip = "not run to the end yet: from Top, the box button's master check (get_master_versions, TopScene.masterSetupUpdateProc) does not go on to the box on the stand-in; the box's list and receive were seen with the scene reached from the log-in bonus")]
+    [Fact]
     public void ItemReceivedInTheUserBoxScene()
     {
         m_runner = Session.StartAtTop("FC Box Scene");
