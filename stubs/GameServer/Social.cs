@@ -339,19 +339,25 @@ namespace GameServer
             return ok(new JsonObject());
         }
 
-        // get_guild: the guild asked for (guild_id), else the user's own, with its newest notices.
-        private JsonObject getGuild(JsonObject user, JsonObject request)
+        // The guild a request asks for (guild_id), else the user's own; null with the refusal when there is none.
+        private JsonObject guildAsked(JsonObject user, JsonObject request, out JsonObject refused)
         {
             JsonObject guild;
             int? id = (int?)request["guild_id"];
             if (id == null)
-            {
                 guild = guildOf(user);
-                if (guild == null)
-                    return status(GUILD_NOT_BELONG);
-            }
-            else if (!m_guilds.TryGetValue(id.Value, out guild))
-                return status(GUILD_NOT_FOUND);
+            else
+                m_guilds.TryGetValue(id.Value, out guild);
+            refused = guild == null ? status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND) : null;
+            return guild;
+        }
+
+        // get_guild: the guild asked for (guild_id), else the user's own, with its newest notices.
+        private JsonObject getGuild(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildAsked(user, request, out JsonObject refused);
+            if (guild == null)
+                return refused;
             return ok(new JsonObject
             {
                 ["guild"] = guildData(guild),
@@ -400,14 +406,9 @@ namespace GameServer
         // get_guild_users: the members of the guild asked for, else of the user's own.
         private JsonObject getGuildUsers(JsonObject user, JsonObject request)
         {
-            JsonObject guild;
-            int? id = (int?)request["guild_id"];
-            if (id == null)
-                guild = guildOf(user);
-            else
-                m_guilds.TryGetValue(id.Value, out guild);
+            JsonObject guild = guildAsked(user, request, out JsonObject refused);
             if (guild == null)
-                return status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND);
+                return refused;
             var members = new JsonArray();
             foreach (JsonObject member in guildMembersOf(guild))
                 members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
@@ -417,14 +418,9 @@ namespace GameServer
         // get_guild_notices: a page of a guild's notices, newest first.
         private JsonObject getGuildNotices(JsonObject user, JsonObject request)
         {
-            JsonObject guild;
-            int? id = (int?)request["guild_id"];
-            if (id == null)
-                guild = guildOf(user);
-            else
-                m_guilds.TryGetValue(id.Value, out guild);
+            JsonObject guild = guildAsked(user, request, out JsonObject refused);
             if (guild == null)
-                return status(id == null ? GUILD_NOT_BELONG : GUILD_NOT_FOUND);
+                return refused;
             return ok(new JsonObject
             {
                 ["guild_notice"] = guildNoticesPage(guild, (int?)request["offset"] ?? 0, (int?)request["limit"] ?? 20),
