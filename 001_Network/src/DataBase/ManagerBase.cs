@@ -656,8 +656,12 @@ namespace DataBase
                     dictionary.Add(idnt, data);
                 }
 
-                Dictionary = dictionary;
-                MasterVersion = version;
+                // 言語テーブルは GetBaseNamePlus の一時セットアップと同じロックで差し替える
+                lock (typeof(TManager))
+                {
+                    Dictionary = dictionary;
+                    MasterVersion = version;
+                }
 
                 AfterSetup();
                 ret = true;

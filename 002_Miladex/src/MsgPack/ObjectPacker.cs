@@ -11,7 +11,8 @@ namespace MsgPack
 	/// <summary>
 	/// Packs objects in MessagePack: numbers, bools, strings (raw UTF-8), enums as ints, arrays and
 	/// lists as arrays, dictionaries as maps, and any other class or struct as a map of its
-	/// serialized fields (those without NonSerialized). Unpack reads them back into the given type.
+	/// fields, NonSerialized ones too (a master record keeps what its AfterSetup parsed out of a
+	/// column it then clears). Unpack reads them back into the given type.
 	/// </summary>
 	public class ObjectPacker
 	{
@@ -128,10 +129,7 @@ namespace MsgPack
 			var list = new List<FieldInfo>();
 			for (; t != null && t != typeof(object); t = t.BaseType)
 			{
-				foreach (var f in t.GetFields(FIELDS | BindingFlags.DeclaredOnly))
-				{
-					if (!f.IsDefined(typeof(NonSerializedAttribute), false)) list.Add(f);
-				}
+				list.AddRange(t.GetFields(FIELDS | BindingFlags.DeclaredOnly));
 			}
 			return list;
 		}
