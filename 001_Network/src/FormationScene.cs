@@ -47,8 +47,10 @@ public class FormationScene : SceneBaseInMenuCommon {
 		MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.FORMATION);
 
 		m_changeState = CHANGE_STATE.IN;
-		// INVALID here is turned into FORMATION by inUpdate on the next IN pass.
+		// INVALID here is turned into FORMATION by inUpdate on the next IN pass (the state the
+		// last visit ended with, a match's GAMEEND, is not the next one).
 		m_state = FormationMenu.Base.STATE.INVALID;
+		m_nextState = FormationMenu.Base.STATE.INVALID;
 		TheGame game = FindObjectOfType(typeof(TheGame)) as TheGame;
 
 		if (game == null) {
