@@ -41,10 +41,8 @@ public static class PlayerStart
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
         // formation's reserve list is made from its prefab when first opened (createReserveList); a sell list refers to
         // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
-        // copied (PlayerPanelBase.CopyPanel); a footballer's panel makes its mask from its prefab when it first shows one; the
-        // formation's tutorial adds its drag watcher to the footballer it has dragged.
-        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase", "PlayerPanel.m_mask" };
-        Engine.AddedAtRunTime = new[] { "FormationMenu.Tutorial.TutorialDragAction" };
+        // copied (PlayerPanelBase.CopyPanel).
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase" };
         // A sell list's panels, selection and sell button share the scene's one sell box.
         Engine.OnePerScene = new[] { "SellListManager" };
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
@@ -60,21 +58,6 @@ public static class PlayerStart
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
         Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
-        // The formation's tutorial works on the edit menu's starting eleven and bench; its kickoff is the menu's start button
-        // of a match, which holds the formation's GameStartButton (StartButton reads it at the briefing's slot: one button
-        // starts a match, a cup's briefing and the second half). Its footballers' panels hold their drag handlers.
-        Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "@FormationMenu/eFieldList";
-        Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "@FormationMenu/eBenchList";
-        Engine.FileValues["FormationMenu.Tutorial.TutorialCanvas.m_KickoffButton"] = "@FormationMenu/eTacticalList/eStartBtn/eButtons[1]";
-        Engine.FileValues["FormationMenu.StartButton.eButtons[3]"] = "[1]";
-        Engine.FileValues["FormationMenu.StartButton.eButtons[5]"] = "[1]";
-        Engine.HeldWith["PlayerPanel"] = new[] { "DragAndDrop" };
-        // The field's role icons each sit in a holder the field moves onto the footballer (and hides when no one has the role).
-        foreach (string icon in new[] { "e_CaptainIcon", "e_PKIcon", "e_RightCornerKickIcon", "e_LeftCornerKickIcon", "e_LongFreeKickIcon", "e_ShortFreeKickIcon" })
-            Engine.FileValues["FieldPlayerManager." + icon] = "/RoleIcon";
-        // Its guides show as the tutorial's steps come (the kickoff's tap-here, the footballer's highlight, the drag arrow).
-        foreach (string guide in new[] { "m_KickoffButtonTapHere", "m_HilightPlayerObject", "m_DragArrow" })
-            Engine.FileValues["FormationMenu.Tutorial.TutorialCanvas." + guide] = "inactive";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -176,14 +176,10 @@ namespace UnityEngine
         {
             type = ConcreteFor(type);
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
-            // what run time adds, no file holds
-            if (Array.IndexOf(AddedAtRunTime, type.FullName) >= 0) return null;
             var c = go.AddComponentNoActivate(type);
             FillSerializedFields(c, 1);
             BlankArt(c);
-            AddHeldWith(c, 0);
-            // (with what it holds beside it; an active component's second call does nothing)
-            if (go.activeInHierarchy) foreach (var made in go.m_components.ToArray()) if (Object.IsAlive(made)) made.OnActivated();
+            if (go.activeInHierarchy) c.OnActivated();
             return c;
         }
         /// <summary>A blank object's image shows the art its file sets: a blank sprite.</summary>
@@ -211,20 +207,12 @@ namespace UnityEngine
         /// <summary>What the game's scene and prefab files leave empty, as run time makes or finds it: a component type
         /// ("TheGame", made from a prefab), or one field ("Type.field") (the start, stubs/Player, names them).</summary>
         public static string[] RuntimeOnly = new string[0];
-        /// <summary>The game's components only its code adds to an object (no file holds one): a blank object does not take them on
-        /// when asked for one (the start, stubs/Player, names them).</summary>
-        public static string[] AddedAtRunTime = new string[0];
         /// <summary>The game's components a scene holds one of: every reference in the scene points at that one (the start,
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
         /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them).</summary>
-        /// <summary>A reference the files set to another object of the scene is "@path" from the scene's root ("name[k]": the k-th
-        /// child so named), "inactive" an object they hold hidden, "/Holder" one they hold inside a holder of its own; an array slot ("Type.field[i]") the file fills with the object of another slot is "[j]".</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
-        /// <summary>The game's components a blank object of the files holds beside the one its field names ("Type" to the others'
-        /// names; the start, stubs/Player, names them).</summary>
-        public static Dictionary<string, string[]> HeldWith = new Dictionary<string, string[]>();
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -258,12 +246,8 @@ namespace UnityEngine
                             if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
-                    {
                         for (int i = 0; i < comps.Length; i++)
-                            if (!comps[i] && !FileValues.ContainsKey(t.FullName + "." + f.Name + "[" + i + "]")) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); AddHeldWith(added, depth); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
-                        for (int i = 0; i < comps.Length; i++)
-                            if (!comps[i] && FileValues.TryGetValue(t.FullName + "." + f.Name + "[" + i + "]", out string slot)) comps[i] = comps[int.Parse(slot.Trim('[', ']'))];
-                    }
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
                     // an array of art: each empty slot blank art
                     if (v is Object[] arts && BlankAsset(ft.GetElementType()) != null)
                         for (int i = 0; i < arts.Length; i++) if (!arts[i]) arts[i] = BlankAsset(ft.GetElementType());
@@ -280,12 +264,6 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
-                        // an object of the scene the file points at by its path
-                        if (FileValues.TryGetValue(t.FullName + "." + f.Name, out string path) && path.StartsWith("@") && FindPath(c.transform.root, path.Substring(1)) is Transform pointed)
-                        {
-                            f.SetValue(target, ft == typeof(GameObject) ? pointed.gameObject : typeof(Transform).IsAssignableFrom(ft) ? pointed : (object)pointed.gameObject.GetComponent(ft));
-                            continue;
-                        }
                         // a reference to the game's component that an object above holds (a window's scene, say) points at that one
                         Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
                         // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
@@ -300,10 +278,7 @@ namespace UnityEngine
                         go.m_isAsset = true;
                         // a game component's field named for a prefab ("...Prefab", "...Preafab") refers to an asset outside every scene
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
-                        // one the file holds in a holder of its own ("/Holder")
-                        if (!prefab && FileValues.TryGetValue(t.FullName + "." + f.Name, out string holder) && holder.StartsWith("/"))
-                            go.transform.SetParentInternal(PlaceholderChild(c.gameObject, holder.Substring(1)).transform);
-                        else if (!prefab) go.transform.SetParentInternal(c.transform);
+                        if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
                         if (ft == typeof(GameObject)) f.SetValue(target, go);
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
@@ -312,11 +287,8 @@ namespace UnityEngine
                             var added = go.AddComponentNoActivate(ft);
                             BlankArt(added);
                             if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
-                            AddHeldWith(added, depth);
                             f.SetValue(target, added);
                         }
-                        // one the file holds hidden
-                        if (FileValues.TryGetValue(t.FullName + "." + f.Name, out string shown) && shown == "inactive") go.m_activeSelf = false;
                         if (go.activeInHierarchy) go.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
@@ -328,26 +300,6 @@ namespace UnityEngine
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
-        }
-        static void AddHeldWith(Component added, int depth)
-        {
-            if (!HeldWith.TryGetValue(added.GetType().FullName, out string[] names)) return;
-            foreach (string name in names)
-                if (FindType(name) is Type type && added.gameObject.GetComponentNoPlaceholder(type) == null)
-                    FillSerializedFields(added.gameObject.AddComponentNoActivate(type), depth + 1);
-        }
-        /// <summary>The object at path under root: child names by "/", "name[k]" the k-th child so named.</summary>
-        static Transform FindPath(Transform root, string path)
-        {
-            Transform at = root;
-            foreach (string part in path.Split('/'))
-            {
-                int open = part.IndexOf('[');
-                string name = open < 0 ? part : part.Substring(0, open);
-                int k = open < 0 ? 0 : int.Parse(part.Substring(open + 1).TrimEnd(']'));
-                at = at?.m_children.Where(child => Object.IsAlive(child) && child.name == name).Skip(k).FirstOrDefault();
-            }
-            return at;
         }
         static bool IsSerializableClass(Type ft)
         {

@@ -190,35 +190,6 @@ namespace UnityEngine.StandIn
             return "no " + method + " at or above " + PathOf(go);
         }
 
-        /// <summary>A finger dragging what is under FROM onto TO, as the event system sends it: the drag begins on FROM's
-        /// handler, the pointer enters TO, drops there, and the drag ends on FROM's handler.</summary>
-        public string Drag(string from, string to)
-        {
-            var source = Find(from);
-            var target = Find(to);
-            if (source == null || target == null) return "not found: " + (source == null ? from : to);
-            return Drag(source, target);
-        }
-        public string Drag(GameObject from, GameObject to)
-        {
-            if (!from.activeInHierarchy) return "inactive: " + PathOf(from);
-            var dragged = ExecuteEvents.GetEventHandler<IBeginDragHandler>(from);
-            if (dragged == null) return "nothing to drag under " + PathOf(from);
-            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerDrag = dragged, pointerEnter = from, position = new Vector2(Screen.width / 2f, Screen.height / 2f), dragging = true };
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.initializePotentialDrag);
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
-            data.pointerEnter = to;
-            data.pointerCurrentRaycast = new RaycastResult { gameObject = to };
-            var entered = ExecuteEvents.GetEventHandler<IPointerEnterHandler>(to);
-            if (entered != null) ExecuteEvents.Execute(entered, data, ExecuteEvents.pointerEnterHandler);
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
-            var dropped = ExecuteEvents.GetEventHandler<IDropHandler>(to);
-            if (dropped != null) ExecuteEvents.Execute(dropped, data, ExecuteEvents.dropHandler);
-            ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
-            return "dragged " + PathOf(dragged) + " onto " + PathOf(to);
-        }
-
         /// <summary>Types TEXT into the InputField under PATH, as a person typing then leaving the field.</summary>
         public string Type(string path, string text)
         {
@@ -270,14 +241,9 @@ namespace UnityEngine.StandIn
                         else { int s2 = rest.IndexOf(' '); if (s2 < 0) return "usage: type PATH TEXT"; p = rest.Substring(0, s2); t = rest.Substring(s2 + 1); }
                         return Type(p, t);
                     }
-                case "drag":
-                    {
-                        int s4 = rest.IndexOf(' ');
-                        return s4 < 0 ? "usage: drag FROM TO" : Drag(rest.Substring(0, s4), rest.Substring(s4 + 1).Trim());
-                    }
                 case "back": return Back();
                 case "quit": Application.Quit(); return "quit";
-                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD] | type PATH TEXT | drag FROM TO | back | quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD] | type PATH TEXT | back | quit";
             }
         }
     }
