@@ -204,6 +204,123 @@ public class CareerTests
         Assert.Equal(1, (int)own["play_now_league"]);
     }
 
+    // The id of the row of a master table (a CSV the server stand-in serves) whose second column is name.
+    private static int masterId(string table, string name, int column = 0)
+    {
+        string file = System.IO.Directory.GetFiles(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "master"), table + "_o0_r0_*.csv")[0];
+        return int.Parse(System.IO.File.ReadAllLines(file).Select(line => line.Split(',')).First(cells => cells.Length > 1 && cells[1] == name)[column]);
+    }
+
+    // The assistant's words on the screen tapped away (a tap shows the whole text, the next closes it).
+    private static bool tapAssistantAway(Runner runner)
+    {
+        int frames = 0;
+        return runner.RunUntil(() =>
+        {
+            if (++frames % 15 == 0 && DialogManager.mInstance.IsExistSecretaryDialog)
+                runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+            return frames > 30 && !DialogManager.mInstance.IsExistSecretaryDialog;
+        }, FRAMES);
+    }
+
+    private static bool assistantSays(Runner runner, string message)
+    {
+        return runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog && runner.TextOf("CanvasSecretary/(Clone)/eText") == GameStateManager.GetAssistantMessage(message), FRAMES);
+    }
+
+    [Fact]
+    public void ATutorialUserIsLedFromTopIntoTheTutorialMatch()
+    {
+        // A new club that has played the tutorial's scout: its five footballers drawn (they take the
+        // bench) and the scout's step saved.
+        string uuid = System.Guid.NewGuid().ToString();
+        Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = "FC Pupil", ["short_club_name"] = "FC Pupil" }, uuid)["status_code"]);
+        string session = (string)Session.Call("login", new JsonObject { ["uuid"] = uuid })["session_id"];
+        int scout = masterId("game_constants", "TUTORIAL_FIVE_GACHA_SCHEDULE_ID", 2);
+        Assert.Equal(0, (int)Session.Call("play_gacha", new JsonObject { ["session_id"] = session, ["gacha_schedule_id"] = scout, ["step"] = 1 })["status_code"]);
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = masterId("tutorials", "V260_TUTORIAL_STATUS_PLAY_GACHA") }, uuid)["status_code"]);
+
+        // The player started with that device, logged in, the log-in screens left: Top leads into the
+        // career, the assistant's words first, then the career button alone (its tap here shown).
+        Runner runner = logIn(uuid);
+        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_RESTART01"));
+        Assert.True(tapAssistantAway(runner));
+        TopBodyButton top = Object.FindObjectOfType<TopBodyButton>();
+        Assert.True(top.career_taphere.activeInHierarchy);
+        Assert.True(top.career_button.enabled && top.e_RightButtons.All(b => b == top.career_button || !b.enabled));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(top.career_button.gameObject) + " OnButtonClickCarrer"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
+
+        // The career: the assistant's words, then the tapped-here panel (the area, then its league)
+        // and the league's entry confirmed: the tutorial match's screen.
+        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_SECRETARY00050"));
+        Assert.True(tapAssistantAway(runner));
+        for (int step = 0; step < 4 && !dialogShown(); step++)
+        {
+            Assert.True(clickPanel(runner, 1));
+            runner.RunFrames(60);
+        }
+        answerYes(runner);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.True(GameStateManager.mIsTutorial);
+
+        // The match screen's start: the formation, where the assistant asks for a swap and an arrow
+        // points from a bench footballer to a starter; the player drags the one onto the other.
+        runner.RunFrames(90);
+        MatchScene match = Object.FindObjectOfType<MatchScene>();
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(match.e_MatchObjectParts[1]) + " GoToFormationScene"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_SECRETARY00073"));
+        Assert.True(tapAssistantAway(runner));
+        FormationMenu.Tutorial.DragArrow arrow = Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
+        PlayerPanel bench = arrow.DragObject.GetComponent<PlayerPanel>(), starter = arrow.DragTarget.GetComponent<PlayerPanel>();
+        long benched = bench.mPlayer.m_OwnedFootballerID, started = starter.mPlayer.m_OwnedFootballerID;
+        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, arrow.DragTarget.gameObject));
+        runner.RunFrames(30);
+        Assert.Equal(benched, starter.mPlayer.m_OwnedFootballerID);
+
+        // The kick-off tapped: the team saved on the server with the bench footballer starting, the
+        // tutorial's step saved (SAVE_USER_TEAM), and the tutorial match kicks off.
+        Assert.StartsWith("clicked", runner.Execute("click m_KickoffButton"));
+        TheGame game = Object.FindObjectOfType<TheGame>();
+        Assert.True(runner.RunUntil(() => game.m_IsStarting && !Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+        JsonObject user = Session.Call("get_user_team", new JsonObject { ["session_id"] = session });
+        JsonNode team = user["user_teams"].AsArray().Single(t => (int)t["main_deck_flag"] == 1);
+        Assert.Contains(benched, Enumerable.Range(1, 10).Select(i => (long?)team["user_footballer_id" + i]));
+        Assert.DoesNotContain(started, Enumerable.Range(1, 10).Select(i => (long?)team["user_footballer_id" + i]));
+        Assert.Equal(masterId("tutorials", "V260_TUTORIAL_STATUS_SAVE_USER_TEAM"), (int)Session.Call("get_user", new JsonObject { ["session_id"] = session })["other_user"]["v260_tutorial_status"]);
+        Assert.Equal(TheGame.MatchType.CareerMatch, game.m_MatchType);
+    }
+
+    // The player started with the device of uuid, logged in from the title, the news page closed
+    // and the assistant's pages of a log-in bonus tapped through, on Top.
+    private static Runner logIn(string uuid)
+    {
+        Session.NewDevice();
+        TitleScene.IsOpeningEnd = false;
+        Runner runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("career").FullName, Session.Url);
+        PlayerPrefs.SetString("UUID", uuid);
+        Assert.True(PlayerStart.Boot(runner, 30 * 60));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+        runner.RunFrames(30);
+        runner.Execute("click eStartButton");
+        WebViewDialog closed = null;
+        Assert.True(runner.RunUntil(() =>
+        {
+            WebViewDialog news = Object.FindObjectOfType<WebViewDialog>();
+            if (news && news != closed && typeof(WebViewDialog).GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(news).ToString() == "Normal")
+            {
+                news.OnButtonClickClose();
+                closed = news;
+            }
+            Login.LoginBonusWindow window = Object.FindObjectOfType<Login.LoginBonusWindow>();
+            if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
+                window.eSecretaryWindow.OnButtonClick();
+            return Session.IsActive(SceneChanger.SceneName.TOP);
+        }, 30 * 120));
+        return runner;
+    }
+
     // The cup's starting line-up button: the formation screen in cup entry mode, set up with its
     // entry button shown.
     private static FormationMenu.FormationEditMenu openEntryFormation(Runner runner)

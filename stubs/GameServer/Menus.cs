@@ -266,7 +266,14 @@ namespace GameServer
                 int value = int.Parse(unit["target_value"]);
                 int count = m_random.Next(int.Parse(unit["cnt_min"]), int.Parse(unit["cnt_max"]) + 1);
                 if (type == TARGET_FOOTBALLER)
+                {
                     addFootballer(user, value);
+                    // a scouted footballer takes the main team's first empty bench seat (the tutorial's swap brings one on)
+                    var main = ((JsonArray)user["user_teams"]).Cast<JsonObject>().FirstOrDefault(t => (int?)t["main_deck_flag"] == 1);
+                    string seat = main == null ? null : s_teamSlots.Where(k => k.Contains("bench")).FirstOrDefault(k => main[k] == null);
+                    if (seat != null)
+                        main[seat] = ((JsonArray)user["user_footballers"]).Last()["id"].DeepClone();
+                }
                 else if (type == TARGET_ITEM)
                     addItem(user, value, count);
                 results.Add(new JsonObject

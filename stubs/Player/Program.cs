@@ -43,6 +43,8 @@ public static class PlayerStart
         // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
         // copied (PlayerPanelBase.CopyPanel).
         Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase" };
+        // The formation tutorial hooks a bench footballer's drag (it adds the hook when it asks for the swap).
+        Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction" };
         // A sell list's panels, selection and sell button share the scene's one sell box.
         Engine.OnePerScene = new[] { "SellListManager" };
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
@@ -58,6 +60,18 @@ public static class PlayerStart
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
         Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
+        // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
+        // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
+        Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
+        Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
+        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer" })
+            Engine.FileComponents[panels] = "PlayerPanel,DragAndDrop";
+        // A formation's start buttons: the match's kick-off (Select) and the cup briefing's are one button, the one holding
+        // the game start (StartButton keeps the briefing slot's GameStartButton; GetGameStart gives the select slot).
+        Engine.FileSharedSlots["FormationMenu.StartButton.eButtons"] = "3=1";
+        // The field's role icons each sit under their own holder, which follows the footballer holding the role.
+        foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
+            Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -175,6 +175,8 @@ namespace UnityEngine
         internal static Component PlaceholderComponent(GameObject go, Type type)
         {
             type = ConcreteFor(type);
+            // one only the game's code adds is in no file: a blank object holds none until the game adds it
+            if (Array.IndexOf(AddedByCode, type.FullName) >= 0) return null;
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             var c = go.AddComponentNoActivate(type);
             FillSerializedFields(c, 1);
@@ -207,12 +209,21 @@ namespace UnityEngine
         /// <summary>What the game's scene and prefab files leave empty, as run time makes or finds it: a component type
         /// ("TheGame", made from a prefab), or one field ("Type.field") (the start, stubs/Player, names them).</summary>
         public static string[] RuntimeOnly = new string[0];
+        /// <summary>The game's components that only its code adds to an object (no scene or prefab file holds one); the start,
+        /// stubs/Player, names them.</summary>
+        public static string[] AddedByCode = new string[0];
         /// <summary>The game's components a scene holds one of: every reference in the scene points at that one (the start,
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
         /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them).</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
+        /// <summary>The game's components the objects of a field ("Type.field", a GameObject or an array of them) hold in the
+        /// game's files, in order ("PlayerPanel,DragAndDrop"); the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
+        /// <summary>An array of components the code sized whose file points one slot at the object of another ("Type.field" to
+        /// "slot=other"); the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -243,11 +254,18 @@ namespace UnityEngine
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
+                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; HoldFileComponents(g, t.FullName + "." + f.Name, depth); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
+                    {
+                        // a slot the file points at the object of another slot ("3=1")
+                        string[] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pair) ? pair.Split('=') : null;
                         for (int i = 0; i < comps.Length; i++)
+                        {
+                            if (shared != null && int.Parse(shared[0]) == i && comps[int.Parse(shared[1])]) { comps[i] = comps[int.Parse(shared[1])]; continue; }
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                        }
+                    }
                     // an array of art: each empty slot blank art
                     if (v is Object[] arts && BlankAsset(ft.GetElementType()) != null)
                         for (int i = 0; i < arts.Length; i++) if (!arts[i]) arts[i] = BlankAsset(ft.GetElementType());
@@ -264,6 +282,12 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
+                        // the object the file puts at a path under the component's object (another object of its scene, or one under a holder)
+                        if (FileValues.TryGetValue(t.FullName + "." + f.Name, out string path) && c.transform.Find(path) is Transform at)
+                        {
+                            f.SetValue(target, ft == typeof(GameObject) ? at.gameObject : typeof(Transform).IsAssignableFrom(ft) ? at : (object)at.gameObject.GetComponent(ft));
+                            continue;
+                        }
                         // a reference to the game's component that an object above holds (a window's scene, say) points at that one
                         Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
                         // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
@@ -280,7 +304,7 @@ namespace UnityEngine
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
                         if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
-                        if (ft == typeof(GameObject)) f.SetValue(target, go);
+                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
                         else
                         {
@@ -300,6 +324,13 @@ namespace UnityEngine
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        static void HoldFileComponents(GameObject go, string field, int depth)
+        {
+            if (!FileComponents.TryGetValue(field, out string names)) return;
+            foreach (string name in names.Split(','))
+                if (FindType(name) is Type type && go.GetComponentNoPlaceholder(type) == null)
+                    FillSerializedFields(go.AddComponentNoActivate(type), depth + 1);
         }
         static bool IsSerializableClass(Type ft)
         {

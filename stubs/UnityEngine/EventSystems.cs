@@ -1,5 +1,6 @@
 // Engine stand-in (not Unity): the event system - pointer/drag handler interfaces, event data, EventTrigger, ExecuteEvents.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -199,14 +200,13 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             if (target == null || !target.activeInHierarchy) return false;
-            bool any = false;
-            foreach (var c in target.GetComponents<Component>())
+            // the handlers are those enabled when the event comes (one that hides the object still lets the others have it)
+            var handlers = target.GetComponents<Component>().Where(c => c is T && !(c is Behaviour b && !b.isActiveAndEnabled)).ToList();
+            foreach (var c in handlers)
             {
-                if (!(c is T h) || (c is Behaviour b && !b.isActiveAndEnabled)) continue;
-                any = true;
-                try { functor(h, eventData); } catch (Exception e) { Debug.LogException(e, c); }
+                try { functor((T)(object)c, eventData); } catch (Exception e) { Debug.LogException(e, c); }
             }
-            return any;
+            return handlers.Count > 0;
         }
         public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
         {

@@ -190,6 +190,36 @@ namespace UnityEngine.StandIn
             return "no " + method + " at or above " + PathOf(go);
         }
 
+        /// <summary>A finger dragged from FROM onto TO and lifted there: FROM is pressed and dragged (begin, drag), the finger
+        /// enters TO, drops on it and the drag of FROM ends, then it leaves TO, as the input module sends them.</summary>
+        public string Drag(string from, string to)
+        {
+            GameObject source = Find(from), target = Find(to);
+            if (source == null) return "not found: " + from;
+            if (target == null) return "not found: " + to;
+            return Drag(source, target);
+        }
+        public string Drag(GameObject source, GameObject target)
+        {
+            if (!source.activeInHierarchy) return "inactive: " + PathOf(source);
+            var dragged = ExecuteEvents.GetEventHandler<IBeginDragHandler>(source);
+            if (dragged == null) return "nothing to drag under " + PathOf(source);
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = dragged, rawPointerPress = dragged, pointerDrag = dragged, pointerEnter = source, position = new Vector2(Screen.width / 2f, Screen.height / 2f), dragging = true };
+            data.pointerPressRaycast = data.pointerCurrentRaycast = new RaycastResult { gameObject = source };
+            ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
+            data.pointerEnter = target;
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
+            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerEnterHandler);
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
+            ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
+            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerExitHandler);
+            return "dragged " + PathOf(dragged) + " onto " + PathOf(target);
+        }
+
         /// <summary>Types TEXT into the InputField under PATH, as a person typing then leaving the field.</summary>
         public string Type(string path, string text)
         {
@@ -241,9 +271,15 @@ namespace UnityEngine.StandIn
                         else { int s2 = rest.IndexOf(' '); if (s2 < 0) return "usage: type PATH TEXT"; p = rest.Substring(0, s2); t = rest.Substring(s2 + 1); }
                         return Type(p, t);
                     }
+                case "drag":
+                    {
+                        int s4 = rest.IndexOf(' ');
+                        if (s4 < 0) return "usage: drag FROM TO";
+                        return Drag(rest.Substring(0, s4), rest.Substring(s4 + 1).Trim());
+                    }
                 case "back": return Back();
                 case "quit": Application.Quit(); return "quit";
-                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD] | type PATH TEXT | back | quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD] | drag FROM TO | type PATH TEXT | back | quit";
             }
         }
     }
