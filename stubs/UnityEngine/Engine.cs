@@ -216,7 +216,8 @@ namespace UnityEngine
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
-        /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them).</summary>
+        /// where the field holds its default, the slot count of an array the files hold, and for a field of an object the path under
+        /// the component's object where the file puts that object (the start, stubs/Player, names them).</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject or an array of them) hold in the
         /// game's files, in order ("PlayerPanel,DragAndDrop"); the start, stubs/Player, names them.</summary>
