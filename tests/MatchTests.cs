@@ -20,8 +20,8 @@ public class MatchTests
     // The tutorials table's steps: the team saved in the tutorial's starting order, its match over.
     private const int SAVE_USER_TEAM = 6;
     private const int MATCH_END = 7;
-    // The tutorial scout's goalkeeper (pc_footballers 1001).
-    private const int KEEPER = 1001;
+    // The tutorial's five-footballer scout (game constant TUTORIAL_FIVE_GACHA_SCHEDULE_ID).
+    private const int TUTORIAL_SCOUT = 3;
 
     // The friendly_matches row's footballer experience for a win, a loss and a draw.
     private const int WIN_EXP = 30;
@@ -217,25 +217,15 @@ public class MatchTests
     [Fact]
     public void TheTutorialMatchIsPlayedToItsEndAndTheGameReturnsToTop()
     {
+        // The tutorial match kicked off (the career part's stage ends there).
         string uuid = tutorialUser("FC Pupil");
         Runner runner = Session.StartAtTop(uuid: uuid);
-        startTutorialMatch(runner);
+        TheGame game = kickOffTheTutorialMatch(runner);
 
-        // The match screen's start opens the formation, where the tutorial points at the kickoff
-        // (its footballers were chosen earlier); the first half is played.
-        for (int tap = 0; tap < 10 && !Session.IsActive(SceneChanger.SceneName.FORMATION); tap++)
-        {
-            Object.FindObjectOfType<MatchScene>().GoToFormationScene();
-            runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 6);
-        }
-        TheGame game = Object.FindObjectOfType<TheGame>();
-        kickOff(runner);
-        Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
-
-        // At half time the assistant tells of the tired footballer and a fresh one on the bench; the
-        // arrow leads from the bench footballer to the one he replaces, the kickoff plays the second
-        // half with him.
+        // At half time the assistant tells of a tired footballer and a fresh one on the bench; the
+        // arrow leads from the bench footballer to the one he replaces, whom the player drags there.
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_SECRETARY00220"));
         FormationMenu.Tutorial.DragArrow arrow = Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
         int frames = 0;
         Assert.True(runner.RunUntil(() =>
@@ -245,48 +235,44 @@ public class MatchTests
             return arrow.gameObject.activeInHierarchy && arrow.DragObject != null;
         }, 30 * 60));
         Player substitute = arrow.DragObject.GetComponent<PlayerPanel>().mPlayer;
-        GameObject replaced = arrow.DragTarget.gameObject;
-        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, replaced));
-        Assert.Equal(substitute, replaced.GetComponent<PlayerPanel>().mPlayer);
-        kickOff(runner);
+        PlayerPanel replaced = arrow.DragTarget.GetComponent<PlayerPanel>();
+        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, replaced.gameObject));
+        Assert.Equal(substitute, replaced.mPlayer);
+
+        // Its kick-off plays the second half with him, to the result.
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click m_KickoffButton"));
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
         System.Console.WriteLine("ENDED " + game.m_GameResult.dxx + "-" + game.m_GameResult.dxy);
         runner.RunFrames(120);
         System.Console.WriteLine("SCENES3 " + runner.Scenes());
         foreach (var d in Object.FindObjectsOfType<BaseDialog>()) if (d.gameObject.activeInHierarchy) System.Console.WriteLine("DIALOG " + Runner.PathOf(d.gameObject));
-        System.Console.WriteLine("SEC " + runner.Tree("CanvasSecretary"));
         System.Console.WriteLine("STATUS " + Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
     }
 
     // ---- helpers ----
 
-    // A club whose tutorial has reached its match (v260_tutorial_status SAVE_USER_TEAM, the tutorials
-    // table's step 6): five outfield footballers of the tutorial's scout (drawn again until five came
-    // up; the scout's group also holds a keeper and an item) sit on the bench of the team the
-    // starting order saved.
+    // A club whose tutorial has reached its match (the tutorials table's SAVE_USER_TEAM): it has
+    // played the tutorial's scout (its five footballers take the bench) and saved its team.
     private static string tutorialUser(string clubName)
     {
         string uuid = System.Guid.NewGuid().ToString();
         Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = clubName, ["short_club_name"] = clubName }, uuid)["status_code"]);
-        JsonObject drawn;
-        long[] scouted;
-        do
-        {
-            drawn = Session.Call("play_gacha", new JsonObject { ["gacha_schedule_id"] = 3, ["step"] = 1 }, uuid);
-            scouted = drawn["user_footballers"].AsArray().Skip(11).Where(f => (int)f["footballer_id"] != KEEPER).Select(f => (long)f["id"]).Take(5).ToArray();
-        }
-        while (scouted.Length < 5);
-        JsonObject team = drawn["user_teams"].AsArray().First(t => (int)t["main_deck_flag"] == 1).AsObject();
-        for (int i = 0; i < scouted.Length; i++)
-            team["user_footballer_id_bench" + (i + 1)] = scouted[i];
-        Assert.Equal(0, (int)Session.Call("save_user_team", team, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("play_gacha", new JsonObject { ["gacha_schedule_id"] = TUTORIAL_SCOUT, ["step"] = 1 }, uuid)["status_code"]);
         Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = SAVE_USER_TEAM }, uuid)["status_code"]);
         return uuid;
     }
 
-    // The career helper's stage, as the game runs it today: Top's assistant word closed, the
-    // career, its first panels tapped to the league, the entry confirmed; the league's next match.
-    private static void startTutorialMatch(Runner runner)
+    private static bool assistantSays(Runner runner, string message)
+    {
+        return runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog && runner.TextOf("CanvasSecretary/(Clone)/eText") == GameStateManager.GetAssistantMessage(message), 30 * 60);
+    }
+
+    // The career part's stage, as the game runs it: Top's assistant word closed, the career, its
+    // first panels tapped to the league, the entry confirmed, the match screen's start; in the
+    // formation the tutorial (its footballers chosen earlier) points at the kick-off, which is tapped.
+    private static TheGame kickOffTheTutorialMatch(Runner runner)
     {
         MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), 30 * 60));
@@ -303,15 +289,15 @@ public class MatchTests
                 runner.Execute("click " + Runner.PathOf(panel.gameObject));
         }
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
-    }
-
-    // The kickoff the formation's tutorial points at (its tap-here shown), tapped once the screen is
-    // up.
-    private static void kickOff(Runner runner)
-    {
-        Assert.True(runner.RunUntil(() => runner.Find("m_KickoffButtonTapHere") is GameObject tapHere && tapHere.activeInHierarchy, 30 * 60));
+        runner.RunFrames(90);
+        MatchScene match = Object.FindObjectOfType<MatchScene>();
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(match.e_MatchObjectParts[1]) + " GoToFormationScene"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION) && !NowLoadingImage.Instance.IsEnable(), 30 * 60));
         runner.RunFrames(60);
-        Assert.StartsWith("clicked", runner.Execute("click eStartBtn/eButtons"));
+        TheGame game = Object.FindObjectOfType<TheGame>();
+        Assert.StartsWith("clicked", runner.Execute("click m_KickoffButton"));
+        Assert.True(runner.RunUntil(() => game.m_IsStarting && !Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        return game;
     }
 
     // The opponent picked in the friendly match list (free match tab), loaded by the list's own message and

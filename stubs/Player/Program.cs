@@ -66,9 +66,10 @@ public static class PlayerStart
         Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
         foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer" })
             Engine.FileComponents[panels] = "PlayerPanel,DragAndDrop";
-        // A formation's start buttons: the match's kick-off (Select) and the cup briefing's are one button, the one holding
-        // the game start (StartButton keeps the briefing slot's GameStartButton; GetGameStart gives the select slot).
-        Engine.FileSharedSlots["FormationMenu.StartButton.eButtons"] = "3=1";
+        // A formation's start buttons: the match's kick-off (Select), the cup briefing's and the second half's (Score) are one
+        // button, the one holding the game start (StartButton keeps the briefing slot's GameStartButton; GetGameStart gives the
+        // select slot; the half-time tutorial's kick-off starts the game through the one it finds shown).
+        Engine.FileSharedSlots["FormationMenu.StartButton.eButtons"] = "3=1,5=1";
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;

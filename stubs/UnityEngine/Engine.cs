@@ -222,8 +222,8 @@ namespace UnityEngine
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject or an array of them) hold in the
         /// game's files, in order ("PlayerPanel,DragAndDrop"); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
-        /// <summary>An array of components the code sized whose file points one slot at the object of another ("Type.field" to
-        /// "slot=other"); the start, stubs/Player, names them.</summary>
+        /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
+        /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
@@ -259,11 +259,12 @@ namespace UnityEngine
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
-                        // a slot the file points at the object of another slot ("3=1")
-                        string[] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pair) ? pair.Split('=') : null;
+                        // a slot the file points at the object of another slot ("3=1", several as "3=1,5=1")
+                        string[][] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pairs) ? pairs.Split(',').Select(pair => pair.Split('=')).ToArray() : new string[0][];
                         for (int i = 0; i < comps.Length; i++)
                         {
-                            if (shared != null && int.Parse(shared[0]) == i && comps[int.Parse(shared[1])]) { comps[i] = comps[int.Parse(shared[1])]; continue; }
+                            string[] same = shared.FirstOrDefault(pair => int.Parse(pair[0]) == i);
+                            if (same != null && comps[int.Parse(same[1])]) { comps[i] = comps[int.Parse(same[1])]; continue; }
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
