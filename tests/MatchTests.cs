@@ -244,11 +244,17 @@ public class MatchTests
         Assert.StartsWith("clicked", runner.Execute("click m_KickoffButton"));
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
-        System.Console.WriteLine("ENDED " + game.m_GameResult.dxx + "-" + game.m_GameResult.dxy);
-        runner.RunFrames(120);
+
+        // The tutorial's match is over: its step saved on the server and in the game.
+        Assert.Equal(MATCH_END, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
+        Assert.Equal(MATCH_END, GameStateManager.mUserData.mValue.v260_tutorial_status);
+
+        // The result's next: the league's result.
+        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
+        runner.RunFrames(300);
         System.Console.WriteLine("SCENES3 " + runner.Scenes());
-        foreach (var d in Object.FindObjectsOfType<BaseDialog>()) if (d.gameObject.activeInHierarchy) System.Console.WriteLine("DIALOG " + Runner.PathOf(d.gameObject));
-        System.Console.WriteLine("STATUS " + Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
+        System.Console.WriteLine("LR " + runner.Tree("LeagueResult"));
     }
 
     // ---- helpers ----

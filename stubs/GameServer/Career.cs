@@ -252,7 +252,13 @@ namespace GameServer
                 }
             }
             state["raid_advent"] = advent;
+            // The tutorial's match (a club whose tutorial is before its match's end): its result is the
+            // tutorial's step MATCH_END (the client saves no such step; Top and the league result read it).
+            int matchEnd = int.Parse(masterTable("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_MATCH_END")["id"]);
+            if (((int?)userData["v260_tutorial_status"] ?? 0) < matchEnd)
+                userData["v260_tutorial_status"] = matchEnd;
             JsonObject answer = matchAnswer(user);
+            answer["user"] = userData.DeepClone();
             foreach (var pair in leagueStats(user))
                 answer[pair.Key] = pair.Value?.DeepClone();
             answer["result_league_awards"] = new JsonArray();
