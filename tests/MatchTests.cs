@@ -20,6 +20,7 @@ public class MatchTests
     // The tutorials table's steps: the team saved in the tutorial's starting order, its match over.
     private const int SAVE_USER_TEAM = 6;
     private const int MATCH_END = 7;
+    private const int COMPLETE = 8;
     // The tutorial's five-footballer scout (game constant TUTORIAL_FIVE_GACHA_SCHEDULE_ID).
     private const int TUTORIAL_SCOUT = 3;
 
@@ -169,6 +170,22 @@ public class MatchTests
     }
 
     [Fact]
+    public void OnlyATutorialsMatchSavesTheTutorialsMatchEnd()
+    {
+        // A club in the tutorial and one past it each play a league match (the result saved under its
+        // match's transaction): the tutorial's step comes after the first one's only.
+        foreach ((string uuid, int before, int after) in new[] { (tutorialUser("FC Pupil"), SAVE_USER_TEAM, MATCH_END), (Session.KnownUser("FC Veteran"), COMPLETE, COMPLETE) })
+        {
+            Assert.Equal(before, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
+            Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
+            JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
+            JsonObject saved = Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid);
+            Assert.Equal(after, (int)saved["user"]["v260_tutorial_status"]);
+            Assert.Equal(after, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
+        }
+    }
+
+    [Fact]
     public void TheResultSavesOnceAgainstTheOpponentItStartedWith()
     {
         string rival = Session.KnownUser("FC Rival");
@@ -215,7 +232,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void TheTutorialMatchIsPlayedToItsEndAndTheGameReturnsToTop()
+    public void TheTutorialMatchIsPlayedThroughItsHalfTimeSwapToItsResult()
     {
         // The tutorial match kicked off (the career part's stage ends there).
         string uuid = tutorialUser("FC Pupil");
@@ -249,12 +266,9 @@ public class MatchTests
         Assert.Equal(MATCH_END, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
         Assert.Equal(MATCH_END, GameStateManager.mUserData.mValue.v260_tutorial_status);
 
-        // The result's next: the league's result.
+        // The result's next goes on to the league's result.
         Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
-        runner.RunFrames(300);
-        System.Console.WriteLine("SCENES3 " + runner.Scenes());
-        System.Console.WriteLine("LR " + runner.Tree("LeagueResult"));
     }
 
     // ---- helpers ----
