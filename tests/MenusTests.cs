@@ -188,22 +188,49 @@ public class MenusTests
         Assert.Equal(before + PcFootballerDataManager.Get(reserve.m_PcFootballerID).other_sell_price, gamePoint());
     }
 
-    [Fact]
-    public void ScoutedOnceFromTheScoutsDraws()
+    // The scout menu on Top opened, the scouts on offer listed on the scout top.
+    private ScoutScene openScout()
     {
-        logIn("FC Scout");
-        var scouts = send(done => new MessageGetPlayGachas(m => done(m)));
-        Assert.True(scouts.IsSuccess());
-        UserGacha scout = scouts.mUserGachas.Single();
-        loaded(() => GachaStepsDataManager.Count > 0 && GachaUnitsDataManager.Count > 0);
+        MenuCommon.Instance.OnButtonClickScout((int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
+        ScoutScene scene = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = UnityEngine.Object.FindObjectOfType<ScoutScene>()) != null
+            && scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutTop() != null && !NowLoadingImage.Instance.IsEnable(), 30 * 600));
+        m_runner.RunFrames(60);
+        return scene;
+    }
 
-        var played = send(done => new MessagePlayGacha(m => done(m), null, scout.gacha_schedule_id, scout.step, null, new List<MasterVersion>(), new List<int>(), false));
+    // The scout top's first panel opens its scout's detail; the detail's scout button.
+    private void pressScout(ScoutScene scene)
+    {
+        scene.GetScoutTop().ClickScoutButton(0);
+        Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null, 30 * 600));
+        m_runner.RunFrames(60);
+        scene.GetScoutDetail().ClickScoutButton();
+    }
 
-        Assert.True(played.IsSuccess());
-        GachaResult drawn = played.mGachaResults.Single();
+    [Fact]
+    public void ScoutedOnceOnTheScoutScreen()
+    {
+        m_runner = Session.StartAtTop("FC Scout");
+        int before = GameStateManager.mUserData.mValue.game_point;
+        List<long> owned = getUserTeam().mUserFootballers.Keys.ToList();
+        ScoutScene scene = openScout();
+        UserGacha scout = scene.GetMessanger().mUserGachas[0];
         GachaStepsData step = GachaStepsDataManager.AllData.Single(s => s.gacha_schedule_id == scout.gacha_schedule_id && s.step == scout.step);
+
+        pressScout(scene);
+        tap("MSG_GACHA_D_CHECK18", dialog => dialog.OnButtonClickYes());
+
+        // The draw staged, then its result: one of the step's group; the footballers drawn are now the club's, here and on
+        // the server; the cost paid.
+        Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+        GachaResult drawn = scene.GetMessanger().mGachaResults.Single();
         Assert.Contains(GachaUnitsDataManager.AllData, u => u.gacha_group == step.gacha_group && u.target_type == drawn.target_type && u.target_value == drawn.target_value);
-        Assert.Equal(1, played.mUserGachas.Single().play_total);
+        List<OwnedFootballerData> joined = getUserTeam().mUserFootballers.Values.Where(f => !owned.Contains(f.id)).ToList();
+        Assert.Equal(drawn.target_type == ScoutScene.TargetTypePcFootballer ? new[] { drawn.target_value } : new int[0], joined.Select(f => f.footballer_id));
+        Assert.All(joined, f => Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(f.id)));
+        Assert.Equal(before - step.cost_value, GameStateManager.mUserData.mValue.game_point);
+        Assert.Equal(before - step.cost_value, gamePoint());
     }
 
     [Fact]
