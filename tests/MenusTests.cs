@@ -9,9 +9,9 @@ using Xunit;
 
 /// <summary>
 /// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
-/// the footballers sorted and one sold, an item bought in the shop and a buy it refuses, and an item
-/// received in the user box, each on its screen from Top; a scout through the game's own messages to
-/// the server stand-in.
+/// the footballers sorted and one sold, a scout drawn from the server stand-in's data and one it refuses,
+/// an item bought in the shop and a buy it refuses, and an item received in the user box, each on its
+/// screen from Top.
 /// </summary>
 public class MenusTests
 {
@@ -226,11 +226,34 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
         GachaResult drawn = scene.GetMessanger().mGachaResults.Single();
         Assert.Contains(GachaUnitsDataManager.AllData, u => u.gacha_group == step.gacha_group && u.target_type == drawn.target_type && u.target_value == drawn.target_value);
+        Assert.Equal(drawn.target_type == ScoutScene.TargetTypePcFootballer, scene.GetScoutResult().ePlayerGet.activeSelf);
         List<OwnedFootballerData> joined = getUserTeam().mUserFootballers.Values.Where(f => !owned.Contains(f.id)).ToList();
         Assert.Equal(drawn.target_type == ScoutScene.TargetTypePcFootballer ? new[] { drawn.target_value } : new int[0], joined.Select(f => f.footballer_id));
         Assert.All(joined, f => Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(f.id)));
         Assert.Equal(before - step.cost_value, GameStateManager.mUserData.mValue.game_point);
         Assert.Equal(before - step.cost_value, gamePoint());
+    }
+
+    [Fact]
+    public void ScoutRefusedWithTooFewGamePoints()
+    {
+        // A known club holding fewer game points than the scout's step costs.
+        string uuid = Session.KnownUser("FC Short");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["game_point"] = 500 }, uuid)["status_code"]);
+        m_runner = Session.StartAtTop("FC Short", uuid);
+        List<long> owned = getUserTeam().mUserFootballers.Keys.ToList();
+        ScoutScene scene = openScout();
+        UserGacha scout = scene.GetMessanger().mUserGachas[0];
+        Assert.True(500 < GachaStepsDataManager.GetGachaStepsDataWithGroupId(scout.gacha_schedule_id, scout.step).cost_value);
+
+        // The scout screen says the money is short and goes back to the scout's detail: nothing drawn, nothing paid.
+        pressScout(scene);
+        tap("MSG_COMMON_D_SHORTAGE_MONEY", dialog => dialog.OnButtonClickOk());
+        Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 60));
+        Assert.Equal(500, gamePoint());
+        Assert.Equal(owned, getUserTeam().mUserFootballers.Keys);
+        Assert.Equal(0, ((JsonArray)Session.Call("get_play_gachas", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["user_gachas"])
+            .Single(g => (int)g["gacha_schedule_id"] == scout.gacha_schedule_id)["play_total"].GetValue<int>());
     }
 
     [Fact]

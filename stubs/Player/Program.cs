@@ -54,6 +54,12 @@ public static class PlayerStart
         // A scout's staging scenes hold the drawn footballer.
         Engine.FileValues["ScoutDirectorPartAScene.eFootballer"] = "1";
         Engine.FileValues["ScoutDirectorPartBScene.eFootballer"] = "1";
+        // Each staging scene of parts B and C is the scene of its kind (a rare footballer's, an item's, a coach's, a trainer's).
+        Engine.FileValues["ScoutDirectorPartB_02_01/ScoutDirectorPartBScene.ePartB"] = "RARE";
+        Engine.FileValues["ScoutDirectorPartB_01_02/ScoutDirectorPartBScene.eTarget"] = "ITEM";
+        Engine.FileValues["ScoutDirectorPartB_01_03/ScoutDirectorPartBScene.eTarget"] = "COACH";
+        Engine.FileValues["ScoutDirectorPartB_01_04/ScoutDirectorPartBScene.eTarget"] = "TRAINER";
+        Engine.FileValues["ScoutDirectorPartC_02_01/ScoutDirectorPartCScene.ePartC"] = "RARE";
         // A scout's result: the three skill headings and skills of a footballer, a panel per kind drawn (footballer, item, coach, trainer).
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";

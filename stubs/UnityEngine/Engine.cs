@@ -211,8 +211,15 @@ namespace UnityEngine
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
-        /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them).</summary>
+        /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them);
+        /// "Scene/Type.field" for one scene's file alone (scenes that share their root component, each file its own values).</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
+        /// <summary>While a scene's root is filled: the scene's name (SceneManager).</summary>
+        internal static string s_sceneFilled;
+        static bool FileValue(Type t, FieldInfo f, out string value)
+        {
+            return (s_sceneFilled != null && FileValues.TryGetValue(s_sceneFilled + "/" + t.FullName + "." + f.Name, out value)) || FileValues.TryGetValue(t.FullName + "." + f.Name, out value);
+        }
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -236,9 +243,9 @@ namespace UnityEngine
                     Type ft = ConcreteFor(f.FieldType);
                     object v = f.GetValue(target);
                     // an array the file holds with its slots: so many slots, each filled below as the file's would be
-                    if (v == null && ft.IsArray && ft.GetArrayRank() == 1 && FileValues.TryGetValue(t.FullName + "." + f.Name, out string slots))
+                    if (v == null && ft.IsArray && ft.GetArrayRank() == 1 && FileValue(t, f, out string slots))
                         f.SetValue(target, v = Array.CreateInstance(ft.GetElementType(), int.Parse(slots)));
-                    if ((ft.IsPrimitive || ft.IsEnum) && FileValues.TryGetValue(t.FullName + "." + f.Name, out string set) && v.Equals(Activator.CreateInstance(ft)))
+                    if ((ft.IsPrimitive || ft.IsEnum) && FileValue(t, f, out string set) && v.Equals(Activator.CreateInstance(ft)))
                         f.SetValue(target, ft.IsEnum ? Enum.Parse(ft, set) : Convert.ChangeType(set, ft, System.Globalization.CultureInfo.InvariantCulture));
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     if (v is GameObject[] gos && depth <= FillDepth)
