@@ -289,12 +289,21 @@ public class MatchTests
         return runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog && runner.TextOf("CanvasSecretary/(Clone)/eText") == GameStateManager.GetAssistantMessage(message), 30 * 60);
     }
 
-    // The career part's stage, as the game runs it: Top's assistant word closed, the career, its
-    // first panels tapped to the league, the entry confirmed, the match screen's start; in the
-    // formation the tutorial (its footballers chosen earlier) points at the kick-off, which is tapped.
+    // The career part's stage, as the game runs it: Top's assistant word closed, its career button
+    // (the one left on), the career's first panels tapped to the league, the entry confirmed, the
+    // match screen's start; in the formation the tutorial (its footballers chosen earlier) points at
+    // the kick-off, which is tapped.
     private static TheGame kickOffTheTutorialMatch(Runner runner)
     {
-        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
+        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_RESTART01"));
+        TopBodyButton top = Object.FindObjectOfType<TopBodyButton>();
+        Assert.True(runner.RunUntil(() =>
+        {
+            runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+            runner.RunFrames(15);
+            return top.career_taphere.activeInHierarchy;
+        }, 30 * 60));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(top.career_button.gameObject) + " OnButtonClickCarrer"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), 30 * 60));
         for (int step = 0; step < 20 && !Session.IsActive(SceneChanger.SceneName.MATCH); step++)
         {
