@@ -199,10 +199,11 @@ public class MenusTests
         return scene;
     }
 
-    // The scout top's first panel opens its scout's detail; the detail's scout button.
+    // The scout top's centre panel (the first scout's, the carousel starting there) opens its scout's detail; the detail's
+    // scout button.
     private void pressScout(ScoutScene scene)
     {
-        scene.GetScoutTop().ClickScoutButton(0);
+        Assert.StartsWith("clicked ", m_runner.Execute("click e_CenterPanelParent/eScoutButton(Clone)"));
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null, 30 * 600));
         m_runner.RunFrames(60);
         scene.GetScoutDetail().ClickScoutButton();

@@ -43,8 +43,20 @@ public static class PlayerStart
         // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
         // copied (PlayerPanelBase.CopyPanel).
         Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase" };
-        // A sell list's panels, selection and sell button share the scene's one sell box.
-        Engine.OnePerScene = new[] { "SellListManager" };
+        // A sell list's panels, selection and sell button share the scene's one sell box; the scout top's carousel has one
+        // scroller.
+        Engine.OnePerScene = new[] { "SellListManager", "ScoutScroller" };
+        // A scroll list (DynamicScrollList) lies in a scroll view and holds the controller of its items: the scout top's its
+        // scouts' panels, and the scroller that moves it (ScoutScroller); Top's banner list its banners. The scout top's
+        // centre panel is a scout's panel (TopButton), which shows two costs, as the list's panels and the club's balances
+        // below do.
+        Engine.FileValues["Scout.ScoutTop.e_ScrollList"] = "UnityEngine.UI.ScrollRect/DynamicScrollList,Scout.ScoutScrollItemController,ScoutScroller";
+        Engine.FileValues["TopBannerManager.e_ScrollList"] = "UnityEngine.UI.ScrollRect/DynamicScrollList,TopBannerScrollController";
+        Engine.FileValues["Scout.ScoutTop.eScoutButton"] = "Scout.TopButton";
+        Engine.FileValues["Scout.TopButton.eObjectCost"] = "2";
+        Engine.FileValues["Scout.TopButton.eImageCostIcon"] = "2";
+        Engine.FileValues["Scout.TopButton.eTextCostValue"] = "2";
+        Engine.FileValues["Scout.ScoutTop.e_InfoArray"] = "2";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.

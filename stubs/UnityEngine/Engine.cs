@@ -212,7 +212,8 @@ namespace UnityEngine
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
         /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them);
-        /// "Scene/Type.field" for one scene's file alone (scenes that share their root component, each file its own values).</summary>
+        /// "Scene/Type.field" for one scene's file alone (scenes that share their root component, each file its own values); for a
+        /// field referring to an object, the components that object holds ("A,B") and the one it lies under holds ("C/A,B").</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the scene's name (SceneManager).</summary>
         internal static string s_sceneFilled;
@@ -271,8 +272,8 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
-                        // a reference to the game's component that an object above holds (a window's scene, say) points at that one
-                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
+                        // a reference to the game's component that its own object (beside it) or an object above holds (a window's scene, say) points at that one
+                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform, ft, target == (object)c ? c : null) : null;
                         // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
                         if (above == null && ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft)) above = SceneRootOf(ft);
                         // or, from a scene's root, at the object of that type its scene file holds beside it
@@ -285,18 +286,26 @@ namespace UnityEngine
                         go.m_isAsset = true;
                         // a game component's field named for a prefab ("...Prefab", "...Preafab") refers to an asset outside every scene
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
-                        if (!prefab) go.transform.SetParentInternal(c.transform);
+                        // the components the file holds on that object ("A,B": the field's is the one of its type, a derived one
+                        // where the field names a base), and on the one it lies under ("C/A,B")
+                        string[] levels = FileValue(t, f, out string holds) ? holds.Split('/') : new[] { "" };
+                        var holding = levels.Select(level => level.Split(',').Select(n => FindType(n.Trim())).Where(h => h != null && typeof(Component).IsAssignableFrom(h)).ToList()).ToList();
+                        GameObject top = levels.Length > 1 && !prefab ? new GameObject(levels[0].Split(',')[0].Split('.').Last()) { m_placeholder = true, m_isAsset = true } : go;
+                        if (top != go) { top.transform.SetParentInternal(c.transform); go.transform.SetParentInternal(top.transform); }
+                        else if (!prefab) go.transform.SetParentInternal(c.transform);
+                        if (typeof(Component).IsAssignableFrom(ft)) ft = holding.Last().FirstOrDefault(ft.IsAssignableFrom) ?? ft;
+                        var made = new List<Component>();
+                        foreach (var h in holding.Last().Where(h => h != ft).Prepend(ft))
+                            if (h != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(h)) made.Add(go.AddComponentNoActivate(h));
+                        if (top != go) made.AddRange(holding[0].Select(h => top.AddComponentNoActivate(h)));
+                        // filled once all are there: a reference to one beside it points at that one
+                        foreach (var added in made) { BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); }
                         go.m_isAsset = prefab;
+                        top.m_isAsset = prefab;
                         if (ft == typeof(GameObject)) f.SetValue(target, go);
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
-                        else
-                        {
-                            var added = go.AddComponentNoActivate(ft);
-                            BlankArt(added);
-                            if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
-                            f.SetValue(target, added);
-                        }
-                        if (go.activeInHierarchy) go.Activate();
+                        else f.SetValue(target, made[0]);
+                        if (top.activeInHierarchy) top.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
                     else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
@@ -325,11 +334,11 @@ namespace UnityEngine
             for (int i = 0; found == null && i < t.m_children.Count; i++) found = InTree(t.m_children[i], type);
             return found;
         }
-        static Component InParents(Transform t, Type type)
+        static Component InParents(Transform t, Type type, Component except)
         {
             for (; t != null; t = t.parent)
             {
-                foreach (var found in t.gameObject.m_components) if (Object.IsAlive(found) && type.IsInstanceOfType(found)) return found;
+                foreach (var found in t.gameObject.m_components) if (Object.IsAlive(found) && found != except && type.IsInstanceOfType(found)) return found;
             }
             return null;
         }
