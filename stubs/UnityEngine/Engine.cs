@@ -175,6 +175,8 @@ namespace UnityEngine
         internal static Component PlaceholderComponent(GameObject go, Type type)
         {
             type = ConcreteFor(type);
+            // one only the game's code adds is in no file: a blank object holds none until the game adds it
+            if (Array.IndexOf(AddedByCode, type.FullName) >= 0) return null;
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             var c = go.AddComponentNoActivate(type);
             FillSerializedFields(c, 1);
@@ -207,13 +209,16 @@ namespace UnityEngine
         /// <summary>What the game's scene and prefab files leave empty, as run time makes or finds it: a component type
         /// ("TheGame", made from a prefab), or one field ("Type.field") (the start, stubs/Player, names them).</summary>
         public static string[] RuntimeOnly = new string[0];
+        /// <summary>The game's components that only its code adds to an object (no scene or prefab file holds one); the start,
+        /// stubs/Player, names them.</summary>
+        public static string[] AddedByCode = new string[0];
         /// <summary>The game's components a scene holds one of: every reference in the scene points at that one (the start,
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
-        /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them);
-        /// "Scene/Type.field" for one scene's file alone (scenes that share their root component, each file its own values); for a
-        /// field referring to an object, the components that object holds ("A,B") and the one it lies under holds ("C/A,B").</summary>
+        /// where the field holds its default, the slot count of an array the files hold, and for a field of an object the path under
+        /// the component's object where the file puts that object (the start, stubs/Player, names them); "Scene/Type.field" for one
+        /// scene's file alone (scenes that share their root component, each file its own values).</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the scene's name (SceneManager).</summary>
         internal static string s_sceneFilled;
@@ -221,6 +226,13 @@ namespace UnityEngine
         {
             return (s_sceneFilled != null && FileValues.TryGetValue(s_sceneFilled + "/" + t.FullName + "." + f.Name, out value)) || FileValues.TryGetValue(t.FullName + "." + f.Name, out value);
         }
+        /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
+        /// in the game's files, in order ("PlayerPanel,DragAndDrop"), the field's component among them where the file's is of a
+        /// derived type; the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
+        /// <summary>An array of components the code sized whose file points one slot at the object of another ("Type.field" to
+        /// "slot=other"); the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -251,11 +263,18 @@ namespace UnityEngine
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (g.activeInHierarchy) g.Activate(); }
+                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; HoldFileComponents(g, t.FullName + "." + f.Name, depth); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
+                    {
+                        // a slot the file points at the object of another slot ("3=1")
+                        string[] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pair) ? pair.Split('=') : null;
                         for (int i = 0; i < comps.Length; i++)
+                        {
+                            if (shared != null && int.Parse(shared[0]) == i && comps[int.Parse(shared[1])]) { comps[i] = comps[int.Parse(shared[1])]; continue; }
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                        }
+                    }
                     // an array of art: each empty slot blank art
                     if (v is Object[] arts && BlankAsset(ft.GetElementType()) != null)
                         for (int i = 0; i < arts.Length; i++) if (!arts[i]) arts[i] = BlankAsset(ft.GetElementType());
@@ -272,6 +291,15 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
+                        // the object the file puts at a path under the component's object (another object of its scene, or one under a holder)
+                        if (FileValue(t, f, out string path) && c.transform.Find(path) is Transform at)
+                        {
+                            // with the components the file holds there (a derived one the field's type names among them)
+                            HoldFileComponents(at.gameObject, t.FullName + "." + f.Name, depth);
+                            if (at.gameObject.activeInHierarchy) at.gameObject.Activate();
+                            f.SetValue(target, ft == typeof(GameObject) ? at.gameObject : typeof(Transform).IsAssignableFrom(ft) ? at : (object)at.gameObject.GetComponent(ft));
+                            continue;
+                        }
                         // a reference to the game's component that its own object (beside it) or an object above holds (a window's scene, say) points at that one
                         Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform, ft, target == (object)c ? c : null) : null;
                         // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
@@ -286,26 +314,23 @@ namespace UnityEngine
                         go.m_isAsset = true;
                         // a game component's field named for a prefab ("...Prefab", "...Preafab") refers to an asset outside every scene
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
-                        // the components the file holds on that object ("A,B": the field's is the one of its type, a derived one
-                        // where the field names a base), and on the one it lies under ("C/A,B")
-                        string[] levels = FileValue(t, f, out string holds) ? holds.Split('/') : new[] { "" };
-                        var holding = levels.Select(level => level.Split(',').Select(n => FindType(n.Trim())).Where(h => h != null && typeof(Component).IsAssignableFrom(h)).ToList()).ToList();
-                        GameObject top = levels.Length > 1 && !prefab ? new GameObject(levels[0].Split(',')[0].Split('.').Last()) { m_placeholder = true, m_isAsset = true } : go;
-                        if (top != go) { top.transform.SetParentInternal(c.transform); go.transform.SetParentInternal(top.transform); }
-                        else if (!prefab) go.transform.SetParentInternal(c.transform);
-                        if (typeof(Component).IsAssignableFrom(ft)) ft = holding.Last().FirstOrDefault(ft.IsAssignableFrom) ?? ft;
-                        var made = new List<Component>();
-                        foreach (var h in holding.Last().Where(h => h != ft).Prepend(ft))
-                            if (h != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(h)) made.Add(go.AddComponentNoActivate(h));
-                        if (top != go) made.AddRange(holding[0].Select(h => top.AddComponentNoActivate(h)));
-                        // filled once all are there: a reference to one beside it points at that one
-                        foreach (var added in made) { BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); }
+                        if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
-                        top.m_isAsset = prefab;
-                        if (ft == typeof(GameObject)) f.SetValue(target, go);
+                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
-                        else f.SetValue(target, made[0]);
-                        if (top.activeInHierarchy) top.Activate();
+                        else
+                        {
+                            HoldFileComponents(go, t.FullName + "." + f.Name, depth);
+                            var added = go.GetComponentNoPlaceholder(ft);
+                            if (added == null)
+                            {
+                                added = go.AddComponentNoActivate(ft);
+                                BlankArt(added);
+                                if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
+                            }
+                            f.SetValue(target, added);
+                        }
+                        if (go.activeInHierarchy) go.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
                     else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
@@ -316,6 +341,13 @@ namespace UnityEngine
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        static void HoldFileComponents(GameObject go, string field, int depth)
+        {
+            if (!FileComponents.TryGetValue(field, out string names)) return;
+            foreach (string name in names.Split(','))
+                if (FindType(name) is Type type && go.GetComponentNoPlaceholder(type) == null)
+                    FillSerializedFields(go.AddComponentNoActivate(type), depth + 1);
         }
         static bool IsSerializableClass(Type ft)
         {
