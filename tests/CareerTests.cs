@@ -33,13 +33,14 @@ public class CareerTests
     private const int FRAMES = 30 * 60;
     private const int TRANSACTION_NOT_FOUND = 1111;
 
-    // The panel of the career screen's list for the area or league, clicked as the player taps it.
-    private static bool clickPanel(Runner runner, int id)
+    // The panel of the career screen's list for the area or league (the first of ids the list
+    // shows), clicked as the player taps it.
+    private static bool clickPanel(Runner runner, params int[] ids)
     {
         AreaObject panel = null;
-        if (!runner.RunUntil(() => (panel = Object.FindObjectsOfType<AreaObject>().FirstOrDefault(a => a.mIsUse && a.gameObject.activeInHierarchy && a.GetId() == id)) != null, FRAMES))
+        if (!runner.RunUntil(() => (panel = Object.FindObjectsOfType<AreaObject>().Where(a => a.mIsUse && a.gameObject.activeInHierarchy && ids.Contains(a.GetId())).OrderBy(a => System.Array.IndexOf(ids, a.GetId())).FirstOrDefault()) != null, FRAMES))
             return false;
-        runner.Execute("click " + Runner.PathOf(panel.gameObject));
+        runner.Click(panel.gameObject);
         return true;
     }
 
@@ -186,22 +187,53 @@ public class CareerTests
     public void ALeagueResultCountsOnceUnderTheTransactionItsMatchOpened()
     {
         string uuid = Session.KnownUser("FC Ledger");
-        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
-        JsonObject result(JsonNode key, int scored, int conceded) => new JsonObject { ["league_id"] = 1, ["transaction_key"] = key?.DeepClone(), ["user_score"] = scored, ["opponent_score"] = conceded };
+        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 2 }, uuid)["status_code"]);
+        JsonObject result(JsonNode key, int scored, int conceded) => new JsonObject { ["league_id"] = 2, ["transaction_key"] = key?.DeepClone(), ["user_score"] = scored, ["opponent_score"] = conceded };
 
         // No result without the transaction of a match started against the league's next rival.
         Assert.Equal(TRANSACTION_NOT_FOUND, (int)Session.Call("save_career_match", result("no-such-key", 1, 0), uuid)["status_code"]);
-        JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
+        JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 2 }, uuid)["transaction_key"];
 
         // A win: 3 points; the result screen's next button posts it again to complete the match,
         // and gets the same table, the win counted once.
         JsonObject saved = Session.Call("save_career_match", result(key, 2, 0), uuid);
         JsonObject completed = Session.Call("save_career_match", result(key, 2, 0), uuid);
         Assert.Equal(saved.ToJsonString(), completed.ToJsonString());
-        JsonNode own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 1 }, uuid)["user_career_league_result"];
+        JsonNode own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 2 }, uuid)["user_career_league_result"];
         Assert.Equal(1, (int)own["win"]);
         Assert.Equal(3, (int)own["point"]);
         Assert.Equal(1, (int)own["play_now_league"]);
+    }
+
+    [Fact]
+    public void ALeaguesEndGivesItsAwardsAndItsAreasOnce()
+    {
+        string uuid = Session.KnownUser("FC Junior");
+        int money() => (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["game_point"];
+        JsonObject play()
+        {
+            Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
+            JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
+            return Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid);
+        }
+        int before = money();
+
+        // Junior League's one game won: the league ends (no result going on, no next rival), its
+        // star (a final ranking of 3 or better) gives its award, and its area, whose only league it
+        // is, is cleared with its award.
+        JsonObject ended = play();
+        Assert.Null(ended["user_career_league_result"]);
+        Assert.Null(ended["next_match_user"]);
+        Assert.Equal(1, (int)ended["result_league_awards"].AsArray().Single()["evaluation_type"]);
+        Assert.Equal(1000, (int)ended["result_league_awards"][0]["result_bonus_item"][0]["cnt"]);
+        Assert.Equal(1, (int)ended["result_area_awards"].AsArray().Single()["evaluation_type"]);
+        Assert.Equal(before + 3000, money());
+
+        // Played again to its end: the stars are held already, nothing is given twice.
+        JsonObject again = play();
+        Assert.Empty(again["result_league_awards"].AsArray());
+        Assert.Empty(again["result_area_awards"].AsArray());
+        Assert.Equal(before + 3000, money());
     }
 
     // The id of the row of a master table (a CSV the server stand-in serves) whose second column is name.
@@ -334,16 +366,16 @@ public class CareerTests
         return menu;
     }
 
-    // The game menu's career, then the player taps through the career's lists (difficulty, area,
-    // league: one panel each, all numbered 1) to the league, Local League (rivals Harbor Rovers and
-    // Hill United), whose entry is confirmed; the match screen of its next match.
+    // The game menu's career, then the player taps through the career's lists (difficulty 1, area 2,
+    // league 2) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
+    // confirmed; the match screen of its next match.
     private static void enterLeague(Runner runner)
     {
         MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
-            Assert.True(clickPanel(runner, 1));
+            Assert.True(clickPanel(runner, 2, 1));
             runner.RunFrames(60);
         }
         answerYes(runner);

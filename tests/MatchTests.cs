@@ -266,9 +266,38 @@ public class MatchTests
         Assert.Equal(MATCH_END, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
         Assert.Equal(MATCH_END, GameStateManager.mUserData.mValue.v260_tutorial_status);
 
-        // The result's next goes on to the league's result.
+        // The result's next: the league's one game was played, its final table shows; back goes on
+        // to the league's result.
         Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+        Assert.Equal("back", runner.Execute("back"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
+
+        // The league is won: the champion's ceremony, then the league's result (its star), its
+        // award, the area's result (the area cleared with its only league) and the area's award,
+        // each shown in turn and its button tapped; the tutorial goes on to Top.
+        LeagueResultScene leagueResult = Object.FindObjectOfType<LeagueResultScene>();
+        LeagueResultWait wait = leagueResult.eLeagueResultWait;
+        LeagueDropItem drop = leagueResult.eLeagueDropItem;
+        foreach ((GameObject button, string method, string title) in new[]
+        {
+            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, "OnClickButton", null),
+            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_AREARESULT"), (drop.eButton, "OnClickButton", null),
+        })
+        {
+            Assert.True(runner.RunUntil(() => button.activeInHierarchy, 30 * 60));
+            if (title != null)
+                Assert.Equal(TextDataManager.Change(title), wait.eTextTitle.text);
+            Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(button) + " " + method));
+            runner.RunFrames(15);
+        }
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60));
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
+
+        // The league's star and the area's are held on the server.
+        JsonObject stats = Session.Call("get_area_stats", new JsonObject { ["area_id"] = 1 }, uuid);
+        Assert.Equal("001", (string)stats["leagues_status"][0]["league_evaluations"]);
+        Assert.Equal("001", (string)Session.Call("get_career_stats", new JsonObject(), uuid)["open_normal_areas"].AsArray().Single(a => (int)a["career_area_id"] == 1)["area_evaluations"]);
     }
 
     // ---- helpers ----
@@ -315,7 +344,7 @@ public class MatchTests
             if (dialog != null)
                 dialog.OnButtonClickYes();
             else if (panel != null)
-                runner.Execute("click " + Runner.PathOf(panel.gameObject));
+                runner.Click(panel.gameObject);
         }
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
         runner.RunFrames(90);

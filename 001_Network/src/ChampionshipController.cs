@@ -82,7 +82,7 @@ public class ChampionshipController : SceneBase
 		{
 			// 演出シーンの読み込みを待って始める
 			GameObject go = changer.GetScene(SceneChanger.SceneName.CHAMPIONSHIP_01);
-			if (go == null)
+			if (go == null || !changer.IsLoaded(SceneChanger.SceneName.CHAMPIONSHIP_01))
 			{
 				return;
 			}

@@ -2,7 +2,8 @@
 // league raid, the cups open for entry). A user's career is kept under the user's "career" key: the
 // area and league entered, the league table of that league (the club and the league's rival clubs,
 // career_leagues.official_game_npc_club_ids with their names from npc_clubs), the games played, the
-// open match's transaction, and the league raid that appeared. Leagues, areas, rival clubs, raids and
+// open match's transaction, the league raid that appeared, the leagues ended and the stars
+// (evaluations) held in each league and area. Leagues, areas, rival clubs, raids and
 // cups come from the master tables under data/master.
 using System;
 using System.Collections.Generic;
@@ -60,7 +61,7 @@ namespace GameServer
                 areas.Add(new JsonObject
                 {
                     ["career_area_id"] = id,
-                    ["area_evaluations"] = null,
+                    ["area_evaluations"] = (string)state["area_evaluations_" + id],
                     ["total_entry_league_num"] = (int?)state["entries_" + id] ?? 0,
                 });
             }
@@ -87,7 +88,7 @@ namespace GameServer
                 leagues.Add(new JsonObject
                 {
                     ["career_league_id"] = id,
-                    ["league_evaluations"] = null,
+                    ["league_evaluations"] = (string)state["league_evaluations_" + id],
                     ["league_drops"] = null,
                     ["entry_league_num"] = (int?)state["entries_league_" + id] ?? 0,
                 });
@@ -207,7 +208,9 @@ namespace GameServer
         // save_career_match: the result goes into the league table (3 points a win, 1 a draw) and the
         // transaction is closed; a raid appears once the league's advent_rate adds up to 100. The
         // result screen's next button posts the closed transaction again to complete the match
-        // (MessageUseCompleteCareerMatch): it gets the answer the result got, counted once.
+        // (MessageUseCompleteCareerMatch): it gets the answer the result got, counted once. After the
+        // league's last official game the league ends (endLeague): no result going on is answered,
+        // with the awards it gave.
         private JsonObject saveCareerMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = career(user);
@@ -257,16 +260,77 @@ namespace GameServer
             int matchEnd = int.Parse(masterTable("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_MATCH_END")["id"]);
             if (((int?)userData["v260_tutorial_status"] ?? 0) < matchEnd)
                 userData["v260_tutorial_status"] = matchEnd;
+            JsonObject stats = leagueStats(user);
+            var leagueAwards = new JsonArray();
+            var areaAwards = new JsonArray();
+            if (stats["next_match_user"] == null)
+                endLeague(user, league, (int)stats["user_career_league_result"]["ranking"], leagueAwards, areaAwards);
             JsonObject answer = matchAnswer(user);
             answer["user"] = userData.DeepClone();
-            foreach (var pair in leagueStats(user))
+            foreach (var pair in stats)
                 answer[pair.Key] = pair.Value?.DeepClone();
-            answer["result_league_awards"] = new JsonArray();
-            answer["result_area_awards"] = new JsonArray();
+            if (stats["next_match_user"] == null)
+                answer["user_career_league_result"] = null;
+            answer["result_league_awards"] = leagueAwards;
+            answer["result_area_awards"] = areaAwards;
             answer["appear_raid"] = appeared?.DeepClone();
             answer["league_result_id"] = (int)state["played"];
             state["saved"] = new JsonObject { ["transaction_key"] = key, ["answer"] = answer.DeepClone() };
             return ok(answer);
+        }
+
+        // The league's end (its official games played): the league is left and ended; the awards of
+        // the league's evaluations its result clears (career_leagues.league_awards, condition_type 1:
+        // a final ranking of condition_value or better) are given once, and when every league of the
+        // area is ended, those of the area's evaluations every league's stars reach
+        // (career_areas.area_awards, area_evaluation_type n: n stars in each league).
+        private void endLeague(JsonObject user, Dictionary<string, string> league, int ranking, JsonArray leagueAwards, JsonArray areaAwards)
+        {
+            JsonObject state = career(user);
+            int leagueId = int.Parse(league["id"]);
+            int areaId = int.Parse(league["career_area_id"]);
+            state["league_id"] = null;
+            state["table"] = null;
+            state["ended_league_" + leagueId] = true;
+            foreach (JsonObject award in awardList(league["league_awards"]))
+            {
+                if ((int)award["condition_type"] == 1 && ranking <= (int)award["condition_value"])
+                    clearEvaluation(user, "league_evaluations_" + leagueId, (int)award["league_evaluation_type"], (JsonArray)award["league_award_items"], leagueAwards);
+            }
+            List<int> leagues = masterTable("career_leagues").Where(l => l["career_area_id"] == areaId.ToString()).Select(l => int.Parse(l["id"])).ToList();
+            if (!leagues.All(id => state["ended_league_" + id] != null))
+                return;
+            int stars = leagues.Min(id => evaluations(state, "league_evaluations_" + id).Count(c => c == '1'));
+            foreach (JsonObject award in awardList(careerRow("career_areas", areaId)["area_awards"]))
+            {
+                if ((int)award["area_evaluation_type"] <= stars)
+                    clearEvaluation(user, "area_evaluations_" + areaId, (int)award["area_evaluation_type"], (JsonArray)award["area_award_items"], areaAwards);
+            }
+        }
+
+        // An evaluation cleared: once only, its award items given and listed as a result's award.
+        private void clearEvaluation(JsonObject user, string key, int type, JsonArray items, JsonArray results)
+        {
+            JsonObject state = career(user);
+            char[] held = evaluations(state, key).ToCharArray();
+            if (held[held.Length - type] == '1')
+                return;
+            held[held.Length - type] = '1';
+            state[key] = new string(held);
+            foreach (JsonObject item in items.Cast<JsonObject>())
+                giveItem(user, (int)item["target_type"], (int)item["target_value"], (int)item["cnt"]);
+            results.Add(new JsonObject { ["evaluation_type"] = type, ["result_bonus_item"] = items.DeepClone() });
+        }
+
+        // The evaluations held (a character a star, '1' cleared, the last one evaluation type 1).
+        private static string evaluations(JsonObject state, string key)
+        {
+            return (string)state[key] ?? "000";
+        }
+
+        private static IEnumerable<JsonObject> awardList(string json)
+        {
+            return string.IsNullOrEmpty(json) ? Enumerable.Empty<JsonObject>() : ((JsonArray)JsonNode.Parse(json)).Cast<JsonObject>();
         }
 
         // get_career_raid_match_opponent: the raid club of the raid that appeared, at its level.

@@ -81,6 +81,9 @@ public static class PlayerStart
         Engine.FileValues["Scout.TopButton.eImageCostIcon"] = "2";
         Engine.FileValues["Scout.TopButton.eTextCostValue"] = "2";
         Engine.FileValues["Scout.ScoutTop.e_InfoArray"] = "2";
+        // The league result's animations: each clip's controller sits beside its animator.
+        Engine.FileValues["LeagueResultWait.eLeagueBaseAnimCtrl"] = "eLeagueBaseAnim";
+        Engine.FileValues["LeagueResultWait.eLeagueStarAnimCtrl"] = "eLeagueStarAnim";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
         // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
@@ -97,6 +100,7 @@ public static class PlayerStart
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
+            : scene.StartsWith("Championship_") ? scene + "_Scene"
             : scene.StartsWith("ScoutDirectorPart") && scene.Contains("_") ? scene.Substring(0, scene.IndexOf('_')) + "Scene" : null;
         if (!string.IsNullOrEmpty(serverUrl))
         {

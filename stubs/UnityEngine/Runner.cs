@@ -155,6 +155,12 @@ namespace UnityEngine.StandIn
         {
             var go = Find(path);
             if (go == null) return "not found: " + path;
+            return Click(go);
+        }
+
+        /// <summary>A tap on the GameObject (one of several under the same path).</summary>
+        public string Click(GameObject go)
+        {
             if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
             var target = FindHandler(go) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) ?? ExecuteEvents.GetEventHandler<IPointerDownHandler>(go);
             if (target == null) return "nothing to click under " + PathOf(go);
