@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -38,6 +39,20 @@ public class NetworkTests
     {
         string answer = runner.Execute(command);
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
+    }
+
+    // The assistant's words shown and tapped through (a tap shows the whole page, the next turns it or closes them).
+    private static void closeAssistant(Runner runner)
+    {
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SecretaryManager>() != null, 30 * 30));
+        runner.RunFrames(10);
+        int frames = 0;
+        Assert.True(runner.RunUntil(() =>
+        {
+            if (++frames % 10 == 0)
+                runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+            return UnityEngine.Object.FindObjectOfType<SecretaryManager>() == null;
+        }, 30 * 30));
     }
 
     // The select dialog (city, hometown) open, its first choice taken with its OK button.
@@ -91,6 +106,29 @@ public class NetworkTests
         Assert.Equal("NET", GameStateManager.mUserData.mValue.short_club_name);
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_CLUB_CUSTOMIZED.ToID(), GameStateManager.TutorialStatus);
         Assert.True(GameStateManager.mUserData.mValue.hometown_id > 0);
+
+        // The tutorial's scout: the assistant's words, the scout button, the cost confirmed; the five
+        // footballers drawn join the club on the server, and the server's tutorial is at its scout.
+        int before = ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count;
+        closeAssistant(runner);
+        does(runner, "click eButtonScout");
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseDialog>() != null, 30 * 30));
+        runner.RunFrames(10);
+        does(runner, "click CanvasDialog/(Clone)/eButtonYes OnButtonClickYes");
+        Assert.True(runner.RunUntil(() => ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count == before + 5, 30 * 60));
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+
+        // The staging plays through to the result's list of the five drawn, closed with its OK button.
+        Scout.ScoutResultEleven list = null;
+        Assert.True(runner.RunUntil(() => (list = UnityEngine.Object.FindObjectOfType<Scout.ScoutResultEleven>()) != null, 30 * 60));
+        runner.RunFrames(30);
+        Assert.Equal(5, list.GetComponentsInChildren<Scout.ElevenFootballer>().Count(panel => panel.eTextName.text.Length > 0));
+        does(runner, "click eScoutResultEleven/eButtonOK");
+
+        // The assistant's words lead to Top, where the tutorial goes on with the career.
+        closeAssistant(runner);
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), GameStateManager.TutorialStatus);
     }
 
     [Fact]

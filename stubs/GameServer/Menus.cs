@@ -214,11 +214,10 @@ namespace GameServer
             {
                 var gachas = new JsonArray();
                 // the tutorial's scouts only while the user's tutorial has its scout ahead
-                int[] tutorialScouts = { constant("TUTORIAL_FIVE_GACHA_SCHEDULE_ID"), constant("TUTORIAL_RETRY_GACHA_SCHEDULE_ID") };
-                bool inTutorial = ((int?)user["user"]["v260_tutorial_status"] ?? 0) <= int.Parse(masterRows("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_PLAY_GACHA")["id"]);
+                bool inTutorial = ((int?)user["user"]["v260_tutorial_status"] ?? 0) <= tutorialScoutStep();
                 foreach (Dictionary<string, string> schedule in masterRows("gacha_schedules"))
                 {
-                    if (!inTutorial && tutorialScouts.Contains(int.Parse(schedule["id"])))
+                    if (!inTutorial && tutorialScouts().Contains(int.Parse(schedule["id"])))
                         continue;
                     gachas.Add(new JsonObject
                     {
@@ -237,6 +236,9 @@ namespace GameServer
             }
             return (JsonArray)user["user_gachas"].DeepClone();
         }
+
+        private int[] tutorialScouts() { return new[] { constant("TUTORIAL_FIVE_GACHA_SCHEDULE_ID"), constant("TUTORIAL_RETRY_GACHA_SCHEDULE_ID") }; }
+        private int tutorialScoutStep() { return int.Parse(masterRows("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_PLAY_GACHA")["id"]); }
 
         // play_gacha: the step's cost is paid, then continue_num draws from the step's gacha group,
         // each unit chosen by its weight; drawn footballers join the club.
@@ -278,6 +280,9 @@ namespace GameServer
                     ["user_box_id"] = null,
                 });
             }
+            // the tutorial's scout played: the user's tutorial reaches its scout step (the client reads it from the answer's user)
+            if (tutorialScouts().Contains(scheduleId) && ((int?)user["user"]["v260_tutorial_status"] ?? 0) < tutorialScoutStep())
+                user["user"]["v260_tutorial_status"] = tutorialScoutStep();
             var gacha = ((JsonArray)userGachas(user).DeepClone()).Cast<JsonObject>().FirstOrDefault(g => (int)g["gacha_schedule_id"] == scheduleId);
             foreach (JsonObject kept in ((JsonArray)user["user_gachas"]).Cast<JsonObject>())
             {
