@@ -44,14 +44,14 @@ public class NetworkTests
     // The assistant's words shown and tapped through (a tap shows the whole page, the next turns it or closes them).
     private static void closeAssistant(Runner runner)
     {
-        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SecretaryManager>() != null, 30 * 30));
+        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog, 30 * 30));
         runner.RunFrames(10);
         int frames = 0;
         Assert.True(runner.RunUntil(() =>
         {
             if (++frames % 10 == 0)
                 runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
-            return UnityEngine.Object.FindObjectOfType<SecretaryManager>() == null;
+            return !DialogManager.mInstance.IsExistSecretaryDialog;
         }, 30 * 30));
     }
 
@@ -125,10 +125,14 @@ public class NetworkTests
         Assert.Equal(5, list.GetComponentsInChildren<Scout.ElevenFootballer>().Count(panel => panel.eTextName.text.Length > 0));
         does(runner, "click eScoutResultEleven/eButtonOK");
 
-        // The assistant's words lead to Top, where the tutorial goes on with the career.
+        // The assistant's words lead to Top, where the tutorial goes on with the career: the assistant
+        // says so, and the career is the one button left to tap.
         closeAssistant(runner);
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), GameStateManager.TutorialStatus);
+        closeAssistant(runner);
+        TopBodyButton top = UnityEngine.Object.FindObjectOfType<TopBodyButton>();
+        Assert.True(top.career_taphere.activeSelf && top.career_button.enabled);
     }
 
     [Fact]
