@@ -41,11 +41,13 @@ public class NetworkTests
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
     }
 
-    // The assistant's words shown and tapped through (a tap shows the whole page, the next turns it or closes them).
-    private static void closeAssistant(Runner runner)
+    // The assistant's words (their first page the message named) shown and tapped through: a tap shows
+    // the whole page, the next turns it or closes them.
+    private static void closeAssistant(Runner runner, string message)
     {
         Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog, 30 * 30));
         runner.RunFrames(10);
+        Assert.StartsWith(GameStateManager.GetAssistantMessage(message), runner.TextOf("CanvasSecretary/(Clone)/eText"));
         int frames = 0;
         Assert.True(runner.RunUntil(() =>
         {
@@ -53,6 +55,20 @@ public class NetworkTests
                 runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
             return !DialogManager.mInstance.IsExistSecretaryDialog;
         }, 30 * 30));
+    }
+
+    // The dialog open on the screen (a confirmation), answered yes.
+    private static void answerYes(Runner runner)
+    {
+        BaseDialog dialog = null;
+        Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 30));
+        runner.RunFrames(10);
+        dialog.OnButtonClickYes();
+    }
+
+    private static int teamSize(string uuid)
+    {
+        return ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count;
     }
 
     // The select dialog (city, hometown) open, its first choice taken with its OK button.
@@ -109,13 +125,11 @@ public class NetworkTests
 
         // The tutorial's scout: the assistant's words, the scout button, the cost confirmed; the five
         // footballers drawn join the club on the server, and the server's tutorial is at its scout.
-        int before = ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count;
-        closeAssistant(runner);
+        int before = teamSize(uuid);
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00030");
         does(runner, "click eButtonScout");
-        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseDialog>() != null, 30 * 30));
-        runner.RunFrames(10);
-        does(runner, "click CanvasDialog/(Clone)/eButtonYes OnButtonClickYes");
-        Assert.True(runner.RunUntil(() => ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count == before + 5, 30 * 60));
+        answerYes(runner);
+        Assert.True(runner.RunUntil(() => teamSize(uuid) == before + 5, 30 * 60));
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
 
         // The staging plays through to the result's list of the five drawn, closed with its OK button.
@@ -127,12 +141,46 @@ public class NetworkTests
 
         // The assistant's words lead to Top, where the tutorial goes on with the career: the assistant
         // says so, and the career is the one button left to tap.
-        closeAssistant(runner);
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00040");
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), GameStateManager.TutorialStatus);
-        closeAssistant(runner);
+        closeAssistant(runner, "MSG_TUTORIAL_S_RESTART01");
         TopBodyButton top = UnityEngine.Object.FindObjectOfType<TopBodyButton>();
-        Assert.True(top.career_taphere.activeSelf && top.career_button.enabled);
+        Assert.True(top.career_taphere.activeSelf && top.career_button.enabled && top.e_RightButtons.All(b => b == top.career_button || !b.enabled));
+        does(runner, "click " + Runner.PathOf(top.career_button.gameObject) + " OnButtonClickCarrer");
+
+        // The career: the assistant's words, then the panel tapped here (the area, then its league) and
+        // the league's entry confirmed lead to the tutorial match's screen.
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.CAREER), 30 * 60));
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00050");
+        for (int step = 0; step < 4 && !UnityEngine.Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy); step++)
+        {
+            AreaObject panel = null;
+            Assert.True(runner.RunUntil(() => (panel = UnityEngine.Object.FindObjectsOfType<AreaObject>().FirstOrDefault(a => a.mIsUse && a.gameObject.activeInHierarchy && a.GetId() == 1)) != null, 30 * 60));
+            does(runner, "click " + Runner.PathOf(panel.gameObject));
+            runner.RunFrames(60);
+        }
+        answerYes(runner);
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.MATCH), 30 * 60));
+
+        // The match screen's formation: the assistant asks for a swap, an arrow points from a bench
+        // footballer to a starter, and the player drags the one onto the other.
+        runner.RunFrames(90);
+        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene");
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00073");
+        FormationMenu.Tutorial.DragArrow arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
+        PlayerPanel bench = arrow.DragObject.GetComponent<PlayerPanel>(), starter = arrow.DragTarget.GetComponent<PlayerPanel>();
+        long benched = bench.mPlayer.m_OwnedFootballerID;
+        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, arrow.DragTarget.gameObject));
+        runner.RunFrames(30);
+        Assert.Equal(benched, starter.mPlayer.m_OwnedFootballerID);
+
+        // The kick-off: the team and the tutorial's step saved on the server, and the tutorial match starts.
+        does(runner, "click m_KickoffButton");
+        TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
+        Assert.True(runner.RunUntil(() => game.m_IsStarting && !isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_SAVE_USER_TEAM.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
     }
 
     [Fact]
