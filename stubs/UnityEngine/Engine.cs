@@ -216,21 +216,22 @@ namespace UnityEngine
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
-        /// where the field holds its default, and the slot count of an array the files hold (the start, stubs/Player, names them);
-        /// "Scene/Type.field" for one scene's file alone (scenes that share their root component, each file its own values).</summary>
+        /// where the field holds its default, the slot count of an array the files hold, and for a field of an object the path under
+        /// the component's object where the file puts that object (the start, stubs/Player, names them); "Scene/Type.field" for one
+        /// scene's file alone (scenes that share their root component, each file its own values).</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
-        /// <summary>The game's components the objects of a field ("Type.field", a GameObject or an array of them) hold in the
-        /// game's files, in order ("PlayerPanel,DragAndDrop"); the start, stubs/Player, names them.</summary>
-        public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
-        /// <summary>An array of components the code sized whose file points one slot at the object of another ("Type.field" to
-        /// "slot=other"); the start, stubs/Player, names them.</summary>
-        public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the scene's name (SceneManager).</summary>
         internal static string s_sceneFilled;
         static bool FileValue(Type t, FieldInfo f, out string value)
         {
             return (s_sceneFilled != null && FileValues.TryGetValue(s_sceneFilled + "/" + t.FullName + "." + f.Name, out value)) || FileValues.TryGetValue(t.FullName + "." + f.Name, out value);
         }
+        /// <summary>The game's components the objects of a field ("Type.field", a GameObject or an array of them) hold in the
+        /// game's files, in order ("PlayerPanel,DragAndDrop"); the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
+        /// <summary>An array of components the code sized whose file points one slot at the object of another ("Type.field" to
+        /// "slot=other"); the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
