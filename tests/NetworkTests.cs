@@ -181,6 +181,28 @@ public class NetworkTests
         TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
         Assert.True(runner.RunUntil(() => game.m_IsStarting && !isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_SAVE_USER_TEAM.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+
+        // At half time the assistant tells of a tired footballer and a fresh one on the bench; the
+        // arrow leads from the one to the other, the player drags him on, and the kick-off plays the
+        // second half to the result.
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && isActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00220");
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00221");
+        arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
+        Assert.True(runner.RunUntil(() => arrow.gameObject.activeInHierarchy && arrow.DragObject != null, 30 * 60));
+        Player substitute = arrow.DragObject.GetComponent<PlayerPanel>().mPlayer;
+        PlayerPanel replaced = arrow.DragTarget.GetComponent<PlayerPanel>();
+        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, replaced.gameObject));
+        Assert.Equal(substitute, replaced.mPlayer);
+        runner.RunFrames(30);
+        does(runner, "click m_KickoffButton");
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && isActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
+
+        // The tutorial's match is over, its step saved on the server; the result's next shows the league's result.
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+        UnityEngine.Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
     }
 
     [Fact]
