@@ -66,6 +66,21 @@ public static class PlayerStart
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
         Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
+        // A scroll list (DynamicScrollList) lies in its scroll view and holds the controller of its items: the scout top's its
+        // scouts' panels, and the scroller that moves it (ScoutScroller); Top's banner list its banners. The scout top's
+        // centre panel is a scout's panel (TopButton), which shows two costs, as the list's panels and the club's balances
+        // below do.
+        Engine.FileValues["Scout.ScoutTop.e_ScrollList"] = "eScrollRect/e_ScrollList";
+        Engine.FileValues["Scout.ScoutTop.e_Scroller"] = "eScrollRect/e_ScrollList";
+        Engine.FileComponents["Scout.ScoutTop.e_ScrollList"] = "DynamicScrollList,Scout.ScoutScrollItemController,ScoutScroller";
+        Engine.FileValues["TopBannerManager.e_ScrollList"] = "e_ScrollRect/e_ScrollList";
+        Engine.FileValues["TopBannerManager.e_ScrollRect"] = "e_ScrollRect";
+        Engine.FileComponents["TopBannerManager.e_ScrollList"] = "DynamicScrollList,TopBannerScrollController";
+        Engine.FileComponents["Scout.ScoutTop.eScoutButton"] = "Scout.TopButton";
+        Engine.FileValues["Scout.TopButton.eObjectCost"] = "2";
+        Engine.FileValues["Scout.TopButton.eImageCostIcon"] = "2";
+        Engine.FileValues["Scout.TopButton.eTextCostValue"] = "2";
+        Engine.FileValues["Scout.ScoutTop.e_InfoArray"] = "2";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
         // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";

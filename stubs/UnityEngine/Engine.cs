@@ -226,8 +226,9 @@ namespace UnityEngine
         {
             return (s_sceneFilled != null && FileValues.TryGetValue(s_sceneFilled + "/" + t.FullName + "." + f.Name, out value)) || FileValues.TryGetValue(t.FullName + "." + f.Name, out value);
         }
-        /// <summary>The game's components the objects of a field ("Type.field", a GameObject or an array of them) hold in the
-        /// game's files, in order ("PlayerPanel,DragAndDrop"); the start, stubs/Player, names them.</summary>
+        /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
+        /// in the game's files, in order ("PlayerPanel,DragAndDrop"), the field's component among them where the file's is of a
+        /// derived type; the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
         /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
         /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
@@ -294,11 +295,14 @@ namespace UnityEngine
                         // the object the file puts at a path under the component's object (another object of its scene, or one under a holder)
                         if (FileValue(t, f, out string path) && c.transform.Find(path) is Transform at)
                         {
+                            // with the components the file holds there (a derived one the field's type names among them)
+                            HoldFileComponents(at.gameObject, t.FullName + "." + f.Name, depth);
+                            if (at.gameObject.activeInHierarchy) at.gameObject.Activate();
                             f.SetValue(target, ft == typeof(GameObject) ? at.gameObject : typeof(Transform).IsAssignableFrom(ft) ? at : (object)at.gameObject.GetComponent(ft));
                             continue;
                         }
-                        // a reference to the game's component that an object above holds (a window's scene, say) points at that one
-                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(target == (object)c ? c.transform.parent : c.transform, ft) : null;
+                        // a reference to the game's component that its own object (beside it) or an object above holds (a window's scene, say) points at that one
+                        Component above = ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft) ? InParents(c.transform, ft, target == (object)c ? c : null) : null;
                         // or at a loaded scene's root component of that type (a prefab's object refers to the scene that made it)
                         if (above == null && ft.Assembly != typeof(Engine).Assembly && typeof(Component).IsAssignableFrom(ft)) above = SceneRootOf(ft);
                         // or, from a scene's root, at the object of that type its scene file holds beside it
@@ -317,9 +321,14 @@ namespace UnityEngine
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
                         else
                         {
-                            var added = go.AddComponentNoActivate(ft);
-                            BlankArt(added);
-                            if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
+                            HoldFileComponents(go, t.FullName + "." + f.Name, depth);
+                            var added = go.GetComponentNoPlaceholder(ft);
+                            if (added == null)
+                            {
+                                added = go.AddComponentNoActivate(ft);
+                                BlankArt(added);
+                                if (ft.Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1);
+                            }
                             f.SetValue(target, added);
                         }
                         if (go.activeInHierarchy) go.Activate();
@@ -358,11 +367,11 @@ namespace UnityEngine
             for (int i = 0; found == null && i < t.m_children.Count; i++) found = InTree(t.m_children[i], type);
             return found;
         }
-        static Component InParents(Transform t, Type type)
+        static Component InParents(Transform t, Type type, Component except)
         {
             for (; t != null; t = t.parent)
             {
-                foreach (var found in t.gameObject.m_components) if (Object.IsAlive(found) && type.IsInstanceOfType(found)) return found;
+                foreach (var found in t.gameObject.m_components) if (Object.IsAlive(found) && found != except && type.IsInstanceOfType(found)) return found;
             }
             return null;
         }
