@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -38,6 +39,36 @@ public class NetworkTests
     {
         string answer = runner.Execute(command);
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
+    }
+
+    // The assistant's words (their first page the message named) shown and tapped through: a tap shows
+    // the whole page, the next turns it or closes them.
+    private static void closeAssistant(Runner runner, string message)
+    {
+        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog, 30 * 30));
+        runner.RunFrames(10);
+        Assert.StartsWith(GameStateManager.GetAssistantMessage(message), runner.TextOf("CanvasSecretary/(Clone)/eText"));
+        int frames = 0;
+        Assert.True(runner.RunUntil(() =>
+        {
+            if (++frames % 10 == 0)
+                runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+            return !DialogManager.mInstance.IsExistSecretaryDialog;
+        }, 30 * 30));
+    }
+
+    // The dialog open on the screen (a confirmation), answered yes.
+    private static void answerYes(Runner runner)
+    {
+        BaseDialog dialog = null;
+        Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 30));
+        runner.RunFrames(10);
+        dialog.OnButtonClickYes();
+    }
+
+    private static int teamSize(string uuid)
+    {
+        return ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count;
     }
 
     // The select dialog (city, hometown) open, its first choice taken with its OK button.
@@ -91,6 +122,87 @@ public class NetworkTests
         Assert.Equal("NET", GameStateManager.mUserData.mValue.short_club_name);
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_CLUB_CUSTOMIZED.ToID(), GameStateManager.TutorialStatus);
         Assert.True(GameStateManager.mUserData.mValue.hometown_id > 0);
+
+        // The tutorial's scout: the assistant's words, the scout button, the cost confirmed; the five
+        // footballers drawn join the club on the server, and the server's tutorial is at its scout.
+        int before = teamSize(uuid);
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00030");
+        does(runner, "click eButtonScout");
+        answerYes(runner);
+        Assert.True(runner.RunUntil(() => teamSize(uuid) == before + 5, 30 * 60));
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+
+        // The staging plays through to the result's list of the five drawn, closed with its OK button.
+        Scout.ScoutResultEleven list = null;
+        Assert.True(runner.RunUntil(() => (list = UnityEngine.Object.FindObjectOfType<Scout.ScoutResultEleven>()) != null, 30 * 60));
+        runner.RunFrames(30);
+        Assert.Equal(5, list.GetComponentsInChildren<Scout.ElevenFootballer>().Count(panel => panel.eTextName.text.Length > 0));
+        does(runner, "click eScoutResultEleven/eButtonOK");
+
+        // The assistant's words lead to Top, where the tutorial goes on with the career: the assistant
+        // says so, and the career is the one button left to tap.
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00040");
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_PLAY_GACHA.ToID(), GameStateManager.TutorialStatus);
+        closeAssistant(runner, "MSG_TUTORIAL_S_RESTART01");
+        TopBodyButton top = UnityEngine.Object.FindObjectOfType<TopBodyButton>();
+        Assert.True(top.career_taphere.activeSelf && top.career_button.enabled && top.e_RightButtons.All(b => b == top.career_button || !b.enabled));
+        does(runner, "click " + Runner.PathOf(top.career_button.gameObject) + " OnButtonClickCarrer");
+
+        // The career: the assistant's words, then the panel tapped here (the area, then its league) and
+        // the league's entry confirmed lead to the tutorial match's screen.
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.CAREER), 30 * 60));
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00050");
+        for (int step = 0; step < 4 && !UnityEngine.Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy); step++)
+        {
+            AreaObject panel = null;
+            Assert.True(runner.RunUntil(() => (panel = UnityEngine.Object.FindObjectsOfType<AreaObject>().FirstOrDefault(a => a.mIsUse && a.gameObject.activeInHierarchy && a.GetId() == 1)) != null, 30 * 60));
+            does(runner, "click " + Runner.PathOf(panel.gameObject));
+            runner.RunFrames(60);
+        }
+        answerYes(runner);
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.MATCH), 30 * 60));
+
+        // The match screen's formation: the assistant asks for a swap, an arrow points from a bench
+        // footballer to a starter, and the player drags the one onto the other.
+        runner.RunFrames(90);
+        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene");
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00073");
+        FormationMenu.Tutorial.DragArrow arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
+        PlayerPanel bench = arrow.DragObject.GetComponent<PlayerPanel>(), starter = arrow.DragTarget.GetComponent<PlayerPanel>();
+        long benched = bench.mPlayer.m_OwnedFootballerID;
+        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, arrow.DragTarget.gameObject));
+        runner.RunFrames(30);
+        Assert.Equal(benched, starter.mPlayer.m_OwnedFootballerID);
+
+        // The kick-off: the team and the tutorial's step saved on the server, and the tutorial match starts.
+        does(runner, "click m_KickoffButton");
+        TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
+        Assert.True(runner.RunUntil(() => game.m_IsStarting && !isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_SAVE_USER_TEAM.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+
+        // At half time the assistant tells of a tired footballer and a fresh one on the bench; the
+        // arrow leads from the one to the other, the player drags him on, and the kick-off plays the
+        // second half to the result.
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && isActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00220");
+        closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00221");
+        arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
+        Assert.True(runner.RunUntil(() => arrow.gameObject.activeInHierarchy && arrow.DragObject != null, 30 * 60));
+        Player substitute = arrow.DragObject.GetComponent<PlayerPanel>().mPlayer;
+        PlayerPanel replaced = arrow.DragTarget.GetComponent<PlayerPanel>();
+        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, replaced.gameObject));
+        Assert.Equal(substitute, replaced.mPlayer);
+        runner.RunFrames(30);
+        does(runner, "click m_KickoffButton");
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && isActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
+
+        // The tutorial's match is over, its step saved on the server; the result's next shows the league's result.
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+        UnityEngine.Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
     }
 
     [Fact]
