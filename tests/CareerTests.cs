@@ -368,9 +368,14 @@ public class CareerTests
 
     // The game menu's career, then the player taps through the career's lists (difficulty 1, area 2,
     // league 2) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
-    // confirmed; the match screen of its next match.
+    // confirmed; the match screen of its next match. The club has cleared the junior area (its league
+    // won), which opens area 2.
     private static void enterLeague(Runner runner)
     {
+        string uuid = PlayerPrefs.GetString("UUID");
+        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
+        JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
+        Assert.NotEmpty(Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid)["result_area_awards"].AsArray());
         MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         for (int step = 0; step < 4 && !dialogShown(); step++)

@@ -279,7 +279,8 @@ namespace GameServer
             return ok(answer);
         }
 
-        // The league's end (its official games played): the league is left and ended; the awards of
+        // The league's end (its official games played): the league and its area are left and the league
+        // is ended; the awards of
         // the league's evaluations its result clears (career_leagues.league_awards, condition_type 1:
         // a final ranking of condition_value or better) are given once, and when every league of the
         // area is ended, those of the area's evaluations every league's stars reach
@@ -289,6 +290,7 @@ namespace GameServer
             JsonObject state = career(user);
             int leagueId = int.Parse(league["id"]);
             int areaId = int.Parse(league["career_area_id"]);
+            state["area_id"] = null;
             state["league_id"] = null;
             state["table"] = null;
             state["ended_league_" + leagueId] = true;
