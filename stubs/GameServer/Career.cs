@@ -280,10 +280,9 @@ namespace GameServer
         }
 
         // The league's end (its official games played): the league and its area are left and the league
-        // is ended; the awards of
-        // the league's evaluations its result clears (career_leagues.league_awards, condition_type 1:
-        // a final ranking of condition_value or better) are given once, and when every league of the
-        // area is ended, those of the area's evaluations every league's stars reach
+        // is ended; the awards of the league's evaluations its result clears (career_leagues.league_awards,
+        // condition_type 1: a final ranking of condition_value or better) are given once, and when every
+        // league of the area is ended, those of the area's evaluations every league's stars reach
         // (career_areas.area_awards, area_evaluation_type n: n stars in each league).
         private void endLeague(JsonObject user, Dictionary<string, string> league, int ranking, JsonArray leagueAwards, JsonArray areaAwards)
         {
