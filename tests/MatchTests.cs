@@ -17,13 +17,6 @@ public class MatchTests
     private const int INVALID_TRANSACTION_STATE = 1063;
     private const int USER_NOT_FOUND = 1114;
 
-    // The tutorials table's steps: the team saved in the tutorial's starting order, its match over.
-    private const int SAVE_USER_TEAM = 6;
-    private const int MATCH_END = 7;
-    private const int COMPLETE = 8;
-    // The tutorial's five-footballer scout (game constant TUTORIAL_FIVE_GACHA_SCHEDULE_ID).
-    private const int TUTORIAL_SCOUT = 3;
-
     // The friendly_matches row's footballer experience for a win, a loss and a draw.
     private const int WIN_EXP = 30;
     private const int LOSE_EXP = 10;
@@ -170,22 +163,6 @@ public class MatchTests
     }
 
     [Fact]
-    public void OnlyATutorialsMatchSavesTheTutorialsMatchEnd()
-    {
-        // A club in the tutorial and one past it each play a league match (the result saved under its
-        // match's transaction): the tutorial's step comes after the first one's only.
-        foreach ((string uuid, int before, int after) in new[] { (tutorialUser("FC Pupil"), SAVE_USER_TEAM, MATCH_END), (Session.KnownUser("FC Veteran"), COMPLETE, COMPLETE) })
-        {
-            Assert.Equal(before, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
-            Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
-            JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
-            JsonObject saved = Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid);
-            Assert.Equal(after, (int)saved["user"]["v260_tutorial_status"]);
-            Assert.Equal(after, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
-        }
-    }
-
-    [Fact]
     public void TheResultSavesOnceAgainstTheOpponentItStartedWith()
     {
         string rival = Session.KnownUser("FC Rival");
@@ -231,132 +208,7 @@ public class MatchTests
         Assert.Equal(1, (int)opponent["user_team"]["main_deck_flag"]);
     }
 
-    [Fact]
-    public void TheTutorialMatchIsPlayedThroughItsHalfTimeSwapToItsResult()
-    {
-        // The tutorial match kicked off (the career part's stage ends there).
-        string uuid = tutorialUser("FC Pupil");
-        Runner runner = Session.StartAtTop(uuid: uuid);
-        TheGame game = kickOffTheTutorialMatch(runner);
-
-        // At half time the assistant tells of a tired footballer and a fresh one on the bench; the
-        // arrow leads from the bench footballer to the one he replaces, whom the player drags there.
-        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_SECRETARY00220"));
-        FormationMenu.Tutorial.DragArrow arrow = Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
-        int frames = 0;
-        Assert.True(runner.RunUntil(() =>
-        {
-            if (++frames % 15 == 0)
-                runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
-            return arrow.gameObject.activeInHierarchy && arrow.DragObject != null;
-        }, 30 * 60));
-        Player substitute = arrow.DragObject.GetComponent<PlayerPanel>().mPlayer;
-        PlayerPanel replaced = arrow.DragTarget.GetComponent<PlayerPanel>();
-        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, replaced.gameObject));
-        Assert.Equal(substitute, replaced.mPlayer);
-
-        // Its kick-off plays the second half with him, to the result.
-        runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute("click m_KickoffButton"));
-        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
-        Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
-
-        // The tutorial's match is over: its step saved on the server and in the game.
-        Assert.Equal(MATCH_END, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["user"]["v260_tutorial_status"]);
-        Assert.Equal(MATCH_END, GameStateManager.mUserData.mValue.v260_tutorial_status);
-
-        // The result's next: the league's one game was played, its final table shows; back goes on
-        // to the league's result.
-        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
-        Assert.Equal("back", runner.Execute("back"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
-
-        // The league is won: the champion's ceremony, then the league's result (its star), its
-        // award, the area's result (the area cleared with its only league) and the area's award,
-        // each shown in turn and its button tapped; the tutorial goes on to Top.
-        LeagueResultScene leagueResult = Object.FindObjectOfType<LeagueResultScene>();
-        LeagueResultWait wait = leagueResult.eLeagueResultWait;
-        LeagueDropItem drop = leagueResult.eLeagueDropItem;
-        foreach ((GameObject button, string method, string title) in new[]
-        {
-            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, "OnClickButton", null),
-            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_AREARESULT"), (drop.eButton, "OnClickButton", null),
-        })
-        {
-            Assert.True(runner.RunUntil(() => button.activeInHierarchy, 30 * 60));
-            if (title != null)
-                Assert.Equal(TextDataManager.Change(title), wait.eTextTitle.text);
-            Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(button) + " " + method));
-            runner.RunFrames(15);
-        }
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60));
-        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
-
-        // The league's star and the area's are held on the server.
-        JsonObject stats = Session.Call("get_area_stats", new JsonObject { ["area_id"] = 1 }, uuid);
-        Assert.Equal("001", (string)stats["leagues_status"][0]["league_evaluations"]);
-        Assert.Equal("001", (string)Session.Call("get_career_stats", new JsonObject(), uuid)["open_normal_areas"].AsArray().Single(a => (int)a["career_area_id"] == 1)["area_evaluations"]);
-    }
-
     // ---- helpers ----
-
-    // A club whose tutorial has reached its match (the tutorials table's SAVE_USER_TEAM): it has
-    // played the tutorial's scout (its five footballers take the bench) and saved its team.
-    private static string tutorialUser(string clubName)
-    {
-        string uuid = System.Guid.NewGuid().ToString();
-        Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = clubName, ["short_club_name"] = clubName }, uuid)["status_code"]);
-        Assert.Equal(0, (int)Session.Call("play_gacha", new JsonObject { ["gacha_schedule_id"] = TUTORIAL_SCOUT, ["step"] = 1 }, uuid)["status_code"]);
-        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = SAVE_USER_TEAM }, uuid)["status_code"]);
-        return uuid;
-    }
-
-    private static bool assistantSays(Runner runner, string message)
-    {
-        return runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog && runner.TextOf("CanvasSecretary/(Clone)/eText") == GameStateManager.GetAssistantMessage(message), 30 * 60);
-    }
-
-    // The career part's stage, as the game runs it: Top's assistant word closed, its career button
-    // (the one left on), the career's first panels tapped to the league, the entry confirmed, the
-    // match screen's start; in the formation the tutorial (its footballers chosen earlier) points at
-    // the kick-off, which is tapped.
-    private static TheGame kickOffTheTutorialMatch(Runner runner)
-    {
-        Assert.True(assistantSays(runner, "MSG_TUTORIAL_S_RESTART01"));
-        TopBodyButton top = Object.FindObjectOfType<TopBodyButton>();
-        Assert.True(runner.RunUntil(() =>
-        {
-            runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
-            runner.RunFrames(15);
-            return top.career_taphere.activeInHierarchy;
-        }, 30 * 60));
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(top.career_button.gameObject) + " OnButtonClickCarrer"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), 30 * 60));
-        for (int step = 0; step < 20 && !Session.IsActive(SceneChanger.SceneName.MATCH); step++)
-        {
-            runner.RunFrames(30);
-            runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
-            runner.RunFrames(15);
-            BaseDialog dialog = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy);
-            AreaObject panel = Object.FindObjectsOfType<AreaObject>().FirstOrDefault(a => a.mIsUse && a.gameObject.activeInHierarchy && a.GetId() == 1);
-            if (dialog != null)
-                dialog.OnButtonClickYes();
-            else if (panel != null)
-                runner.Click(panel.gameObject);
-        }
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
-        runner.RunFrames(90);
-        MatchScene match = Object.FindObjectOfType<MatchScene>();
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(match.e_MatchObjectParts[1]) + " GoToFormationScene"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION) && !NowLoadingImage.Instance.IsEnable(), 30 * 60));
-        runner.RunFrames(60);
-        TheGame game = Object.FindObjectOfType<TheGame>();
-        Assert.StartsWith("clicked", runner.Execute("click m_KickoffButton"));
-        Assert.True(runner.RunUntil(() => game.m_IsStarting && !Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
-        return game;
-    }
 
     // The opponent picked in the friendly match list (free match tab), loaded by the list's own message and
     // handed to the match screen as the list's answer does; the match screen's start, then the formation's

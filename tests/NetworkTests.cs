@@ -81,7 +81,7 @@ public class NetworkTests
     }
 
     [Fact]
-    public void NewUserSignsUpAndTheGameStarts()
+    public void NewUserSignsUpAndIsLedThroughTheTutorialIntoTop()
     {
         Runner runner = startOnTitle();
 
@@ -199,10 +199,35 @@ public class NetworkTests
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && isActive(SceneChanger.SceneName.MATCH), 30 * 600));
         Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
 
-        // The tutorial's match is over, its step saved on the server; the result's next shows the league's result.
+        // The tutorial's match is over, its step saved on the server; the result's next shows the
+        // final table of the league's one game, and back goes on to the league's result.
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
         UnityEngine.Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+        Assert.Equal("back", runner.Execute("back"));
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
+
+        // The league is won: the champion's ceremony, then the league's result, its award, the area's
+        // result (the area cleared with its only league) and the area's award, each button tapped in
+        // turn; the tutorial goes on to Top, where the game's summary guide opens (ScreensTests
+        // follows it from there into Top).
+        LeagueResultScene leagueResult = UnityEngine.Object.FindObjectOfType<LeagueResultScene>();
+        LeagueResultWait wait = leagueResult.eLeagueResultWait;
+        LeagueDropItem drop = leagueResult.eLeagueDropItem;
+        foreach ((GameObject button, string method, string title) in new[]
+        {
+            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, "OnClickButton", null),
+            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_AREARESULT"), (drop.eButton, "OnClickButton", null),
+        })
+        {
+            Assert.True(runner.RunUntil(() => button.activeInHierarchy, 30 * 60));
+            if (title != null)
+                Assert.Equal(TextDataManager.Change(title), wait.eTextTitle.text);
+            does(runner, "click " + Runner.PathOf(button) + " " + method);
+            runner.RunFrames(15);
+        }
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
     }
 
     [Fact]
