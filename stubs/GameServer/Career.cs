@@ -7,9 +7,7 @@
 // cups come from the master tables under data/master.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -55,7 +53,7 @@ namespace GameServer
         {
             JsonObject state = career(user);
             var areas = new JsonArray();
-            foreach (Dictionary<string, string> area in masterTable("career_areas").Where(a => a["area_type"] == "1"))
+            foreach (Dictionary<string, string> area in masterRows("career_areas").Where(a => a["area_type"] == "1"))
             {
                 int id = int.Parse(area["id"]);
                 areas.Add(new JsonObject
@@ -82,7 +80,7 @@ namespace GameServer
             int areaId = (int?)request["area_id"] ?? 0;
             JsonObject state = career(user);
             var leagues = new JsonArray();
-            foreach (Dictionary<string, string> league in masterTable("career_leagues").Where(l => l["career_area_id"] == areaId.ToString()))
+            foreach (Dictionary<string, string> league in masterRows("career_leagues").Where(l => l["career_area_id"] == areaId.ToString()))
             {
                 int id = int.Parse(league["id"]);
                 leagues.Add(new JsonObject
@@ -237,7 +235,7 @@ namespace GameServer
             if (state["raid"] == null && advent >= 100)
             {
                 advent -= 100;
-                Dictionary<string, string> raid = masterTable("career_raids").FirstOrDefault();
+                Dictionary<string, string> raid = masterRows("career_raids").FirstOrDefault();
                 if (raid != null)
                 {
                     appeared = new JsonObject
@@ -257,7 +255,7 @@ namespace GameServer
             state["raid_advent"] = advent;
             // The tutorial's match (a club whose tutorial is before its match's end): its result is the
             // tutorial's step MATCH_END (the client saves no such step; Top and the league result read it).
-            int matchEnd = int.Parse(masterTable("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_MATCH_END")["id"]);
+            int matchEnd = int.Parse(masterRows("tutorials").First(row => row["parameter_name"] == "V260_TUTORIAL_STATUS_MATCH_END")["id"]);
             if (((int?)userData["v260_tutorial_status"] ?? 0) < matchEnd)
                 userData["v260_tutorial_status"] = matchEnd;
             JsonObject stats = leagueStats(user);
@@ -298,7 +296,7 @@ namespace GameServer
                 if ((int)award["condition_type"] == 1 && ranking <= (int)award["condition_value"])
                     clearEvaluation(user, "league_evaluations_" + leagueId, (int)award["league_evaluation_type"], (JsonArray)award["league_award_items"], leagueAwards);
             }
-            List<int> leagues = masterTable("career_leagues").Where(l => l["career_area_id"] == areaId.ToString()).Select(l => int.Parse(l["id"])).ToList();
+            List<int> leagues = masterRows("career_leagues").Where(l => l["career_area_id"] == areaId.ToString()).Select(l => int.Parse(l["id"])).ToList();
             if (!leagues.All(id => state["ended_league_" + id] != null))
                 return;
             int stars = leagues.Min(id => evaluations(state, "league_evaluations_" + id).Count(c => c == '1'));
@@ -354,7 +352,7 @@ namespace GameServer
             // The raid club: its own footballer as the captain up front (slot 10), the other field
             // slots from the master's outfield footballers, a goalkeeper (position 4) in goal.
             int boss = int.Parse(row["pc_footballer_id"]);
-            List<Dictionary<string, string>> footballers = masterTable("pc_footballers").Where(f => int.Parse(f["id"]) != boss).ToList();
+            List<Dictionary<string, string>> footballers = masterRows("pc_footballers").Where(f => int.Parse(f["id"]) != boss).ToList();
             List<int> others = footballers.Where(f => f["position_id"] != "4").Select(f => int.Parse(f["id"])).ToList();
             var team = withDefaults("TeamData", new JsonObject { ["deck_num"] = 1, ["formation_id"] = 1, ["main_deck_flag"] = 1 });
             for (int i = 1; i <= 10; i++)
@@ -442,7 +440,7 @@ namespace GameServer
         {
             var regulationCups = new JsonArray();
             DateTime now = DateTime.UtcNow;
-            foreach (Dictionary<string, string> cup in masterTable("regulation_cup_schedules"))
+            foreach (Dictionary<string, string> cup in masterRows("regulation_cup_schedules"))
             {
                 if (DateTime.Parse(cup["entry_start_at"]) <= now && now < DateTime.Parse(cup["entry_end_at"]))
                     regulationCups.Add(int.Parse(cup["id"]));
@@ -603,63 +601,7 @@ namespace GameServer
 
         private Dictionary<string, string> careerRow(string table, int id)
         {
-            return masterTable(table).FirstOrDefault(row => row["id"] == id.ToString());
-        }
-
-        // The rows of a master table (the CSV under data/master named after it; a header row, "@"
-        // comment lines, quoted fields with "" for a quote).
-        private IEnumerable<Dictionary<string, string>> masterTable(string table)
-        {
-            string file = masterFiles().FirstOrDefault(f => tableName(f) == table);
-            if (file == null)
-                yield break;
-            string[] header = null;
-            foreach (string line in File.ReadAllLines(file))
-            {
-                if (line.Length == 0 || line.StartsWith("@"))
-                    continue;
-                List<string> fields = careerCsvFields(line);
-                if (header == null)
-                {
-                    header = fields.ToArray();
-                    continue;
-                }
-                var row = new Dictionary<string, string>();
-                for (int i = 0; i < header.Length; i++)
-                    row[header[i]] = i < fields.Count ? fields[i] : string.Empty;
-                yield return row;
-            }
-        }
-
-        private static List<string> careerCsvFields(string line)
-        {
-            var fields = new List<string>();
-            var field = new StringBuilder();
-            bool quoted = false;
-            for (int i = 0; i < line.Length; i++)
-            {
-                char c = line[i];
-                if (quoted)
-                {
-                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"')
-                        field.Append(line[++i]);
-                    else if (c == '"')
-                        quoted = false;
-                    else
-                        field.Append(c);
-                }
-                else if (c == '"')
-                    quoted = true;
-                else if (c == ',')
-                {
-                    fields.Add(field.ToString());
-                    field.Clear();
-                }
-                else
-                    field.Append(c);
-            }
-            fields.Add(field.ToString());
-            return fields;
+            return masterRows(table).FirstOrDefault(row => row["id"] == id.ToString());
         }
     }
 }
