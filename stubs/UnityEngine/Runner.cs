@@ -100,7 +100,7 @@ namespace UnityEngine.StandIn
         }
         static void Tree(GameObject go, int depth, StringBuilder sb)
         {
-            sb.Append(' ', depth * 2).AppendLine(Describe(go));
+            sb.Append(' ', depth * 2).AppendLine(Segment(go) + Describe(go).Substring(go.name.Length));
             if (!go.activeSelf) return;
             foreach (var child in go.transform.m_children.ToArray()) if (Object.IsAlive(child)) Tree(child.gameObject, depth + 1, sb);
         }
@@ -113,12 +113,36 @@ namespace UnityEngine.StandIn
             return string.Join("/", parts);
         }
 
+        /// <summary>The object's name, with [N] when siblings share it: the N-th of them (from 1).</summary>
+        static string Segment(GameObject go)
+        {
+            var siblings = go.transform.parent != null ? go.transform.parent.m_children.Where(Object.IsAlive).Select(t => t.gameObject)
+                : Engine.AllGameObjects().Where(g => g.transform.parent == null);
+            var same = siblings.Where(g => g.name == go.name).ToList();
+            return same.Count > 1 ? go.name + "[" + (same.IndexOf(go) + 1) + "]" : go.name;
+        }
+
+        /// <summary>Whether the object's path ends with the segments of PATH; a segment NAME[N] is the N-th of the siblings named NAME.</summary>
+        static bool PathEndsWith(GameObject go, string[] segments)
+        {
+            Transform t = go.transform;
+            for (int i = segments.Length - 1; i >= 0; i--, t = t.parent)
+            {
+                if (t == null) return false;
+                string seg = segments[i];
+                if (seg == t.name) continue;
+                if (!seg.EndsWith("]") || !seg.StartsWith(t.name + "[") || Segment(t.gameObject) != seg) return false;
+            }
+            return true;
+        }
+
         /// <summary>A GameObject by its hierarchy path (from a root, or the end of a path) or by its name (a placeholder carries its field's name); active ones first.</summary>
         public GameObject Find(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
             path = path.Trim().Trim('/');
-            var matches = Engine.AllGameObjects().Where(g => { string p = PathOf(g); return p == path || p.EndsWith("/" + path); }).ToList();
+            string[] segments = path.Split('/');
+            var matches = Engine.AllGameObjects().Where(g => PathEndsWith(g, segments)).ToList();
             if (matches.Count == 0) return null;
             return matches.OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => PathOf(g).Length).First();
         }
@@ -178,8 +202,9 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>A tap on a button whose onClick the scene file wires to METHOD (no file here holds that wiring): the
-        /// public METHOD of the game's component at PATH or above it is called, as the wired listener would be.</summary>
-        public string Click(string path, string method)
+        /// public METHOD of the game's component at PATH or above it is called, as the wired listener would be, with the
+        /// argument the file passes (a number or a word) when there is one.</summary>
+        public string Click(string path, string method, string argument = null)
         {
             var go = Find(path);
             if (go == null) return "not found: " + path;
@@ -187,13 +212,23 @@ namespace UnityEngine.StandIn
             for (var t = go.transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.m_components.ToArray())
                 {
-                    var m = Object.IsAlive(c) && c is MonoBehaviour ? c.GetType().GetMethod(method, System.Type.EmptyTypes) : null;
+                    var m = !Object.IsAlive(c) || !(c is MonoBehaviour) ? null : argument == null ? c.GetType().GetMethod(method, System.Type.EmptyTypes)
+                        : c.GetType().GetMethods().FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == 1);
                     if (m == null) continue;
-                    try { m.Invoke(c, null); }
+                    object[] args = argument == null ? null : new[] { ArgumentOf(m.GetParameters()[0].ParameterType, argument) };
+                    try { m.Invoke(c, args); }
                     catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e, c); }
                     return "clicked " + PathOf(go) + " (" + c.GetType().Name + "." + method + ")";
                 }
             return "no " + method + " at or above " + PathOf(go);
+        }
+
+        static object ArgumentOf(System.Type type, string argument)
+        {
+            if (type.IsEnum) return System.Enum.Parse(type, argument);
+            if (type == typeof(string)) return argument;
+            if (type == typeof(GameObject)) return null;
+            return Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
         }
 
         /// <summary>A finger dragged from FROM onto TO and lifted there: FROM is pressed and dragged (begin, drag), the finger
@@ -264,10 +299,14 @@ namespace UnityEngine.StandIn
                 case "tree": return Tree(rest).TrimEnd();
                 case "click":
                     {
-                        // PATH, or PATH METHOD for a button the scene file wires to a method
+                        // PATH, or PATH METHOD [ARGUMENT] for a button the scene file wires to a method
+                        if (rest.Length == 0) return "usage: click PATH [METHOD [ARGUMENT]]";
+                        if (Find(rest) != null) return Click(rest);
+                        string[] words = rest.Split(' ');
+                        if (words.Length >= 3 && Find(string.Join(" ", words.Take(words.Length - 2))) != null)
+                            return Click(string.Join(" ", words.Take(words.Length - 2)), words[words.Length - 2], words[words.Length - 1]);
                         int s3 = rest.LastIndexOf(' ');
-                        if (rest.Length == 0) return "usage: click PATH [METHOD]";
-                        return s3 > 0 && Find(rest) == null ? Click(rest.Substring(0, s3), rest.Substring(s3 + 1)) : Click(rest);
+                        return s3 > 0 ? Click(rest.Substring(0, s3), rest.Substring(s3 + 1)) : Click(rest);
                     }
                 case "type":
                     {
@@ -285,7 +324,7 @@ namespace UnityEngine.StandIn
                     }
                 case "back": return Back();
                 case "quit": Application.Quit(); return "quit";
-                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD] | drag FROM TO | type PATH TEXT | back | quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD [ARGUMENT]] | drag FROM TO | type PATH TEXT | back | quit";
             }
         }
     }
