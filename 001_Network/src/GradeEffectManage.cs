@@ -12,8 +12,8 @@ public class GradeEffectManage : MonoBehaviour {
 	public Animator eGradeAnim;
 
 	/// <summary>
-	/// Sized to the value of Excellent, so an Excellent grade has no slot here and is not expected
-	/// by StartEffect.
+	/// A slot per grade, Excellent's last, as the scene file holds them (the sizes here are the
+	/// code's defaults, which the file's arrays replace).
 	/// </summary>
 	public GameObject[] eGrade = new GameObject[(int)eScoreGrade.Excellent];
 	public Sound.SE[] eGradeSE = new Sound.SE[(int)eScoreGrade.Excellent];
@@ -59,7 +59,7 @@ public class GradeEffectManage : MonoBehaviour {
 
 
 	void Reset() {
-		for( int i = 0; i < (int)eScoreGrade.Excellent; i++ ) {
+		for( int i = 0; i < eGrade.Length; i++ ) {
 			if( eGrade[i] != null ) {
 				eGrade[i].SetActive( false );
 			}

@@ -35,7 +35,10 @@ public static class PlayerStart
         // and the run of its paths (CutSceneRun). The formation scene's menu object holds its edit menu (FormationScene
         // finds it by name, as FormationMenu.Base); the menus showing footballers' panels hold the panels' effects
         // (PanelEffectManage, which nothing else makes).
+        // The free kick's pitch: its goal posts and bar, bodies no field refers to (the ball's contacts with them come from the
+        // player's contact command).
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
+            .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -97,6 +100,26 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
+        // The free kick's ball, target and keeper are in its game (FreeKickScene finds the ball there by name); the zones the
+        // ball's sweep looks for are the target's rings, the goal mouth and the area wide of it, each a collider under an object
+        // whose name the ball reads (a post, the bar and the keeper it meets by their own names).
+        Engine.FileValues["FreeKickScene.e_Ball"] = "Game/Ball";
+        Engine.FileValues["FreeKickScene.e_Target"] = "Game/Target";
+        Engine.FileValues["FreeKickScene.e_Keeper"] = "Game/Keeper";
+        Engine.FileComponents["FreeKickScene.e_Keeper"] = "FreeKick.Keeper,CapsuleCollider";
+        Engine.FileValues["FreeKick.Ball.eRayTriggerCollider"] = "Game/Target/Excellent/Zone,Game/Target/Great/Zone,Game/Target/Good/Zone,Game/Goal/Zone,Game/Miss/Zone";
+        Engine.FileComponents["FreeKick.Ball.eRayTriggerCollider"] = "MeshCollider";
+        foreach (string zone in new[] { "Miss", "Goal", "Good", "Great", "GoalPostBar", "GoalPost", "GoalBar" })
+            Engine.FileValues["FreeKick.Ball.e" + zone] = zone;
+        Engine.FileValues["FreeKick.Ball.eExellent"] = "Excellent";
+        Engine.FileValues["FreeKick.Ball.eKeeper"] = "Keeper";
+        // The flick's canvas is the screen's.
+        Engine.FileComponents["FreeKick.FlickLocus.e_CanvasRect"] = "Canvas";
+        // A mini-game's result lists the day's awards in its own list (not the daily training scene's, which has gone by then).
+        Engine.FileValues["MiniGame.Result.eAwardList"] = "eAwardList";
+        // A grade's effect has a slot per grade (Miss, Good, Great, Excellent).
+        Engine.FileValues["GradeEffectManage.eGrade"] = "4";
+        Engine.FileValues["GradeEffectManage.eGradeSE"] = "4";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

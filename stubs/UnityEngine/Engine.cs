@@ -255,11 +255,14 @@ namespace UnityEngine
                     if (!IsSerialized(f)) continue;
                     Type ft = ConcreteFor(f.FieldType);
                     object v = f.GetValue(target);
-                    // an array the file holds with its slots: so many slots, each filled below as the file's would be
-                    if (v == null && ft.IsArray && ft.GetArrayRank() == 1 && FileValue(t, f, out string slots))
-                        f.SetValue(target, v = Array.CreateInstance(ft.GetElementType(), int.Parse(slots)));
+                    // an array the file holds with its slots: so many slots (the file's, where the code sized it otherwise), each
+                    // filled below as the file's would be; or the words it holds, or the objects at these paths under the scene's root
+                    if (ft.IsArray && ft.GetArrayRank() == 1 && FileValue(t, f, out string slots) && !(v is Array sized && sized.Length.ToString() == slots))
+                        f.SetValue(target, v = FileArray(ft.GetElementType(), slots, c.transform.root, t.FullName + "." + f.Name, depth));
                     if ((ft.IsPrimitive || ft.IsEnum) && FileValue(t, f, out string set) && v.Equals(Activator.CreateInstance(ft)))
                         f.SetValue(target, ft.IsEnum ? Enum.Parse(ft, set) : Convert.ChangeType(set, ft, System.Globalization.CultureInfo.InvariantCulture));
+                    if (ft == typeof(string) && string.IsNullOrEmpty((string)v) && FileValue(t, f, out string text))
+                        f.SetValue(target, v = text);
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
@@ -318,7 +321,7 @@ namespace UnityEngine
                         if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
                         if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
-                        else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
+                        else if (typeof(Transform).IsAssignableFrom(ft)) { f.SetValue(target, go.transform); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
                         else
                         {
                             HoldFileComponents(go, t.FullName + "." + f.Name, depth);
@@ -342,6 +345,23 @@ namespace UnityEngine
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        /// <summary>An array a file holds: a slot count; or, comma-separated, the words of an array of strings or the paths under the
+        /// scene's root of the objects an array of objects holds (with the components the file holds there).</summary>
+        static Array FileArray(Type element, string value, Transform root, string field, int depth)
+        {
+            if (int.TryParse(value, out int count)) return Array.CreateInstance(element, count);
+            string[] items = value.Split(',');
+            var array = Array.CreateInstance(element, items.Length);
+            for (int i = 0; i < items.Length; i++)
+            {
+                if (element == typeof(string)) { array.SetValue(items[i], i); continue; }
+                var at = root.Find(items[i]);
+                if (at == null) continue;
+                HoldFileComponents(at.gameObject, field, depth);
+                array.SetValue(element == typeof(GameObject) ? at.gameObject : (object)at.gameObject.GetComponent(element), i);
+            }
+            return array;
         }
         static void HoldFileComponents(GameObject go, string field, int depth)
         {

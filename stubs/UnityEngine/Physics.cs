@@ -1,4 +1,5 @@
-// Engine stand-in (not Unity): physics components as plain holders; queries find nothing (no simulation here).
+// Engine stand-in (not Unity): physics components as plain holders; no simulation here: queries find nothing but the contacts a
+// person names (the player's contact command), which the sweeps of that frame find.
 using System;
 
 namespace UnityEngine
@@ -134,15 +135,22 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Ray ray, float radius) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance) { return new RaycastHit[0]; }
-        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+        /// <summary>The colliders a body meets this frame (the player's contact command names them): a sweep whose layers hold
+        /// one finds it.</summary>
+        internal static readonly System.Collections.Generic.List<Collider> s_met = new System.Collections.Generic.List<Collider>();
+        static RaycastHit[] Met(int layerMask)
+        {
+            return s_met.FindAll(c => Object.IsAlive(c) && (layerMask & (1 << c.gameObject.layer)) != 0).ConvertAll(c => new RaycastHit { collider = c, point = c.transform.position }).ToArray();
+        }
+        public static RaycastHit[] RaycastAll(Ray ray) { return Met(DefaultRaycastLayers); }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return Met(DefaultRaycastLayers); }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Met(layerMask); }
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction) { return Met(DefaultRaycastLayers); }
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) { return Met(DefaultRaycastLayers); }
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) { return Met(layerMask); }
+        public static RaycastHit[] SphereCastAll(Ray ray, float radius) { return Met(DefaultRaycastLayers); }
+        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance) { return Met(DefaultRaycastLayers); }
+        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance, int layerMask) { return Met(layerMask); }
         public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
         public static void IgnoreCollision(Collider a, Collider b) { }

@@ -281,6 +281,51 @@ namespace UnityEngine.StandIn
             return "back";
         }
 
+        /// <summary>A finger put on PATH where the scene's camera shows it, swept by DX, DY screen pixels over three frames (a tenth of a
+        /// second) and lifted, as Input reports a flick (Mouse0 held, mousePosition moving).</summary>
+        public string Flick(string path, float dx, float dy)
+        {
+            var go = Find(path);
+            if (go == null) return "not found: " + path;
+            var camera = go.transform.root.GetComponentsInChildren<Camera>().FirstOrDefault(c => c.isActiveAndEnabled) ?? Camera.main;
+            Vector3 from = camera.WorldToScreenPoint(go.transform.position);
+            from.z = 0;
+            Input.mousePosition = from;
+            Input.HoldKey(KeyCode.Mouse0, true);
+            RunFrames(2);
+            for (int i = 1; i <= 3; i++) { Input.mousePosition = from + new Vector3(dx * i / 3, dy * i / 3, 0); RunFrames(1); }
+            Input.HoldKey(KeyCode.Mouse0, false);
+            RunFrames(1);
+            return "flicked " + PathOf(go) + " from (" + from.x + ", " + from.y + ") as " + PathOf(camera.gameObject) + " shows it, by (" + dx + ", " + dy + ")";
+        }
+
+        /// <summary>The physics' part, which no simulation here gives: the body at BODY meets the collider at WHAT (or under it) in
+        /// the next frame. Both get OnTriggerEnter if it is a trigger, else OnCollisionEnter, and that frame's sweeps (SphereCastAll,
+        /// RaycastAll) whose layers hold the collider find it; the game's own code judges the contact.</summary>
+        public string Contact(string body, string what)
+        {
+            GameObject moving = Find(body), met = Find(what);
+            if (moving == null) return "not found: " + body;
+            if (met == null) return "not found: " + what;
+            var collider = met.GetComponentNoPlaceholder(typeof(Collider)) as Collider ?? met.GetComponentsInChildren<Collider>().FirstOrDefault();
+            if (collider == null) return "no collider under " + PathOf(met);
+            var own = moving.GetComponent<Collider>();
+            if (collider.isTrigger)
+            {
+                moving.SendMessage("OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver);
+                collider.gameObject.SendMessage("OnTriggerEnter", own, SendMessageOptions.DontRequireReceiver);
+            }
+            else
+            {
+                moving.SendMessage("OnCollisionEnter", new Collision { collider = collider }, SendMessageOptions.DontRequireReceiver);
+                collider.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = own }, SendMessageOptions.DontRequireReceiver);
+            }
+            Physics.s_met.Add(collider);
+            try { RunFrames(1); }
+            finally { Physics.s_met.Clear(); }
+            return PathOf(moving) + " met " + PathOf(collider.gameObject);
+        }
+
         /// <summary>Runs one typed command; the answer is what the player prints.</summary>
         public string Execute(string line)
         {
@@ -322,9 +367,23 @@ namespace UnityEngine.StandIn
                         if (s4 < 0) return "usage: drag FROM TO";
                         return Drag(rest.Substring(0, s4), rest.Substring(s4 + 1).Trim());
                     }
+                case "flick":
+                    {
+                        // PATH DX DY
+                        string[] words = rest.Split(' ');
+                        if (words.Length < 3 || !float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
+                            || !float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy)) return "usage: flick PATH DX DY";
+                        return Flick(string.Join(" ", words.Take(words.Length - 2)), dx, dy);
+                    }
+                case "contact":
+                    {
+                        int s5 = rest.IndexOf(' ');
+                        if (s5 < 0) return "usage: contact BODY COLLIDER";
+                        return Contact(rest.Substring(0, s5), rest.Substring(s5 + 1).Trim());
+                    }
                 case "back": return Back();
                 case "quit": Application.Quit(); return "quit";
-                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD [ARGUMENT]] | drag FROM TO | type PATH TEXT | back | quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD [ARGUMENT]] | drag FROM TO | type PATH TEXT | flick PATH DX DY | contact BODY COLLIDER | back | quit";
             }
         }
     }

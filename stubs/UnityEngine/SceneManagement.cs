@@ -151,12 +151,13 @@ namespace UnityEngine.SceneManagement
             var madeBeside = new List<GameObject>();
             foreach (string entry in SceneObjects != null ? SceneObjects(p.name) : new string[0])
             {
-                // "Name" (an object named after its component) or "Name:Component"
+                // "Name" (an object named after its component) or "Name:Component"; "Path/Name:Collider" a body of the scene's
+                // physics under that path
                 string objectName = entry.Split(':')[0];
                 Type held = Engine.FindType(entry.Substring(entry.IndexOf(':') + 1));
-                if (held == null || !typeof(MonoBehaviour).IsAssignableFrom(held) || held.IsAbstract) continue;
-                var child = Engine.CreateRootWith(objectName, held, scene);
-                child.transform.SetParentInternal(root.transform);
+                if (held == null || !(typeof(MonoBehaviour).IsAssignableFrom(held) || typeof(Collider).IsAssignableFrom(held)) || held.IsAbstract) continue;
+                var child = Engine.CreateRootWith(objectName.Substring(objectName.LastIndexOf('/') + 1), held, scene);
+                child.transform.SetParentInternal(objectName.Contains('/') ? root.transform.Find(objectName.Substring(0, objectName.LastIndexOf('/'))) : root.transform);
                 child.m_isAsset = false;
                 // the file holds this object as named: it answers for the components it holds, and makes up no others;
                 // one named otherwise than its component is a part of the scene's tree, blank below as the root is

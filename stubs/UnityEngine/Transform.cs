@@ -175,7 +175,8 @@ namespace UnityEngine
         public Vector2 anchorMin { get { return m_anchorMin; } set { m_anchorMin = value; } }
         public Vector2 anchorMax { get { return m_anchorMax; } set { m_anchorMax = value; } }
         public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
-        public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
+        // a screen space canvas's own rect is the screen, as the engine lays it out
+        public Vector2 sizeDelta { get { return m_gameObject.GetComponentNoPlaceholder(typeof(Canvas)) is Canvas c && c.rootCanvas == c ? new Vector2(Screen.width, Screen.height) / c.scaleFactor : m_sizeDelta; } set { m_sizeDelta = value; } }
         public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         Vector2 ParentSize { get { return m_parent is RectTransform p ? p.rect.size : Vector2.zero; } }
