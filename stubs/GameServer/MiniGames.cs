@@ -4,7 +4,6 @@
 // on a footballer and raises its experience and level by the master data's numbers.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -41,7 +40,7 @@ namespace GameServer
 		private Dictionary<string, string> todaysSchedule()
 		{
 			int weekday = (int)trainingDay().DayOfWeek;
-			return readMaster("daily_training_schedules").FirstOrDefault(row => int.Parse(row["week_num"]) == weekday);
+			return masterRows("daily_training_schedules").FirstOrDefault(row => int.Parse(row["week_num"]) == weekday);
 		}
 
 		// The user's daily training of today: the points start again each day.
@@ -148,11 +147,11 @@ namespace GameServer
 			JsonObject footballer = ((JsonArray)user["user_footballers"]).OfType<JsonObject>().FirstOrDefault(f => (long)f["id"] == footballerId);
 			if (footballer == null)
 				return status(USER_FOOTBALLER_NOT_FOUND);
-			Dictionary<string, string> pc = readMaster("pc_footballers").FirstOrDefault(row => row["id"] == footballer["footballer_id"].ToString());
+			Dictionary<string, string> pc = masterRows("pc_footballers").FirstOrDefault(row => row["id"] == footballer["footballer_id"].ToString());
 			int position = pc == null ? 0 : int.Parse(pc["position_id"]);
 			int rarity = pc == null ? 1 : int.Parse(pc["rarity_id"]);
-			int ratio = int.Parse(readMaster("game_constants").First(row => row["name"] == "COACH_POSITIONMATCH_POINT_RATIO")["value"]);
-			List<Dictionary<string, string>> coaches = readMaster("coaches");
+			int ratio = int.Parse(masterRows("game_constants").First(row => row["name"] == "COACH_POSITIONMATCH_POINT_RATIO")["value"]);
+			List<Dictionary<string, string>> coaches = masterRows("coaches").ToList();
 
 			int exp = 0, money = 0;
 			var used = new Dictionary<string, int>();
@@ -178,7 +177,7 @@ namespace GameServer
 				return status(NOT_ENOUGH_GAME_POINT);
 
 			// footballer_levels: the experience each level needs to reach the next, for the rarity.
-			Dictionary<int, int> needs = readMaster("footballer_levels").Where(row => int.Parse(row["rarity_id"]) == rarity)
+			Dictionary<int, int> needs = masterRows("footballer_levels").Where(row => int.Parse(row["rarity_id"]) == rarity)
 				.ToDictionary(row => int.Parse(row["level"]), row => int.Parse(row["experience"]));
 			int maxLevel = needs.Count == 0 ? 1 : needs.Keys.Max();
 			int level = (int)footballer["level"], levelExp = (int)footballer["level_experience"];
@@ -200,54 +199,6 @@ namespace GameServer
 			footballer["level_experience"] = levelExp;
 			footballer["experience"] = (long)footballer["experience"] + exp;
 			return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone() });
-		}
-
-		// The rows of a master table's CSV (data/master/<table>_o0_r0_*.csv) by
-		// column name; "@" lines are comments.
-		private List<Dictionary<string, string>> readMaster(string table)
-		{
-			string dir = Path.Combine(m_dataDir, "master");
-			string file = Directory.GetFiles(dir, table + "_o0_r0_*.csv").First();
-			var rows = new List<Dictionary<string, string>>();
-			string[] header = null;
-			foreach (string line in File.ReadAllLines(file))
-			{
-				if (line.Length == 0 || line.StartsWith("@"))
-					continue;
-				List<string> cells = csvCells(line);
-				if (header == null)
-				{
-					header = cells.ToArray();
-					continue;
-				}
-				var row = new Dictionary<string, string>();
-				for (int i = 0; i < header.Length; i++)
-					row[header[i]] = i < cells.Count ? cells[i] : "";
-				rows.Add(row);
-			}
-			return rows;
-		}
-
-		private static List<string> csvCells(string line)
-		{
-			var cells = new List<string>();
-			var cell = new System.Text.StringBuilder();
-			bool quoted = false;
-			for (int i = 0; i < line.Length; i++)
-			{
-				char c = line[i];
-				if (quoted)
-				{
-					if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
-					else if (c == '"') quoted = false;
-					else cell.Append(c);
-				}
-				else if (c == '"') quoted = true;
-				else if (c == ',') { cells.Add(cell.ToString()); cell.Clear(); }
-				else cell.Append(c);
-			}
-			cells.Add(cell.ToString());
-			return cells;
 		}
 	}
 }
