@@ -41,7 +41,7 @@ namespace GameServer
             var read = user["notices_read"] as JsonObject;
             return m_usersByUuid.Values
                 .Where(other => (other["social_inviting"] as JsonObject)?[userId.ToString()] != null)
-                .Select(other => new JsonObject
+                .Select(other => withDefaults("UserNotice", new JsonObject
                 {
                     ["id"] = (int)other["user"]["user_id"],
                     ["notice_type"] = gameConstant("NOTICE_TYPE_FRIEND_PROPOSE"),
@@ -49,7 +49,7 @@ namespace GameServer
                     ["target_club_name"] = other["user"]["club_name"]?.DeepClone(),
                     ["read_flag"] = read?[other["user"]["user_id"].ToString()] != null ? 1 : 0,
                     ["display_date"] = other["social_inviting"][userId.ToString()].DeepClone(),
-                })
+                }))
                 .OrderByDescending(notice => (string)notice["display_date"])
                 .ToArray();
         }
@@ -81,6 +81,9 @@ namespace GameServer
             // The day of the sign-up counts as given: a club's first log-in starts the count.
             if (user["login_bonus_date"] == null)
                 user["login_bonus_date"] = today;
+            // The club's last play (the club information shows it) is this log-in.
+            userData["played_at"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+            answer["user"]["played_at"] = userData["played_at"].DeepClone();
             answer["user_badges"] = userBadges(user);
             bool first = (string)user["login_bonus_date"] != today;
             answer["today_first_play"] = first ? 1 : 0;
