@@ -164,14 +164,14 @@ namespace GameServer
             return rows.ToArray();
         }
 
-        // A goal's state: 1 its reward received, 2 reached with the reward waiting, 0 not reached;
-        // the value counted is the club's level.
+        // A goal's state as the achievements dialog reads it: 3 its reward received, 2 reached with the
+        // reward waiting, 0 not reached; the value counted is the club's level.
         private int achievementStatus(JsonObject user, JsonObject achievement, out int value)
         {
             value = (int?)user["user"]["level"] ?? 0;
             var received = user["achievements_received"] as JsonObject;
             if (received != null && received[(string)achievement["id"]] != null)
-                return 1;
+                return 3;
             return value >= int.Parse((string)achievement["desired_value"]) ? 2 : 0;
         }
 
@@ -206,7 +206,7 @@ namespace GameServer
                 return status(INVALID_REQUEST_PARAMETER);
             int value;
             int state = achievementStatus(user, achievement, out value);
-            if (state == 1)
+            if (state == 3)
                 return status(ALREADY_RECEIVED);
             if (state != 2)
                 return status(REQUIREMENTS_NOT_ACHIEVED);
@@ -221,8 +221,10 @@ namespace GameServer
             var received = user["achievements_received"] as JsonObject ?? new JsonObject();
             received[id.ToString()] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
             user["achievements_received"] = received;
+            // the club's data after the reward (its money), which the client takes from any answer
             return ok(new JsonObject
             {
+                ["user"] = user["user"].DeepClone(),
                 ["award_results"] = results,
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["user_footballers"] = user["user_footballers"].DeepClone(),

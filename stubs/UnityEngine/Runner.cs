@@ -209,6 +209,8 @@ namespace UnityEngine.StandIn
             var go = Find(path);
             if (go == null) return "not found: " + path;
             if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
+            // a toggle wired to METHOD: the tap switches it, then its listener hears of it
+            if (go.GetComponentNoPlaceholder(typeof(Toggle)) is Toggle) Click(go);
             for (var t = go.transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.m_components.ToArray())
                 {

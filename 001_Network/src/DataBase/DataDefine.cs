@@ -92,6 +92,10 @@ namespace DataBase
 			typeof(ArenaBannerTypesDataManager),
 			typeof(FieldEffectsDataManager),
 			typeof(FieldEffectConditionsDataManager),
+			// the achievements and the titles they give
+			typeof(AchievementsDataManager),
+			typeof(ExternalAchievementsDataManager),
+			typeof(NickNameDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>

@@ -399,14 +399,18 @@ namespace Network
 
 		/// <summary>
 		/// The user's data an answer carries ("user": what a purchase, sale or scout paid or earned)
-		/// becomes the game's user data once the game has started; the previous one stays as
-		/// mPrevValue.
+		/// becomes the game's user data once the game has started, which the header shows at its next
+		/// update; the previous one stays as mPrevValue.
 		/// </summary>
 		private static void readUser(IDictionary data)
 		{
 			UserData user;
 			if (GameStateManager.mUserData.mValue != null && data.Contains("user") && JsonHelper.FromJson(data, out user, "user") && user != null)
+			{
 				GameStateManager.mUserData.UpdateData(user);
+				if (MenuCommon.IsInstance)
+					MenuCommon.Instance.m_isUpdateParam = true;
+			}
 		}
 
 		private void readVersions(IDictionary data)
