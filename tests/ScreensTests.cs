@@ -42,23 +42,22 @@ public class ScreensTests
 		return runner;
 	}
 
-	// The screens the log-in shows before Top left as the player leaves them: the news page closed,
-	// the assistant's pages of a bonus tapped through.
+	// The screens the log-in shows before Top left as the player leaves them: the news page closed
+	// once it has opened, the assistant's pages of a bonus tapped through.
 	private static bool leaveLogInScreensToTop(Runner runner)
 	{
-		WebViewDialog closed = null;
+		int frames = 0;
 		return runner.RunUntil(() =>
 		{
-			WebViewDialog news = UnityEngine.Object.FindObjectOfType<WebViewDialog>();
-			// the close button is tapped once the page has opened
-			if (news && news != closed && typeof(WebViewDialog).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(news).ToString() == "Normal")
+			if (++frames % 15 == 0)
 			{
-				news.OnButtonClickClose();
-				closed = news;
+				WebViewDialog news = UnityEngine.Object.FindObjectOfType<WebViewDialog>();
+				if (news && typeof(WebViewDialog).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(news).ToString() == "Normal")
+					runner.Execute("click WebViewDialog/eButtonClose OnButtonClickClose");
+				Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
+				if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
+					runner.Execute("click eSecretaryWindow OnButtonClick");
 			}
-			Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
-			if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
-				window.eSecretaryWindow.OnButtonClick();
 			return Session.IsActive(SceneChanger.SceneName.TOP);
 		}, 30 * 120);
 	}
@@ -107,44 +106,80 @@ public class ScreensTests
 		Runner runner = startAtTop("FC Others");
 		string uuid = PlayerPrefs.GetString("UUID");
 
-		// Others in the footer; the device move's password setting, as its choice of ways opens it.
-		MenuCommon.Instance.OnButtonClickFooterMenu((int)MenuCommon.FOOTER_MENUS.OTHERS);
+		// Others' device move (its sub-menu entry 1) offers its ways; the password is chosen.
+		Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 1"));
 		runner.RunFrames(30);
-		PassSetting.CreateInstance();
-		PassSetting.Instance.gameObject.SetActive(true);
-		runner.RunFrames(2);
+		Assert.StartsWith("clicked", runner.Execute("click SnsDeviceSelect(Clone)0/ToggleSelect"));
+		Assert.StartsWith("clicked", runner.Execute("click SnsOKButton"));
+		runner.RunFrames(30);
 
 		// Too short: the screen's own check refuses it and nothing is sent.
-		PassSetting.Instance.e_InputField.text = "abC1";
-		PassSetting.Instance.OnClickOk();
+		runner.Execute("type PassSetting(Clone)/e_InputField abC1");
+		runner.Execute("click PassSetting(Clone) OnClickOk");
 		runner.RunFrames(30);
 		Assert.True(DialogManager.mInstance.IsExistErrorDialog);
 		Assert.Null(serverUser(uuid)["password"]);
-		DialogManager.mInstance.AllClose();
+		runner.Execute("click eButtonOk OnButtonClickOk");
 		runner.RunFrames(30);
 
-		PassSetting.Instance.e_InputField.text = "abcDEF12";
-		PassSetting.Instance.OnClickOk();
+		runner.Execute("type PassSetting(Clone)/e_InputField abcDEF12");
+		runner.Execute("click PassSetting(Clone) OnClickOk");
 		Assert.True(runner.RunUntil(() => serverUser(uuid)["password"] != null, 30 * 30));
 		Assert.Equal("abcDEF12", (string)serverUser(uuid)["password"]);
 	}
 
 	[Fact]
-	public void AnAchievementsRewardIsReceived()
+	public void AnAchievementsRewardIsReceivedAndTheListReopens()
 	{
-		Runner runner = startAtTop("FC Goals");
-		string uuid = PlayerPrefs.GetString("UUID");
-		int before = (int)serverUser(uuid)["user"]["game_point"];
+		// A club of level 6 (its goals of level 1 and 5 reached) with money below the header's most.
+		string uuid = Session.KnownUser("FC Goals");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 6, ["game_point"] = 120 }, uuid)["status_code"]);
+		Runner runner = logIn(uuid);
+		Assert.True(leaveLogInScreensToTop(runner));
+		Assert.Equal("120", runner.TextOf("e_MoneyText"));
 
-		// The Achievement button of Top opens the list; the reached goal's reward is taken.
-		TopScene.Instance.OnButtonClickAchievement();
-		AchievementDialog dialog = null;
-		Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectOfType<AchievementDialog>()) != null
-			&& typeof(AchievementDialog).GetField("m_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog).ToString() == "MAIN", 30 * 60));
-		dialog.clickAchievementButton(1);
+		// Top's Achievement button opens the list; its normal goals' tab shows their rows.
+		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn OnButtonClickAchievement"));
+		runner.RunFrames(60);
+		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[1] clickNormalListButton"));
+		runner.RunFrames(10);
+		Assert.Equal("Found the club", runner.TextOf("ePanelObjectPrefab(Clone)[1]/e_AchievementName"));
 
+		// Its reward tapped and received: the server's money and the header's.
+		Assert.StartsWith("clicked", runner.Execute("click ePanelObjectPrefab(Clone)[1]/e_ReceiveButton OnClickButton"));
 		Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistDialogAll && serverUser(uuid)["achievements_received"] != null, 30 * 60));
-		Assert.Equal(before + 500, (int)serverUser(uuid)["user"]["game_point"]);
+		runner.RunFrames(10);
+		runner.Execute("click CanvasDialog/(Clone)/eButtonOk OnButtonClickOk");
+		runner.RunFrames(30);
+		Assert.Equal(620, (int)serverUser(uuid)["user"]["game_point"]);
+		Assert.Equal("620", runner.TextOf("e_MoneyText"));
+
+		// Closed and opened again, the list shows the goal among those received.
+		runner.Execute("click AchievementDialog(Clone) ClickCloseButton");
+		runner.RunFrames(60);
+		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn OnButtonClickAchievement"));
+		runner.RunFrames(60);
+		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[4] clickAlreadyListButton"));
+		runner.RunFrames(10);
+		Assert.Equal("Found the club", runner.TextOf("e_AchievementPanelLists[4]/eScrollView/ePanelObjectPrefab(Clone)/e_AchievementName"));
+	}
+
+	[Fact]
+	public void TheClubEmblemShowsTheClubInformation()
+	{
+		Runner runner = startAtTop("FC Emblem");
+		Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem OnButtonClickEmblem"));
+		Assert.True(runner.RunUntil(() => runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextClubNameValue") == "FC Emblem", 30 * 30));
+		Assert.Equal("Taro Yamada (2020)", runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextPlayerName"));
+	}
+
+	[Fact]
+	public void TopsBannerLeadsWhereItPoints()
+	{
+		Runner runner = startAtTop("FC Banner");
+		// the second banner: the shop
+		Assert.StartsWith("clicked", runner.Execute("click eScrollItemBase_1"));
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ITEM_SHOP), 30 * 30));
 	}
 
 	[Fact]
@@ -162,6 +197,12 @@ public class ScreensTests
 		Assert.True(runner.RunUntil(() => GameStateManager.mUserBadge != null && GameStateManager.mUserBadge.user_notice_cnt == 1, 30 * 60));
 		runner.RunFrames(2);
 		Assert.Equal("1", runner.TextOf("News_Btn/News_window/News_Text"));
+
+		// The news lists it; tapped, it is read and leads to the friends.
+		Assert.StartsWith("clicked", runner.Execute("click News_Btn OnButtonClickNews"));
+		Assert.True(runner.RunUntil(() => runner.TextOf("ePrefabObj(Clone)/eMessageText") == "FC Proposer asks to be your friend.", 30 * 30));
+		Assert.StartsWith("clicked", runner.Execute("click ePrefabObj(Clone) OnClickPanel"));
+		Assert.True(runner.RunUntil(() => serverUser(uuid)["notices_read"] != null, 30 * 30));
 	}
 
 	[Fact]

@@ -109,7 +109,8 @@ namespace UnityEngine
                 // A shipped prefab file holds the type name of the prefab's root component on its first line;
                 // the lines after it are "inactive" when the prefab is saved with its root inactive, and
                 // "field: value" for a value the prefab sets in a serialized field of that component: a
-                // text or number, a comma-separated list for an array, the slot count for an array of objects.
+                // text or number, a comma-separated list for an array, the slot count for an array of objects;
+                // "/PATH Component,..." for an object under the root that the game finds by its name.
                 string[] lines = File.ReadAllLines(file);
                 Type rootType = Engine.FindType(lines[0].Trim());
                 GameObject prefab = Prefab(name, rootType);
@@ -117,6 +118,7 @@ namespace UnityEngine
                 {
                     int colon = line.IndexOf(':');
                     if (line.Trim() == "inactive") prefab.m_activeSelf = false;
+                    else if (line.StartsWith("/")) PrefabChild(prefab, line.Substring(1).Trim().Split(' '));
                     else if (colon > 0 && rootType != null)
                     {
                         var field = rootType.GetField(line.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -139,6 +141,13 @@ namespace UnityEngine
             else { try { result = (Object)Activator.CreateInstance(type, true); } catch { result = null; } }
             if (result != null) { result.name = name; s_cache[key] = result; }
             return result;
+        }
+        /// <summary>An object the prefab holds under its root ("/PATH Component,Component" in its file), found by its name.</summary>
+        static void PrefabChild(GameObject prefab, string[] words)
+        {
+            GameObject child = prefab.transform.Find(words[0]).gameObject;
+            foreach (string component in words.Length > 1 ? words[1].Split(',') : new string[0])
+                child.GetComponent(Engine.FindType(component));
         }
         static object PrefabValue(GameObject prefab, FieldInfo field, string text)
         {
