@@ -97,6 +97,24 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
+        // The footer: each menu's button (its EventTrigger, in MenuCommon.FOOTER_MENUS order) passes its menu to the footer's
+        // press, enter, exit and release; the open button toggles it. A menu with no scene of its own opens its sub-menu
+        // (MenuCommon.e_SubMenuPrefabs, in the same order), whose entries pass their panel (SUBMENU_*_PANELS, the order of their
+        // buttons, locks and badges) to OnClickSubMenu, and whose close button closes it.
+        Engine.FileCalls["MenuFooter.e_EventTriggers"] = "PointerDown:OnPointerDownFooterMenu(#);PointerEnter:OnPointerEnterFooterMenu(#);PointerExit:OnPointerExitFooterMenu();PointerUp:OnPointerUpFooterMenu()";
+        Engine.FileCalls["MenuFooter.e_MenuOpenButton"] = "OnClickMenu()";
+        Engine.FileCalls["FooterSubMenu.e_CloseButton"] = "OnClickClose()";
+        foreach (var (slot, menu, entries, buttons) in new[] { (1, "GameSubMenu", 5, "e_ButtonCache"), (2, "TrainingSubMenu", 3, "e_ButtonCache"),
+            (5, "TeamSubMenu", 6, "e_Buttons"), (6, "OthersSubMemu", 5, "e_Buttons"), (7, "CommunitySubMenu", 6, "e_ButtonCache") })
+        {
+            Engine.FileComponents["MenuCommon.e_SubMenuPrefabs[" + slot + "]"] = menu;
+            Engine.FileValues[menu + ".e_Buttons"] = entries.ToString();
+            Engine.FileCalls[menu + "." + buttons] = "OnClickSubMenu(#)";
+        }
+        Engine.FileValues["GameSubMenu.e_LockObject"] = "5";
+        Engine.FileValues["TrainingSubMenu.e_LockObject"] = "3";
+        // The community's entries open no web page of their own (the game's friends, teacher and disciple, guild).
+        Engine.FileValues["CommunitySubMenu.e_UrlKeys"] = "6";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -120,7 +120,7 @@ namespace UnityEngine
                     else if (colon > 0 && rootType != null)
                     {
                         var field = rootType.GetField(line.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        if (field != null) field.SetValue(prefab.GetComponent(rootType), PrefabValue(prefab, field, line.Substring(colon + 1).Trim()));
+                        if (field != null) field.SetValue(prefab.GetComponent(rootType), PrefabValue(prefab.GetComponent(rootType), field, line.Substring(colon + 1).Trim()));
                     }
                 }
                 result = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)prefab.GetComponent(type) : prefab;
@@ -140,7 +140,7 @@ namespace UnityEngine
             if (result != null) { result.name = name; s_cache[key] = result; }
             return result;
         }
-        static object PrefabValue(GameObject prefab, FieldInfo field, string text)
+        static object PrefabValue(Component owner, FieldInfo field, string text)
         {
             Type type = field.FieldType;
             if (!type.IsArray) return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
@@ -150,8 +150,9 @@ namespace UnityEngine
                 var slots = Array.CreateInstance(element, int.Parse(text));
                 for (int i = 0; i < slots.Length; i++)
                 {
-                    var go = Engine.PlaceholderChild(prefab, field.Name);
+                    var go = Engine.PlaceholderChild(owner.gameObject, field.Name);
                     slots.SetValue(element == typeof(GameObject) ? (object)go : go.GetComponent(element), i);
+                    Engine.WireFileCalls(owner, field.DeclaringType, field, go, i);
                 }
                 return slots;
             }

@@ -26,7 +26,13 @@ namespace UnityEngine
                 {
                     if (f.IsLiteral) continue;
                     object v = f.GetValue(src);
-                    if (v is UnityEventBase) continue;
+                    // a fresh event, with the calls the file wires (an event trigger's entries each their own)
+                    if (v is UnityEventBase wired) { (f.GetValue(c) as UnityEventBase)?.m_persistent.AddRange(wired.m_persistent.ConvertAll(CopyCall)); continue; }
+                    if (v is List<EventSystems.EventTrigger.Entry> entries)
+                    {
+                        f.SetValue(c, entries.ConvertAll(e => { var copy = new EventSystems.EventTrigger.Entry { eventID = e.eventID }; copy.callback.m_persistent.AddRange(e.callback.m_persistent.ConvertAll(CopyCall)); return copy; }));
+                        continue;
+                    }
                     if (engine) f.SetValue(c, CopyContainer(v));
                     else if (IsSerialized(f) && UnitySerializable(f.FieldType)) f.SetValue(c, CloneValue(v, 0));
                 }
@@ -36,6 +42,11 @@ namespace UnityEngine
             owner.m_components.Add(c);
             RegisterComponent(c);
             return c;
+        }
+
+        static UnityEventBase.PersistentCall CopyCall(UnityEventBase.PersistentCall call)
+        {
+            return new UnityEventBase.PersistentCall { target = call.target, method = call.method, arguments = call.arguments, off = call.off };
         }
 
         static object CopyContainer(object v)
@@ -78,6 +89,11 @@ namespace UnityEngine
             return n;
         }
 
+        static void RemapCalls(UnityEventBase wired, Dictionary<Object, Object> map)
+        {
+            foreach (var call in wired.m_persistent) if (call.target != null && map.TryGetValue(call.target, out var m)) call.target = m;
+        }
+
         /// <summary>Points each reference into the copied tree (fields, arrays and lists of objects) at its copy.</summary>
         internal static void RemapReferences(Component c, Dictionary<Object, Object> map)
         {
@@ -88,6 +104,8 @@ namespace UnityEngine
                     if (f.IsLiteral) continue;
                     object v = f.GetValue(c);
                     if (v is Object o) { if (map.TryGetValue(o, out var m)) f.SetValue(c, m); }
+                    else if (v is UnityEventBase wired) RemapCalls(wired, map);
+                    else if (v is List<EventSystems.EventTrigger.Entry> entries) foreach (var e in entries) RemapCalls(e.callback, map);
                     else if (v is Object[] arr) { for (int i = 0; i < arr.Length; i++) if (arr[i] != null && map.TryGetValue(arr[i], out var me)) arr[i] = me; }
                     else if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
                     {

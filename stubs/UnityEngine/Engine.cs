@@ -222,13 +222,46 @@ namespace UnityEngine
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the scene's name (SceneManager).</summary>
         internal static string s_sceneFilled;
-        static bool FileValue(Type t, FieldInfo f, out string value)
+        static bool FileValue(object target, Type t, FieldInfo f, out string value) { return FileEntry(FileValues, target, t, f, out value); }
+        /// <summary>What a table of the start holds for a field: under the component's own type (a derived one's file, its
+        /// inherited field) or the field's declaring type, one scene's file first.</summary>
+        static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value)
         {
-            return (s_sceneFilled != null && FileValues.TryGetValue(s_sceneFilled + "/" + t.FullName + "." + f.Name, out value)) || FileValues.TryGetValue(t.FullName + "." + f.Name, out value);
+            foreach (string type in new[] { target.GetType().FullName, t.FullName })
+                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type + "." + f.Name, out value)) || table.TryGetValue(type + "." + f.Name, out value)) return true;
+            value = null;
+            return false;
+        }
+        /// <summary>The calls the game's scene and prefab files wire to the object a component's field points at ("Type.field";
+        /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "PointerDown:Method(ARGUMENT)" for an
+        /// entry of its EventTrigger, several joined by ';'. The method is the one of the component holding the field, the
+        /// argument the one the file passes ("#": the slot's index; none: no argument). The start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
+        internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
+        {
+            if (!FileEntry(FileCalls, owner, t, f, out string calls)) return;
+            foreach (string call in calls.Split(';'))
+            {
+                int colon = call.IndexOf(':'), open = call.IndexOf('(');
+                string method = call.Substring(colon + 1, open - colon - 1), argument = call.Substring(open + 1, call.Length - open - 2);
+                Events.UnityEventBase wired;
+                if (colon < 0) wired = ((UI.Button)(go.GetComponentNoPlaceholder(typeof(UI.Button)) ?? go.AddComponentNoActivate(typeof(UI.Button)))).onClick;
+                else
+                {
+                    var trigger = (EventSystems.EventTrigger)(go.GetComponentNoPlaceholder(typeof(EventSystems.EventTrigger)) ?? go.AddComponentNoActivate(typeof(EventSystems.EventTrigger)));
+                    var entry = new EventSystems.EventTrigger.Entry { eventID = (EventSystems.EventTriggerType)Enum.Parse(typeof(EventSystems.EventTriggerType), call.Substring(0, colon)) };
+                    trigger.triggers.Add(entry);
+                    wired = entry.callback;
+                }
+                var m = FindMethod(owner.GetType(), method, argument.Length == 0 ? 0 : 1);
+                object[] arguments = argument.Length == 0 ? new object[0]
+                    : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = owner, method = method, arguments = arguments });
+            }
         }
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
         /// in the game's files, in order ("PlayerPanel,DragAndDrop"), the field's component among them where the file's is of a
-        /// derived type; the start, stubs/Player, names them.</summary>
+        /// derived type ("Type.field[N]" for the N-th slot of an array, from 0, alone); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
         /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
         /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
@@ -256,14 +289,15 @@ namespace UnityEngine
                     Type ft = ConcreteFor(f.FieldType);
                     object v = f.GetValue(target);
                     // an array the file holds with its slots: so many slots, each filled below as the file's would be
-                    if (v == null && ft.IsArray && ft.GetArrayRank() == 1 && FileValue(t, f, out string slots))
+                    if (v == null && ft.IsArray && ft.GetArrayRank() == 1 && FileValue(target, t, f, out string slots))
                         f.SetValue(target, v = Array.CreateInstance(ft.GetElementType(), int.Parse(slots)));
-                    if ((ft.IsPrimitive || ft.IsEnum) && FileValue(t, f, out string set) && v.Equals(Activator.CreateInstance(ft)))
+                    if ((ft.IsPrimitive || ft.IsEnum) && FileValue(target, t, f, out string set) && v.Equals(Activator.CreateInstance(ft)))
                         f.SetValue(target, ft.IsEnum ? Enum.Parse(ft, set) : Convert.ChangeType(set, ft, System.Globalization.CultureInfo.InvariantCulture));
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
+                    // (of prefabs, for a field named for them: assets outside every scene)
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; HoldFileComponents(g, t.FullName + "." + f.Name, depth); if (g.activeInHierarchy) g.Activate(); }
+                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, t.FullName + "." + f.Name, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
@@ -273,7 +307,7 @@ namespace UnityEngine
                         {
                             string[] same = shared.FirstOrDefault(pair => int.Parse(pair[0]) == i);
                             if (same != null && comps[int.Parse(same[1])]) { comps[i] = comps[int.Parse(same[1])]; continue; }
-                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
                     // an array of art: each empty slot blank art
@@ -293,10 +327,11 @@ namespace UnityEngine
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
                         // the object the file puts at a path under the component's object (another object of its scene, or one under a holder)
-                        if (FileValue(t, f, out string path) && c.transform.Find(path) is Transform at)
+                        if (FileValue(target, t, f, out string path) && c.transform.Find(path) is Transform at)
                         {
                             // with the components the file holds there (a derived one the field's type names among them)
                             HoldFileComponents(at.gameObject, t.FullName + "." + f.Name, depth);
+                            WireFileCalls(c, t, f, at.gameObject, -1);
                             if (at.gameObject.activeInHierarchy) at.gameObject.Activate();
                             f.SetValue(target, ft == typeof(GameObject) ? at.gameObject : typeof(Transform).IsAssignableFrom(ft) ? at : (object)at.gameObject.GetComponent(ft));
                             continue;
@@ -331,6 +366,7 @@ namespace UnityEngine
                             }
                             f.SetValue(target, added);
                         }
+                        WireFileCalls(c, t, f, go, -1);
                         if (go.activeInHierarchy) go.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
@@ -343,9 +379,9 @@ namespace UnityEngine
                 }
             }
         }
-        static void HoldFileComponents(GameObject go, string field, int depth)
+        static void HoldFileComponents(GameObject go, string field, int depth, int slot = -1)
         {
-            if (!FileComponents.TryGetValue(field, out string names)) return;
+            if (!FileComponents.TryGetValue(field + "[" + slot + "]", out string names) && !FileComponents.TryGetValue(field, out names)) return;
             foreach (string name in names.Split(','))
                 if (FindType(name) is Type type && go.GetComponentNoPlaceholder(type) == null)
                     FillSerializedFields(go.AddComponentNoActivate(type), depth + 1);

@@ -16,13 +16,24 @@ namespace UnityEngine.Events
     public abstract partial class UnityEventBase
     {
         protected readonly List<Delegate> m_listeners = new List<Delegate>();
+        /// <summary>The calls a scene or prefab file wires (target, its method, the argument the file passes): kept by
+        /// Instantiate with their targets in the copy, called before the listeners the code adds.</summary>
+        internal readonly List<PersistentCall> m_persistent = new List<PersistentCall>();
+        internal class PersistentCall { public Object target; public string method; public object[] arguments; public bool off; }
         public void RemoveAllListeners() { m_listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
-        public string GetPersistentMethodName(int index) { return ""; }
-        public Object GetPersistentTarget(int index) { return null; }
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
-        internal int listenerCount { get { return m_listeners.Count; } }
-        protected Delegate[] Snapshot() { return m_listeners.ToArray(); }
+        public int GetPersistentEventCount() { return m_persistent.Count; }
+        public string GetPersistentMethodName(int index) { return m_persistent[index].method; }
+        public Object GetPersistentTarget(int index) { return m_persistent[index].target; }
+        public void SetPersistentListenerState(int index, UnityEventCallState state) { m_persistent[index].off = state == UnityEventCallState.Off; }
+        internal int listenerCount { get { return m_listeners.Count + m_persistent.Count; } }
+        protected Delegate[] Snapshot()
+        {
+            foreach (var call in m_persistent.ToArray())
+                if (!call.off && Object.IsAlive(call.target))
+                    try { Engine.FindMethod(call.target.GetType(), call.method, call.arguments.Length)?.Invoke(call.target, call.arguments); }
+                    catch (System.Reflection.TargetInvocationException e) when (e.InnerException != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            return m_listeners.ToArray();
+        }
     }
 
     [Serializable]

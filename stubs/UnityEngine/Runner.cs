@@ -108,7 +108,7 @@ namespace UnityEngine.StandIn
         public static string PathOf(GameObject go)
         {
             var parts = new List<string>();
-            for (Transform t = go.transform; t != null; t = t.parent) parts.Add(t.name);
+            for (Transform t = go.transform; t != null; t = t.parent) parts.Add(Segment(t.gameObject));
             parts.Reverse();
             return string.Join("/", parts);
         }

@@ -22,9 +22,10 @@ public class iTweenEvent : MonoBehaviour
     /// <summary>Seconds before the tween starts.</summary>
     public float delay;
 
-    private Dictionary<string, object> m_values = new Dictionary<string, object>();
+    private Dictionary<string, object> m_values = new Dictionary<string, object> { { "time", 1f } };
 
-    /// <summary>The tween's arguments; "path" holds an iTweenPath name.</summary>
+    /// <summary>The tween's arguments; "path" holds an iTweenPath name; "time" is always set (its field in the editor's
+    /// tween, 1 s as iTween's default until a file sets it).</summary>
     public Dictionary<string, object> Values
     {
         get { return m_values; }
