@@ -115,6 +115,11 @@ public static class PlayerStart
         Engine.FileValues["TrainingSubMenu.e_LockObject"] = "3";
         // The community's entries open no web page of their own (the game's friends, teacher and disciple, guild).
         Engine.FileValues["CommunitySubMenu.e_UrlKeys"] = "6";
+        // The chat's input text is its input field's text (what is typed shows there, and the send reads it).
+        Engine.FileValues["ChatWindowInputField.e_InputText"] = "e_InputField/Text";
+        Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
+        // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
+        Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -234,12 +234,12 @@ namespace UnityEngine
         }
         /// <summary>The calls the game's scene and prefab files wire to the object a component's field points at ("Type.field";
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "PointerDown:Method(ARGUMENT)" for an
-        /// entry of its EventTrigger, several joined by ';'. The method is the one of the component holding the field, the
+        /// entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the one of the component holding the field, the
         /// argument the one the file passes ("#": the slot's index; none: no argument). The start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
         {
-            if (!FileEntry(FileCalls, owner, t, f, out string calls)) return;
+            if (!FileCalls.TryGetValue(t.FullName + "." + f.Name + "[" + slot + "]", out string calls) && !FileEntry(FileCalls, owner, t, f, out calls)) return;
             foreach (string call in calls.Split(';'))
             {
                 int colon = call.IndexOf(':'), open = call.IndexOf('(');
@@ -326,8 +326,10 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
-                        // the object the file puts at a path under the component's object (another object of its scene, or one under a holder)
-                        if (FileValue(target, t, f, out string path) && c.transform.Find(path) is Transform at)
+                        // the object the file puts at a path under the component's object (another object of its scene, or one under a holder;
+                        // a blank one made there, under the holder its path names, when none is there yet)
+                        if (FileValue(target, t, f, out string path) && (c.transform.Find(path) ?? (path.Contains('/') && c.transform.Find(path.Substring(0, path.LastIndexOf('/'))) is Transform holder
+                            ? PlaceholderChild(holder.gameObject, path.Substring(path.LastIndexOf('/') + 1)).transform : null)) is Transform at)
                         {
                             // with the components the file holds there (a derived one the field's type names among them)
                             HoldFileComponents(at.gameObject, t.FullName + "." + f.Name, depth);

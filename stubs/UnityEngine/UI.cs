@@ -371,7 +371,13 @@ namespace UnityEngine.UI
         [Serializable] public partial class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public partial class EndEditEvent : UnityEvent<string> { }
         string m_Text = "";
-        public Text textComponent { get; set; }
+        Text m_TextComponent;
+        /// <summary>The Text showing what is typed: its child "Text" unless set (Unity's input field holds that child as its text).</summary>
+        public Text textComponent
+        {
+            get { return m_TextComponent ? m_TextComponent : (m_TextComponent = gameObject != null ? transform.Find("Text")?.gameObject.GetComponentNoPlaceholder(typeof(Text)) as Text : null); }
+            set { m_TextComponent = value; }
+        }
         public Graphic placeholder { get; set; }
         public ContentType contentType { get; set; }
         public InputType inputType { get; set; }
