@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -27,6 +29,68 @@ public class StartTests
         Assert.Null(Object.FindObjectOfType<AppRootScene>());
         Assert.True(SceneChanger.Instance.IsActive(SceneChanger.SceneName.TITLE));
         Assert.NotNull(SceneChanger.Instance.GetScene(SceneChanger.SceneName.TITLE).GetComponent<TitleScene>());
+    }
+
+    // Each footer menu from Top, a plain tap on its button (the community's is Top's own, wired to OnButtonClickWeb): those
+    // with a screen of their own open it, the others their sub-menu, whose entries (a plain tap each) open their screens; the
+    // footer's Top leads back.
+    [Fact]
+    public void FooterMenusAndTheirSubMenuEntriesOpenTheirScreens()
+    {
+        Runner runner = Session.StartAtTop("FC Footer");
+        const string footer = "MenuFooter(Clone)/e_EventTriggers", subMenus = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)";
+        foreach ((int menu, string entry, SceneChanger.SceneName screen) in new[]
+        {
+            (4, null, SceneChanger.SceneName.SCOUT), (5, null, SceneChanger.SceneName.ITEM_SHOP),
+            (2, "e_ButtonCache[1]", SceneChanger.SceneName.CAREER), (2, "e_ButtonCache[2]", SceneChanger.SceneName.ARENA_LEAGUE),
+            (2, "e_ButtonCache[3]", SceneChanger.SceneName.CUP), (2, "e_ButtonCache[4]", SceneChanger.SceneName.FRIENDLY_MATCH),
+            (3, "e_ButtonCache[1]", SceneChanger.SceneName.DAILY_TRAINING), (3, "e_ButtonCache[2]", SceneChanger.SceneName.COACHING),
+            (6, "e_Buttons[1]", SceneChanger.SceneName.FORMATION), (6, "e_Buttons[2]", SceneChanger.SceneName.PLAYER_LIST),
+            (6, "e_Buttons[3]", SceneChanger.SceneName.ITEM), (6, "e_Buttons[4]", SceneChanger.SceneName.PLAYER_SELL_LIST),
+            (7, "e_Buttons[1]", SceneChanger.SceneName.OTHERS), (8, "e_ButtonCache[1]", SceneChanger.SceneName.FRIEND),
+        })
+        {
+            runner.RunFrames(30);
+            Assert.StartsWith("clicked", runner.Execute(menu == 8 ? "click TopBtn(Clone) OnButtonClickWeb" : "click " + footer + "[" + menu + "]"));
+            if (entry != null)
+            {
+                Assert.True(runner.RunUntil(() => runner.Find(subMenus + "[" + menu + "]").activeInHierarchy, 30 * 5));
+                runner.RunFrames(15);
+                Assert.StartsWith("clicked", runner.Execute("click " + subMenus + "[" + menu + "]/" + entry));
+            }
+            Assert.True(runner.RunUntil(() => Session.IsActive(screen), 30 * 60), screen.ToString());
+            runner.RunFrames(30);
+            Assert.StartsWith("clicked", runner.Execute("click " + footer + "[1]"));
+            Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60), "back from " + screen);
+        }
+    }
+
+    // The formation from the team menu: the change button opens the reserve list, and its footballer dragged onto the first
+    // starter takes his place.
+    [Fact]
+    public void AReserveDraggedOntoAStarterTakesHisPlace()
+    {
+        string uuid = Session.KnownUser("FC Reserve");
+        JsonNode footballer = ((JsonArray)Session.Call("get_user_box_items", new JsonObject(), uuid)["items"]).First(i => (int)i["target_type"] == 1);
+        Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)footballer["id"]) }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        runner.RunFrames(30);
+        runner.Execute("click MenuFooter(Clone)/e_EventTriggers[6]");
+        runner.RunFrames(30);
+        runner.Execute("click e_SubMenuPrefabs(Clone)[6]/e_Buttons[1]");
+        FormationMenu.FormationEditMenu menu = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION) && (menu = Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null
+            && menu.mTouchable && !NowLoadingImage.Instance.IsEnable(), 30 * 600));
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eChangeBtn"));
+        runner.RunFrames(30);
+        PlayerPanel reserve = runner.Get<PlayerPanel>("ReserveList(Clone)/eScroll/eContentPanel/ePlayerPanel(Clone)");
+        long reserveId = reserve.mPlayer.m_OwnedFootballerID;
+
+        Assert.StartsWith("dragged", runner.Execute("drag ReserveList(Clone)/eScroll/eContentPanel/ePlayerPanel(Clone) eFieldList/ePlayer[1]"));
+        runner.RunFrames(30);
+        Assert.Equal(reserveId, runner.Get<PlayerPanel>("eFieldList/ePlayer[1]").mPlayer.m_OwnedFootballerID);
+        Assert.Contains(reserveId, TeamManager.mInstance.mPlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>().m_OwnedFootballerID));
     }
 
     private static bool isOnTitle()

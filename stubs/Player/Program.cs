@@ -88,8 +88,10 @@ public static class PlayerStart
         // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
         Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
-        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer" })
+        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer", "ReserveManager.ePlayerPanel" })
             Engine.FileComponents[panels] = "PlayerPanel,DragAndDrop";
+        // The formation's change button opens the reserve list.
+        Engine.FileCalls["FormationMenu.TacticalManager.eChangeBtn"] = "FormationMenu.FormationEditMenu.OnClickReserveBtn()";
         // A formation's start buttons: the match's kick-off (Select), the cup briefing's and the second half's (Score) are one
         // button, the one holding the game start (StartButton keeps the briefing slot's GameStartButton; GetGameStart gives the
         // select slot; the half-time tutorial's kick-off starts the game through the one it finds shown).
@@ -115,6 +117,9 @@ public static class PlayerStart
         Engine.FileValues["TrainingSubMenu.e_LockObject"] = "3";
         // The community's entries open no web page of their own (the game's friends, teacher and disciple, guild).
         Engine.FileValues["CommunitySubMenu.e_UrlKeys"] = "6";
+        // A dialog's buttons answer it.
+        foreach (string answer in new[] { "Ok", "Yes", "No", "Close", "Left", "Right" })
+            Engine.FileCalls["BaseDialog.eButton" + answer] = "OnButtonClick" + answer + "()";
         // The chat's input text is its input field's text (what is typed shows there, and the send reads it).
         Engine.FileValues["ChatWindowInputField.e_InputText"] = "e_InputField/Text";
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";

@@ -234,8 +234,9 @@ namespace UnityEngine
         }
         /// <summary>The calls the game's scene and prefab files wire to the object a component's field points at ("Type.field";
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "PointerDown:Method(ARGUMENT)" for an
-        /// entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the one of the component holding the field, the
-        /// argument the one the file passes ("#": the slot's index; none: no argument). The start, stubs/Player, names them.</summary>
+        /// entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
+        /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
+        /// the one the file passes ("#": the slot's index; none: no argument). The start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
         {
@@ -253,10 +254,13 @@ namespace UnityEngine
                     trigger.triggers.Add(entry);
                     wired = entry.callback;
                 }
-                var m = FindMethod(owner.GetType(), method, argument.Length == 0 ? 0 : 1);
+                // "Type.Method": the method of the component of that type at or above the holder's object
+                Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
+                method = method.Substring(method.LastIndexOf('.') + 1);
+                var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
                 object[] arguments = argument.Length == 0 ? new object[0]
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = owner, method = method, arguments = arguments });
+                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
             }
         }
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
@@ -297,7 +301,7 @@ namespace UnityEngine
                     // (of prefabs, for a field named for them: assets outside every scene)
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, t.FullName + "." + f.Name, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
+                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, target, t, f, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
@@ -332,7 +336,7 @@ namespace UnityEngine
                             ? PlaceholderChild(holder.gameObject, path.Substring(path.LastIndexOf('/') + 1)).transform : null)) is Transform at)
                         {
                             // with the components the file holds there (a derived one the field's type names among them)
-                            HoldFileComponents(at.gameObject, t.FullName + "." + f.Name, depth);
+                            HoldFileComponents(at.gameObject, target, t, f, depth);
                             WireFileCalls(c, t, f, at.gameObject, -1);
                             if (at.gameObject.activeInHierarchy) at.gameObject.Activate();
                             f.SetValue(target, ft == typeof(GameObject) ? at.gameObject : typeof(Transform).IsAssignableFrom(ft) ? at : (object)at.gameObject.GetComponent(ft));
@@ -354,11 +358,11 @@ namespace UnityEngine
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
                         if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
-                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
+                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, target, t, f, depth); }
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
                         else
                         {
-                            HoldFileComponents(go, t.FullName + "." + f.Name, depth);
+                            HoldFileComponents(go, target, t, f, depth);
                             var added = go.GetComponentNoPlaceholder(ft);
                             if (added == null)
                             {
@@ -381,9 +385,9 @@ namespace UnityEngine
                 }
             }
         }
-        static void HoldFileComponents(GameObject go, string field, int depth, int slot = -1)
+        static void HoldFileComponents(GameObject go, object target, Type t, FieldInfo f, int depth, int slot = -1)
         {
-            if (!FileComponents.TryGetValue(field + "[" + slot + "]", out string names) && !FileComponents.TryGetValue(field, out names)) return;
+            if (!FileComponents.TryGetValue(t.FullName + "." + f.Name + "[" + slot + "]", out string names) && !FileEntry(FileComponents, target, t, f, out names)) return;
             foreach (string name in names.Split(','))
                 if (FindType(name) is Type type && go.GetComponentNoPlaceholder(type) == null)
                     FillSerializedFields(go.AddComponentNoActivate(type), depth + 1);
