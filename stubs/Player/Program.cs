@@ -91,8 +91,10 @@ public static class PlayerStart
         // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
         Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
-        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer" })
+        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer", "ReserveManager.ePlayerPanel" })
             Engine.FileComponents[panels] = "PlayerPanel,DragAndDrop";
+        // The formation's change button opens the reserve list.
+        Engine.FileCalls["FormationMenu.TacticalManager.eChangeBtn"] = "FormationMenu.FormationEditMenu.OnClickReserveBtn()";
         // A formation's start buttons: the match's kick-off (Select), the cup briefing's and the second half's (Score) are one
         // button, the one holding the game start (StartButton keeps the briefing slot's GameStartButton; GetGameStart gives the
         // select slot; the half-time tutorial's kick-off starts the game through the one it finds shown).
@@ -120,6 +122,32 @@ public static class PlayerStart
         // A grade's effect has a slot per grade (Miss, Good, Great, Excellent).
         Engine.FileValues["GradeEffectManage.eGrade"] = "4";
         Engine.FileValues["GradeEffectManage.eGradeSE"] = "4";
+        // The footer: each menu's button (its EventTrigger, in MenuCommon.FOOTER_MENUS order) passes its menu to the footer's
+        // press, enter, exit and release; the open button toggles it. A menu with no scene of its own opens its sub-menu
+        // (MenuCommon.e_SubMenuPrefabs, in the same order), whose entries pass their panel (SUBMENU_*_PANELS, the order of their
+        // buttons, locks and badges) to OnClickSubMenu, and whose close button closes it.
+        Engine.FileCalls["MenuFooter.e_EventTriggers"] = "PointerDown:OnPointerDownFooterMenu(#);PointerEnter:OnPointerEnterFooterMenu(#);PointerExit:OnPointerExitFooterMenu();PointerUp:OnPointerUpFooterMenu()";
+        Engine.FileCalls["MenuFooter.e_MenuOpenButton"] = "OnClickMenu()";
+        Engine.FileCalls["FooterSubMenu.e_CloseButton"] = "OnClickClose()";
+        foreach (var (slot, menu, entries, buttons) in new[] { (1, "GameSubMenu", 5, "e_ButtonCache"), (2, "TrainingSubMenu", 3, "e_ButtonCache"),
+            (5, "TeamSubMenu", 6, "e_Buttons"), (6, "OthersSubMemu", 5, "e_Buttons"), (7, "CommunitySubMenu", 6, "e_ButtonCache") })
+        {
+            Engine.FileComponents["MenuCommon.e_SubMenuPrefabs[" + slot + "]"] = menu;
+            Engine.FileValues[menu + ".e_Buttons"] = entries.ToString();
+            Engine.FileCalls[menu + "." + buttons] = "OnClickSubMenu(#)";
+        }
+        Engine.FileValues["GameSubMenu.e_LockObject"] = "5";
+        Engine.FileValues["TrainingSubMenu.e_LockObject"] = "3";
+        // The community's entries open no web page of their own (the game's friends, teacher and disciple, guild).
+        Engine.FileValues["CommunitySubMenu.e_UrlKeys"] = "6";
+        // A dialog's buttons answer it.
+        foreach (string answer in new[] { "Ok", "Yes", "No", "Close", "Left", "Right" })
+            Engine.FileCalls["BaseDialog.eButton" + answer] = "OnButtonClick" + answer + "()";
+        // The chat's input text is its input field's text (what is typed shows there, and the send reads it).
+        Engine.FileValues["ChatWindowInputField.e_InputText"] = "e_InputField/Text";
+        Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
+        // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
+        Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
