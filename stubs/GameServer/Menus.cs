@@ -1,7 +1,7 @@
 // Stand-in for the game's server (not part of this source): the menus' endpoints - the team and
 // formation save, the footballers' stock and their sale, the scout draw, the item shop, the items
 // held and the user box. State is kept on the user's object (keys "user_item_stacks",
-// "user_shops", "user_gachas", "user_box", "user_footballer_stocks"); the shop's goods, the scouts and their draws come from
+// "user_shops", "user_gachas", "gacha_transaction", "user_box", "user_footballer_stocks"); the shop's goods, the scouts and their draws come from
 // the master tables under data/master.
 using System;
 using System.Collections.Generic;
@@ -62,6 +62,7 @@ namespace GameServer
                 ["retry_gacha_status"] = null,
             });
             m_endpoints["play_gacha"] = playGacha;
+            m_endpoints["cancel_retry_gacha"] = cancelRetryGacha;
             m_endpoints["get_user_shops"] = (user, request) => ok(new JsonObject
             {
                 ["user_shops"] = userShops(user).DeepClone(),
@@ -270,9 +271,10 @@ namespace GameServer
                 if (type == TARGET_FOOTBALLER)
                 {
                     addFootballer(user, value);
-                    // a scouted footballer takes the main team's first empty bench seat (the tutorial's swap brings one on)
+                    // a scouted footballer is a reserve, in no team (the client adds it to its reserves); the tutorial's scout
+                    // seats it on the main team's first empty bench seat (the tutorial's swap brings one on)
                     var main = ((JsonArray)user["user_teams"]).Cast<JsonObject>().FirstOrDefault(t => (int?)t["main_deck_flag"] == 1);
-                    string seat = main == null ? null : s_teamSlots.Where(k => k.Contains("bench")).FirstOrDefault(k => main[k] == null);
+                    string seat = main == null || !tutorialScouts().Contains(scheduleId) ? null : s_teamSlots.Where(k => k.Contains("bench")).FirstOrDefault(k => main[k] == null);
                     if (seat != null)
                         main[seat] = ((JsonArray)user["user_footballers"]).Last()["id"].DeepClone();
                 }
@@ -299,10 +301,13 @@ namespace GameServer
                     kept["play_now_step"] = step;
                 }
             }
+            // the draw stays open under its transaction key until the client ends it without a retry (cancel_retry_gacha)
+            string key = Guid.NewGuid().ToString("N");
+            user["gacha_transaction"] = new JsonObject { ["transaction_key"] = key, ["gacha_schedule_id"] = scheduleId, ["gacha_results"] = results.DeepClone() };
             return ok(new JsonObject
             {
                 ["gacha_results"] = results,
-                ["transaction_key"] = Guid.NewGuid().ToString("N"),
+                ["transaction_key"] = key,
                 ["retry_end_time"] = "",
                 ["retry_num"] = 0,
                 ["user_gachas"] = userGachas(user),
@@ -310,6 +315,23 @@ namespace GameServer
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["user_footballers"] = user["user_footballers"].DeepClone(),
                 ["user"] = user["user"].DeepClone(),
+            });
+        }
+
+        // cancel_retry_gacha: the open draw of the sent transaction key and scout ends as drawn; its results and the club after it.
+        private JsonObject cancelRetryGacha(JsonObject user, JsonObject request)
+        {
+            JsonNode open = user["gacha_transaction"];
+            if (open == null || (string)open["transaction_key"] != (string)request["transaction_key"] || (int)open["gacha_schedule_id"] != ((int?)request["gacha_id"] ?? 0))
+                return status(TRANSACTION_NOT_FOUND);
+            user.Remove("gacha_transaction");
+            return ok(new JsonObject
+            {
+                ["gacha_results"] = open["gacha_results"].DeepClone(),
+                ["user_gachas"] = userGachas(user),
+                ["user_tickets"] = new JsonArray(),
+                ["user_teams"] = user["user_teams"].DeepClone(),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
             });
         }
 

@@ -47,6 +47,13 @@ public static class PlayerStart
         Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction" };
         // A sell list's panels, selection and sell button share the scene's one sell box.
         Engine.OnePerScene = new[] { "SellListManager" };
+        // A footballers' list panel takes its taps itself: its click control (LongShortClick, which hands a short or long
+        // press of the panel to the selection manager) sits on the panel's own object, beside the panel.
+        foreach (string panel in new[] { "PlayerSellPanel", "StockPanel", "PlayerListPanel" })
+        {
+            Engine.FileValues[panel + ".eClickControl"] = "";
+            Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
+        }
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.

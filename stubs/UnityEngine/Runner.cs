@@ -209,6 +209,9 @@ namespace UnityEngine.StandIn
             var go = Find(path);
             if (go == null) return "not found: " + path;
             if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
+            // a button the game has turned off (a locked one) takes no tap
+            if (go.GetComponentNoPlaceholder(typeof(Selectable)) is Selectable button && !(button.enabled && button.IsInteractable()))
+                return "not interactable: " + PathOf(go);
             for (var t = go.transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.m_components.ToArray())
                 {
