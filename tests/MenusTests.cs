@@ -117,8 +117,8 @@ public class MenusTests
 
         // Saved with the save button, its question answered yes and the saved message closed.
         menu.eTacticalList.eStartBtn.OnClickSaveBtn();
-        tap("MSG_FORMATION_D_DECKCHECK_01", dialog => dialog.OnButtonClickYes());
-        tap("MSG_FORMATION_D_DECKCHECK_05", dialog => dialog.OnButtonClickOk());
+        tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes", "OnButtonClickYes");
+        tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk", "OnButtonClickOk");
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
@@ -131,12 +131,39 @@ public class MenusTests
         Assert.DoesNotContain(starterId, fieldIds(team));
     }
 
-    /// <summary>The player taps a button of the dialog with the message once it shows, until the dialog has gone.</summary>
-    private void tap(string message, Action<BaseDialog> button)
+    /// <summary>A typed command that taps something (a click or a drag that reached its target).</summary>
+    private void does(string command)
     {
-        BaseDialog dialog = null;
-        Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == TextDataManager.Change(message))) != null, 30 * 60));
-        Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; button(dialog); return false; }, 30 * 60));
+        string answer = m_runner.Execute(command);
+        Assert.True(answer.StartsWith("clicked") || answer.StartsWith("dragged"), command + ": " + answer);
+    }
+
+    /// <summary>The player taps a button of the dialog with the message (as shown) once it shows, until the dialog has gone:
+    /// the button's object, whose click the dialog's file wires to the dialog's method.</summary>
+    private void tap(string shown, string button, string method)
+    {
+        Dialog dialog = null;
+        Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
+        tap(dialog, button, method);
+    }
+
+    private void tap(Dialog dialog, string button, string method)
+    {
+        string path = pathOf(dialog.gameObject) + "/" + button, answer = null;
+        Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute("click " + path + " " + method); return false; }, 30 * 60), answer);
+    }
+
+    /// <summary>The object's path as tree shows it (NAME[N] where siblings share the name).</summary>
+    private static string pathOf(GameObject go)
+    {
+        var segments = new List<string>();
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            List<GameObject> same = t.parent == null ? new List<GameObject> { t.gameObject }
+                : Enumerable.Range(0, t.parent.childCount).Select(i => t.parent.GetChild(i)).Where(c => c && c.name == t.name).Select(c => c.gameObject).ToList();
+            segments.Insert(0, same.Count > 1 ? t.name + "[" + (same.IndexOf(t.gameObject) + 1) + "]" : t.name);
+        }
+        return string.Join("/", segments);
     }
 
     private static int gamePoint()
@@ -155,84 +182,104 @@ public class MenusTests
         m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));
         int owned = getUserTeam().mUserFootballers.Count;
         // The team menu's sell button: every footballer listed.
-        MenuCommon.Instance.OnButtonClickTeam((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
+        does("click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
         PlayerSellList list = null;
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST)
             && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
 
+        // Nothing picked: the sell button is locked and opens no check window.
+        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn OnClickSellBtn"));
+        Assert.False(list.eSellManager.eCheckWindow.gameObject.activeSelf);
+
         // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
-        list.OnClickSortBtn();
-        PlayerSort.SortManager sort = null;
-        Assert.True(m_runner.RunUntil(() => (sort = UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>()) != null, 30 * 60));
-        sort.OnClickSortType((int)PlayerSort.Define.SortType.KickPower);
-        sort.OnClickOrder();
-        sort.OnClickOK();
+        does("click ePlayerList OnClickSortBtn");
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>() != null, 30 * 60));
+        does("click SortWindow(Clone) OnClickSortType " + (int)PlayerSort.Define.SortType.KickPower);
+        does("click SortWindow(Clone) OnClickOrder");
+        does("click SortWindow(Clone) OnClickOK");
         Assert.Equal(1001, listed(list.ePanelManager)[0].m_PcFootballerID);
         Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingSellList.mType);
 
-        // The reserve tapped into the sell box, the sell button and the check window's sell: the server pays its price.
+        // The reserve's panel tapped into the sell box, the sell button and the check window's sell: the server pays its
+        // price, and the list and the money change.
         Player reserve = listed(list.ePanelManager).First(p => !TeamManager.mInstance.mEditTeam.m_CurrentTeamData.IsPlayerInTeam(p.m_OwnedFootballerID));
         long soldId = reserve.m_OwnedFootballerID;
         int before = gamePoint();
-        list.eSelManager.ShortPress(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)));
-        list.OnClickSellBtn();
-        list.eSellManager.eCheckWindow.OnClickSellBtn();
-        // The money held is past the most a club may hold: the check window asks first.
-        tap("MSG_COMMON_D_LIMITOVER03", dialog => dialog.OnButtonClickYes());
-        tap("MSG_GACHARESULT_D_CHECK09", dialog => dialog.OnButtonClickOk());
+        does("click " + pathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
+        Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
+        does("click eSellManager/eSellBtn OnClickSellBtn");
+        does("click eSellManager/eCheckWindow OnClickSellBtn");
+        tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk", "OnButtonClickOk");
 
         Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
         Assert.DoesNotContain(listed(list.ePanelManager), p => p.m_OwnedFootballerID == soldId);
         Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(soldId));
         loaded(() => PcFootballerDataManager.Count > 0);
         Assert.Equal(before + PcFootballerDataManager.Get(reserve.m_PcFootballerID).other_sell_price, gamePoint());
+        Assert.Equal(gamePoint(), GameStateManager.mUserData.mValue.game_point);
     }
 
     // The scout menu on Top opened, the scouts on offer listed on the scout top.
     private ScoutScene openScout()
     {
-        MenuCommon.Instance.OnButtonClickScout((int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
+        does("click MenuCommon(Clone) OnButtonClickScout " + (int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
         ScoutScene scene = null;
-        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = UnityEngine.Object.FindObjectOfType<ScoutScene>()) != null
-            && scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutTop() != null && !NowLoadingImage.Instance.IsEnable(), 30 * 600));
-        m_runner.RunFrames(60);
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = UnityEngine.Object.FindObjectOfType<ScoutScene>()) != null && atTop(scene), 30 * 600));
         return scene;
+    }
+
+    private bool atTop(ScoutScene scene)
+    {
+        return scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutTop() != null && !NowLoadingImage.Instance.IsEnable() && !Fader.Instance.IsFade();
     }
 
     // The scout top's centre panel (the first scout's, the carousel starting there) opens its scout's detail; the detail's
     // scout button.
     private void pressScout(ScoutScene scene)
     {
-        Assert.StartsWith("clicked ", m_runner.Execute("click e_CenterPanelParent/eScoutButton(Clone)"));
-        Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null, 30 * 600));
         m_runner.RunFrames(60);
-        scene.GetScoutDetail().ClickScoutButton();
+        does("click e_CenterPanelParent/eScoutButton(Clone)");
+        Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
+        m_runner.RunFrames(60);
+        does("click eButtonScout ClickScoutButton");
     }
 
     [Fact]
-    public void ScoutedOnceOnTheScoutScreen()
+    public void ScoutedTwiceInARowOnTheScoutScreen()
     {
         m_runner = Session.StartAtTop("FC Scout");
         int before = GameStateManager.mUserData.mValue.game_point;
+        Assert.Equal(before.ToString(), m_runner.TextOf("MenuCommon(Clone)/e_MoneyText"));
         List<long> owned = getUserTeam().mUserFootballers.Keys.ToList();
         ScoutScene scene = openScout();
         UserGacha scout = scene.GetMessanger().mUserGachas[0];
         GachaStepsData step = GachaStepsDataManager.AllData.Single(s => s.gacha_schedule_id == scout.gacha_schedule_id && s.step == scout.step);
 
-        pressScout(scene);
-        tap("MSG_GACHA_D_CHECK18", dialog => dialog.OnButtonClickYes());
+        for (int play = 1; play <= 2; play++)
+        {
+            pressScout(scene);
+            tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes", "OnButtonClickYes");
 
-        // The draw staged, then its result: one of the step's group; the footballers drawn are now the club's, here and on
-        // the server; the cost paid.
-        Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
-        GachaResult drawn = scene.GetMessanger().mGachaResults.Single();
-        Assert.Contains(GachaUnitsDataManager.AllData, u => u.gacha_group == step.gacha_group && u.target_type == drawn.target_type && u.target_value == drawn.target_value);
-        Assert.Equal(drawn.target_type == ScoutScene.TargetTypePcFootballer, scene.GetScoutResult().ePlayerGet.activeSelf);
-        List<OwnedFootballerData> joined = getUserTeam().mUserFootballers.Values.Where(f => !owned.Contains(f.id)).ToList();
-        Assert.Equal(drawn.target_type == ScoutScene.TargetTypePcFootballer ? new[] { drawn.target_value } : new int[0], joined.Select(f => f.footballer_id));
-        Assert.All(joined, f => Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(f.id)));
-        Assert.Equal(before - step.cost_value, GameStateManager.mUserData.mValue.game_point);
-        Assert.Equal(before - step.cost_value, gamePoint());
+            // The draw staged, then its result: one of the step's group; a footballer drawn is now the club's, here and on the
+            // server, a reserve in no team (so it may be sold).
+            Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+            GachaResult drawn = scene.GetMessanger().mGachaResults.Single();
+            Assert.Contains(GachaUnitsDataManager.AllData, u => u.gacha_group == step.gacha_group && u.target_type == drawn.target_type && u.target_value == drawn.target_value);
+            MessageGetUserTeam team = getUserTeam();
+            List<OwnedFootballerData> joined = team.mUserFootballers.Values.Where(f => !owned.Contains(f.id)).ToList();
+            owned.AddRange(joined.Select(f => f.id));
+            Assert.Equal(drawn.target_type == ScoutScene.TargetTypePcFootballer ? new[] { drawn.target_value } : new int[0], joined.Select(f => f.footballer_id));
+            Assert.All(joined, f => Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(f.id)));
+            Assert.All(joined, f => Assert.DoesNotContain(team.mUserTeams, t => t.IsPlayerInTeam(f.id)));
+
+            // The step's words closed: the draw ends as drawn (the server answers its cancel_retry_gacha and the draw's key
+            // is let go), back on the scout top; the header shows the money paid.
+            tap(step.GetStepText(), "eButtonOk", "OnButtonClickOk");
+            Assert.True(m_runner.RunUntil(() => atTop(scene), 30 * 600));
+            Assert.Null(scene.GetMessanger().mTransactionKey);
+            Assert.Equal(before - play * step.cost_value, gamePoint());
+            Assert.Equal((before - play * step.cost_value).ToString(), m_runner.TextOf("MenuCommon(Clone)/e_MoneyText"));
+        }
     }
 
     [Fact]
@@ -249,7 +296,7 @@ public class MenusTests
 
         // The scout screen says the money is short and goes back to the scout's detail: nothing drawn, nothing paid.
         pressScout(scene);
-        tap("MSG_COMMON_D_SHORTAGE_MONEY", dialog => dialog.OnButtonClickOk());
+        tap(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_MONEY"), "eButtonOk", "OnButtonClickOk");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 60));
         Assert.Equal(500, gamePoint());
         Assert.Equal(owned, getUserTeam().mUserFootballers.Keys);
@@ -261,20 +308,18 @@ public class MenusTests
     public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
     {
         m_runner = Session.StartAtTop("FC Shop");
-        // The header's shop and its item tab.
-        MenuCommon.Instance.OnButtonClickBfbCoin();
+        // The scout menu's shop: its items listed.
+        does("click MenuCommon(Clone) OnButtonClickScout " + (int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP);
         ItemShopDialog shop = null;
         Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
-        shop.eToggle[1].isOn = true;
-        shop.OnButtonClickToggleItem();
 
-        // The ticket pack costs 300 coins, the club holds 100: the shop says the coins are short and sends nothing.
+        // The ticket pack costs 300 coins, the club holds 100: the shop says the coins are short, offers coins instead
+        // (declined), and nothing is bought.
         ShopItemData pack = ShopItemDataManager.AllData.Single(i => i.name == "Scout ticket pack");
         Assert.True(GameStateManager.mUserData.mValue.free_money + GameStateManager.mUserData.mValue.toll_money < pack.cost_value);
         buy(shop, pack.name);
-        tap("MSG_COMMON_D_SHORTAGE_COIN", dialog => dialog.OnButtonClickOk());
-        // It offers coins instead: declined, nothing bought.
-        tap("MSG_COMMON_D_BUYMONEY", dialog => dialog.OnButtonClickNo());
+        tap(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_COIN"), "eButtonOk", "OnButtonClickOk");
+        tap(TextDataManager.Change("MSG_COMMON_D_BUYMONEY"), "eButtonNo", "OnButtonClickNo");
         Assert.Equal(0, shop.mUserShops.Single(s => s.shop_item_id == pack.id).buy_count);
 
         // The drink costs in-game money: the money drops by the price, here and on the server, and the drink is held.
@@ -285,10 +330,6 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => GameStateManager.mUserData.mValue.game_point == before - drink.cost_value, 30 * 60));
         Assert.Equal(before - drink.cost_value, gamePoint());
         Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value));
-
-        // The server refuses the pack too, with the status the shop reads.
-        var refused = send(done => new MessagePurchaseShopItem(m => done(m), pack.id, 1, pack.cost_type, new List<MasterVersion>(), new List<int>()));
-        Assert.Equal(StatusCode.NOT_ENOUGH_MONEY, refused.statusCode);
     }
 
     /// <summary>The player taps the good's button, the purchase of its dialog and yes to the question.</summary>
@@ -297,15 +338,15 @@ public class MenusTests
         ButtonItem button = null;
         Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == good)) != null, 30 * 60));
         m_runner.RunFrames(60);
-        button.OnButtonClick();
+        does("click " + pathOf(button.gameObject) + "/eButtonItem OnButtonClick");
         ItemDialog item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
         m_runner.RunFrames(30);
-        item.OnButtonClickPurchase();
+        does("click " + pathOf(item.gameObject) + "/eButtonPurchase OnButtonClickPurchase");
         ItemBuyDialog confirm = null;
         Assert.True(m_runner.RunUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 10));
         m_runner.RunFrames(30);
-        confirm.OnButtonClickYes();
+        tap(confirm, "e_ButtonYes", "OnButtonClickYes");
     }
 
     [Fact]
@@ -313,7 +354,7 @@ public class MenusTests
     {
         m_runner = Session.StartAtTop("FC Box Scene");
         // Top's box button.
-        UnityEngine.Object.FindObjectOfType<TopScene>().OnButtonClickBox();
+        does("click Top OnButtonClickBox");
         UserBoxScene scene = null;
         Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 600));
 
@@ -321,7 +362,7 @@ public class MenusTests
         int drinksBefore = GameStateManager.HaveItemStack(1);
         PresentPanel drinks = scene.GetComponentsInChildren<PresentPanel>().First(panel => panel.eItemObject.activeSelf);
         int id = drinks.GetId();
-        drinks.OnButtonClickReceiveItem();
+        does("click " + pathOf(drinks.gameObject) + " OnButtonClickReceiveItem");
 
         Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
         Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());

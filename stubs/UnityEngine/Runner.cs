@@ -212,6 +212,8 @@ namespace UnityEngine.StandIn
             // a button the game has turned off (a locked one) takes no tap
             if (go.GetComponentNoPlaceholder(typeof(Selectable)) is Selectable button && !(button.enabled && button.IsInteractable()))
                 return "not interactable: " + PathOf(go);
+            // a toggle the file wires to METHOD changes with the tap first (the wiring passes its new state on)
+            if (go.GetComponentNoPlaceholder(typeof(Toggle)) is Toggle) Click(go);
             for (var t = go.transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.m_components.ToArray())
                 {
