@@ -80,7 +80,7 @@ public class MenusTests
     // field, the loading image gone.
     private FormationMenu.FormationEditMenu openFormation()
     {
-        MenuCommon.Instance.OnButtonClickTeam((int)MenuCommon.SUBMENU_TEAM_PANELS.USER_TEAM);
+        does("click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.USER_TEAM);
         FormationMenu.FormationEditMenu menu = null;
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
             && (menu = UnityEngine.Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
@@ -97,32 +97,39 @@ public class MenusTests
     public void FormationAndAStarterChangedSavedAndSeenAgain()
     {
         m_runner = Session.StartAtTop("FC Formation", clubWithAReserve("FC Formation"));
-        FormationMenu.FormationEditMenu menu = openFormation();
+        openFormation();
         Team team = TeamManager.mInstance.mPlayerTeam;
         TeamData saved = GameStateManager.GetTeamData(GameStateManager.GetCurrentMainDeckNum());
         Assert.Equal(saved.formation_id, team.SelectedFormationIndex + 1);
         Assert.Equal(saved.fieldPlayers.OrderBy(id => id), fieldIds(team).OrderBy(id => id));
 
-        // Another formation from the list.
+        // Another formation picked from the formation list, the list closed.
         int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
-        menu.ChangeFormation(formation);
-        // The reserve list opened, and its footballer dropped on the first field player (DragPanel.DropAction).
-        menu.OnClickReserveBtn();
-        Player starter = team.mFieldPlayers[0].GetComponent<Player>();
-        Player reserve = team.mReserves.First(r => r != null).GetComponent<Player>();
-        long starterId = starter.m_OwnedFootballerID, reserveId = reserve.m_OwnedFootballerID;
-        menu.ChangeReserveListMember(starter, reserve);
-        team.ChangePlayer(starter, reserve, true);
-        team.UpdateTeamData();
+        does("click eTacticalList OnClickFormation");
+        FormationMenu.FormartionListItem item = null;
+        Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
+        does("click " + pathOf(item.gameObject) + " OnClick True");
+        does("click e_FormartionBtn/eList OnClickClose");
+        Assert.Equal(formation, team.SelectedFormationIndex);
+        // The reserve list opened, and its footballer dragged onto the first field player.
+        does("click FormationMenu OnClickReserveBtn");
+        Player starter = m_runner.Get<PlayerPanel>("eFieldList/ePlayer[1]").mPlayer;
+        long starterId = starter.m_OwnedFootballerID, reserveId = team.mReserves.First(r => r != null).GetComponent<Player>().m_OwnedFootballerID;
+        PlayerPanel reserve = null;
+        Assert.True(m_runner.RunUntil(() => (reserve = UnityEngine.Object.FindObjectOfType<ReserveManager>()?.GetComponentsInChildren<PlayerPanel>().FirstOrDefault(p => p.mPlayer != null && p.mPlayer.m_OwnedFootballerID == reserveId)) != null, 30 * 60));
+        // (once the field's footballers have moved to their new places)
+        Assert.True(m_runner.RunUntil(() => DragAndDrop.mDraggable, 30 * 10));
+        does("drag " + pathOf(reserve.gameObject) + " eFieldList/ePlayer[1]");
+        Assert.Contains(reserveId, fieldIds(TeamManager.mInstance.mNowShowing));
 
         // Saved with the save button, its question answered yes and the saved message closed.
-        menu.eTacticalList.eStartBtn.OnClickSaveBtn();
+        does("click eTacticalList/eStartBtn OnClickSaveBtn");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes", "OnButtonClickYes");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk", "OnButtonClickOk");
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
-        menu.BackToScene();
+        does("click MenuCommon(Clone) OnButtonClickReturn");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         openFormation();
         team = TeamManager.mInstance.mPlayerTeam;

@@ -92,10 +92,10 @@ public static class PlayerStart
         Engine.FileValues["LeagueResultWait.eLeagueBaseAnimCtrl"] = "eLeagueBaseAnim";
         Engine.FileValues["LeagueResultWait.eLeagueStarAnimCtrl"] = "eLeagueStarAnim";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
-        // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
+        // panels hold their drag handler (DragAndDrop, as DragPanel moves them), as the reserve list's panels do.
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
         Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
-        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer" })
+        foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer", "ReserveManager.ePlayerPanel" })
             Engine.FileComponents[panels] = "PlayerPanel,DragAndDrop";
         // A formation's start buttons: the match's kick-off (Select), the cup briefing's and the second half's (Score) are one
         // button, the one holding the game start (StartButton keeps the briefing slot's GameStartButton; GetGameStart gives the

@@ -317,7 +317,9 @@ namespace UnityEngine
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
                         if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
-                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
+                        // (what the file of a derived component holds there is named by that component's type first)
+                        string fileOf = FileComponents.ContainsKey(target.GetType().FullName + "." + f.Name) ? target.GetType().FullName : t.FullName;
+                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, fileOf + "." + f.Name, depth); }
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, go.transform);
                         else
                         {
