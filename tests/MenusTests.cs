@@ -9,39 +9,13 @@ using Xunit;
 
 /// <summary>
 /// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
-/// the footballers sorted and one sold, a scout drawn from the server stand-in's data and one it refuses,
+/// the footballers sorted and one sold (none with nothing picked), two scouts in a row drawn from the server stand-in's data and one it refuses,
 /// an item bought in the shop and a buy it refuses, and an item received in the user box, each on its
 /// screen from Top.
 /// </summary>
 public class MenusTests
 {
     private Runner m_runner;
-
-    // A device the server knows, its tutorial done (the step's id read from the tutorials table the
-    // server ships, as the client's table is not loaded before the first log-in).
-    private static string knownUser(string club)
-    {
-        string uuid = Guid.NewGuid().ToString();
-        Assert.Equal(0, (int)Session.Call("sign_up", new JsonObject { ["club_name"] = club, ["short_club_name"] = club }, uuid)["status_code"]);
-        string complete = System.IO.File.ReadLines(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
-            .Select(line => line.Split(',')).First(cells => cells.Length > 1 && cells[1] == TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_COMPLETE.ToString())[0];
-        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["v260_tutorial_status"] = int.Parse(complete) }, uuid)["status_code"]);
-        return uuid;
-    }
-
-    // The player started with a known user's device and logged in from the title.
-    private void logIn(string club)
-    {
-        string uuid = knownUser(club);
-        TitleScene.IsOpeningEnd = false;
-        m_runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("menus").FullName, Session.Url);
-        PlayerPrefs.SetString("UUID", uuid);
-        Assert.True(PlayerStart.Boot(m_runner, 30 * 60));
-        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
-        m_runner.RunFrames(30);
-        m_runner.Execute("click eStartButton");
-        Assert.True(m_runner.RunUntil(() => NetworkManager.Instance.IsLoggedIn, 30 * 60));
-    }
 
     // The master pack set up after the log-in holds the tables the menu reads.
     private void loaded(Func<bool> tables)
@@ -78,14 +52,13 @@ public class MenusTests
 
     // The formation screen from the team menu on Top, set up: the team read from the server, loaded and shown on the
     // field, the loading image gone.
-    private FormationMenu.FormationEditMenu openFormation()
+    private void openFormation()
     {
         does("click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.USER_TEAM);
         FormationMenu.FormationEditMenu menu = null;
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
             && (menu = UnityEngine.Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
             && TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.TeamSetUp && !NowLoadingImage.Instance.IsEnable(), 30 * 600));
-        return menu;
     }
 
     private static long[] fieldIds(Team team)

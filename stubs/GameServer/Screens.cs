@@ -41,7 +41,7 @@ namespace GameServer
             var read = user["notices_read"] as JsonObject;
             return m_usersByUuid.Values
                 .Where(other => (other["social_inviting"] as JsonObject)?[userId.ToString()] != null)
-                .Select(other => new JsonObject
+                .Select(other => withDefaults("UserNotice", new JsonObject
                 {
                     ["id"] = (int)other["user"]["user_id"],
                     ["notice_type"] = gameConstant("NOTICE_TYPE_FRIEND_PROPOSE"),
@@ -49,7 +49,7 @@ namespace GameServer
                     ["target_club_name"] = other["user"]["club_name"]?.DeepClone(),
                     ["read_flag"] = read?[other["user"]["user_id"].ToString()] != null ? 1 : 0,
                     ["display_date"] = other["social_inviting"][userId.ToString()].DeepClone(),
-                })
+                }))
                 .OrderByDescending(notice => (string)notice["display_date"])
                 .ToArray();
         }
@@ -81,6 +81,9 @@ namespace GameServer
             // The day of the sign-up counts as given: a club's first log-in starts the count.
             if (user["login_bonus_date"] == null)
                 user["login_bonus_date"] = today;
+            // The club's last play (the club information shows it) is this log-in.
+            userData["played_at"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+            answer["user"]["played_at"] = userData["played_at"].DeepClone();
             answer["user_badges"] = userBadges(user);
             bool first = (string)user["login_bonus_date"] != today;
             answer["today_first_play"] = first ? 1 : 0;
@@ -161,14 +164,14 @@ namespace GameServer
             return rows.ToArray();
         }
 
-        // A goal's state: 1 its reward received, 2 reached with the reward waiting, 0 not reached;
-        // the value counted is the club's level.
+        // A goal's state as the achievements dialog reads it: 3 its reward received, 2 reached with the
+        // reward waiting, 0 not reached; the value counted is the club's level.
         private int achievementStatus(JsonObject user, JsonObject achievement, out int value)
         {
             value = (int?)user["user"]["level"] ?? 0;
             var received = user["achievements_received"] as JsonObject;
             if (received != null && received[(string)achievement["id"]] != null)
-                return 1;
+                return 3;
             return value >= int.Parse((string)achievement["desired_value"]) ? 2 : 0;
         }
 
@@ -203,7 +206,7 @@ namespace GameServer
                 return status(INVALID_REQUEST_PARAMETER);
             int value;
             int state = achievementStatus(user, achievement, out value);
-            if (state == 1)
+            if (state == 3)
                 return status(ALREADY_RECEIVED);
             if (state != 2)
                 return status(REQUIREMENTS_NOT_ACHIEVED);
@@ -218,8 +221,10 @@ namespace GameServer
             var received = user["achievements_received"] as JsonObject ?? new JsonObject();
             received[id.ToString()] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
             user["achievements_received"] = received;
+            // the club's data after the reward (its money), which the client takes from any answer
             return ok(new JsonObject
             {
+                ["user"] = user["user"].DeepClone(),
                 ["award_results"] = results,
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["user_footballers"] = user["user_footballers"].DeepClone(),
