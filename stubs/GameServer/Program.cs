@@ -179,6 +179,7 @@ namespace GameServer
             int userId = m_nextUserId++;
             var userData = withDefaults("UserData", (JsonObject)start["user"]);
             userData["user_id"] = userId;
+            userData["invitation_id"] = invitationId(userId);
             foreach (string key in new[] { "club_name", "short_club_name", "hometown_id", "nationality_id" })
                 userData[key] = request[key]?.DeepClone();
             userData["v260_tutorial_status"] = request["v260_tutorial_status"]?.DeepClone();

@@ -100,6 +100,13 @@ namespace GameServer
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
 
+        // A user's own invitation id, the number others search it by: as many digits as the master's INVITATION_ID_DIGITS.
+        private long invitationId(int userId)
+        {
+            int digits = int.Parse(masterRowByName("game_constants", "INVITATION_ID_DIGITS")["value"]);
+            return (long)Math.Pow(10, digits - 1) + userId;
+        }
+
         private static int socialId(JsonObject user)
         {
             return (int)user["user"]["user_id"];

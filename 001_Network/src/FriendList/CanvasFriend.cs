@@ -342,22 +342,23 @@ namespace FriendList
 			/***************************/
 			//SNSフレンド用
 			/***************************/
+			// Init hides these buttons before the screen is enabled: their labels are found while hidden.
 			//SNSリスト表示切り替え
 			if (this.e_SnsDispSwitchBtn != null)
 			{
-				Text buttonText = this.e_SnsDispSwitchBtn.GetComponentInChildren<Text>();
+				Text buttonText = this.e_SnsDispSwitchBtn.GetComponentInChildren<Text>(true);
 				buttonText.text = TextDataManager.Change("MSG_SNS_FRIEND_LIST_02");
 			}
 			//SNSリスト更新
 			if ( this.e_SnsRenewalBtn != null )
 			{
-				Text buttonText = this.e_SnsRenewalBtn.GetComponentInChildren<Text>();
+				Text buttonText = this.e_SnsRenewalBtn.GetComponentInChildren<Text>(true);
 				buttonText.text = TextDataManager.Change("MSG_SNS_FRIEND_LIST_03");
 			}
 			//SNS報酬表示ボタン
 			if (this.e_SnsAwardDispBtn != null)
 			{
-				Text buttonText = this.e_SnsAwardDispBtn.GetComponentInChildren<Text>();
+				Text buttonText = this.e_SnsAwardDispBtn.GetComponentInChildren<Text>(true);
 				buttonText.text = TextDataManager.Change("MSG_SNS_REWARD_BTN");
 			}
 			//フレンド表示切り替えON
