@@ -558,8 +558,8 @@ public class TradePlayerPanel : MonoBehaviour
 			reason = REASON.ABROAD;
 			return ( false );
 		}
-		// デッキにはいっている.
-		if( m_decklist != null && m_decklist.Count > 0 )
+		// デッキにはいっている (a present box's footballer, id 0, is owned by no team: a team's empty slots read 0 too).
+		if( m_owned.id != 0 && m_decklist != null && m_decklist.Count > 0 )
 		{
 			reason = REASON.DECK;
 			return ( false );

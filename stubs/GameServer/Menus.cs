@@ -82,9 +82,14 @@ namespace GameServer
             m_endpoints["get_user_box_items"] = (user, request) =>
             {
                 JsonArray box = userBox(user);
+                // filter_type as the guild box's (GUILD_BOX_FILTER_TYPE): 2 the items, 3 the footballers (the trade's present box
+                // tab lists them alone); a page from offset, at most limit.
+                int filter = (int?)request["filter_type"] ?? 0;
+                IEnumerable<JsonNode> page = box.Where(entry => filter == 2 ? (int)entry["target_type"] == TARGET_ITEM
+                    : filter == 3 ? (int)entry["target_type"] == TARGET_FOOTBALLER : true).Skip((int?)request["offset"] ?? 0);
                 return ok(new JsonObject
                 {
-                    ["items"] = box.DeepClone(),
+                    ["items"] = new JsonArray(page.Take((int?)request["limit"] ?? box.Count).Select(entry => entry.DeepClone()).ToArray()),
                     ["user_clubhouse_cnt"] = ((JsonArray)user["user_footballers"]).Count,
                     ["total_count"] = box.Count,
                     ["footballer_count"] = box.Count(entry => (int)entry["target_type"] == TARGET_FOOTBALLER),

@@ -92,6 +92,9 @@ namespace DataBase
 			typeof(ArenaBannerTypesDataManager),
 			typeof(FieldEffectsDataManager),
 			typeof(FieldEffectConditionsDataManager),
+			// the present box (its footballers offered in trades)
+			typeof(PresentReasonsDataManager),
+			typeof(MaxFootballerDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
