@@ -97,6 +97,8 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
+        // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
+        Engine.FileValues["UnionClient.UnionPanelManager.e_PanelList"] = "3";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
