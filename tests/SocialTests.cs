@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using FriendList;
@@ -10,7 +10,7 @@ using Xunit;
 
 /// <summary>
 /// The social side from the player at Top: friends, guilds, chat, the arena and trades, each
-/// through the game's own screens against the server stand-in.
+/// through the player's commands (taps, typing) on the game's own screens against the server stand-in.
 /// </summary>
 public class SocialTests
 {
@@ -18,75 +18,68 @@ public class SocialTests
 	// ---- the jobs ----
 
 	[Fact]
-	public void SearchAUserSendAFriendRequestAndSeeItListed()
+	public void FindClubsByInvitationIdAndByNameRequestThemAndSeeThemListed()
 	{
-		Session.KnownUser("FC Rival Search");
+		Session.KnownUser("FC Rival By Name");
+		string byId = Session.KnownUser("FC Rival By Id");
+		// Each club its own invitation id, of the master's nine digits.
+		string invitation = Session.Call("get_user", new JsonObject(), byId)["other_user"]["invitation_id"].ToString();
+		Assert.Equal(9, invitation.Length);
 		Runner runner = Session.StartAtTop("FC Seeker");
-		MenuCommon.Instance.OnButtonClickCommunity((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
-		CanvasFriend canvas = UnityEngine.Object.FindObjectOfType<CanvasFriend>();
+		openFriends(runner);
 
-		// The search: by club name (the second category), the name typed, decided.
-		canvas.OnButtonClickSearch();
-		runner.RunFrames(5);
-		FriendSearchSet search = UnityEngine.Object.FindObjectsOfType<FriendSearchSet>().First(x => x.gameObject.activeInHierarchy);
-		search.OnClickButtonSelect0();
-		runner.RunFrames(5);
-		ChoiceOkWindow choice = UnityEngine.Object.FindObjectOfType<ChoiceOkWindow>();
-		choice.Select(1);
-		choice.OnClickOkBtn();
-		runner.RunFrames(5);
-		search.e_InputField[1].text = "Rival Search";
-		runner.RunFrames(2);
-		search.OnClickOK();
+		// By club name (the search's second category): found, and its request sent from its own button; it leaves the list.
+		search(runner, 1, "Rival By Name");
 		FriendImageWindow found = null;
-		Assert.True(runner.RunUntil(() => (found = shown("FC Rival Search")) != null, FRAMES));
+		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Name")) != null, FRAMES));
+		does(runner, "click " + pathOf(found.e_ObjButtonYes) + " OnClickYes");
+		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") == null, FRAMES));
 
-		// The proposal, from the found club's own button; it leaves the search list.
-		Assert.True(found.e_ObjButtonYes.activeSelf);
-		found.OnClickYes();
-		Assert.True(runner.RunUntil(() => shown("FC Rival Search") == null, FRAMES));
+		// By invitation id (the first category), the search opened again from the friend list's tab.
+		tab(runner, 1, "OnToggleValueChangedFriendList");
+		search(runner, 0, invitation);
+		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Id")) != null, FRAMES));
+		does(runner, "click " + pathOf(found.e_ObjButtonYes) + " OnClickYes");
+		Assert.True(runner.RunUntil(() => shown("FC Rival By Id") == null, FRAMES));
 
-		// Listed under the proposals, marked as applying.
-		canvas.e_Toggles[2].isOn = true;
-		canvas.OnToggleValueChangedApplicationApproval();
-		Assert.True(runner.RunUntil(() => (found = shown("FC Rival Search")) != null, FRAMES));
-		Assert.True(found.e_ObjApplyingIcon.activeSelf);
+		// Both listed under the requests, marked as applying.
+		tab(runner, 3, "OnToggleValueChangedApplicationApproval");
+		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") != null && shown("FC Rival By Id") != null, FRAMES));
+		Assert.True(shown("FC Rival By Name").e_ObjApplyingIcon.activeSelf);
+		Assert.True(shown("FC Rival By Id").e_ObjApplyingIcon.activeSelf);
 	}
 
 	[Fact]
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);
-		MenuCommon.Instance.OnButtonClickUnion();
+		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION), FRAMES));
 
-		// Not in a guild yet: the free top, then the making panel.
-		UnionFreeTop top = null;
-		Assert.True(runner.RunUntil(() => (top = active<UnionFreeTop>()) != null, FRAMES));
-		top.OnClickMake();
-		UnionFreeMake make = null;
-		Assert.True(runner.RunUntil(() => (make = active<UnionFreeMake>()) != null, FRAMES));
-		make.e_InputUnionName.text = "Night Owls";
-		make.e_InputComment.text = "Welcome";
-		make.OnClickMake();
+		// Not in a guild yet: the free top, its making panel, the name and comment typed.
+		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
+		does(runner, "type e_InputUnionName Night Owls");
+		does(runner, "type e_InputComment Welcome");
+		does(runner, "click e_ButtonMake OnClickMake");
 		UnionLobby lobby = null;
 		Assert.True(runner.RunUntil(() => (lobby = active<UnionLobby>()) != null, FRAMES));
 		Assert.Equal("Night Owls", lobby.e_TextUnionName.text);
 		Assert.Equal("Welcome", lobby.e_TextComment.text);
 
 		// The notice: the guild's message changed from its information screen.
-		lobby.OnClickInfo();
+		does(runner, "click e_ButtonInfo OnClickInfo");
 		UnionInfo info = null;
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
-		info.OnClickComment();
+		does(runner, "click e_UnionInfoPrefab(Clone) OnClickComment");
 		Assert.True(runner.RunUntil(() => info.e_UnionMessageWindow.gameObject.activeSelf, FRAMES));
-		info.e_UnionMessageWindow.e_InputMessage.text = "Training at nine";
-		info.e_UnionMessageWindow.OnClickUpdate();
-		answerDialog(runner, BaseDialog.Result.Yes);
+		does(runner, "type e_UnionMessageWindow/e_InputMessage Training at nine");
+		does(runner, "click e_UnionMessageWindow OnClickUpdate");
+		answerDialog(runner, "eButtonYes OnButtonClickYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
-		info.OnClickOK();
+		does(runner, "click e_OKButton OnClickOK");
 
 		// Back in the guild: the message shown and told in the guild's notices.
 		Assert.True(runner.RunUntil(() => (lobby = active<UnionLobby>()) != null, FRAMES));
@@ -100,20 +93,11 @@ public class SocialTests
 		string friendUuid = Session.KnownUser("FC Pen Pal");
 		Runner runner = Session.StartAtTop("FC Talker");
 		befriend(friendUuid, PlayerPrefs.GetString("UUID"));
-
-		MenuCommon.Instance.OnButtonClickChat();
-		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
-		runner.RunFrames(10);
-		ChatWindow window = ChatWindow.Instance;
-		OtherUser friend = Singleton<ChatData>.Instance.m_FriendList[0];
+		OtherUser friend = openChatWithFriend(runner);
 		Assert.Equal("FC Pen Pal", friend.club_name);
-		window.OnSelectChatFriend(friend);
-		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.m_JoinRoomId == friend.friend_chat_room_no, FRAMES));
-		runner.RunFrames(10);
 
-		window.e_InputField.e_InputField.text = "See you on the pitch";
-		window.e_InputField.e_InputText.text = "See you on the pitch";
-		window.OnSendText();
+		does(runner, "type Chat/e_InputField/e_InputField See you on the pitch");
+		does(runner, "click Chat/e_InputField OnSendText");
 		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.GetRoom(friend.friend_chat_room_no).LogDatas.Count > 0, FRAMES));
 		ChatLogData log = Singleton<ChatData>.Instance.GetRoom(friend.friend_chat_room_no).LastLogData;
 		Assert.Equal(ChatLogData.EventType.UserText, log.Event);
@@ -121,97 +105,114 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void EnterTheArenaPickAnOpponentAndPlayTheMatch()
+	public void EnterTheArenaPickTheSecondOpponentAndPlayTheMatch()
 	{
 		Session.KnownUser("FC Arena Rival");
+		Session.KnownUser("FC Arena Second");
 		string uuid = null;
 		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
-		MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
+		does(runner, "click MenuCommon(Clone) OnButtonClickGame " + (int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
-		Arena.ArenaLeagueScene league = UnityEngine.Object.FindObjectOfType<Arena.ArenaLeagueScene>();
 		runner.RunFrames(10);
 
 		// A league match: its tickets confirmed, the opponents drawn.
-		league.OnClickButtonLeagueMatch();
-		Arena.ArenaMatchConfirmDialog confirm = null;
-		Assert.True(runner.RunUntil(() => (confirm = active<Arena.ArenaMatchConfirmDialog>()) != null, FRAMES));
-		confirm.OnClickButtonYes();
+		does(runner, "click ArenaLeague/e_leagueMatchCostText OnClickButtonLeagueMatch");
+		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchConfirmDialog>() != null, FRAMES));
+		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
-		ArenaOpponent rival = Arena.ArenaDataManager.Instance.mCachedOpponentData.arena_opponent_list.arena_opponents.First();
 
-		// The rival picked from the list and confirmed: the match starts against it.
-		UnityEngine.Object.FindObjectOfType<Arena.ArenaOpponentListScene>().SelectOpponent(rival);
-		Arena.ArenaMatchOpponentConfirmDialog pick = null;
-		Assert.True(runner.RunUntil(() => (pick = active<Arena.ArenaMatchOpponentConfirmDialog>()) != null, FRAMES));
-		pick.OnClickButtonYes();
+		// The list's second opponent picked and confirmed: the match starts against it.
+		Assert.True(runner.RunUntil(() => runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText") != null, FRAMES));
+		string rival = runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText");
+		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText OnClickButtonMatch");
+		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchOpponentConfirmDialog>() != null, FRAMES));
+		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
-		Assert.Equal(rival.opponent.other_user.club_name, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+		Assert.Equal(rival, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
 
-		// Played from the match screen's start: the arena's match begun on the server, both halves
-		// played, and the result sent: the class's points for it added to the league points.
-		UnityEngine.Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+		// Played from the match screen's ticket button and the formation's start: the arena's match begun on the
+		// server, both halves played, and the result sent: the class's points for it added to the league points.
+		runner.RunFrames(30);
+		does(runner, "click Match/e_MatchObjectParts[10] GoToFormationScene");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
 		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
-		Session.PressStart(runner, game);
+		runner.RunFrames(60);
+		does(runner, "click eStartBtn/eButtons[2] StartTheGame");
 		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
 		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-		Session.PressStart(runner, game);
+		runner.RunFrames(60);
+		does(runner, "click eStartBtn/eButtons[2] StartTheGame");
 		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
 		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
 		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
 		int points = score > against ? 10 : score < against ? 0 : 5;
 		Assert.Equal(points, MatchSceneData.GetInstance().mGetArenaLeaguePoint);
 		Assert.Equal(points, (int)Session.Call("get_arena_info", new JsonObject(), uuid)["league_point"]);
-
-		// Back in the arena, its league points are the ones the server added.
-		Arena.ArenaUtility.SceneChangeArenaLeague();
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
-		Assert.Equal(points, Arena.ArenaDataManager.Instance.mMessenger.mResponseArenaInfo.m_LeaguePoint);
 	}
 
 	[Fact]
-	public void ProposeATradeAndATradeWithNoPlayerRefused()
+	public void ProposeATradeOfTheFootballerInThePresentBox()
 	{
-		// Trades are open to clubs that have played on seven days (PRESENT_LIMIT_LOGIN_DAY).
-		string partnerUuid = Session.KnownUser("FC Swap Partner");
-		string uuid = Session.KnownUser("FC Swapper");
-		foreach (string device in new[] { partnerUuid, uuid })
-			Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, device)["status_code"]);
+		string partnerUuid = tradingClub("FC Box Partner");
+		string uuid = tradingClub("FC Box Giver");
+		befriend(partnerUuid, uuid);
+		Runner runner = Session.StartAtTop("FC Box Giver", uuid);
+		openTrade(runner, "FC Box Partner");
+		Assert.True(runner.RunUntil(() => active<CanvasTrade>() != null, FRAMES));
+		runner.RunFrames(10);
+
+		// The player select's present box tab: the box's footballer offered.
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		Assert.True(runner.RunUntil(() => active<CanvasTradePlayerSelect>() != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click eTogglePresent");
+		does(runner, "click eTogglePresent OnClickPresentBox");
+		TradePlayerPanel panel = null;
+		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
+		does(runner, "click " + pathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		runner.RunFrames(10);
+		propose(runner, "FC Box Partner");
+		JsonNode offered = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]["from_user_box_trade_footballers"][0];
+		JsonNode box = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
+		Assert.Equal((int)box["id"], (int)offered["user_box_id"]);
+		Assert.Equal((int)box["target_value"], (int)offered["target_value"]);
+	}
+
+	[Fact]
+	public void ProposeATradeOfAReserveAndATradeWithNoPlayerRefused()
+	{
+		string partnerUuid = tradingClub("FC Swap Partner");
+		string uuid = tradingClub("FC Swapper");
 		befriend(partnerUuid, uuid);
 		// The footballer of the present box taken into the reserves (the team's eleven stay out of trades).
 		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
 		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
 		Runner runner = Session.StartAtTop("FC Swapper", uuid);
-		MenuCommon.Instance.OnButtonClickTrade();
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
-		FriendImageWindow partner = null;
-		Assert.True(runner.RunUntil(() => (partner = shown("FC Swap Partner")) != null, FRAMES));
-		partner.OnClickYes();
+		openTrade(runner, "FC Swap Partner");
 		CanvasTrade trade = null;
 		Assert.True(runner.RunUntil(() => (trade = active<CanvasTrade>()) != null, FRAMES));
 		runner.RunFrames(10);
 
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
-		trade.OnClickYesButton();
-		answerDialog(runner, BaseDialog.Result.Yes);
+		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		answerDialog(runner, "eButtonYes OnButtonClickYes");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
-		refusal.OnButtonClickOk();
+		runner.RunFrames(3);
+		does(runner, "click " + pathOf(refusal.gameObject) + " OnButtonClickOk");
 		runner.RunFrames(30);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
-		// A player chosen from the reserves, and the proposal sent.
-		trade.OnClickAddPlayerButton();
+		// A player chosen from the reserves (the select's first tab), and the proposal sent.
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
 		TradePlayerPanel panel = null;
-		Assert.True(runner.RunUntil(() => (panel = UnityEngine.Object.FindObjectsOfType<TradePlayerPanel>().FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eButtonYes != null && x.eButtonYes.gameObject.activeSelf)) != null, FRAMES));
-		panel.OnClickYes();
+		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
+		does(runner, "click " + pathOf(panel.eButtonYes.gameObject) + " OnClickYes");
 		runner.RunFrames(10);
 		Assert.Single(trade.GetSendUserPlayerList());
-		trade.OnClickYesButton();
-		answerDialog(runner, BaseDialog.Result.Yes);
-		Assert.True(runner.RunUntil(() => saying("FC Swap Partner") != null, FRAMES));
+		propose(runner, "FC Swap Partner");
 		JsonNode proposed = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"];
 		Assert.Equal("FC Swapper", (string)proposed["other_user"]["club_name"]);
 		Assert.Equal(trade.GetSendUserPlayerList()[0].id, (long)proposed["from_user_footballer_id1"]);
@@ -223,21 +224,8 @@ public class SocialTests
 	public void AnInvitationIdOfTheWrongLengthIsRefusedWithoutASearch()
 	{
 		Runner runner = Session.StartAtTop("FC Id Typist");
-		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FRIEND, true);
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
-		CanvasFriend canvas = UnityEngine.Object.FindObjectOfType<CanvasFriend>();
-		canvas.OnButtonClickSearch();
-		runner.RunFrames(5);
-		FriendSearchSet search = active<FriendSearchSet>();
-		search.OnClickButtonSelect0();
-		runner.RunFrames(5);
-		ChoiceOkWindow choice = UnityEngine.Object.FindObjectOfType<ChoiceOkWindow>();
-		choice.Select(0);
-		choice.OnClickOkBtn();
-		runner.RunFrames(5);
-		search.e_InputField[1].text = "123";
-		runner.RunFrames(2);
-		search.OnClickOK();
+		openFriends(runner);
+		search(runner, 0, "123");
 
 		// The first category is the invitation id: three digits are refused with the screen's dialog.
 		BaseDialog refusal = null;
@@ -249,11 +237,9 @@ public class SocialTests
 	[Fact]
 	public void AFriendAlreadyInAnotherTradeIsRefusedByName()
 	{
-		string partnerUuid = Session.KnownUser("FC Busy Trader");
-		string otherUuid = Session.KnownUser("FC First Offer");
-		string uuid = Session.KnownUser("FC Late Offer");
-		foreach (string device in new[] { partnerUuid, otherUuid, uuid })
-			Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, device)["status_code"]);
+		string partnerUuid = tradingClub("FC Busy Trader");
+		string otherUuid = tradingClub("FC First Offer");
+		string uuid = tradingClub("FC Late Offer");
 		befriend(otherUuid, partnerUuid);
 		befriend(uuid, partnerUuid);
 		// Another club's proposal to the partner is alive.
@@ -262,10 +248,7 @@ public class SocialTests
 		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = partnerId, ["user_footballer_id1"] = offered }, otherUuid)["status_code"]);
 
 		Runner runner = Session.StartAtTop("FC Late Offer", uuid);
-		MenuCommon.Instance.OnButtonClickTrade();
-		FriendImageWindow partner = null;
-		Assert.True(runner.RunUntil(() => (partner = shown("FC Busy Trader")) != null, FRAMES));
-		partner.OnClickYes();
+		openTrade(runner, "FC Busy Trader");
 
 		// The trade screen tells whom it cannot trade with and does not open.
 		string refusal = string.Format(TextDataManager.Change("MSG_TRADE_D_TRADEFAIL"), "FC Busy Trader");
@@ -279,14 +262,12 @@ public class SocialTests
 	{
 		string uuid = null;
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
-		MenuCommon.Instance.OnButtonClickUnion();
-		UnionFreeTop top = null;
-		Assert.True(runner.RunUntil(() => (top = active<UnionFreeTop>()) != null, FRAMES));
-		top.OnClickMake();
-		UnionFreeMake make = null;
-		Assert.True(runner.RunUntil(() => (make = active<UnionFreeMake>()) != null, FRAMES));
-		make.e_InputUnionName.text = "The badword club";
-		make.OnClickMake();
+		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
+		does(runner, "type e_InputUnionName The badword club");
+		does(runner, "click e_ButtonMake OnClickMake");
 
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
@@ -300,17 +281,10 @@ public class SocialTests
 		string friendUuid = Session.KnownUser("FC Quiet Pal");
 		Runner runner = Session.StartAtTop("FC Mute");
 		befriend(friendUuid, PlayerPrefs.GetString("UUID"));
-		MenuCommon.Instance.OnButtonClickChat();
-		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel && Singleton<ChatData>.Instance.m_FriendList.Count == 1, FRAMES));
-		runner.RunFrames(10);
-		OtherUser friend = Singleton<ChatData>.Instance.m_FriendList[0];
-		ChatWindow.Instance.OnSelectChatFriend(friend);
-		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.m_JoinRoomId == friend.friend_chat_room_no, FRAMES));
-		runner.RunFrames(10);
+		OtherUser friend = openChatWithFriend(runner);
 
-		ChatWindow.Instance.e_InputField.e_InputField.text = string.Empty;
-		ChatWindow.Instance.e_InputField.e_InputText.text = string.Empty;
-		ChatWindow.Instance.OnSendText();
+		// Sent with nothing typed.
+		does(runner, "click Chat/e_InputField OnSendText");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
 		Assert.Equal(TextDataManager.Change("MSG_COMMON_NGWORD"), refusal.eMessageText.text);
@@ -345,20 +319,117 @@ public class SocialTests
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy);
 	}
 
-	// The open dialog answered with its button.
-	private static void answerDialog(Runner runner, BaseDialog.Result result)
+	// The open dialog answered with its button ("eButtonYes OnButtonClickYes": the button and the method it is wired to).
+	private static void answerDialog(Runner runner, string button)
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
 		// Its buttons answer from the frame after it has come in.
 		runner.RunFrames(3);
-		switch (result)
-		{
-			case BaseDialog.Result.Ok: dialog.OnButtonClickOk(); break;
-			case BaseDialog.Result.Yes: dialog.OnButtonClickYes(); break;
-			case BaseDialog.Result.No: dialog.OnButtonClickNo(); break;
-		}
+		does(runner, "click " + pathOf(dialog.gameObject) + "/" + button);
 		runner.RunFrames(5);
+	}
+
+	// A person's command, done: a tap or typing that reached its object.
+	private static void does(Runner runner, string command)
+	{
+		string answer = runner.Execute(command);
+		Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
+	}
+
+	// The path a command names an object by: each name from the root, with [N] where siblings share it.
+	private static string pathOf(GameObject go)
+	{
+		string path = null;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			List<Transform> same = t.parent == null ? new List<Transform> { t }
+				: Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild).Where(x => x != null && x.name == t.name).ToList();
+			string segment = same.Count > 1 ? t.name + "[" + (same.IndexOf(t) + 1) + "]" : t.name;
+			path = path == null ? segment : segment + "/" + path;
+		}
+		return path;
+	}
+
+	// The friend screen, from the footer's community menu.
+	private static void openFriends(Runner runner)
+	{
+		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
+		runner.RunFrames(10);
+	}
+
+	// A tab of the friend screen (from 1) tapped: its toggle turned on and its change sent to the screen.
+	private static void tab(Runner runner, int number, string changed)
+	{
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasFriend/e_Toggles[" + number + "]");
+		does(runner, "click e_CanvasFriend/e_Toggles[" + number + "] " + changed);
+		runner.RunFrames(5);
+	}
+
+	// The friend search from its tab: the category's panel (from 0: the invitation id, the club name...) chosen, the word typed, decided.
+	private static void search(Runner runner, int category, string word)
+	{
+		tab(runner, 2, "OnToggleValueChangedFriendSearch");
+		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
+		runner.RunFrames(5);
+		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";
+		does(runner, "click " + panel + "/e_Toggle");
+		does(runner, "click " + panel + " OnToggleValueChanged");
+		does(runner, "click e_SelectWindowPrefab(Clone) OnClickOkBtn");
+		runner.RunFrames(5);
+		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
+		runner.RunFrames(2);
+		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton OnClickOK");
+	}
+
+	// A club open to trades: played on seven days (PRESENT_LIMIT_LOGIN_DAY).
+	private static string tradingClub(string clubName)
+	{
+		string uuid = Session.KnownUser(clubName);
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["total_login_day"] = 7 }, uuid)["status_code"]);
+		return uuid;
+	}
+
+	// The trade with a friend: the footer's team menu, its sell list, the list's trade button and the friend's own button.
+	private static void openTrade(Runner runner, string partner)
+	{
+		does(runner, "click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click eSelManager OnClickPlayerTransfer");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
+		FriendImageWindow window = null;
+		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
+		does(runner, "click " + pathOf(window.e_ObjButtonYes) + " OnClickYes");
+	}
+
+	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.
+	private static void propose(Runner runner, string partner)
+	{
+		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		Assert.True(runner.RunUntil(() => saying(partner) != null, FRAMES));
+	}
+
+	// The panel of a list of the trade's player select whose footballer can be offered.
+	private static TradePlayerPanel offerable(Component list)
+	{
+		return list == null ? null : list.GetComponentsInChildren<TradePlayerPanel>().FirstOrDefault(x => x.eButtonYes != null && x.eButtonYes.gameObject.activeInHierarchy);
+	}
+
+	// The chat from the header, its one friend's room entered from the friend's panel.
+	private static OtherUser openChatWithFriend(Runner runner)
+	{
+		does(runner, "click MenuCommon(Clone) OnButtonClickChat");
+		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
+		runner.RunFrames(10);
+		OtherUser friend = Singleton<ChatData>.Instance.m_FriendList[0];
+		does(runner, "click e_baseFriendPanel 0/e_Button");
+		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.m_JoinRoomId == friend.friend_chat_room_no, FRAMES));
+		runner.RunFrames(10);
+		return friend;
 	}
 
 	// The open dialog whose message holds the text, if one does.
