@@ -92,6 +92,10 @@ namespace DataBase
 			typeof(ArenaBannerTypesDataManager),
 			typeof(FieldEffectsDataManager),
 			typeof(FieldEffectConditionsDataManager),
+			// the achievements and the titles they give
+			typeof(AchievementsDataManager),
+			typeof(ExternalAchievementsDataManager),
+			typeof(NickNameDataManager),
 			// the present box (its footballers offered in trades)
 			typeof(PresentReasonsDataManager),
 			typeof(MaxFootballerDataManager),
