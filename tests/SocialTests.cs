@@ -167,7 +167,6 @@ public class SocialTests
 		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
 		Assert.True(runner.RunUntil(() => active<CanvasTradePlayerSelect>() != null, FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click eTogglePresent");
 		does(runner, "click eTogglePresent OnClickPresentBox");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
@@ -359,11 +358,10 @@ public class SocialTests
 		runner.RunFrames(10);
 	}
 
-	// A tab of the friend screen (from 1) tapped: its toggle turned on and its change sent to the screen.
+	// A tab of the friend screen (from 1) tapped: its toggle, wired to the screen's change for it.
 	private static void tab(Runner runner, int number, string changed)
 	{
 		runner.RunFrames(10);
-		does(runner, "click e_CanvasFriend/e_Toggles[" + number + "]");
 		does(runner, "click e_CanvasFriend/e_Toggles[" + number + "] " + changed);
 		runner.RunFrames(5);
 	}
@@ -375,8 +373,7 @@ public class SocialTests
 		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
 		runner.RunFrames(5);
 		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";
-		does(runner, "click " + panel + "/e_Toggle");
-		does(runner, "click " + panel + " OnToggleValueChanged");
+		does(runner, "click " + panel + "/e_Toggle OnToggleValueChanged");
 		does(runner, "click e_SelectWindowPrefab(Clone) OnClickOkBtn");
 		runner.RunFrames(5);
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
