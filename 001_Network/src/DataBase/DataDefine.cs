@@ -96,6 +96,9 @@ namespace DataBase
 			typeof(AchievementsDataManager),
 			typeof(ExternalAchievementsDataManager),
 			typeof(NickNameDataManager),
+			// the present box (its footballers offered in trades)
+			typeof(PresentReasonsDataManager),
+			typeof(MaxFootballerDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
