@@ -105,6 +105,18 @@ public static class Session
         return runner;
     }
 
+    /// <summary>A footer menu's button tapped (MenuFooter's N-th, from 1), and, given an entry (a path under the menu's sub-menu),
+    /// that entry tapped once the sub-menu shows.</summary>
+    public static void OpenFromFooter(Runner runner, int menu, string entry = null)
+    {
+        Assert.StartsWith("clicked", runner.Execute("click MenuFooter(Clone)/e_EventTriggers[" + menu + "]"));
+        if (entry == null) return;
+        string subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)[" + menu + "]";
+        Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, 30 * 5));
+        runner.RunFrames(15);
+        Assert.StartsWith("clicked", runner.Execute("click " + subMenu + "/" + entry));
+    }
+
     /// <summary>The formation's start button at half time (the menu turns avatar building back on once its panels are up).</summary>
     public static void PressStart(Runner runner, TheGame game)
     {

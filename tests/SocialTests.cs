@@ -53,7 +53,7 @@ public class SocialTests
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);
-		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+		openCommunity(runner, "e_ButtonCache[6]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION), FRAMES));
 
 		// Not in a guild yet: the free top, its making panel, the name and comment typed.
@@ -73,11 +73,12 @@ public class SocialTests
 		UnionInfo info = null;
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click e_UnionInfoPrefab(Clone) OnClickComment");
+		// The comment row's button (the rows in order: nationality, stance, comment, language).
+		does(runner, "click e_UnionInfoPrefab(Clone)/button[3] OnClickComment");
 		Assert.True(runner.RunUntil(() => info.e_UnionMessageWindow.gameObject.activeSelf, FRAMES));
 		does(runner, "type e_UnionMessageWindow/e_InputMessage Training at nine");
 		does(runner, "click e_UnionMessageWindow OnClickUpdate");
-		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
 		does(runner, "click e_OKButton OnClickOK");
 
@@ -97,7 +98,7 @@ public class SocialTests
 		Assert.Equal("FC Pen Pal", friend.club_name);
 
 		does(runner, "type Chat/e_InputField/e_InputField See you on the pitch");
-		does(runner, "click Chat/e_InputField OnSendText");
+		does(runner, "click Chat/e_SendButtonLock");
 		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.GetRoom(friend.friend_chat_room_no).LogDatas.Count > 0, FRAMES));
 		ChatLogData log = Singleton<ChatData>.Instance.GetRoom(friend.friend_chat_room_no).LastLogData;
 		Assert.Equal(ChatLogData.EventType.UserText, log.Event);
@@ -111,7 +112,7 @@ public class SocialTests
 		Session.KnownUser("FC Arena Second");
 		string uuid = null;
 		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
-		does(runner, "click MenuCommon(Clone) OnButtonClickGame " + (int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
+		Session.OpenFromFooter(runner, 2, "e_ButtonCache[2]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		runner.RunFrames(10);
 
@@ -196,11 +197,11 @@ public class SocialTests
 
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
 		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
-		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		answerDialog(runner, "eButtonYes");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
 		runner.RunFrames(3);
-		does(runner, "click " + pathOf(refusal.gameObject) + " OnButtonClickOk");
+		does(runner, "click " + pathOf(refusal.gameObject) + "/eButtonOk");
 		runner.RunFrames(30);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
@@ -261,7 +262,7 @@ public class SocialTests
 	{
 		string uuid = null;
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
-		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+		openCommunity(runner, "e_ButtonCache[6]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
 		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
@@ -283,7 +284,7 @@ public class SocialTests
 		OtherUser friend = openChatWithFriend(runner);
 
 		// Sent with nothing typed.
-		does(runner, "click Chat/e_InputField OnSendText");
+		does(runner, "click Chat/e_SendButtonLock");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
 		Assert.Equal(TextDataManager.Change("MSG_COMMON_NGWORD"), refusal.eMessageText.text);
@@ -318,7 +319,7 @@ public class SocialTests
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy);
 	}
 
-	// The open dialog answered with its button ("eButtonYes OnButtonClickYes": the button and the method it is wired to).
+	// The open dialog answered with its button (eButtonYes).
 	private static void answerDialog(Runner runner, string button)
 	{
 		BaseDialog dialog = null;
@@ -350,10 +351,20 @@ public class SocialTests
 		return path;
 	}
 
-	// The friend screen, from the footer's community menu.
+	// The community menu from Top's own button (the footer has none for it), and its sub-menu's entry once it shows.
+	private static void openCommunity(Runner runner, string entry)
+	{
+		does(runner, "click TopBtn(Clone)/BodySet/Background/Community_Btn OnButtonClickWeb");
+		string subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)[8]";
+		Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, FRAMES));
+		runner.RunFrames(15);
+		does(runner, "click " + subMenu + "/" + entry);
+	}
+
+	// The friend screen, from the community menu's first entry.
 	private static void openFriends(Runner runner)
 	{
-		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
+		openCommunity(runner, "e_ButtonCache[1]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		runner.RunFrames(10);
 	}
@@ -392,7 +403,7 @@ public class SocialTests
 	// The trade with a friend: the footer's team menu, its sell list, the list's trade button and the friend's own button.
 	private static void openTrade(Runner runner, string partner)
 	{
-		does(runner, "click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
+		Session.OpenFromFooter(runner, 6, "e_Buttons[4]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
 		runner.RunFrames(10);
 		does(runner, "click eSelManager OnClickPlayerTransfer");
@@ -406,7 +417,7 @@ public class SocialTests
 	private static void propose(Runner runner, string partner)
 	{
 		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
-		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => saying(partner) != null, FRAMES));
 	}
 
@@ -419,7 +430,7 @@ public class SocialTests
 	// The chat from the header, its one friend's room entered from the friend's panel.
 	private static OtherUser openChatWithFriend(Runner runner)
 	{
-		does(runner, "click MenuCommon(Clone) OnButtonClickChat");
+		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
 		runner.RunFrames(10);
 		OtherUser friend = Singleton<ChatData>.Instance.m_FriendList[0];

@@ -326,6 +326,9 @@ namespace UnityEngine
                             if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
                     if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillFields(v, c, depth + 1);
+                    // a serializable struct of the game's: the same, its filled copy set back
+                    if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsSerializable && ft.Assembly != typeof(object).Assembly && ft.Assembly != typeof(Engine).Assembly && depth <= FillDepth)
+                    { FillFields(v, c, depth + 1); f.SetValue(target, v); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
