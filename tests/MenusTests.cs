@@ -50,11 +50,11 @@ public class MenusTests
         return got;
     }
 
-    // The formation screen from the team menu on Top, set up: the team read from the server, loaded and shown on the
+    // The formation screen from the footer's team menu on Top, set up: the team read from the server, loaded and shown on the
     // field, the loading image gone.
     private void openFormation()
     {
-        does("click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.USER_TEAM);
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.USER_TEAM + 1) + "]");
         FormationMenu.FormationEditMenu menu = null;
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
             && (menu = UnityEngine.Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
@@ -97,12 +97,12 @@ public class MenusTests
 
         // Saved with the save button, its question answered yes and the saved message closed.
         does("click eTacticalList/eStartBtn OnClickSaveBtn");
-        tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes", "OnButtonClickYes");
-        tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk", "OnButtonClickOk");
+        tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes");
+        tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk");
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
-        does("click MenuCommon(Clone) OnButtonClickReturn");
+        does("click MenuCommon(Clone)/e_HeaderButton[1] OnButtonClickReturn");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         openFormation();
         team = TeamManager.mInstance.mPlayerTeam;
@@ -118,19 +118,20 @@ public class MenusTests
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("dragged"), command + ": " + answer);
     }
 
-    /// <summary>The player taps a button of the dialog with the message (as shown) once it shows, until the dialog has gone:
-    /// the button's object, whose click the dialog's file wires to the dialog's method.</summary>
-    private void tap(string shown, string button, string method)
+    /// <summary>The player taps a button of the dialog with the message (as shown) once it shows, until the dialog has gone.</summary>
+    private void tap(string shown, string button)
     {
         Dialog dialog = null;
         Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
-        tap(dialog, button, method);
+        tap(dialog, button);
     }
 
-    private void tap(Dialog dialog, string button, string method)
+    /// <summary>The button's object tapped until the dialog has gone (with METHOD, the dialog's method the dialog's file wires
+    /// its click to).</summary>
+    private void tap(Dialog dialog, string button, string method = null)
     {
-        string path = pathOf(dialog.gameObject) + "/" + button, answer = null;
-        Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute("click " + path + " " + method); return false; }, 30 * 60), answer);
+        string command = "click " + pathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
+        Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute(command); return false; }, 30 * 60), answer);
     }
 
     /// <summary>The object's path as tree shows it (NAME[N] where siblings share the name).</summary>
@@ -161,8 +162,8 @@ public class MenusTests
     {
         m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));
         int owned = getUserTeam().mUserFootballers.Count;
-        // The team menu's sell button: every footballer listed.
-        does("click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
+        // The footer's team menu, its sell entry: every footballer listed.
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
         PlayerSellList list = null;
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST)
             && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
@@ -189,7 +190,7 @@ public class MenusTests
         Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
         does("click eSellManager/eSellBtn OnClickSellBtn");
         does("click eSellManager/eCheckWindow OnClickSellBtn");
-        tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk", "OnButtonClickOk");
+        tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
 
         Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
         Assert.DoesNotContain(listed(list.ePanelManager), p => p.m_OwnedFootballerID == soldId);
@@ -199,10 +200,10 @@ public class MenusTests
         Assert.Equal(gamePoint(), GameStateManager.mUserData.mValue.game_point);
     }
 
-    // The scout menu on Top opened, the scouts on offer listed on the scout top.
+    // The footer's scout menu on Top opened, the scouts on offer listed on the scout top.
     private ScoutScene openScout()
     {
-        does("click MenuCommon(Clone) OnButtonClickScout " + (int)MenuCommon.SUBMENU_SCOUT_PANELS.GACHA);
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SCOUT);
         ScoutScene scene = null;
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = UnityEngine.Object.FindObjectOfType<ScoutScene>()) != null && atTop(scene), 30 * 600));
         return scene;
@@ -238,7 +239,7 @@ public class MenusTests
         for (int play = 1; play <= 2; play++)
         {
             pressScout(scene);
-            tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes", "OnButtonClickYes");
+            tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
 
             // The draw staged, then its result: one of the step's group; a footballer drawn is now the club's, here and on the
             // server, a reserve in no team (so it may be sold).
@@ -254,7 +255,7 @@ public class MenusTests
 
             // The step's words closed: the draw ends as drawn (the server answers its cancel_retry_gacha and the draw's key
             // is let go), back on the scout top; the header shows the money paid.
-            tap(step.GetStepText(), "eButtonOk", "OnButtonClickOk");
+            tap(step.GetStepText(), "eButtonOk");
             Assert.True(m_runner.RunUntil(() => atTop(scene), 30 * 600));
             Assert.Null(scene.GetMessanger().mTransactionKey);
             Assert.Equal(before - play * step.cost_value, gamePoint());
@@ -276,7 +277,7 @@ public class MenusTests
 
         // The scout screen says the money is short and goes back to the scout's detail: nothing drawn, nothing paid.
         pressScout(scene);
-        tap(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_MONEY"), "eButtonOk", "OnButtonClickOk");
+        tap(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_MONEY"), "eButtonOk");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 60));
         Assert.Equal(500, gamePoint());
         Assert.Equal(owned, getUserTeam().mUserFootballers.Keys);
@@ -288,8 +289,8 @@ public class MenusTests
     public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
     {
         m_runner = Session.StartAtTop("FC Shop");
-        // The scout menu's shop: its items listed.
-        does("click MenuCommon(Clone) OnButtonClickScout " + (int)MenuCommon.SUBMENU_SCOUT_PANELS.SHOP);
+        // The footer's shop: its items listed.
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
         ItemShopDialog shop = null;
         Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
 
@@ -298,8 +299,8 @@ public class MenusTests
         ShopItemData pack = ShopItemDataManager.AllData.Single(i => i.name == "Scout ticket pack");
         Assert.True(GameStateManager.mUserData.mValue.free_money + GameStateManager.mUserData.mValue.toll_money < pack.cost_value);
         buy(shop, pack.name);
-        tap(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_COIN"), "eButtonOk", "OnButtonClickOk");
-        tap(TextDataManager.Change("MSG_COMMON_D_BUYMONEY"), "eButtonNo", "OnButtonClickNo");
+        tap(TextDataManager.Change("MSG_COMMON_D_SHORTAGE_COIN"), "eButtonOk");
+        tap(TextDataManager.Change("MSG_COMMON_D_BUYMONEY"), "eButtonNo");
         Assert.Equal(0, shop.mUserShops.Single(s => s.shop_item_id == pack.id).buy_count);
 
         // The drink costs in-game money: the money drops by the price, here and on the server, and the drink is held.

@@ -18,7 +18,7 @@ public class MiniGamesTests
     private static Runner freeKick()
     {
         Runner runner = Session.StartAtTop("FC Training");
-        runner.Execute("click MenuCommon(Clone) OnButtonClickTraining 0");
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[1]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
         runner.RunFrames(30);
         start(runner);
@@ -36,7 +36,7 @@ public class MiniGamesTests
     /// <summary>"Yes" to another turn: the game starts over for it.</summary>
     private static void playAgain(Runner runner)
     {
-        runner.Execute("click CanvasDialog/(Clone)/eButtonYes OnButtonClickYes");
+        runner.Execute("click CanvasDialog/(Clone)/eButtonYes");
         runner.RunFrames(90);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FREE_KICK) && !manager.IsCommonStart() && !kicked(runner), 30 * 30));
         runner.RunFrames(40);
@@ -118,7 +118,7 @@ public class MiniGamesTests
         runner.RunFrames(60);
         Assert.Equal(25, dailyTotal());
         Assert.Equal("MSG_DAILY_D_CONTINUE", afterResult(runner, false));
-        runner.Execute("click CanvasDialog/(Clone)/eButtonNo OnButtonClickNo");
+        runner.Execute("click CanvasDialog/(Clone)/eButtonNo");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
     }
 
@@ -139,7 +139,7 @@ public class MiniGamesTests
         // "No" (not retiring) resumes, and the next flick kicks.
         Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonNo") != null, 30 * 5));
         runner.RunFrames(10);
-        runner.Execute("click CanvasDialog/(Clone)/eButtonNo OnButtonClickNo");
+        runner.Execute("click CanvasDialog/(Clone)/eButtonNo");
         runner.RunFrames(2);
         Assert.False(manager.IsPause());
         Assert.Equal(1f, Time.timeScale);
@@ -154,13 +154,13 @@ public class MiniGamesTests
         Runner runner = freeKick();
         Assert.Equal(5, shoot(runner, "Game/Target/Good/Zone", "Game/Goal/Zone"));
         afterResult(runner, true);
-        runner.Execute("click CanvasDialog/(Clone)/eButtonNo OnButtonClickNo");
+        runner.Execute("click CanvasDialog/(Clone)/eButtonNo");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.DAILY_TRAINING), 30 * 30));
         Assert.Equal(1, coaches());
 
-        // The training menu's coaching; the footballer's select button lists the club's footballers,
-        // the first one is picked.
-        runner.Execute("click MenuCommon(Clone) OnButtonClickTraining 1");
+        // The footer's training menu, its coaching (the second entry); the footballer's select button lists the club's
+        // footballers, the first one is picked.
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[2]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.COACHING), 30 * 30));
         runner.RunFrames(30);
         runner.Execute("click e_DataScript ClickSelectButton");
@@ -182,7 +182,7 @@ public class MiniGamesTests
         runner.Execute("click e_LockStartButton ClickStartButton");
         Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonYes") != null, 30 * 5));
         runner.RunFrames(10);
-        runner.Execute("click CanvasDialog/(Clone)/eButtonYes OnButtonClickYes");
+        runner.Execute("click CanvasDialog/(Clone)/eButtonYes");
 
         // Coach 901 coaches every position: its 60 experience times COACH_POSITIONMATCH_POINT_RATIO
         // / 10 (game_constants: 1) is 6, a level up (footballer_levels); the report shows it.

@@ -106,8 +106,8 @@ public class ScreensTests
 		Runner runner = startAtTop("FC Others");
 		string uuid = PlayerPrefs.GetString("UUID");
 
-		// Others' device move (its sub-menu entry 1) offers its ways; the password is chosen.
-		Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 1"));
+		// The footer's Others menu, its device move (the second entry) offers its ways; the password is chosen.
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.OTHERS, "e_Buttons[" + ((int)MenuCommon.SUBMENU_OTHERS_PANELS.CHANGEUSERTERMINAL + 1) + "]");
 		runner.RunFrames(30);
 		Assert.StartsWith("clicked", runner.Execute("click SnsDeviceSelect(Clone)0/ToggleSelect"));
 		Assert.StartsWith("clicked", runner.Execute("click SnsOKButton"));
@@ -119,7 +119,7 @@ public class ScreensTests
 		runner.RunFrames(30);
 		Assert.True(DialogManager.mInstance.IsExistErrorDialog);
 		Assert.Null(serverUser(uuid)["password"]);
-		runner.Execute("click eButtonOk OnButtonClickOk");
+		Assert.StartsWith("clicked", runner.Execute("click eButtonOk"));
 		runner.RunFrames(30);
 
 		runner.Execute("type PassSetting(Clone)/e_InputField abcDEF12");
@@ -149,7 +149,7 @@ public class ScreensTests
 		Assert.StartsWith("clicked", runner.Execute("click ePanelObjectPrefab(Clone)[1]/e_ReceiveButton OnClickButton"));
 		Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistDialogAll && serverUser(uuid)["achievements_received"] != null, 30 * 60));
 		runner.RunFrames(10);
-		runner.Execute("click CanvasDialog/(Clone)/eButtonOk OnButtonClickOk");
+		Assert.StartsWith("clicked", runner.Execute("click CanvasDialog/(Clone)/eButtonOk"));
 		runner.RunFrames(30);
 		Assert.Equal(620, (int)serverUser(uuid)["user"]["game_point"]);
 		Assert.Equal("620", runner.TextOf("e_MoneyText"));

@@ -105,6 +105,23 @@ public static class Session
         return runner;
     }
 
+    /// <summary>
+    /// A footer menu tapped (its button, MenuFooter's EventTrigger in MenuCommon.FOOTER_MENUS order; the community's is Top's
+    /// own, wired to OnButtonClickWeb) and, for a menu that opens its sub-menu, the sub-menu's entry once shown (e_ButtonCache[K]
+    /// or e_Buttons[K]: the K-th of its panels).
+    /// </summary>
+    public static void OpenFromFooter(Runner runner, MenuCommon.FOOTER_MENUS menu, string entry = null)
+    {
+        string slot = "[" + ((int)menu + 1) + "]", subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)" + slot;
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click TopBtn(Clone) OnButtonClickWeb" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
+        if (entry == null)
+            return;
+        Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, 30 * 5));
+        runner.RunFrames(15);
+        Assert.StartsWith("clicked", runner.Execute("click " + subMenu + "/" + entry));
+    }
+
     /// <summary>The formation's start button at half time (the menu turns avatar building back on once its panels are up).</summary>
     public static void PressStart(Runner runner, TheGame game)
     {

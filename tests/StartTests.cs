@@ -38,7 +38,6 @@ public class StartTests
     public void FooterMenusAndTheirSubMenuEntriesOpenTheirScreens()
     {
         Runner runner = Session.StartAtTop("FC Footer");
-        const string footer = "MenuFooter(Clone)/e_EventTriggers", subMenus = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)";
         foreach ((int menu, string entry, SceneChanger.SceneName screen) in new[]
         {
             (4, null, SceneChanger.SceneName.SCOUT), (5, null, SceneChanger.SceneName.ITEM_SHOP),
@@ -50,17 +49,9 @@ public class StartTests
             (7, "e_Buttons[1]", SceneChanger.SceneName.OTHERS), (8, "e_ButtonCache[1]", SceneChanger.SceneName.FRIEND),
         })
         {
-            runner.RunFrames(30);
-            Assert.StartsWith("clicked", runner.Execute(menu == 8 ? "click TopBtn(Clone) OnButtonClickWeb" : "click " + footer + "[" + menu + "]"));
-            if (entry != null)
-            {
-                Assert.True(runner.RunUntil(() => runner.Find(subMenus + "[" + menu + "]").activeInHierarchy, 30 * 5));
-                runner.RunFrames(15);
-                Assert.StartsWith("clicked", runner.Execute("click " + subMenus + "[" + menu + "]/" + entry));
-            }
+            Session.OpenFromFooter(runner, (MenuCommon.FOOTER_MENUS)(menu - 1), entry);
             Assert.True(runner.RunUntil(() => Session.IsActive(screen), 30 * 60), screen.ToString());
-            runner.RunFrames(30);
-            Assert.StartsWith("clicked", runner.Execute("click " + footer + "[1]"));
+            Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TOP);
             Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60), "back from " + screen);
         }
     }
@@ -74,10 +65,7 @@ public class StartTests
         JsonNode footballer = ((JsonArray)Session.Call("get_user_box_items", new JsonObject(), uuid)["items"]).First(i => (int)i["target_type"] == 1);
         Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)footballer["id"]) }, uuid)["status_code"]);
         Runner runner = Session.StartAtTop(uuid: uuid);
-        runner.RunFrames(30);
-        runner.Execute("click MenuFooter(Clone)/e_EventTriggers[6]");
-        runner.RunFrames(30);
-        runner.Execute("click e_SubMenuPrefabs(Clone)[6]/e_Buttons[1]");
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[1]");
         FormationMenu.FormationEditMenu menu = null;
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION) && (menu = Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null
             && menu.mTouchable && !NowLoadingImage.Instance.IsEnable(), 30 * 600));
