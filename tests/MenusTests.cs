@@ -81,18 +81,18 @@ public class MenusTests
         does("click eTacticalList OnClickFormation");
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
-        does("click " + pathOf(item.gameObject) + " OnClick True");
+        does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
         does("click e_FormartionBtn/eList OnClickClose");
         Assert.Equal(formation, team.SelectedFormationIndex);
-        // The reserve list opened, and its footballer dragged onto the first field player.
-        does("click FormationMenu OnClickReserveBtn");
+        // The reserve list opened with the change button, and its footballer dragged onto the first field player.
+        does("click eTacticalList/eChangeBtn");
         Player starter = m_runner.Get<PlayerPanel>("eFieldList/ePlayer[1]").mPlayer;
         long starterId = starter.m_OwnedFootballerID, reserveId = team.mReserves.First(r => r != null).GetComponent<Player>().m_OwnedFootballerID;
         PlayerPanel reserve = null;
         Assert.True(m_runner.RunUntil(() => (reserve = UnityEngine.Object.FindObjectOfType<ReserveManager>()?.GetComponentsInChildren<PlayerPanel>().FirstOrDefault(p => p.mPlayer != null && p.mPlayer.m_OwnedFootballerID == reserveId)) != null, 30 * 60));
         // (once the field's footballers have moved to their new places)
         Assert.True(m_runner.RunUntil(() => DragAndDrop.mDraggable, 30 * 10));
-        does("drag " + pathOf(reserve.gameObject) + " eFieldList/ePlayer[1]");
+        does("drag " + Runner.PathOf(reserve.gameObject) + " eFieldList/ePlayer[1]");
         Assert.Contains(reserveId, fieldIds(TeamManager.mInstance.mNowShowing));
 
         // Saved with the save button, its question answered yes and the saved message closed.
@@ -130,21 +130,8 @@ public class MenusTests
     /// its click to).</summary>
     private void tap(Dialog dialog, string button, string method = null)
     {
-        string command = "click " + pathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
+        string command = "click " + Runner.PathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
         Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute(command); return false; }, 30 * 60), answer);
-    }
-
-    /// <summary>The object's path as tree shows it (NAME[N] where siblings share the name).</summary>
-    private static string pathOf(GameObject go)
-    {
-        var segments = new List<string>();
-        for (Transform t = go.transform; t != null; t = t.parent)
-        {
-            List<GameObject> same = t.parent == null ? new List<GameObject> { t.gameObject }
-                : Enumerable.Range(0, t.parent.childCount).Select(i => t.parent.GetChild(i)).Where(c => c && c.name == t.name).Select(c => c.gameObject).ToList();
-            segments.Insert(0, same.Count > 1 ? t.name + "[" + (same.IndexOf(t.gameObject) + 1) + "]" : t.name);
-        }
-        return string.Join("/", segments);
     }
 
     private static int gamePoint()
@@ -186,7 +173,7 @@ public class MenusTests
         Player reserve = listed(list.ePanelManager).First(p => !TeamManager.mInstance.mEditTeam.m_CurrentTeamData.IsPlayerInTeam(p.m_OwnedFootballerID));
         long soldId = reserve.m_OwnedFootballerID;
         int before = gamePoint();
-        does("click " + pathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
+        does("click " + Runner.PathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
         Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
         does("click eSellManager/eSellBtn OnClickSellBtn");
         does("click eSellManager/eCheckWindow OnClickSellBtn");
@@ -319,11 +306,11 @@ public class MenusTests
         ButtonItem button = null;
         Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == good)) != null, 30 * 60));
         m_runner.RunFrames(60);
-        does("click " + pathOf(button.gameObject) + "/eButtonItem OnButtonClick");
+        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem OnButtonClick");
         ItemDialog item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
         m_runner.RunFrames(30);
-        does("click " + pathOf(item.gameObject) + "/eButtonPurchase OnButtonClickPurchase");
+        does("click " + Runner.PathOf(item.gameObject) + "/eButtonPurchase OnButtonClickPurchase");
         ItemBuyDialog confirm = null;
         Assert.True(m_runner.RunUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 10));
         m_runner.RunFrames(30);
@@ -343,7 +330,7 @@ public class MenusTests
         int drinksBefore = GameStateManager.HaveItemStack(1);
         PresentPanel drinks = scene.GetComponentsInChildren<PresentPanel>().First(panel => panel.eItemObject.activeSelf);
         int id = drinks.GetId();
-        does("click " + pathOf(drinks.gameObject) + " OnButtonClickReceiveItem");
+        does("click " + Runner.PathOf(drinks.gameObject) + " OnButtonClickReceiveItem");
 
         Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
         Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
