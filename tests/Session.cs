@@ -105,13 +105,18 @@ public static class Session
         return runner;
     }
 
-    /// <summary>A footer menu's button tapped (MenuFooter's N-th, from 1), and, given an entry (a path under the menu's sub-menu),
-    /// that entry tapped once the sub-menu shows.</summary>
-    public static void OpenFromFooter(Runner runner, int menu, string entry = null)
+    /// <summary>
+    /// A footer menu tapped (its button, MenuFooter's EventTrigger in MenuCommon.FOOTER_MENUS order; the community's is Top's
+    /// own, wired to OnButtonClickWeb) and, for a menu that opens its sub-menu, the sub-menu's entry once shown (e_ButtonCache[K]
+    /// or e_Buttons[K]: the K-th of its panels).
+    /// </summary>
+    public static void OpenFromFooter(Runner runner, MenuCommon.FOOTER_MENUS menu, string entry = null)
     {
-        Assert.StartsWith("clicked", runner.Execute("click MenuFooter(Clone)/e_EventTriggers[" + menu + "]"));
-        if (entry == null) return;
-        string subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)[" + menu + "]";
+        string slot = "[" + ((int)menu + 1) + "]", subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)" + slot;
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click TopBtn(Clone) OnButtonClickWeb" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
+        if (entry == null)
+            return;
         Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, 30 * 5));
         runner.RunFrames(15);
         Assert.StartsWith("clicked", runner.Execute("click " + subMenu + "/" + entry));

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using FriendList;
@@ -32,14 +31,14 @@ public class SocialTests
 		search(runner, 1, "Rival By Name");
 		FriendImageWindow found = null;
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Name")) != null, FRAMES));
-		does(runner, "click " + pathOf(found.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") == null, FRAMES));
 
 		// By invitation id (the first category), the search opened again from the friend list's tab.
 		tab(runner, 1, "OnToggleValueChangedFriendList");
 		search(runner, 0, invitation);
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Id")) != null, FRAMES));
-		does(runner, "click " + pathOf(found.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Id") == null, FRAMES));
 
 		// Both listed under the requests, marked as applying.
@@ -53,7 +52,7 @@ public class SocialTests
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);
-		openCommunity(runner, "e_ButtonCache[6]");
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION), FRAMES));
 
 		// Not in a guild yet: the free top, its making panel, the name and comment typed.
@@ -112,7 +111,7 @@ public class SocialTests
 		Session.KnownUser("FC Arena Second");
 		string uuid = null;
 		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
-		Session.OpenFromFooter(runner, 2, "e_ButtonCache[2]");
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		runner.RunFrames(10);
 
@@ -171,7 +170,7 @@ public class SocialTests
 		does(runner, "click eTogglePresent OnClickPresentBox");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
-		does(runner, "click " + pathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
 		runner.RunFrames(10);
 		propose(runner, "FC Box Partner");
 		JsonNode offered = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]["from_user_box_trade_footballers"][0];
@@ -201,7 +200,7 @@ public class SocialTests
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
 		runner.RunFrames(3);
-		does(runner, "click " + pathOf(refusal.gameObject) + "/eButtonOk");
+		does(runner, "click " + Runner.PathOf(refusal.gameObject) + "/eButtonOk");
 		runner.RunFrames(30);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
@@ -209,7 +208,7 @@ public class SocialTests
 		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
-		does(runner, "click " + pathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
 		runner.RunFrames(10);
 		Assert.Single(trade.GetSendUserPlayerList());
 		propose(runner, "FC Swap Partner");
@@ -262,7 +261,7 @@ public class SocialTests
 	{
 		string uuid = null;
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
-		openCommunity(runner, "e_ButtonCache[6]");
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
 		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
@@ -326,7 +325,7 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
 		// Its buttons answer from the frame after it has come in.
 		runner.RunFrames(3);
-		does(runner, "click " + pathOf(dialog.gameObject) + "/" + button);
+		does(runner, "click " + Runner.PathOf(dialog.gameObject) + "/" + button);
 		runner.RunFrames(5);
 	}
 
@@ -337,34 +336,10 @@ public class SocialTests
 		Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
 	}
 
-	// The path a command names an object by: each name from the root, with [N] where siblings share it.
-	private static string pathOf(GameObject go)
-	{
-		string path = null;
-		for (Transform t = go.transform; t != null; t = t.parent)
-		{
-			List<Transform> same = t.parent == null ? new List<Transform> { t }
-				: Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild).Where(x => x != null && x.name == t.name).ToList();
-			string segment = same.Count > 1 ? t.name + "[" + (same.IndexOf(t) + 1) + "]" : t.name;
-			path = path == null ? segment : segment + "/" + path;
-		}
-		return path;
-	}
-
-	// The community menu from Top's own button (the footer has none for it), and its sub-menu's entry once it shows.
-	private static void openCommunity(Runner runner, string entry)
-	{
-		does(runner, "click TopBtn(Clone)/BodySet/Background/Community_Btn OnButtonClickWeb");
-		string subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)[8]";
-		Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, FRAMES));
-		runner.RunFrames(15);
-		does(runner, "click " + subMenu + "/" + entry);
-	}
-
-	// The friend screen, from the community menu's first entry.
+	// The friend screen, from the footer's community menu.
 	private static void openFriends(Runner runner)
 	{
-		openCommunity(runner, "e_ButtonCache[1]");
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		runner.RunFrames(10);
 	}
@@ -403,14 +378,14 @@ public class SocialTests
 	// The trade with a friend: the footer's team menu, its sell list, the list's trade button and the friend's own button.
 	private static void openTrade(Runner runner, string partner)
 	{
-		Session.OpenFromFooter(runner, 6, "e_Buttons[4]");
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
 		runner.RunFrames(10);
 		does(runner, "click eSelManager OnClickPlayerTransfer");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 		FriendImageWindow window = null;
 		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
-		does(runner, "click " + pathOf(window.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes) + " OnClickYes");
 	}
 
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.
