@@ -38,7 +38,7 @@ public class NetworkTests
     private static void does(Runner runner, string command)
     {
         string answer = runner.Execute(command);
-        Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
+        Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed") || answer.StartsWith("dragged"), command + ": " + answer);
     }
 
     // The assistant's words (their first page the message named) shown and tapped through: a tap shows
@@ -57,13 +57,13 @@ public class NetworkTests
         }, 30 * 30));
     }
 
-    // The dialog open on the screen (a confirmation), answered yes.
+    // The dialog open on the screen (a confirmation), answered yes with its button.
     private static void answerYes(Runner runner)
     {
         BaseDialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 30));
         runner.RunFrames(10);
-        dialog.OnButtonClickYes();
+        does(runner, "click " + Runner.PathOf(dialog.eButtonYes));
     }
 
     private static int teamSize(string uuid)
@@ -164,7 +164,7 @@ public class NetworkTests
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.MATCH), 30 * 60));
 
         // The match screen's formation: the assistant asks for a swap, an arrow points from a bench
-        // footballer to a starter, and the player drags the one onto the other.
+        // footballer to the tenth starter, and the player drags the one onto the other.
         runner.RunFrames(90);
         does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene");
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
@@ -172,7 +172,8 @@ public class NetworkTests
         FormationMenu.Tutorial.DragArrow arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
         PlayerPanel bench = arrow.DragObject.GetComponent<PlayerPanel>(), starter = arrow.DragTarget.GetComponent<PlayerPanel>();
         long benched = bench.mPlayer.m_OwnedFootballerID;
-        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, arrow.DragTarget.gameObject));
+        Assert.Same(starter.gameObject, runner.Find("eFieldList/ePlayer[10]"));
+        does(runner, "drag " + Runner.PathOf(bench.gameObject) + " eFieldList/ePlayer[10]");
         runner.RunFrames(30);
         Assert.Equal(benched, starter.mPlayer.m_OwnedFootballerID);
 
@@ -192,7 +193,7 @@ public class NetworkTests
         Assert.True(runner.RunUntil(() => arrow.gameObject.activeInHierarchy && arrow.DragObject != null, 30 * 60));
         Player substitute = arrow.DragObject.GetComponent<PlayerPanel>().mPlayer;
         PlayerPanel replaced = arrow.DragTarget.GetComponent<PlayerPanel>();
-        Assert.StartsWith("dragged", runner.Drag(arrow.DragObject.gameObject, replaced.gameObject));
+        does(runner, "drag " + Runner.PathOf(arrow.DragObject.gameObject) + " " + Runner.PathOf(replaced.gameObject));
         Assert.Equal(substitute, replaced.mPlayer);
         runner.RunFrames(30);
         does(runner, "click m_KickoffButton");
@@ -202,7 +203,7 @@ public class NetworkTests
         // The tutorial's match is over, its step saved on the server; the result's next shows the
         // final table of the league's one game, and back goes on to the league's result.
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
-        UnityEngine.Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton");
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
         Assert.Equal("back", runner.Execute("back"));
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
