@@ -144,26 +144,6 @@ public class SceneChanger : MonoBehaviour
 
 		CAREER_BLANK,	// 白くしたい時に使用
 
-		// 個人トレーニング
-		INDIVIDUAL_TRAINING,
-		LIFTING,
-
-		// 全体トレーニング
-		ENTIRE_TRAINING,
-		ENTIRE_TRAINING_BACKGROUND,
-		ENTIRE_TRAINING_START,
-		CUTIN,
-		ENTIRE_TRAINING_CHANCE_FW,
-		ENTIRE_TRAINING_CHANCE_MF,
-		ENTIRE_TRAINING_CHANCE_DF,
-		ENTIRE_TRAINING_CHANCE_GK,
-		ENTIRE_TRAINING_RESULT,
-		RESULT_COMMON,
-		BONUS_SHOOT,
-		BONUS_DRIBBLE,
-		BONUS_SLIDING,
-		BONUS_SHOTSAVED,
-
 		// オープニングデモ
 		OPENING_DEMO_00,
 		OPENING_DEMO_01,
@@ -298,22 +278,6 @@ public class SceneChanger : MonoBehaviour
 		"ArenaScout",
 		"ArenaMatchHistory",
 		"CareerBlank",
-		"IndividualTraining",
-		"Lifting",
-		"EntireTraining",
-		"EntireTrainingBackground",
-		"EntireTrainingStart",
-		"EntireTrainingCutin",
-		"EntireTrainingChanceFW",
-		"EntireTrainingChanceMF",
-		"EntireTrainingChanceDF",
-		"EntireTrainingChanceGK",
-		"EntireTrainingResult",
-		"EntireTrainingResultCommon",
-		"EntireTrainingResultBonusShoot",
-		"EntireTrainingResultBonusDribble",
-		"EntireTrainingResultBonusSliding",
-		"EntireTrainingResultBonusShotSaved",
 		"OpeningDemo00",
 		"OpeningDemo01",
 		"OpeningDemo02A",
