@@ -76,7 +76,7 @@ public class NetworkTests
     {
         Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SelectWindowDialog>() != null, 30 * 10));
         runner.RunFrames(5);
-        does(runner, "click CanvasBackDialog/(Clone)/eButtonOk OnButtonClickOk");
+        does(runner, "click CanvasBackDialog/(Clone)/eButtonOk");
         runner.RunFrames(15);
     }
 

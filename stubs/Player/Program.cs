@@ -120,9 +120,9 @@ public static class PlayerStart
         Engine.FileValues["TrainingSubMenu.e_LockObject"] = "3";
         // The community's entries open no web page of their own (the game's friends, teacher and disciple, guild).
         Engine.FileValues["CommunitySubMenu.e_UrlKeys"] = "6";
-        // A dialog's buttons answer it.
+        // A dialog's buttons answer it (those of its answers it has).
         foreach (string answer in new[] { "Ok", "Yes", "No", "Close", "Left", "Right" })
-            Engine.FileCalls["BaseDialog.eButton" + answer] = "OnButtonClick" + answer + "()";
+            Engine.FileCalls["Dialog.eButton" + answer] = "OnButtonClick" + answer + "()";
         // The chat's input text is its input field's text (what is typed shows there, and the send reads it).
         Engine.FileValues["ChatWindowInputField.e_InputText"] = "e_InputField/Text";
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";

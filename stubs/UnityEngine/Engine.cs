@@ -224,11 +224,11 @@ namespace UnityEngine
         internal static string s_sceneFilled;
         static bool FileValue(object target, Type t, FieldInfo f, out string value) { return FileEntry(FileValues, target, t, f, out value); }
         /// <summary>What a table of the start holds for a field: under the component's own type (a derived one's file, its
-        /// inherited field) or the field's declaring type, one scene's file first.</summary>
+        /// inherited field) or a type it derives from, one scene's file first.</summary>
         static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value)
         {
-            foreach (string type in new[] { target.GetType().FullName, t.FullName })
-                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type + "." + f.Name, out value)) || table.TryGetValue(type + "." + f.Name, out value)) return true;
+            for (Type type = target.GetType(); type != null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
+                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type.FullName + "." + f.Name, out value)) || table.TryGetValue(type.FullName + "." + f.Name, out value)) return true;
             value = null;
             return false;
         }
@@ -236,7 +236,8 @@ namespace UnityEngine
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "PointerDown:Method(ARGUMENT)" for an
         /// entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
-        /// the one the file passes ("#": the slot's index; none: no argument). The start, stubs/Player, names them.</summary>
+        /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method. The
+        /// start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
         {
@@ -258,6 +259,7 @@ namespace UnityEngine
                 Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
+                if (m == null) continue;
                 object[] arguments = argument.Length == 0 ? new object[0]
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
                 wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
