@@ -50,6 +50,13 @@ public static class PlayerStart
         Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction" };
         // A sell list's panels, selection and sell button share the scene's one sell box.
         Engine.OnePerScene = new[] { "SellListManager" };
+        // A footballers' list panel takes its taps itself: its click control (LongShortClick, which hands a short or long
+        // press of the panel to the selection manager) sits on the panel's own object, beside the panel.
+        foreach (string panel in new[] { "PlayerSellPanel", "StockPanel", "PlayerListPanel" })
+        {
+            Engine.FileValues[panel + ".eClickControl"] = "";
+            Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
+        }
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.
@@ -88,7 +95,7 @@ public static class PlayerStart
         Engine.FileValues["LeagueResultWait.eLeagueBaseAnimCtrl"] = "eLeagueBaseAnim";
         Engine.FileValues["LeagueResultWait.eLeagueStarAnimCtrl"] = "eLeagueStarAnim";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
-        // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
+        // panels hold their drag handler (DragAndDrop, as DragPanel moves them), as the reserve list's panels do.
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
         Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
         foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer", "ReserveManager.ePlayerPanel" })
@@ -102,6 +109,26 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
+        // The free kick's ball, target and keeper are in its game (FreeKickScene finds the ball there by name); the zones the
+        // ball's sweep looks for are the target's rings, the goal mouth and the area wide of it, each a collider under an object
+        // whose name the ball reads (a post, the bar and the keeper it meets by their own names).
+        Engine.FileValues["FreeKickScene.e_Ball"] = "Game/Ball";
+        Engine.FileValues["FreeKickScene.e_Target"] = "Game/Target";
+        Engine.FileValues["FreeKickScene.e_Keeper"] = "Game/Keeper";
+        Engine.FileComponents["FreeKickScene.e_Keeper"] = "FreeKick.Keeper,CapsuleCollider";
+        Engine.FileValues["FreeKick.Ball.eRayTriggerCollider"] = "Game/Target/Excellent/Zone,Game/Target/Great/Zone,Game/Target/Good/Zone,Game/Goal/Zone,Game/Miss/Zone";
+        Engine.FileComponents["FreeKick.Ball.eRayTriggerCollider"] = "MeshCollider";
+        foreach (string zone in new[] { "Miss", "Goal", "Good", "Great", "GoalPostBar", "GoalPost", "GoalBar" })
+            Engine.FileValues["FreeKick.Ball.e" + zone] = zone;
+        Engine.FileValues["FreeKick.Ball.eExellent"] = "Excellent";
+        Engine.FileValues["FreeKick.Ball.eKeeper"] = "Keeper";
+        // The flick's canvas is the screen's.
+        Engine.FileComponents["FreeKick.FlickLocus.e_CanvasRect"] = "Canvas";
+        // A mini-game's result lists the day's awards in its own list (not the daily training scene's, which has gone by then).
+        Engine.FileValues["MiniGame.Result.eAwardList"] = "eAwardList";
+        // A grade's effect has a slot per grade (Miss, Good, Great, Excellent).
+        Engine.FileValues["GradeEffectManage.eGrade"] = "4";
+        Engine.FileValues["GradeEffectManage.eGradeSE"] = "4";
         // The footer: each menu's button (its EventTrigger, in MenuCommon.FOOTER_MENUS order) passes its menu to the footer's
         // press, enter, exit and release; the open button toggles it. A menu with no scene of its own opens its sub-menu
         // (MenuCommon.e_SubMenuPrefabs, in the same order), whose entries pass their panel (SUBMENU_*_PANELS, the order of their
@@ -128,26 +155,8 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
-        // The free kick's ball, target and keeper are in its game (FreeKickScene finds the ball there by name); the zones the
-        // ball's sweep looks for are the target's rings, the goal mouth and the area wide of it, each a collider under an object
-        // whose name the ball reads (a post, the bar and the keeper it meets by their own names).
-        Engine.FileValues["FreeKickScene.e_Ball"] = "Game/Ball";
-        Engine.FileValues["FreeKickScene.e_Target"] = "Game/Target";
-        Engine.FileValues["FreeKickScene.e_Keeper"] = "Game/Keeper";
-        Engine.FileComponents["FreeKickScene.e_Keeper"] = "FreeKick.Keeper,CapsuleCollider";
-        Engine.FileValues["FreeKick.Ball.eRayTriggerCollider"] = "Game/Target/Excellent/Zone,Game/Target/Great/Zone,Game/Target/Good/Zone,Game/Goal/Zone,Game/Miss/Zone";
-        Engine.FileComponents["FreeKick.Ball.eRayTriggerCollider"] = "MeshCollider";
-        foreach (string zone in new[] { "Miss", "Goal", "Good", "Great", "GoalPostBar", "GoalPost", "GoalBar" })
-            Engine.FileValues["FreeKick.Ball.e" + zone] = zone;
-        Engine.FileValues["FreeKick.Ball.eExellent"] = "Excellent";
-        Engine.FileValues["FreeKick.Ball.eKeeper"] = "Keeper";
-        // The flick's canvas is the screen's.
-        Engine.FileComponents["FreeKick.FlickLocus.e_CanvasRect"] = "Canvas";
-        // A mini-game's result lists the day's awards in its own list (not the daily training scene's, which has gone by then).
-        Engine.FileValues["MiniGame.Result.eAwardList"] = "eAwardList";
-        // A grade's effect has a slot per grade (Miss, Good, Great, Excellent).
-        Engine.FileValues["GradeEffectManage.eGrade"] = "4";
-        Engine.FileValues["GradeEffectManage.eGradeSE"] = "4";
+        // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
+        Engine.FileValues["UnionClient.UnionPanelManager.e_PanelList"] = "3";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

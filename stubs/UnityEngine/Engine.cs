@@ -402,7 +402,7 @@ namespace UnityEngine
                 if (element == typeof(string)) { array.SetValue(items[i], i); continue; }
                 var at = root.Find(items[i]);
                 if (at == null) continue;
-                HoldFileComponents(at.gameObject, target, t, f, depth);
+                HoldFileComponents(at.gameObject, target, t, f, depth, i);
                 array.SetValue(element == typeof(GameObject) ? at.gameObject : (object)at.gameObject.GetComponent(element), i);
             }
             return array;
