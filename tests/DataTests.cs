@@ -83,6 +83,23 @@ public class DataTests
         Assert.NotNull(SaveDataManager.Data.m_TutorialEventData);
     }
 
+    [Fact]
+    public void BgmTurnedOffInTheOptionsStaysOffAfterARestart()
+    {
+        UnityEngine.StandIn.Runner runner = Session.StartAtTop("FC Quiet");
+        string dataDir = Application.persistentDataPath;
+        // The Options from the footer's Others menu, and its BGM off.
+        runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+        runner.Execute("click Others/e_Toggle[2] OnButtonClickOption 1");
+        Assert.False(Sound.mEnableBgm);
+
+        // The next start of the app on this device.
+        Assert.True(PlayerStart.Boot(PlayerStart.Create(dataDir, Session.Url), 30 * 60));
+        Assert.False(Sound.mEnableBgm);
+        Assert.True(Sound.mEnableSe);
+    }
+
     private static void StartFresh()
     {
         new UnityEngine.StandIn.Runner(NewDataDir());

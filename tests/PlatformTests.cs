@@ -46,9 +46,9 @@ public class PlatformTests
     public void CoinPurchaseIsRefusedAsUnpaidByTheStoreWithTheGamesMessage()
     {
         Runner runner = Session.StartAtTop("FC Unpaid");
-        ItemShopDialog shop = OpenCoinShop(runner);
+        OpenCoinShop(runner);
 
-        BuyCoins(runner, shop, "100 coins");
+        BuyCoins(runner, 1, "100 coins");
 
         // The store stand-in cancels the payment; the shop shows the game's purchase error.
         Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 600));
@@ -61,12 +61,15 @@ public class PlatformTests
     public void CoinPurchaseThatTheTestPaysIsCreditedByTheServerAndTracked()
     {
         Runner runner = Session.StartAtTop("FC Paid");
-        ItemShopDialog shop = OpenCoinShop(runner);
+        OpenCoinShop(runner);
         int freeBefore = (int)ServerUser()["free_money"];
         int tracked = AdjustAndroid.s_trackedEvents.Count;
+        var log = new List<string>();
+        Application.LogCallback keep = (text, trace, type) => log.Add(text);
+        Application.logMessageReceived += keep;
         GoogleIAB.PayNextPurchaseByTest("coin_500");
 
-        BuyCoins(runner, shop, "500 coins");
+        BuyCoins(runner, 2, "500 coins");
 
         // purchase_money_googleplay credits the pack and its bonus; the game consumes the purchase,
         // reports the billing and shows what was bought.
@@ -83,6 +86,9 @@ public class PlatformTests
         Assert.Equal(BelleVoAdjustEvents.BILLING_03.GetLabel(), billing.eventToken);
         Assert.Equal(480.0, billing.revenue);
         Assert.Equal("JPY", billing.currency);
+        // The tracking bridge's event shows in the player's log.
+        Application.logMessageReceived -= keep;
+        Assert.Contains("Adjust: trackEvent " + billing.eventToken, log);
     }
 
     [Fact]
@@ -93,9 +99,9 @@ public class PlatformTests
         Session.Call("save_user", new JsonObject { ["toll_money"] = 99999600 }, uuid);
         Runner runner = Session.StartAtTop("FC Rich", uuid);
         Assert.True(GameStateManager.mUserData.mValue.toll_money + 500 > GameConstantDataManager.Get("MAX_MONEY").intValue);
-        ItemShopDialog shop = OpenCoinShop(runner);
+        OpenCoinShop(runner);
 
-        BuyCoins(runner, shop, "500 coins");
+        BuyCoins(runner, 2, "500 coins");
 
         Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BaseDialog>().Any(dialog => dialog.GetMessage() == TextDataManager.Change("MSG_ERROR_79")), 30 * 60));
         runner.RunFrames(30);
@@ -150,23 +156,50 @@ public class PlatformTests
     /// The coin shop opened from the header's coin button, as the player opens it on Top: the
     /// master check, the shop dialog, the store set up and the coin packs listed.
     /// </summary>
-    private static ItemShopDialog OpenCoinShop(Runner runner)
+    private static void OpenCoinShop(Runner runner)
     {
-        MenuCommon.Instance.OnButtonClickBfbCoin();
+        runner.Execute("click MenuCommon(Clone) OnButtonClickBfbCoin");
         ItemShopDialog shop = null;
         Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
-        return shop;
     }
 
-    /// <summary>The player taps the pack and the purchase button of the pack's dialog.</summary>
-    private static void BuyCoins(Runner runner, ItemShopDialog shop, string pack)
+    /// <summary>The player taps the shop's N-th pack, named pack, and the purchase button of the pack's dialog.</summary>
+    private static void BuyCoins(Runner runner, int panel, string pack)
     {
-        ButtonItem button = shop.GetComponentsInChildren<ButtonItem>().Single(b => b.eTextItemName.text == pack);
-        button.OnButtonClick();
-        ItemDialog dialog = null;
-        Assert.True(runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectOfType<ItemDialog>()) != null, 30 * 10));
+        Assert.Contains("\"" + pack + "\"", runner.Execute("tree eItemPrefab(Clone)[" + panel + "]"));
+        runner.Execute("click eItemPrefab(Clone)[" + panel + "]/eButtonItem OnButtonClick");
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ItemDialog>() != null, 30 * 10));
         runner.RunFrames(30);
-        dialog.OnButtonClickPurchase();
+        runner.Execute("click eButtonPurchase OnButtonClickPurchase");
+    }
+
+    [Fact]
+    public void TwoCallsRefusedTogetherShowOneErrorAndTheGameGoesOn()
+    {
+        string uuid = Session.KnownUser("FC Forgotten");
+        Runner runner = Session.StartAtTop("FC Forgotten", uuid);
+        runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+        var exceptions = new List<string>();
+        Application.LogCallback keep = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+        Application.logMessageReceived += keep;
+        // The club logs in on another device: the server forgets this device's session.
+        Assert.Equal(0, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["status_code"]);
+
+        // Back on Top, its badges and its items are both refused: one error dialog shows them.
+        runner.Execute("back");
+        Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistErrorDialog, 30 * 60));
+        runner.RunFrames(90);
+        Assert.Empty(exceptions);
+        Assert.Contains("MSG_ERROR_" + (int)Network.StatusCode.USER_NOT_FOUND, runner.Execute("tree CanvasError"));
+
+        // Its OK closes it, and the player goes on to the Options.
+        runner.Execute("click CanvasError/(Clone)/eButtonOk OnButtonClickOk");
+        runner.RunFrames(30);
+        runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+        Application.logMessageReceived -= keep;
+        Assert.Empty(exceptions);
     }
 
     /// <summary>The user's data as the server stand-in keeps it.</summary>

@@ -37,6 +37,10 @@ public class AppRootScene : MonoBehaviour
         // ゲームのフレームレートの初期化
         GameCommonManager.SetFrameRateScene( SceneChanger.SceneName.APP_ROOT );
 
+        // サウンド設定の初期化（オプションで保存した BGM・SE のオン・オフ）
+        Sound.mEnableBgm = SaveDataManager.Data.m_EnableBgm;
+        Sound.mEnableSe = SaveDataManager.Data.m_SeEnable;
+
         // 遷移クラスの初期化
         SceneChanger sceneChanger = SceneChanger.Instance;
         sceneChanger.Initialize();

@@ -220,6 +220,10 @@ namespace GameServer
             JsonObject user;
             if (uuid == null || !m_usersByUuid.TryGetValue(uuid, out user))
                 return status(USER_NOT_FOUND);
+            // A log-in ends the user's earlier session (the same device's or another's): the server
+            // forgets it, and what is sent with it is refused.
+            foreach (string ended in m_usersBySession.Where(pair => pair.Value == user).Select(pair => pair.Key).ToList())
+                m_usersBySession.Remove(ended);
             string session = Guid.NewGuid().ToString("N");
             m_usersBySession[session] = user;
             JsonObject answer = userContent(user);

@@ -172,7 +172,8 @@ namespace Network
 				? TextDataManager.Change("MSG_TIMEOUT_D_AGAIN")
 				: TextDataManager.Change("MSG_ERROR_" + (int)statusCode);
 			Debug.Log("[Network] " + UrlAttribute.GetUrl(api) + " refused: " + statusCode);
-			if (DialogManager.mInstance != null)
+			// One error dialog at a time: while one is open, it stands for this refusal too.
+			if (DialogManager.mInstance != null && !DialogManager.mInstance.IsExistErrorDialog)
 				DialogManager.mInstance.CallAppliDialogError(text, BaseDialog.ButtonType.Ok, null, statusCode);
 		}
 

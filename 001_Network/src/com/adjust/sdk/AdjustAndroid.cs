@@ -27,7 +27,7 @@ namespace com.adjust.sdk
         public void start(AdjustConfig adjustConfig)
         {
             m_started = true;
-            Debug.Log("Adjust: start " + adjustConfig.environment);
+            UnityEngine.Debug.Log("Adjust: start " + adjustConfig.environment);
         }
 
         public void trackEvent(AdjustEvent adjustEvent)
@@ -36,7 +36,7 @@ namespace com.adjust.sdk
             {
                 return;
             }
-            Debug.Log("Adjust: trackEvent " + adjustEvent.eventToken + (m_offline ? " (offline)" : string.Empty));
+            UnityEngine.Debug.Log("Adjust: trackEvent " + adjustEvent.eventToken + (m_offline ? " (offline)" : string.Empty));
             s_trackedEvents.Add(adjustEvent);
         }
 
