@@ -176,15 +176,14 @@ public class PlatformTests
     [Fact]
     public void TwoCallsRefusedTogetherShowOneErrorAndTheGameGoesOn()
     {
-        string uuid = Session.KnownUser("FC Forgotten");
-        Runner runner = Session.StartAtTop("FC Forgotten", uuid);
+        Runner runner = Session.StartAtTop("FC Forgotten");
         runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
         var exceptions = new List<string>();
         Application.LogCallback keep = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
         Application.logMessageReceived += keep;
-        // The club logs in on another device: the server forgets this device's session.
-        Assert.Equal(0, (int)Session.Call("login", new JsonObject { ["uuid"] = uuid })["status_code"]);
+        // The server forgets the session (a restart of it).
+        Session.ForgetSessions();
 
         // Back on Top, its badges and its items are both refused: one error dialog shows them.
         runner.Execute("back");

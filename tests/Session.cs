@@ -37,6 +37,12 @@ public static class Session
         }
     }
 
+    /// <summary>The server forgets every log-in's session, as a restart of it does.</summary>
+    public static void ForgetSessions()
+    {
+        s_server.ForgetSessions();
+    }
+
     /// <summary>One call of the server as a client sends it; the answer.</summary>
     public static JsonObject Call(string endpoint, JsonObject request, string uuid = null)
     {

@@ -70,6 +70,16 @@ namespace GameServer
             m_listener.Stop();
         }
 
+        /// <summary>
+        /// What a restart of the server does to the log-ins: every session is forgotten, and what is
+        /// sent with one is refused (the users stay).
+        /// </summary>
+        public void ForgetSessions()
+        {
+            lock (m_lock)
+                m_usersBySession.Clear();
+        }
+
         private void loop()
         {
             while (m_listener.IsListening)
@@ -220,10 +230,6 @@ namespace GameServer
             JsonObject user;
             if (uuid == null || !m_usersByUuid.TryGetValue(uuid, out user))
                 return status(USER_NOT_FOUND);
-            // A log-in ends the user's earlier session (the same device's or another's): the server
-            // forgets it, and what is sent with it is refused.
-            foreach (string ended in m_usersBySession.Where(pair => pair.Value == user).Select(pair => pair.Key).ToList())
-                m_usersBySession.Remove(ended);
             string session = Guid.NewGuid().ToString("N");
             m_usersBySession[session] = user;
             JsonObject answer = userContent(user);
