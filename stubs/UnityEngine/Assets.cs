@@ -122,7 +122,7 @@ namespace UnityEngine
                     else if (colon > 0 && rootType != null)
                     {
                         var field = rootType.GetField(line.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        if (field != null) field.SetValue(prefab.GetComponent(rootType), PrefabValue(prefab, field, line.Substring(colon + 1).Trim()));
+                        if (field != null) field.SetValue(prefab.GetComponent(rootType), PrefabValue(prefab.GetComponent(rootType), field, line.Substring(colon + 1).Trim()));
                     }
                 }
                 result = type != null && typeof(Component).IsAssignableFrom(type) ? (Object)prefab.GetComponent(type) : prefab;
@@ -149,7 +149,7 @@ namespace UnityEngine
             foreach (string component in words.Length > 1 ? words[1].Split(',') : new string[0])
                 child.GetComponent(Engine.FindType(component));
         }
-        static object PrefabValue(GameObject prefab, FieldInfo field, string text)
+        static object PrefabValue(Component owner, FieldInfo field, string text)
         {
             Type type = field.FieldType;
             if (!type.IsArray) return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
@@ -159,8 +159,9 @@ namespace UnityEngine
                 var slots = Array.CreateInstance(element, int.Parse(text));
                 for (int i = 0; i < slots.Length; i++)
                 {
-                    var go = Engine.PlaceholderChild(prefab, field.Name);
+                    var go = Engine.PlaceholderChild(owner.gameObject, field.Name);
                     slots.SetValue(element == typeof(GameObject) ? (object)go : go.GetComponent(element), i);
+                    Engine.WireFileCalls(owner, field.DeclaringType, field, go, i);
                 }
                 return slots;
             }

@@ -222,13 +222,50 @@ namespace UnityEngine
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
         /// <summary>While a scene's root is filled: the scene's name (SceneManager).</summary>
         internal static string s_sceneFilled;
-        static bool FileValue(Type t, FieldInfo f, out string value)
+        static bool FileValue(object target, Type t, FieldInfo f, out string value) { return FileEntry(FileValues, target, t, f, out value); }
+        /// <summary>What a table of the start holds for a field: under the component's own type (a derived one's file, its
+        /// inherited field) or the field's declaring type, one scene's file first.</summary>
+        static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value)
         {
-            return (s_sceneFilled != null && FileValues.TryGetValue(s_sceneFilled + "/" + t.FullName + "." + f.Name, out value)) || FileValues.TryGetValue(t.FullName + "." + f.Name, out value);
+            foreach (string type in new[] { target.GetType().FullName, t.FullName })
+                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type + "." + f.Name, out value)) || table.TryGetValue(type + "." + f.Name, out value)) return true;
+            value = null;
+            return false;
+        }
+        /// <summary>The calls the game's scene and prefab files wire to the object a component's field points at ("Type.field";
+        /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "PointerDown:Method(ARGUMENT)" for an
+        /// entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
+        /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
+        /// the one the file passes ("#": the slot's index; none: no argument). The start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
+        internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
+        {
+            if (!FileCalls.TryGetValue(t.FullName + "." + f.Name + "[" + slot + "]", out string calls) && !FileEntry(FileCalls, owner, t, f, out calls)) return;
+            foreach (string call in calls.Split(';'))
+            {
+                int colon = call.IndexOf(':'), open = call.IndexOf('(');
+                string method = call.Substring(colon + 1, open - colon - 1), argument = call.Substring(open + 1, call.Length - open - 2);
+                Events.UnityEventBase wired;
+                if (colon < 0) wired = ((UI.Button)(go.GetComponentNoPlaceholder(typeof(UI.Button)) ?? go.AddComponentNoActivate(typeof(UI.Button)))).onClick;
+                else
+                {
+                    var trigger = (EventSystems.EventTrigger)(go.GetComponentNoPlaceholder(typeof(EventSystems.EventTrigger)) ?? go.AddComponentNoActivate(typeof(EventSystems.EventTrigger)));
+                    var entry = new EventSystems.EventTrigger.Entry { eventID = (EventSystems.EventTriggerType)Enum.Parse(typeof(EventSystems.EventTriggerType), call.Substring(0, colon)) };
+                    trigger.triggers.Add(entry);
+                    wired = entry.callback;
+                }
+                // "Type.Method": the method of the component of that type at or above the holder's object
+                Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
+                method = method.Substring(method.LastIndexOf('.') + 1);
+                var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
+                object[] arguments = argument.Length == 0 ? new object[0]
+                    : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
+            }
         }
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
         /// in the game's files, in order ("PlayerPanel,DragAndDrop"), the field's component among them where the file's is of a
-        /// derived type; the start, stubs/Player, names them.</summary>
+        /// derived type ("Type.field[N]" for the N-th slot of an array, from 0, alone); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
         /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
         /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
@@ -257,16 +294,17 @@ namespace UnityEngine
                     object v = f.GetValue(target);
                     // an array the file holds with its slots: so many slots (the file's, where the code sized it otherwise), each
                     // filled below as the file's would be; or the words it holds, or the objects at these paths under the scene's root
-                    if (ft.IsArray && ft.GetArrayRank() == 1 && FileValue(t, f, out string slots) && !(v is Array sized && sized.Length.ToString() == slots))
-                        f.SetValue(target, v = FileArray(ft.GetElementType(), slots, c.transform.root, t.FullName + "." + f.Name, depth));
-                    if ((ft.IsPrimitive || ft.IsEnum) && FileValue(t, f, out string set) && v.Equals(Activator.CreateInstance(ft)))
+                    if (ft.IsArray && ft.GetArrayRank() == 1 && FileValue(target, t, f, out string slots) && !(v is Array sized && sized.Length.ToString() == slots))
+                        f.SetValue(target, v = FileArray(ft.GetElementType(), slots, c.transform.root, target, t, f, depth));
+                    if ((ft.IsPrimitive || ft.IsEnum) && FileValue(target, t, f, out string set) && v.Equals(Activator.CreateInstance(ft)))
                         f.SetValue(target, ft.IsEnum ? Enum.Parse(ft, set) : Convert.ChangeType(set, ft, System.Globalization.CultureInfo.InvariantCulture));
-                    if (ft == typeof(string) && string.IsNullOrEmpty((string)v) && FileValue(t, f, out string text))
+                    if (ft == typeof(string) && string.IsNullOrEmpty((string)v) && FileValue(target, t, f, out string text))
                         f.SetValue(target, v = text);
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
+                    // (of prefabs, for a field named for them: assets outside every scene)
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; HoldFileComponents(g, t.FullName + "." + f.Name, depth); if (g.activeInHierarchy) g.Activate(); }
+                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, target, t, f, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
@@ -276,7 +314,7 @@ namespace UnityEngine
                         {
                             string[] same = shared.FirstOrDefault(pair => int.Parse(pair[0]) == i);
                             if (same != null && comps[int.Parse(same[1])]) { comps[i] = comps[int.Parse(same[1])]; continue; }
-                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; if (g.activeInHierarchy) g.Activate(); }
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
                     // an array of art: each empty slot blank art
@@ -295,11 +333,14 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
-                        // the object the file puts at a path under the component's object (another object of its scene, or one under a holder)
-                        if (FileValue(t, f, out string path) && c.transform.Find(path) is Transform at)
+                        // the object the file puts at a path under the component's object (another object of its scene, or one under a holder;
+                        // a blank one made there, under the holder its path names, when none is there yet)
+                        if (FileValue(target, t, f, out string path) && (c.transform.Find(path) ?? (path.Contains('/') && c.transform.Find(path.Substring(0, path.LastIndexOf('/'))) is Transform holder
+                            ? PlaceholderChild(holder.gameObject, path.Substring(path.LastIndexOf('/') + 1)).transform : null)) is Transform at)
                         {
                             // with the components the file holds there (a derived one the field's type names among them)
-                            HoldFileComponents(at.gameObject, t.FullName + "." + f.Name, depth);
+                            HoldFileComponents(at.gameObject, target, t, f, depth);
+                            WireFileCalls(c, t, f, at.gameObject, -1);
                             if (at.gameObject.activeInHierarchy) at.gameObject.Activate();
                             f.SetValue(target, ft == typeof(GameObject) ? at.gameObject : typeof(Transform).IsAssignableFrom(ft) ? at : (object)at.gameObject.GetComponent(ft));
                             continue;
@@ -320,11 +361,11 @@ namespace UnityEngine
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
                         if (!prefab) go.transform.SetParentInternal(c.transform);
                         go.m_isAsset = prefab;
-                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
-                        else if (typeof(Transform).IsAssignableFrom(ft)) { f.SetValue(target, go.transform); HoldFileComponents(go, t.FullName + "." + f.Name, depth); }
+                        if (ft == typeof(GameObject)) { f.SetValue(target, go); HoldFileComponents(go, target, t, f, depth); }
+                        else if (typeof(Transform).IsAssignableFrom(ft)) { f.SetValue(target, go.transform); HoldFileComponents(go, target, t, f, depth); }
                         else
                         {
-                            HoldFileComponents(go, t.FullName + "." + f.Name, depth);
+                            HoldFileComponents(go, target, t, f, depth);
                             var added = go.GetComponentNoPlaceholder(ft);
                             if (added == null)
                             {
@@ -334,6 +375,7 @@ namespace UnityEngine
                             }
                             f.SetValue(target, added);
                         }
+                        WireFileCalls(c, t, f, go, -1);
                         if (go.activeInHierarchy) go.Activate();
                     }
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
@@ -348,7 +390,7 @@ namespace UnityEngine
         }
         /// <summary>An array a file holds: a slot count; or, comma-separated, the words of an array of strings or the paths under the
         /// scene's root of the objects an array of objects holds (with the components the file holds there).</summary>
-        static Array FileArray(Type element, string value, Transform root, string field, int depth)
+        static Array FileArray(Type element, string value, Transform root, object target, Type t, FieldInfo f, int depth)
         {
             if (int.TryParse(value, out int count)) return Array.CreateInstance(element, count);
             string[] items = value.Split(',');
@@ -358,14 +400,14 @@ namespace UnityEngine
                 if (element == typeof(string)) { array.SetValue(items[i], i); continue; }
                 var at = root.Find(items[i]);
                 if (at == null) continue;
-                HoldFileComponents(at.gameObject, field, depth);
+                HoldFileComponents(at.gameObject, target, t, f, depth, i);
                 array.SetValue(element == typeof(GameObject) ? at.gameObject : (object)at.gameObject.GetComponent(element), i);
             }
             return array;
         }
-        static void HoldFileComponents(GameObject go, string field, int depth)
+        static void HoldFileComponents(GameObject go, object target, Type t, FieldInfo f, int depth, int slot = -1)
         {
-            if (!FileComponents.TryGetValue(field, out string names)) return;
+            if (!FileComponents.TryGetValue(t.FullName + "." + f.Name + "[" + slot + "]", out string names) && !FileEntry(FileComponents, target, t, f, out names)) return;
             foreach (string name in names.Split(','))
                 if (FindType(name) is Type type && go.GetComponentNoPlaceholder(type) == null)
                     FillSerializedFields(go.AddComponentNoActivate(type), depth + 1);
