@@ -50,6 +50,13 @@ public static class PlayerStart
         Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction" };
         // A sell list's panels, selection and sell button share the scene's one sell box.
         Engine.OnePerScene = new[] { "SellListManager" };
+        // A footballers' list panel takes its taps itself: its click control (LongShortClick, which hands a short or long
+        // press of the panel to the selection manager) sits on the panel's own object, beside the panel.
+        foreach (string panel in new[] { "PlayerSellPanel", "StockPanel", "PlayerListPanel" })
+        {
+            Engine.FileValues[panel + ".eClickControl"] = "";
+            Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
+        }
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.
@@ -88,7 +95,7 @@ public static class PlayerStart
         Engine.FileValues["LeagueResultWait.eLeagueBaseAnimCtrl"] = "eLeagueBaseAnim";
         Engine.FileValues["LeagueResultWait.eLeagueStarAnimCtrl"] = "eLeagueStarAnim";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
-        // panels hold their drag handler (DragAndDrop, as DragPanel moves them).
+        // panels hold their drag handler (DragAndDrop, as DragPanel moves them), as the reserve list's panels do.
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
         Engine.FileValues["FormationTutorialParam.m_BenchRoot"] = "FormationMenu/eBenchList";
         foreach (string panels in new[] { "FieldPlayerManager.ePlayer", "FieldPlayerManager.eGoalKeeper", "BenchManager.ePlayer", "ReserveManager.ePlayerPanel" })

@@ -209,6 +209,9 @@ namespace UnityEngine.StandIn
             var go = Find(path);
             if (go == null) return "not found: " + path;
             if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
+            // a button the game has turned off (a locked one) takes no tap
+            if (go.GetComponentNoPlaceholder(typeof(Selectable)) is Selectable button && !(button.enabled && button.IsInteractable()))
+                return "not interactable: " + PathOf(go);
             // a toggle wired to METHOD: the tap switches it, then its listener hears of it
             if (go.GetComponentNoPlaceholder(typeof(Toggle)) is Toggle) Click(go);
             for (var t = go.transform; t != null; t = t.parent)
