@@ -88,9 +88,8 @@ public class DataTests
     {
         UnityEngine.StandIn.Runner runner = Session.StartAtTop("FC Quiet");
         string dataDir = Application.persistentDataPath;
-        // The Options from the footer's Others menu, and its BGM off.
-        runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+        // The Options' BGM off.
+        PlatformTests.OpenOptions(runner);
         runner.Execute("click Others/e_Toggle[2] OnButtonClickOption 1");
         Assert.False(Sound.mEnableBgm);
 

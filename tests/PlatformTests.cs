@@ -177,8 +177,7 @@ public class PlatformTests
     public void TwoCallsRefusedTogetherShowOneErrorAndTheGameGoesOn()
     {
         Runner runner = Session.StartAtTop("FC Forgotten");
-        runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+        OpenOptions(runner);
         var exceptions = new List<string>();
         Application.LogCallback keep = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
         Application.logMessageReceived += keep;
@@ -195,10 +194,19 @@ public class PlatformTests
         // Its OK closes it, and the player goes on to the Options.
         runner.Execute("click CanvasError/(Clone)/eButtonOk OnButtonClickOk");
         runner.RunFrames(30);
-        runner.Execute("click MenuCommon(Clone) OnButtonClickOthers 0");
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
+        OpenOptions(runner);
         Application.logMessageReceived -= keep;
         Assert.Empty(exceptions);
+    }
+
+    /// <summary>The Options, from the footer's Others menu and its first entry (plain taps).</summary>
+    internal static void OpenOptions(Runner runner)
+    {
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click MenuFooter(Clone)/e_EventTriggers[7]"));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click e_SubMenuPrefabs(Clone)[7]/e_Buttons[1]"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), 30 * 60));
     }
 
     /// <summary>The user's data as the server stand-in keeps it.</summary>
