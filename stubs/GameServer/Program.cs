@@ -70,6 +70,16 @@ namespace GameServer
             m_listener.Stop();
         }
 
+        /// <summary>
+        /// What a restart of the server does to the log-ins: every session is forgotten, and what is
+        /// sent with one is refused (the users stay).
+        /// </summary>
+        public void ForgetSessions()
+        {
+            lock (m_lock)
+                m_usersBySession.Clear();
+        }
+
         private void loop()
         {
             while (m_listener.IsListening)
