@@ -40,7 +40,7 @@ public class CareerTests
         AreaObject panel = null;
         if (!runner.RunUntil(() => (panel = Object.FindObjectsOfType<AreaObject>().Where(a => a.mIsUse && a.gameObject.activeInHierarchy && ids.Contains(a.GetId())).OrderBy(a => System.Array.IndexOf(ids, a.GetId())).FirstOrDefault()) != null, FRAMES))
             return false;
-        runner.Click(panel.gameObject);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.gameObject)));
         return true;
     }
 
@@ -53,7 +53,18 @@ public class CareerTests
     {
         BaseDialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, FRAMES));
-        dialog.OnButtonClickYes();
+        runner.RunFrames(10);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonYes"));
+    }
+
+    // The footer's game menu, then its sub-menu's entry (1 career, 3 cup), a tap each.
+    private static void openGameMenu(Runner runner, int entry)
+    {
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click MenuFooter(Clone)/e_EventTriggers[2]"));
+        Assert.True(runner.RunUntil(() => runner.Find("e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)[2]").activeInHierarchy, 30 * 5));
+        runner.RunFrames(15);
+        Assert.StartsWith("clicked", runner.Execute("click e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)[2]/e_ButtonCache[" + entry + "]"));
     }
 
     [Fact]
@@ -86,13 +97,14 @@ public class CareerTests
 
         // The game menu's cup: the cups open for entry, the regulation cup (Rookie Cup: footballers
         // of rarity 1 only) shown.
-        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
+        openGameMenu(runner, 3);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), 30 * 30));
         Assert.Equal(CupType.REGULATION, GameStateManager.mCurrentCupData.cupType);
 
         // The starting line-up for the entry, then the entry with the club's starting team (its
         // field players are of rarity 2).
-        openEntryFormation(runner).eTacticalList.eStartBtn.OnClickEntryBtn();
+        openEntryFormation(runner);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eStartBtn/eButtons[4]"));
         runner.RunFrames(30);
 
         // Refused with the rule it breaks; nothing entered.
@@ -107,13 +119,13 @@ public class CareerTests
     public void RegulationButtonOfTheEntryShowsTheCupsRules()
     {
         Runner runner = Session.StartAtTop("FC Rulebook");
-        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CUP);
+        openGameMenu(runner, 3);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), 30 * 30));
-        FormationMenu.FormationEditMenu menu = openEntryFormation(runner);
+        openEntryFormation(runner);
 
         // The formation's regulation button: the rule book of the cup being entered, its name and
         // its rule.
-        menu.eTacticalList.OnClickRegulationBtn();
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eRegurationBtn"));
         runner.RunFrames(10);
         Assert.True(shows("Rookie Rules"));
         Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_ARENA_T_REGULATION_LIMIT_RARITY_MAX"), 1)));
@@ -132,13 +144,16 @@ public class CareerTests
         Assert.Equal(3, CareerDataManager.Instance.mLeagueRanking.Count);
 
         // The match is played to its end; its result stands in the league table, which the
-        // player opens from the league the match screen's back button returns to.
+        // player opens from the league: the result's next goes on through the raid that came
+        // on, whose back button returns to the league.
         TheGame game = playMatch(runner);
         Assert.Equal(TheGame.MatchType.CareerMatch, game.m_MatchType);
         Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, FRAMES));
-        Object.FindObjectOfType<MatchScene>().OnButtonClickBack();
+        toRaid(runner);
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
-        // The league's rank button (CareerAreaItemController.OnClickRankButton).
+        // The league's rank button (CareerAreaItemController.OnClickRankButton) belongs to the career's list of panels
+        // (CareerListSwitcher), which the career screen here (CareerAreaSelect's AreaObject panels) does not show.
         SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LEAGUE_RANKING);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
         LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
@@ -159,13 +174,9 @@ public class CareerTests
         // goes to the raid.
         enterLeague(runner);
         playMatch(runner);
-        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), FRAMES));
-        Assert.NotNull(CareerDataManager.Instance.mCareerStatusResponse.mChallengeRaid);
-        Object.FindObjectOfType<LeagueResultScene>().OnButtonClickCareerRaid();
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER_RAID), FRAMES));
+        toRaid(runner);
         Assert.True(shows("Storm Raiders"));
-        Object.FindObjectOfType<CareerRaidScene>().OnButtonClickMatch();
+        Assert.StartsWith("clicked", runner.Execute("click CareerRaid OnButtonClickMatch"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
         Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());
@@ -205,40 +216,23 @@ public class CareerTests
         Assert.Equal(1, (int)own["play_now_league"]);
     }
 
-    // The player started with the device of uuid, logged in from the title, the news page closed
-    // and the assistant's pages of a log-in bonus tapped through, on Top.
-    private static Runner logIn(string uuid)
+    // The result's next button, on to the league's result, where the raid club comes on (a raid
+    // appeared); the raid's button, once it has come on, goes to the raid.
+    private static void toRaid(Runner runner)
     {
-        Session.NewDevice();
-        TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(System.IO.Directory.CreateTempSubdirectory("career").FullName, Session.Url);
-        PlayerPrefs.SetString("UUID", uuid);
-        Assert.True(PlayerStart.Boot(runner, 30 * 60));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
-        runner.RunFrames(30);
-        runner.Execute("click eStartButton");
-        WebViewDialog closed = null;
-        Assert.True(runner.RunUntil(() =>
-        {
-            WebViewDialog news = Object.FindObjectOfType<WebViewDialog>();
-            if (news && news != closed && typeof(WebViewDialog).GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(news).ToString() == "Normal")
-            {
-                news.OnButtonClickClose();
-                closed = news;
-            }
-            Login.LoginBonusWindow window = Object.FindObjectOfType<Login.LoginBonusWindow>();
-            if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
-                window.eSecretaryWindow.OnButtonClick();
-            return Session.IsActive(SceneChanger.SceneName.TOP);
-        }, 30 * 120));
-        return runner;
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), FRAMES));
+        Assert.NotNull(CareerDataManager.Instance.mCareerStatusResponse.mChallengeRaid);
+        Assert.True(runner.RunUntil(() => runner.Find("LeagueResult/eCareerRaidButton").activeInHierarchy, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click LeagueResult/eCareerRaidButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER_RAID), FRAMES));
     }
 
     // The cup's starting line-up button: the formation screen in cup entry mode, set up with its
     // entry button shown.
     private static FormationMenu.FormationEditMenu openEntryFormation(Runner runner)
     {
-        Object.FindObjectOfType<CupScene>().OnButtonClickStartersSet();
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnStartersSet"));
         FormationMenu.FormationEditMenu menu = null;
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION)
             && (menu = Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
@@ -257,7 +251,7 @@ public class CareerTests
         Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
         JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
         Assert.NotEmpty(Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid)["result_area_awards"].AsArray());
-        MenuCommon.Instance.OnButtonClickGame((int)MenuCommon.SUBMENU_GAME_PANELS.CAREER);
+        openGameMenu(runner, 1);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
@@ -272,7 +266,7 @@ public class CareerTests
     // building back on once its panels are up), the chances' cut scenes played to the result.
     private static TheGame playMatch(Runner runner)
     {
-        Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner, game);

@@ -94,6 +94,9 @@ public static class PlayerStart
         // The league result's animations: each clip's controller sits beside its animator.
         Engine.FileValues["LeagueResultWait.eLeagueBaseAnimCtrl"] = "eLeagueBaseAnim";
         Engine.FileValues["LeagueResultWait.eLeagueStarAnimCtrl"] = "eLeagueStarAnim";
+        Engine.FileValues["LeagueResultScene.eRaidBossInAnimCtrl"] = "eRaidBossInAnim";
+        Engine.FileValues["LeagueResultScene.eRaidAnimCtrl"] = "eRaidAnim";
+        Engine.FileValues["LeagueResultScene.eRaidBossNameAnimCtrl"] = "eRaidBossNameAnim";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
         // panels hold their drag handler (DragAndDrop, as DragPanel moves them), as the reserve list's panels do.
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
@@ -155,6 +158,16 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // The header's back button returns (the screen's own return callback); the league result's raid button goes to the raid.
+        Engine.FileCalls["MenuCommon.e_HeaderButton[0]"] = "OnButtonClickReturn()";
+        Engine.FileCalls["LeagueResultScene.eCareerRaidButton"] = "OnButtonClickCareerRaid()";
+        // The cup scene holds its cup's panel, whose starting line-up button opens the formation for the entry; the formation's
+        // entry button (the Entry slot of its start buttons) enters the cup, its regulation button shows the cup's rules.
+        var sceneObjects = UnityEngine.SceneManagement.SceneManager.SceneObjects;
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => scene == "Cup" ? sceneObjects(scene).Append("CupMenuPanel").ToArray() : sceneObjects(scene);
+        Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
+        Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -151,6 +151,9 @@ namespace UnityEngine
         public const float ClipLength = 0.5f;
         static readonly List<Animator> s_playing = new List<Animator>();
         float m_clipStart = -1f, m_clipEnd = -1f;
+        /// <summary>The game switching an animator on: one that has played no state starts its controller's default state (as the
+        /// entrance clips the game enables without naming a state).</summary>
+        public new bool enabled { get { return base.enabled; } set { base.enabled = value; if (value && m_layerState.Count == 0 && !s_playing.Contains(this)) StartClip(); } }
         void StartClip()
         {
             if (ClipEvents == null) return;

@@ -156,8 +156,10 @@ namespace UnityEngine.SceneManagement
                 string objectName = entry.Split(':')[0];
                 Type held = Engine.FindType(entry.Substring(entry.IndexOf(':') + 1));
                 if (held == null || !(typeof(MonoBehaviour).IsAssignableFrom(held) || typeof(Collider).IsAssignableFrom(held)) || held.IsAbstract) continue;
-                var child = Engine.CreateRootWith(objectName.Substring(objectName.LastIndexOf('/') + 1), held, scene);
+                var child = Engine.CreateRootWith(objectName.Substring(objectName.LastIndexOf('/') + 1), held, scene, false);
                 child.transform.SetParentInternal(objectName.Contains('/') ? root.transform.Find(objectName.Substring(0, objectName.LastIndexOf('/'))) : root.transform);
+                // filled where the file holds it: its buttons' wiring reaches the components above it
+                Engine.FillSerializedFields(child.GetComponentNoPlaceholder(held), 1);
                 child.m_isAsset = false;
                 // the file holds this object as named: it answers for the components it holds, and makes up no others;
                 // one named otherwise than its component is a part of the scene's tree, blank below as the root is
