@@ -83,6 +83,22 @@ public class DataTests
         Assert.NotNull(SaveDataManager.Data.m_TutorialEventData);
     }
 
+    [Fact]
+    public void BgmTurnedOffInTheOptionsStaysOffAfterARestart()
+    {
+        UnityEngine.StandIn.Runner runner = Session.StartAtTop("FC Quiet");
+        string dataDir = Application.persistentDataPath;
+        // The Options' BGM off.
+        PlatformTests.OpenOptions(runner);
+        runner.Execute("click Others/e_Toggle[2] OnButtonClickOption 1");
+        Assert.False(Sound.mEnableBgm);
+
+        // The next start of the app on this device.
+        Assert.True(PlayerStart.Boot(PlayerStart.Create(dataDir, Session.Url), 30 * 60));
+        Assert.False(Sound.mEnableBgm);
+        Assert.True(Sound.mEnableSe);
+    }
+
     private static void StartFresh()
     {
         new UnityEngine.StandIn.Runner(NewDataDir());

@@ -37,6 +37,12 @@ public static class Session
         }
     }
 
+    /// <summary>The server forgets every log-in's session, as a restart of it does.</summary>
+    public static void ForgetSessions()
+    {
+        s_server.ForgetSessions();
+    }
+
     /// <summary>One call of the server as a client sends it; the answer.</summary>
     public static JsonObject Call(string endpoint, JsonObject request, string uuid = null)
     {
@@ -103,6 +109,23 @@ public static class Session
         }
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         return runner;
+    }
+
+    /// <summary>
+    /// A footer menu tapped (its button, MenuFooter's EventTrigger in MenuCommon.FOOTER_MENUS order; the community's is Top's
+    /// own, wired to OnButtonClickWeb) and, for a menu that opens its sub-menu, the sub-menu's entry once shown (e_ButtonCache[K]
+    /// or e_Buttons[K]: the K-th of its panels).
+    /// </summary>
+    public static void OpenFromFooter(Runner runner, MenuCommon.FOOTER_MENUS menu, string entry = null)
+    {
+        string slot = "[" + ((int)menu + 1) + "]", subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)" + slot;
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click TopBtn(Clone) OnButtonClickWeb" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
+        if (entry == null)
+            return;
+        Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, 30 * 5));
+        runner.RunFrames(15);
+        Assert.StartsWith("clicked", runner.Execute("click " + subMenu + "/" + entry));
     }
 
     /// <summary>The formation's start button at half time (the menu turns avatar building back on once its panels are up).</summary>

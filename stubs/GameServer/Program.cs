@@ -70,6 +70,16 @@ namespace GameServer
             m_listener.Stop();
         }
 
+        /// <summary>
+        /// What a restart of the server does to the log-ins: every session is forgotten, and what is
+        /// sent with one is refused (the users stay).
+        /// </summary>
+        public void ForgetSessions()
+        {
+            lock (m_lock)
+                m_usersBySession.Clear();
+        }
+
         private void loop()
         {
             while (m_listener.IsListening)
@@ -179,6 +189,7 @@ namespace GameServer
             int userId = m_nextUserId++;
             var userData = withDefaults("UserData", (JsonObject)start["user"]);
             userData["user_id"] = userId;
+            userData["invitation_id"] = invitationId(userId);
             foreach (string key in new[] { "club_name", "short_club_name", "hometown_id", "nationality_id" })
                 userData[key] = request[key]?.DeepClone();
             userData["v260_tutorial_status"] = request["v260_tutorial_status"]?.DeepClone();

@@ -150,14 +150,16 @@ public static class PlayerStart
         Engine.FileValues["TrainingSubMenu.e_LockObject"] = "3";
         // The community's entries open no web page of their own (the game's friends, teacher and disciple, guild).
         Engine.FileValues["CommunitySubMenu.e_UrlKeys"] = "6";
-        // A dialog's buttons answer it.
+        // A dialog's buttons answer it (those of its answers it has).
         foreach (string answer in new[] { "Ok", "Yes", "No", "Close", "Left", "Right" })
-            Engine.FileCalls["BaseDialog.eButton" + answer] = "OnButtonClick" + answer + "()";
+            Engine.FileCalls["Dialog.eButton" + answer] = "OnButtonClick" + answer + "()";
         // The chat's input text is its input field's text (what is typed shows there, and the send reads it).
         Engine.FileValues["ChatWindowInputField.e_InputText"] = "e_InputField/Text";
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
+        Engine.FileValues["UnionClient.UnionPanelManager.e_PanelList"] = "3";
         // The header's back button returns (the screen's own return callback); the league result's raid button goes to the raid.
         Engine.FileCalls["MenuCommon.e_HeaderButton[0]"] = "OnButtonClickReturn()";
         Engine.FileCalls["LeagueResultScene.eCareerRaidButton"] = "OnButtonClickCareerRaid()";
