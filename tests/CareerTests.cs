@@ -152,8 +152,8 @@ public class CareerTests
         toRaid(runner);
         Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
-        // The league's rank button (CareerAreaItemController.OnClickRankButton) belongs to the career's list of panels
-        // (CareerListSwitcher), which the career screen here (CareerAreaSelect's AreaObject panels) does not show.
+        // The league's rank button (CareerAreaItemController.OnClickRankButton) is on a panel of the career's list
+        // (CareerListSwitcher), whose panels the career screen here (AreaObject panels) does not build: its scene change.
         SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LEAGUE_RANKING);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
         LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
@@ -230,7 +230,7 @@ public class CareerTests
 
     // The cup's starting line-up button: the formation screen in cup entry mode, set up with its
     // entry button shown.
-    private static FormationMenu.FormationEditMenu openEntryFormation(Runner runner)
+    private static void openEntryFormation(Runner runner)
     {
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnStartersSet"));
         FormationMenu.FormationEditMenu menu = null;
@@ -238,7 +238,6 @@ public class CareerTests
             && (menu = Object.FindObjectOfType<FormationMenu.FormationEditMenu>()) != null && menu.mTouchable
             && TeamManager.mInstance.mPlayerTeam != null && TeamManager.mInstance.mPlayerTeam.TeamSetUp
             && menu.eTacticalList.eStartBtn.eButtons[(int)FormationMenu.Type.Entry].gameObject.activeInHierarchy, 30 * 600));
-        return menu;
     }
 
     // The game menu's career, then the player taps through the career's lists (difficulty 1, area 2,
