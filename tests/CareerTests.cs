@@ -275,9 +275,9 @@ public class CareerTests
         Object.FindObjectOfType<MatchScene>().GoToFormationScene();
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
-        Session.PressStart(runner, game);
+        Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Session.PressStart(runner, game);
+        Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         return game;
     }

@@ -25,7 +25,7 @@ public class MatchTests
     [Fact]
     public void AFriendlyMatchIsPlayedToItsResultWithTheScoreTheScorersAndTheServersRewards()
     {
-        string rival = Session.KnownUser("FC Rival");
+        string rival = knownRival();
         string uuid = Session.KnownUser("FC Friendly");
         Runner runner = Session.StartAtTop(uuid: uuid);
         TheGame game = startFriendlyMatch(runner, rival);
@@ -33,7 +33,7 @@ public class MatchTests
         // The first half's cut scenes play to their end and the formation opens at half time; its
         // start button plays the second half, whose result the game reports to the server.
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Session.PressStart(runner, game);
+        Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
 
         // Ten chances shared out from the two teams' strength, each a finish pattern the attacking team's
@@ -74,7 +74,7 @@ public class MatchTests
     [Fact]
     public void ACutSceneSkippedWithItsButtonGoesOnToTheNextStateOfTheMatch()
     {
-        string rival = Session.KnownUser("FC Rival");
+        string rival = knownRival();
         Runner runner = Session.StartAtTop("FC Skipper");
         TheGame game = startFriendlyMatch(runner, rival);
 
@@ -82,14 +82,13 @@ public class MatchTests
         // and the formation opens at half time.
         Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 60));
         Assert.Equal(0, game.m_CutSceneIndex);
-        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
+        skipToTheNextState(runner);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 30));
         Assert.True(game.m_Is2ndHalf);
 
         // The match goes on: the second half starts, and its skip leads to the result.
-        Session.PressStart(runner, game);
-        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 120));
-        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
+        Session.PressStart(runner);
+        skipToTheNextState(runner);
         SceneChanger.SceneName shown = game.m_GameResult.dxx > game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_WIN
             : game.m_GameResult.dxx < game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
         Assert.True(runner.RunUntil(() => CutScene.mScene == shown, 30 * 30));
@@ -99,7 +98,7 @@ public class MatchTests
     [Fact]
     public void ASecondMatchWithAnotherFormationIsComputedFromThatTeam()
     {
-        string rival = Session.KnownUser("FC Rival");
+        string rival = knownRival();
         string uuid = Session.KnownUser("FC Reshaped");
         Runner runner = Session.StartAtTop(uuid: uuid);
 
@@ -107,36 +106,21 @@ public class MatchTests
         // result window's Next back to the friendly match list.
         TheGame game = startFriendlyMatch(runner, rival);
         Assert.All(game.m_GameResult.m_FirstHalfChances, c => Assert.InRange(c.m_FinishPatternID, 0, 3));
-        skipToTheNextState(runner);
-        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
-        Session.PressStart(runner, game);
-        skipToTheNextState(runner);
-        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
-        Object.FindObjectOfType<ResultWindowManager>().PushNextButton();
+        playToTheResult(runner, game);
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext PushNextButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
-        runner.RunFrames(90);
 
-        // The team saved with formation 2 (4-3-3) through the game's own save message, its answer taken as
-        // the formation screen's save takes it.
-        TeamData edited = TeamManager.mInstance.mEditTeam.m_CurrentTeamData;
-        edited.formation_id = 2;
-        bool saved = false;
-        new Network.MessageSaveUserTeam(message =>
-        {
-            var answer = (Network.MessageSaveUserTeam)message;
-            GameStateManager.UpdateTeamData(answer.mUserTeams);
-            TeamManager.mInstance.mEditTeam.Reload();
-            return saved = answer.success;
-        }, null, edited.deck_num, edited, 0).Send();
-        Assert.True(runner.RunUntil(() => saved, 30 * 30));
+        // The second match: 4-3-3 (formation 2) picked from the formation's list before the start, the team
+        // saved on the start's question and the save's notice closed.
+        game = startFriendlyMatch(runner, rival, formationListItem: 2);
         JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = login(uuid) });
         Assert.Equal(2, (int)team["user_teams"].AsArray().First(t => (int)t["main_deck_flag"] == 1)["formation_id"]);
 
-        // The second match: the player's chances are the patterns formation 2 weighs (5, 9 and 11), the
-        // opponent's those of its 4-4-2.
-        game = startFriendlyMatch(runner, rival);
+        // It is played to its result from that team: the player's chances are the patterns formation 2
+        // weighs (5, 9 and 11), the opponent's those of its 4-4-2.
         Assert.Equal(2, game.m_PlayerTeam.mFormationID);
-        FinishPattern[] chances = game.m_GameResult.m_FirstHalfChances;
+        playToTheResult(runner, game);
+        FinishPattern[] chances = game.m_GameResult.m_FirstHalfChances.Concat(game.m_GameResult.m_SecondHalfChances).ToArray();
         Assert.All(chances.Where(c => c.m_IsPlayerTeamOffence), c => Assert.Contains(c.m_FinishPatternID, new[] { 5, 9, 11 }));
         Assert.All(chances.Where(c => !c.m_IsPlayerTeamOffence), c => Assert.InRange(c.m_FinishPatternID, 0, 3));
         Assert.Contains(chances, c => c.m_IsPlayerTeamOffence);
@@ -145,7 +129,7 @@ public class MatchTests
     [Fact]
     public void AMatchWhoseResultTheServerHasAlreadyTakenEndsWithoutAResult()
     {
-        string rival = Session.KnownUser("FC Rival");
+        string rival = knownRival();
         string uuid = Session.KnownUser("FC Twice");
         Runner runner = Session.StartAtTop(uuid: uuid);
         TheGame game = startFriendlyMatch(runner, rival);
@@ -155,7 +139,7 @@ public class MatchTests
         // The match's transaction closed meanwhile (its result saved from elsewhere): the game's own
         // report at the end is refused, the match's data is dropped and no result scene is shown.
         Assert.Equal(0, (int)Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(rival), 0, 0))["status_code"]);
-        Session.PressStart(runner, game);
+        Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => !game, 30 * 120));
         runner.RunFrames(30 * 5);
         Assert.DoesNotContain(CutScene.mScene, new[] { SceneChanger.SceneName.RESULT_WIN, SceneChanger.SceneName.RESULT_LOSE, SceneChanger.SceneName.RESULT_DRAW });
@@ -210,42 +194,86 @@ public class MatchTests
 
     // ---- helpers ----
 
-    // The opponent picked in the friendly match list (free match tab), loaded by the list's own message and
-    // handed to the match screen as the list's answer does; the match screen's start, then the formation's
-    // start button: the first half computed and its first cut scene playing.
-    private static TheGame startFriendlyMatch(Runner runner, string rival)
+    // A club to play against, its name the friendly match list's search finds it by alone.
+    private static string knownRival()
     {
-        new Network.MessageGetFriendMatchOpponent(userId(rival), message =>
+        return Session.KnownUser("Rival" + System.Guid.NewGuid().ToString("N").Substring(0, 8));
+    }
+
+    // The player's taps from Top (or the friendly match list) to a match's first cut scene: the game menu's
+    // friendly match, the free match tab's search by club name, the rival's match button, the match
+    // screen's start (it answers once the versus animation is over), a formation picked from the
+    // formation's list when asked (its start then asks to save the team, and a notice says it is saved),
+    // and the formation's start button.
+    private static TheGame startFriendlyMatch(Runner runner, string rival, int formationListItem = 0)
+    {
+        string club = (string)Session.Call("login", new JsonObject { ["uuid"] = rival })["user"]["club_name"];
+        if (!Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH))
+            Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone) OnButtonClickGame " + (int)MenuCommon.SUBMENU_GAME_PANELS.FRIENDLY_MATCH));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        runner.RunFrames(30);
+        foreach (string tap in new[]
         {
-            Opponent opponent = ((Network.MessageGetFriendMatchOpponent)message).mOpponent;
-            GameStateManager.mGameMode = GameStateManager.GameMode.FriendlyMatch;
-            GameStateManager.mIsFriendlyMatchType = GameStateManager.FriendlyMatchType.Free;
-            MatchSceneData.GetInstance().m_FriendlyMatchOpponentData = new OpponentData(opponent.other_user.GetConvertUserData(), opponent.user_team, opponent.user_footballers);
-            MatchSceneData.GetInstance().m_OpponentOtherUser = opponent.other_user;
-            SceneChanger.Instance.SceneChange(SceneChanger.SceneName.MATCH, true);
-            return true;
-        }).Send();
+            "click e_CanvasFriend/e_Toggles[2]", "click e_CanvasFriend/e_Toggles[2] OnToggleValueChangedFriendSearch", "frames 30",
+            "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0", "frames 30",
+            "click e_SelectWindowPrefab(Clone)/e_ObjScrollArea/e_ObjChoiceOkPanel(Clone)[2]/e_Toggle",
+            "click e_SelectWindowPrefab(Clone)/e_ObjScrollArea/e_ObjChoiceOkPanel(Clone)[2] OnToggleValueChanged",
+            "click e_SelectWindowPrefab(Clone) OnClickOkBtn", "frames 30",
+            "type e_SearchSetPrefab(Clone)/e_InputField[2] " + club, "frames 5", "click e_SearchSetPrefab(Clone) OnClickOK", "frames 60",
+            "click e_UserWindow(Clone)[1]/e_ObjButtonYes OnClickYes",
+        })
+            Assert.DoesNotMatch("^(not found|inactive|no )", runner.Execute(tap));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
-        // The start button answers once the screen's versus animation is over (a tap before it does nothing).
         for (int tap = 0; tap < 10 && !Session.IsActive(SceneChanger.SceneName.FORMATION); tap++)
         {
-            Object.FindObjectOfType<MatchScene>().GoToFormationScene();
+            Assert.StartsWith("clicked", runner.Execute("click Match/e_MatchObjectParts[3] GoToFormationScene"));
             runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 6);
         }
         Assert.True(Session.IsActive(SceneChanger.SceneName.FORMATION));
         TheGame game = Object.FindObjectOfType<TheGame>();
-        Session.PressStart(runner, game);
+        if (formationListItem > 0)
+        {
+            runner.RunFrames(60);
+            string list = "FormationMenu/eTacticalList/e_FormationBtn";
+            foreach (string tap in new[] { "click " + list + " OnClickBtn", "frames 30",
+                "click " + list + "/eList/eScrollViewControl/eContentPanel/eContentsPrefab(Clone)[" + formationListItem + "]", "frames 30", "click " + list + "/eList OnClickClose" })
+                Assert.DoesNotMatch("^(not found|inactive|no )", runner.Execute(tap));
+        }
+        Session.PressStart(runner);
+        if (formationListItem > 0)
+        {
+            answer(runner, "MSG_FORMATION_D_DECKCHECK_BEFORE_MATCH", "Yes");
+            answer(runner, "MSG_FORMATION_D_DECKCHECK_05", "Ok");
+        }
         Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey) && Object.FindObjectOfType<CutScene>() != null, 30 * 120));
         return game;
+    }
+
+    // A dialog's button tapped once the dialog with that message is open.
+    private static void answer(Runner runner, string message, string button)
+    {
+        Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy && d.GetMessage() == TextDataManager.Change(message)), 30 * 30));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eButton" + button + " OnButtonClick" + button));
     }
 
     // The cut scene's skip button, once the scene has faded in.
     private static void skipToTheNextState(Runner runner)
     {
         Assert.True(runner.RunUntil(() => Object.FindObjectOfType<CutScene>() is CutScene cut && !cut.canNotSkip, 30 * 120));
-        runner.Click(Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<SceneSkipButton>().gameObject)));
     }
 
+    // Each half's cut scenes skipped, the formation's start at half time, to the match screen's result.
+    private static void playToTheResult(Runner runner, TheGame game)
+    {
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+        Session.PressStart(runner);
+        skipToTheNextState(runner);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
+        runner.RunFrames(30);
+    }
 
     private static string login(string uuid)
     {

@@ -105,13 +105,10 @@ public static class Session
         return runner;
     }
 
-    /// <summary>The formation's start button at half time (the menu turns avatar building back on once its panels are up).</summary>
-    public static void PressStart(Runner runner, TheGame game)
+    /// <summary>The formation's start button (its click wired to the start), once the menu is up.</summary>
+    public static void PressStart(Runner runner)
     {
         runner.RunFrames(60);
-        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
-        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
-        start.Init(game);
-        start.StartTheGame();
+        Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/eStartBtn/eButtons[2] OnClickGameStartBtn"));
     }
 }

@@ -97,6 +97,9 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
+        // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
+        Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
+        Engine.FileInactive = new[] { "MatchScene.eResult" };
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -171,7 +171,8 @@ namespace UnityEngine
             }
             return Engine.CreateRootWith(name, t, default(SceneManagement.Scene));
         }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+        /// <summary>The art at a path (a sprite sheet) is not here: it holds the one blank that Load gives.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object { return Engine.BlankAsset(typeof(T)) != null && Load(path, typeof(T)) is T art ? new[] { art } : new T[0]; }
         public static Object[] LoadAll(string path) { return new Object[0]; }
         public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, null); }

@@ -212,6 +212,8 @@ namespace UnityEngine
         /// <summary>The game's components that only its code adds to an object (no scene or prefab file holds one); the start,
         /// stubs/Player, names them.</summary>
         public static string[] AddedByCode = new string[0];
+        /// <summary>The objects of fields ("Type.field") the game's files save inactive (the start, stubs/Player, names them).</summary>
+        public static string[] FileInactive = new string[0];
         /// <summary>The game's components a scene holds one of: every reference in the scene points at that one (the start,
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
@@ -311,7 +313,7 @@ namespace UnityEngine
                         // or at the one its scene holds
                         if (above == null && Array.IndexOf(OnePerScene, ft.FullName) >= 0) above = InTree(c.transform.root, ft);
                         if (above != null) { f.SetValue(target, above); continue; }
-                        var go = new GameObject(f.Name) { m_placeholder = true };
+                        var go = new GameObject(f.Name) { m_placeholder = true, m_activeSelf = Array.IndexOf(FileInactive, t.FullName + "." + f.Name) < 0 };
                         go.m_isAsset = true;
                         // a game component's field named for a prefab ("...Prefab", "...Preafab") refers to an asset outside every scene
                         bool prefab = ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly && (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0);
