@@ -35,6 +35,8 @@ public class MatchTests
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
         Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        // The match screen, the formation and the cut scenes loaded with no exception in the log.
+        Assert.Empty(s_exceptions);
 
         // Ten chances shared out from the two teams' strength, each a finish pattern the attacking team's
         // formation weighs (formation 1 plays patterns 0 to 3); the score and scorers are their goals.
@@ -194,6 +196,14 @@ public class MatchTests
 
     // ---- helpers ----
 
+    // The exceptions the game logs from the friendly match list's search on.
+    private static readonly System.Collections.Generic.List<string> s_exceptions = new System.Collections.Generic.List<string>();
+    private static void logged(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception)
+            s_exceptions.Add(condition);
+    }
+
     // A club to play against, its name the friendly match list's search finds it by alone.
     private static string knownRival()
     {
@@ -212,6 +222,9 @@ public class MatchTests
             Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone) OnButtonClickGame " + (int)MenuCommon.SUBMENU_GAME_PANELS.FRIENDLY_MATCH));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
         runner.RunFrames(30);
+        s_exceptions.Clear();
+        Application.logMessageReceived -= logged;
+        Application.logMessageReceived += logged;
         foreach (string tap in new[]
         {
             "click e_CanvasFriend/e_Toggles[2]", "click e_CanvasFriend/e_Toggles[2] OnToggleValueChangedFriendSearch", "frames 30",
