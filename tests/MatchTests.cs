@@ -109,7 +109,7 @@ public class MatchTests
         TheGame game = startFriendlyMatch(runner, rival);
         Assert.All(game.m_GameResult.m_FirstHalfChances, c => Assert.InRange(c.m_FinishPatternID, 0, 3));
         playToTheResult(runner, game);
-        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext PushNextButton"));
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
 
         // The second match: 4-3-3 (formation 2) picked from the formation's list before the start, the team
@@ -219,7 +219,13 @@ public class MatchTests
     {
         string club = (string)Session.Call("login", new JsonObject { ["uuid"] = rival })["user"]["club_name"];
         if (!Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH))
-            Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone) OnButtonClickGame " + (int)MenuCommon.SUBMENU_GAME_PANELS.FRIENDLY_MATCH));
+        {
+            runner.RunFrames(30);
+            Assert.StartsWith("clicked", runner.Execute("click MenuFooter(Clone)/e_EventTriggers[2]"));
+            Assert.True(runner.RunUntil(() => runner.Find("e_SubMenuPrefabs(Clone)[2]").activeInHierarchy, 30 * 5));
+            runner.RunFrames(15);
+            Assert.StartsWith("clicked", runner.Execute("click e_SubMenuPrefabs(Clone)[2]/e_ButtonCache[4]"));
+        }
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
         runner.RunFrames(30);
         s_exceptions.Clear();
@@ -238,7 +244,7 @@ public class MatchTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
         for (int tap = 0; tap < 10 && !Session.IsActive(SceneChanger.SceneName.FORMATION); tap++)
         {
-            Assert.StartsWith("clicked", runner.Execute("click Match/e_MatchObjectParts[3] GoToFormationScene"));
+            Assert.StartsWith("clicked", runner.Execute("click Match/e_MatchObjectParts[3]"));
             runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 6);
         }
         Assert.True(Session.IsActive(SceneChanger.SceneName.FORMATION));
@@ -266,7 +272,7 @@ public class MatchTests
     {
         Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy && d.GetMessage() == TextDataManager.Change(message)), 30 * 30));
         runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute("click eButton" + button + " OnButtonClick" + button));
+        Assert.StartsWith("clicked", runner.Execute("click eButton" + button));
     }
 
     // The cut scene's skip button, once the scene has faded in.

@@ -105,10 +105,10 @@ public static class Session
         return runner;
     }
 
-    /// <summary>The formation's start button (its click wired to the start), once the menu is up.</summary>
+    /// <summary>A tap on the formation's start button, once the menu is up.</summary>
     public static void PressStart(Runner runner)
     {
         runner.RunFrames(60);
-        Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/eStartBtn/eButtons[2] OnClickGameStartBtn"));
+        Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/eStartBtn/eButtons[2]"));
     }
 }

@@ -105,6 +105,12 @@ public static class PlayerStart
         // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
         Engine.FileInactive = new[] { "MatchScene.eResult" };
+        // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
+        // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
+        foreach (int start in new[] { 0, 1, 2, 9 })
+            Engine.FileCalls["MatchScene.e_MatchObjectParts[" + start + "]"] = "GoToFormationScene()";
+        Engine.FileCalls["ResultWindowManager.eNext"] = "PushNextButton()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[1]"] = "OnClickGameStartBtn()";
         // The free kick's ball, target and keeper are in its game (FreeKickScene finds the ball there by name); the zones the
         // ball's sweep looks for are the target's rings, the goal mouth and the area wide of it, each a collider under an object
         // whose name the ball reads (a post, the bar and the keeper it meets by their own names).
