@@ -219,13 +219,7 @@ public class MatchTests
     {
         string club = (string)Session.Call("login", new JsonObject { ["uuid"] = rival })["user"]["club_name"];
         if (!Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH))
-        {
-            runner.RunFrames(30);
-            Assert.StartsWith("clicked", runner.Execute("click MenuFooter(Clone)/e_EventTriggers[2]"));
-            Assert.True(runner.RunUntil(() => runner.Find("e_SubMenuPrefabs(Clone)[2]").activeInHierarchy, 30 * 5));
-            runner.RunFrames(15);
-            Assert.StartsWith("clicked", runner.Execute("click e_SubMenuPrefabs(Clone)[2]/e_ButtonCache[4]"));
-        }
+            Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[4]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
         runner.RunFrames(30);
         s_exceptions.Clear();
