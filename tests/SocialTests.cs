@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using FriendList;
@@ -32,14 +31,14 @@ public class SocialTests
 		search(runner, 1, "Rival By Name");
 		FriendImageWindow found = null;
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Name")) != null, FRAMES));
-		does(runner, "click " + pathOf(found.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") == null, FRAMES));
 
 		// By invitation id (the first category), the search opened again from the friend list's tab.
 		tab(runner, 1, "OnToggleValueChangedFriendList");
 		search(runner, 0, invitation);
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Id")) != null, FRAMES));
-		does(runner, "click " + pathOf(found.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Id") == null, FRAMES));
 
 		// Both listed under the requests, marked as applying.
@@ -53,7 +52,7 @@ public class SocialTests
 	public void CreateAGuildPostANoticeAndSeeItInTheGuild()
 	{
 		Runner runner = startAtTop("FC Founder", UnlockContentStageManager.UnlockStage.STAGE_5);
-		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION), FRAMES));
 
 		// Not in a guild yet: the free top, its making panel, the name and comment typed.
@@ -73,11 +72,12 @@ public class SocialTests
 		UnionInfo info = null;
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click e_UnionInfoPrefab(Clone) OnClickComment");
+		// The comment row's button (the rows in order: nationality, stance, comment, language).
+		does(runner, "click e_UnionInfoPrefab(Clone)/button[3] OnClickComment");
 		Assert.True(runner.RunUntil(() => info.e_UnionMessageWindow.gameObject.activeSelf, FRAMES));
 		does(runner, "type e_UnionMessageWindow/e_InputMessage Training at nine");
 		does(runner, "click e_UnionMessageWindow OnClickUpdate");
-		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
 		does(runner, "click e_OKButton OnClickOK");
 
@@ -97,7 +97,7 @@ public class SocialTests
 		Assert.Equal("FC Pen Pal", friend.club_name);
 
 		does(runner, "type Chat/e_InputField/e_InputField See you on the pitch");
-		does(runner, "click Chat/e_InputField OnSendText");
+		does(runner, "click Chat/e_SendButtonLock");
 		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.GetRoom(friend.friend_chat_room_no).LogDatas.Count > 0, FRAMES));
 		ChatLogData log = Singleton<ChatData>.Instance.GetRoom(friend.friend_chat_room_no).LastLogData;
 		Assert.Equal(ChatLogData.EventType.UserText, log.Event);
@@ -111,7 +111,7 @@ public class SocialTests
 		Session.KnownUser("FC Arena Second");
 		string uuid = null;
 		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
-		does(runner, "click MenuCommon(Clone) OnButtonClickGame " + (int)MenuCommon.SUBMENU_GAME_PANELS.ARENA);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		runner.RunFrames(10);
 
@@ -170,7 +170,7 @@ public class SocialTests
 		does(runner, "click eTogglePresent OnClickPresentBox");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
-		does(runner, "click " + pathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
 		runner.RunFrames(10);
 		propose(runner, "FC Box Partner");
 		JsonNode offered = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]["from_user_box_trade_footballers"][0];
@@ -196,11 +196,11 @@ public class SocialTests
 
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
 		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
-		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		answerDialog(runner, "eButtonYes");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
 		runner.RunFrames(3);
-		does(runner, "click " + pathOf(refusal.gameObject) + " OnButtonClickOk");
+		does(runner, "click " + Runner.PathOf(refusal.gameObject) + "/eButtonOk");
 		runner.RunFrames(30);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
@@ -208,7 +208,7 @@ public class SocialTests
 		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
-		does(runner, "click " + pathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
 		runner.RunFrames(10);
 		Assert.Single(trade.GetSendUserPlayerList());
 		propose(runner, "FC Swap Partner");
@@ -261,7 +261,7 @@ public class SocialTests
 	{
 		string uuid = null;
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
-		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
 		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
@@ -283,7 +283,7 @@ public class SocialTests
 		OtherUser friend = openChatWithFriend(runner);
 
 		// Sent with nothing typed.
-		does(runner, "click Chat/e_InputField OnSendText");
+		does(runner, "click Chat/e_SendButtonLock");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
 		Assert.Equal(TextDataManager.Change("MSG_COMMON_NGWORD"), refusal.eMessageText.text);
@@ -318,14 +318,14 @@ public class SocialTests
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy);
 	}
 
-	// The open dialog answered with its button ("eButtonYes OnButtonClickYes": the button and the method it is wired to).
+	// The open dialog answered with its button (eButtonYes).
 	private static void answerDialog(Runner runner, string button)
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
 		// Its buttons answer from the frame after it has come in.
 		runner.RunFrames(3);
-		does(runner, "click " + pathOf(dialog.gameObject) + "/" + button);
+		does(runner, "click " + Runner.PathOf(dialog.gameObject) + "/" + button);
 		runner.RunFrames(5);
 	}
 
@@ -336,24 +336,10 @@ public class SocialTests
 		Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
 	}
 
-	// The path a command names an object by: each name from the root, with [N] where siblings share it.
-	private static string pathOf(GameObject go)
-	{
-		string path = null;
-		for (Transform t = go.transform; t != null; t = t.parent)
-		{
-			List<Transform> same = t.parent == null ? new List<Transform> { t }
-				: Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild).Where(x => x != null && x.name == t.name).ToList();
-			string segment = same.Count > 1 ? t.name + "[" + (same.IndexOf(t) + 1) + "]" : t.name;
-			path = path == null ? segment : segment + "/" + path;
-		}
-		return path;
-	}
-
 	// The friend screen, from the footer's community menu.
 	private static void openFriends(Runner runner)
 	{
-		does(runner, "click MenuCommon(Clone) OnButtonClickCommunity " + (int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.FRIENDSHIP + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIEND), FRAMES));
 		runner.RunFrames(10);
 	}
@@ -392,21 +378,21 @@ public class SocialTests
 	// The trade with a friend: the footer's team menu, its sell list, the list's trade button and the friend's own button.
 	private static void openTrade(Runner runner, string partner)
 	{
-		does(runner, "click MenuCommon(Clone) OnButtonClickTeam " + (int)MenuCommon.SUBMENU_TEAM_PANELS.SELL);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
 		runner.RunFrames(10);
 		does(runner, "click eSelManager OnClickPlayerTransfer");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 		FriendImageWindow window = null;
 		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
-		does(runner, "click " + pathOf(window.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes) + " OnClickYes");
 	}
 
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.
 	private static void propose(Runner runner, string partner)
 	{
 		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
-		answerDialog(runner, "eButtonYes OnButtonClickYes");
+		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => saying(partner) != null, FRAMES));
 	}
 
@@ -419,7 +405,7 @@ public class SocialTests
 	// The chat from the header, its one friend's room entered from the friend's panel.
 	private static OtherUser openChatWithFriend(Runner runner)
 	{
-		does(runner, "click MenuCommon(Clone) OnButtonClickChat");
+		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
 		runner.RunFrames(10);
 		OtherUser friend = Singleton<ChatData>.Instance.m_FriendList[0];
