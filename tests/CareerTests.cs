@@ -268,9 +268,9 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
-        Session.PressStart(runner, game);
+        Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Session.PressStart(runner, game);
+        Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         return game;
     }
