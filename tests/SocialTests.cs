@@ -138,12 +138,10 @@ public class SocialTests
 		does(runner, "click Match/e_MatchObjectParts[10] GoToFormationScene");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
 		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
-		runner.RunFrames(60);
-		does(runner, "click eStartBtn/eButtons[2] StartTheGame");
+		Session.PressStart(runner);
 		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
 		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-		runner.RunFrames(60);
-		does(runner, "click eStartBtn/eButtons[2] StartTheGame");
+		Session.PressStart(runner);
 		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
 		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
 		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
