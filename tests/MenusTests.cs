@@ -300,6 +300,24 @@ public class MenusTests
         Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(drink.shop_item_contents_list[0].target_value));
     }
 
+    [Fact]
+    public void ShopTabTappedListsItsGoods()
+    {
+        m_runner = Session.StartAtTop("FC Shop Tabs");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
+        ItemShopDialog shop = null;
+        Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        string[] goods() => shop.GetComponentsInChildren<ButtonItem>().Where(b => b.gameObject.activeInHierarchy).Select(b => b.eTextItemName.text).OrderBy(n => n).ToArray();
+        Assert.True(m_runner.RunUntil(() => goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60));
+
+        // The coins' tab (the first) lists the coin packs, the items' tab (the second) the items again.
+        m_runner.RunFrames(30);
+        does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[1]");
+        Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "100 coins", "500 coins" }), 30 * 60), string.Join(",", goods()));
+        does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[2]");
+        Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60), string.Join(",", goods()));
+    }
+
     /// <summary>The player taps the good's button, the purchase of its dialog and yes to the question.</summary>
     private void buy(ItemShopDialog shop, string good)
     {

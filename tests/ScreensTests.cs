@@ -141,7 +141,7 @@ public class ScreensTests
 		// Top's Achievement button opens the list; its normal goals' tab shows their rows.
 		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn OnButtonClickAchievement"));
 		runner.RunFrames(60);
-		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[1] clickNormalListButton"));
+		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[1]"));
 		runner.RunFrames(10);
 		Assert.Equal("Found the club", runner.TextOf("ePanelObjectPrefab(Clone)[1]/e_AchievementName"));
 
@@ -159,7 +159,7 @@ public class ScreensTests
 		runner.RunFrames(60);
 		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn OnButtonClickAchievement"));
 		runner.RunFrames(60);
-		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[4] clickAlreadyListButton"));
+		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[4]"));
 		runner.RunFrames(10);
 		Assert.Equal("Found the club", runner.TextOf("e_AchievementPanelLists[4]/eScrollView/ePanelObjectPrefab(Clone)/e_AchievementName"));
 	}

@@ -35,14 +35,14 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") == null, FRAMES));
 
 		// By invitation id (the first category), the search opened again from the friend list's tab.
-		tab(runner, 1, "OnToggleValueChangedFriendList");
+		tab(runner, 1);
 		search(runner, 0, invitation);
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Id")) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Id") == null, FRAMES));
 
 		// Both listed under the requests, marked as applying.
-		tab(runner, 3, "OnToggleValueChangedApplicationApproval");
+		tab(runner, 3);
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") != null && shown("FC Rival By Id") != null, FRAMES));
 		Assert.True(shown("FC Rival By Name").e_ObjApplyingIcon.activeSelf);
 		Assert.True(shown("FC Rival By Id").e_ObjApplyingIcon.activeSelf);
@@ -345,17 +345,17 @@ public class SocialTests
 	}
 
 	// A tab of the friend screen (from 1) tapped: its toggle, wired to the screen's change for it.
-	private static void tab(Runner runner, int number, string changed)
+	private static void tab(Runner runner, int number)
 	{
 		runner.RunFrames(10);
-		does(runner, "click e_CanvasFriend/e_Toggles[" + number + "] " + changed);
+		does(runner, "click e_CanvasFriend/e_Toggles[" + number + "]");
 		runner.RunFrames(5);
 	}
 
 	// The friend search from its tab: the category's panel (from 0: the invitation id, the club name...) chosen, the word typed, decided.
 	private static void search(Runner runner, int category, string word)
 	{
-		tab(runner, 2, "OnToggleValueChangedFriendSearch");
+		tab(runner, 2);
 		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
 		runner.RunFrames(5);
 		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";

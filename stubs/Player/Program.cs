@@ -155,6 +155,14 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
+        // the shop's, the friend screen's and the achievements'.
+        string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
+            new[] { "FriendList.CanvasFriend.e_Toggles", "OnToggleValueChangedFriendList", "OnToggleValueChangedFriendSearch", "OnToggleValueChangedApplicationApproval", "OnToggleValueChangedSnsFriendList" },
+            new[] { "AchievementDialog.e_ToggleObj", "clickNormalListButton", "clickDailyListButton", "clickEventListButton", "clickAlreadyListButton" } };
+        foreach (string[] tab in tabs)
+            for (int slot = 1; slot < tab.Length; slot++)
+                Engine.FileCalls[tab[0] + "[" + (slot - 1) + "]"] = "ValueChanged:" + tab[slot] + "()";
         // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
         Engine.FileValues["UnionClient.UnionPanelManager.e_PanelList"] = "3";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).

@@ -233,8 +233,8 @@ namespace UnityEngine
             return false;
         }
         /// <summary>The calls the game's scene and prefab files wire to the object a component's field points at ("Type.field";
-        /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "PointerDown:Method(ARGUMENT)" for an
-        /// entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
+        /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "ValueChanged:Method(ARGUMENT)" for its
+        /// Toggle's change, "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
         /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method. The
         /// start, stubs/Player, names them.</summary>
@@ -248,6 +248,7 @@ namespace UnityEngine
                 string method = call.Substring(colon + 1, open - colon - 1), argument = call.Substring(open + 1, call.Length - open - 2);
                 Events.UnityEventBase wired;
                 if (colon < 0) wired = ((UI.Button)(go.GetComponentNoPlaceholder(typeof(UI.Button)) ?? go.AddComponentNoActivate(typeof(UI.Button)))).onClick;
+                else if (call.StartsWith("ValueChanged:")) wired = ((UI.Toggle)(go.GetComponentNoPlaceholder(typeof(UI.Toggle)) ?? go.AddComponentNoActivate(typeof(UI.Toggle)))).onValueChanged;
                 else
                 {
                     var trigger = (EventSystems.EventTrigger)(go.GetComponentNoPlaceholder(typeof(EventSystems.EventTrigger)) ?? go.AddComponentNoActivate(typeof(EventSystems.EventTrigger)));

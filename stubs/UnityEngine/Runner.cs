@@ -212,8 +212,9 @@ namespace UnityEngine.StandIn
             // a button the game has turned off (a locked one) takes no tap
             if (go.GetComponentNoPlaceholder(typeof(Selectable)) is Selectable button && !(button.enabled && button.IsInteractable()))
                 return "not interactable: " + PathOf(go);
-            // a toggle wired to METHOD: the tap switches it, then its listener hears of it
-            if (go.GetComponentNoPlaceholder(typeof(Toggle)) is Toggle) Click(go);
+            // a toggle wired to METHOD: the tap switches it, then its listener hears of it (the one the start wires, with the switch)
+            if (go.GetComponentNoPlaceholder(typeof(Toggle)) is Toggle toggle && Click(go) is string tapped && toggle.onValueChanged.m_persistent.Exists(call => call.method == method))
+                return tapped;
             for (var t = go.transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.m_components.ToArray())
                 {
