@@ -359,7 +359,7 @@ public class SocialTests
 		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
 		runner.RunFrames(5);
 		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";
-		does(runner, "click " + panel + "/e_Toggle OnToggleValueChanged");
+		does(runner, "click " + panel + "/e_Toggle");
 		does(runner, "click e_SelectWindowPrefab(Clone) OnClickOkBtn");
 		runner.RunFrames(5);
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);

@@ -163,6 +163,8 @@ public static class PlayerStart
         foreach (string[] tab in tabs)
             for (int slot = 1; slot < tab.Length; slot++)
                 Engine.FileCalls[tab[0] + "[" + (slot - 1) + "]"] = "ValueChanged:" + tab[slot] + "()";
+        // A choice window's panel (the friend search's categories) reports its toggle's change.
+        Engine.FileCalls["ChoiceOkPanel.e_Toggle"] = "ValueChanged:OnToggleValueChanged()";
         // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
         Engine.FileValues["UnionClient.UnionPanelManager.e_PanelList"] = "3";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
