@@ -94,6 +94,9 @@ public static class PlayerStart
         // The league result's animations: each clip's controller sits beside its animator.
         Engine.FileValues["LeagueResultWait.eLeagueBaseAnimCtrl"] = "eLeagueBaseAnim";
         Engine.FileValues["LeagueResultWait.eLeagueStarAnimCtrl"] = "eLeagueStarAnim";
+        Engine.FileValues["LeagueResultScene.eRaidBossInAnimCtrl"] = "eRaidBossInAnim";
+        Engine.FileValues["LeagueResultScene.eRaidAnimCtrl"] = "eRaidAnim";
+        Engine.FileValues["LeagueResultScene.eRaidBossNameAnimCtrl"] = "eRaidBossNameAnim";
         // The formation scene's tutorial (FormationTutorialParam) points at its edit menu's field and bench, whose footballers'
         // panels hold their drag handler (DragAndDrop, as DragPanel moves them), as the reserve list's panels do.
         Engine.FileValues["FormationTutorialParam.m_StartingRoot"] = "FormationMenu/eFieldList";
@@ -109,6 +112,15 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
+        // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
+        Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
+        Engine.FileInactive = new[] { "MatchScene.eResult" };
+        // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
+        // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
+        foreach (int start in new[] { 0, 1, 2, 9 })
+            Engine.FileCalls["MatchScene.e_MatchObjectParts[" + start + "]"] = "GoToFormationScene()";
+        Engine.FileCalls["ResultWindowManager.eNext"] = "PushNextButton()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[1]"] = "OnClickGameStartBtn()";
         // The free kick's ball, target and keeper are in its game (FreeKickScene finds the ball there by name); the zones the
         // ball's sweep looks for are the target's rings, the goal mouth and the area wide of it, each a collider under an object
         // whose name the ball reads (a post, the bar and the keeper it meets by their own names).
@@ -167,6 +179,16 @@ public static class PlayerStart
         Engine.FileCalls["ChoiceOkPanel.e_Toggle"] = "ValueChanged:OnToggleValueChanged()";
         // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
         Engine.FileValues["UnionClient.UnionPanelManager.e_PanelList"] = "3";
+        // The header's back button returns (the screen's own return callback); the league result's raid button goes to the raid.
+        Engine.FileCalls["MenuCommon.e_HeaderButton[0]"] = "OnButtonClickReturn()";
+        Engine.FileCalls["LeagueResultScene.eCareerRaidButton"] = "OnButtonClickCareerRaid()";
+        // The cup scene holds its cup's panel, whose starting line-up button opens the formation for the entry; the formation's
+        // entry button (the Entry slot of its start buttons) enters the cup, its regulation button shows the cup's rules.
+        var sceneObjects = UnityEngine.SceneManagement.SceneManager.SceneObjects;
+        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => scene == "Cup" ? sceneObjects(scene).Append("CupMenuPanel").ToArray() : sceneObjects(scene);
+        Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
+        Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
