@@ -275,11 +275,7 @@ public class MenusTests
     [Fact]
     public void ItemBoughtWithGamePointsAndACoinPurchaseRefused()
     {
-        m_runner = Session.StartAtTop("FC Shop");
-        // The footer's shop: its items listed.
-        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
-        ItemShopDialog shop = null;
-        Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        ItemShopDialog shop = openShop("FC Shop");
 
         // The ticket pack costs 300 coins, the club holds 100: the shop says the coins are short, offers coins instead
         // (declined), and nothing is bought.
@@ -303,10 +299,7 @@ public class MenusTests
     [Fact]
     public void ShopTabTappedListsItsGoods()
     {
-        m_runner = Session.StartAtTop("FC Shop Tabs");
-        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
-        ItemShopDialog shop = null;
-        Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        ItemShopDialog shop = openShop("FC Shop Tabs");
         string[] goods() => shop.GetComponentsInChildren<ButtonItem>().Where(b => b.gameObject.activeInHierarchy).Select(b => b.eTextItemName.text).OrderBy(n => n).ToArray();
         Assert.True(m_runner.RunUntil(() => goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60));
 
@@ -316,6 +309,16 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "100 coins", "500 coins" }), 30 * 60), string.Join(",", goods()));
         does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[2]");
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60), string.Join(",", goods()));
+    }
+
+    /// <summary>The club's player at Top opens the footer's shop: its items listed.</summary>
+    private ItemShopDialog openShop(string club)
+    {
+        m_runner = Session.StartAtTop(club);
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
+        ItemShopDialog shop = null;
+        Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
+        return shop;
     }
 
     /// <summary>The player taps the good's button, the purchase of its dialog and yes to the question.</summary>
