@@ -44,6 +44,7 @@ public class StartTests
             (2, "e_ButtonCache[1]", SceneChanger.SceneName.CAREER), (2, "e_ButtonCache[2]", SceneChanger.SceneName.ARENA_LEAGUE),
             (2, "e_ButtonCache[3]", SceneChanger.SceneName.CUP), (2, "e_ButtonCache[4]", SceneChanger.SceneName.FRIENDLY_MATCH),
             (3, "e_ButtonCache[1]", SceneChanger.SceneName.DAILY_TRAINING), (3, "e_ButtonCache[2]", SceneChanger.SceneName.COACHING),
+            (3, "e_ButtonCache[3]", SceneChanger.SceneName.STUDY_ABROAD),
             (6, "e_Buttons[1]", SceneChanger.SceneName.FORMATION), (6, "e_Buttons[2]", SceneChanger.SceneName.PLAYER_LIST),
             (6, "e_Buttons[3]", SceneChanger.SceneName.ITEM), (6, "e_Buttons[4]", SceneChanger.SceneName.PLAYER_SELL_LIST),
             (7, "e_Buttons[1]", SceneChanger.SceneName.OTHERS), (8, "e_ButtonCache[1]", SceneChanger.SceneName.FRIEND),

@@ -1,7 +1,9 @@
 // Stand-in for the game's server (not part of this source): the mini-games' and training's
 // endpoints. The daily training keeps the day's total and best points per user and hands out a
 // turn at each start; the turn's scored hits come back with the save. Coaching spends coach items
-// on a footballer and raises its experience and level by the master data's numbers.
+// on a footballer and raises its experience and level by the master data's numbers. Study abroad
+// sends a footballer to a slot (user_abroads) for a course of abroad_trainings, paid in abroad
+// tickets, and gives the course's experience when he is fetched back after its time.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +18,11 @@ namespace GameServer
 		public const int DAILY_TRAINING_NOT_FOUND = 1033;
 		public const int NOT_ENOUGH_ITEM = 1080;
 		public const int TRAINING_FOOTBALLER_MAX_LEVEL = 1109;
+		public const int CANNOT_ABROAD_ON_ABROAD = 121;
+		public const int NOT_ENOUGH_ABROAD_TICKET = 1076;
+
+		// The abroad ticket's item (StudyAbroadScene.ABROAD_PASS_ID).
+		private const int ABROAD_PASS_ID = 41;
 
 		// The item category of coaches (the client asks its coach list with it).
 		private const int COACH_ITEM_CATEGORY = 7;
@@ -28,6 +35,9 @@ namespace GameServer
 			m_endpoints["start_daily_training"] = startDailyTraining;
 			m_endpoints["save_daily_training"] = saveDailyTraining;
 			m_endpoints["use_coach"] = useCoach;
+			m_endpoints["get_abroad_training"] = (user, request) => ok(abroadState(user));
+			m_endpoints["use_abroad_ticket"] = useAbroadTicket;
+			m_endpoints["get_abroad_footballer"] = getAbroadFootballer;
 		}
 
 		// The day of the daily training: the schedules are kept in UTC and the day turns at 4:00.
@@ -149,7 +159,6 @@ namespace GameServer
 				return status(USER_FOOTBALLER_NOT_FOUND);
 			Dictionary<string, string> pc = masterRows("pc_footballers").FirstOrDefault(row => row["id"] == footballer["footballer_id"].ToString());
 			int position = pc == null ? 0 : int.Parse(pc["position_id"]);
-			int rarity = pc == null ? 1 : int.Parse(pc["rarity_id"]);
 			int ratio = int.Parse(masterRows("game_constants").First(row => row["name"] == "COACH_POSITIONMATCH_POINT_RATIO")["value"]);
 			List<Dictionary<string, string>> coaches = masterRows("coaches").ToList();
 
@@ -176,13 +185,26 @@ namespace GameServer
 			if ((int)userData["game_point"] < money)
 				return status(NOT_ENOUGH_GAME_POINT);
 
-			// footballer_levels: the experience each level needs to reach the next, for the rarity.
+			if (!addExperience(footballer, exp))
+				return status(TRAINING_FOOTBALLER_MAX_LEVEL);
+			foreach (var pair in used)
+				addItem(user, int.Parse(pair.Key), -pair.Value);
+			userData["game_point"] = (int)userData["game_point"] - money;
+			return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone() });
+		}
+
+		// The footballer climbs the levels of footballer_levels (the experience each level needs
+		// to reach the next, for his rarity) with exp; false, and nothing changed, at the top level.
+		private bool addExperience(JsonObject footballer, int exp)
+		{
+			Dictionary<string, string> pc = masterRows("pc_footballers").FirstOrDefault(row => row["id"] == footballer["footballer_id"].ToString());
+			int rarity = pc == null ? 1 : int.Parse(pc["rarity_id"]);
 			Dictionary<int, int> needs = masterRows("footballer_levels").Where(row => int.Parse(row["rarity_id"]) == rarity)
 				.ToDictionary(row => int.Parse(row["level"]), row => int.Parse(row["experience"]));
 			int maxLevel = needs.Count == 0 ? 1 : needs.Keys.Max();
 			int level = (int)footballer["level"], levelExp = (int)footballer["level_experience"];
 			if (level >= maxLevel)
-				return status(TRAINING_FOOTBALLER_MAX_LEVEL);
+				return false;
 			int rest = exp;
 			while (level < maxLevel && needs.TryGetValue(level, out int need) && rest >= need - levelExp)
 			{
@@ -190,15 +212,71 @@ namespace GameServer
 				levelExp = 0;
 				level++;
 			}
-			levelExp = level >= maxLevel ? 0 : levelExp + rest;
-
-			foreach (var pair in used)
-				addItem(user, int.Parse(pair.Key), -pair.Value);
-			userData["game_point"] = (int)userData["game_point"] - money;
 			footballer["level"] = level;
-			footballer["level_experience"] = levelExp;
+			footballer["level_experience"] = level >= maxLevel ? 0 : levelExp + rest;
 			footballer["experience"] = (long)footballer["experience"] + exp;
-			return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone() });
+			return true;
+		}
+
+		// The user's slots abroad and his abroad tickets, as the abroad screen reads them.
+		private JsonObject abroadState(JsonObject user)
+		{
+			return new JsonObject
+			{
+				["user_abroads"] = list(user, "user_abroads").DeepClone(),
+				["user_item_stacks"] = new JsonArray(list(user, "user_item_stacks").Where(stack => (int)stack["item_id"] == ABROAD_PASS_ID).Select(stack => stack.DeepClone()).ToArray()),
+				["versions"] = null,
+			};
+		}
+
+		// A footballer sent to a free slot for a course: its tickets are spent and he is back
+		// after its time (minutes).
+		private JsonObject useAbroadTicket(JsonObject user, JsonObject request)
+		{
+			long footballerId = (long?)request["user_footballer_id"] ?? 0;
+			int slot = (int?)request["abroad_slot"] ?? 0;
+			JsonObject footballer = ((JsonArray)user["user_footballers"]).OfType<JsonObject>().FirstOrDefault(f => (long)f["id"] == footballerId);
+			Dictionary<string, string> course = masterRow("abroad_trainings", (int?)request["abroad_training_id"] ?? 0);
+			JsonArray abroads = list(user, "user_abroads");
+			if (footballer == null)
+				return status(USER_FOOTBALLER_NOT_FOUND);
+			if (course == null || slot < 1 || abroads.Any(a => (int)a["abroad_slot"] == slot))
+				return status(INVALID_REQUEST_PARAMETER);
+			if (abroads.Any(a => (long)a["user_footballer_id"] == footballerId))
+				return status(CANNOT_ABROAD_ON_ABROAD);
+			int tickets = int.Parse(course["ticket_cnt"]);
+			if (itemCount(user, ABROAD_PASS_ID) < tickets)
+				return status(NOT_ENOUGH_ABROAD_TICKET);
+			addItem(user, ABROAD_PASS_ID, -tickets);
+			abroads.Add(new JsonObject
+			{
+				["abroad_slot"] = slot,
+				["user_footballer_id"] = footballerId,
+				["abroad_training_id"] = int.Parse(course["id"]),
+				["abroad_end_time"] = DateTime.UtcNow.AddMinutes(int.Parse(course["time"])).ToString("yyyy-MM-dd HH:mm:ss"),
+			});
+			JsonObject answer = abroadState(user);
+			answer["user_footballer"] = footballer.DeepClone();
+			return ok(answer);
+		}
+
+		// The footballer of a slot whose course is over comes back with its experience.
+		private JsonObject getAbroadFootballer(JsonObject user, JsonObject request)
+		{
+			int slot = (int?)request["abroad_slot"] ?? 0;
+			JsonArray abroads = list(user, "user_abroads");
+			JsonNode abroad = abroads.FirstOrDefault(a => (int)a["abroad_slot"] == slot);
+			if (abroad == null || DateTime.Parse((string)abroad["abroad_end_time"]) > DateTime.UtcNow)
+				return status(INVALID_REQUEST_PARAMETER);
+			JsonObject footballer = ((JsonArray)user["user_footballers"]).OfType<JsonObject>().FirstOrDefault(f => (long)f["id"] == (long)abroad["user_footballer_id"]);
+			abroads.Remove(abroad);
+			if (footballer == null)
+				return status(USER_FOOTBALLER_NOT_FOUND);
+			addExperience(footballer, int.Parse(masterRow("abroad_trainings", (int)abroad["abroad_training_id"])["footballer_exp"]));
+			JsonObject answer = abroadState(user);
+			answer["user_footballer"] = footballer.DeepClone();
+			answer["footballer_exp_campaign_coefficient"] = 1;
+			return ok(answer);
 		}
 	}
 }
