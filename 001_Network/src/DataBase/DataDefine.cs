@@ -77,6 +77,7 @@ namespace DataBase
 			typeof(DailyTrainingScheduleDataManager),
 			typeof(DailyTrainingGameDataManager),
 			typeof(CoachesDataManager),
+			typeof(AbroadTrainingDataManager),
 			// the match
 			typeof(FinishPatternsDataManager),
 			typeof(FinishPatternCutScenesDataManager),
