@@ -128,13 +128,10 @@ public static class Session
         Assert.StartsWith("clicked", runner.Execute("click " + subMenu + "/" + entry));
     }
 
-    /// <summary>The formation's start button at half time (the menu turns avatar building back on once its panels are up).</summary>
-    public static void PressStart(Runner runner, TheGame game)
+    /// <summary>A tap on the formation's start button, once the menu is up.</summary>
+    public static void PressStart(Runner runner)
     {
         runner.RunFrames(60);
-        PlayerAvatar.AvatarGenerator.Instance.GenerateEnable = true;
-        var start = new GameObject("GameStartButton").AddComponent<GameStartButton>();
-        start.Init(game);
-        start.StartTheGame();
+        Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/eStartBtn/eButtons[2]"));
     }
 }
