@@ -49,12 +49,13 @@ public class CareerTests
         return Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy);
     }
 
-    private static void answerYes(Runner runner)
+    // The dialog shown, answered with its button (Yes, No).
+    private static void answer(Runner runner, string button)
     {
         BaseDialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, FRAMES));
         runner.RunFrames(10);
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonYes"));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButton" + button));
     }
 
     // The footer's game menu, then its sub-menu's entry (1 career, 3 cup), a tap each.
@@ -152,9 +153,16 @@ public class CareerTests
         toRaid(runner);
         Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
-        // The league's rank button (CareerAreaItemController.OnClickRankButton) is on a panel of the career's list
-        // (CareerListSwitcher), whose panels the career screen here (AreaObject panels) does not build: its scene change.
-        SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LEAGUE_RANKING);
+        // The career asks whether to go on with the entered league's match: no; it shows the area's leagues, whose list
+        // holds the entered league's panel: its detail, then the detail's rank button.
+        answer(runner, "No");
+        CareerAreaItemPanel panel = null;
+        Assert.True(runner.RunUntil(() => (panel = Object.FindObjectsOfType<CareerAreaItemPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == CareerDataManager.Instance.EntriedNormalLeagueId)) != null, FRAMES));
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eDetailButton.gameObject)));
+        CareerDetailLeaguePanel detail = null;
+        Assert.True(runner.RunUntil(() => (detail = Object.FindObjectsOfType<CareerDetailLeaguePanel>().FirstOrDefault(d => d.eRankButton.gameObject.activeInHierarchy)) != null, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(detail.eRankButton.gameObject)));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
         LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
         int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
@@ -257,7 +265,7 @@ public class CareerTests
             Assert.True(clickPanel(runner, 2, 1));
             runner.RunFrames(60);
         }
-        answerYes(runner);
+        answer(runner, "Yes");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
     }
 

@@ -189,6 +189,25 @@ public static class PlayerStart
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
+        // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
+        // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
+        // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.
+        Engine.FileComponents["CareerModeScene.eAreaSelect"] = "CareerAreaSelect,CareerListSwitcher";
+        Engine.FileValues["CareerListSwitcher.eScrollRect"] = "";
+        Engine.FileComponents["CareerListSwitcher.eScrollRect"] = "ScrollRect";
+        Engine.FileValues["CareerListSwitcher.eListSwitchDesc"] = "1";
+        Engine.FileValues["CareerListSwitcher+ListSwitchDesc.eListType"] = "LEAGUE";
+        Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eScrollContent"] = "DynamicScrollList,CareerAreaItemController";
+        Engine.FileComponents["Career/DynamicScrollList.eScrollItemBase"] = "CareerAreaItemPanel";
+        Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
+        Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
+        Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
+        // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
+        Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // A league panel's detail lies under its anchor only once the list has put it there.
+        Engine.AddedByCode = Engine.AddedByCode.Append("CareerDetailPanel").ToArray();
+        // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
+        Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
