@@ -48,6 +48,7 @@ public class StartTests
             (6, "e_Buttons[1]", SceneChanger.SceneName.FORMATION), (6, "e_Buttons[2]", SceneChanger.SceneName.PLAYER_LIST),
             (6, "e_Buttons[3]", SceneChanger.SceneName.ITEM), (6, "e_Buttons[4]", SceneChanger.SceneName.PLAYER_SELL_LIST),
             (7, "e_Buttons[1]", SceneChanger.SceneName.OTHERS), (8, "e_ButtonCache[1]", SceneChanger.SceneName.FRIEND),
+            (8, "e_ButtonCache[2]", SceneChanger.SceneName.INVITE),
         })
         {
             Session.OpenFromFooter(runner, (MenuCommon.FOOTER_MENUS)(menu - 1), entry);

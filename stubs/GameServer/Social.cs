@@ -98,7 +98,34 @@ namespace GameServer
                 ["friend_chat_rooms"] = new JsonArray(socialState(user, "social_friends").Select(x => (JsonNode)friendRoom(socialId(user), int.Parse(x.Key))).ToArray()),
             });
             m_endpoints["get_guild_cup_info"] = getGuildCupInfo;
+            m_endpoints["get_teacher_disciples"] = (user, request) => ok(teacherDisciples(user));
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
+        }
+
+        // A time the client reads as never set (MessageGetTeacherDisciples' spread times).
+        private const string TIME_NEVER = "0000-00-00 00:00:00";
+
+        // get_teacher_disciples (MessageGetTeacherDisciples): the stand-in keeps no teachers or
+        // disciples, so every user is new to them: no teacher, no cheering, no disciples, no wait
+        // before taking a teacher again, and no share made.
+        private static JsonObject teacherDisciples(JsonObject user)
+        {
+            return new JsonObject
+            {
+                ["student_users"] = new JsonArray(),
+                ["spread_time"] = new JsonObject
+                {
+                    ["twitter_spread_release_time"] = TIME_NEVER,
+                    ["line_spread_release_time"] = TIME_NEVER,
+                    ["facebook_spread_release_time"] = TIME_NEVER,
+                },
+                ["teacher_user"] = null,
+                ["re_studied_time"] = null,
+                ["student_count"] = 0,
+                ["cheering_history"] = null,
+                ["student_graduate_count"] = 0,
+                ["student_total_count"] = 0,
+            };
         }
 
         // A user's own invitation id, the number others search it by: as many digits as the master's INVITATION_ID_DIGITS.
