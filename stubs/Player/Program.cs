@@ -36,9 +36,10 @@ public static class PlayerStart
         // finds it by name, as FormationMenu.Base); the menus showing footballers' panels hold the panels' effects
         // (PanelEffectManage, which nothing else makes).
         // The free kick's pitch: its goal posts and bar, bodies no field refers to (the ball's contacts with them come from the
-        // player's contact command).
+        // player's contact command). The cup scene holds its cup's panel.
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
+            .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -47,7 +48,8 @@ public static class PlayerStart
         // copied (PlayerPanelBase.CopyPanel).
         Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase" };
         // The formation tutorial hooks a bench footballer's drag (it adds the hook when it asks for the swap).
-        Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction" };
+        // A career league panel's detail lies under its anchor only once the list has put it there.
+        Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction", "CareerDetailPanel" };
         // A sell list's panels, selection and sell button share the scene's one sell box.
         Engine.OnePerScene = new[] { "SellListManager" };
         // A footballers' list panel takes its taps itself: its click control (LongShortClick, which hands a short or long
@@ -182,10 +184,8 @@ public static class PlayerStart
         // The header's back button returns (the screen's own return callback); the league result's raid button goes to the raid.
         Engine.FileCalls["MenuCommon.e_HeaderButton[0]"] = "OnButtonClickReturn()";
         Engine.FileCalls["LeagueResultScene.eCareerRaidButton"] = "OnButtonClickCareerRaid()";
-        // The cup scene holds its cup's panel, whose starting line-up button opens the formation for the entry; the formation's
-        // entry button (the Entry slot of its start buttons) enters the cup, its regulation button shows the cup's rules.
-        var sceneObjects = UnityEngine.SceneManagement.SceneManager.SceneObjects;
-        UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => scene == "Cup" ? sceneObjects(scene).Append("CupMenuPanel").ToArray() : sceneObjects(scene);
+        // The cup's panel's starting line-up button opens the formation for the entry; the formation's entry button (the Entry
+        // slot of its start buttons) enters the cup, its regulation button shows the cup's rules.
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
@@ -204,8 +204,6 @@ public static class PlayerStart
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
-        // A league panel's detail lies under its anchor only once the list has put it there.
-        Engine.AddedByCode = Engine.AddedByCode.Append("CareerDetailPanel").ToArray();
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).

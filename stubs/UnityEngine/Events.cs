@@ -26,7 +26,7 @@ namespace UnityEngine.Events
         public Object GetPersistentTarget(int index) { return m_persistent[index].target; }
         public void SetPersistentListenerState(int index, UnityEventCallState state) { m_persistent[index].off = state == UnityEventCallState.Off; }
         internal int listenerCount { get { return m_listeners.Count + m_persistent.Count; } }
-        protected Delegate[] Snapshot()
+        protected Delegate[] CallWiredAndGetListeners()
         {
             foreach (var call in m_persistent.ToArray())
                 if (!call.off && Object.IsAlive(call.target))
@@ -41,27 +41,27 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { m_listeners.Add(call); }
         public void RemoveListener(UnityAction call) { m_listeners.Remove(call); }
-        public void Invoke() { foreach (UnityAction a in Snapshot()) a(); }
+        public void Invoke() { foreach (UnityAction a in CallWiredAndGetListeners()) a(); }
     }
     [Serializable]
     public partial class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { m_listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_listeners.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Snapshot()) a(arg0); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in CallWiredAndGetListeners()) a(arg0); }
     }
     [Serializable]
     public partial class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { m_listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { m_listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in Snapshot()) a(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in CallWiredAndGetListeners()) a(arg0, arg1); }
     }
     [Serializable]
     public partial class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { m_listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1, T2> call) { m_listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> a in Snapshot()) a(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> a in CallWiredAndGetListeners()) a(arg0, arg1, arg2); }
     }
 }

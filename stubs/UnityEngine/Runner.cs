@@ -233,7 +233,6 @@ namespace UnityEngine.StandIn
         {
             if (type.IsEnum) return System.Enum.Parse(type, argument);
             if (type == typeof(string)) return argument;
-            if (type == typeof(GameObject)) return null;
             return Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
         }
 
