@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public class MenusTests
 {
-    private Runner m_runner;
+    internal Runner m_runner;
 
     // The master pack set up after the log-in holds the tables the menu reads.
     private void loaded(Func<bool> tables)
@@ -112,14 +112,14 @@ public class MenusTests
     }
 
     /// <summary>A typed command that taps something (a click or a drag that reached its target).</summary>
-    private void does(string command)
+    internal void does(string command)
     {
         string answer = m_runner.Execute(command);
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("dragged"), command + ": " + answer);
     }
 
     /// <summary>The player taps a button of the dialog with the message (as shown) once it shows, until the dialog has gone.</summary>
-    private void tap(string shown, string button)
+    internal void tap(string shown, string button)
     {
         Dialog dialog = null;
         Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
@@ -128,7 +128,7 @@ public class MenusTests
 
     /// <summary>The button's object tapped until the dialog has gone (with METHOD, the dialog's method the dialog's file wires
     /// its click to).</summary>
-    private void tap(Dialog dialog, string button, string method = null)
+    internal void tap(Dialog dialog, string button, string method = null)
     {
         string command = "click " + Runner.PathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
         Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute(command); return false; }, 30 * 60), answer);
@@ -312,9 +312,9 @@ public class MenusTests
     }
 
     /// <summary>The club's player at Top opens the footer's shop: its items listed.</summary>
-    private ItemShopDialog openShop(string club)
+    internal ItemShopDialog openShop(string club, string uuid = null)
     {
-        m_runner = Session.StartAtTop(club);
+        m_runner = Session.StartAtTop(club, uuid);
         Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
         ItemShopDialog shop = null;
         Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));

@@ -294,6 +294,7 @@ namespace GameServer
                     ["user_box_id"] = null,
                 });
             }
+            addGachaHistory(user, scheduleId, step, scheduleCost, int.Parse(stepRow["cost_value"]), results);
             // the tutorial's scout played: the user's tutorial reaches its scout step (the client reads it from the answer's user)
             if (tutorialScouts().Contains(scheduleId) && ((int?)user["user"]["v260_tutorial_status"] ?? 0) < tutorialScoutStep())
                 user["user"]["v260_tutorial_status"] = tutorialScoutStep();

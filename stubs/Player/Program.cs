@@ -206,6 +206,23 @@ public static class PlayerStart
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
+        // Exchanges: the shop's tabs (ShopSceneTab, in TabKind order: the medal exchange, the ticket exchange, the shop) go to their
+        // screens, each holding the button filter the shop locks; an exchange's or a good's button (ButtonItem) opens its dialog, whose
+        // change button (locked, as its lock beside it says, while the club can't pay) asks for the exchange.
+        Engine.FileValues["ShopSceneTab.eTabObjects"] = "3";
+        Engine.FileComponents["ShopSceneTab.eTabObjects"] = "ButtonFilter";
+        Engine.FileCalls["ShopSceneTab.eTabObjects"] = "OnClickSceneTab(#)";
+        Engine.FileCalls["ButtonItem.eButtonItem"] = "OnButtonClick()";
+        Engine.FileComponents["ExchangeTicketsDialog.eItemPrefab"] = "ExchangeButtonItem";
+        foreach (string dialog in new[] { "ExchangeDialog", "ExchangeTicketsExchangeDialog" })
+        {
+            Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
+            Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
+        }
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label and its texts.
+        foreach (string slots in new[] { "e_ToggleBtn", "e_LabelToggle", "e_TextBaseObj" })
+            Engine.FileValues["TrainingSettingPanel." + slots] = "3";
+        Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"

@@ -100,6 +100,10 @@ namespace DataBase
 			// the present box (its footballers offered in trades)
 			typeof(PresentReasonsDataManager),
 			typeof(MaxFootballerDataManager),
+			// the medal and ticket exchanges, and the content stages' unlock conditions
+			typeof(ExchangeMedalDataManager),
+			typeof(ExchangeTicketsDataManager),
+			typeof(UnlockContentDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
