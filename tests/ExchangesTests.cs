@@ -105,4 +105,31 @@ public class ExchangesTests
         Assert.False(exchange(trade, "Abroad ticket"));
         Assert.Equal((1, 1, 0), (held(uuid, 41), held(uuid, 1), held(uuid, 2)));
     }
+
+    [Fact]
+    public void AnAbroadTicketExchangedForMedalsPaysTheStandardCourse()
+    {
+        string uuid = club("FC Abroad Ticket", 10);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 1, ["num"] = 1 }, uuid)["status_code"]);
+        long id = AbroadTests.SendAbroad(Session.StartAtTop("FC Abroad Ticket", uuid), 2);
+        JsonObject abroad = (JsonObject)Session.Call("get_abroad_training", new JsonObject(), uuid)["user_abroads"][0];
+        Assert.Equal((id, 2, 0), ((long)abroad["user_footballer_id"], (int)abroad["abroad_training_id"], held(uuid, 41)));
+    }
+
+    [Fact]
+    public void LockedEntriesRefusedWithTheirTextAtTheFirstContentStage()
+    {
+        string uuid = Session.KnownUser("FC Locked");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["content_status"] = (int)UnlockContentStageManager.UnlockStage.INITIAL }, uuid)["status_code"]);
+        m_menus.m_runner = Session.StartAtTop("FC Locked", uuid);
+
+        // Top's event button and the training menu's study abroad each say the club level they open at, and open nothing.
+        m_menus.m_runner.RunFrames(30);
+        m_menus.does("click TopBtn(Clone) OnButtonClickEvent");
+        m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 4), "eButtonOk");
+        Session.OpenFromFooter(m_menus.m_runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
+        m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 5), "eButtonOk");
+        m_menus.m_runner.RunFrames(60);
+        Assert.True(Session.IsActive(SceneChanger.SceneName.TOP));
+    }
 }

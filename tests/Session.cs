@@ -55,7 +55,7 @@ public static class Session
         }
     }
 
-    /// <summary>A device the server knows: signed up earlier with the tutorial done.</summary>
+    /// <summary>A device the server knows: signed up earlier with the tutorial done and every content open (the last content stage).</summary>
     public static string KnownUser(string clubName)
     {
         string uuid = Guid.NewGuid().ToString();
@@ -64,7 +64,7 @@ public static class Session
         string step = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
             .First(line => line.Contains(",V260_TUTORIAL_STATUS_COMPLETE,"));
         int complete = int.Parse(step.Substring(0, step.IndexOf(',')));
-        Assert.Equal(0, (int)Call("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Call("save_user", new JsonObject { ["v260_tutorial_status"] = complete, ["content_status"] = (int)UnlockContentStageManager.UnlockStage.FINAL }, uuid)["status_code"]);
         return uuid;
     }
 

@@ -219,9 +219,9 @@ public static class PlayerStart
             Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
             Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
         }
-        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label and its texts.
-        foreach (string slots in new[] { "e_ToggleBtn", "e_LabelToggle", "e_TextBaseObj" })
-            Engine.FileValues["TrainingSettingPanel." + slots] = "3";
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
+        Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
+        Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
         Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
