@@ -132,4 +132,59 @@ public class ExchangesTests
         m_menus.m_runner.RunFrames(60);
         Assert.True(Session.IsActive(SceneChanger.SceneName.TOP));
     }
+
+    [Fact]
+    public void TopSavesTheContentStageTheClubLevelReached()
+    {
+        string uuid = Session.KnownUser("FC Level Five");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 5, ["content_status"] = (int)UnlockContentStageManager.UnlockStage.INITIAL }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop("FC Level Five", uuid);
+        Assert.True(runner.RunUntil(() => (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["content_status"] == (int)UnlockContentStageManager.UnlockStage.STAGE_3, 30 * 60));
+    }
+
+    private static int stocked(string uuid)
+    {
+        return (int)Session.Call("get_user_footballer_stocks", new JsonObject(), uuid)["total_count"];
+    }
+
+    // The panels of a footballers' list the club may pick (a starter's is not), tapped.
+    private void pick<T>(T[] panels) where T : PlayerPanelBase
+    {
+        foreach (T panel in panels)
+            m_menus.does("click " + Runner.PathOf(panel.gameObject));
+    }
+
+    [Fact]
+    public void TwoFootballersSentToTheStockyardAndBroughtBack()
+    {
+        // Two reserves, exchanged for medals.
+        string uuid = club("FC Stockyard", 10);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 2 }, uuid)["status_code"]);
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC Stockyard", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD + 1) + "]");
+        PlayerListPanel[] reserves = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST)
+            && (reserves = Object.FindObjectsOfType<PlayerListPanel>().Where(p => p.mPlayer != null && !p.eInfo.mIsDisabled).ToArray()).Length == 2, 30 * 600));
+
+        // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
+        runner.RunFrames(30);
+        m_menus.does("click eSendToClubBtn");
+        runner.RunFrames(30);
+        Assert.Equal(0, stocked(uuid));
+        pick(reserves);
+        m_menus.does("click eSendToClubBtn");
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 2 && !GameStateManager.mOwnedFootballerData.mValue.ContainsKey(reserves[0].mPlayer.m_OwnedFootballerID), 30 * 60));
+
+        // The club house toggle: the stockyard lists them; both picked come back.
+        m_menus.does("click eClubHouseToggle");
+        StockPanel[] stocks = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD)
+            && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 600));
+        runner.RunFrames(30);
+        pick(stocks);
+        m_menus.does("click eStockSelection/eSendToReserveBtn");
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
+        JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
+        Assert.All(reserves, r => Assert.Contains(owned, f => (long)f["id"] == r.mPlayer.m_OwnedFootballerID));
+    }
 }

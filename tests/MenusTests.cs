@@ -35,7 +35,7 @@ public class MenusTests
     }
 
     // A known club that received the footballer its user box holds (before this log-in): a reserve beside the starters.
-    private static string clubWithAReserve(string club)
+    internal static string clubWithAReserve(string club)
     {
         string uuid = Session.KnownUser(club);
         JsonNode footballer = ((JsonArray)Session.Call("get_user_box_items", new JsonObject(), uuid)["items"]).First(i => (int)i["target_type"] == 1);

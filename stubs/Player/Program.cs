@@ -219,6 +219,14 @@ public static class PlayerStart
             Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
             Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
         }
+        // The stockyard: the footballers' list's selection is its panels' one, whose send button sends the picked footballers to the stockyard, its club house toggle
+        // goes to the stockyard (the scene's one), whose selection (a stock's) and receive button bring the picked ones back.
+        Engine.FileValues["PlayerList.eSelManager"] = "ePanelManager/eSelectionMgr";
+        Engine.FileCalls["PlayerListSelectionManager.eSendToClubBtn"] = "OnClickSendToClub()";
+        Engine.FileCalls["PlayerList.eClubHouseToggle"] = "ValueChanged:OnValueChangePlayerList(True)";
+        Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
+        Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
+        Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
         // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
         Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
         Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
