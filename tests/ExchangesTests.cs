@@ -171,9 +171,10 @@ public class ExchangesTests
         m_menus.does("click eSendToClubBtn");
         runner.RunFrames(30);
         Assert.Equal(0, stocked(uuid));
+        long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
         m_menus.does("click eSendToClubBtn");
-        Assert.True(runner.RunUntil(() => stocked(uuid) == 2 && !GameStateManager.mOwnedFootballerData.mValue.ContainsKey(reserves[0].mPlayer.m_OwnedFootballerID), 30 * 60));
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 2 && !ids.Any(GameStateManager.mOwnedFootballerData.mValue.ContainsKey), 30 * 60));
 
         // The club house toggle: the stockyard lists them; both picked come back.
         m_menus.does("click eClubHouseToggle");
@@ -185,6 +186,6 @@ public class ExchangesTests
         m_menus.does("click eStockSelection/eSendToReserveBtn");
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
         JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
-        Assert.All(reserves, r => Assert.Contains(owned, f => (long)f["id"] == r.mPlayer.m_OwnedFootballerID));
+        Assert.All(ids, id => Assert.Contains(owned, f => (long)f["id"] == id));
     }
 }
