@@ -68,7 +68,7 @@ public class ExchangesTests
     }
 
     [Fact]
-    public void TwoMedalExchangesAndOneRefusedForTooFewMedals()
+    public void TwoItemsExchangedForMedals()
     {
         string uuid = club("FC Medals", 13);
         MedalTradeDialog trade = openExchange<MedalTradeDialog>("FC Medals", uuid, ShopSceneTab.TabKind.EXCHANGE_MEDAL);
@@ -79,7 +79,7 @@ public class ExchangesTests
         Assert.True(exchange(trade, "Stamina drinks"));
         Assert.True(m_menus.m_runner.RunUntil(() => GameStateManager.HaveItemStack(1) == 2, 30 * 60));
         Assert.Equal((1, 2, 0), (held(uuid, 41), held(uuid, 1), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["medal"]));
-        Assert.Equal(new[] { 1, 1 }, trade.mUserExchangeMedals.Select(e => e.now_exchange_count));
+        Assert.Equal(new[] { 1, 1, 0 }, trade.mUserExchangeMedals.Select(e => e.now_exchange_count));
     }
 
     [Fact]
@@ -187,5 +187,26 @@ public class ExchangesTests
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
         JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
         Assert.All(ids, id => Assert.Contains(owned, f => (long)f["id"] == id));
+    }
+
+    [Fact]
+    public void TwoTitlesChosenAndAClosedChoiceSavesNone()
+    {
+        string uuid = Session.KnownUser("FC Titles");
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC Titles", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.USER + 1) + "]");
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<ClubInformation>() != null, 30 * 600));
+        int? title() => (int?)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["nickname_id"];
+
+        // The titles' button lists the club's titles; the one tapped is the club's title. Closed with none tapped, it stays.
+        foreach (int chosen in new[] { 2, 1, 0 })
+        {
+            // (tapped again until the screen, busy while it sets up or saves, takes the tap)
+            Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<ChoiceNickNamePanel>().Count(p => p.gameObject.activeInHierarchy) == 2
+                || !runner.Execute("click ClubInformation OnClickNickname").StartsWith("clicked"), 30 * 60));
+            runner.RunFrames(15);
+            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "] OnClick" : "click e_ChoiceWindowPrefab(Clone) OnClickCloseBtn");
+            Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
+        }
     }
 }

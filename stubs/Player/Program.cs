@@ -227,6 +227,10 @@ public static class PlayerStart
         Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
         Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
         Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
+        // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
+        // (InfoPanel, which it keeps under its scroll area).
+        Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
+        Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
         // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
         Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
         Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
