@@ -209,4 +209,22 @@ public class ExchangesTests
             Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
         }
     }
+
+    [Fact]
+    public void TheScoutsHistoryListsTheClubsTwoDraws()
+    {
+        string uuid = Session.KnownUser("FC History");
+        for (int play = 0; play < 2; play++)
+            Assert.Equal(0, (int)Session.Call("play_gacha", new JsonObject { ["gacha_schedule_id"] = 1, ["step"] = 1 }, uuid)["status_code"]);
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC History", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.SCOUT);
+        ScoutScene scene = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = Object.FindObjectOfType<ScoutScene>()) != null
+            && scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click Scout ClickHistoriesButton");
+        Assert.True(runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.HISTORY
+            && Object.FindObjectsOfType<Scout.ScoutBase>().Count(p => p.gameObject.activeInHierarchy && (p is Scout.HistoryFootballer || p is Scout.HistoryItem)) == 2, 30 * 60));
+        Assert.Equal(2, scene.GetMessanger().mGachaHistories.Count);
+    }
 }

@@ -231,6 +231,9 @@ public static class PlayerStart
         // (InfoPanel, which it keeps under its scroll area).
         Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
         Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
+        // The scout's history (its fifth part): a panel for each draw, of the kind drawn (footballer 1, item 2).
+        Engine.FileComponents["ScoutScene.eScoutObject[4]"] = "Scout.ScoutHistories";
+        Engine.FileValues["Scout.ScoutHistories.eHistoryPanel"] = "3";
         // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
         Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
         Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
