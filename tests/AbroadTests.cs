@@ -22,6 +22,18 @@ public class AbroadTests
     /// abroad; the footballer sent.</summary>
     internal static long SendAbroad(Runner runner, int course = 0)
     {
+        long id = PickForAbroad(runner, course);
+        Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonYes") != null, 30 * 5));
+        runner.RunFrames(10);
+        runner.Execute("click CanvasDialog/(Clone)/eButtonYes");
+
+        Assert.True(runner.RunUntil(() => runner.Find("eAbroadPlayerPrefab(Clone)[1]/e_TimeCounter").activeInHierarchy, 30 * 10));
+        return id;
+    }
+
+    /// <summary>The same up to the start button's tap; the footballer picked.</summary>
+    internal static long PickForAbroad(Runner runner, int course = 0)
+    {
         Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STUDY_ABROAD), 30 * 30));
         runner.RunFrames(30);
@@ -38,11 +50,6 @@ public class AbroadTests
             runner.RunFrames(10);
         }
         Assert.StartsWith("clicked", runner.Execute("click e_LockStartButton ClickStartButton"));
-        Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonYes") != null, 30 * 5));
-        runner.RunFrames(10);
-        runner.Execute("click CanvasDialog/(Clone)/eButtonYes");
-
-        Assert.True(runner.RunUntil(() => runner.Find("eAbroadPlayerPrefab(Clone)[1]/e_TimeCounter").activeInHierarchy, 30 * 10));
         return id;
     }
 }

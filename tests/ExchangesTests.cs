@@ -117,6 +117,16 @@ public class ExchangesTests
     }
 
     [Fact]
+    public void TheStandardCourseRefusedWithoutAnAbroadTicket()
+    {
+        string uuid = Session.KnownUser("FC No Ticket");
+        m_menus.m_runner = Session.StartAtTop("FC No Ticket", uuid);
+        AbroadTests.PickForAbroad(m_menus.m_runner, 2);
+        m_menus.tap(TextDataManager.Change("MSG_STUDYABROAD_D_NOITEM"), "eButtonNo");
+        Assert.Empty((JsonArray)Session.Call("get_abroad_training", new JsonObject(), uuid)["user_abroads"]);
+    }
+
+    [Fact]
     public void LockedEntriesRefusedWithTheirTextAtTheFirstContentStage()
     {
         string uuid = Session.KnownUser("FC Locked");
