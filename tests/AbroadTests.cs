@@ -16,14 +16,14 @@ public class AbroadTests
         Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STUDY_ABROAD), 30 * 30));
         runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute("click eAbroadPlayerPrefab(Clone)[1]/e_SettingButton ClickSettingButton"));
+        Assert.StartsWith("clicked", runner.Execute("click eAbroadPlayerPrefab(Clone)[1]/e_SettingButton"));
         runner.RunFrames(10);
-        runner.Execute("click e_DataScript ClickSelectButton");
+        runner.Execute("click e_DataScript");
         Assert.True(runner.RunUntil(() => runner.Find("ePlayerObjectPrefab(Clone)[1]") != null, 30 * 5));
-        runner.Execute("click ePlayerObjectPrefab(Clone)[1] OnClickButton");
+        runner.Execute("click ePlayerObjectPrefab(Clone)[1]");
         runner.RunFrames(30);
         long id = Object.FindObjectOfType<StudyAbroadScene>().e_PlayerId;
-        Assert.StartsWith("clicked", runner.Execute("click e_LockStartButton ClickStartButton"));
+        Assert.StartsWith("clicked", runner.Execute("click e_LockStartButton"));
         Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonYes") != null, 30 * 5));
         runner.RunFrames(10);
         runner.Execute("click CanvasDialog/(Clone)/eButtonYes");

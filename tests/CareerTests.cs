@@ -184,7 +184,7 @@ public class CareerTests
         playMatch(runner);
         toRaid(runner);
         Assert.True(shows("Storm Raiders"));
-        Assert.StartsWith("clicked", runner.Execute("click CareerRaid OnButtonClickMatch"));
+        Assert.StartsWith("clicked", runner.Execute("click CareerRaid/eMatchButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
         Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());

@@ -90,7 +90,7 @@ public class DataTests
         string dataDir = Application.persistentDataPath;
         // The Options' BGM off.
         PlatformTests.OpenOptions(runner);
-        runner.Execute("click Others/e_Toggle[2] OnButtonClickOption 1");
+        runner.Execute("click Others/e_Toggle[2]");
         Assert.False(Sound.mEnableBgm);
 
         // The next start of the app on this device.

@@ -78,7 +78,7 @@ public class MenusTests
 
         // Another formation picked from the formation list, the list closed.
         int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
-        does("click eTacticalList OnClickFormation");
+        does("click eTacticalList/e_FormationBtn");
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
@@ -96,7 +96,7 @@ public class MenusTests
         Assert.Contains(reserveId, fieldIds(TeamManager.mInstance.mNowShowing));
 
         // Saved with the save button, its question answered yes and the saved message closed.
-        does("click eTacticalList/eStartBtn OnClickSaveBtn");
+        does("click eTacticalList/eStartBtn/eButtons[1]");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk");
 
@@ -156,7 +156,7 @@ public class MenusTests
             && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
 
         // Nothing picked: the sell button is locked and opens no check window.
-        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn OnClickSellBtn"));
+        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn"));
         Assert.False(list.eSellManager.eCheckWindow.gameObject.activeSelf);
 
         // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
@@ -175,8 +175,8 @@ public class MenusTests
         int before = gamePoint();
         does("click " + Runner.PathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
         Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
-        does("click eSellManager/eSellBtn OnClickSellBtn");
-        does("click eSellManager/eCheckWindow OnClickSellBtn");
+        does("click eSellManager/eSellBtn");
+        does("click eSellManager/eCheckWindow/eSellBtn");
         tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
 
         Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
@@ -209,7 +209,7 @@ public class MenusTests
         does("click e_CenterPanelParent/eScoutButton(Clone)");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
         m_runner.RunFrames(60);
-        does("click eButtonScout ClickScoutButton");
+        does("click eButtonScout");
     }
 
     [Fact]
@@ -343,7 +343,7 @@ public class MenusTests
     {
         m_runner = Session.StartAtTop("FC Box Scene");
         // Top's box button.
-        does("click Top OnButtonClickBox");
+        does("click Box_Btn");
         UserBoxScene scene = null;
         Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 600));
 

@@ -27,7 +27,7 @@ public class MiniGamesTests
 
     private static void start(Runner runner)
     {
-        runner.Execute("click DailyTraining/e_StartButton ClickStartButton");
+        runner.Execute("click DailyTraining/e_StartButton");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FREE_KICK), 30 * 30));
         Assert.True(runner.RunUntil(() => !manager.IsCommonStart(), 30 * 10));
         runner.RunFrames(40);
@@ -61,12 +61,12 @@ public class MiniGamesTests
     /// <summary>The result's OK, the award dialog's OK if the turn won one; then the dialog that follows.</summary>
     private static string afterResult(Runner runner, bool award)
     {
-        runner.Execute("click eResult/eOkButton OnClickOk");
+        runner.Execute("click eResult/eOkButton");
         if (award)
         {
             Assert.True(runner.RunUntil(() => Object.FindObjectOfType<AwardDialog>() != null, 30 * 5));
             runner.RunFrames(10);
-            runner.Execute("click CanvasBackDialog/(Clone)/eButtonOk OnButtonClickOk");
+            runner.Execute("click CanvasBackDialog/(Clone)/eButtonOk");
         }
         Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eMessageText") != null, 30 * 5));
         runner.RunFrames(10);
@@ -163,9 +163,9 @@ public class MiniGamesTests
         Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[2]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.COACHING), 30 * 30));
         runner.RunFrames(30);
-        runner.Execute("click e_DataScript ClickSelectButton");
+        runner.Execute("click e_DataScript");
         Assert.True(runner.RunUntil(() => runner.Find("ePlayerObjectPrefab(Clone)[1]") != null, 30 * 5));
-        runner.Execute("click ePlayerObjectPrefab(Clone)[1] OnClickButton");
+        runner.Execute("click ePlayerObjectPrefab(Clone)[1]");
         runner.RunFrames(30);
         long id = Object.FindObjectOfType<CoachingScene>().e_PlayerId;
         OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[id];
@@ -173,13 +173,13 @@ public class MiniGamesTests
         long experience = before.experience;
 
         // The coach list: the bronze coach picked, OK, then the start (confirming the cap it reaches).
-        runner.Execute("click e_CoachPanel/SettingButton ClickCoachSettingButton");
+        runner.Execute("click e_CoachPanel/SettingButton");
         Assert.True(runner.RunUntil(() => runner.Find("eCoachObjectPrefab(Clone)") != null, 30 * 5));
-        runner.Execute("click eCoachObjectPrefab(Clone) OnClickButton");
+        runner.Execute("click eCoachObjectPrefab(Clone)");
         runner.RunFrames(10);
-        runner.Execute("click e_CoachList/e_OKButton ClickOKButton");
+        runner.Execute("click e_CoachList/e_OKButton");
         runner.RunFrames(30);
-        runner.Execute("click e_LockStartButton ClickStartButton");
+        runner.Execute("click e_LockStartButton");
         Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonYes") != null, 30 * 5));
         runner.RunFrames(10);
         runner.Execute("click CanvasDialog/(Clone)/eButtonYes");
@@ -188,7 +188,7 @@ public class MiniGamesTests
         // / 10 (game_constants: 1) is 6, a level up (footballer_levels); the report shows it.
         Assert.True(runner.RunUntil(() => Object.FindObjectOfType<LevelUpDialog>() != null, 30 * 10));
         runner.RunFrames(30);
-        runner.Execute("click CanvasDialog/(Clone)/eButtonOk OnButtonClickOk");
+        runner.Execute("click CanvasDialog/(Clone)/eButtonOk");
         Assert.True(runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[id].level != level, 30 * 10));
         OwnedFootballerData after = GameStateManager.mOwnedFootballerData.mValue[id];
         Assert.Equal(experience + 6, after.experience);

@@ -52,7 +52,7 @@ public class NetworkTests
         Assert.True(runner.RunUntil(() =>
         {
             if (++frames % 10 == 0)
-                runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+                runner.Execute("click CanvasSecretary/(Clone)/ePanel");
             return !DialogManager.mInstance.IsExistSecretaryDialog;
         }, 30 * 30));
     }
@@ -92,22 +92,20 @@ public class NetworkTests
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.INITIAL_REGISTRATION)
             && UnityEngine.Object.FindObjectOfType<SecretaryManager>() != null, 30 * 60));
         runner.RunFrames(10);
-        does(runner, "click CanvasSecretary/(Clone)/ePanel Close");
+        does(runner, "click CanvasSecretary/(Clone)/ePanel");
         runner.RunFrames(10);
 
         // The form's inputs open one by one: city, hometown, then the two names (their end of
         // editing wired by the scene file), and the confirmation.
-        does(runner, "click eCityButton OnButtonClickCity");
+        does(runner, "click eCityButton");
         choose(runner);
-        does(runner, "click eHometownButton OnButtonClickHometown");
+        does(runner, "click eHometownButton");
         choose(runner);
         does(runner, "type eInputClubNameText FC Network");
-        does(runner, "click eInputClubNameText OnInputTextClubNameEnd");
         does(runner, "type eInputChatNameText Net");
-        does(runner, "click eInputChatNameText OnInputTextChatNameEnd");
-        does(runner, "click eYesBtn OnButtonClickOk");
+        does(runner, "click eYesBtn");
         runner.RunFrames(5);
-        does(runner, "click eDialogObj OnButtonYes");
+        does(runner, "click eDialogObj/eButtonYes");
         Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<RegistrationForm>().IsSignedUp, 30 * 30));
         string uuid = PlayerPrefs.GetString("UUID");
         Assert.True(answers("login", new JsonObject { ["uuid"] = uuid }, null));
@@ -115,7 +113,7 @@ public class NetworkTests
         // The club's look is left as it is; the title logs in without a tap and the game starts
         // at the tutorial's next step, the scout.
         runner.RunFrames(10);
-        does(runner, "click e_ClubCustomizationWindow/e_ClubInfoWindow OnClickClose");
+        does(runner, "click e_ClubCustomizationWindow/e_ClubInfoWindow/eCloseButton");
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.SCOUT), 30 * 60));
         Assert.True(NetworkManager.Instance.IsLoggedIn);
         Assert.Equal("FC Network", GameStateManager.mUserData.mValue.club_name);

@@ -170,7 +170,7 @@ public class PlatformTests
         runner.Execute("click eItemPrefab(Clone)[" + panel + "]/eButtonItem OnButtonClick");
         Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ItemDialog>() != null, 30 * 10));
         runner.RunFrames(30);
-        runner.Execute("click eButtonPurchase OnButtonClickPurchase");
+        runner.Execute("click eButtonPurchase");
     }
 
     [Fact]

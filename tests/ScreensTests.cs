@@ -53,7 +53,7 @@ public class ScreensTests
 			{
 				WebViewDialog news = UnityEngine.Object.FindObjectOfType<WebViewDialog>();
 				if (news && typeof(WebViewDialog).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(news).ToString() == "Normal")
-					runner.Execute("click WebViewDialog/eButtonClose OnButtonClickClose");
+					runner.Execute("click WebViewDialog/eButtonClose");
 				Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
 				if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
 					runner.Execute("click eSecretaryWindow OnButtonClick");
@@ -115,7 +115,7 @@ public class ScreensTests
 
 		// Too short: the screen's own check refuses it and nothing is sent.
 		runner.Execute("type PassSetting(Clone)/e_InputField abC1");
-		runner.Execute("click PassSetting(Clone) OnClickOk");
+		runner.Execute("click PassSetting(Clone)/eButtonOk");
 		runner.RunFrames(30);
 		Assert.True(DialogManager.mInstance.IsExistErrorDialog);
 		Assert.Null(serverUser(uuid)["password"]);
@@ -123,7 +123,7 @@ public class ScreensTests
 		runner.RunFrames(30);
 
 		runner.Execute("type PassSetting(Clone)/e_InputField abcDEF12");
-		runner.Execute("click PassSetting(Clone) OnClickOk");
+		runner.Execute("click PassSetting(Clone)/eButtonOk");
 		Assert.True(runner.RunUntil(() => serverUser(uuid)["password"] != null, 30 * 30));
 		Assert.Equal("abcDEF12", (string)serverUser(uuid)["password"]);
 	}
@@ -139,14 +139,14 @@ public class ScreensTests
 		Assert.Equal("120", runner.TextOf("e_MoneyText"));
 
 		// Top's Achievement button opens the list; its normal goals' tab shows their rows.
-		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn OnButtonClickAchievement"));
+		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn"));
 		runner.RunFrames(60);
 		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[1]"));
 		runner.RunFrames(10);
 		Assert.Equal("Found the club", runner.TextOf("ePanelObjectPrefab(Clone)[1]/e_AchievementName"));
 
 		// Its reward tapped and received: the server's money and the header's.
-		Assert.StartsWith("clicked", runner.Execute("click ePanelObjectPrefab(Clone)[1]/e_ReceiveButton OnClickButton"));
+		Assert.StartsWith("clicked", runner.Execute("click ePanelObjectPrefab(Clone)[1]/e_ReceiveButton"));
 		Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistDialogAll && serverUser(uuid)["achievements_received"] != null, 30 * 60));
 		runner.RunFrames(10);
 		Assert.StartsWith("clicked", runner.Execute("click CanvasDialog/(Clone)/eButtonOk"));
@@ -155,9 +155,9 @@ public class ScreensTests
 		Assert.Equal("620", runner.TextOf("e_MoneyText"));
 
 		// Closed and opened again, the list shows the goal among those received.
-		runner.Execute("click AchievementDialog(Clone) ClickCloseButton");
+		runner.Execute("click AchievementDialog(Clone)/eCloseButton");
 		runner.RunFrames(60);
-		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn OnButtonClickAchievement"));
+		Assert.StartsWith("clicked", runner.Execute("click Achievement_Btn"));
 		runner.RunFrames(60);
 		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[4]"));
 		runner.RunFrames(10);
@@ -168,7 +168,7 @@ public class ScreensTests
 	public void TheClubEmblemShowsTheClubInformation()
 	{
 		Runner runner = startAtTop("FC Emblem");
-		Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem OnButtonClickEmblem"));
+		Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
 		Assert.True(runner.RunUntil(() => runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextClubNameValue") == "FC Emblem", 30 * 30));
 		Assert.Equal("Taro Yamada (2020)", runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextPlayerName"));
 	}
@@ -199,9 +199,9 @@ public class ScreensTests
 		Assert.Equal("1", runner.TextOf("News_Btn/News_window/News_Text"));
 
 		// The news lists it; tapped, it is read and leads to the friends.
-		Assert.StartsWith("clicked", runner.Execute("click News_Btn OnButtonClickNews"));
+		Assert.StartsWith("clicked", runner.Execute("click News_Btn"));
 		Assert.True(runner.RunUntil(() => runner.TextOf("ePrefabObj(Clone)/eMessageText") == "FC Proposer asks to be your friend.", 30 * 30));
-		Assert.StartsWith("clicked", runner.Execute("click ePrefabObj(Clone) OnClickPanel"));
+		Assert.StartsWith("clicked", runner.Execute("click ePrefabObj(Clone)"));
 		Assert.True(runner.RunUntil(() => serverUser(uuid)["notices_read"] != null, 30 * 30));
 	}
 
@@ -219,10 +219,10 @@ public class ScreensTests
 		Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
 		runner.RunFrames(5);
 		Assert.Equal("1/2", runner.TextOf("e_pageText"));
-		Assert.StartsWith("clicked", runner.Execute("click e_nextButton OnClickButtonNext"));
+		Assert.StartsWith("clicked", runner.Execute("click e_nextButton"));
 		runner.RunFrames(5);
 		Assert.Equal("2/2", runner.TextOf("e_pageText"));
-		Assert.StartsWith("clicked", runner.Execute("click e_okButton OnClickButtonOK"));
+		Assert.StartsWith("clicked", runner.Execute("click e_okButton"));
 
 		// The assistant's word closed, the finished tutorial is saved on the server, and the game goes
 		// through the log-in bonus back to Top.
@@ -232,7 +232,7 @@ public class ScreensTests
 		Assert.True(runner.RunUntil(() =>
 		{
 			if (++frames % 15 == 0)
-				runner.Execute("click CanvasSecretary/(Clone)/ePanel Close");
+				runner.Execute("click CanvasSecretary/(Clone)/ePanel");
 			return (int)serverUser(uuid)["user"]["v260_tutorial_status"] == complete;
 		}, 30 * 30));
 		Assert.True(leaveLogInScreensToTop(runner));

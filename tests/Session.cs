@@ -105,7 +105,7 @@ public static class Session
         {
             // Once it has opened.
             runner.RunFrames(30);
-            runner.Execute("click WebViewDialog/eButtonClose OnButtonClickClose");
+            runner.Execute("click WebViewDialog/eButtonClose");
         }
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         return runner;
@@ -120,7 +120,7 @@ public static class Session
     {
         string slot = "[" + ((int)menu + 1) + "]", subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)" + slot;
         runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click TopBtn(Clone) OnButtonClickWeb" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
+        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click Community_Btn" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
         if (entry == null)
             return;
         Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, 30 * 5));

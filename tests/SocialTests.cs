@@ -57,7 +57,7 @@ public class SocialTests
 
 		// Not in a guild yet: the free top, its making panel, the name and comment typed.
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
-		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName Night Owls");
 		does(runner, "type e_InputComment Welcome");
@@ -73,10 +73,10 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
 		// The comment row's button (the rows in order: nationality, stance, comment, language).
-		does(runner, "click e_UnionInfoPrefab(Clone)/button[3] OnClickComment");
+		does(runner, "click e_UnionInfoPrefab(Clone)/button[3]");
 		Assert.True(runner.RunUntil(() => info.e_UnionMessageWindow.gameObject.activeSelf, FRAMES));
 		does(runner, "type e_UnionMessageWindow/e_InputMessage Training at nine");
-		does(runner, "click e_UnionMessageWindow OnClickUpdate");
+		does(runner, "click e_UnionMessageWindow/e_BtnUpdateText");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
 		does(runner, "click e_OKButton OnClickOK");
@@ -116,18 +116,18 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// A league match: its tickets confirmed, the opponents drawn.
-		does(runner, "click ArenaLeague/e_leagueMatchCostText OnClickButtonLeagueMatch");
+		does(runner, "click ArenaLeague/e_leagueMatchCostText");
 		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
+		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
 
 		// The list's second opponent picked and confirmed: the match starts against it.
 		Assert.True(runner.RunUntil(() => runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText") != null, FRAMES));
 		string rival = runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText");
-		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText OnClickButtonMatch");
+		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText");
 		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchOpponentConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
+		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
 		Assert.Equal(rival, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
@@ -162,10 +162,10 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// The player select's present box tab: the box's footballer offered.
-		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		Assert.True(runner.RunUntil(() => active<CanvasTradePlayerSelect>() != null, FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click eTogglePresent OnClickPresentBox");
+		does(runner, "click eTogglePresent");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
@@ -193,7 +193,7 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
-		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
 		answerDialog(runner, "eButtonYes");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
@@ -203,7 +203,7 @@ public class SocialTests
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
 		// A player chosen from the reserves (the select's first tab), and the proposal sent.
-		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
@@ -261,7 +261,7 @@ public class SocialTests
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
-		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName The badword club");
 		does(runner, "click e_ButtonMake OnClickMake");
@@ -354,11 +354,11 @@ public class SocialTests
 	private static void search(Runner runner, int category, string word)
 	{
 		tab(runner, 2);
-		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
+		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1]");
 		runner.RunFrames(5);
 		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";
 		does(runner, "click " + panel + "/e_Toggle");
-		does(runner, "click e_SelectWindowPrefab(Clone) OnClickOkBtn");
+		does(runner, "click e_SelectWindowPrefab(Clone)/eOkBtn");
 		runner.RunFrames(5);
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
 		runner.RunFrames(2);
@@ -379,7 +379,7 @@ public class SocialTests
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click eSelManager OnClickPlayerTransfer");
+		does(runner, "click eSelManager/eTransferBtn");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 		FriendImageWindow window = null;
 		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
@@ -389,7 +389,7 @@ public class SocialTests
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.
 	private static void propose(Runner runner, string partner)
 	{
-		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => saying(partner) != null, FRAMES));
 	}

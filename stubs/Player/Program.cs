@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -206,6 +207,78 @@ public static class PlayerStart
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
+        // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
+        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), where the
+        // game's own code neither calls that handler nor hands it to the button itself; the others, screen by screen, below.
+        Engine.FileCallRule = HandlerNamedFor;
+        // Registration: the names' input fields end their editing in their handlers; the confirmation's answers.
+        foreach (string form in new[] { "RegistrationForm", "OpeningDemo06Scene" })
+        {
+            Engine.FileCalls[form + ".eInputClubNameText"] = "EndEdit:OnInputTextClubNameEnd()";
+            Engine.FileCalls[form + ".eInputChatNameText"] = "EndEdit:OnInputTextChatNameEnd()";
+            Engine.FileCalls[form + ".eYesBtn"] = "OnButtonClickOk()";
+            Engine.FileCalls[form + "/eDialogObj/eButtonYes"] = "OnButtonYes()";
+            Engine.FileCalls[form + "/eDialogObj/eButtonNo"] = "OnButtonNo()";
+        }
+        // The assistant's panel goes on with its talk; the club customization's close.
+        Engine.FileCalls["SecretaryManager.ePanel"] = "Close()";
+        Engine.FileCalls["ClubCustomization/e_ClubInfoWindow/eCloseButton"] = "OnClickClose()";
+        // Top: the body's buttons (TopScene finds them by these paths), the career, event and arena buttons; the header's emblem
+        // opens the club's information.
+        foreach (string body in new[] { "News", "Info", "Box", "Achievement" })
+            Engine.FileCalls["TopBodyButton/BodySet/Background/" + body + "_Btn"] = "OnButtonClick" + body + "()";
+        Engine.FileCalls["TopBodyButton/BodySet/Background/Community_Btn"] = "OnButtonClickWeb()";
+        Engine.FileCalls["TopBodyButton.career_button"] = "OnButtonClickCarrer()";
+        Engine.FileCalls["TopBodyButton/Event_Btn"] = "OnButtonClickEvent()";
+        Engine.FileCalls["TopBodyButton/Arena_Btn"] = "OnButtonClickArena()";
+        Engine.FileCalls["MenuCommon/e_Header/LeftFitUI/TopParent/Front_Top/Emblem"] = "OnButtonClickEmblem()";
+        // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
+        Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
+        Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
+        Engine.FileCalls["AchievementDialog/eCloseButton"] = "ClickCloseButton()";
+        // Others: each option's toggle passes its option; the two of each setting (BGM, SE, frame rate, resolution, notices on
+        // iOS and Android, secretary) are one group. The password's OK and close.
+        Engine.FileCalls["OthersScene.e_Toggle"] = "ValueChanged:OnButtonClickOption(#)";
+        Engine.FileToggleGroups["OthersScene.e_Toggle"] = "0,1;2,3;4,5;6,7;8,9;10,11;12,13";
+        Engine.FileCalls["PassSetting/eButtonOk"] = "OnClickOk()";
+        Engine.FileCalls["PassSetting/eButtonClose"] = "OnClickClose()";
+        // Shop and box: a present's receive and sell buttons.
+        Engine.FileCalls["PresentPanel.eGetBtn"] = "OnButtonClickReceiveItem()";
+        Engine.FileCalls["PresentPanel.eSellBtn"] = "OnButtonClickSellItem()";
+        // Sell: the check window's sell and cancel; the sell list's transfer.
+        Engine.FileCalls["SellCheckWindow/eSellBtn"] = "OnClickSellBtn()";
+        Engine.FileCalls["SellCheckWindow/eCancelBtn"] = "OnClickCancelBtn()";
+        Engine.FileCalls["PlayerSellSelectionManager/eTransferBtn"] = "OnClickPlayerTransfer()";
+        // Coaching, daily training and study abroad: a footballer's or coach's panel is its button; the footballer slot selects.
+        Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
+        Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
+        Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
+        // The mini-games' pause button, its resume and retire.
+        Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
+        Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
+        Engine.FileCalls["MiniGame.Pause/eRetireButton"] = "OnClickRetire()";
+        // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
+        Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
+        // The friend search's and search dialog's decide button; a choice window's OK and close.
+        Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
+        Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
+        Engine.FileCalls["ChoiceOkWindow/eOkBtn"] = "OnClickOkBtn()";
+        Engine.FileCalls["ChoiceOkWindow/eCloseBtn"] = "OnClickCloseBtn()";
+        // The league result's drop item; the raid's match and back.
+        Engine.FileCalls["LeagueDropItem.eButton"] = "OnClickButton()";
+        Engine.FileCalls["CareerRaidScene/eMatchButton"] = "OnButtonClickMatch()";
+        Engine.FileCalls["CareerRaidScene/eBackButton"] = "OnButtonClickBack()";
+        // Guild: the free top's panels (search, offers, make); the information's buttons; the message's input.
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[0]"] = "OnClickSearch()";
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[1]"] = "OnClickOffer()";
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[2]"] = "OnClickMake()";
+        foreach (string info in new[] { "Nationality", "Stance", "Comment", "Language" })
+            Engine.FileCalls["UnionClient.UnionInfo.e_" + info + ".button"] = "OnClick" + info + "()";
+        Engine.FileCalls["UnionClient.UnionMessageWindow.e_InputMessage"] = "EndEdit:OnEndEdit()";
+        // Arena: the league's match button; trade: the present box's toggle.
+        Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
@@ -247,6 +320,51 @@ public static class PlayerStart
                 try { ((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())(); }
                 catch (Exception e) { if (round == 1) UnityEngine.Debug.LogException(e); }
             }
+    }
+
+    /// <summary>The words of a name less its prefix and the words of a tap ("e_LockStartButton" and "ClickStartButton": "start").</summary>
+    static string NameCore(string name)
+    {
+        string[] tapWords = { "on", "click", "button", "btn", "push", "lock", "text", "obj", "tap" };
+        return string.Concat(Regex.Split(Regex.Replace(name, "^(m_|e_|e(?=[A-Z]))", ""), "_|(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])")
+            .Select(word => word.ToLowerInvariant()).Where(word => !tapWords.Contains(word)));
+    }
+
+    /// <summary>The start's rule from names: the handler of the component a button, toggle or text's field is named for (the
+    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot), unless the game's code calls it.</summary>
+    static string HandlerNamedFor(Type type, FieldInfo field, int slot)
+    {
+        Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+        if ((element.Assembly != typeof(GameObject).Assembly && !element.Name.EndsWith("Button")) || typeof(UnityEngine.UI.InputField).IsAssignableFrom(element)) return null;
+        string core = NameCore(field.Name);
+        var handler = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(method => method.ReturnType == typeof(void)
+            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName && !CalledInCode(method)
+            && (method.GetParameters().Length == 0 ? NameCore(method.Name) == core + (slot >= 0 ? slot.ToString() : "")
+                : slot >= 0 && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(int) && NameCore(method.Name) == core));
+        if (handler == null) return null;
+        return (typeof(UnityEngine.UI.Toggle).IsAssignableFrom(element) ? "ValueChanged:" : "") + handler.Name + (handler.GetParameters().Length == 0 ? "()" : "(#)");
+    }
+
+    static HashSet<int> s_calledInCode;
+    /// <summary>Whether the game's code calls the method or hands it on (the token after a call, callvirt, ldftn or ldvirtftn
+    /// in any of its method bodies).</summary>
+    static bool CalledInCode(MethodInfo method)
+    {
+        if (s_calledInCode == null)
+        {
+            var tokens = new HashSet<int>();
+            const BindingFlags declared = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (var type in method.Module.GetTypes())
+                foreach (MethodBase body in type.GetMethods(declared).Cast<MethodBase>().Concat(type.GetConstructors(declared)))
+                {
+                    byte[] il = body.GetMethodBody()?.GetILAsByteArray();
+                    for (int i = 0; il != null && i + 4 < il.Length; i++)
+                        if (il[i] == 0x28 || il[i] == 0x6F || (i > 0 && il[i - 1] == 0xFE && (il[i] == 0x06 || il[i] == 0x07)))
+                            tokens.Add(BitConverter.ToInt32(il, i + 1));
+                }
+            s_calledInCode = tokens;
+        }
+        return s_calledInCode.Contains(method.MetadataToken) || s_calledInCode.Contains(method.GetBaseDefinition().MetadataToken);
     }
 
     static string[] CutSceneObjects(string scene)

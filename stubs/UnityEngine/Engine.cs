@@ -227,10 +227,10 @@ namespace UnityEngine
         static bool FileValue(object target, Type t, FieldInfo f, out string value) { return FileEntry(FileValues, target, t, f, out value); }
         /// <summary>What a table of the start holds for a field: under the component's own type (a derived one's file, its
         /// inherited field) or a type it derives from, one scene's file first.</summary>
-        static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value)
+        static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value, string slot = "")
         {
             for (Type type = target.GetType(); type != null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
-                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type.FullName + "." + f.Name, out value)) || table.TryGetValue(type.FullName + "." + f.Name, out value)) return true;
+                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type.FullName + "." + f.Name + slot, out value)) || table.TryGetValue(type.FullName + "." + f.Name + slot, out value)) return true;
             value = null;
             return false;
         }
@@ -238,12 +238,31 @@ namespace UnityEngine
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "ValueChanged:Method(ARGUMENT)" for its
         /// Toggle's change, "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
-        /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method. The
-        /// start, stubs/Player, names them.</summary>
+        /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method.
+        /// "EndEdit:Method()" for its InputField's end of editing. "Type/PATH" for an object no field points at: the one at PATH
+        /// under the component's object ("Type/": that object itself). The start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
+        /// <summary>The calls a field's object takes where FileCalls names none (the component's type, the field, the slot or -1;
+        /// null for none): the start's rule from names.</summary>
+        public static Func<Type, FieldInfo, int, string> FileCallRule;
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
         {
-            if (!FileCalls.TryGetValue(t.FullName + "." + f.Name + "[" + slot + "]", out string calls) && !FileEntry(FileCalls, owner, t, f, out calls)) return;
+            // a field of a serializable class the component holds: "Type.holder.field"
+            if (!(s_holder != null && FileCalls.TryGetValue(owner.GetType().FullName + "." + s_holder + "." + f.Name, out string calls))
+                && !FileEntry(FileCalls, owner, t, f, out calls, "[" + slot + "]") && !FileEntry(FileCalls, owner, t, f, out calls)
+                && (calls = FileCallRule?.Invoke(owner.GetType(), f, slot)) == null) return;
+            WireCalls(owner, calls, go, slot);
+        }
+        /// <summary>The calls the files wire to objects under a component's own object that no field points at ("Type/PATH").</summary>
+        static void WireOwnCalls(Component owner)
+        {
+            for (Type type = owner.GetType(); type != null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
+                foreach (var entry in FileCalls.ToArray())
+                    if (entry.Key.StartsWith(type.FullName + "/") && (entry.Key.Length == type.FullName.Length + 1 ? owner.transform : owner.transform.Find(entry.Key.Substring(type.FullName.Length + 1))) is Transform at)
+                        WireCalls(owner, entry.Value, at.gameObject, -1);
+        }
+        static void WireCalls(Component owner, string calls, GameObject go, int slot)
+        {
             foreach (string call in calls.Split(';'))
             {
                 int colon = call.IndexOf(':'), open = call.IndexOf('(');
@@ -251,6 +270,7 @@ namespace UnityEngine
                 Events.UnityEventBase wired;
                 if (colon < 0) wired = ((UI.Button)(go.GetComponentNoPlaceholder(typeof(UI.Button)) ?? go.AddComponentNoActivate(typeof(UI.Button)))).onClick;
                 else if (call.StartsWith("ValueChanged:")) wired = ((UI.Toggle)(go.GetComponentNoPlaceholder(typeof(UI.Toggle)) ?? go.AddComponentNoActivate(typeof(UI.Toggle)))).onValueChanged;
+                else if (call.StartsWith("EndEdit:")) wired = ((UI.InputField)(go.GetComponentNoPlaceholder(typeof(UI.InputField)) ?? go.AddComponentNoActivate(typeof(UI.InputField)))).onEndEdit;
                 else
                 {
                     var trigger = (EventSystems.EventTrigger)(go.GetComponentNoPlaceholder(typeof(EventSystems.EventTrigger)) ?? go.AddComponentNoActivate(typeof(EventSystems.EventTrigger)));
@@ -262,7 +282,7 @@ namespace UnityEngine
                 Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
-                if (m == null) continue;
+                if (m == null || wired.m_persistent.Exists(wiredCall => wiredCall.target == callee && wiredCall.method == method)) continue;
                 object[] arguments = argument.Length == 0 ? new object[0]
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
                 wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
@@ -275,6 +295,11 @@ namespace UnityEngine
         /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
         /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
+        /// <summary>The toggles of an array ("Type.field") the files put in one toggle group, a group's slots (from 0) joined by
+        /// commas, groups by ';'; the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileToggleGroups = new Dictionary<string, string>();
+        /// <summary>While a serializable class a component holds is filled: the component's field holding it.</summary>
+        static string s_holder;
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -286,6 +311,7 @@ namespace UnityEngine
         {
             if (c == null) return;
             FillFields(c, c, depth);
+            WireOwnCalls(c);
         }
         /// <summary>The serialized fields of target, a component or a serializable class a component holds; blank children go under owner.</summary>
         static void FillFields(object target, Component c, int depth)
@@ -322,6 +348,13 @@ namespace UnityEngine
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
+                    // toggles the file puts in groups ("0,1;2,3": each group's slots): as one turns on, the others of its group turn off
+                    if (v is UI.Toggle[] toggles && FileToggleGroups.TryGetValue(t.FullName + "." + f.Name, out string groups) && toggles.All(toggle => toggle))
+                        foreach (int[] group in groups.Split(';').Select(slotsOf => slotsOf.Split(',').Select(int.Parse).ToArray()))
+                        {
+                            var toggleGroup = (UI.ToggleGroup)(toggles[group[0]].gameObject.GetComponentNoPlaceholder(typeof(UI.ToggleGroup)) ?? toggles[group[0]].gameObject.AddComponent(typeof(UI.ToggleGroup)));
+                            foreach (int slot in group) toggles[slot].group = toggleGroup;
+                        }
                     // an array of art: each empty slot blank art
                     if (v is Object[] arts && BlankAsset(ft.GetElementType()) != null)
                         for (int i = 0; i < arts.Length; i++) if (!arts[i]) arts[i] = BlankAsset(ft.GetElementType());
@@ -389,7 +422,10 @@ namespace UnityEngine
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
                     else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
                     {
+                        string holder = s_holder;
+                        s_holder = f.Name;
                         try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillFields(created, c, depth + 1); } catch { }
+                        finally { s_holder = holder; }
                     }
                     else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(target, Activator.CreateInstance(ft));

@@ -12,7 +12,7 @@ namespace UnityEngine.StandIn
 {
     /// <summary>
     /// Does the Unity player's part: loads the first scene and runs frames at a fixed step; reads the commands of a person at the
-    /// screen (frames N, scenes, tree [PATH], click PATH, type PATH TEXT, back, quit). The Player program and the tests drive it.
+    /// screen (frames N, scenes, tree [PATH], click PATH, press PATH N, type PATH TEXT, back, quit). The Player program and the tests drive it.
     /// </summary>
     public partial class Runner
     {
@@ -182,23 +182,45 @@ namespace UnityEngine.StandIn
             return Click(go);
         }
 
-        /// <summary>A tap on the GameObject (one of several under the same path).</summary>
-        public string Click(GameObject go)
+        /// <summary>A tap on the GameObject (one of several under the same path); a finger held heldFrames frames between press and lift.</summary>
+        public string Click(GameObject go, int heldFrames = 0)
         {
             if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
             var target = FindHandler(go) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) ?? ExecuteEvents.GetEventHandler<IPointerDownHandler>(go);
-            if (target == null) return "nothing to click under " + PathOf(go);
+            if (target == null) return Unwired("nothing to click under ", go);
             var sel = target.GetComponentNoPlaceholder(typeof(Selectable)) as Selectable;
             if (sel != null && !sel.IsInteractable()) return "not interactable: " + PathOf(target);
+            // a button that nothing is wired to, with no other handler beside it, does nothing
+            if (target.m_components.All(c => !Object.IsAlive(c) || !(c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler) || (c is Button b && b.onClick.listenerCount == 0)))
+                return Unwired("nothing wired to ", target);
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, eligibleForClick = true, pointerPress = target, rawPointerPress = target, pointerEnter = target, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
             data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
             data.pointerPressRaycast = data.pointerCurrentRaycast;
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerEnterHandler);
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
+            // the finger stays where it pressed while it is held
+            Input.mousePosition = data.position;
+            RunFrames(heldFrames);
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerExitHandler);
             return "clicked " + PathOf(target);
+        }
+
+        /// <summary>What a tap that does nothing answers: the public handlers of the game's components at and above the object
+        /// (what the METHOD form calls).</summary>
+        static string Unwired(string answer, GameObject go)
+        {
+            var handlers = new List<string>();
+            for (var t = go.transform; t != null; t = t.parent)
+                foreach (var c in t.gameObject.m_components.Where(c => Object.IsAlive(c) && c is MonoBehaviour))
+                    foreach (var m in c.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                        if (m.DeclaringType.Assembly == c.GetType().Assembly && m.DeclaringType.Assembly != typeof(Runner).Assembly && m.ReturnType == typeof(void) && !m.IsSpecialName
+                            && m.GetParameters().Length <= 1 && System.Text.RegularExpressions.Regex.IsMatch(m.Name, "^(On|Click|Push|Tap)|Click|Button|Btn")
+                            && !System.Text.RegularExpressions.Regex.IsMatch(m.Name, "^On(Enable|Disable|Destroy|Validate|Application|Pointer|Drag|BeginDrag|EndDrag|Drop|Trigger|Collision|Scroll|Select|Deselect|Submit|Cancel|Move)"))
+                            handlers.Add(c.GetType().Name + "." + m.Name + "(" + string.Join(", ", m.GetParameters().Select(p => p.ParameterType.Name)) + ")");
+            return answer + PathOf(go) + (handlers.Count == 0 ? "; no public handler at or above it"
+                : "; the public handlers at and above it (click PATH METHOD [ARGUMENT]): " + string.Join(", ", handlers.Distinct()));
         }
 
         /// <summary>A tap on a button whose onClick the scene file wires to METHOD (no file here holds that wiring): the
@@ -358,6 +380,16 @@ namespace UnityEngine.StandIn
                         int s3 = rest.LastIndexOf(' ');
                         return s3 > 0 ? Click(rest.Substring(0, s3), rest.Substring(s3 + 1)) : Click(rest);
                     }
+                case "press":
+                    {
+                        // PATH N: a finger pressed on PATH, held N frames and lifted
+                        int s6 = rest.LastIndexOf(' ');
+                        if (s6 < 0 || !int.TryParse(rest.Substring(s6 + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out int held)) return "usage: press PATH N";
+                        var pressed = Find(rest.Substring(0, s6));
+                        if (pressed == null) return "not found: " + rest.Substring(0, s6);
+                        string answer = Click(pressed, held);
+                        return answer.StartsWith("clicked ") ? "pressed " + answer.Substring("clicked ".Length) + " for " + held + " frames" : answer;
+                    }
                 case "type":
                     {
                         // PATH TEXT: the path is the first word, or a quoted string
@@ -388,7 +420,7 @@ namespace UnityEngine.StandIn
                     }
                 case "back": return Back();
                 case "quit": Application.Quit(); return "quit";
-                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD [ARGUMENT]] | drag FROM TO | type PATH TEXT | flick PATH DX DY | contact BODY COLLIDER | back | quit";
+                default: return "commands: frames N | scenes | tree [PATH] | click PATH [METHOD [ARGUMENT]] | press PATH N | drag FROM TO | type PATH TEXT | flick PATH DX DY | contact BODY COLLIDER | back | quit";
             }
         }
     }
