@@ -227,9 +227,9 @@ public class MatchTests
         Application.logMessageReceived += logged;
         foreach (string tap in new[]
         {
-            "click e_CanvasFriend/e_Toggles[2] OnToggleValueChangedFriendSearch", "frames 30",
+            "click e_CanvasFriend/e_Toggles[2]", "frames 30",
             "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1]", "frames 30",
-            "click e_SelectWindowPrefab(Clone)/e_ObjScrollArea/e_ObjChoiceOkPanel(Clone)[2]/e_Toggle OnToggleValueChanged",
+            "click e_SelectWindowPrefab(Clone)/e_ObjScrollArea/e_ObjChoiceOkPanel(Clone)[2]/e_Toggle",
             "click e_SelectWindowPrefab(Clone)/eOkBtn", "frames 30",
             "type e_SearchSetPrefab(Clone)/e_InputField[2] " + club, "frames 5", "click e_SearchSetPrefab(Clone)/e_TextDecideButton", "frames 60",
             "click e_UserWindow(Clone)[1]/e_ObjButtonYes",

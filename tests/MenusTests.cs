@@ -82,7 +82,7 @@ public class MenusTests
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
-        does("click e_FormartionBtn/eList OnClickClose");
+        does("click e_FormartionBtn/eList/eCloseBtn");
         Assert.Equal(formation, team.SelectedFormationIndex);
         // The reserve list opened with the change button, and its footballer dragged onto the first field player.
         does("click eTacticalList/eChangeBtn");
@@ -102,7 +102,7 @@ public class MenusTests
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
-        does("click MenuCommon(Clone)/e_HeaderButton[1] OnButtonClickReturn");
+        does("click MenuCommon(Clone)/e_HeaderButton[1]");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         openFormation();
         team = TeamManager.mInstance.mPlayerTeam;
@@ -160,11 +160,11 @@ public class MenusTests
         Assert.False(list.eSellManager.eCheckWindow.gameObject.activeSelf);
 
         // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
-        does("click ePlayerList OnClickSortBtn");
+        does("click ePlayerList/eSortBtn");
         Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>() != null, 30 * 60));
-        does("click SortWindow(Clone) OnClickSortType " + (int)PlayerSort.Define.SortType.KickPower);
-        does("click SortWindow(Clone) OnClickOrder");
-        does("click SortWindow(Clone) OnClickOK");
+        does("click SortWindow(Clone)/eKickPower");
+        does("click SortWindow(Clone)/eOrderBtn");
+        does("click SortWindow(Clone)/eOKBtn");
         Assert.Equal(1001, listed(list.ePanelManager)[0].m_PcFootballerID);
         Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingSellList.mType);
 

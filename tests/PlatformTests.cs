@@ -158,7 +158,7 @@ public class PlatformTests
     /// </summary>
     private static void OpenCoinShop(Runner runner)
     {
-        runner.Execute("click MenuCommon(Clone) OnButtonClickBfbCoin");
+        runner.Execute("click MenuCommon(Clone)/e_HeaderButton[4]");
         ItemShopDialog shop = null;
         Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
     }
@@ -192,7 +192,7 @@ public class PlatformTests
         Assert.Contains("MSG_ERROR_" + (int)Network.StatusCode.USER_NOT_FOUND, runner.Execute("tree CanvasError"));
 
         // Its OK closes it, and the player goes on to the Options.
-        runner.Execute("click CanvasError/(Clone)/eButtonOk OnButtonClickOk");
+        runner.Execute("click CanvasError/(Clone)/eButtonOk");
         runner.RunFrames(30);
         OpenOptions(runner);
         Application.logMessageReceived -= keep;

@@ -56,7 +56,7 @@ public class ScreensTests
 					runner.Execute("click WebViewDialog/eButtonClose");
 				Login.LoginBonusWindow window = UnityEngine.Object.FindObjectOfType<Login.LoginBonusWindow>();
 				if (window && window.eSecretaryWindow.gameObject.activeInHierarchy)
-					runner.Execute("click eSecretaryWindow OnButtonClick");
+					runner.Execute("click eSecretaryWindow");
 			}
 			return Session.IsActive(SceneChanger.SceneName.TOP);
 		}, 30 * 120);

@@ -61,14 +61,14 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName Night Owls");
 		does(runner, "type e_InputComment Welcome");
-		does(runner, "click e_ButtonMake OnClickMake");
+		does(runner, "click e_ButtonMake");
 		UnionLobby lobby = null;
 		Assert.True(runner.RunUntil(() => (lobby = active<UnionLobby>()) != null, FRAMES));
 		Assert.Equal("Night Owls", lobby.e_TextUnionName.text);
 		Assert.Equal("Welcome", lobby.e_TextComment.text);
 
 		// The notice: the guild's message changed from its information screen.
-		does(runner, "click e_ButtonInfo OnClickInfo");
+		does(runner, "click e_ButtonInfo");
 		UnionInfo info = null;
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
@@ -79,7 +79,7 @@ public class SocialTests
 		does(runner, "click e_UnionMessageWindow/e_BtnUpdateText");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
-		does(runner, "click e_OKButton OnClickOK");
+		does(runner, "click e_OKButton");
 
 		// Back in the guild: the message shown and told in the guild's notices.
 		Assert.True(runner.RunUntil(() => (lobby = active<UnionLobby>()) != null, FRAMES));
@@ -135,7 +135,7 @@ public class SocialTests
 		// Played from the match screen's ticket button and the formation's start: the arena's match begun on the
 		// server, both halves played, and the result sent: the class's points for it added to the league points.
 		runner.RunFrames(30);
-		does(runner, "click Match/e_MatchObjectParts[10] GoToFormationScene");
+		does(runner, "click Match/e_MatchObjectParts[10]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
 		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
 		Session.PressStart(runner);
@@ -264,7 +264,7 @@ public class SocialTests
 		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName The badword club");
-		does(runner, "click e_ButtonMake OnClickMake");
+		does(runner, "click e_ButtonMake");
 
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
@@ -362,7 +362,7 @@ public class SocialTests
 		runner.RunFrames(5);
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
 		runner.RunFrames(2);
-		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton OnClickOK");
+		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton");
 	}
 
 	// A club open to trades: played on seven days (PRESENT_LIMIT_LOGIN_DAY).

@@ -208,8 +208,8 @@ public static class PlayerStart
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
-        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), where the
-        // game's own code neither calls that handler nor hands it to the button itself; the others, screen by screen, below.
+        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), a call that
+        // gives way where the game's code adds its own listener to the button; the others, screen by screen, below.
         Engine.FileCallRule = HandlerNamedFor;
         // Registration: the names' input fields end their editing in their handlers; the confirmation's answers.
         foreach (string form in new[] { "RegistrationForm", "OpeningDemo06Scene" })
@@ -222,6 +222,8 @@ public static class PlayerStart
         }
         // The assistant's panel goes on with its talk; the club customization's close.
         Engine.FileCalls["SecretaryManager.ePanel"] = "Close()";
+        // The assistant's window (the log-in bonus's) goes on at a tap anywhere on it, as when it waits for a touch.
+        Engine.FileCalls["SecretaryWindow/"] = "OnButtonClick()";
         Engine.FileCalls["ClubCustomization/e_ClubInfoWindow/eCloseButton"] = "OnClickClose()";
         // Top: the body's buttons (TopScene finds them by these paths), the career, event and arena buttons; the header's emblem
         // opens the club's information.
@@ -232,6 +234,8 @@ public static class PlayerStart
         Engine.FileCalls["TopBodyButton/Event_Btn"] = "OnButtonClickEvent()";
         Engine.FileCalls["TopBodyButton/Arena_Btn"] = "OnButtonClickArena()";
         Engine.FileCalls["MenuCommon/e_Header/LeftFitUI/TopParent/Front_Top/Emblem"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[1]"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[3]"] = "OnButtonClickBfbCoin()";
         // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
         Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
         Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
@@ -245,7 +249,8 @@ public static class PlayerStart
         // Shop and box: a present's receive and sell buttons.
         Engine.FileCalls["PresentPanel.eGetBtn"] = "OnButtonClickReceiveItem()";
         Engine.FileCalls["PresentPanel.eSellBtn"] = "OnButtonClickSellItem()";
-        // Sell: the check window's sell and cancel; the sell list's transfer.
+        // Sell: the sell button of the footballers' or the items' sell list; the check window's sell and cancel; the sell list's transfer.
+        Engine.FileCalls["SellListManager.eSellBtn"] = "PlayerSellList.OnClickSellBtn();Stockyard.OnClickSellBtn()";
         Engine.FileCalls["SellCheckWindow/eSellBtn"] = "OnClickSellBtn()";
         Engine.FileCalls["SellCheckWindow/eCancelBtn"] = "OnClickCancelBtn()";
         Engine.FileCalls["PlayerSellSelectionManager/eTransferBtn"] = "OnClickPlayerTransfer()";
@@ -260,6 +265,16 @@ public static class PlayerStart
         // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
         Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
+        Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
+        // The footballers' list's sort and formation buttons; the sort window's sort types (a button each), order, OK and cancel.
+        Engine.FileCalls["PlayerList/eSortBtn"] = "OnClickSortBtn()";
+        Engine.FileCalls["PlayerList/eFormationBtn"] = "OnClickFormationBtn()";
+        Engine.FileCalls["PlayerSellList/eSortBtn"] = "OnClickSortBtn()";
+        Type sortType = Engine.FindType("PlayerSort.Define")?.GetNestedType("SortType");
+        foreach (string sort in sortType != null ? Enum.GetNames(sortType) : new string[0])
+            Engine.FileCalls["PlayerSort.SortManager/e" + sort] = "OnClickSortType(" + (int)Enum.Parse(sortType, sort) + ")";
+        foreach (string sortButton in new[] { "Order", "OK", "Cancel" })
+            Engine.FileCalls["PlayerSort.SortManager/e" + sortButton + "Btn"] = "OnClick" + sortButton + "()";
         // The friend search's and search dialog's decide button; a choice window's OK and close.
         Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
         Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
@@ -331,40 +346,18 @@ public static class PlayerStart
     }
 
     /// <summary>The start's rule from names: the handler of the component a button, toggle or text's field is named for (the
-    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot), unless the game's code calls it.</summary>
+    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot).</summary>
     static string HandlerNamedFor(Type type, FieldInfo field, int slot)
     {
         Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
         if ((element.Assembly != typeof(GameObject).Assembly && !element.Name.EndsWith("Button")) || typeof(UnityEngine.UI.InputField).IsAssignableFrom(element)) return null;
         string core = NameCore(field.Name);
         var handler = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(method => method.ReturnType == typeof(void)
-            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName && !CalledInCode(method)
+            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName
             && (method.GetParameters().Length == 0 ? NameCore(method.Name) == core + (slot >= 0 ? slot.ToString() : "")
                 : slot >= 0 && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(int) && NameCore(method.Name) == core));
         if (handler == null) return null;
         return (typeof(UnityEngine.UI.Toggle).IsAssignableFrom(element) ? "ValueChanged:" : "") + handler.Name + (handler.GetParameters().Length == 0 ? "()" : "(#)");
-    }
-
-    static HashSet<int> s_calledInCode;
-    /// <summary>Whether the game's code calls the method or hands it on (the token after a call, callvirt, ldftn or ldvirtftn
-    /// in any of its method bodies).</summary>
-    static bool CalledInCode(MethodInfo method)
-    {
-        if (s_calledInCode == null)
-        {
-            var tokens = new HashSet<int>();
-            const BindingFlags declared = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            foreach (var type in method.Module.GetTypes())
-                foreach (MethodBase body in type.GetMethods(declared).Cast<MethodBase>().Concat(type.GetConstructors(declared)))
-                {
-                    byte[] il = body.GetMethodBody()?.GetILAsByteArray();
-                    for (int i = 0; il != null && i + 4 < il.Length; i++)
-                        if (il[i] == 0x28 || il[i] == 0x6F || (i > 0 && il[i - 1] == 0xFE && (il[i] == 0x06 || il[i] == 0x07)))
-                            tokens.Add(BitConverter.ToInt32(il, i + 1));
-                }
-            s_calledInCode = tokens;
-        }
-        return s_calledInCode.Contains(method.MetadataToken) || s_calledInCode.Contains(method.GetBaseDefinition().MetadataToken);
     }
 
     static string[] CutSceneObjects(string scene)

@@ -46,7 +46,7 @@ namespace UnityEngine
 
         static UnityEventBase.PersistentCall CopyCall(UnityEventBase.PersistentCall call)
         {
-            return new UnityEventBase.PersistentCall { target = call.target, method = call.method, arguments = call.arguments, off = call.off };
+            return new UnityEventBase.PersistentCall { target = call.target, method = call.method, arguments = call.arguments, off = call.off, named = call.named };
         }
 
         static object CopyContainer(object v)

@@ -243,15 +243,19 @@ namespace UnityEngine
         /// under the component's object ("Type/": that object itself). The start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         /// <summary>The calls a field's object takes where FileCalls names none (the component's type, the field, the slot or -1;
-        /// null for none): the start's rule from names.</summary>
+        /// null for none): the start's rule from names. Such a call gives way to the listeners the game's code adds to the event.</summary>
         public static Func<Type, FieldInfo, int, string> FileCallRule;
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
         {
             // a field of a serializable class the component holds: "Type.holder.field"
+            bool named = false;
             if (!(s_holder != null && FileCalls.TryGetValue(owner.GetType().FullName + "." + s_holder + "." + f.Name, out string calls))
-                && !FileEntry(FileCalls, owner, t, f, out calls, "[" + slot + "]") && !FileEntry(FileCalls, owner, t, f, out calls)
-                && (calls = FileCallRule?.Invoke(owner.GetType(), f, slot)) == null) return;
-            WireCalls(owner, calls, go, slot);
+                && !FileEntry(FileCalls, owner, t, f, out calls, "[" + slot + "]") && !FileEntry(FileCalls, owner, t, f, out calls))
+            {
+                if ((calls = FileCallRule?.Invoke(owner.GetType(), f, slot)) == null) return;
+                named = true;
+            }
+            WireCalls(owner, calls, go, slot, named);
         }
         /// <summary>The calls the files wire to objects under a component's own object that no field points at ("Type/PATH").</summary>
         static void WireOwnCalls(Component owner)
@@ -261,7 +265,7 @@ namespace UnityEngine
                     if (entry.Key.StartsWith(type.FullName + "/") && (entry.Key.Length == type.FullName.Length + 1 ? owner.transform : owner.transform.Find(entry.Key.Substring(type.FullName.Length + 1))) is Transform at)
                         WireCalls(owner, entry.Value, at.gameObject, -1);
         }
-        static void WireCalls(Component owner, string calls, GameObject go, int slot)
+        static void WireCalls(Component owner, string calls, GameObject go, int slot, bool named = false)
         {
             foreach (string call in calls.Split(';'))
             {
@@ -280,12 +284,13 @@ namespace UnityEngine
                 }
                 // "Type.Method": the method of the component of that type at or above the holder's object
                 Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
+                if (callee == null) continue;
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
                 if (m == null || wired.m_persistent.Exists(wiredCall => wiredCall.target == callee && wiredCall.method == method)) continue;
                 object[] arguments = argument.Length == 0 ? new object[0]
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
+                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments, named = named });
             }
         }
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
@@ -363,10 +368,10 @@ namespace UnityEngine
                         for (int i = 0; i < arr.Length; i++)
                             if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
-                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillFields(v, c, depth + 1);
+                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillHeld(v, c, depth + 1, f.Name);
                     // a serializable struct of the game's: the same, its filled copy set back
                     if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsSerializable && ft.Assembly != typeof(object).Assembly && ft.Assembly != typeof(Engine).Assembly && depth <= FillDepth)
-                    { FillFields(v, c, depth + 1); f.SetValue(target, v); }
+                    { FillHeld(v, c, depth + 1, f.Name); f.SetValue(target, v); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -422,15 +427,20 @@ namespace UnityEngine
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
                     else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
                     {
-                        string holder = s_holder;
-                        s_holder = f.Name;
-                        try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillFields(created, c, depth + 1); } catch { }
-                        finally { s_holder = holder; }
+                        try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillHeld(created, c, depth + 1, f.Name); } catch { }
                     }
                     else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        /// <summary>The serializable class or struct a component's field (holder) holds, filled as the component's file fills it.</summary>
+        static void FillHeld(object value, Component c, int depth, string holder)
+        {
+            string outer = s_holder;
+            s_holder = holder;
+            try { FillFields(value, c, depth); }
+            finally { s_holder = outer; }
         }
         /// <summary>An array a file holds: a slot count; or, comma-separated, the words of an array of strings or the paths under the
         /// scene's root of the objects an array of objects holds (with the components the file holds there).</summary>

@@ -17,9 +17,10 @@ namespace UnityEngine.Events
     {
         protected readonly List<Delegate> m_listeners = new List<Delegate>();
         /// <summary>The calls a scene or prefab file wires (target, its method, the argument the file passes): kept by
-        /// Instantiate with their targets in the copy, called before the listeners the code adds.</summary>
+        /// Instantiate with their targets in the copy, called before the listeners the code adds; one the start wired from names
+        /// (named) gives way to them.</summary>
         internal readonly List<PersistentCall> m_persistent = new List<PersistentCall>();
-        internal class PersistentCall { public Object target; public string method; public object[] arguments; public bool off; }
+        internal class PersistentCall { public Object target; public string method; public object[] arguments; public bool off; public bool named; }
         public void RemoveAllListeners() { m_listeners.Clear(); }
         public int GetPersistentEventCount() { return m_persistent.Count; }
         public string GetPersistentMethodName(int index) { return m_persistent[index].method; }
@@ -29,7 +30,7 @@ namespace UnityEngine.Events
         protected Delegate[] CallWiredAndGetListeners()
         {
             foreach (var call in m_persistent.ToArray())
-                if (!call.off && Object.IsAlive(call.target))
+                if (!call.off && !(call.named && m_listeners.Count > 0) && Object.IsAlive(call.target))
                     try { Engine.FindMethod(call.target.GetType(), call.method, call.arguments.Length)?.Invoke(call.target, call.arguments); }
                     catch (System.Reflection.TargetInvocationException e) when (e.InnerException != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             return m_listeners.ToArray();

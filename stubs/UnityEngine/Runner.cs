@@ -186,6 +186,8 @@ namespace UnityEngine.StandIn
         public string Click(GameObject go, int heldFrames = 0)
         {
             if (!go.activeInHierarchy) return "inactive: " + PathOf(go);
+            // a button the game has locked (turned off or not interactable) takes no tap
+            if (go.GetComponentNoPlaceholder(typeof(Selectable)) is Selectable locked && !(locked.enabled && locked.IsInteractable())) return "not interactable: " + PathOf(go);
             var target = FindHandler(go) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) ?? ExecuteEvents.GetEventHandler<IPointerDownHandler>(go);
             if (target == null) return Unwired("nothing to click under ", go);
             var sel = target.GetComponentNoPlaceholder(typeof(Selectable)) as Selectable;
