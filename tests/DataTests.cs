@@ -92,6 +92,8 @@ public class DataTests
         PlatformTests.OpenOptions(runner);
         runner.Execute("click Others/e_Toggle[2]");
         Assert.False(Sound.mEnableBgm);
+        // BGM on and off are one toggle group: on has turned off.
+        Assert.False(runner.Get<UnityEngine.UI.Toggle>("Others/e_Toggle[1]").isOn);
 
         // The next start of the app on this device.
         Assert.True(PlayerStart.Boot(PlayerStart.Create(dataDir, Session.Url), 30 * 60));

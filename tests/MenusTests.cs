@@ -145,6 +145,19 @@ public class MenusTests
     }
 
     [Fact]
+    public void AFootballersDetailOpensOnAHeldPressInTheList()
+    {
+        m_runner = Session.StartAtTop("FC Held");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[2]");
+        PlayerListPanel panel = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST) && (panel = UnityEngine.Object.FindObjectOfType<PlayerListPanel>()) != null, 30 * 600));
+        m_runner.RunFrames(30);
+        // A finger held on a footballer's panel half a second opens the footballer's detail.
+        Assert.StartsWith("pressed", m_runner.Execute("press " + Runner.PathOf(panel.gameObject) + " 15"));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<ProfileWindow>());
+    }
+
+    [Fact]
     public void FootballersListedByAnotherKeyAndOneSold()
     {
         m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));

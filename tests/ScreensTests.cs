@@ -78,6 +78,11 @@ public class ScreensTests
 		// The money of the header, shown up to its most.
 		int money = Math.Min((int)serverUser(PlayerPrefs.GetString("UUID"))["user"]["game_point"], GameConstantDataManager.Get("MAX_GAME_POINT").intValue);
 		Assert.Equal(money.ToString(), MenuCommon.Instance.e_MoneyText.text);
+
+		// A tap on what takes none says so and names the handlers at and above it.
+		string answer = runner.Execute("click e_ClubName");
+		Assert.StartsWith("nothing to click under", answer);
+		Assert.Contains("TopScene.OnButtonClickEmblem()", answer);
 	}
 
 	[Fact]

@@ -60,6 +60,8 @@ public static class PlayerStart
             Engine.FileValues[panel + ".eClickControl"] = "";
             Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
         }
+        // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
+        Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.
