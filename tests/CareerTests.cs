@@ -200,6 +200,28 @@ public class CareerTests
         Assert.Equal(scored < conceded ? 1 : 0, (int)record["lose"]);
         Assert.Equal(scored == conceded ? 1 : 0, (int)record["draw"]);
         Assert.Equal(scored > conceded ? 2 : 1, (int)record["raid_level"]);
+
+        // The result's next goes on to the league's next match (through the career's blank scene) with no exception.
+        MatchTests.WatchExceptions();
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH) && GameStateManager.mIsCareerMatchType == GameStateManager.CareerMatchType.Official, FRAMES));
+        Assert.Empty(MatchTests.Exceptions);
+    }
+
+    [Fact]
+    public void ALeagueMatchWithANextRivalGoesOnToTheNextMatch()
+    {
+        Runner runner = Session.StartAtTop("FC County");
+
+        // County League (no raid comes on) after its first match: the result's next goes on to the match against the
+        // second rival, Hill United, with no exception.
+        enterLeague(runner, 3);
+        playMatch(runner);
+        MatchTests.WatchExceptions();
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH) && CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, FRAMES));
+        Assert.Equal("Hill United", CareerDataManager.Instance.mNextMatchUser.club_name);
+        Assert.Empty(MatchTests.Exceptions);
     }
 
     [Fact]
@@ -249,10 +271,10 @@ public class CareerTests
     }
 
     // The game menu's career, then the player taps through the career's lists (difficulty 1, area 2,
-    // league 2) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
+    // league 2 unless another is given) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
     // confirmed; the match screen of its next match. The club has cleared the junior area (its league
     // won), which opens area 2.
-    private static void enterLeague(Runner runner)
+    private static void enterLeague(Runner runner, int league = 2)
     {
         string uuid = PlayerPrefs.GetString("UUID");
         Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
@@ -262,7 +284,7 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
-            Assert.True(clickPanel(runner, 2, 1));
+            Assert.True(clickPanel(runner, league, 2, 1));
             runner.RunFrames(60);
         }
         answer(runner, "Yes");

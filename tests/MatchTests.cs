@@ -196,8 +196,15 @@ public class MatchTests
 
     // ---- helpers ----
 
-    // The exceptions the game logs from the friendly match list's search on.
+    // The exceptions the game logs from the friendly match list's search on (or from WatchExceptions on).
     private static readonly System.Collections.Generic.List<string> s_exceptions = new System.Collections.Generic.List<string>();
+    internal static System.Collections.Generic.List<string> Exceptions { get { return s_exceptions; } }
+    internal static void WatchExceptions()
+    {
+        s_exceptions.Clear();
+        Application.logMessageReceived -= logged;
+        Application.logMessageReceived += logged;
+    }
     private static void logged(string condition, string stackTrace, LogType type)
     {
         if (type == LogType.Exception)
@@ -222,9 +229,7 @@ public class MatchTests
             Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[4]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
         runner.RunFrames(30);
-        s_exceptions.Clear();
-        Application.logMessageReceived -= logged;
-        Application.logMessageReceived += logged;
+        WatchExceptions();
         foreach (string tap in new[]
         {
             "click e_CanvasFriend/e_Toggles[2] OnToggleValueChangedFriendSearch", "frames 30",

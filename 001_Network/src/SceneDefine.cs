@@ -256,6 +256,17 @@ public class SceneDefine
 
         SAFE_FRAME_RATE_BASE,
         -1,
+        SAFE_FRAME_RATE_BASE,                               // "SCENE_ARENA_MATCH_HISTORY"
+        SAFE_FRAME_RATE_BASE,                               // "SCENE_CAREER_BLANK"
+        -1,                                                 // "SCENE_OPENING_DEMO_00"
+        -1,                                                 // "SCENE_OPENING_DEMO_01"
+        -1,                                                 // "SCENE_OPENING_DEMO_02A"
+        -1,                                                 // "SCENE_OPENING_DEMO_02B"
+        -1,                                                 // "SCENE_OPENING_DEMO_03"
+        -1,                                                 // "SCENE_OPENING_DEMO_04"
+        -1,                                                 // "SCENE_OPENING_DEMO_05"
+        SAFE_FRAME_RATE_BASE,                               // "SCENE_GUILD"
+        SAFE_FRAME_RATE_BASE,                               // "SCENE_GUILD_EVENT"
     };
 
     #region SceneMasterCheckList
