@@ -225,6 +225,24 @@ public class CareerTests
     }
 
     [Fact]
+    public void AMatchGivenUpAtHalfTimeIsSavedAtItsScore()
+    {
+        Runner runner = Session.StartAtTop("FC Walkout");
+        string uuid = PlayerPrefs.GetString("UUID");
+
+        // County League's first match, given up at half time (the header's back, answered yes): the league table
+        // holds it at its half-time score.
+        enterLeague(runner, 3);
+        TheGame game = playFirstHalf(runner);
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        answer(runner, "Yes");
+        JsonNode own = null;
+        Assert.True(runner.RunUntil(() => (int)(own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 3 }, uuid)["user_career_league_result"])["play_now_league"] == 1, FRAMES));
+        Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)own["goal_diff"]);
+    }
+
+    [Fact]
     public void ALeagueResultCountsOnceUnderTheTransactionItsMatchOpened()
     {
         string uuid = Session.KnownUser("FC Ledger");
@@ -295,13 +313,20 @@ public class CareerTests
     // building back on once its panels are up), the chances' cut scenes played to the result.
     private static TheGame playMatch(Runner runner)
     {
+        TheGame game = playFirstHalf(runner);
+        Session.PressStart(runner);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        return game;
+    }
+
+    // The match screen's start and the first half, to the half time's formation.
+    private static TheGame playFirstHalf(Runner runner)
+    {
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Session.PressStart(runner);
-        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         return game;
     }
 }

@@ -32,9 +32,12 @@ namespace GameServer
             m_endpoints["get_career_match_opponent"] = getCareerMatchOpponent;
             m_endpoints["start_career_match"] = (user, request) => startCareerMatch(user, request, "match");
             m_endpoints["save_career_match"] = saveCareerMatch;
+            // A match given up at half time is saved with the score it stood at.
+            m_endpoints["save_dummy_career_match"] = saveCareerMatch;
             m_endpoints["get_career_raid_match_opponent"] = getCareerRaidMatchOpponent;
             m_endpoints["start_career_raid_match"] = (user, request) => startCareerMatch(user, request, "raid_match");
             m_endpoints["save_career_raid_match"] = saveCareerRaidMatch;
+            m_endpoints["save_dummy_raid_match"] = saveCareerRaidMatch;
             m_endpoints["retire_raid"] = retireRaid;
             m_endpoints["get_user_career_raid_results"] = getUserCareerRaidResults;
             m_endpoints["get_possibility_cup"] = getPossibilityCup;
