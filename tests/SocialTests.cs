@@ -110,10 +110,7 @@ public class SocialTests
 		Session.KnownUser("FC Arena Rival");
 		Session.KnownUser("FC Arena Second");
 		string uuid = null;
-		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
-		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA + 1) + "]");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
-		runner.RunFrames(10);
+		Runner runner = ArenaTests.OpenArena("FC Gladiators", x => uuid = x);
 
 		// A league match: its tickets confirmed, the opponents drawn.
 		does(runner, "click ArenaLeague/e_leagueMatchCostText OnClickButtonLeagueMatch");
@@ -292,7 +289,7 @@ public class SocialTests
 	// ---- helpers ----
 
 	// The player at Top with a club that has come as far as an unlock stage (its content status).
-	private static Runner startAtTop(string clubName, UnlockContentStageManager.UnlockStage stage, Action<string> device = null)
+	internal static Runner startAtTop(string clubName, UnlockContentStageManager.UnlockStage stage, Action<string> device = null)
 	{
 		string uuid = Session.KnownUser(clubName);
 		device?.Invoke(uuid);
@@ -311,13 +308,13 @@ public class SocialTests
 
 
 	// The first active object with a component of the type.
-	private static T active<T>() where T : Component
+	internal static T active<T>() where T : Component
 	{
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy);
 	}
 
 	// The open dialog answered with its button (eButtonYes).
-	private static void answerDialog(Runner runner, string button)
+	internal static void answerDialog(Runner runner, string button)
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
@@ -328,7 +325,7 @@ public class SocialTests
 	}
 
 	// A person's command, done: a tap or typing that reached its object.
-	private static void does(Runner runner, string command)
+	internal static void does(Runner runner, string command)
 	{
 		string answer = runner.Execute(command);
 		Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);

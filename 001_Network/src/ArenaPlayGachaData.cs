@@ -6,7 +6,5 @@ using System.Collections.Generic;
 public class ArenaPlayGachaData : ArenaGachaInfoData
 {
 	public List<GachaResult> mGachaResults;				// ガチャ結果
-	public List<ArenaGachaResult> mGachaAwardList;		// 追加報酬
-	public int mBadgeCount;								// 新着バッジ数
 	public int mEffectType;								// 演出の種類
 }

@@ -48,6 +48,7 @@ namespace GameServer
             registerCareer();
             registerMiniGames();
             registerSocial();
+            registerArena();
             registerPlatform();
         }
 
@@ -57,6 +58,7 @@ namespace GameServer
         partial void registerCareer();
         partial void registerMiniGames();
         partial void registerSocial();
+        partial void registerArena();
         partial void registerPlatform();
 
         public void Start()

@@ -624,8 +624,8 @@ namespace GameServer
             return state;
         }
 
-        // get_arena_info: the user's class, points, tickets and the opponents it has drawn; no
-        // ranking season is running.
+        // get_arena_info: the user's class, points, tickets and the opponents it has drawn, and the
+        // arena scout running; no ranking season is running.
         private JsonObject arenaInfo(JsonObject user)
         {
             JsonObject state = arenaOf(user);
@@ -638,10 +638,12 @@ namespace GameServer
                 ["next_ranking_id"] = 0,
                 ["after_next_ranking_id"] = 0,
                 ["next_ranking_entry_period_flag"] = 0,
-                ["arena_gacha_schedule_id"] = 0,
+                ["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID,
                 ["current_rank"] = 0,
                 ["can_entry_ranking"] = 0,
-                ["can_entry_promotion"] = 0,
+                // The promotion match once the league points reach the class's need (a class with no higher one has none).
+                ["can_entry_promotion"] = arenaClass((int)state["class"]) is var level && level?["top_level_flag"] == "0"
+                    && (int)state["league_point"] >= int.Parse(level["need_point"]) ? 1 : 0,
                 ["today_match_result"] = null,
                 ["current_class_match_result"] = null,
                 ["current_ranking_today_match_results"] = null,
@@ -719,8 +721,9 @@ namespace GameServer
             return ok(new JsonObject { ["transaction_key"] = key, ["field_effect_id"] = 0, ["regulation_check"] = null });
         }
 
-        // save_arena_match: the result closes the transaction; the class's points for a win, draw
-        // or loss (master arena_classes) are added to the league points.
+        // save_arena_match: the result closes the transaction and is recorded in the history; the class's
+        // points for a win, draw or loss (master arena_classes) are added to the league points (a practice
+        // match gives none); a promotion match won moves the club up a class, its points starting over.
         private JsonObject saveArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
@@ -729,10 +732,18 @@ namespace GameServer
             int userScore = (int?)request["user_score"] ?? 0;
             int opponentScore = (int?)request["opponent_score"] ?? 0;
             string result = userScore > opponentScore ? "win" : userScore < opponentScore ? "lose" : "draw";
-            int points = int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
+            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            int points = (int)leagueType == ARENA_PRACTICE ? 0 : int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
             state["league_point"] = (int)state["league_point"] + points;
             state["streak_count"] = result == "win" ? ((int?)state["streak_count"] ?? 0) + 1 : 0;
-            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            // The class's awards for playing (a practice match gives none).
+            JsonArray awards = arenaAwards(user, (int)leagueType == ARENA_PRACTICE ? "0" : arenaClass((int)state["class"])?["play_award_group"] ?? "0");
+            if ((int)leagueType == ARENA_PROMOTION && result == "win")
+            {
+                state["class"] = (int)state["class"] + 1;
+                state["league_point"] = 0;
+            }
+            recordArenaMatch(user, leagueType, state["cached_opponent_data"]["selected_arena_opponent"]["opponent"]?["other_user"], userScore, opponentScore, false);
             state["transaction_key"] = null;
             state["cached_opponent_data"] = null;
             return ok(new JsonObject
@@ -743,7 +754,7 @@ namespace GameServer
                 ["get_point"] = points,
                 ["league_point"] = state["league_point"].DeepClone(),
                 ["streak_count"] = state["streak_count"].DeepClone(),
-                ["result_awards"] = new JsonArray(),
+                ["result_awards"] = awards,
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["regulation_check"] = null,
             });

@@ -40,6 +40,7 @@ public static class PlayerStart
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
+            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10) : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -202,6 +203,22 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
+        // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
+        // the dialogs' yes, a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, and its prizes' panels, the first children of the scout's award list (the scene's own).
+        foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
+            ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
+            ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
+            Engine.FileCalls["Arena.ArenaLeagueScene." + button] = call + "()";
+        Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
+        string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
+            "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
+        for (int tab = 0; tab < rankingTabs.Length; tab += 2)
+            Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
+        Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.

@@ -199,12 +199,12 @@ namespace Arena
 				ranking_id = ArenaDataManager.Instance.mMessenger.mResponseArenaInfo.m_NextRankingId;
 			}
 
-			// With no ranking, cached data with the league type and ranking id 0 is stored, and the list
-			// opens without a server request.
+			// With no ranking, cached data with the practice type and ranking id 0 is stored, and the list
+			// opens without a server request (its search dialog opens by itself).
 			if(ranking_id <= 0)
 			{
 				CachedOpponentData cached_data = new CachedOpponentData();
-				cached_data.league_type = (int)GameStateManager.ArenaMatchType.League;
+				cached_data.league_type = (int)GameStateManager.ArenaMatchType.Practice;
 				cached_data.arena_ranking_id = 0;
 
 				ArenaDataManager.Instance.SetCachedOpponentData(cached_data);
