@@ -34,6 +34,42 @@ public class ArenaTests
 		Assert.Equal(Array.IndexOf(league, "FC Ranking Viewer") + 1, Arena.ArenaDataManager.Instance.mMessenger.mArenaRankingData.total_league_ranking.rank);
 	}
 
+	[Fact]
+	public void ScoutDrawsOnceThenTwiceAndIsRefusedWithNoTicketLeft()
+	{
+		Session.KnownUser("FC Scout Rival");
+		// A league match played gives the class's award for playing: three arena scout tickets.
+		string uuid = null;
+		Runner runner = OpenArena("FC Arena Scout", x => playedOnServer(uuid = x, 1, 0));
+		SocialTests.does(runner, "click ArenaLeague/e_arenaScoutButtonText");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_SCOUT), FRAMES));
+		Assert.Equal(3, Arena.ArenaDataManager.Instance.mMessenger.mGachaInfoData.mTicketHoldCount);
+
+		// Three tickets pay for three draws: one drawn alone, then the other two at once.
+		foreach (var (multiple, drawn) in new[] { (false, 1), (true, 2) })
+		{
+			runner.RunFrames(30);
+			SocialTests.does(runner, "click eButtonScout");
+			ArenaScoutMultiplePlayDialog choice = null;
+			Assert.True(runner.RunUntil(() => (choice = SocialTests.active<ArenaScoutMultiplePlayDialog>()) != null, FRAMES));
+			runner.RunFrames(3);
+			SocialTests.does(runner, "click " + Runner.PathOf(choice.gameObject) + " OnClickChoiceButton " + multiple.ToString().ToLower());
+			AwardDialog awards = null;
+			Assert.True(runner.RunUntil(() => (awards = SocialTests.active<AwardDialog>()) != null, 30 * 600));
+			Assert.Equal(drawn, Arena.ArenaDataManager.Instance.mMessenger.mPlayGachaData.mGachaResults.Count);
+			runner.RunFrames(3);
+			SocialTests.does(runner, "click " + Runner.PathOf(awards.gameObject) + "/eButtonOk");
+			Assert.True(runner.RunUntil(() => !awards, FRAMES));
+		}
+		Assert.Equal(0, (int)Session.Call("get_arena_gacha_info", new JsonObject { ["arena_gacha_schedule_id"] = 1 }, uuid)["ticket_hold_count"]);
+
+		// No ticket left: the scout says so and draws nothing.
+		SocialTests.does(runner, "click eButtonScout");
+		Assert.True(runner.RunUntil(() => SocialTests.active<BaseDialog>()?.GetMessage() == TextDataManager.Change("MSG_ARENA_T_SCOUT_TICKET_NOT_ENOUGH"), FRAMES));
+		SocialTests.answerDialog(runner, "eButtonOk");
+		Assert.Equal(2, Arena.ArenaDataManager.Instance.mMessenger.mPlayGachaData.mGachaResults.Count);
+	}
+
 	/// <summary>The club's player at Top (the arena unlocked) opens the arena from the footer's game menu: its league screen.</summary>
 	internal static Runner OpenArena(string club, Action<string> device = null)
 	{
