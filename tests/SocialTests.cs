@@ -292,7 +292,7 @@ public class SocialTests
 	// ---- helpers ----
 
 	// The player at Top with a club that has come as far as an unlock stage (its content status).
-	private static Runner startAtTop(string clubName, UnlockContentStageManager.UnlockStage stage, Action<string> device = null)
+	internal static Runner startAtTop(string clubName, UnlockContentStageManager.UnlockStage stage, Action<string> device = null)
 	{
 		string uuid = Session.KnownUser(clubName);
 		device?.Invoke(uuid);
@@ -301,7 +301,7 @@ public class SocialTests
 	}
 
 	// Two clubs made friends on the server: the one proposes, the other accepts.
-	private static void befriend(string proposerUuid, string accepterUuid)
+	internal static void befriend(string proposerUuid, string accepterUuid)
 	{
 		int proposer = (int)Session.Call("get_user", new JsonObject(), proposerUuid)["other_user"]["user_id"];
 		int accepter = (int)Session.Call("get_user", new JsonObject(), accepterUuid)["other_user"]["user_id"];
@@ -311,13 +311,13 @@ public class SocialTests
 
 
 	// The first active object with a component of the type.
-	private static T active<T>() where T : Component
+	internal static T active<T>() where T : Component
 	{
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy);
 	}
 
 	// The open dialog answered with its button (eButtonYes).
-	private static void answerDialog(Runner runner, string button)
+	internal static void answerDialog(Runner runner, string button)
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
@@ -328,7 +328,7 @@ public class SocialTests
 	}
 
 	// A person's command, done: a tap or typing that reached its object.
-	private static void does(Runner runner, string command)
+	internal static void does(Runner runner, string command)
 	{
 		string answer = runner.Execute(command);
 		Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
@@ -401,7 +401,7 @@ public class SocialTests
 	}
 
 	// The chat from the header, its one friend's room entered from the friend's panel.
-	private static OtherUser openChatWithFriend(Runner runner)
+	internal static OtherUser openChatWithFriend(Runner runner)
 	{
 		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
@@ -414,7 +414,7 @@ public class SocialTests
 	}
 
 	// The open dialog whose message holds the text, if one does.
-	private static BaseDialog saying(string text)
+	internal static BaseDialog saying(string text)
 	{
 		return UnityEngine.Object.FindObjectsOfType<BaseDialog>()
 			.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eMessageText != null && x.eMessageText.text.Contains(text));

@@ -82,9 +82,6 @@ namespace GameServer
             m_endpoints["save_guild"] = saveGuild;
             m_endpoints["get_guild_users"] = getGuildUsers;
             m_endpoints["get_guild_notices"] = getGuildNotices;
-            // No club proposes to join or scouts here yet: the proposals of a user are none.
-            m_endpoints["get_guild_user_proposals"] = (user, request) => guildOf(user) != null ? status(GUILD_ALREADY_BELONGS)
-                : ok(new JsonObject { ["guild_statuses"] = new JsonArray(), ["guild_scout_user"] = null });
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
             m_endpoints["get_arena_info"] = (user, request) => ok(arenaInfo(user));
@@ -365,12 +362,7 @@ namespace GameServer
                     guild[key] = request[key].DeepClone();
             }
             m_guilds[id] = guild;
-            data["guild_id"] = id;
-            data["guild_name"] = name;
-            data["guild_chat_room_no"] = "guild-" + id;
-            data["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"]?.DeepClone() ?? 0;
-            data["guild_nationality_id"] = guild["nationality_id"]?.DeepClone() ?? 0;
-            addGuildNotice(guild, NOTICE_ADMISSION, user);
+            joinGuild(guild, user);
             return ok(new JsonObject());
         }
 
@@ -396,7 +388,7 @@ namespace GameServer
             return ok(new JsonObject
             {
                 ["guild"] = guildData(guild),
-                ["guild_inviting_count"] = 0,
+                ["guild_inviting_count"] = guildProposers(user, guild, "guild_join_proposals").Count,
                 ["current_guild_cup_schedule_id"] = null,
                 ["current_guild_cup_result"] = null,
                 ["guild_notices"] = guildNoticesPage(guild, 0, 20),
@@ -467,10 +459,8 @@ namespace GameServer
             JsonObject guild = guildAsked(user, request, out JsonObject refused);
             if (guild == null)
                 return refused;
-            var members = new JsonArray();
-            foreach (JsonObject member in guildMembersOf(guild))
-                members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
-            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = new JsonArray(), ["guild_invited"] = new JsonArray() });
+            var members = new JsonArray(guildMembersOf(guild).Select(x => (JsonNode)guildMember(user, x)).ToArray());
+            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = guildProposers(user, guild, "guild_join_proposals"), ["guild_invited"] = guildProposers(user, guild, "guild_scouts") });
         }
 
         // get_guild_notices: a page of a guild's notices, newest first.
@@ -486,7 +476,9 @@ namespace GameServer
             });
         }
 
-        // get_chat_member: whom the user chats with, its friends and its guild's members.
+        // get_chat_member: whom the user chats with, its friends and its guild's members, with the user's own data (the
+        // client's user data is read from every answer that carries it): the chat enters its guild's room by the room
+        // number there, which a guild made, joined or left since the log-in has changed.
         private JsonObject getChatMember(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildOf(user);
@@ -494,9 +486,9 @@ namespace GameServer
             if (guild != null)
             {
                 foreach (JsonObject member in guildMembersOf(guild))
-                    members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
+                    members.Add(guildMember(user, member));
             }
-            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members });
+            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members, ["user"] = user["user"].DeepClone() });
         }
 
         // The chat rooms of a user (room_states): its guild's and one a friend.

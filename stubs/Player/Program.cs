@@ -169,6 +169,8 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // The guild: the chat's guild panel enters the guild's room.
+        Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
