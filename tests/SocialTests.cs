@@ -298,7 +298,7 @@ public class SocialTests
 	}
 
 	// Two clubs made friends on the server: the one proposes, the other accepts.
-	private static void befriend(string proposerUuid, string accepterUuid)
+	internal static void befriend(string proposerUuid, string accepterUuid)
 	{
 		int proposer = (int)Session.Call("get_user", new JsonObject(), proposerUuid)["other_user"]["user_id"];
 		int accepter = (int)Session.Call("get_user", new JsonObject(), accepterUuid)["other_user"]["user_id"];
@@ -398,7 +398,7 @@ public class SocialTests
 	}
 
 	// The chat from the header, its one friend's room entered from the friend's panel.
-	private static OtherUser openChatWithFriend(Runner runner)
+	internal static OtherUser openChatWithFriend(Runner runner)
 	{
 		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
@@ -411,7 +411,7 @@ public class SocialTests
 	}
 
 	// The open dialog whose message holds the text, if one does.
-	private static BaseDialog saying(string text)
+	internal static BaseDialog saying(string text)
 	{
 		return UnityEngine.Object.FindObjectsOfType<BaseDialog>()
 			.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eMessageText != null && x.eMessageText.text.Contains(text));

@@ -50,6 +50,7 @@ namespace GameServer
             registerSocial();
             registerArena();
             registerPlatform();
+            registerGuild();
         }
 
         partial void registerScreens();
@@ -60,6 +61,7 @@ namespace GameServer
         partial void registerSocial();
         partial void registerArena();
         partial void registerPlatform();
+        partial void registerGuild();
 
         public void Start()
         {
