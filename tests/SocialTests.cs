@@ -215,6 +215,49 @@ public class SocialTests
 		Assert.Equal(trade.GetSendUserPlayerList()[0].id, (long)proposed["from_user_footballer_id1"]);
 	}
 
+	[Fact]
+	public void ATradeRepliedToAndDecidedHandsTheFootballersOver()
+	{
+		string proposerUuid = tradingClub("FC Deal Maker");
+		string uuid = tradingClub("FC Deal Taker");
+		befriend(proposerUuid, uuid);
+		// The taker's reserve: its present box's footballer received. The maker's offer of one of its footballers.
+		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		int takerId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		long offered = (long)Session.Call("get_user_team", new JsonObject(), proposerUuid)["user_footballers"][0]["id"];
+		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = takerId, ["user_footballer_id1"] = offered }, proposerUuid)["status_code"]);
+
+		// The taker's reply: the offer shown, a reserve added to it with the add button, sent with the yes button.
+		Runner runner = Session.StartAtTop("FC Deal Taker", uuid);
+		openTradeScene(runner);
+		CanvasTrade trade = null;
+		Assert.True(runner.RunUntil(() => (trade = active<CanvasTrade>()) != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
+		TradePlayerPanel panel = null;
+		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject));
+		runner.RunFrames(10);
+		long replied = trade.GetSendUserPlayerList()[0].id;
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADEREPLYCOMPLETION"), "FC Deal Maker")) != null, FRAMES));
+
+		// The maker decides: the trade is done, and each footballer plays for the other club.
+		runner = Session.StartAtTop("FC Deal Maker", proposerUuid);
+		openTradeScene(runner);
+		Assert.True(runner.RunUntil(() => active<CanvasTrade>() != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADECOMPLETION"), "FC Deal Taker")) != null, FRAMES));
+		Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(replied));
+		Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(offered));
+		Assert.Contains(Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"].AsArray(), x => (long)x["id"] == offered);
+		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]
@@ -376,14 +419,20 @@ public class SocialTests
 	// The trade with a friend: the footer's team menu, its sell list, the list's trade button and the friend's own button.
 	private static void openTrade(Runner runner, string partner)
 	{
+		openTradeScene(runner);
+		FriendImageWindow window = null;
+		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes) + " OnClickYes");
+	}
+
+	// The trade scene: the footer's team menu, its sell list and the list's trade button.
+	private static void openTradeScene(Runner runner)
+	{
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
 		runner.RunFrames(10);
 		does(runner, "click eSelManager OnClickPlayerTransfer");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
-		FriendImageWindow window = null;
-		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes) + " OnClickYes");
 	}
 
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.

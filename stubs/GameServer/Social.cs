@@ -20,6 +20,9 @@ namespace GameServer
         public const int GUILD_NOT_FOUND = 1057;
         public const int TRADE_ALREADY_OTHER_USER = 1108;
         private const int TRADE_FOOTBALLER_NOT_FOUND = 1113; // Network.StatusCode.USER_FOOTBALLER_NOT_FOUND
+        // A trade's advance (TRADE_ADVANCE_PROPOSE): proposed, then replied to by the receiver; the proposer then decides.
+        private const int TRADE_ADVANCE_PROPOSE = 1;
+        private const int TRADE_ADVANCE_REPLY = 2;
 
         // The arena: a new club's class level and tickets; the opponents drawn at a time.
         private const int ARENA_START_CLASS = 1;
@@ -28,7 +31,7 @@ namespace GameServer
         private const int ARENA_OPPONENT_PC = 1;
         private const int ARENA_DECK_NUM = 101;
 
-        // The trades proposed (Trade, from the proposer's side), alive until accepted or cancelled.
+        // The trades proposed (Trade, from the proposer's side), alive until decided or cancelled.
         private readonly List<JsonObject> m_trades = new List<JsonObject>();
         private int m_nextTradeId = 1;
 
@@ -87,6 +90,8 @@ namespace GameServer
                 : ok(new JsonObject { ["guild_statuses"] = new JsonArray(), ["guild_scout_user"] = null });
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
+            m_endpoints["accept_trade"] = acceptTrade;
+            m_endpoints["cancel_trade"] = cancelTrade;
             m_endpoints["get_arena_info"] = (user, request) => ok(arenaInfo(user));
             m_endpoints["get_arena_match_opponents"] = getArenaMatchOpponents;
             m_endpoints["select_arena_match_opponent"] = selectArenaMatchOpponent;
@@ -532,6 +537,10 @@ namespace GameServer
             int otherId = (int)trade["from_user_id"] == socialId(user) ? (int)trade["to_user_id"] : (int)trade["from_user_id"];
             JsonObject values = (JsonObject)trade.DeepClone();
             values["other_user"] = otherUserOf(user, socialUser(otherId));
+            // The user's own footballers it offers (the screen lists them as its side).
+            string side = otherId == (int)trade["to_user_id"] ? "from" : "to";
+            values["user_footballers"] = new JsonArray(((JsonArray)user["user_footballers"])
+                .Where(x => Enumerable.Range(1, 3).Any(i => (long?)trade[side + "_user_footballer_id" + i] == (long)x["id"])).Select(x => x.DeepClone()).ToArray());
             return withDefaults("Trade", values);
         }
 
@@ -567,12 +576,29 @@ namespace GameServer
             var trade = new JsonObject
             {
                 ["id"] = m_nextTradeId,
+                ["advance"] = TRADE_ADVANCE_PROPOSE,
                 ["alive"] = 1,
                 ["from_user_id"] = socialId(user),
                 ["to_user_id"] = socialId(other),
-                ["from_user_trade_items"] = request["user_trade_item_list"]?.DeepClone() ?? new JsonArray(),
-                ["from_user_box_trade_footballers"] = request["user_box_trade_footballer_list"]?.DeepClone() ?? new JsonArray(),
             };
+            int refusal = offerTrade(user, request, trade, "from");
+            if (refusal != SUCCESS)
+                return status(refusal);
+            m_nextTradeId++;
+            m_trades.Add(trade);
+            return ok(new JsonObject
+            {
+                ["trade"] = tradeData(user, trade),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+            });
+        }
+    
+        // One side's offer (side "from" or "to") set on the trade from the request: up to three of the user's own
+        // footballers, its items and its present box's footballers; an offer holds a footballer.
+        private static int offerTrade(JsonObject user, JsonObject request, JsonObject trade, string side)
+        {
+            trade[side + "_user_trade_items"] = request["user_trade_item_list"]?.DeepClone() ?? new JsonArray();
+            trade[side + "_user_box_trade_footballers"] = request["user_box_trade_footballer_list"]?.DeepClone() ?? new JsonArray();
             var footballers = (JsonArray)user["user_footballers"];
             for (int i = 1; i <= 3; i++)
             {
@@ -581,19 +607,86 @@ namespace GameServer
                     continue;
                 JsonNode footballer = footballers.FirstOrDefault(x => (long)x["id"] == id);
                 if (footballer == null)
-                    return status(TRADE_FOOTBALLER_NOT_FOUND);
-                trade["from_user_footballer_id" + i] = id;
-                trade["from_pc_footballer_id" + i] = footballer["footballer_id"]?.DeepClone();
+                    return TRADE_FOOTBALLER_NOT_FOUND;
+                trade[side + "_user_footballer_id" + i] = id;
+                trade[side + "_pc_footballer_id" + i] = footballer["footballer_id"]?.DeepClone();
             }
-            if (trade["from_user_footballer_id1"] == null && ((JsonArray)trade["from_user_box_trade_footballers"]).Count == 0)
+            if (trade[side + "_user_footballer_id1"] == null && ((JsonArray)trade[side + "_user_box_trade_footballers"]).Count == 0)
+                return INVALID_REQUEST_PARAMETER;
+            return SUCCESS;
+        }
+
+        // The alive trade of trade_id that the user is in, else null.
+        private JsonObject tradeAsked(JsonObject user, JsonObject request)
+        {
+            JsonObject trade = tradeOf(user);
+            return trade != null && (int)trade["id"] == ((int?)request["trade_id"] ?? 0) ? trade : null;
+        }
+
+        // accept_trade: the receiver's reply to a proposal, with its own offer; then the proposer's decision (no offer),
+        // which ends the trade: each side's footballers and present box footballers go to the other club.
+        private JsonObject acceptTrade(JsonObject user, JsonObject request)
+        {
+            JsonObject trade = tradeAsked(user, request);
+            if (trade == null)
                 return status(INVALID_REQUEST_PARAMETER);
-            m_nextTradeId++;
-            m_trades.Add(trade);
-            return ok(new JsonObject
+            bool receiver = (int)trade["to_user_id"] == socialId(user);
+            if (receiver && (int)trade["advance"] == TRADE_ADVANCE_PROPOSE)
             {
-                ["trade"] = tradeData(user, trade),
-                ["user_footballers"] = user["user_footballers"].DeepClone(),
-            });
+                var reply = (JsonObject)trade.DeepClone();
+                int refusal = offerTrade(user, request, reply, "to");
+                if (refusal != SUCCESS)
+                    return status(refusal);
+                reply["advance"] = TRADE_ADVANCE_REPLY;
+                m_trades[m_trades.IndexOf(trade)] = trade = reply;
+            }
+            else if (!receiver && (int)trade["advance"] == TRADE_ADVANCE_REPLY)
+            {
+                JsonObject other = socialUser((int)trade["to_user_id"]);
+                tradeHandOver(trade, "from", user, other);
+                tradeHandOver(trade, "to", other, user);
+                trade["alive"] = 0;
+            }
+            else
+                return status(INVALID_REQUEST_PARAMETER);
+            return ok(new JsonObject { ["trade"] = tradeData(user, trade), ["user_footballers"] = user["user_footballers"].DeepClone() });
+        }
+
+        // One side's offered footballers and present box footballers handed from the giver to the taker: out of the
+        // giver's teams, into the taker's club and box.
+        private void tradeHandOver(JsonObject trade, string side, JsonObject giver, JsonObject taker)
+        {
+            var ids = Enumerable.Range(1, 3).Select(i => (long?)trade[side + "_user_footballer_id" + i]).Where(x => x != null).ToList();
+            foreach (JsonNode footballer in ((JsonArray)giver["user_footballers"]).Where(x => ids.Contains((long)x["id"])).ToList())
+            {
+                ((JsonArray)giver["user_footballers"]).Remove(footballer);
+                footballer["user_id"] = socialId(taker);
+                ((JsonArray)taker["user_footballers"]).Add(footballer);
+            }
+            foreach (JsonObject team in ((JsonArray)giver["user_teams"]).Cast<JsonObject>())
+                foreach (var slot in team.Where(x => x.Key.StartsWith("user_footballer_id") && ids.Contains((long?)x.Value)).ToList())
+                    team[slot.Key] = null;
+            JsonArray giverBox = userBox(giver);
+            foreach (JsonNode offered in (JsonArray)trade[side + "_user_box_trade_footballers"])
+            {
+                JsonNode entry = giverBox.FirstOrDefault(x => (int)x["id"] == (int)offered["user_box_id"]);
+                if (entry == null)
+                    continue;
+                giverBox.Remove(entry);
+                entry["send_user_id"] = socialId(giver);
+                entry["send_club_name"] = giver["user"]["club_name"]?.DeepClone();
+                userBox(taker).Add(entry);
+            }
+        }
+
+        // cancel_trade: either club ends its alive trade (trade_id) with nothing handed over.
+        private JsonObject cancelTrade(JsonObject user, JsonObject request)
+        {
+            JsonObject trade = tradeAsked(user, request);
+            if (trade == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            trade["alive"] = 0;
+            return ok(new JsonObject { ["user_footballers"] = user["user_footballers"].DeepClone() });
         }
     
         // The user's arena state ("social_arena": class, league_point, arena_ticket, cached_opponent_data).

@@ -204,6 +204,15 @@ public static class PlayerStart
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
+        // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
+        Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";
+        Engine.FileCalls["CanvasTrade.e_LockNoButton"] = "OnClickNoButton()";
+        Engine.FileCalls["CanvasTrade.e_LockAddPlayerButton"] = "OnClickAddPlayerButton()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleReserve"] = "ValueChanged:OnClickReserve()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
+        Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
