@@ -51,6 +51,7 @@ namespace GameServer
             registerArena();
             registerPlatform();
             registerGuild();
+            registerExchanges();
         }
 
         partial void registerScreens();
@@ -62,6 +63,7 @@ namespace GameServer
         partial void registerArena();
         partial void registerPlatform();
         partial void registerGuild();
+        partial void registerExchanges();
 
         public void Start()
         {
