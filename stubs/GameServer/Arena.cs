@@ -22,7 +22,7 @@ namespace GameServer
         // The arena scout: its schedule, its ticket (items) and the tickets a draw takes, the gacha group
         // (gacha_units) its prizes are drawn from, and the most draws one play makes.
         private const int ARENA_SCOUT_SCHEDULE_ID = 1;
-        private const int ARENA_SCOUT_TICKET_ID = 41;
+        private const int ARENA_SCOUT_TICKET_ID = 42;
         private const int ARENA_SCOUT_TICKET_COST = 1;
         private const int ARENA_SCOUT_GACHA_GROUP = 3;
         private const int ARENA_SCOUT_MAX_PLAYS = 10;
