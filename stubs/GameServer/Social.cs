@@ -20,6 +20,9 @@ namespace GameServer
         public const int GUILD_NOT_FOUND = 1057;
         public const int TRADE_ALREADY_OTHER_USER = 1108;
         private const int TRADE_FOOTBALLER_NOT_FOUND = 1113; // Network.StatusCode.USER_FOOTBALLER_NOT_FOUND
+        // A trade's advance (TRADE_ADVANCE_PROPOSE): proposed, then replied to by the receiver; the proposer then decides.
+        private const int TRADE_ADVANCE_PROPOSE = 1;
+        private const int TRADE_ADVANCE_REPLY = 2;
 
         // The arena: a new club's class level and tickets; the opponents drawn at a time.
         private const int ARENA_START_CLASS = 1;
@@ -28,7 +31,7 @@ namespace GameServer
         private const int ARENA_OPPONENT_PC = 1;
         private const int ARENA_DECK_NUM = 101;
 
-        // The trades proposed (Trade, from the proposer's side), alive until accepted or cancelled.
+        // The trades proposed (Trade, from the proposer's side), alive until decided or cancelled.
         private readonly List<JsonObject> m_trades = new List<JsonObject>();
         private int m_nextTradeId = 1;
 
@@ -82,11 +85,10 @@ namespace GameServer
             m_endpoints["save_guild"] = saveGuild;
             m_endpoints["get_guild_users"] = getGuildUsers;
             m_endpoints["get_guild_notices"] = getGuildNotices;
-            // No club proposes to join or scouts here yet: the proposals of a user are none.
-            m_endpoints["get_guild_user_proposals"] = (user, request) => guildOf(user) != null ? status(GUILD_ALREADY_BELONGS)
-                : ok(new JsonObject { ["guild_statuses"] = new JsonArray(), ["guild_scout_user"] = null });
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
+            m_endpoints["accept_trade"] = acceptTrade;
+            m_endpoints["cancel_trade"] = cancelTrade;
             m_endpoints["get_arena_info"] = (user, request) => ok(arenaInfo(user));
             m_endpoints["get_arena_match_opponents"] = getArenaMatchOpponents;
             m_endpoints["select_arena_match_opponent"] = selectArenaMatchOpponent;
@@ -365,12 +367,7 @@ namespace GameServer
                     guild[key] = request[key].DeepClone();
             }
             m_guilds[id] = guild;
-            data["guild_id"] = id;
-            data["guild_name"] = name;
-            data["guild_chat_room_no"] = "guild-" + id;
-            data["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"]?.DeepClone() ?? 0;
-            data["guild_nationality_id"] = guild["nationality_id"]?.DeepClone() ?? 0;
-            addGuildNotice(guild, NOTICE_ADMISSION, user);
+            joinGuild(guild, user);
             return ok(new JsonObject());
         }
 
@@ -396,7 +393,7 @@ namespace GameServer
             return ok(new JsonObject
             {
                 ["guild"] = guildData(guild),
-                ["guild_inviting_count"] = 0,
+                ["guild_inviting_count"] = guildProposers(user, guild, "guild_join_proposals").Count,
                 ["current_guild_cup_schedule_id"] = null,
                 ["current_guild_cup_result"] = null,
                 ["guild_notices"] = guildNoticesPage(guild, 0, 20),
@@ -467,10 +464,8 @@ namespace GameServer
             JsonObject guild = guildAsked(user, request, out JsonObject refused);
             if (guild == null)
                 return refused;
-            var members = new JsonArray();
-            foreach (JsonObject member in guildMembersOf(guild))
-                members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
-            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = new JsonArray(), ["guild_invited"] = new JsonArray() });
+            var members = new JsonArray(guildMembersOf(guild).Select(x => (JsonNode)guildMember(user, x)).ToArray());
+            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = guildProposers(user, guild, "guild_join_proposals"), ["guild_invited"] = guildProposers(user, guild, "guild_scouts") });
         }
 
         // get_guild_notices: a page of a guild's notices, newest first.
@@ -486,7 +481,9 @@ namespace GameServer
             });
         }
 
-        // get_chat_member: whom the user chats with, its friends and its guild's members.
+        // get_chat_member: whom the user chats with, its friends and its guild's members, with the user's own data (the
+        // client's user data is read from every answer that carries it): the chat enters its guild's room by the room
+        // number there, which a guild made, joined or left since the log-in has changed.
         private JsonObject getChatMember(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildOf(user);
@@ -494,9 +491,9 @@ namespace GameServer
             if (guild != null)
             {
                 foreach (JsonObject member in guildMembersOf(guild))
-                    members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
+                    members.Add(guildMember(user, member));
             }
-            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members });
+            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members, ["user"] = user["user"].DeepClone() });
         }
 
         // The chat rooms of a user (room_states): its guild's and one a friend.
@@ -532,6 +529,10 @@ namespace GameServer
             int otherId = (int)trade["from_user_id"] == socialId(user) ? (int)trade["to_user_id"] : (int)trade["from_user_id"];
             JsonObject values = (JsonObject)trade.DeepClone();
             values["other_user"] = otherUserOf(user, socialUser(otherId));
+            // The user's own footballers it offers (the screen lists them as its side).
+            string side = otherId == (int)trade["to_user_id"] ? "from" : "to";
+            values["user_footballers"] = new JsonArray(((JsonArray)user["user_footballers"])
+                .Where(x => Enumerable.Range(1, 3).Any(i => (long?)trade[side + "_user_footballer_id" + i] == (long)x["id"])).Select(x => x.DeepClone()).ToArray());
             return withDefaults("Trade", values);
         }
 
@@ -567,12 +568,29 @@ namespace GameServer
             var trade = new JsonObject
             {
                 ["id"] = m_nextTradeId,
+                ["advance"] = TRADE_ADVANCE_PROPOSE,
                 ["alive"] = 1,
                 ["from_user_id"] = socialId(user),
                 ["to_user_id"] = socialId(other),
-                ["from_user_trade_items"] = request["user_trade_item_list"]?.DeepClone() ?? new JsonArray(),
-                ["from_user_box_trade_footballers"] = request["user_box_trade_footballer_list"]?.DeepClone() ?? new JsonArray(),
             };
+            int refusal = offerTrade(user, request, trade, "from");
+            if (refusal != SUCCESS)
+                return status(refusal);
+            m_nextTradeId++;
+            m_trades.Add(trade);
+            return ok(new JsonObject
+            {
+                ["trade"] = tradeData(user, trade),
+                ["user_footballers"] = user["user_footballers"].DeepClone(),
+            });
+        }
+    
+        // One side's offer (side "from" or "to") set on the trade from the request: up to three of the user's own
+        // footballers, its items and its present box's footballers; an offer holds a footballer.
+        private static int offerTrade(JsonObject user, JsonObject request, JsonObject trade, string side)
+        {
+            trade[side + "_user_trade_items"] = request["user_trade_item_list"]?.DeepClone() ?? new JsonArray();
+            trade[side + "_user_box_trade_footballers"] = request["user_box_trade_footballer_list"]?.DeepClone() ?? new JsonArray();
             var footballers = (JsonArray)user["user_footballers"];
             for (int i = 1; i <= 3; i++)
             {
@@ -581,19 +599,86 @@ namespace GameServer
                     continue;
                 JsonNode footballer = footballers.FirstOrDefault(x => (long)x["id"] == id);
                 if (footballer == null)
-                    return status(TRADE_FOOTBALLER_NOT_FOUND);
-                trade["from_user_footballer_id" + i] = id;
-                trade["from_pc_footballer_id" + i] = footballer["footballer_id"]?.DeepClone();
+                    return TRADE_FOOTBALLER_NOT_FOUND;
+                trade[side + "_user_footballer_id" + i] = id;
+                trade[side + "_pc_footballer_id" + i] = footballer["footballer_id"]?.DeepClone();
             }
-            if (trade["from_user_footballer_id1"] == null && ((JsonArray)trade["from_user_box_trade_footballers"]).Count == 0)
+            if (trade[side + "_user_footballer_id1"] == null && ((JsonArray)trade[side + "_user_box_trade_footballers"]).Count == 0)
+                return INVALID_REQUEST_PARAMETER;
+            return SUCCESS;
+        }
+
+        // The alive trade of trade_id that the user is in, else null.
+        private JsonObject tradeAsked(JsonObject user, JsonObject request)
+        {
+            JsonObject trade = tradeOf(user);
+            return trade != null && (int)trade["id"] == ((int?)request["trade_id"] ?? 0) ? trade : null;
+        }
+
+        // accept_trade: the receiver's reply to a proposal, with its own offer; then the proposer's decision (no offer),
+        // which ends the trade: each side's footballers and present box footballers go to the other club.
+        private JsonObject acceptTrade(JsonObject user, JsonObject request)
+        {
+            JsonObject trade = tradeAsked(user, request);
+            if (trade == null)
                 return status(INVALID_REQUEST_PARAMETER);
-            m_nextTradeId++;
-            m_trades.Add(trade);
-            return ok(new JsonObject
+            bool receiver = (int)trade["to_user_id"] == socialId(user);
+            if (receiver && (int)trade["advance"] == TRADE_ADVANCE_PROPOSE)
             {
-                ["trade"] = tradeData(user, trade),
-                ["user_footballers"] = user["user_footballers"].DeepClone(),
-            });
+                var reply = (JsonObject)trade.DeepClone();
+                int refusal = offerTrade(user, request, reply, "to");
+                if (refusal != SUCCESS)
+                    return status(refusal);
+                reply["advance"] = TRADE_ADVANCE_REPLY;
+                m_trades[m_trades.IndexOf(trade)] = trade = reply;
+            }
+            else if (!receiver && (int)trade["advance"] == TRADE_ADVANCE_REPLY)
+            {
+                JsonObject other = socialUser((int)trade["to_user_id"]);
+                tradeHandOver(trade, "from", user, other);
+                tradeHandOver(trade, "to", other, user);
+                trade["alive"] = 0;
+            }
+            else
+                return status(INVALID_REQUEST_PARAMETER);
+            return ok(new JsonObject { ["trade"] = tradeData(user, trade), ["user_footballers"] = user["user_footballers"].DeepClone() });
+        }
+
+        // One side's offered footballers and present box footballers handed from the giver to the taker: out of the
+        // giver's teams, into the taker's club and box.
+        private void tradeHandOver(JsonObject trade, string side, JsonObject giver, JsonObject taker)
+        {
+            var ids = Enumerable.Range(1, 3).Select(i => (long?)trade[side + "_user_footballer_id" + i]).Where(x => x != null).ToList();
+            foreach (JsonNode footballer in ((JsonArray)giver["user_footballers"]).Where(x => ids.Contains((long)x["id"])).ToList())
+            {
+                ((JsonArray)giver["user_footballers"]).Remove(footballer);
+                footballer["user_id"] = socialId(taker);
+                ((JsonArray)taker["user_footballers"]).Add(footballer);
+            }
+            foreach (JsonObject team in ((JsonArray)giver["user_teams"]).Cast<JsonObject>())
+                foreach (var slot in team.Where(x => x.Key.StartsWith("user_footballer_id") && ids.Contains((long?)x.Value)).ToList())
+                    team[slot.Key] = null;
+            JsonArray giverBox = userBox(giver);
+            foreach (JsonNode offered in (JsonArray)trade[side + "_user_box_trade_footballers"])
+            {
+                JsonNode entry = giverBox.FirstOrDefault(x => (int)x["id"] == (int)offered["user_box_id"]);
+                if (entry == null)
+                    continue;
+                giverBox.Remove(entry);
+                entry["send_user_id"] = socialId(giver);
+                entry["send_club_name"] = giver["user"]["club_name"]?.DeepClone();
+                userBox(taker).Add(entry);
+            }
+        }
+
+        // cancel_trade: either club ends its alive trade (trade_id) with nothing handed over.
+        private JsonObject cancelTrade(JsonObject user, JsonObject request)
+        {
+            JsonObject trade = tradeAsked(user, request);
+            if (trade == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            trade["alive"] = 0;
+            return ok(new JsonObject { ["user_footballers"] = user["user_footballers"].DeepClone() });
         }
     
         // The user's arena state ("social_arena": class, league_point, arena_ticket, cached_opponent_data).
@@ -624,8 +709,8 @@ namespace GameServer
             return state;
         }
 
-        // get_arena_info: the user's class, points, tickets and the opponents it has drawn; no
-        // ranking season is running.
+        // get_arena_info: the user's class, points, tickets and the opponents it has drawn, and the
+        // arena scout running; no ranking season is running.
         private JsonObject arenaInfo(JsonObject user)
         {
             JsonObject state = arenaOf(user);
@@ -638,10 +723,12 @@ namespace GameServer
                 ["next_ranking_id"] = 0,
                 ["after_next_ranking_id"] = 0,
                 ["next_ranking_entry_period_flag"] = 0,
-                ["arena_gacha_schedule_id"] = 0,
+                ["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID,
                 ["current_rank"] = 0,
                 ["can_entry_ranking"] = 0,
-                ["can_entry_promotion"] = 0,
+                // The promotion match once the league points reach the class's need (a class with no higher one has none).
+                ["can_entry_promotion"] = arenaClass((int)state["class"]) is var level && level?["top_level_flag"] == "0"
+                    && (int)state["league_point"] >= int.Parse(level["need_point"]) ? 1 : 0,
                 ["today_match_result"] = null,
                 ["current_class_match_result"] = null,
                 ["current_ranking_today_match_results"] = null,
@@ -719,8 +806,9 @@ namespace GameServer
             return ok(new JsonObject { ["transaction_key"] = key, ["field_effect_id"] = 0, ["regulation_check"] = null });
         }
 
-        // save_arena_match: the result closes the transaction; the class's points for a win, draw
-        // or loss (master arena_classes) are added to the league points.
+        // save_arena_match: the result closes the transaction and is recorded in the history; the class's
+        // points for a win, draw or loss (master arena_classes) are added to the league points (a practice
+        // match gives none); a promotion match won moves the club up a class, its points starting over.
         private JsonObject saveArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
@@ -729,10 +817,18 @@ namespace GameServer
             int userScore = (int?)request["user_score"] ?? 0;
             int opponentScore = (int?)request["opponent_score"] ?? 0;
             string result = userScore > opponentScore ? "win" : userScore < opponentScore ? "lose" : "draw";
-            int points = int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
+            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            int points = (int)leagueType == ARENA_PRACTICE ? 0 : int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
             state["league_point"] = (int)state["league_point"] + points;
             state["streak_count"] = result == "win" ? ((int?)state["streak_count"] ?? 0) + 1 : 0;
-            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            // The class's awards for playing (a practice match gives none).
+            JsonArray awards = arenaAwards(user, (int)leagueType == ARENA_PRACTICE ? "0" : arenaClass((int)state["class"])?["play_award_group"] ?? "0");
+            if ((int)leagueType == ARENA_PROMOTION && result == "win")
+            {
+                state["class"] = (int)state["class"] + 1;
+                state["league_point"] = 0;
+            }
+            recordArenaMatch(user, leagueType, state["cached_opponent_data"]["selected_arena_opponent"]["opponent"]?["other_user"], userScore, opponentScore, false);
             state["transaction_key"] = null;
             state["cached_opponent_data"] = null;
             return ok(new JsonObject
@@ -743,7 +839,7 @@ namespace GameServer
                 ["get_point"] = points,
                 ["league_point"] = state["league_point"].DeepClone(),
                 ["streak_count"] = state["streak_count"].DeepClone(),
-                ["result_awards"] = new JsonArray(),
+                ["result_awards"] = awards,
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["regulation_check"] = null,
             });

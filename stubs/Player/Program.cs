@@ -41,6 +41,7 @@ public static class PlayerStart
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
+            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10) : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -172,6 +173,8 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // The guild: the chat's guild panel enters the guild's room.
+        Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
@@ -205,8 +208,33 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
+        // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
+        // the dialogs' yes, a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, and its prizes' panels, the first children of the scout's award list (the scene's own).
+        foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
+            ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
+            ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
+            Engine.FileCalls["Arena.ArenaLeagueScene." + button] = call + "()";
+        Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
+        string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
+            "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
+        for (int tab = 0; tab < rankingTabs.Length; tab += 2)
+            Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
+        Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
+        // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
+        Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";
+        Engine.FileCalls["CanvasTrade.e_LockNoButton"] = "OnClickNoButton()";
+        Engine.FileCalls["CanvasTrade.e_LockAddPlayerButton"] = "OnClickAddPlayerButton()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleReserve"] = "ValueChanged:OnClickReserve()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
+        Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
@@ -296,6 +324,23 @@ public static class PlayerStart
         // Arena: the league's match button; trade: the present box's toggle.
         Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
         Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
+        // Exchanges: the shop's tabs (ShopSceneTab, in TabKind order: the medal exchange, the ticket exchange, the shop) go to their
+        // screens, each holding the button filter the shop locks; an exchange's or a good's button (ButtonItem) opens its dialog, whose
+        // change button (locked, as its lock beside it says, while the club can't pay) asks for the exchange.
+        Engine.FileValues["ShopSceneTab.eTabObjects"] = "3";
+        Engine.FileComponents["ShopSceneTab.eTabObjects"] = "ButtonFilter";
+        Engine.FileCalls["ShopSceneTab.eTabObjects"] = "OnClickSceneTab(#)";
+        Engine.FileCalls["ButtonItem.eButtonItem"] = "OnButtonClick()";
+        Engine.FileComponents["ExchangeTicketsDialog.eItemPrefab"] = "ExchangeButtonItem";
+        foreach (string dialog in new[] { "ExchangeDialog", "ExchangeTicketsExchangeDialog" })
+        {
+            Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
+            Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
+        }
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label and its texts.
+        foreach (string slots in new[] { "e_ToggleBtn", "e_LabelToggle", "e_TextBaseObj" })
+            Engine.FileValues["TrainingSettingPanel." + slots] = "3";
+        Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
