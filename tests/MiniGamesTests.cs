@@ -66,6 +66,8 @@ public class MiniGamesTests
         {
             Assert.True(runner.RunUntil(() => Object.FindObjectOfType<AwardDialog>() != null, 30 * 5));
             runner.RunFrames(10);
+            // The award's one coach, listed once.
+            Assert.Single(Object.FindObjectOfType<AwardDialog>().GetComponentsInChildren<AwardPanel>());
             runner.Execute("click CanvasBackDialog/(Clone)/eButtonOk OnButtonClickOk");
         }
         Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eMessageText") != null, 30 * 5));

@@ -605,6 +605,7 @@ public class ItemManager : MonoBehaviour
 		case Network.MESSAGE.USE_ITEM:
 			Network.MessageUseItem mes_use = (Network.MessageUseItem)message;
 			if(mes_use.isSuccess){
+				GameStateManager.DecItemStack(mItemId, 1);
 				ItemUseDialog(mItemId);
 				bResult = true;
 			}else{
@@ -638,6 +639,7 @@ public class ItemManager : MonoBehaviour
 		case Network.MESSAGE.USE_ITEM_TICKET:
 			Network.MessageUseExpTicket mes_ticket = (Network.MessageUseExpTicket)message;
 			if(mes_ticket.isSuccess){
+				GameStateManager.DecItemStack(mItemId, 1);
 				ItemUseDialog(mItemId);
 				mUseTicketResultCode = mes_ticket.m_Result;
 				bResult = true;

@@ -19,6 +19,31 @@ namespace GameServer
         public const int USER_FOOTBALLER_NOT_FOUND = 1113;
         public const int USER_ITEM_NOT_FOUND = 11;
         public const int ITEM_CANNOT_SELL_ON_DECK = 1068;
+        public const int ITEM_NEED_NOT_BE_USED = 1070;
+        public const int LIMIT_BONUS_POINT = 1072;
+        public const int NOT_ENOUGH_BONUS_POINT = 1077;
+        public const int REWRITING_TICKET = 1090;
+
+        // ItemCategoryId and ExperienceType values the items' endpoints read.
+        private const int CATEGORY_FOR_MATCH = 2;
+        private const int EXPERIENCE_CLUB = 2;
+        private const int EXPERIENCE_UNION = 3;
+
+        // A footballer's abilities its bonus points are spent on (MessageAssignBonusPoints' keys).
+        private static readonly string[] s_abilities =
+        {
+            "ability_finish", "ability_heading", "ability_control", "ability_assist", "ability_vision", "ability_deffense",
+            "ability_tackle", "ability_kick_power", "ability_kick_accuracy", "ability_speed", "ability_toughness", "ability_stamina",
+            "ability_saving", "ability_jump", "ability_positioning", "ability_reaction", "ability_coaching",
+        };
+
+        // A footballer's skill slots (normal_skill_slot_number 1-3, then the set play's and the passive's): its skill and the
+        // skill ball item that gave it.
+        private static readonly string[][] s_skillSlots =
+        {
+            new[] { "skill_id1", "skill_ball_item_id1" }, new[] { "skill_id2", "skill_ball_item_id2" }, new[] { "skill_id3", "skill_ball_item_id3" },
+            new[] { "setplay_skill_id", "setplay_skill_ball_item_id" }, new[] { "passive_skill_id", "passive_skill_ball_item_id" },
+        };
 
         // The shop's cost types (ItemDialog.CostType); a scout's are the COST_TYPE_* constants.
         private const int COST_GAME_POINT = 1;
@@ -98,6 +123,188 @@ namespace GameServer
             };
             m_endpoints["receive_user_box_item"] = receiveUserBoxItem;
             m_endpoints["sell_user_box_item"] = sellUserBoxItem;
+            m_endpoints["use_item"] = useItem;
+            m_endpoints["use_exp_ticket"] = useExpTicket;
+            m_endpoints["use_item_footballer_give_skill"] = giveSkill;
+            m_endpoints["use_item_footballer_del_skill"] = deleteSkill;
+            m_endpoints["use_item_footballer_status_reset"] = resetStatus;
+            m_endpoints["assign_bonus_points"] = assignBonusPoints;
+            m_endpoints["use_item_limit_break"] = limitBreak;
+            m_endpoints["awakening"] = awaken;
+        }
+
+        // use_item: a match item gives the club back one match point, up to its level's most (club_levels); none is needed there.
+        private JsonObject useItem(JsonObject user, JsonObject request)
+        {
+            int itemId = (int?)request["item_id"] ?? 0;
+            Dictionary<string, string> item = masterRow("items", itemId);
+            if (item == null || itemCount(user, itemId) < 1)
+                return status(USER_ITEM_NOT_FOUND);
+            if (int.Parse(item["category"]) != CATEGORY_FOR_MATCH)
+                return status(INVALID_REQUEST_PARAMETER);
+            var userData = (JsonObject)user["user"];
+            int most = int.Parse(masterRow("club_levels", (int)userData["level"])["match_point_max"]);
+            if ((int)userData["match_point"] >= most)
+                return status(ITEM_NEED_NOT_BE_USED);
+            userData["match_point"] = (int)userData["match_point"] + 1;
+            addItem(user, itemId, -1);
+            return ok(new JsonObject { ["user"] = userData.DeepClone(), ["user_item_stacks"] = list(user, "user_item_stacks").DeepClone() });
+        }
+
+        // use_exp_ticket: a club's (or union's) experience ticket runs for its experience_time (h:m:s) from now; one of the
+        // same kind still running is replaced only when the request says so (is_rewriting).
+        private JsonObject useExpTicket(JsonObject user, JsonObject request)
+        {
+            int itemId = (int?)request["item_id"] ?? 0;
+            Dictionary<string, string> ticket = masterRows("experience_tickets").FirstOrDefault(row => int.Parse(row["item_id"]) == itemId);
+            if (ticket == null || itemCount(user, itemId) < 1)
+                return status(USER_ITEM_NOT_FOUND);
+            int type = int.Parse(ticket["experience_type"]);
+            if (type != EXPERIENCE_CLUB && type != EXPERIENCE_UNION)
+                return status(INVALID_REQUEST_PARAMETER);
+            var userData = (JsonObject)user["user"];
+            string kind = type == EXPERIENCE_CLUB ? "club_exp" : "guild_point";
+            DateTime running;
+            if ((int)userData[kind + "_item_id"] > 0 && DateTime.TryParse((string)userData[kind + "_up_time"], out running) && running > DateTime.UtcNow
+                && (int?)request["is_rewriting"] != 1)
+                return status(REWRITING_TICKET);
+            userData[kind + "_item_id"] = itemId;
+            userData[kind + "_up_time"] = DateTime.UtcNow.Add(TimeSpan.Parse(ticket["experience_time"])).ToString("yyyy-MM-dd HH:mm:ss");
+            addItem(user, itemId, -1);
+            return ok(new JsonObject { ["user"] = userData.DeepClone() });
+        }
+
+        // The user's footballer of the request's user_footballer_id.
+        private static JsonObject requestedFootballer(JsonObject user, JsonObject request)
+        {
+            long id = (long?)request["user_footballer_id"] ?? 0;
+            return ((JsonArray)user["user_footballers"]).OfType<JsonObject>().FirstOrDefault(f => (long)f["id"] == id);
+        }
+
+        // The slot a skill ball's kind fills: the sent normal slot (1-3) for a normal one, else the set play's or the passive's.
+        private int skillSlot(int skillBallType, int normalSlot)
+        {
+            return skillBallType == constant("SKILL_BALL_TYPE_SETPLAY") ? 4 : skillBallType == constant("SKILL_BALL_TYPE_PASSIVE") ? 5 : normalSlot;
+        }
+
+        private JsonObject footballersAndTeams(JsonObject user)
+        {
+            return ok(new JsonObject { ["user_footballers"] = user["user_footballers"].DeepClone(), ["user_teams"] = user["user_teams"].DeepClone() });
+        }
+
+        // use_item_footballer_give_skill: a skill ball (skill_balls) teaches its skill in its slot, to the footballer it is for
+        // (any, where it names none).
+        private JsonObject giveSkill(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            int itemId = (int?)request["item_id"] ?? 0;
+            Dictionary<string, string> ball = masterRows("skill_balls").FirstOrDefault(row => int.Parse(row["item_id"]) == itemId);
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            if (ball == null || itemCount(user, itemId) < 1)
+                return status(USER_ITEM_NOT_FOUND);
+            int slot = skillSlot(int.Parse(ball["skill_ball_type"]), (int?)request["normal_skill_slot_number"] ?? 0);
+            if (slot < 1 || slot > s_skillSlots.Length || (ball["footballer_id"] != "0" && ball["footballer_id"] != footballer["footballer_id"].ToString()))
+                return status(INVALID_REQUEST_PARAMETER);
+            footballer[s_skillSlots[slot - 1][0]] = int.Parse(ball["skill_primary_id"]);
+            footballer[s_skillSlots[slot - 1][1]] = itemId;
+            addItem(user, itemId, -1);
+            return footballersAndTeams(user);
+        }
+
+        // use_item_footballer_del_skill: a skill remover takes the skill a ball gave out of its slot; the footballer's own
+        // skill (pc_footballers) is back there.
+        private JsonObject deleteSkill(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            int itemId = (int?)request["item_id"] ?? 0;
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            if (itemCount(user, itemId) < 1)
+                return status(USER_ITEM_NOT_FOUND);
+            int slot = skillSlot((int?)request["skill_ball_type"] ?? 0, (int?)request["normal_skill_slot_number"] ?? 0);
+            if (slot < 1 || slot > s_skillSlots.Length || (int)footballer[s_skillSlots[slot - 1][1]] == 0)
+                return status(INVALID_REQUEST_PARAMETER);
+            footballer[s_skillSlots[slot - 1][0]] = int.Parse(masterRow("pc_footballers", (int)footballer["footballer_id"])[s_skillSlots[slot - 1][0]]);
+            footballer[s_skillSlots[slot - 1][1]] = 0;
+            addItem(user, itemId, -1);
+            return footballersAndTeams(user);
+        }
+
+        // use_item_footballer_status_reset: RESET_ALLOCATE_USE_COST of the reset item give back every bonus point spent.
+        private JsonObject resetStatus(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            int itemId = (int?)request["item_id"] ?? 0;
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            if (itemId != constant("RESET_ALLOCATE_ITEM_ID") || itemCount(user, itemId) < constant("RESET_ALLOCATE_USE_COST"))
+                return status(NOT_ENOUGH_ITEM);
+            foreach (string ability in s_abilities)
+            {
+                footballer["ability_bonus_point"] = (int)footballer["ability_bonus_point"] + (int)footballer[ability];
+                footballer[ability] = 0;
+            }
+            addItem(user, itemId, -constant("RESET_ALLOCATE_USE_COST"));
+            return footballersAndTeams(user);
+        }
+
+        // assign_bonus_points: the sent points go to the abilities, out of the footballer's bonus points.
+        private JsonObject assignBonusPoints(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            int[] points = s_abilities.Select(ability => (int?)request[ability] ?? 0).ToArray();
+            if (points.Any(point => point < 0) || points.Sum() == 0)
+                return status(INVALID_REQUEST_BODY);
+            if (points.Sum() > (int)footballer["ability_bonus_point"])
+                return status(NOT_ENOUGH_BONUS_POINT);
+            for (int i = 0; i < s_abilities.Length; i++)
+                footballer[s_abilities[i]] = (int)footballer[s_abilities[i]] + points[i];
+            footballer["ability_bonus_point"] = (int)footballer["ability_bonus_point"] - points.Sum();
+            return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone() });
+        }
+
+        // use_item_limit_break: the limit-break item of the footballer's rarity and specialty (limit_break_items) breaks one
+        // more limit, up to LIMIT_BREAK_LIMIT_NUMBER.
+        private JsonObject limitBreak(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            int itemId = (int?)request["item_id"] ?? 0;
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            Dictionary<string, string> pc = masterRow("pc_footballers", (int)footballer["footballer_id"]);
+            if (!masterRows("limit_break_items").Any(row => int.Parse(row["limit_break_item_id"]) == itemId && row["rarity_id"] == pc["rarity_id"]
+                && row["pc_footballer_speciality_id"] == pc["other_pc_footballers_specialty_id"]) || (int)footballer["limit_break"] >= constant("LIMIT_BREAK_LIMIT_NUMBER"))
+                return status(INVALID_REQUEST_PARAMETER);
+            if (itemCount(user, itemId) < 1)
+                return status(NOT_ENOUGH_ITEM);
+            footballer["limit_break"] = (int)footballer["limit_break"] + 1;
+            addItem(user, itemId, -1);
+            return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone() });
+        }
+
+        // awakening: a footballer past every limit break rises an awake level (to his specialty's awake_limit) for items whose
+        // awake points (items.awake_point) reach AWAKE_REQUIRED_POINT_<the next level>.
+        private JsonObject awaken(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            var used = ((request["use_item_stacks"] as JsonArray) ?? new JsonArray()).OfType<JsonArray>().Select(pair => new { item = (int)pair[0], count = (int)pair[1] }).ToList();
+            if (used.Any(use => use.count < 1 || itemCount(user, use.item) < use.count))
+                return status(NOT_ENOUGH_ITEM);
+            int level = (int)footballer["awake_level"] + 1;
+            Dictionary<string, string> specialty = masterRow("pc_footballer_specialties", int.Parse(masterRow("pc_footballers", (int)footballer["footballer_id"])["other_pc_footballers_specialty_id"]));
+            int points = used.Sum(use => int.Parse(masterRow("items", use.item)["awake_point"]) * use.count);
+            if ((int)footballer["limit_break"] < constant("LIMIT_BREAK_LIMIT_NUMBER") || specialty == null || level > int.Parse(specialty["awake_limit"])
+                || points < constant("AWAKE_REQUIRED_POINT_" + level))
+                return status(INVALID_REQUEST_PARAMETER);
+            footballer["awake_level"] = level;
+            foreach (var use in used)
+                addItem(user, use.item, -use.count);
+            return ok(new JsonObject { ["user_footballer"] = footballer.DeepClone(), ["user_item_stacks"] = list(user, "user_item_stacks").DeepClone() });
         }
 
         // save_user_team: the deck of deck_num takes the sent formation and footballers.

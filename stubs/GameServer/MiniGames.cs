@@ -117,7 +117,6 @@ namespace GameServer
 			training["total_point"] = total;
 
 			var bonuses = new JsonArray();
-			var gotItems = new JsonArray();
 			Dictionary<string, string> schedule = todaysSchedule();
 			string awards = schedule == null ? null : schedule["normal_awards"];
 			foreach (JsonObject award in ((string.IsNullOrEmpty(awards) ? null : JsonNode.Parse(awards) as JsonArray) ?? new JsonArray()).OfType<JsonObject>())
@@ -131,12 +130,11 @@ namespace GameServer
 					continue;
 				var items = (JsonArray)(award["daily_training_items"] ?? new JsonArray()).DeepClone();
 				bonuses.Add(new JsonObject { ["daily_training_award_type"] = type, ["result_bonus_items"] = items });
+				// An award's items are listed in its result_bonus_items alone (the result lists get_items beside them).
 				foreach (JsonObject item in items.OfType<JsonObject>())
 				{
-					if ((int)item["target_type"] != TARGET_TYPE_ITEM)
-						continue;
-					addItem(user, (int)item["target_value"], (int)item["cnt"]);
-					gotItems.Add(new JsonObject { ["target_type"] = TARGET_TYPE_ITEM, ["target_value"] = item["target_value"].DeepClone(), ["cnt"] = item["cnt"].DeepClone(), ["get_result"] = 5 });
+					if ((int)item["target_type"] == TARGET_TYPE_ITEM)
+						addItem(user, (int)item["target_value"], (int)item["cnt"]);
 				}
 			}
 			return ok(new JsonObject
@@ -144,7 +142,7 @@ namespace GameServer
 				["daily_total_point"] = total,
 				["daily_max_point"] = max,
 				["result_bonuses"] = bonuses,
-				["get_items"] = gotItems,
+				["get_items"] = new JsonArray(),
 			});
 		}
 

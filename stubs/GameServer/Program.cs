@@ -218,6 +218,8 @@ namespace GameServer
                 ["user_formations"] = start["user_formations"].DeepClone(),
             };
             m_usersByUuid[uuid] = user;
+            foreach (JsonObject stack in ((JsonArray)start["user_item_stacks"] ?? new JsonArray()).Cast<JsonObject>())
+                addItem(user, (int)stack["item_id"], (int)stack["cnt"]);
             JsonObject answer = userContent(user);
             var formations = new JsonArray();
             foreach (JsonNode id in (JsonArray)user["user_formations"])

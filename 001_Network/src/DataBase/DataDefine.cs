@@ -100,6 +100,11 @@ namespace DataBase
 			// the present box (its footballers offered in trades)
 			typeof(PresentReasonsDataManager),
 			typeof(MaxFootballerDataManager),
+			// the items used on the club and its footballers (tickets, skill balls and awakening)
+			typeof(ExperienceTicketsDataManager),
+			typeof(SkillDataManager),
+			typeof(SkillBallDataManager),
+			typeof(PcFootballerSpecialtiesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
