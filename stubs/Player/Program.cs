@@ -171,6 +171,20 @@ public static class PlayerStart
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The guild: the chat's guild panel enters the guild's room.
         Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
+        // The guild search's tabs (its proposals and the search) report their toggle's change with its value.
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[0]"] = "ValueChanged:OnToggleValueChangedApplication(*)";
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[1]"] = "ValueChanged:OnToggleValueChangedUnionSearch(*)";
+        // A guild found is listed on its panel (UnionSearchMenuPanel).
+        Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
+        // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
+        foreach (var (button, call) in new[] { ("eBtnClose", "ClickClose"), ("eBtnUnionMember", "ClickMember"), ("eBtnTrophy", "ClickTrophy"), ("eBtnOffer", "ClickAccept"),
+            ("eBtnOfferRequest", "ClickOfferRequest"), ("eBtnOfferCancel", "ClickOfferCancel"), ("eBtnLog", "ClickLog") })
+            Engine.FileCalls["UnionInfoWindow." + button] = call + "()";
+        // The guild members screen's tabs (members, scouts sent, scouting, join proposals) pass their tab.
+        Engine.FileCalls["UnionClient.UnionMember.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
+        // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
+        Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
+        Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },

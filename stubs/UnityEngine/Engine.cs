@@ -238,7 +238,8 @@ namespace UnityEngine
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "ValueChanged:Method(ARGUMENT)" for its
         /// Toggle's change, "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
-        /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method. The
+        /// the one the file passes ("#": the slot's index; "*": the event's own value, as a dynamic call takes it; none: no
+        /// argument); none where the holder has no such method. The
         /// start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
@@ -263,7 +264,7 @@ namespace UnityEngine
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
                 if (m == null) continue;
-                object[] arguments = argument.Length == 0 ? new object[0]
+                object[] arguments = argument.Length == 0 ? new object[0] : argument == "*" ? null
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
                 wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
             }

@@ -26,11 +26,12 @@ namespace UnityEngine.Events
         public Object GetPersistentTarget(int index) { return m_persistent[index].target; }
         public void SetPersistentListenerState(int index, UnityEventCallState state) { m_persistent[index].off = state == UnityEventCallState.Off; }
         internal int listenerCount { get { return m_listeners.Count + m_persistent.Count; } }
-        protected Delegate[] CallWiredAndGetListeners()
+        /// <summary>A wired call with no arguments of its own (null) is a dynamic one: it takes the event's values.</summary>
+        protected Delegate[] CallWiredAndGetListeners(params object[] values)
         {
             foreach (var call in m_persistent.ToArray())
                 if (!call.off && Object.IsAlive(call.target))
-                    try { Engine.FindMethod(call.target.GetType(), call.method, call.arguments.Length)?.Invoke(call.target, call.arguments); }
+                    try { Engine.FindMethod(call.target.GetType(), call.method, (call.arguments ?? values).Length)?.Invoke(call.target, call.arguments ?? values); }
                     catch (System.Reflection.TargetInvocationException e) when (e.InnerException != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             return m_listeners.ToArray();
         }
@@ -48,7 +49,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { m_listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_listeners.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in CallWiredAndGetListeners()) a(arg0); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in CallWiredAndGetListeners(arg0)) a(arg0); }
     }
     [Serializable]
     public partial class UnityEvent<T0, T1> : UnityEventBase

@@ -70,7 +70,7 @@ namespace Network
 				return;
 			}
 			state = State.SENDING;
-			statusCode = StatusCode.CONNECT;
+			statusCode = StatusCode.BEFORE_SEND;
 			NetworkManager.GetInstance().Send(this, url, data);
 		}
 

@@ -1,9 +1,9 @@
 namespace Network
 {
 	/// <summary>
-	/// The result of a server call. SUCCESS (also named NONE, OK, Success and RC200) is the only
-	/// good answer. Negative values are set by the client itself: BEFORE_SEND until an answer is
-	/// read, CONNECT while it is on its way, REQUEST_TIMEOUT and UNKNOWN_ERROR when none came.
+	/// The result of a server call. SUCCESS (also named NONE, OK, Success, RC200 and CONNECT) is the
+	/// only good answer. Negative values are set by the client itself: BEFORE_SEND until an answer
+	/// is read, REQUEST_TIMEOUT and UNKNOWN_ERROR when none came.
 	/// Every other value is a refusal that the server sends as "status_code"; its error text is
 	/// MSG_ERROR_ followed by the number.
 	/// </summary>
@@ -14,8 +14,8 @@ namespace Network
 		OK = SUCCESS,
 		Success = SUCCESS,
 		RC200 = SUCCESS,
+		CONNECT = SUCCESS,
 		BEFORE_SEND = -1,
-		CONNECT = -2,
 		REQUEST_TIMEOUT = -3,
 		UNKNOWN_ERROR = -4,
 		ABROAD_MASTER_NOT_MATCH = 1000,
