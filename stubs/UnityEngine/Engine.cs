@@ -238,9 +238,10 @@ namespace UnityEngine
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "ValueChanged:Method(ARGUMENT)" for its
         /// Toggle's change, "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
-        /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method.
-        /// "EndEdit:Method()" for its InputField's end of editing. "Type/PATH" for an object no field points at: the one at PATH
-        /// under the component's object ("Type/": that object itself). The start, stubs/Player, names them.</summary>
+        /// the one the file passes ("#": the slot's index; "*": the event's own value, as a dynamic call takes it; none: no
+        /// argument); none where the holder has no such method. "EndEdit:Method()" for its InputField's end of editing. "Type/PATH"
+        /// for an object no field points at: the one at PATH under the component's object ("Type/": that object itself). The
+        /// start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         /// <summary>The calls a field's object takes where FileCalls names none (the component's type, the field, the slot or -1;
         /// null for none): the start's rule from names. Such a call gives way to the listeners the game's code adds to the event.</summary>
@@ -288,7 +289,7 @@ namespace UnityEngine
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
                 if (m == null || wired.m_persistent.Exists(wiredCall => wiredCall.target == callee && wiredCall.method == method)) continue;
-                object[] arguments = argument.Length == 0 ? new object[0]
+                object[] arguments = argument.Length == 0 ? new object[0] : argument == "*" ? null
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
                 wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments, named = named });
             }
