@@ -258,6 +258,53 @@ public class SocialTests
 		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
 	}
 
+	[Fact]
+	public void BecomeADiscipleFoundByClubNameAndSeeTheTeachersCheer()
+	{
+		// A club above the disciples' level (LIMIT_DISCIPLE_LEVEL, 30) to be the teacher.
+		string teacherUuid = Session.KnownUser("FC Wise Mentor");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, teacherUuid)["status_code"]);
+		string uuid = Session.KnownUser("FC Eager Pupil");
+		Runner runner = openTeachers(uuid);
+
+		// The teacher search opens with its search: the club name category chosen, the name typed, the teacher found.
+		does(runner, "click CanvasBackDialog/(Clone)/e_ButtonSelect[1]");
+		runner.RunFrames(10);
+		does(runner, "click CanvasDialog/(Clone)/eContentsPanel/ePrefab(Clone)[3]");
+		runner.RunFrames(3);
+		does(runner, "click CanvasDialog/(Clone)/eButtonOk");
+		runner.RunFrames(10);
+		does(runner, "type CanvasBackDialog/(Clone)/e_InputField[2] Wise Mentor");
+		runner.RunFrames(3);
+		does(runner, "click CanvasBackDialog/(Clone) OnClickOK");
+		InvitePanel teacher = null;
+		Assert.True(runner.RunUntil(() => (teacher = active<InvitePanel>()) != null, FRAMES));
+		Assert.Equal("FC Wise Mentor", teacher.e_ClubName.text);
+
+		// Its disciple button, confirmed: the club is its disciple and meets its teacher.
+		does(runner, "click " + Runner.PathOf(teacher.e_DiscipleButton));
+		answerDialog(runner, "eButtonYes");
+		answerDialog(runner, "eButtonOk");
+		TeacherAndStudent meeting = null;
+		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
+		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mTeacherUser.club_name);
+		Assert.Equal(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+
+		// The teacher's answer: its disciple listed, cheered from the disciple's cheer button.
+		runner = openTeachers(teacherUuid);
+		InvitePanel disciple = null;
+		Assert.True(runner.RunUntil(() => (disciple = active<InvitePanel>()) != null, FRAMES));
+		Assert.Equal("FC Eager Pupil", disciple.e_ClubName.text);
+		does(runner, "click " + Runner.PathOf(disciple.e_CheerButton));
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "FC Eager Pupil")) != null, FRAMES));
+
+		// The cheer in the disciple's history.
+		runner = openTeachers(uuid);
+		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
+		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mCheeringHistory.teacher_club_name);
+		Assert.NotEqual(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]
@@ -433,6 +480,16 @@ public class SocialTests
 		runner.RunFrames(10);
 		does(runner, "click eSelManager OnClickPlayerTransfer");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
+	}
+
+	// The player at Top with the club of the device, its teacher and disciples opened from the community's second entry.
+	private static Runner openTeachers(string uuid)
+	{
+		Runner runner = Session.StartAtTop(null, uuid);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.INVITE), FRAMES));
+		runner.RunFrames(30);
+		return runner;
 	}
 
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.

@@ -104,33 +104,140 @@ namespace GameServer
             });
             m_endpoints["get_guild_cup_info"] = getGuildCupInfo;
             m_endpoints["get_teacher_disciples"] = (user, request) => ok(teacherDisciples(user));
+            m_endpoints["get_teacher_candidates"] = getTeacherCandidates;
+            m_endpoints["propose_disciples"] = proposeDisciples;
+            m_endpoints["cancel_disciples"] = cancelDisciples;
+            m_endpoints["cheering"] = cheering;
+            m_endpoints["teacher_disciple_spread_result"] = teacherDiscipleSpreadResult;
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
 
-        // A time the client reads as never set (MessageGetTeacherDisciples' spread times).
-        private const string TIME_NEVER = "0000-00-00 00:00:00";
+        // Teachers and disciples: a club of up to this level (LIMIT_DISCIPLE_LEVEL) takes a teacher above it; a
+        // teacher cheers each disciple once in this many hours, and shares on an SNS (SPREAD_TYPE_*) once in as many.
+        private const int LIMIT_DISCIPLE_LEVEL = 30;
+        private const int CHEER_HOURS = 24;
+        private static readonly string[] SPREAD_TYPES = { null, "facebook", "twitter", "line" };
 
-        // get_teacher_disciples (MessageGetTeacherDisciples): the stand-in keeps no teachers or
-        // disciples, so every user is new to them: no teacher, no cheering, no disciples, no wait
-        // before taking a teacher again, and no share made.
-        private static JsonObject teacherDisciples(JsonObject user)
+        // TEACHER_SEARCH_TYPE_*
+        private const int TEACHER_SEARCH_CLUB_NAME = 1;
+        private const int TEACHER_SEARCH_FRIEND = 2;
+        private const int TEACHER_SEARCH_HOMETOWN = 3;
+        private const int TEACHER_SEARCH_NATIONAL = 4;
+        private const int TEACHER_SEARCH_UNION = 5;
+
+        // get_teacher_disciples (MessageGetTeacherDisciples): the user's teacher ("social_teacher", its id) and the last
+        // cheer it had from it ("social_cheering_history"), its disciples (the users whose teacher it is) with the time
+        // each may be cheered again ("social_cheer_release"), and when it may share again ("social_spread"); a time never
+        // set is null, which the screens read as no wait.
+        private JsonObject teacherDisciples(JsonObject user)
         {
+            JsonObject teacher = socialUser((int?)user["social_teacher"] ?? 0);
+            var students = new JsonArray(studentsOf(user).Select(x => (JsonNode)new JsonObject
+            {
+                ["other_user"] = otherUserOf(user, x),
+                ["cheer_release_time"] = socialState(user, "social_cheer_release")[socialId(x).ToString()]?.DeepClone(),
+            }).ToArray());
+            var spreadTime = new JsonObject();
+            foreach (string type in SPREAD_TYPES.Skip(1))
+                spreadTime[type + "_spread_release_time"] = socialState(user, "social_spread")[type]?.DeepClone();
             return new JsonObject
             {
-                ["student_users"] = new JsonArray(),
-                ["spread_time"] = new JsonObject
-                {
-                    ["twitter_spread_release_time"] = TIME_NEVER,
-                    ["line_spread_release_time"] = TIME_NEVER,
-                    ["facebook_spread_release_time"] = TIME_NEVER,
-                },
-                ["teacher_user"] = null,
+                ["student_users"] = students,
+                ["spread_time"] = spreadTime,
+                ["teacher_user"] = teacher == null ? null : otherUserOf(user, teacher),
                 ["re_studied_time"] = null,
-                ["student_count"] = 0,
-                ["cheering_history"] = null,
+                ["student_count"] = students.Count,
+                ["cheering_history"] = user["social_cheering_history"]?.DeepClone(),
                 ["student_graduate_count"] = 0,
-                ["student_total_count"] = 0,
+                ["student_total_count"] = (int?)user["social_student_total"] ?? 0,
             };
+        }
+
+        private IEnumerable<JsonObject> studentsOf(JsonObject teacher)
+        {
+            return m_usersByUuid.Values.Where(x => (int?)x["social_teacher"] == socialId(teacher));
+        }
+
+        // get_teacher_candidates: the clubs above the disciples' level that match the search (type, value), at most cnt, each
+        // with its disciples' count.
+        private JsonObject getTeacherCandidates(JsonObject user, JsonObject request)
+        {
+            string value = (string)request["value"] ?? "";
+            var found = new JsonArray();
+            foreach (JsonObject other in m_usersByUuid.Values.Where(x => x != user && ((int?)x["user"]["level"] ?? 0) > LIMIT_DISCIPLE_LEVEL))
+            {
+                var data = (JsonObject)other["user"];
+                bool match;
+                switch ((int?)request["type"] ?? 0)
+                {
+                    case TEACHER_SEARCH_CLUB_NAME: match = ((string)data["club_name"] ?? "").IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0; break;
+                    case TEACHER_SEARCH_FRIEND: match = friendshipOf(user, other) == FRIENDSHIP_FRIEND; break;
+                    case TEACHER_SEARCH_HOMETOWN: match = data["hometown_id"]?.ToString() == value; break;
+                    case TEACHER_SEARCH_NATIONAL: match = data["nationality_id"]?.ToString() == value; break;
+                    case TEACHER_SEARCH_UNION: match = guildOf(user) != null && guildOf(other) == guildOf(user); break;
+                    default: return status(INVALID_REQUEST_PARAMETER);
+                }
+                if (match && found.Count < ((int?)request["cnt"] ?? int.MaxValue))
+                    found.Add(new JsonObject { ["other_user"] = otherUserOf(user, other), ["student_count"] = studentsOf(other).Count() });
+            }
+            return ok(new JsonObject { ["teacher_candidates"] = found, ["re_studied_time"] = null });
+        }
+
+        // propose_disciples: a club of the disciples' level, with no teacher, becomes the disciple of user_id, a club above it.
+        private JsonObject proposeDisciples(JsonObject user, JsonObject request)
+        {
+            JsonObject teacher = socialUser((int?)request["user_id"] ?? 0);
+            if (teacher == null || teacher == user)
+                return status(USER_NOT_FOUND);
+            if (user["social_teacher"] != null || ((int?)user["user"]["level"] ?? 0) > LIMIT_DISCIPLE_LEVEL || ((int?)teacher["user"]["level"] ?? 0) <= LIMIT_DISCIPLE_LEVEL)
+                return status(INVALID_REQUEST_PARAMETER);
+            user["social_teacher"] = socialId(teacher);
+            teacher["social_student_total"] = ((int?)teacher["social_student_total"] ?? 0) + 1;
+            return ok(new JsonObject { ["award_items"] = new JsonArray() });
+        }
+
+        // cancel_disciples: a disciple leaves its teacher (user_id), or a teacher lets its disciple (user_id) go.
+        private JsonObject cancelDisciples(JsonObject user, JsonObject request)
+        {
+            JsonObject other = socialUser((int?)request["user_id"] ?? 0);
+            JsonObject disciple = other != null && (int?)user["social_teacher"] == socialId(other) ? user
+                : other != null && (int?)other["social_teacher"] == socialId(user) ? other : null;
+            if (disciple == null)
+                return status(USER_NOT_FOUND);
+            disciple.Remove("social_teacher");
+            return ok(new JsonObject());
+        }
+
+        // cheering: a teacher cheers its disciple (user_id), once in CHEER_HOURS; the disciple keeps it as its last cheer.
+        private JsonObject cheering(JsonObject user, JsonObject request)
+        {
+            JsonObject student = socialUser((int?)request["user_id"] ?? 0);
+            if (student == null || (int?)student["social_teacher"] != socialId(user))
+                return status(USER_NOT_FOUND);
+            JsonObject releases = socialState(user, "social_cheer_release");
+            string key = socialId(student).ToString();
+            if (releases[key] != null && DateTime.Parse((string)releases[key]) > DateTime.UtcNow)
+                return status(INVALID_REQUEST_PARAMETER);
+            releases[key] = DateTime.UtcNow.AddHours(CHEER_HOURS).ToString("yyyy-MM-dd HH:mm:ss");
+            student["social_cheering_history"] = new JsonObject
+            {
+                ["teacher_user_id"] = socialId(user),
+                ["teacher_club_name"] = user["user"]["club_name"]?.DeepClone(),
+                ["award_items"] = new JsonArray(),
+                ["cheer_time"] = socialNow(),
+            };
+            return ok(new JsonObject { ["student_users"] = teacherDisciples(user)["student_users"].DeepClone(), ["award_results"] = null });
+        }
+
+        // teacher_disciple_spread_result: the teacher shared its call for disciples on an SNS (spread_type); it may share
+        // there again after CHEER_HOURS.
+        private JsonObject teacherDiscipleSpreadResult(JsonObject user, JsonObject request)
+        {
+            int type = (int?)request["spread_type"] ?? 0;
+            if (type <= 0 || type >= SPREAD_TYPES.Length)
+                return status(INVALID_REQUEST_PARAMETER);
+            socialState(user, "social_spread")[SPREAD_TYPES[type]] = DateTime.UtcNow.AddHours(CHEER_HOURS).ToString("yyyy-MM-dd HH:mm:ss");
+            return ok(new JsonObject { ["spread_time"] = teacherDisciples(user)["spread_time"].DeepClone(), ["award_items"] = new JsonArray() });
         }
 
         // A user's own invitation id, the number others search it by: as many digits as the master's INVITATION_ID_DIGITS.

@@ -213,6 +213,14 @@ public static class PlayerStart
         Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
         Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
         Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
+        // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
+        // go, and to cheer it.
+        Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
+        Engine.FileCalls["InvitePanel.e_DiscipleCancelButton"] = "OnButtonClickDiscipleCancel()";
+        Engine.FileCalls["InvitePanel.e_CheerButton"] = "OnButtonClickCheer()";
+        // A search dialog's (the teacher search's) rows' select buttons each open their row's choice.
+        for (int row = 0; row < 4; row++)
+            Engine.FileCalls["SearchDialog.e_ButtonSelect[" + row + "]"] = "OnClickButtonSelect" + row + "()";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
