@@ -305,6 +305,25 @@ public class SocialTests
 		Assert.NotEqual(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
 	}
 
+	[Fact]
+	public void AnAcceptedRequestLeavesTheApprovalTab()
+	{
+		string proposerUuid = Session.KnownUser("FC Hopeful Friend");
+		string uuid = Session.KnownUser("FC Approver");
+		int accepter = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = accepter }, proposerUuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Approver", uuid);
+		openFriends(runner);
+
+		// The request on the approval tab, accepted with its yes button: the row goes, and the two are friends.
+		tab(runner, 3);
+		FriendImageWindow request = null;
+		Assert.True(runner.RunUntil(() => (request = shown("FC Hopeful Friend")) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(request.e_ObjButtonYes));
+		Assert.True(runner.RunUntil(() => shown("FC Hopeful Friend") == null, FRAMES));
+		Assert.Equal("FC Hopeful Friend", (string)Session.Call("get_friendships", new JsonObject(), uuid)["friends"][0]["other_user"]["club_name"]);
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]

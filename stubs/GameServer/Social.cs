@@ -78,8 +78,8 @@ namespace GameServer
             m_endpoints["get_friendships"] = (user, request) => ok(friendships(user));
             m_endpoints["propose_friendships"] = proposeFriendships;
             m_endpoints["accept_friendship_proposals"] = acceptFriendshipProposals;
-            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(socialUser((int?)request["user_id"] ?? 0), user);
-            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, socialUser((int?)request["user_id"] ?? 0));
+            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(user, socialUser((int?)request["user_id"] ?? 0), user);
+            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, user, socialUser((int?)request["user_id"] ?? 0));
             m_endpoints["guild_sign_up"] = guildSignUp;
             m_endpoints["get_guild"] = getGuild;
             m_endpoints["save_guild"] = saveGuild;
@@ -109,6 +109,8 @@ namespace GameServer
             m_endpoints["cancel_disciples"] = cancelDisciples;
             m_endpoints["cheering"] = cheering;
             m_endpoints["teacher_disciple_spread_result"] = teacherDiscipleSpreadResult;
+            m_endpoints["social_user_login_check"] = socialUserLoginCheck;
+            m_endpoints["social_login"] = socialLogin;
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
 
@@ -238,6 +240,33 @@ namespace GameServer
                 return status(INVALID_REQUEST_PARAMETER);
             socialState(user, "social_spread")[SPREAD_TYPES[type]] = DateTime.UtcNow.AddHours(CHEER_HOURS).ToString("yyyy-MM-dd HH:mm:ss");
             return ok(new JsonObject { ["spread_time"] = teacherDisciples(user)["spread_time"].DeepClone(), ["award_items"] = new JsonArray() });
+        }
+
+        // A user's SNS accounts ("social_sns": sns_type -> the account's access token, which stands for the account here).
+        private const int SOCIAL_LOGIN_SNS_IDENTIFICATION_NUM_ALREADY_EXIST = 1094;
+
+        // social_user_login_check: for each SNS asked (user_social_data's sns_type), whether the user has linked an account.
+        private JsonObject socialUserLoginCheck(JsonObject user, JsonObject request)
+        {
+            var logins = new JsonArray();
+            foreach (JsonNode asked in (JsonArray)request["user_social_data"] ?? new JsonArray())
+                logins.Add(new JsonObject { ["sns_type"] = asked["sns_type"]?.DeepClone(), ["is_alive"] = socialState(user, "social_sns")[asked["sns_type"]?.ToString() ?? ""] != null ? 1 : 0 });
+            return ok(new JsonObject { ["user_social_logins"] = logins });
+        }
+
+        // social_login: the user's SNS account (sns_type, access_token) checked, and linked when is_override is 1; an
+        // account linked to another club is refused at the check, and moved to this one when linked.
+        private JsonObject socialLogin(JsonObject user, JsonObject request)
+        {
+            string type = request["sns_type"]?.ToString(), token = (string)request["access_token"];
+            if (type == null || string.IsNullOrEmpty(token))
+                return status(INVALID_REQUEST_PARAMETER);
+            JsonObject other = m_usersByUuid.Values.FirstOrDefault(x => x != user && (string)socialState(x, "social_sns")[type] == token);
+            if ((int?)request["is_override"] != 1)
+                return other != null ? status(SOCIAL_LOGIN_SNS_IDENTIFICATION_NUM_ALREADY_EXIST) : ok(new JsonObject());
+            socialState(other ?? user, "social_sns").Remove(type);
+            socialState(user, "social_sns")[type] = token;
+            return ok(new JsonObject());
         }
 
         // A user's own invitation id, the number others search it by: as many digits as the master's INVITATION_ID_DIGITS.
@@ -385,7 +414,8 @@ namespace GameServer
             return ok(new JsonObject());
         }
 
-        // accept_friendship_proposals: the proposal received from user_id accepted.
+        // accept_friendship_proposals: the proposal received from user_id accepted; the user's friendships after it (the
+        // approval tab shows its proposals from them).
         private JsonObject acceptFriendshipProposals(JsonObject user, JsonObject request)
         {
             JsonObject other = socialUser((int?)request["user_id"] ?? 0);
@@ -394,15 +424,15 @@ namespace GameServer
             socialState(other, "social_inviting").Remove(socialId(user).ToString());
             socialState(user, "social_friends")[socialId(other).ToString()] = socialNow();
             socialState(other, "social_friends")[socialId(user).ToString()] = socialNow();
-            return ok(new JsonObject());
+            return ok(friendships(user));
         }
 
-        // decline (by the receiver) or withdraw (by the sender): the proposal is dropped.
-        private JsonObject dropProposal(JsonObject sender, JsonObject receiver)
+        // decline (by the receiver) or withdraw (by the sender): the proposal is dropped; the user's friendships after it.
+        private JsonObject dropProposal(JsonObject user, JsonObject sender, JsonObject receiver)
         {
             if (sender == null || receiver == null || !socialState(sender, "social_inviting").Remove(socialId(receiver).ToString()))
                 return status(USER_NOT_FOUND);
-            return ok(new JsonObject());
+            return ok(friendships(user));
         }
     
         // The user's guild (null when it belongs to none).

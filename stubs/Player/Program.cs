@@ -213,6 +213,9 @@ public static class PlayerStart
         Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
         Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
         Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
+        // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
         // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
         // go, and to cheer it.
         Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
