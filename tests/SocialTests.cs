@@ -324,6 +324,26 @@ public class SocialTests
 		Assert.Equal("FC Hopeful Friend", (string)Session.Call("get_friendships", new JsonObject(), uuid)["friends"][0]["other_user"]["club_name"]);
 	}
 
+	[Fact]
+	public void TheOthersScreensSnsLampShowsALinkedAccount()
+	{
+		string uuid = Session.KnownUser("FC Linked");
+		// The club's Facebook account linked (the check, then the link, as the SNS connection sends them).
+		var account = new JsonObject { ["sns_type"] = 1, ["access_token"] = "facebook account of FC Linked" };
+		Assert.Equal(0, (int)Session.Call("social_login", account, uuid)["status_code"]);
+		account["is_override"] = 1;
+		Assert.Equal(0, (int)Session.Call("social_login", account, uuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Linked", uuid);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.OTHERS, "e_Buttons[" + ((int)MenuCommon.SUBMENU_OTHERS_PANELS.OPTION + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), FRAMES));
+		SNSLamp lamp = active<SNSLamp>();
+		Assert.True(runner.RunUntil(() => lamp.e_LampFacebook.isOn, FRAMES));
+
+		// Another club's link of the same account is refused at its check.
+		account.Remove("is_override");
+		Assert.Equal(1094, (int)Session.Call("social_login", account, Session.KnownUser("FC Copycat"))["status_code"]);
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]
