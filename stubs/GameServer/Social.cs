@@ -1,7 +1,9 @@
 // Stand-in for the game server's social side (not part of this source): friends (search,
 // proposals and the lists the friend screen shows), guilds (made, read, saved, their members and
-// notices), trades between friends, the arena (a club's class, tickets and the opponents drawn
-// for it, other users) and the chat rooms these give. A user's friends are kept on its object:
+// notices), trades between friends (proposed, replied to, decided or cancelled), teachers and
+// disciples and the teachers' cheers, gifts, linked SNS accounts, the arena (a club's class,
+// tickets and the opponents drawn for it, other users) and the chat rooms these give. A user's
+// friends are kept on its object:
 // "social_inviting" and "social_friends", each an object of other user id -> time; guilds in
 // m_guilds, a user's own in its data's guild_id.
 using System;
@@ -111,6 +113,7 @@ namespace GameServer
             m_endpoints["teacher_disciple_spread_result"] = teacherDiscipleSpreadResult;
             m_endpoints["social_user_login_check"] = socialUserLoginCheck;
             m_endpoints["social_login"] = socialLogin;
+            m_endpoints["send_gift"] = sendGift;
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
 
@@ -240,6 +243,34 @@ namespace GameServer
                 return status(INVALID_REQUEST_PARAMETER);
             socialState(user, "social_spread")[SPREAD_TYPES[type]] = DateTime.UtcNow.AddHours(CHEER_HOURS).ToString("yyyy-MM-dd HH:mm:ss");
             return ok(new JsonObject { ["spread_time"] = teacherDisciples(user)["spread_time"].DeepClone(), ["award_items"] = new JsonArray() });
+        }
+
+        // The present reason of a friend's gift (master present_reasons).
+        private const int PRESENT_REASON_GIFT = 3;
+
+        // send_gift: cnt (else one) of an item the user holds that may be given (master items' other_can_present) sent to a
+        // friend (to_user_id): out of the user's stacks, into the friend's present box.
+        private JsonObject sendGift(JsonObject user, JsonObject request)
+        {
+            JsonObject friend = socialUser((int?)request["to_user_id"] ?? 0);
+            if (friend == null || friendshipOf(user, friend) != FRIENDSHIP_FRIEND)
+                return status(USER_NOT_FOUND);
+            int itemId = (int?)request["item_id"] ?? 0, count = (int?)request["cnt"] ?? 1;
+            if (count <= 0 || itemCount(user, itemId) < count || masterRow("items", itemId)?["other_can_present"] != "1")
+                return status(USER_ITEM_NOT_FOUND);
+            addItem(user, itemId, -count);
+            userBox(friend).Add(new JsonObject
+            {
+                ["id"] = m_nextBoxId++,
+                ["present_reason_id"] = PRESENT_REASON_GIFT,
+                ["send_user_id"] = socialId(user),
+                ["send_club_name"] = user["user"]["club_name"]?.DeepClone(),
+                ["target_type"] = TARGET_ITEM,
+                ["target_value"] = itemId,
+                ["cnt"] = count,
+                ["receive_end_time"] = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd HH:mm:ss"),
+            });
+            return ok(new JsonObject());
         }
 
         // A user's SNS accounts ("social_sns": sns_type -> the account's access token, which stands for the account here).
