@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public class MenusTests
 {
-    private Runner m_runner;
+    internal Runner m_runner;
 
     // The master pack set up after the log-in holds the tables the menu reads.
     private void loaded(Func<bool> tables)
@@ -78,7 +78,7 @@ public class MenusTests
 
         // Another formation picked from the formation list, the list closed.
         int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
-        does("click eTacticalList OnClickFormation");
+        does("click eTacticalList/e_FormationBtn");
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
@@ -96,7 +96,7 @@ public class MenusTests
         Assert.Contains(reserveId, fieldIds(TeamManager.mInstance.mNowShowing));
 
         // Saved with the save button, its question answered yes and the saved message closed.
-        does("click eTacticalList/eStartBtn OnClickSaveBtn");
+        does("click eTacticalList/eStartBtn/eButtons[1]");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk");
 
@@ -112,14 +112,14 @@ public class MenusTests
     }
 
     /// <summary>A typed command that taps something (a click or a drag that reached its target).</summary>
-    private void does(string command)
+    internal void does(string command)
     {
         string answer = m_runner.Execute(command);
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("dragged"), command + ": " + answer);
     }
 
     /// <summary>The player taps a button of the dialog with the message (as shown) once it shows, until the dialog has gone.</summary>
-    private void tap(string shown, string button)
+    internal void tap(string shown, string button)
     {
         Dialog dialog = null;
         Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
@@ -128,7 +128,7 @@ public class MenusTests
 
     /// <summary>The button's object tapped until the dialog has gone (with METHOD, the dialog's method the dialog's file wires
     /// its click to).</summary>
-    private void tap(Dialog dialog, string button, string method = null)
+    internal void tap(Dialog dialog, string button, string method = null)
     {
         string command = "click " + Runner.PathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
         Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute(command); return false; }, 30 * 60), answer);
@@ -156,7 +156,7 @@ public class MenusTests
             && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
 
         // Nothing picked: the sell button is locked and opens no check window.
-        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn OnClickSellBtn"));
+        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn"));
         Assert.False(list.eSellManager.eCheckWindow.gameObject.activeSelf);
 
         // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
@@ -175,8 +175,8 @@ public class MenusTests
         int before = gamePoint();
         does("click " + Runner.PathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
         Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
-        does("click eSellManager/eSellBtn OnClickSellBtn");
-        does("click eSellManager/eCheckWindow OnClickSellBtn");
+        does("click eSellManager/eSellBtn");
+        does("click eSellManager/eCheckWindow/eSellBtn");
         tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
 
         Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
@@ -209,7 +209,7 @@ public class MenusTests
         does("click e_CenterPanelParent/eScoutButton(Clone)");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
         m_runner.RunFrames(60);
-        does("click eButtonScout ClickScoutButton");
+        does("click eButtonScout");
     }
 
     [Fact]
@@ -312,9 +312,9 @@ public class MenusTests
     }
 
     /// <summary>The club's player at Top opens the footer's shop: its items listed.</summary>
-    private ItemShopDialog openShop(string club)
+    internal ItemShopDialog openShop(string club, string uuid = null)
     {
-        m_runner = Session.StartAtTop(club);
+        m_runner = Session.StartAtTop(club, uuid);
         Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
         ItemShopDialog shop = null;
         Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
@@ -343,7 +343,7 @@ public class MenusTests
     {
         m_runner = Session.StartAtTop("FC Box Scene");
         // Top's box button.
-        does("click Top OnButtonClickBox");
+        does("click Box_Btn");
         UserBoxScene scene = null;
         Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 600));
 

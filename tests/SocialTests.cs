@@ -57,7 +57,7 @@ public class SocialTests
 
 		// Not in a guild yet: the free top, its making panel, the name and comment typed.
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
-		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName Night Owls");
 		does(runner, "type e_InputComment Welcome");
@@ -73,10 +73,10 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
 		// The comment row's button (the rows in order: nationality, stance, comment, language).
-		does(runner, "click e_UnionInfoPrefab(Clone)/button[3] OnClickComment");
+		does(runner, "click e_UnionInfoPrefab(Clone)/button[3]");
 		Assert.True(runner.RunUntil(() => info.e_UnionMessageWindow.gameObject.activeSelf, FRAMES));
 		does(runner, "type e_UnionMessageWindow/e_InputMessage Training at nine");
-		does(runner, "click e_UnionMessageWindow OnClickUpdate");
+		does(runner, "click e_UnionMessageWindow/e_BtnUpdateText");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
 		does(runner, "click e_OKButton OnClickOK");
@@ -110,24 +110,21 @@ public class SocialTests
 		Session.KnownUser("FC Arena Rival");
 		Session.KnownUser("FC Arena Second");
 		string uuid = null;
-		Runner runner = startAtTop("FC Gladiators", UnlockContentStageManager.UnlockStage.STAGE_4, x => uuid = x);
-		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA + 1) + "]");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
-		runner.RunFrames(10);
+		Runner runner = ArenaTests.OpenArena("FC Gladiators", x => uuid = x);
 
 		// A league match: its tickets confirmed, the opponents drawn.
-		does(runner, "click ArenaLeague/e_leagueMatchCostText OnClickButtonLeagueMatch");
+		does(runner, "click ArenaLeague/e_leagueMatchCostText");
 		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
+		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
 
 		// The list's second opponent picked and confirmed: the match starts against it.
 		Assert.True(runner.RunUntil(() => runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText") != null, FRAMES));
 		string rival = runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText");
-		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText OnClickButtonMatch");
+		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText");
 		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchOpponentConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
+		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
 		Assert.Equal(rival, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
@@ -162,10 +159,10 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// The player select's present box tab: the box's footballer offered.
-		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		Assert.True(runner.RunUntil(() => active<CanvasTradePlayerSelect>() != null, FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click eTogglePresent OnClickPresentBox");
+		does(runner, "click eTogglePresent");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
@@ -193,7 +190,7 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
-		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
 		answerDialog(runner, "eButtonYes");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
@@ -203,7 +200,7 @@ public class SocialTests
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
 		// A player chosen from the reserves (the select's first tab), and the proposal sent.
-		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
@@ -390,7 +387,7 @@ public class SocialTests
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
-		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName The badword club");
 		does(runner, "click e_ButtonMake OnClickMake");
@@ -421,7 +418,7 @@ public class SocialTests
 	// ---- helpers ----
 
 	// The player at Top with a club that has come as far as an unlock stage (its content status).
-	private static Runner startAtTop(string clubName, UnlockContentStageManager.UnlockStage stage, Action<string> device = null)
+	internal static Runner startAtTop(string clubName, UnlockContentStageManager.UnlockStage stage, Action<string> device = null)
 	{
 		string uuid = Session.KnownUser(clubName);
 		device?.Invoke(uuid);
@@ -430,7 +427,7 @@ public class SocialTests
 	}
 
 	// Two clubs made friends on the server: the one proposes, the other accepts.
-	private static void befriend(string proposerUuid, string accepterUuid)
+	internal static void befriend(string proposerUuid, string accepterUuid)
 	{
 		int proposer = (int)Session.Call("get_user", new JsonObject(), proposerUuid)["other_user"]["user_id"];
 		int accepter = (int)Session.Call("get_user", new JsonObject(), accepterUuid)["other_user"]["user_id"];
@@ -440,13 +437,13 @@ public class SocialTests
 
 
 	// The first active object with a component of the type.
-	private static T active<T>() where T : Component
+	internal static T active<T>() where T : Component
 	{
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy);
 	}
 
 	// The open dialog answered with its button (eButtonYes).
-	private static void answerDialog(Runner runner, string button)
+	internal static void answerDialog(Runner runner, string button)
 	{
 		BaseDialog dialog = null;
 		Assert.True(runner.RunUntil(() => (dialog = active<BaseDialog>()) != null, FRAMES));
@@ -457,7 +454,7 @@ public class SocialTests
 	}
 
 	// A person's command, done: a tap or typing that reached its object.
-	private static void does(Runner runner, string command)
+	internal static void does(Runner runner, string command)
 	{
 		string answer = runner.Execute(command);
 		Assert.True(answer.StartsWith("clicked") || answer.StartsWith("typed"), command + ": " + answer);
@@ -483,11 +480,11 @@ public class SocialTests
 	private static void search(Runner runner, int category, string word)
 	{
 		tab(runner, 2);
-		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
+		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1]");
 		runner.RunFrames(5);
 		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";
 		does(runner, "click " + panel + "/e_Toggle");
-		does(runner, "click e_SelectWindowPrefab(Clone) OnClickOkBtn");
+		does(runner, "click e_SelectWindowPrefab(Clone)/eOkBtn");
 		runner.RunFrames(5);
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
 		runner.RunFrames(2);
@@ -517,7 +514,7 @@ public class SocialTests
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click eSelManager OnClickPlayerTransfer");
+		does(runner, "click eSelManager/eTransferBtn");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
 	}
 
@@ -534,7 +531,7 @@ public class SocialTests
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.
 	private static void propose(Runner runner, string partner)
 	{
-		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => saying(partner) != null, FRAMES));
 	}
@@ -546,7 +543,7 @@ public class SocialTests
 	}
 
 	// The chat from the header, its one friend's room entered from the friend's panel.
-	private static OtherUser openChatWithFriend(Runner runner)
+	internal static OtherUser openChatWithFriend(Runner runner)
 	{
 		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
@@ -559,7 +556,7 @@ public class SocialTests
 	}
 
 	// The open dialog whose message holds the text, if one does.
-	private static BaseDialog saying(string text)
+	internal static BaseDialog saying(string text)
 	{
 		return UnityEngine.Object.FindObjectsOfType<BaseDialog>()
 			.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eMessageText != null && x.eMessageText.text.Contains(text));

@@ -48,7 +48,10 @@ namespace GameServer
             registerCareer();
             registerMiniGames();
             registerSocial();
+            registerArena();
             registerPlatform();
+            registerGuild();
+            registerExchanges();
         }
 
         partial void registerScreens();
@@ -57,7 +60,10 @@ namespace GameServer
         partial void registerCareer();
         partial void registerMiniGames();
         partial void registerSocial();
+        partial void registerArena();
         partial void registerPlatform();
+        partial void registerGuild();
+        partial void registerExchanges();
 
         public void Start()
         {

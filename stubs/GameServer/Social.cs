@@ -87,9 +87,6 @@ namespace GameServer
             m_endpoints["save_guild"] = saveGuild;
             m_endpoints["get_guild_users"] = getGuildUsers;
             m_endpoints["get_guild_notices"] = getGuildNotices;
-            // No club proposes to join or scouts here yet: the proposals of a user are none.
-            m_endpoints["get_guild_user_proposals"] = (user, request) => guildOf(user) != null ? status(GUILD_ALREADY_BELONGS)
-                : ok(new JsonObject { ["guild_statuses"] = new JsonArray(), ["guild_scout_user"] = null });
             m_endpoints["get_trade"] = getTrade;
             m_endpoints["propose_trade"] = proposeTrade;
             m_endpoints["accept_trade"] = acceptTrade;
@@ -538,12 +535,7 @@ namespace GameServer
                     guild[key] = request[key].DeepClone();
             }
             m_guilds[id] = guild;
-            data["guild_id"] = id;
-            data["guild_name"] = name;
-            data["guild_chat_room_no"] = "guild-" + id;
-            data["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"]?.DeepClone() ?? 0;
-            data["guild_nationality_id"] = guild["nationality_id"]?.DeepClone() ?? 0;
-            addGuildNotice(guild, NOTICE_ADMISSION, user);
+            joinGuild(guild, user);
             return ok(new JsonObject());
         }
 
@@ -569,7 +561,7 @@ namespace GameServer
             return ok(new JsonObject
             {
                 ["guild"] = guildData(guild),
-                ["guild_inviting_count"] = 0,
+                ["guild_inviting_count"] = guildProposers(user, guild, "guild_join_proposals").Count,
                 ["current_guild_cup_schedule_id"] = null,
                 ["current_guild_cup_result"] = null,
                 ["guild_notices"] = guildNoticesPage(guild, 0, 20),
@@ -640,10 +632,8 @@ namespace GameServer
             JsonObject guild = guildAsked(user, request, out JsonObject refused);
             if (guild == null)
                 return refused;
-            var members = new JsonArray();
-            foreach (JsonObject member in guildMembersOf(guild))
-                members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
-            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = new JsonArray(), ["guild_invited"] = new JsonArray() });
+            var members = new JsonArray(guildMembersOf(guild).Select(x => (JsonNode)guildMember(user, x)).ToArray());
+            return ok(new JsonObject { ["guild_members"] = members, ["guild_inviting"] = guildProposers(user, guild, "guild_join_proposals"), ["guild_invited"] = guildProposers(user, guild, "guild_scouts") });
         }
 
         // get_guild_notices: a page of a guild's notices, newest first.
@@ -659,7 +649,9 @@ namespace GameServer
             });
         }
 
-        // get_chat_member: whom the user chats with, its friends and its guild's members.
+        // get_chat_member: whom the user chats with, its friends and its guild's members, with the user's own data (the
+        // client's user data is read from every answer that carries it): the chat enters its guild's room by the room
+        // number there, which a guild made, joined or left since the log-in has changed.
         private JsonObject getChatMember(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildOf(user);
@@ -667,9 +659,9 @@ namespace GameServer
             if (guild != null)
             {
                 foreach (JsonObject member in guildMembersOf(guild))
-                    members.Add(new JsonObject { ["other_user"] = otherUserOf(user, member), ["comment"] = "", ["propose_time"] = "" });
+                    members.Add(guildMember(user, member));
             }
-            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members });
+            return ok(new JsonObject { ["friends"] = friendships(user)["friends"].DeepClone(), ["guild_members"] = members, ["user"] = user["user"].DeepClone() });
         }
 
         // The chat rooms of a user (room_states): its guild's and one a friend.
@@ -885,8 +877,8 @@ namespace GameServer
             return state;
         }
 
-        // get_arena_info: the user's class, points, tickets and the opponents it has drawn; no
-        // ranking season is running.
+        // get_arena_info: the user's class, points, tickets and the opponents it has drawn, and the
+        // arena scout running; no ranking season is running.
         private JsonObject arenaInfo(JsonObject user)
         {
             JsonObject state = arenaOf(user);
@@ -899,10 +891,12 @@ namespace GameServer
                 ["next_ranking_id"] = 0,
                 ["after_next_ranking_id"] = 0,
                 ["next_ranking_entry_period_flag"] = 0,
-                ["arena_gacha_schedule_id"] = 0,
+                ["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID,
                 ["current_rank"] = 0,
                 ["can_entry_ranking"] = 0,
-                ["can_entry_promotion"] = 0,
+                // The promotion match once the league points reach the class's need (a class with no higher one has none).
+                ["can_entry_promotion"] = arenaClass((int)state["class"]) is var level && level?["top_level_flag"] == "0"
+                    && (int)state["league_point"] >= int.Parse(level["need_point"]) ? 1 : 0,
                 ["today_match_result"] = null,
                 ["current_class_match_result"] = null,
                 ["current_ranking_today_match_results"] = null,
@@ -980,8 +974,9 @@ namespace GameServer
             return ok(new JsonObject { ["transaction_key"] = key, ["field_effect_id"] = 0, ["regulation_check"] = null });
         }
 
-        // save_arena_match: the result closes the transaction; the class's points for a win, draw
-        // or loss (master arena_classes) are added to the league points.
+        // save_arena_match: the result closes the transaction and is recorded in the history; the class's
+        // points for a win, draw or loss (master arena_classes) are added to the league points (a practice
+        // match gives none); a promotion match won moves the club up a class, its points starting over.
         private JsonObject saveArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
@@ -990,10 +985,18 @@ namespace GameServer
             int userScore = (int?)request["user_score"] ?? 0;
             int opponentScore = (int?)request["opponent_score"] ?? 0;
             string result = userScore > opponentScore ? "win" : userScore < opponentScore ? "lose" : "draw";
-            int points = int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
+            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            int points = (int)leagueType == ARENA_PRACTICE ? 0 : int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
             state["league_point"] = (int)state["league_point"] + points;
             state["streak_count"] = result == "win" ? ((int?)state["streak_count"] ?? 0) + 1 : 0;
-            JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
+            // The class's awards for playing (a practice match gives none).
+            JsonArray awards = arenaAwards(user, (int)leagueType == ARENA_PRACTICE ? "0" : arenaClass((int)state["class"])?["play_award_group"] ?? "0");
+            if ((int)leagueType == ARENA_PROMOTION && result == "win")
+            {
+                state["class"] = (int)state["class"] + 1;
+                state["league_point"] = 0;
+            }
+            recordArenaMatch(user, leagueType, state["cached_opponent_data"]["selected_arena_opponent"]["opponent"]?["other_user"], userScore, opponentScore, false);
             state["transaction_key"] = null;
             state["cached_opponent_data"] = null;
             return ok(new JsonObject
@@ -1004,7 +1007,7 @@ namespace GameServer
                 ["get_point"] = points,
                 ["league_point"] = state["league_point"].DeepClone(),
                 ["streak_count"] = state["streak_count"].DeepClone(),
-                ["result_awards"] = new JsonArray(),
+                ["result_awards"] = awards,
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["regulation_check"] = null,
             });
