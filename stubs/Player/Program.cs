@@ -362,9 +362,21 @@ public static class PlayerStart
             Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
             Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
         }
-        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label and its texts.
-        foreach (string slots in new[] { "e_ToggleBtn", "e_LabelToggle", "e_TextBaseObj" })
-            Engine.FileValues["TrainingSettingPanel." + slots] = "3";
+        // The stockyard: the footballers' list's selection is its panels' one, whose send button sends the picked footballers to the stockyard, its club house toggle
+        // goes to the stockyard (the scene's one), whose selection (a stock's) and receive button bring the picked ones back.
+        Engine.FileValues["PlayerList.eSelManager"] = "ePanelManager/eSelectionMgr";
+        Engine.FileCalls["PlayerListSelectionManager.eSendToClubBtn"] = "OnClickSendToClub()";
+        Engine.FileCalls["PlayerList.eClubHouseToggle"] = "ValueChanged:OnValueChangePlayerList(True)";
+        Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
+        Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
+        Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
+        // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
+        // (InfoPanel, which it keeps under its scroll area).
+        Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
+        Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
+        Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
+        Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
         Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
