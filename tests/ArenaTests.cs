@@ -70,6 +70,67 @@ public class ArenaTests
 		Assert.Equal(2, Arena.ArenaDataManager.Instance.mMessenger.mPlayGachaData.mGachaResults.Count);
 	}
 
+	[Fact]
+	public void PracticeMatchPlaysToItsResultAndTheHistoryListsIt()
+	{
+		Session.KnownUser("FC Sparring Partner");
+		string uuid = null;
+		Runner runner = OpenArena("FC Practising", x => uuid = x);
+
+		// The practice match: no ranking season, so its search opens at once; searched with no limits, the opponents drawn.
+		SocialTests.does(runner, "click ArenaLeague/e_practiceMatchButtonText");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
+		Arena.ArenaOpponentSearchDialog search = null;
+		Assert.True(runner.RunUntil(() => (search = SocialTests.active<Arena.ArenaOpponentSearchDialog>()) != null, FRAMES));
+		runner.RunFrames(3);
+		SocialTests.does(runner, "click " + Runner.PathOf(search.gameObject) + " OnClickButtonYes");
+		string rival = PickOpponent(runner, "e_opponentItemBase(Clone)");
+		Assert.Equal(GameStateManager.ArenaMatchType.Practice, GameStateManager.mArenaMatchType);
+
+		// Played to its result, which gives no league points and no ticket is spent; the result's Next goes back.
+		TheGame game = PlayMatch(runner);
+		JsonObject info = Session.Call("get_arena_info", new JsonObject(), uuid);
+		Assert.Equal(0, (int)info["league_point"]);
+		Assert.Equal(10, (int)info["arena_ticket"]);
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click eNext");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+
+		// The match record: the history the client keeps lists the practice match, its opponent and score.
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click ArenaLeague/e_matchRecordButtonText");
+		Assert.True(runner.RunUntil(() => Arena.ArenaDataManager.Instance.mMessenger.mMatchResultHistories != null, FRAMES));
+		var played = (System.Collections.IDictionary)Arena.ArenaDataManager.Instance.mMessenger.mMatchResultHistories.histories.Single();
+		Assert.Equal(rival, ((System.Collections.IDictionary)played["opponent"])["club_name"]);
+		Assert.Equal(new[] { game.m_GameResult.dxx, game.m_GameResult.dxy }, new[] { Convert.ToInt32(played["user_score"]), Convert.ToInt32(played["opponent_score"]) });
+	}
+
+	[Fact]
+	public void LeagueMatchRetiredIsRecordedAsLost()
+	{
+		Session.KnownUser("FC Walkover Winner");
+		Session.KnownUser("FC Walkover Second");
+		string uuid = null;
+		Runner runner = OpenArena("FC Retiring", x => uuid = x);
+
+		// The opponents drawn, then left with the list's back button, confirmed: let go on the server, back on the league screen.
+		DrawLeagueOpponents(runner);
+		leaveConfirmed(runner);
+		Assert.Null(Session.Call("get_arena_info", new JsonObject(), uuid)["cached_opponent_data"]);
+
+		// Drawn again and one picked; left from the match screen's back button and the retirement confirmed: the same.
+		DrawLeagueOpponents(runner);
+		string rival = PickOpponent(runner, "e_opponentItemBase(Clone)[1]");
+		leaveConfirmed(runner);
+		Assert.Null(Session.Call("get_arena_info", new JsonObject(), uuid)["cached_opponent_data"]);
+
+		// The history holds it: lost to the opponent, retired.
+		JsonNode retired = Session.Call("get_arena_match_result_histories", new JsonObject(), uuid)["arena_match_result_histories"].AsArray().Single();
+		Assert.Equal(rival, (string)retired["opponent"]["club_name"]);
+		Assert.Equal(1, (int)retired["retired"]);
+		Assert.True((int)retired["user_score"] < (int)retired["opponent_score"]);
+	}
+
 	/// <summary>The club's player at Top (the arena unlocked) opens the arena from the footer's game menu: its league screen.</summary>
 	internal static Runner OpenArena(string club, Action<string> device = null)
 	{
@@ -80,6 +141,43 @@ public class ArenaTests
 		return runner;
 	}
 
+	/// <summary>A league match asked for from the league screen and its tickets confirmed: the opponents drawn and listed.</summary>
+	internal static void DrawLeagueOpponents(Runner runner)
+	{
+		SocialTests.does(runner, "click ArenaLeague/e_leagueMatchCostText");
+		Assert.True(runner.RunUntil(() => SocialTests.active<Arena.ArenaMatchConfirmDialog>() != null, FRAMES));
+		SocialTests.does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
+	}
+
+	/// <summary>The listed opponent (the list's ITEM) picked and confirmed: the match screen against it; the opponent's club.</summary>
+	internal static string PickOpponent(Runner runner, string item)
+	{
+		Assert.True(runner.RunUntil(() => runner.TextOf(item + "/e_clubNameText") != null, FRAMES));
+		string rival = runner.TextOf(item + "/e_clubNameText");
+		SocialTests.does(runner, "click " + item + "/e_matchButtonText");
+		Assert.True(runner.RunUntil(() => SocialTests.active<Arena.ArenaMatchOpponentConfirmDialog>() != null, FRAMES));
+		SocialTests.does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+		return rival;
+	}
+
+	/// <summary>The arena's match played from the match screen's start button (its arena ticket's) and the formation's start:
+	/// begun on the server, both halves played, the result sent and shown.</summary>
+	internal static TheGame PlayMatch(Runner runner)
+	{
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click Match/e_MatchObjectParts[10]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
+		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
+		Session.PressStart(runner);
+		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
+		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
+		Session.PressStart(runner);
+		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
+		return game;
+	}
+
 	// A league match the club played from its own device: its opponents drawn, the first chosen, the match begun and its score sent.
 	private static void playedOnServer(string uuid, int score, int against)
 	{
@@ -88,6 +186,19 @@ public class ArenaTests
 		Session.Call("select_arena_match_opponent", new JsonObject { ["opponent_type"] = opponent["opponent_type"].DeepClone(), ["opponent_id"] = opponent["opponent_id"].DeepClone() }, uuid);
 		string key = (string)Session.Call("start_arena_match", new JsonObject(), uuid)["transaction_key"];
 		Assert.Equal(0, (int)Session.Call("save_arena_match", new JsonObject { ["transaction_key"] = key, ["user_score"] = score, ["opponent_score"] = against }, uuid)["status_code"]);
+	}
+
+	// The screen left with the header's back button, the warning that asks answered yes: back on the league screen.
+	private static void leaveConfirmed(Runner runner)
+	{
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click MenuCommon(Clone)/e_HeaderButton[1]");
+		WarningDialog warning = null;
+		Assert.True(runner.RunUntil(() => (warning = SocialTests.active<WarningDialog>()) != null, FRAMES));
+		runner.RunFrames(3);
+		SocialTests.does(runner, "click " + Runner.PathOf(warning.gameObject) + "/e_yesButtonText");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+		runner.RunFrames(10);
 	}
 
 	// The clubs the ranking screen lists, in order.

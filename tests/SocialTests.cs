@@ -112,34 +112,17 @@ public class SocialTests
 		string uuid = null;
 		Runner runner = ArenaTests.OpenArena("FC Gladiators", x => uuid = x);
 
-		// A league match: its tickets confirmed, the opponents drawn.
-		does(runner, "click ArenaLeague/e_leagueMatchCostText OnClickButtonLeagueMatch");
-		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
+		// A league match: its tickets confirmed, the opponents drawn; the list's second opponent picked and confirmed: the
+		// match starts against it.
+		ArenaTests.DrawLeagueOpponents(runner);
+		string rival = ArenaTests.PickOpponent(runner, "e_opponentItemBase(Clone)[2]");
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
-
-		// The list's second opponent picked and confirmed: the match starts against it.
-		Assert.True(runner.RunUntil(() => runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText") != null, FRAMES));
-		string rival = runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText");
-		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText OnClickButtonMatch");
-		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchOpponentConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText OnClickButtonYes");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
 		Assert.Equal(rival, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
 
 		// Played from the match screen's ticket button and the formation's start: the arena's match begun on the
 		// server, both halves played, and the result sent: the class's points for it added to the league points.
-		runner.RunFrames(30);
-		does(runner, "click Match/e_MatchObjectParts[10] GoToFormationScene");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
-		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
-		Session.PressStart(runner);
-		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
-		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-		Session.PressStart(runner);
-		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
+		TheGame game = ArenaTests.PlayMatch(runner);
 		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
 		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
 		int points = score > against ? 10 : score < against ? 0 : 5;

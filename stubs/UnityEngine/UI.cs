@@ -527,9 +527,17 @@ namespace UnityEngine.UI
         [Serializable] public partial class DropdownEvent : UnityEvent<int> { }
         int m_Value;
         public RectTransform template { get; set; }
-        public Text captionText { get; set; }
+        Text m_CaptionText, m_ItemText;
+        /// <summary>The Texts of the chosen option and of the list's items: its children "Label" and "Item Label" unless set, as
+        /// Unity's dropdown holds them (a blank one where the file holds none).</summary>
+        public Text captionText { get { return m_CaptionText ? m_CaptionText : (m_CaptionText = childText("Label")); } set { m_CaptionText = value; } }
         public Image captionImage { get; set; }
-        public Text itemText { get; set; }
+        public Text itemText { get { return m_ItemText ? m_ItemText : (m_ItemText = childText("Item Label")); } set { m_ItemText = value; } }
+        Text childText(string name)
+        {
+            GameObject at = (transform.Find(name) ?? Engine.PlaceholderChild(gameObject, name).transform).gameObject;
+            return (Text)(at.GetComponentNoPlaceholder(typeof(Text)) ?? at.AddComponent(typeof(Text)));
+        }
         public Image itemImage { get; set; }
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
