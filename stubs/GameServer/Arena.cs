@@ -192,12 +192,11 @@ namespace GameServer
             return ok(new JsonObject());
         }
 
-        // save_arena_info_already_read (MessageSaveArenaInfoAlreadyRead.AlreadyReadType): what the user has
-        // seen; the arena scout's news (its badge) is cleared once its schedule is read.
+        // save_arena_info_already_read (MessageSaveArenaInfoAlreadyRead.AlreadyReadType): what the user has seen (awards, a
+        // scout), kept on its arena state by type.
         private JsonObject saveArenaInfoAlreadyRead(JsonObject user, JsonObject request)
         {
-            JsonObject state = arenaOf(user);
-            state["already_read_" + ((int?)request["already_read_type"] ?? 0)] = request["target_id"]?.DeepClone();
+            arenaOf(user)["already_read_" + ((int?)request["already_read_type"] ?? 0)] = request["target_id"]?.DeepClone();
             return ok(new JsonObject());
         }
 
@@ -239,20 +238,19 @@ namespace GameServer
         }
 
         // The arena scout as the client reads it (ArenaGachaInfoData): its schedule, ticket, the tickets held,
-        // the draws a multiple play makes, its news, and its prizes in order, each with the gauge of its
+        // the draws a multiple play makes, no news (it is the one scout running), and its prizes in order, each with the gauge of its
         // chance.
         private JsonObject arenaScoutAnswer(JsonObject user, JsonObject answer)
         {
             List<Dictionary<string, string>> units = masterRows("gacha_units").Where(row => int.Parse(row["gacha_group"]) == ARENA_SCOUT_GACHA_GROUP).ToList();
             int total = units.Sum(row => int.Parse(row["weight"]));
-            bool read = (int?)arenaOf(user)["already_read_3"] == ARENA_SCOUT_SCHEDULE_ID;
             answer["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID;
             answer["ticket_id"] = ARENA_SCOUT_TICKET_ID;
             answer["ticket_cost"] = ARENA_SCOUT_TICKET_COST;
             answer["ticket_hold_count"] = itemCount(user, ARENA_SCOUT_TICKET_ID);
             answer["quantity"] = arenaScoutPlays(user);
-            answer["new_flag"] = read ? 0 : 1;
-            answer["badge_count"] = read ? 0 : 1;
+            answer["new_flag"] = 0;
+            answer["badge_count"] = 0;
             answer["arena_gacha_results"] = new JsonArray(units.OrderBy(row => int.Parse(row["weight"])).Select((row, index) => (JsonNode)new JsonObject
             {
                 ["award_class"] = index + 1,
