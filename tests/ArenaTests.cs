@@ -131,6 +131,30 @@ public class ArenaTests
 		Assert.True((int)retired["user_score"] < (int)retired["opponent_score"]);
 	}
 
+	[Fact]
+	public void PromotionMatchOpensAtTheClassPointsAndAWinMovesUpAClass()
+	{
+		Session.KnownUser("FC Promotion Rival");
+		// Three league wins: the 30 points the first class needs for its promotion match.
+		string uuid = null;
+		Runner runner = OpenArena("FC Climbers", x => { uuid = x; for (int win = 0; win < 3; win++) playedOnServer(x, 1, 0); });
+		Assert.True(Arena.ArenaDataManager.CanEntryPromotionMatch());
+
+		// Against the class's promotion opponent, the computer's club; played to its result.
+		SocialTests.does(runner, "click ArenaLeague/e_lockPromotionMatchButton");
+		SocialTests.answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+		Assert.Equal(GameStateManager.ArenaMatchType.Promotion, GameStateManager.mArenaMatchType);
+		Assert.Equal("Gate Keepers", MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
+		TheGame game = PlayMatch(runner);
+
+		// Won, the club is in the second class, its points starting over; else it stays, its points kept.
+		bool won = game.m_GameResult.dxx > game.m_GameResult.dxy;
+		JsonObject info = Session.Call("get_arena_info", new JsonObject(), uuid);
+		Assert.Equal(won ? 2 : 1, (int)info["class"]);
+		Assert.Equal(won ? 0 : 30, (int)info["league_point"]);
+	}
+
 	/// <summary>The club's player at Top (the arena unlocked) opens the arena from the footer's game menu: its league screen.</summary>
 	internal static Runner OpenArena(string club, Action<string> device = null)
 	{

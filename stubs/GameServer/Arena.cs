@@ -13,6 +13,8 @@ namespace GameServer
     {
         // GameStateManager.ArenaMatchType
         private const int ARENA_PROMOTION = 2;
+        // ArenaDataManager.ArenaOpponentType: a computer club
+        private const int ARENA_OPPONENT_NPC = 2;
         private const int ARENA_PRACTICE = 4;
         // ArenaMatchResult.ResultType
         private const int ARENA_WIN = 1;
@@ -51,6 +53,28 @@ namespace GameServer
                 ? status(INVALID_REQUEST_PARAMETER) : arenaScoutAnswer(user, new JsonObject());
             m_endpoints["play_arena_gacha"] = (user, request) => ((int?)request["arena_gacha_schedule_id"] ?? 0) != ARENA_SCOUT_SCHEDULE_ID
                 ? status(INVALID_REQUEST_PARAMETER) : playArenaGacha(user, request);
+        }
+
+        // The promotion match the club's league points call for, once they reach its class's need (a class with no higher
+        // one has none): against the class's promotion opponent (master arena_npc_clubs), as the opponents drawn hold it.
+        private JsonObject arenaPromotion(JsonObject state)
+        {
+            Dictionary<string, string> level = arenaClass((int)state["class"]);
+            if (level == null || level["top_level_flag"] != "0" || (int)state["league_point"] < int.Parse(level["need_point"]))
+                return null;
+            Dictionary<string, string> club = masterRow("arena_npc_clubs", int.Parse(level["promotion_opponent_id"]));
+            return new JsonObject
+            {
+                ["league_type"] = ARENA_PROMOTION,
+                ["arena_ranking_id"] = 0,
+                ["arena_opponent_list"] = null,
+                ["selected_arena_opponent"] = new JsonObject
+                {
+                    ["opponent_type"] = ARENA_OPPONENT_NPC,
+                    ["opponent_id"] = int.Parse(level["promotion_opponent_id"]),
+                    ["opponent"] = new JsonObject { ["other_user"] = new JsonObject { ["club_name"] = club?["club_name"] } },
+                },
+            };
         }
 
         // The matches the user played in the arena, newest first.

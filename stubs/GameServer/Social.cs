@@ -641,9 +641,7 @@ namespace GameServer
                 ["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID,
                 ["current_rank"] = 0,
                 ["can_entry_ranking"] = 0,
-                // The promotion match once the league points reach the class's need (a class with no higher one has none).
-                ["can_entry_promotion"] = arenaClass((int)state["class"]) is var level && level?["top_level_flag"] == "0"
-                    && (int)state["league_point"] >= int.Parse(level["need_point"]) ? 1 : 0,
+                ["can_entry_promotion"] = arenaPromotion(state) != null ? 1 : 0,
                 ["today_match_result"] = null,
                 ["current_class_match_result"] = null,
                 ["current_ranking_today_match_results"] = null,
@@ -652,6 +650,9 @@ namespace GameServer
             };
             foreach (string key in new[] { "class", "league_point", "arena_ticket", "cached_opponent_data" })
                 answer[key] = state[key]?.DeepClone();
+            // A promotion match begun is not resumed from here: the client makes its opponent itself, from the masters.
+            if ((int?)state["cached_opponent_data"]?["league_type"] == ARENA_PROMOTION)
+                answer["cached_opponent_data"] = null;
             return answer;
         }
 
@@ -710,10 +711,13 @@ namespace GameServer
             return ok(new JsonObject { ["cached_opponent_data"] = cached.DeepClone() });
         }
 
-        // start_arena_match: the match against the chosen opponent begins; a transaction opens for its result.
+        // start_arena_match: the match against the chosen opponent (a promotion match's, the class's) begins; a
+        // transaction opens for its result.
         private JsonObject startArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
+            if ((int?)request["league_type"] == ARENA_PROMOTION)
+                state["cached_opponent_data"] = arenaPromotion(state);
             if (state["cached_opponent_data"]?["selected_arena_opponent"] == null)
                 return status(INVALID_REQUEST_PARAMETER);
             string key = Guid.NewGuid().ToString("N");
