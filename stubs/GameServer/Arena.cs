@@ -13,6 +13,8 @@ namespace GameServer
     {
         // GameStateManager.ArenaMatchType
         private const int ARENA_PROMOTION = 2;
+        // ArenaDataManager.ArenaOpponentType: a computer club
+        private const int ARENA_OPPONENT_NPC = 2;
         private const int ARENA_PRACTICE = 4;
         // ArenaMatchResult.ResultType
         private const int ARENA_WIN = 1;
@@ -51,6 +53,28 @@ namespace GameServer
                 ? status(INVALID_REQUEST_PARAMETER) : arenaScoutAnswer(user, new JsonObject());
             m_endpoints["play_arena_gacha"] = (user, request) => ((int?)request["arena_gacha_schedule_id"] ?? 0) != ARENA_SCOUT_SCHEDULE_ID
                 ? status(INVALID_REQUEST_PARAMETER) : playArenaGacha(user, request);
+        }
+
+        // The promotion match the club's league points call for, once they reach its class's need (a class with no higher
+        // one has none): against the class's promotion opponent (master arena_npc_clubs), as the opponents drawn hold it.
+        private JsonObject arenaPromotion(JsonObject state)
+        {
+            Dictionary<string, string> level = arenaClass((int)state["class"]);
+            if (level == null || level["top_level_flag"] != "0" || (int)state["league_point"] < int.Parse(level["need_point"]))
+                return null;
+            Dictionary<string, string> club = masterRow("arena_npc_clubs", int.Parse(level["promotion_opponent_id"]));
+            return new JsonObject
+            {
+                ["league_type"] = ARENA_PROMOTION,
+                ["arena_ranking_id"] = 0,
+                ["arena_opponent_list"] = null,
+                ["selected_arena_opponent"] = new JsonObject
+                {
+                    ["opponent_type"] = ARENA_OPPONENT_NPC,
+                    ["opponent_id"] = int.Parse(level["promotion_opponent_id"]),
+                    ["opponent"] = new JsonObject { ["other_user"] = new JsonObject { ["club_name"] = club?["club_name"] } },
+                },
+            };
         }
 
         // The matches the user played in the arena, newest first.
@@ -192,12 +216,11 @@ namespace GameServer
             return ok(new JsonObject());
         }
 
-        // save_arena_info_already_read (MessageSaveArenaInfoAlreadyRead.AlreadyReadType): what the user has
-        // seen; the arena scout's news (its badge) is cleared once its schedule is read.
+        // save_arena_info_already_read (MessageSaveArenaInfoAlreadyRead.AlreadyReadType): what the user has seen (awards, a
+        // scout), kept on its arena state by type.
         private JsonObject saveArenaInfoAlreadyRead(JsonObject user, JsonObject request)
         {
-            JsonObject state = arenaOf(user);
-            state["already_read_" + ((int?)request["already_read_type"] ?? 0)] = request["target_id"]?.DeepClone();
+            arenaOf(user)["already_read_" + ((int?)request["already_read_type"] ?? 0)] = request["target_id"]?.DeepClone();
             return ok(new JsonObject());
         }
 
@@ -239,20 +262,19 @@ namespace GameServer
         }
 
         // The arena scout as the client reads it (ArenaGachaInfoData): its schedule, ticket, the tickets held,
-        // the draws a multiple play makes, its news, and its prizes in order, each with the gauge of its
+        // the draws a multiple play makes, no news (it is the one scout running), and its prizes in order, each with the gauge of its
         // chance.
         private JsonObject arenaScoutAnswer(JsonObject user, JsonObject answer)
         {
             List<Dictionary<string, string>> units = masterRows("gacha_units").Where(row => int.Parse(row["gacha_group"]) == ARENA_SCOUT_GACHA_GROUP).ToList();
             int total = units.Sum(row => int.Parse(row["weight"]));
-            bool read = (int?)arenaOf(user)["already_read_3"] == ARENA_SCOUT_SCHEDULE_ID;
             answer["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID;
             answer["ticket_id"] = ARENA_SCOUT_TICKET_ID;
             answer["ticket_cost"] = ARENA_SCOUT_TICKET_COST;
             answer["ticket_hold_count"] = itemCount(user, ARENA_SCOUT_TICKET_ID);
             answer["quantity"] = arenaScoutPlays(user);
-            answer["new_flag"] = read ? 0 : 1;
-            answer["badge_count"] = read ? 0 : 1;
+            answer["new_flag"] = 0;
+            answer["badge_count"] = 0;
             answer["arena_gacha_results"] = new JsonArray(units.OrderBy(row => int.Parse(row["weight"])).Select((row, index) => (JsonNode)new JsonObject
             {
                 ["award_class"] = index + 1,
