@@ -40,8 +40,7 @@ public class ExchangesTests
         return exchange;
     }
 
-    // The exchange's button named tapped, its dialog's change button (false where it is locked and no question follows), then yes
-    // to the question
+    // The exchange's button named tapped, its dialog's change button (false where it is locked), then yes to the question
     // and OK to what was received.
     private bool exchange(ShopBase screen, string name)
     {
@@ -52,10 +51,7 @@ public class ExchangesTests
         Dialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<Dialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && (d is ExchangeDialog || d is ExchangeTicketsExchangeDialog))) != null, 30 * 60));
         runner.RunFrames(30);
-        m_menus.does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange");
-        // A locked change button takes no tap: no question follows.
-        runner.RunFrames(30);
-        if (!Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy))
+        if (runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange").StartsWith("not interactable"))
             return false;
         foreach (string answer in new[] { "eButtonYes", "eButtonOk" })
         {
@@ -178,9 +174,7 @@ public class ExchangesTests
 
         // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
         runner.RunFrames(30);
-        m_menus.does("click eSendToClubBtn");
-        runner.RunFrames(30);
-        Assert.Equal(0, stocked(uuid));
+        Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
         m_menus.does("click eSendToClubBtn");

@@ -78,11 +78,11 @@ public class MenusTests
 
         // Another formation picked from the formation list, the list closed.
         int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
-        does("click eTacticalList OnClickFormation");
+        does("click eTacticalList/e_FormationBtn");
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
-        does("click e_FormartionBtn/eList OnClickClose");
+        does("click e_FormartionBtn/eList/eCloseBtn");
         Assert.Equal(formation, team.SelectedFormationIndex);
         // The reserve list opened with the change button, and its footballer dragged onto the first field player.
         does("click eTacticalList/eChangeBtn");
@@ -96,13 +96,13 @@ public class MenusTests
         Assert.Contains(reserveId, fieldIds(TeamManager.mInstance.mNowShowing));
 
         // Saved with the save button, its question answered yes and the saved message closed.
-        does("click eTacticalList/eStartBtn OnClickSaveBtn");
+        does("click eTacticalList/eStartBtn/eButtons[1]");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk");
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
-        does("click MenuCommon(Clone)/e_HeaderButton[1] OnButtonClickReturn");
+        does("click MenuCommon(Clone)/e_HeaderButton[1]");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         openFormation();
         team = TeamManager.mInstance.mPlayerTeam;
@@ -145,6 +145,19 @@ public class MenusTests
     }
 
     [Fact]
+    public void AFootballersDetailOpensOnAHeldPressInTheList()
+    {
+        m_runner = Session.StartAtTop("FC Held");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[2]");
+        PlayerListPanel panel = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST) && (panel = UnityEngine.Object.FindObjectOfType<PlayerListPanel>()) != null, 30 * 600));
+        m_runner.RunFrames(30);
+        // A finger held on a footballer's panel half a second opens the footballer's detail.
+        Assert.StartsWith("pressed", m_runner.Execute("press " + Runner.PathOf(panel.gameObject) + " 15"));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<ProfileWindow>());
+    }
+
+    [Fact]
     public void FootballersListedByAnotherKeyAndOneSold()
     {
         m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));
@@ -156,15 +169,15 @@ public class MenusTests
             && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
 
         // Nothing picked: the sell button is locked and opens no check window.
-        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn OnClickSellBtn"));
+        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn"));
         Assert.False(list.eSellManager.eCheckWindow.gameObject.activeSelf);
 
         // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
-        does("click ePlayerList OnClickSortBtn");
+        does("click ePlayerList/eSortBtn");
         Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>() != null, 30 * 60));
-        does("click SortWindow(Clone) OnClickSortType " + (int)PlayerSort.Define.SortType.KickPower);
-        does("click SortWindow(Clone) OnClickOrder");
-        does("click SortWindow(Clone) OnClickOK");
+        does("click SortWindow(Clone)/eKickPower");
+        does("click SortWindow(Clone)/eOrderBtn");
+        does("click SortWindow(Clone)/eOKBtn");
         Assert.Equal(1001, listed(list.ePanelManager)[0].m_PcFootballerID);
         Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingSellList.mType);
 
@@ -175,8 +188,8 @@ public class MenusTests
         int before = gamePoint();
         does("click " + Runner.PathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
         Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
-        does("click eSellManager/eSellBtn OnClickSellBtn");
-        does("click eSellManager/eCheckWindow OnClickSellBtn");
+        does("click eSellManager/eSellBtn");
+        does("click eSellManager/eCheckWindow/eSellBtn");
         tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
 
         Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
@@ -209,7 +222,7 @@ public class MenusTests
         does("click e_CenterPanelParent/eScoutButton(Clone)");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
         m_runner.RunFrames(60);
-        does("click eButtonScout ClickScoutButton");
+        does("click eButtonScout");
     }
 
     [Fact]
@@ -343,7 +356,7 @@ public class MenusTests
     {
         m_runner = Session.StartAtTop("FC Box Scene");
         // Top's box button.
-        does("click Top OnButtonClickBox");
+        does("click Box_Btn");
         UserBoxScene scene = null;
         Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 600));
 

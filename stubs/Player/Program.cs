@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -40,6 +41,7 @@ public static class PlayerStart
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
+            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10).Append("eBadge:UnityEngine.UI.Image") : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -59,6 +61,8 @@ public static class PlayerStart
             Engine.FileValues[panel + ".eClickControl"] = "";
             Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
         }
+        // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
+        Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.
@@ -169,6 +173,22 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // The guild: the chat's guild panel enters the guild's room.
+        Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
+        // The guild search's tabs (its proposals and the search) report their toggle's change with its value.
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[0]"] = "ValueChanged:OnToggleValueChangedApplication(*)";
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[1]"] = "ValueChanged:OnToggleValueChangedUnionSearch(*)";
+        // A guild found is listed on its panel (UnionSearchMenuPanel).
+        Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
+        // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
+        foreach (var (button, call) in new[] { ("eBtnClose", "ClickClose"), ("eBtnUnionMember", "ClickMember"), ("eBtnTrophy", "ClickTrophy"), ("eBtnOffer", "ClickAccept"),
+            ("eBtnOfferRequest", "ClickOfferRequest"), ("eBtnOfferCancel", "ClickOfferCancel"), ("eBtnLog", "ClickLog") })
+            Engine.FileCalls["UnionInfoWindow." + button] = call + "()";
+        // The guild members screen's tabs (members, scouts sent, scouting, join proposals) pass their tab.
+        Engine.FileCalls["UnionClient.UnionMember.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
+        // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
+        Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
+        Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
@@ -202,10 +222,136 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
+        // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
+        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, and its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text
+        // in its badge.
+        foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
+            ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
+            ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
+            Engine.FileCalls["Arena.ArenaLeagueScene." + button] = call + "()";
+        Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
+        Engine.FileCalls["WarningDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
+            "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
+        for (int tab = 0; tab < rankingTabs.Length; tab += 2)
+            Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
+        Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
+        Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
+        // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
+        Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";
+        Engine.FileCalls["CanvasTrade.e_LockNoButton"] = "OnClickNoButton()";
+        Engine.FileCalls["CanvasTrade.e_LockAddPlayerButton"] = "OnClickAddPlayerButton()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleReserve"] = "ValueChanged:OnClickReserve()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
+        Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
+        // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
+        // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
+        // go, and to cheer it.
+        Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
+        Engine.FileCalls["InvitePanel.e_DiscipleCancelButton"] = "OnButtonClickDiscipleCancel()";
+        Engine.FileCalls["InvitePanel.e_CheerButton"] = "OnButtonClickCheer()";
+        // A search dialog's (the teacher search's) rows' select buttons each open their row's choice.
+        for (int row = 0; row < 4; row++)
+            Engine.FileCalls["SearchDialog.e_ButtonSelect[" + row + "]"] = "OnClickButtonSelect" + row + "()";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
+        // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
+        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), a call that
+        // gives way where the game's code adds its own listener to the button; the others, screen by screen, below.
+        Engine.FileCallRule = HandlerNamedFor;
+        // Registration: the names' input fields end their editing in their handlers; the confirmation's answers.
+        foreach (string form in new[] { "RegistrationForm", "OpeningDemo06Scene" })
+        {
+            Engine.FileCalls[form + ".eInputClubNameText"] = "EndEdit:OnInputTextClubNameEnd()";
+            Engine.FileCalls[form + ".eInputChatNameText"] = "EndEdit:OnInputTextChatNameEnd()";
+            Engine.FileCalls[form + ".eYesBtn"] = "OnButtonClickOk()";
+            Engine.FileCalls[form + "/eDialogObj/eButtonYes"] = "OnButtonYes()";
+            Engine.FileCalls[form + "/eDialogObj/eButtonNo"] = "OnButtonNo()";
+        }
+        // The assistant's panel goes on with its talk; the club customization's close.
+        Engine.FileCalls["SecretaryManager.ePanel"] = "Close()";
+        // The assistant's window (the log-in bonus's) goes on at a tap anywhere on it, as when it waits for a touch.
+        Engine.FileCalls["SecretaryWindow/"] = "OnButtonClick()";
+        Engine.FileCalls["ClubCustomization/e_ClubInfoWindow/eCloseButton"] = "OnClickClose()";
+        // Top: the body's buttons (TopScene finds them by these paths), the career, event and arena buttons; the header's emblem
+        // opens the club's information.
+        foreach (string body in new[] { "News", "Info", "Box", "Achievement" })
+            Engine.FileCalls["TopBodyButton/BodySet/Background/" + body + "_Btn"] = "OnButtonClick" + body + "()";
+        Engine.FileCalls["TopBodyButton/BodySet/Background/Community_Btn"] = "OnButtonClickWeb()";
+        Engine.FileCalls["TopBodyButton.career_button"] = "OnButtonClickCarrer()";
+        Engine.FileCalls["TopBodyButton/Event_Btn"] = "OnButtonClickEvent()";
+        Engine.FileCalls["TopBodyButton/Arena_Btn"] = "OnButtonClickArena()";
+        Engine.FileCalls["MenuCommon/e_Header/LeftFitUI/TopParent/Front_Top/Emblem"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[1]"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[3]"] = "OnButtonClickBfbCoin()";
+        // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
+        Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
+        Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
+        Engine.FileCalls["AchievementDialog/eCloseButton"] = "ClickCloseButton()";
+        // Others: each option's toggle passes its option; the two of each setting (BGM, SE, frame rate, resolution, notices on
+        // iOS and Android, secretary) are one group. The password's OK and close.
+        Engine.FileCalls["OthersScene.e_Toggle"] = "ValueChanged:OnButtonClickOption(#)";
+        Engine.FileToggleGroups["OthersScene.e_Toggle"] = "0,1;2,3;4,5;6,7;8,9;10,11;12,13";
+        Engine.FileCalls["PassSetting/eButtonOk"] = "OnClickOk()";
+        Engine.FileCalls["PassSetting/eButtonClose"] = "OnClickClose()";
+        // Shop and box: a present's receive and sell buttons.
+        Engine.FileCalls["PresentPanel.eGetBtn"] = "OnButtonClickReceiveItem()";
+        Engine.FileCalls["PresentPanel.eSellBtn"] = "OnButtonClickSellItem()";
+        // Sell: the sell button of the footballers' or the items' sell list; the check window's sell and cancel; the sell list's transfer.
+        Engine.FileCalls["SellListManager.eSellBtn"] = "PlayerSellList.OnClickSellBtn();Stockyard.OnClickSellBtn()";
+        Engine.FileCalls["SellCheckWindow/eSellBtn"] = "OnClickSellBtn()";
+        Engine.FileCalls["SellCheckWindow/eCancelBtn"] = "OnClickCancelBtn()";
+        Engine.FileCalls["PlayerSellSelectionManager/eTransferBtn"] = "OnClickPlayerTransfer()";
+        // Coaching, daily training and study abroad: a footballer's or coach's panel is its button; the footballer slot selects.
+        Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
+        Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
+        Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
+        // The mini-games' pause button, its resume and retire.
+        Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
+        Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
+        Engine.FileCalls["MiniGame.Pause/eRetireButton"] = "OnClickRetire()";
+        // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
+        Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
+        Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
+        // The footballers' list's sort and formation buttons; the sort window's sort types (a button each), order, OK and cancel.
+        Engine.FileCalls["PlayerList/eSortBtn"] = "OnClickSortBtn()";
+        Engine.FileCalls["PlayerList/eFormationBtn"] = "OnClickFormationBtn()";
+        Engine.FileCalls["PlayerSellList/eSortBtn"] = "OnClickSortBtn()";
+        Type sortType = Engine.FindType("PlayerSort.Define")?.GetNestedType("SortType");
+        foreach (string sort in sortType != null ? Enum.GetNames(sortType) : new string[0])
+            Engine.FileCalls["PlayerSort.SortManager/e" + sort] = "OnClickSortType(" + (int)Enum.Parse(sortType, sort) + ")";
+        foreach (string sortButton in new[] { "Order", "OK", "Cancel" })
+            Engine.FileCalls["PlayerSort.SortManager/e" + sortButton + "Btn"] = "OnClick" + sortButton + "()";
+        // The friend search's and search dialog's decide button; a choice window's OK and close.
+        Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
+        Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
+        Engine.FileCalls["ChoiceOkWindow/eOkBtn"] = "OnClickOkBtn()";
+        Engine.FileCalls["ChoiceOkWindow/eCloseBtn"] = "OnClickCloseBtn()";
+        // The league result's drop item; the raid's match and back.
+        Engine.FileCalls["LeagueDropItem.eButton"] = "OnClickButton()";
+        Engine.FileCalls["CareerRaidScene/eMatchButton"] = "OnButtonClickMatch()";
+        Engine.FileCalls["CareerRaidScene/eBackButton"] = "OnButtonClickBack()";
+        // Guild: the free top's panels (search, offers, make); the information's buttons; the message's input.
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[0]"] = "OnClickSearch()";
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[1]"] = "OnClickOffer()";
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[2]"] = "OnClickMake()";
+        foreach (string info in new[] { "Nationality", "Stance", "Comment", "Language" })
+            Engine.FileCalls["UnionClient.UnionInfo.e_" + info + ".button"] = "OnClick" + info + "()";
+        Engine.FileCalls["UnionClient.UnionMessageWindow.e_InputMessage"] = "EndEdit:OnEndEdit()";
+        // Arena: the league's match button; trade: the present box's toggle.
+        Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
         // Exchanges: the shop's tabs (ShopSceneTab, in TabKind order: the medal exchange, the ticket exchange, the shop) go to their
         // screens, each holding the button filter the shop locks; an exchange's or a good's button (ButtonItem) opens its dialog, whose
         // change button (locked, as its lock beside it says, while the club can't pay) asks for the exchange.
@@ -279,6 +425,29 @@ public static class PlayerStart
                 try { ((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())(); }
                 catch (Exception e) { if (round == 1) UnityEngine.Debug.LogException(e); }
             }
+    }
+
+    /// <summary>The words of a name less its prefix and the words of a tap ("e_LockStartButton" and "ClickStartButton": "start").</summary>
+    static string NameCore(string name)
+    {
+        string[] tapWords = { "on", "click", "button", "btn", "push", "lock", "text", "obj", "tap" };
+        return string.Concat(Regex.Split(Regex.Replace(name, "^(m_|e_|e(?=[A-Z]))", ""), "_|(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])")
+            .Select(word => word.ToLowerInvariant()).Where(word => !tapWords.Contains(word)));
+    }
+
+    /// <summary>The start's rule from names: the handler of the component a button, toggle or text's field is named for (the
+    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot).</summary>
+    static string HandlerNamedFor(Type type, FieldInfo field, int slot)
+    {
+        Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+        if ((element.Assembly != typeof(GameObject).Assembly && !element.Name.EndsWith("Button")) || typeof(UnityEngine.UI.InputField).IsAssignableFrom(element)) return null;
+        string core = NameCore(field.Name);
+        var handler = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(method => method.ReturnType == typeof(void)
+            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName
+            && (method.GetParameters().Length == 0 ? NameCore(method.Name) == core + (slot >= 0 ? slot.ToString() : "")
+                : slot >= 0 && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(int) && NameCore(method.Name) == core));
+        if (handler == null) return null;
+        return (typeof(UnityEngine.UI.Toggle).IsAssignableFrom(element) ? "ValueChanged:" : "") + handler.Name + (handler.GetParameters().Length == 0 ? "()" : "(#)");
     }
 
     static string[] CutSceneObjects(string scene)

@@ -227,10 +227,10 @@ namespace UnityEngine
         static bool FileValue(object target, Type t, FieldInfo f, out string value) { return FileEntry(FileValues, target, t, f, out value); }
         /// <summary>What a table of the start holds for a field: under the component's own type (a derived one's file, its
         /// inherited field) or a type it derives from, one scene's file first.</summary>
-        static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value)
+        static bool FileEntry(Dictionary<string, string> table, object target, Type t, FieldInfo f, out string value, string slot = "")
         {
             for (Type type = target.GetType(); type != null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
-                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type.FullName + "." + f.Name, out value)) || table.TryGetValue(type.FullName + "." + f.Name, out value)) return true;
+                if ((s_sceneFilled != null && table.TryGetValue(s_sceneFilled + "/" + type.FullName + "." + f.Name + slot, out value)) || table.TryGetValue(type.FullName + "." + f.Name + slot, out value)) return true;
             value = null;
             return false;
         }
@@ -238,12 +238,36 @@ namespace UnityEngine
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "ValueChanged:Method(ARGUMENT)" for its
         /// Toggle's change, "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
-        /// the one the file passes ("#": the slot's index; none: no argument); none where the holder has no such method. The
+        /// the one the file passes ("#": the slot's index; "*": the event's own value, as a dynamic call takes it; none: no
+        /// argument); none where the holder has no such method. "EndEdit:Method()" for its InputField's end of editing. "Type/PATH"
+        /// for an object no field points at: the one at PATH under the component's object ("Type/": that object itself). The
         /// start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
+        /// <summary>The calls a field's object takes where FileCalls names none (the component's type, the field, the slot or -1;
+        /// null for none): the start's rule from names. Such a call gives way to the listeners the game's code adds to the event.</summary>
+        public static Func<Type, FieldInfo, int, string> FileCallRule;
         internal static void WireFileCalls(Component owner, Type t, FieldInfo f, GameObject go, int slot)
         {
-            if (!FileCalls.TryGetValue(t.FullName + "." + f.Name + "[" + slot + "]", out string calls) && !FileEntry(FileCalls, owner, t, f, out calls)) return;
+            // a field of a serializable class the component holds: "Type.holder.field"
+            bool named = false;
+            if (!(s_holder != null && FileCalls.TryGetValue(owner.GetType().FullName + "." + s_holder + "." + f.Name, out string calls))
+                && !FileEntry(FileCalls, owner, t, f, out calls, "[" + slot + "]") && !FileEntry(FileCalls, owner, t, f, out calls))
+            {
+                if ((calls = FileCallRule?.Invoke(owner.GetType(), f, slot)) == null) return;
+                named = true;
+            }
+            WireCalls(owner, calls, go, slot, named);
+        }
+        /// <summary>The calls the files wire to objects under a component's own object that no field points at ("Type/PATH").</summary>
+        static void WireOwnCalls(Component owner)
+        {
+            for (Type type = owner.GetType(); type != null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
+                foreach (var entry in FileCalls.ToArray())
+                    if (entry.Key.StartsWith(type.FullName + "/") && (entry.Key.Length == type.FullName.Length + 1 ? owner.transform : owner.transform.Find(entry.Key.Substring(type.FullName.Length + 1))) is Transform at)
+                        WireCalls(owner, entry.Value, at.gameObject, -1);
+        }
+        static void WireCalls(Component owner, string calls, GameObject go, int slot, bool named = false)
+        {
             foreach (string call in calls.Split(';'))
             {
                 int colon = call.IndexOf(':'), open = call.IndexOf('(');
@@ -251,6 +275,7 @@ namespace UnityEngine
                 Events.UnityEventBase wired;
                 if (colon < 0) wired = ((UI.Button)(go.GetComponentNoPlaceholder(typeof(UI.Button)) ?? go.AddComponentNoActivate(typeof(UI.Button)))).onClick;
                 else if (call.StartsWith("ValueChanged:")) wired = ((UI.Toggle)(go.GetComponentNoPlaceholder(typeof(UI.Toggle)) ?? go.AddComponentNoActivate(typeof(UI.Toggle)))).onValueChanged;
+                else if (call.StartsWith("EndEdit:")) wired = ((UI.InputField)(go.GetComponentNoPlaceholder(typeof(UI.InputField)) ?? go.AddComponentNoActivate(typeof(UI.InputField)))).onEndEdit;
                 else
                 {
                     var trigger = (EventSystems.EventTrigger)(go.GetComponentNoPlaceholder(typeof(EventSystems.EventTrigger)) ?? go.AddComponentNoActivate(typeof(EventSystems.EventTrigger)));
@@ -260,12 +285,13 @@ namespace UnityEngine
                 }
                 // "Type.Method": the method of the component of that type at or above the holder's object
                 Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
+                if (callee == null) continue;
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
-                if (m == null) continue;
-                object[] arguments = argument.Length == 0 ? new object[0]
+                if (m == null || wired.m_persistent.Exists(wiredCall => wiredCall.target == callee && wiredCall.method == method)) continue;
+                object[] arguments = argument.Length == 0 ? new object[0] : argument == "*" ? null
                     : new[] { Convert.ChangeType(argument == "#" ? slot.ToString() : argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments });
+                wired.m_persistent.Add(new Events.UnityEventBase.PersistentCall { target = callee, method = method, arguments = arguments, named = named });
             }
         }
         /// <summary>The game's components the objects of a field ("Type.field", a GameObject, a component or an array of them) hold
@@ -275,6 +301,11 @@ namespace UnityEngine
         /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
         /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
+        /// <summary>The toggles of an array ("Type.field") the files put in one toggle group, a group's slots (from 0) joined by
+        /// commas, groups by ';'; the start, stubs/Player, names them.</summary>
+        public static Dictionary<string, string> FileToggleGroups = new Dictionary<string, string>();
+        /// <summary>While a serializable class a component holds is filled: the component's field holding it.</summary>
+        static string s_holder;
         /// <summary>While a scene's root is filled: the other objects its file holds (SceneManager.SceneObjects).</summary>
         internal static List<GameObject> s_heldBeside;
         /// <summary>How deep blank objects are made for the fields of blank objects (a cycle of types ends at the first repeat).</summary>
@@ -286,6 +317,7 @@ namespace UnityEngine
         {
             if (c == null) return;
             FillFields(c, c, depth);
+            WireOwnCalls(c);
         }
         /// <summary>The serialized fields of target, a component or a serializable class a component holds; blank children go under owner.</summary>
         static void FillFields(object target, Component c, int depth)
@@ -322,6 +354,13 @@ namespace UnityEngine
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (FileComponents.ContainsKey(t.FullName + "." + f.Name + "[" + i + "]")) HoldFileComponents(g, target, t, f, depth, i); var added = g.GetComponentNoPlaceholder(ft.GetElementType()) ?? g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
+                    // toggles the file puts in groups ("0,1;2,3": each group's slots): as one turns on, the others of its group turn off
+                    if (v is UI.Toggle[] toggles && FileToggleGroups.TryGetValue(t.FullName + "." + f.Name, out string groups) && toggles.All(toggle => toggle))
+                        foreach (int[] group in groups.Split(';').Select(slotsOf => slotsOf.Split(',').Select(int.Parse).ToArray()))
+                        {
+                            var toggleGroup = (UI.ToggleGroup)(toggles[group[0]].gameObject.GetComponentNoPlaceholder(typeof(UI.ToggleGroup)) ?? toggles[group[0]].gameObject.AddComponent(typeof(UI.ToggleGroup)));
+                            foreach (int slot in group) toggles[slot].group = toggleGroup;
+                        }
                     // an array of art: each empty slot blank art
                     if (v is Object[] arts && BlankAsset(ft.GetElementType()) != null)
                         for (int i = 0; i < arts.Length; i++) if (!arts[i]) arts[i] = BlankAsset(ft.GetElementType());
@@ -330,10 +369,10 @@ namespace UnityEngine
                         for (int i = 0; i < arr.Length; i++)
                             if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
-                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillFields(v, c, depth + 1);
+                    if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillHeld(v, c, depth + 1, f.Name);
                     // a serializable struct of the game's: the same, its filled copy set back
                     if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsSerializable && ft.Assembly != typeof(object).Assembly && ft.Assembly != typeof(Engine).Assembly && depth <= FillDepth)
-                    { FillFields(v, c, depth + 1); f.SetValue(target, v); }
+                    { FillHeld(v, c, depth + 1, f.Name); f.SetValue(target, v); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -389,12 +428,20 @@ namespace UnityEngine
                     else if (BlankAsset(ft) is Object blank) f.SetValue(target, blank);
                     else if (IsSerializableClass(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
                     {
-                        try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillFields(created, c, depth + 1); } catch { }
+                        try { var created = Activator.CreateInstance(ft); f.SetValue(target, created); FillHeld(created, c, depth + 1, f.Name); } catch { }
                     }
                     else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        /// <summary>The serializable class or struct a component's field (holder) holds, filled as the component's file fills it.</summary>
+        static void FillHeld(object value, Component c, int depth, string holder)
+        {
+            string outer = s_holder;
+            s_holder = holder;
+            try { FillFields(value, c, depth); }
+            finally { s_holder = outer; }
         }
         /// <summary>An array a file holds: a slot count; or, comma-separated, the words of an array of strings or the paths under the
         /// scene's root of the objects an array of objects holds (with the components the file holds there).</summary>
