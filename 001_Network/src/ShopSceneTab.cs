@@ -294,8 +294,8 @@ public class ShopSceneTab : MonoBehaviour
 
 		for (int i = 0; i < eTabObjects.Length; ++i)
 		{
-			// Assumes every tab object has a ButtonFilter in its children.
-			ButtonFilter button = eTabObjects[i].GetComponentInChildren<ButtonFilter>();
+			// Assumes every tab object has a ButtonFilter in its children (a tab Start deactivated too).
+			ButtonFilter button = eTabObjects[i].GetComponentInChildren<ButtonFilter>(true);
 			button.enabled = setEnable;
 		}
 	}
