@@ -341,6 +341,38 @@ public class SocialTests
 		Assert.Equal(1094, (int)Session.Call("social_login", account, Session.KnownUser("FC Copycat"))["status_code"]);
 	}
 
+	[Fact]
+	public void GiveAFriendAnItemFromItsClubInformation()
+	{
+		string friendUuid = tradingClub("FC Gift Taker");
+		string uuid = tradingClub("FC Gift Giver");
+		befriend(friendUuid, uuid);
+		// The giver's stamina drinks (item 1, which may be given): its present box's items received.
+		JsonNode drinks = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 2);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)drinks["id"]) }, uuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Gift Giver", uuid);
+		openFriends(runner);
+
+		// The friend's club information, its present button, the drink's button and the item dialog's present button.
+		FriendImageWindow friend = null;
+		Assert.True(runner.RunUntil(() => (friend = shown("FC Gift Taker")) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(friend.gameObject) + " OnClickProfile");
+		Assert.True(runner.RunUntil(() => ClubInformation.IsInstance && runner.Find("e_ClubBasicInfoPanel/e_BtnPresent") != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_ClubBasicInfoPanel/e_BtnPresent");
+		Assert.True(runner.RunUntil(() => active<ItemPresentScene>() != null && runner.Find("eItemPrefab(Clone)/eButtonItem") != null, FRAMES));
+		does(runner, "click eItemPrefab(Clone)/eButtonItem");
+		Assert.True(runner.RunUntil(() => active<ItemDialog>() != null, FRAMES));
+		runner.RunFrames(5);
+		does(runner, "click eButtonPresent");
+
+		// One drink in the friend's present box, from the giver; two left with the giver.
+		Assert.True(runner.RunUntil(() => GameStateManager.mItemStack.mValue[1].cnt == 2, FRAMES));
+		JsonNode given = Session.Call("get_user_box_items", new JsonObject(), friendUuid)["items"].AsArray().Single(x => (string)x["send_club_name"] == "FC Gift Giver");
+		Assert.Equal(1, (int)given["target_value"]);
+		Assert.Equal(1, (int)given["cnt"]);
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]

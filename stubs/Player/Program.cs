@@ -236,6 +236,9 @@ public static class PlayerStart
         // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
         Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
         Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
+        // The club information's present button opens its gift list; an item dialog's present button gives the item.
+        Engine.FileCalls["ClubBasicInfoPanel.e_BtnPresent"] = "ClubInformation.OnClickPresent()";
+        Engine.FileCalls["ItemDialog.eButtonPresent"] = "OnButtonClickPresent()";
         // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
         // go, and to cheer it.
         Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
