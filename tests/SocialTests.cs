@@ -413,6 +413,28 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AProposerCancelsItsTradeWithTheNoButton()
+	{
+		string partnerUuid = tradingClub("FC Cold Feet Partner");
+		string uuid = tradingClub("FC Cold Feet");
+		befriend(partnerUuid, uuid);
+		int partnerId = (int)Session.Call("get_user", new JsonObject(), partnerUuid)["other_user"]["user_id"];
+		long offered = (long)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"][0]["id"];
+		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = partnerId, ["user_footballer_id1"] = offered }, uuid)["status_code"]);
+
+		// The waiting proposal opened again, cancelled with the no button and the check's yes: no trade is left, nothing moved.
+		Runner runner = Session.StartAtTop("FC Cold Feet", uuid);
+		openTradeScene(runner);
+		Assert.True(runner.RunUntil(() => active<CanvasTrade>() != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasTrade/e_LockNoButton");
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADECANCELREPORT2"), "FC Cold Feet Partner")) != null, FRAMES));
+		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
+		Assert.Contains(Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"].AsArray(), x => (long)x["id"] == offered);
+	}
+
+	[Fact]
 	public void AGuildNamedWithARefusedWordIsNotMade()
 	{
 		string uuid = null;
