@@ -435,6 +435,30 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void ATeacherLetsItsDiscipleGo()
+	{
+		string uuid = Session.KnownUser("FC Strict Mentor");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, uuid)["status_code"]);
+		int teacherId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		string discipleUuid = Session.KnownUser("FC Idle Pupil");
+		Assert.Equal(0, (int)Session.Call("propose_disciples", new JsonObject { ["user_id"] = teacherId }, discipleUuid)["status_code"]);
+		// A club above the disciples' level takes no teacher.
+		string elderUuid = Session.KnownUser("FC Too Old");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, elderUuid)["status_code"]);
+		Assert.Equal(GameServer.Server.INVALID_REQUEST_PARAMETER, (int)Session.Call("propose_disciples", new JsonObject { ["user_id"] = teacherId }, elderUuid)["status_code"]);
+
+		// The disciple's panel, its cancel button and the check's yes: the list is empty, the disciple has no teacher.
+		Runner runner = openTeachers(uuid);
+		InvitePanel disciple = null;
+		Assert.True(runner.RunUntil(() => (disciple = active<InvitePanel>()) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(disciple.e_DiscipleCancelButton));
+		answerDialog(runner, "eButtonYes");
+		answerDialog(runner, "eButtonOk");
+		Assert.True(runner.RunUntil(() => InviteManager.Instance.mStudentUsers.Count == 0 && active<InvitePanel>() == null, FRAMES));
+		Assert.Null(Session.Call("get_teacher_disciples", new JsonObject(), discipleUuid)["teacher_user"]);
+	}
+
+	[Fact]
 	public void AGuildNamedWithARefusedWordIsNotMade()
 	{
 		string uuid = null;
