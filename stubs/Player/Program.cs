@@ -41,7 +41,7 @@ public static class PlayerStart
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
-            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10) : new string[0])
+            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10).Append("eBadge:UnityEngine.UI.Image") : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -61,6 +61,8 @@ public static class PlayerStart
             Engine.FileValues[panel + ".eClickControl"] = "";
             Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
         }
+        // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
+        Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
         // The footballers' sell list's check window sells footballers.
@@ -173,6 +175,20 @@ public static class PlayerStart
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The guild: the chat's guild panel enters the guild's room.
         Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
+        // The guild search's tabs (its proposals and the search) report their toggle's change with its value.
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[0]"] = "ValueChanged:OnToggleValueChangedApplication(*)";
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[1]"] = "ValueChanged:OnToggleValueChangedUnionSearch(*)";
+        // A guild found is listed on its panel (UnionSearchMenuPanel).
+        Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
+        // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
+        foreach (var (button, call) in new[] { ("eBtnClose", "ClickClose"), ("eBtnUnionMember", "ClickMember"), ("eBtnTrophy", "ClickTrophy"), ("eBtnOffer", "ClickAccept"),
+            ("eBtnOfferRequest", "ClickOfferRequest"), ("eBtnOfferCancel", "ClickOfferCancel"), ("eBtnLog", "ClickLog") })
+            Engine.FileCalls["UnionInfoWindow." + button] = call + "()";
+        // The guild members screen's tabs (members, scouts sent, scouting, join proposals) pass their tab.
+        Engine.FileCalls["UnionClient.UnionMember.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
+        // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
+        Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
+        Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
@@ -207,8 +223,9 @@ public static class PlayerStart
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
-        // the dialogs' yes, a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
-        // button, and its prizes' panels, the first children of the scout's award list (the scene's own).
+        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, and its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text
+        // in its badge.
         foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
             ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
             ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
@@ -216,12 +233,14 @@ public static class PlayerStart
         Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
         Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
         Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
+        Engine.FileCalls["WarningDialog.e_yesButtonText"] = "OnClickButtonYes()";
         string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
             "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
         for (int tab = 0; tab < rankingTabs.Length; tab += 2)
             Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
         Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
         Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
+        Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
@@ -250,8 +269,8 @@ public static class PlayerStart
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
-        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), where the
-        // game's own code neither calls that handler nor hands it to the button itself; the others, screen by screen, below.
+        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), a call that
+        // gives way where the game's code adds its own listener to the button; the others, screen by screen, below.
         Engine.FileCallRule = HandlerNamedFor;
         // Registration: the names' input fields end their editing in their handlers; the confirmation's answers.
         foreach (string form in new[] { "RegistrationForm", "OpeningDemo06Scene" })
@@ -264,6 +283,8 @@ public static class PlayerStart
         }
         // The assistant's panel goes on with its talk; the club customization's close.
         Engine.FileCalls["SecretaryManager.ePanel"] = "Close()";
+        // The assistant's window (the log-in bonus's) goes on at a tap anywhere on it, as when it waits for a touch.
+        Engine.FileCalls["SecretaryWindow/"] = "OnButtonClick()";
         Engine.FileCalls["ClubCustomization/e_ClubInfoWindow/eCloseButton"] = "OnClickClose()";
         // Top: the body's buttons (TopScene finds them by these paths), the career, event and arena buttons; the header's emblem
         // opens the club's information.
@@ -274,6 +295,8 @@ public static class PlayerStart
         Engine.FileCalls["TopBodyButton/Event_Btn"] = "OnButtonClickEvent()";
         Engine.FileCalls["TopBodyButton/Arena_Btn"] = "OnButtonClickArena()";
         Engine.FileCalls["MenuCommon/e_Header/LeftFitUI/TopParent/Front_Top/Emblem"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[1]"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[3]"] = "OnButtonClickBfbCoin()";
         // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
         Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
         Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
@@ -287,7 +310,8 @@ public static class PlayerStart
         // Shop and box: a present's receive and sell buttons.
         Engine.FileCalls["PresentPanel.eGetBtn"] = "OnButtonClickReceiveItem()";
         Engine.FileCalls["PresentPanel.eSellBtn"] = "OnButtonClickSellItem()";
-        // Sell: the check window's sell and cancel; the sell list's transfer.
+        // Sell: the sell button of the footballers' or the items' sell list; the check window's sell and cancel; the sell list's transfer.
+        Engine.FileCalls["SellListManager.eSellBtn"] = "PlayerSellList.OnClickSellBtn();Stockyard.OnClickSellBtn()";
         Engine.FileCalls["SellCheckWindow/eSellBtn"] = "OnClickSellBtn()";
         Engine.FileCalls["SellCheckWindow/eCancelBtn"] = "OnClickCancelBtn()";
         Engine.FileCalls["PlayerSellSelectionManager/eTransferBtn"] = "OnClickPlayerTransfer()";
@@ -302,6 +326,16 @@ public static class PlayerStart
         // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
         Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
+        Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
+        // The footballers' list's sort and formation buttons; the sort window's sort types (a button each), order, OK and cancel.
+        Engine.FileCalls["PlayerList/eSortBtn"] = "OnClickSortBtn()";
+        Engine.FileCalls["PlayerList/eFormationBtn"] = "OnClickFormationBtn()";
+        Engine.FileCalls["PlayerSellList/eSortBtn"] = "OnClickSortBtn()";
+        Type sortType = Engine.FindType("PlayerSort.Define")?.GetNestedType("SortType");
+        foreach (string sort in sortType != null ? Enum.GetNames(sortType) : new string[0])
+            Engine.FileCalls["PlayerSort.SortManager/e" + sort] = "OnClickSortType(" + (int)Enum.Parse(sortType, sort) + ")";
+        foreach (string sortButton in new[] { "Order", "OK", "Cancel" })
+            Engine.FileCalls["PlayerSort.SortManager/e" + sortButton + "Btn"] = "OnClick" + sortButton + "()";
         // The friend search's and search dialog's decide button; a choice window's OK and close.
         Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
         Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
@@ -334,9 +368,21 @@ public static class PlayerStart
             Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
             Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
         }
-        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label and its texts.
-        foreach (string slots in new[] { "e_ToggleBtn", "e_LabelToggle", "e_TextBaseObj" })
-            Engine.FileValues["TrainingSettingPanel." + slots] = "3";
+        // The stockyard: the footballers' list's selection is its panels' one, whose send button sends the picked footballers to the stockyard, its club house toggle
+        // goes to the stockyard (the scene's one), whose selection (a stock's) and receive button bring the picked ones back.
+        Engine.FileValues["PlayerList.eSelManager"] = "ePanelManager/eSelectionMgr";
+        Engine.FileCalls["PlayerListSelectionManager.eSendToClubBtn"] = "OnClickSendToClub()";
+        Engine.FileCalls["PlayerList.eClubHouseToggle"] = "ValueChanged:OnValueChangePlayerList(True)";
+        Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
+        Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
+        Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
+        // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
+        // (InfoPanel, which it keeps under its scroll area).
+        Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
+        Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
+        Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
+        Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
         Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
@@ -390,40 +436,18 @@ public static class PlayerStart
     }
 
     /// <summary>The start's rule from names: the handler of the component a button, toggle or text's field is named for (the
-    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot), unless the game's code calls it.</summary>
+    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot).</summary>
     static string HandlerNamedFor(Type type, FieldInfo field, int slot)
     {
         Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
         if ((element.Assembly != typeof(GameObject).Assembly && !element.Name.EndsWith("Button")) || typeof(UnityEngine.UI.InputField).IsAssignableFrom(element)) return null;
         string core = NameCore(field.Name);
         var handler = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(method => method.ReturnType == typeof(void)
-            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName && !CalledInCode(method)
+            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName
             && (method.GetParameters().Length == 0 ? NameCore(method.Name) == core + (slot >= 0 ? slot.ToString() : "")
                 : slot >= 0 && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(int) && NameCore(method.Name) == core));
         if (handler == null) return null;
         return (typeof(UnityEngine.UI.Toggle).IsAssignableFrom(element) ? "ValueChanged:" : "") + handler.Name + (handler.GetParameters().Length == 0 ? "()" : "(#)");
-    }
-
-    static HashSet<int> s_calledInCode;
-    /// <summary>Whether the game's code calls the method or hands it on (the token after a call, callvirt, ldftn or ldvirtftn
-    /// in any of its method bodies).</summary>
-    static bool CalledInCode(MethodInfo method)
-    {
-        if (s_calledInCode == null)
-        {
-            var tokens = new HashSet<int>();
-            const BindingFlags declared = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            foreach (var type in method.Module.GetTypes())
-                foreach (MethodBase body in type.GetMethods(declared).Cast<MethodBase>().Concat(type.GetConstructors(declared)))
-                {
-                    byte[] il = body.GetMethodBody()?.GetILAsByteArray();
-                    for (int i = 0; il != null && i + 4 < il.Length; i++)
-                        if (il[i] == 0x28 || il[i] == 0x6F || (i > 0 && il[i - 1] == 0xFE && (il[i] == 0x06 || il[i] == 0x07)))
-                            tokens.Add(BitConverter.ToInt32(il, i + 1));
-                }
-            s_calledInCode = tokens;
-        }
-        return s_calledInCode.Contains(method.MetadataToken) || s_calledInCode.Contains(method.GetBaseDefinition().MetadataToken);
     }
 
     static string[] CutSceneObjects(string scene)

@@ -104,6 +104,11 @@ namespace DataBase
 			typeof(ExchangeMedalDataManager),
 			typeof(ExchangeTicketsDataManager),
 			typeof(UnlockContentDataManager),
+			// the items used on the club and its footballers (tickets, skill balls and awakening)
+			typeof(ExperienceTicketsDataManager),
+			typeof(SkillDataManager),
+			typeof(SkillBallDataManager),
+			typeof(PcFootballerSpecialtiesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
