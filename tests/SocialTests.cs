@@ -164,8 +164,7 @@ public class SocialTests
 		string uuid = tradingClub("FC Swapper");
 		befriend(partnerUuid, uuid);
 		// The footballer of the present box taken into the reserves (the team's eleven stay out of trades).
-		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
-		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		receiveFromBox(uuid, 1);
 		Runner runner = Session.StartAtTop("FC Swapper", uuid);
 		openTrade(runner, "FC Swap Partner");
 		CanvasTrade trade = null;
@@ -202,8 +201,7 @@ public class SocialTests
 		string uuid = tradingClub("FC Deal Taker");
 		befriend(proposerUuid, uuid);
 		// The taker's reserve: its present box's footballer received. The maker's offer of one of its footballers.
-		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
-		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		receiveFromBox(uuid, 1);
 		int takerId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
 		long offered = (long)Session.Call("get_user_team", new JsonObject(), proposerUuid)["user_footballers"][0]["id"];
 		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = takerId, ["user_footballer_id1"] = offered }, proposerUuid)["status_code"]);
@@ -331,8 +329,7 @@ public class SocialTests
 		string uuid = tradingClub("FC Gift Giver");
 		befriend(friendUuid, uuid);
 		// The giver's stamina drinks (item 1, which may be given): its present box's items received.
-		JsonNode drinks = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 2);
-		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)drinks["id"]) }, uuid)["status_code"]);
+		receiveFromBox(uuid, 2);
 		Runner runner = Session.StartAtTop("FC Gift Giver", uuid);
 		openFriends(runner);
 
@@ -550,6 +547,13 @@ public class SocialTests
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
 		runner.RunFrames(2);
 		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton");
+	}
+
+	// The first entry of the club's present box of a target type (1 a footballer, 2 an item) received.
+	private static void receiveFromBox(string uuid, int targetType)
+	{
+		JsonNode entry = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == targetType);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)entry["id"]) }, uuid)["status_code"]);
 	}
 
 	// A club open to trades: played on seven days (PRESENT_LIMIT_LOGIN_DAY).
