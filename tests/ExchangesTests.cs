@@ -52,7 +52,7 @@ public class ExchangesTests
         Dialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<Dialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && (d is ExchangeDialog || d is ExchangeTicketsExchangeDialog))) != null, 30 * 60));
         runner.RunFrames(30);
-        m_menus.does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange");
+        runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange");
         // A locked change button takes no tap: no question follows.
         runner.RunFrames(30);
         if (!Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy))
