@@ -266,6 +266,13 @@ public static class PlayerStart
         Engine.FileCalls["MenuCommon/e_Header/LeftFitUI/TopParent/Front_Top/Emblem"] = "OnButtonClickEmblem()";
         Engine.FileCalls["MenuCommon.e_HeaderButton[1]"] = "OnButtonClickEmblem()";
         Engine.FileCalls["MenuCommon.e_HeaderButton[3]"] = "OnButtonClickBfbCoin()";
+        // Club information (and the registration's club customization, which shows the same panels): the emblem, footballer and
+        // title buttons, the assistant's and the kits' buttons, the battle detail.
+        foreach (var (button, handler) in new[] { ("ClubBasicInfoPanel.e_BtnEmblem", "Emblem"), ("ClubBasicInfoPanel.e_BtnPlayer", "Helper"),
+            ("ClubBasicInfoPanel.e_BtnTitle", "Nickname"), ("ClubMyInfoPanel.e_TextBattleDetailBtn", "BattleDetail") })
+            Engine.FileCalls[button] = "ClubInformation.OnClick" + handler + "();ClubCustomization.OnClick" + handler + "()";
+        foreach (string design in new[] { "Secretary", "Shirt", "Pants", "Socks", "GkShirt", "GkPants", "GkSocks" })
+            Engine.FileCalls["ClubMyInfoPanel.e_RawImage" + design + "Btn"] = "ClubInformation.OnClick" + design + "();ClubCustomization.OnClick" + design + "()";
         // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
         Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
         Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
@@ -274,6 +281,13 @@ public static class PlayerStart
         // iOS and Android, secretary) are one group. The password's OK and close.
         Engine.FileCalls["OthersScene.e_Toggle"] = "ValueChanged:OnButtonClickOption(#)";
         Engine.FileToggleGroups["OthersScene.e_Toggle"] = "0,1;2,3;4,5;6,7;8,9;10,11;12,13";
+        // The settings' language, notice and assistant buttons; the notice time's start and end, its hours' and minutes' toggles.
+        foreach (string setting in new[] { "Language", "Notification", "SecretarySelect" })
+            Engine.FileCalls["OthersScene/e_Setting/e" + setting + "Button"] = "OnButtonClick" + setting + "()";
+        Engine.FileCalls["OthersScene/e_TimeSetting/eStartButton"] = "OnClickTimeSettingStart()";
+        Engine.FileCalls["OthersScene/e_TimeSetting/eEndButton"] = "OnClickTimeSettingEnd()";
+        Engine.FileCalls["OthersScene.e_HourToggles"] = "ValueChanged:OnClickChangeTimeHour(#)";
+        Engine.FileCalls["OthersScene.e_MinuteToggles"] = "ValueChanged:OnClickChangeTimeMinute(#)";
         Engine.FileCalls["PassSetting/eButtonOk"] = "OnClickOk()";
         Engine.FileCalls["PassSetting/eButtonClose"] = "OnClickClose()";
         // Shop and box: a present's receive and sell buttons.
