@@ -335,6 +335,9 @@ public static class PlayerStart
         foreach (string info in new[] { "Nationality", "Stance", "Comment", "Language" })
             Engine.FileCalls["UnionClient.UnionInfo.e_" + info + ".button"] = "OnClick" + info + "()";
         Engine.FileCalls["UnionClient.UnionMessageWindow.e_InputMessage"] = "EndEdit:OnEndEdit()";
+        // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
+        Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
+        Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";
         // Arena: the league's match button; trade: the present box's toggle.
         Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
         Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
