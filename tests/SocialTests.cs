@@ -112,34 +112,17 @@ public class SocialTests
 		string uuid = null;
 		Runner runner = ArenaTests.OpenArena("FC Gladiators", x => uuid = x);
 
-		// A league match: its tickets confirmed, the opponents drawn.
-		does(runner, "click ArenaLeague/e_leagueMatchCostText");
-		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_OPPONENT_LIST), FRAMES));
+		// A league match: its tickets confirmed, the opponents drawn; the list's second opponent picked and confirmed: the
+		// match starts against it.
+		ArenaTests.DrawLeagueOpponents(runner);
+		string rival = ArenaTests.PickOpponent(runner, "e_opponentItemBase(Clone)[2]");
 		Assert.Equal(9, Arena.ArenaDataManager.Instance.mArenaTicket);
-
-		// The list's second opponent picked and confirmed: the match starts against it.
-		Assert.True(runner.RunUntil(() => runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText") != null, FRAMES));
-		string rival = runner.TextOf("e_opponentItemBase(Clone)[2]/e_clubNameText");
-		does(runner, "click e_opponentItemBase(Clone)[2]/e_matchButtonText");
-		Assert.True(runner.RunUntil(() => active<Arena.ArenaMatchOpponentConfirmDialog>() != null, FRAMES));
-		does(runner, "click CanvasSkillDialog/(Clone)/e_yesButtonText");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
 		Assert.Equal(GameStateManager.ArenaMatchType.League, GameStateManager.mArenaMatchType);
 		Assert.Equal(rival, MatchSceneData.GetInstance().m_OpponentOtherUser.club_name);
 
 		// Played from the match screen's ticket button and the formation's start: the arena's match begun on the
 		// server, both halves played, and the result sent: the class's points for it added to the league points.
-		runner.RunFrames(30);
-		does(runner, "click Match/e_MatchObjectParts[10]");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
-		TheGame game = UnityEngine.Object.FindObjectOfType<TheGame>();
-		Session.PressStart(runner);
-		Assert.True(runner.RunUntil(() => !string.IsNullOrEmpty(game.m_TransactionKey), FRAMES));
-		Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-		Session.PressStart(runner);
-		Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH) && UnityEngine.Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 600));
+		TheGame game = ArenaTests.PlayMatch(runner);
 		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
 		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
 		int points = score > against ? 10 : score < against ? 0 : 5;
@@ -253,6 +236,92 @@ public class SocialTests
 		Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(offered));
 		Assert.Contains(Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"].AsArray(), x => (long)x["id"] == offered);
 		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
+	}
+
+	[Fact]
+	public void BecomeADiscipleFoundByClubNameAndSeeTheTeachersCheer()
+	{
+		// A club above the disciples' level (LIMIT_DISCIPLE_LEVEL, 30) to be the teacher.
+		string teacherUuid = Session.KnownUser("FC Wise Mentor");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, teacherUuid)["status_code"]);
+		string uuid = Session.KnownUser("FC Eager Pupil");
+		Runner runner = openTeachers(uuid);
+
+		// The teacher search opens with its search: the club name category chosen, the name typed, the teacher found.
+		does(runner, "click CanvasBackDialog/(Clone)/e_ButtonSelect[1]");
+		runner.RunFrames(10);
+		does(runner, "click CanvasDialog/(Clone)/eContentsPanel/ePrefab(Clone)[3]");
+		runner.RunFrames(3);
+		does(runner, "click CanvasDialog/(Clone)/eButtonOk");
+		runner.RunFrames(10);
+		does(runner, "type CanvasBackDialog/(Clone)/e_InputField[2] Wise Mentor");
+		runner.RunFrames(3);
+		does(runner, "click CanvasBackDialog/(Clone) OnClickOK");
+		InvitePanel teacher = null;
+		Assert.True(runner.RunUntil(() => (teacher = active<InvitePanel>()) != null, FRAMES));
+		Assert.Equal("FC Wise Mentor", teacher.e_ClubName.text);
+
+		// Its disciple button, confirmed: the club is its disciple and meets its teacher.
+		does(runner, "click " + Runner.PathOf(teacher.e_DiscipleButton));
+		answerDialog(runner, "eButtonYes");
+		answerDialog(runner, "eButtonOk");
+		TeacherAndStudent meeting = null;
+		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
+		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mTeacherUser.club_name);
+		Assert.Equal(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+
+		// The teacher's answer: its disciple listed, cheered from the disciple's cheer button.
+		runner = openTeachers(teacherUuid);
+		InvitePanel disciple = null;
+		Assert.True(runner.RunUntil(() => (disciple = active<InvitePanel>()) != null, FRAMES));
+		Assert.Equal("FC Eager Pupil", disciple.e_ClubName.text);
+		does(runner, "click " + Runner.PathOf(disciple.e_CheerButton));
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "FC Eager Pupil")) != null, FRAMES));
+
+		// The cheer in the disciple's history.
+		runner = openTeachers(uuid);
+		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
+		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mCheeringHistory.teacher_club_name);
+		Assert.NotEqual(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+	}
+
+	[Fact]
+	public void AnAcceptedRequestLeavesTheApprovalTab()
+	{
+		string proposerUuid = Session.KnownUser("FC Hopeful Friend");
+		string uuid = Session.KnownUser("FC Approver");
+		int accepter = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = accepter }, proposerUuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Approver", uuid);
+		openFriends(runner);
+
+		// The request on the approval tab, accepted with its yes button: the row goes, and the two are friends.
+		tab(runner, 3);
+		FriendImageWindow request = null;
+		Assert.True(runner.RunUntil(() => (request = shown("FC Hopeful Friend")) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(request.e_ObjButtonYes));
+		Assert.True(runner.RunUntil(() => shown("FC Hopeful Friend") == null, FRAMES));
+		Assert.Equal("FC Hopeful Friend", (string)Session.Call("get_friendships", new JsonObject(), uuid)["friends"][0]["other_user"]["club_name"]);
+	}
+
+	[Fact]
+	public void TheOthersScreensSnsLampShowsALinkedAccount()
+	{
+		string uuid = Session.KnownUser("FC Linked");
+		// The club's Facebook account linked (the check, then the link, as the SNS connection sends them).
+		var account = new JsonObject { ["sns_type"] = 1, ["access_token"] = "facebook account of FC Linked" };
+		Assert.Equal(0, (int)Session.Call("social_login", account, uuid)["status_code"]);
+		account["is_override"] = 1;
+		Assert.Equal(0, (int)Session.Call("social_login", account, uuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Linked", uuid);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.OTHERS, "e_Buttons[" + ((int)MenuCommon.SUBMENU_OTHERS_PANELS.OPTION + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), FRAMES));
+		SNSLamp lamp = active<SNSLamp>();
+		Assert.True(runner.RunUntil(() => lamp.e_LampFacebook.isOn, FRAMES));
+
+		// Another club's link of the same account is refused at its check.
+		account.Remove("is_override");
+		Assert.Equal(1094, (int)Session.Call("social_login", account, Session.KnownUser("FC Copycat"))["status_code"]);
 	}
 
 	// ---- the rules the jobs rest on ----
@@ -430,6 +499,16 @@ public class SocialTests
 		runner.RunFrames(10);
 		does(runner, "click eSelManager/eTransferBtn");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
+	}
+
+	// The player at Top with the club of the device, its teacher and disciples opened from the community's second entry.
+	private static Runner openTeachers(string uuid)
+	{
+		Runner runner = Session.StartAtTop(null, uuid);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.INVITE), FRAMES));
+		runner.RunFrames(30);
+		return runner;
 	}
 
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.

@@ -1,7 +1,9 @@
 // Stand-in for the game server's social side (not part of this source): friends (search,
 // proposals and the lists the friend screen shows), guilds (made, read, saved, their members and
-// notices), trades between friends, the arena (a club's class, tickets and the opponents drawn
-// for it, other users) and the chat rooms these give. A user's friends are kept on its object:
+// notices), trades between friends (proposed, replied to, decided or cancelled), teachers and
+// disciples and the teachers' cheers, gifts, linked SNS accounts, the arena (a club's class,
+// tickets and the opponents drawn for it, other users) and the chat rooms these give. A user's
+// friends are kept on its object:
 // "social_inviting" and "social_friends", each an object of other user id -> time; guilds in
 // m_guilds, a user's own in its data's guild_id.
 using System;
@@ -78,8 +80,8 @@ namespace GameServer
             m_endpoints["get_friendships"] = (user, request) => ok(friendships(user));
             m_endpoints["propose_friendships"] = proposeFriendships;
             m_endpoints["accept_friendship_proposals"] = acceptFriendshipProposals;
-            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(socialUser((int?)request["user_id"] ?? 0), user);
-            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, socialUser((int?)request["user_id"] ?? 0));
+            m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(user, socialUser((int?)request["user_id"] ?? 0), user);
+            m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, user, socialUser((int?)request["user_id"] ?? 0));
             m_endpoints["guild_sign_up"] = guildSignUp;
             m_endpoints["get_guild"] = getGuild;
             m_endpoints["save_guild"] = saveGuild;
@@ -101,33 +103,198 @@ namespace GameServer
             });
             m_endpoints["get_guild_cup_info"] = getGuildCupInfo;
             m_endpoints["get_teacher_disciples"] = (user, request) => ok(teacherDisciples(user));
+            m_endpoints["get_teacher_candidates"] = getTeacherCandidates;
+            m_endpoints["propose_disciples"] = proposeDisciples;
+            m_endpoints["cancel_disciples"] = cancelDisciples;
+            m_endpoints["cheering"] = cheering;
+            m_endpoints["teacher_disciple_spread_result"] = teacherDiscipleSpreadResult;
+            m_endpoints["social_user_login_check"] = socialUserLoginCheck;
+            m_endpoints["social_login"] = socialLogin;
+            m_endpoints["send_gift"] = sendGift;
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
 
-        // A time the client reads as never set (MessageGetTeacherDisciples' spread times).
-        private const string TIME_NEVER = "0000-00-00 00:00:00";
+        // Teachers and disciples: a club of up to this level (LIMIT_DISCIPLE_LEVEL) takes a teacher above it; a
+        // teacher cheers each disciple once in this many hours, and shares on an SNS (SPREAD_TYPE_*) once in as many.
+        private const int LIMIT_DISCIPLE_LEVEL = 30;
+        private const int CHEER_HOURS = 24;
+        private static readonly string[] SPREAD_TYPES = { null, "facebook", "twitter", "line" };
 
-        // get_teacher_disciples (MessageGetTeacherDisciples): the stand-in keeps no teachers or
-        // disciples, so every user is new to them: no teacher, no cheering, no disciples, no wait
-        // before taking a teacher again, and no share made.
-        private static JsonObject teacherDisciples(JsonObject user)
+        // TEACHER_SEARCH_TYPE_*
+        private const int TEACHER_SEARCH_CLUB_NAME = 1;
+        private const int TEACHER_SEARCH_FRIEND = 2;
+        private const int TEACHER_SEARCH_HOMETOWN = 3;
+        private const int TEACHER_SEARCH_NATIONAL = 4;
+        private const int TEACHER_SEARCH_UNION = 5;
+
+        // get_teacher_disciples (MessageGetTeacherDisciples): the user's teacher ("social_teacher", its id) and the last
+        // cheer it had from it ("social_cheering_history"), its disciples (the users whose teacher it is) with the time
+        // each may be cheered again ("social_cheer_release"), and when it may share again ("social_spread"); a time never
+        // set is null, which the screens read as no wait.
+        private JsonObject teacherDisciples(JsonObject user)
         {
+            JsonObject teacher = socialUser((int?)user["social_teacher"] ?? 0);
+            var students = new JsonArray(studentsOf(user).Select(x => (JsonNode)new JsonObject
+            {
+                ["other_user"] = otherUserOf(user, x),
+                ["cheer_release_time"] = socialState(user, "social_cheer_release")[socialId(x).ToString()]?.DeepClone(),
+            }).ToArray());
+            var spreadTime = new JsonObject();
+            foreach (string type in SPREAD_TYPES.Skip(1))
+                spreadTime[type + "_spread_release_time"] = socialState(user, "social_spread")[type]?.DeepClone();
             return new JsonObject
             {
-                ["student_users"] = new JsonArray(),
-                ["spread_time"] = new JsonObject
-                {
-                    ["twitter_spread_release_time"] = TIME_NEVER,
-                    ["line_spread_release_time"] = TIME_NEVER,
-                    ["facebook_spread_release_time"] = TIME_NEVER,
-                },
-                ["teacher_user"] = null,
+                ["student_users"] = students,
+                ["spread_time"] = spreadTime,
+                ["teacher_user"] = teacher == null ? null : otherUserOf(user, teacher),
                 ["re_studied_time"] = null,
-                ["student_count"] = 0,
-                ["cheering_history"] = null,
+                ["student_count"] = students.Count,
+                ["cheering_history"] = user["social_cheering_history"]?.DeepClone(),
                 ["student_graduate_count"] = 0,
-                ["student_total_count"] = 0,
+                ["student_total_count"] = (int?)user["social_student_total"] ?? 0,
             };
+        }
+
+        private IEnumerable<JsonObject> studentsOf(JsonObject teacher)
+        {
+            return m_usersByUuid.Values.Where(x => (int?)x["social_teacher"] == socialId(teacher));
+        }
+
+        // get_teacher_candidates: the clubs above the disciples' level that match the search (type, value), at most cnt, each
+        // with its disciples' count.
+        private JsonObject getTeacherCandidates(JsonObject user, JsonObject request)
+        {
+            string value = (string)request["value"] ?? "";
+            var found = new JsonArray();
+            foreach (JsonObject other in m_usersByUuid.Values.Where(x => x != user && ((int?)x["user"]["level"] ?? 0) > LIMIT_DISCIPLE_LEVEL))
+            {
+                var data = (JsonObject)other["user"];
+                bool match;
+                switch ((int?)request["type"] ?? 0)
+                {
+                    case TEACHER_SEARCH_CLUB_NAME: match = ((string)data["club_name"] ?? "").IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0; break;
+                    case TEACHER_SEARCH_FRIEND: match = friendshipOf(user, other) == FRIENDSHIP_FRIEND; break;
+                    case TEACHER_SEARCH_HOMETOWN: match = data["hometown_id"]?.ToString() == value; break;
+                    case TEACHER_SEARCH_NATIONAL: match = data["nationality_id"]?.ToString() == value; break;
+                    case TEACHER_SEARCH_UNION: match = guildOf(user) != null && guildOf(other) == guildOf(user); break;
+                    default: return status(INVALID_REQUEST_PARAMETER);
+                }
+                if (match && found.Count < ((int?)request["cnt"] ?? int.MaxValue))
+                    found.Add(new JsonObject { ["other_user"] = otherUserOf(user, other), ["student_count"] = studentsOf(other).Count() });
+            }
+            return ok(new JsonObject { ["teacher_candidates"] = found, ["re_studied_time"] = null });
+        }
+
+        // propose_disciples: a club of the disciples' level, with no teacher, becomes the disciple of user_id, a club above it.
+        private JsonObject proposeDisciples(JsonObject user, JsonObject request)
+        {
+            JsonObject teacher = socialUser((int?)request["user_id"] ?? 0);
+            if (teacher == null || teacher == user)
+                return status(USER_NOT_FOUND);
+            if (user["social_teacher"] != null || ((int?)user["user"]["level"] ?? 0) > LIMIT_DISCIPLE_LEVEL || ((int?)teacher["user"]["level"] ?? 0) <= LIMIT_DISCIPLE_LEVEL)
+                return status(INVALID_REQUEST_PARAMETER);
+            user["social_teacher"] = socialId(teacher);
+            teacher["social_student_total"] = ((int?)teacher["social_student_total"] ?? 0) + 1;
+            return ok(new JsonObject { ["award_items"] = new JsonArray() });
+        }
+
+        // cancel_disciples: a disciple leaves its teacher (user_id), or a teacher lets its disciple (user_id) go.
+        private JsonObject cancelDisciples(JsonObject user, JsonObject request)
+        {
+            JsonObject other = socialUser((int?)request["user_id"] ?? 0);
+            JsonObject disciple = other != null && (int?)user["social_teacher"] == socialId(other) ? user
+                : other != null && (int?)other["social_teacher"] == socialId(user) ? other : null;
+            if (disciple == null)
+                return status(USER_NOT_FOUND);
+            disciple.Remove("social_teacher");
+            return ok(new JsonObject());
+        }
+
+        // cheering: a teacher cheers its disciple (user_id), once in CHEER_HOURS; the disciple keeps it as its last cheer.
+        private JsonObject cheering(JsonObject user, JsonObject request)
+        {
+            JsonObject student = socialUser((int?)request["user_id"] ?? 0);
+            if (student == null || (int?)student["social_teacher"] != socialId(user))
+                return status(USER_NOT_FOUND);
+            JsonObject releases = socialState(user, "social_cheer_release");
+            string key = socialId(student).ToString();
+            if (releases[key] != null && DateTime.Parse((string)releases[key]) > DateTime.UtcNow)
+                return status(INVALID_REQUEST_PARAMETER);
+            releases[key] = DateTime.UtcNow.AddHours(CHEER_HOURS).ToString("yyyy-MM-dd HH:mm:ss");
+            student["social_cheering_history"] = new JsonObject
+            {
+                ["teacher_user_id"] = socialId(user),
+                ["teacher_club_name"] = user["user"]["club_name"]?.DeepClone(),
+                ["award_items"] = new JsonArray(),
+                ["cheer_time"] = socialNow(),
+            };
+            return ok(new JsonObject { ["student_users"] = teacherDisciples(user)["student_users"].DeepClone(), ["award_results"] = null });
+        }
+
+        // teacher_disciple_spread_result: the teacher shared its call for disciples on an SNS (spread_type); it may share
+        // there again after CHEER_HOURS.
+        private JsonObject teacherDiscipleSpreadResult(JsonObject user, JsonObject request)
+        {
+            int type = (int?)request["spread_type"] ?? 0;
+            if (type <= 0 || type >= SPREAD_TYPES.Length)
+                return status(INVALID_REQUEST_PARAMETER);
+            socialState(user, "social_spread")[SPREAD_TYPES[type]] = DateTime.UtcNow.AddHours(CHEER_HOURS).ToString("yyyy-MM-dd HH:mm:ss");
+            return ok(new JsonObject { ["spread_time"] = teacherDisciples(user)["spread_time"].DeepClone(), ["award_items"] = new JsonArray() });
+        }
+
+        // The present reason of a friend's gift (master present_reasons).
+        private const int PRESENT_REASON_GIFT = 3;
+
+        // send_gift: cnt (else one) of an item the user holds that may be given (master items' other_can_present) sent to a
+        // friend (to_user_id): out of the user's stacks, into the friend's present box.
+        private JsonObject sendGift(JsonObject user, JsonObject request)
+        {
+            JsonObject friend = socialUser((int?)request["to_user_id"] ?? 0);
+            if (friend == null || friendshipOf(user, friend) != FRIENDSHIP_FRIEND)
+                return status(USER_NOT_FOUND);
+            int itemId = (int?)request["item_id"] ?? 0, count = (int?)request["cnt"] ?? 1;
+            if (count <= 0 || itemCount(user, itemId) < count || masterRow("items", itemId)?["other_can_present"] != "1")
+                return status(USER_ITEM_NOT_FOUND);
+            addItem(user, itemId, -count);
+            userBox(friend).Add(new JsonObject
+            {
+                ["id"] = m_nextBoxId++,
+                ["present_reason_id"] = PRESENT_REASON_GIFT,
+                ["send_user_id"] = socialId(user),
+                ["send_club_name"] = user["user"]["club_name"]?.DeepClone(),
+                ["target_type"] = TARGET_ITEM,
+                ["target_value"] = itemId,
+                ["cnt"] = count,
+                ["receive_end_time"] = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd HH:mm:ss"),
+            });
+            return ok(new JsonObject());
+        }
+
+        // A user's SNS accounts ("social_sns": sns_type -> the account's access token, which stands for the account here).
+        private const int SOCIAL_LOGIN_SNS_IDENTIFICATION_NUM_ALREADY_EXIST = 1094;
+
+        // social_user_login_check: for each SNS asked (user_social_data's sns_type), whether the user has linked an account.
+        private JsonObject socialUserLoginCheck(JsonObject user, JsonObject request)
+        {
+            var logins = new JsonArray();
+            foreach (JsonNode asked in (JsonArray)request["user_social_data"] ?? new JsonArray())
+                logins.Add(new JsonObject { ["sns_type"] = asked["sns_type"]?.DeepClone(), ["is_alive"] = socialState(user, "social_sns")[asked["sns_type"]?.ToString() ?? ""] != null ? 1 : 0 });
+            return ok(new JsonObject { ["user_social_logins"] = logins });
+        }
+
+        // social_login: the user's SNS account (sns_type, access_token) checked, and linked when is_override is 1; an
+        // account linked to another club is refused at the check, and moved to this one when linked.
+        private JsonObject socialLogin(JsonObject user, JsonObject request)
+        {
+            string type = request["sns_type"]?.ToString(), token = (string)request["access_token"];
+            if (type == null || string.IsNullOrEmpty(token))
+                return status(INVALID_REQUEST_PARAMETER);
+            JsonObject other = m_usersByUuid.Values.FirstOrDefault(x => x != user && (string)socialState(x, "social_sns")[type] == token);
+            if ((int?)request["is_override"] != 1)
+                return other != null ? status(SOCIAL_LOGIN_SNS_IDENTIFICATION_NUM_ALREADY_EXIST) : ok(new JsonObject());
+            socialState(other ?? user, "social_sns").Remove(type);
+            socialState(user, "social_sns")[type] = token;
+            return ok(new JsonObject());
         }
 
         // A user's own invitation id, the number others search it by: as many digits as the master's INVITATION_ID_DIGITS.
@@ -275,7 +442,8 @@ namespace GameServer
             return ok(new JsonObject());
         }
 
-        // accept_friendship_proposals: the proposal received from user_id accepted.
+        // accept_friendship_proposals: the proposal received from user_id accepted; the user's friendships after it (the
+        // approval tab shows its proposals from them).
         private JsonObject acceptFriendshipProposals(JsonObject user, JsonObject request)
         {
             JsonObject other = socialUser((int?)request["user_id"] ?? 0);
@@ -284,15 +452,15 @@ namespace GameServer
             socialState(other, "social_inviting").Remove(socialId(user).ToString());
             socialState(user, "social_friends")[socialId(other).ToString()] = socialNow();
             socialState(other, "social_friends")[socialId(user).ToString()] = socialNow();
-            return ok(new JsonObject());
+            return ok(friendships(user));
         }
 
-        // decline (by the receiver) or withdraw (by the sender): the proposal is dropped.
-        private JsonObject dropProposal(JsonObject sender, JsonObject receiver)
+        // decline (by the receiver) or withdraw (by the sender): the proposal is dropped; the user's friendships after it.
+        private JsonObject dropProposal(JsonObject user, JsonObject sender, JsonObject receiver)
         {
             if (sender == null || receiver == null || !socialState(sender, "social_inviting").Remove(socialId(receiver).ToString()))
                 return status(USER_NOT_FOUND);
-            return ok(new JsonObject());
+            return ok(friendships(user));
         }
     
         // The user's guild (null when it belongs to none).
@@ -726,9 +894,7 @@ namespace GameServer
                 ["arena_gacha_schedule_id"] = ARENA_SCOUT_SCHEDULE_ID,
                 ["current_rank"] = 0,
                 ["can_entry_ranking"] = 0,
-                // The promotion match once the league points reach the class's need (a class with no higher one has none).
-                ["can_entry_promotion"] = arenaClass((int)state["class"]) is var level && level?["top_level_flag"] == "0"
-                    && (int)state["league_point"] >= int.Parse(level["need_point"]) ? 1 : 0,
+                ["can_entry_promotion"] = arenaPromotion(state) != null ? 1 : 0,
                 ["today_match_result"] = null,
                 ["current_class_match_result"] = null,
                 ["current_ranking_today_match_results"] = null,
@@ -737,6 +903,9 @@ namespace GameServer
             };
             foreach (string key in new[] { "class", "league_point", "arena_ticket", "cached_opponent_data" })
                 answer[key] = state[key]?.DeepClone();
+            // A promotion match begun is not resumed from here: the client makes its opponent itself, from the masters.
+            if ((int?)state["cached_opponent_data"]?["league_type"] == ARENA_PROMOTION)
+                answer["cached_opponent_data"] = null;
             return answer;
         }
 
@@ -795,10 +964,13 @@ namespace GameServer
             return ok(new JsonObject { ["cached_opponent_data"] = cached.DeepClone() });
         }
 
-        // start_arena_match: the match against the chosen opponent begins; a transaction opens for its result.
+        // start_arena_match: the match against the chosen opponent (a promotion match's, the class's) begins; a
+        // transaction opens for its result.
         private JsonObject startArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
+            if ((int?)request["league_type"] == ARENA_PROMOTION)
+                state["cached_opponent_data"] = arenaPromotion(state);
             if (state["cached_opponent_data"]?["selected_arena_opponent"] == null)
                 return status(INVALID_REQUEST_PARAMETER);
             string key = Guid.NewGuid().ToString("N");

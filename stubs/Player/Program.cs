@@ -41,7 +41,7 @@ public static class PlayerStart
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
-            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10) : new string[0])
+            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10).Append("eBadge:UnityEngine.UI.Image") : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -175,6 +175,20 @@ public static class PlayerStart
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The guild: the chat's guild panel enters the guild's room.
         Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
+        // The guild search's tabs (its proposals and the search) report their toggle's change with its value.
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[0]"] = "ValueChanged:OnToggleValueChangedApplication(*)";
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[1]"] = "ValueChanged:OnToggleValueChangedUnionSearch(*)";
+        // A guild found is listed on its panel (UnionSearchMenuPanel).
+        Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
+        // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
+        foreach (var (button, call) in new[] { ("eBtnClose", "ClickClose"), ("eBtnUnionMember", "ClickMember"), ("eBtnTrophy", "ClickTrophy"), ("eBtnOffer", "ClickAccept"),
+            ("eBtnOfferRequest", "ClickOfferRequest"), ("eBtnOfferCancel", "ClickOfferCancel"), ("eBtnLog", "ClickLog") })
+            Engine.FileCalls["UnionInfoWindow." + button] = call + "()";
+        // The guild members screen's tabs (members, scouts sent, scouting, join proposals) pass their tab.
+        Engine.FileCalls["UnionClient.UnionMember.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
+        // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
+        Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
+        Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
@@ -209,8 +223,9 @@ public static class PlayerStart
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
-        // the dialogs' yes, a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
-        // button, and its prizes' panels, the first children of the scout's award list (the scene's own).
+        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, and its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text
+        // in its badge.
         foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
             ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
             ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
@@ -218,12 +233,14 @@ public static class PlayerStart
         Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
         Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
         Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
+        Engine.FileCalls["WarningDialog.e_yesButtonText"] = "OnClickButtonYes()";
         string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
             "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
         for (int tab = 0; tab < rankingTabs.Length; tab += 2)
             Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
         Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
         Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
+        Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
@@ -235,6 +252,17 @@ public static class PlayerStart
         Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
         Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
         Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
+        // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
+        // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
+        // go, and to cheer it.
+        Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
+        Engine.FileCalls["InvitePanel.e_DiscipleCancelButton"] = "OnButtonClickDiscipleCancel()";
+        Engine.FileCalls["InvitePanel.e_CheerButton"] = "OnButtonClickCheer()";
+        // A search dialog's (the teacher search's) rows' select buttons each open their row's choice.
+        for (int row = 0; row < 4; row++)
+            Engine.FileCalls["SearchDialog.e_ButtonSelect[" + row + "]"] = "OnClickButtonSelect" + row + "()";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
@@ -354,9 +382,21 @@ public static class PlayerStart
             Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
             Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
         }
-        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label and its texts.
-        foreach (string slots in new[] { "e_ToggleBtn", "e_LabelToggle", "e_TextBaseObj" })
-            Engine.FileValues["TrainingSettingPanel." + slots] = "3";
+        // The stockyard: the footballers' list's selection is its panels' one, whose send button sends the picked footballers to the stockyard, its club house toggle
+        // goes to the stockyard (the scene's one), whose selection (a stock's) and receive button bring the picked ones back.
+        Engine.FileValues["PlayerList.eSelManager"] = "ePanelManager/eSelectionMgr";
+        Engine.FileCalls["PlayerListSelectionManager.eSendToClubBtn"] = "OnClickSendToClub()";
+        Engine.FileCalls["PlayerList.eClubHouseToggle"] = "ValueChanged:OnValueChangePlayerList(True)";
+        Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
+        Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
+        Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
+        // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
+        // (InfoPanel, which it keeps under its scroll area).
+        Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
+        Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
+        Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
+        Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
         Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
