@@ -92,8 +92,15 @@ public class CareerTests
     }
 
     [Fact]
-    public void CupEntryWithATeamBreakingTheRegulationIsRefused()
+    public void CupEntryIsRefusedForItsRuleAndTheRookiesPlayItsMatchToItsResult()
     {
+        // Another club entered in the Rookie Cup with its second team (its rookies), the cup's opponent.
+        string rival = Session.KnownUser("FC Cup Rival");
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), rival)["user_teams"][1].DeepClone().AsObject();
+        rookies["cup_type"] = (int)CupType.REGULATION;
+        rookies["target_schedule_value"] = 1;
+        rookies["deck_type"] = 3;
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, rival)["status_code"]);
         Runner runner = Session.StartAtTop("FC Regulation");
 
         // The game menu's cup: the cups open for entry, the regulation cup (Rookie Cup: footballers
@@ -114,6 +121,34 @@ public class CareerTests
         Assert.True(shows(rule));
         Assert.Equal((int)CupType.NONE, SaveDataManager.Data.m_EntryCupType);
         Assert.Null(GameStateManager.mCurrentCupData.next_game_info);
+
+        // The next team (its rookies, of rarity 1) is entered: saved, the entry's notice, back to the cup.
+        answer(runner, "Ok");
+        Assert.StartsWith("clicked", runner.Execute("click eDeckSwitchBtn/eRightBtn"));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eStartBtn/eButtons[4]"));
+        answer(runner, "Ok");
+        answer(runner, "Ok");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
+        Assert.Equal((int)CupType.REGULATION, SaveDataManager.Data.m_EntryCupType);
+
+        // Get Ready: the match against the rival, played to its result; the result's next returns to the cup, whose
+        // panel shows the game played, and Get Ready again shows the cup's next opponent.
+        Assert.True(runner.RunUntil(() => GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.RegulationRepresentationGame, game.m_MatchType);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.GetWin() + GameStateManager.mCurrentCupData.GetDraw() + GameStateManager.mCurrentCupData.GetLose() == 1, FRAMES));
+        runner.RunFrames(30);
+        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_RESULT02"), scored > conceded ? 1 : 0, scored == conceded ? 1 : 0, scored < conceded ? 1 : 0)));
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
     }
 
     [Fact]

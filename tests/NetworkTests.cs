@@ -242,7 +242,7 @@ public class NetworkTests
         Assert.True(NetworkManager.Instance.IsLoggedIn);
         Assert.Equal("FC Kept", GameStateManager.mUserData.mValue.club_name);
         Assert.True(GameStateManager.mUserData.mValue.CompletedTutorial);
-        Assert.Equal(11, GameStateManager.mOwnedFootballerData.mValue.Count);
+        Assert.Equal(21, GameStateManager.mOwnedFootballerData.mValue.Count);
     }
 
     [Fact]

@@ -34,6 +34,9 @@ public class CupScene : SceneBaseInMenuCommon
 		public string m_endTime;
 	}
 
+	/// <summary>選んだカップのパネル（成績、スタメン設定と試合準備のボタン）</summary>
+	public CupMenuPanel e_CupMenuPanel;
+
 	void Awake()
 	{
 		SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.CUP, this);
@@ -48,6 +51,65 @@ public class CupScene : SceneBaseInMenuCommon
 		MenuCommon.Instance.SetOnButtonClickReturnCallback(OnButtonClickBack);
 
 		selectCup();
+		getCupInfo();
+	}
+
+	/// <summary>
+	/// 選んだカップにエントリーしていれば、その成績（get_cup_info）と今のフェーズをパネルに出す
+	/// </summary>
+	private void getCupInfo()
+	{
+		CurrentCup entry = GameStateManager.mCurrentCupData.next_game_info;
+		if (entry == null)
+		{
+			return;
+		}
+		new Network.MessageGetCupInfo(message =>
+		{
+			if (!message.IsSuccessful)
+			{
+				return false;
+			}
+			CupResult result = ((Network.MessageGetCupInfo)message).mCurrentCupResult;
+			GameStateManager.mCurrentCupData.mCurrentCupResult = result;
+			entry.target_phase_id = result.target_phase_id;
+			int phases = 1;
+			if (entry.cup_type == (int)CupType.REGULATION)
+			{
+				phases = RegulationCupScheduleDataManager.Get(entry.target_schedule_value.Value).GetPhaseMax();
+			}
+			CupClosingTime closing = null;
+			e_CupMenuPanel.Init((CupType)entry.cup_type, entry.target_schedule_value.Value, phases, entry, result, ref closing);
+			return true;
+		}, entry.cup_type, entry.target_schedule_value.Value).Send();
+	}
+
+	/// <summary>
+	/// 試合準備（CupMenuPanel の e_BtnGetReady）：エントリーしたカップの次の対戦相手（get_cup_match_opponent）と試合へ
+	/// </summary>
+	public void OnButtonClickGetReady()
+	{
+		CurrentCup entry = GameStateManager.mCurrentCupData.next_game_info;
+		if (entry == null || e_CupMenuPanel.e_LockBtnGetReady.mLocked)
+		{
+			return;
+		}
+		Sound.PlayDecideSE();
+		new Network.MessageGetCupMatchOpponent(message =>
+		{
+			if (!message.IsSuccessful)
+			{
+				return false;
+			}
+			Network.MessageGetCupMatchOpponent next = (Network.MessageGetCupMatchOpponent)message;
+			CupData cup = GameStateManager.mCurrentCupData;
+			cup.opponentData = new OpponentData(next.mOpponent.other_user.GetConvertUserData(), next.mOpponent.user_team, next.mOpponent.user_footballers);
+			cup.mTransactionKey = next.mTransactionKey;
+			GameStateManager.mGameMode = GameStateManager.GameMode.Cup;
+			MatchSceneData.GetInstance().m_OpponentOtherUser = next.mOpponent.other_user;
+			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.MATCH, true);
+			return true;
+		}, entry.cup_type, entry.target_schedule_value, entry.target_phase_id).Send();
 	}
 
 	/// <summary>

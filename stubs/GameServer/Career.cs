@@ -41,6 +41,11 @@ namespace GameServer
             m_endpoints["retire_raid"] = retireRaid;
             m_endpoints["get_user_career_raid_results"] = getUserCareerRaidResults;
             m_endpoints["get_possibility_cup"] = getPossibilityCup;
+            m_endpoints["get_cup_info"] = getCupInfo;
+            m_endpoints["get_cup_helpers"] = getCupHelpers;
+            m_endpoints["get_cup_match_opponent"] = getCupMatchOpponent;
+            m_endpoints["start_cup_match"] = startCupMatch;
+            m_endpoints["save_cup_match"] = saveCupMatch;
         }
 
         private static JsonObject career(JsonObject user)
@@ -461,6 +466,207 @@ namespace GameServer
             });
         }
 
+        // ---- the cups ----
+        // A club's cups: its entries (the user's "current_cups", CurrentCup: the cup, its phase, the deck entered) and its
+        // result in each (the user's "cup_results", a CupResult by "<cup_type>_<schedule>": each phase's points, goal
+        // difference, rank, wins, losses and draws). A regulation cup's phases come from regulation_cup_phases; its
+        // opponents are the other clubs entered in it, in turn, each with the team it entered.
+
+        // CurrentCup.STATUS.READY: a match can be played.
+        private const int CUP_STATUS_READY = 1;
+
+        // TeamData's flag of a cup's deck, by its deck type (game_constants DECK_TYPE_CUP, _REGULATION_CUP, _GUILD_CUP).
+        private static readonly Dictionary<int, string> s_cupDeckFlags = new Dictionary<int, string>
+        {
+            [2] = "cup_deck_flag", [3] = "regulation_cup_deck_flag", [4] = "guild_cup_deck_flag",
+        };
+
+        // save_user_team of a cup's deck (deck_type): the deck saved is the club's deck of that kind. With a cup
+        // (cup_type, target_schedule_value) it is the club's entry in it, from the cup's first phase.
+        private void saveCupTeam(JsonObject user, JsonObject team, JsonObject request)
+        {
+            string flag;
+            if (request["deck_type"] != null && s_cupDeckFlags.TryGetValue((int)request["deck_type"], out flag))
+            {
+                foreach (JsonObject deck in ((JsonArray)user["user_teams"]).Cast<JsonObject>())
+                    deck[flag] = deck == team ? 1 : 0;
+            }
+            if (((int?)request["cup_type"] ?? 0) == 0)
+                return;
+            int cupType = (int)request["cup_type"];
+            int schedule = (int?)request["target_schedule_value"] ?? 0;
+            JsonArray entries = list(user, "current_cups");
+            JsonObject entry = cupEntry(user, cupType, schedule);
+            if (entry == null)
+            {
+                Dictionary<string, string> phase = cupPhase(schedule, 1);
+                entry = new JsonObject
+                {
+                    ["cup_type"] = cupType,
+                    ["target_schedule_value"] = schedule,
+                    ["target_phase_id"] = phase == null ? null : int.Parse(phase["id"]),
+                    ["rank_group"] = 0,
+                    ["is_halfway"] = 0,
+                    ["status"] = CUP_STATUS_READY,
+                };
+                entries.Add(entry);
+            }
+            entry["deck_num"] = request["deck_num"]?.DeepClone();
+        }
+
+        private static JsonObject cupEntry(JsonObject user, int cupType, int schedule)
+        {
+            return list(user, "current_cups").Cast<JsonObject>().FirstOrDefault(e => (int)e["cup_type"] == cupType && (int)e["target_schedule_value"] == schedule);
+        }
+
+        // The regulation cup's phase of that number.
+        private Dictionary<string, string> cupPhase(int schedule, int number)
+        {
+            return masterRows("regulation_cup_phases").FirstOrDefault(p => p["regulation_cup_schedule_id"] == schedule.ToString() && p["phase_number"] == number.ToString());
+        }
+
+        // The club's result in the cup entered (a CupResult, its phase's fields counted from 0), its rank in its phase
+        // among the clubs entered (by points, then goal difference).
+        private JsonObject cupResult(JsonObject user, JsonObject entry)
+        {
+            if (user["cup_results"] == null)
+                user["cup_results"] = new JsonObject();
+            string key = entry["cup_type"] + "_" + entry["target_schedule_value"];
+            if (!(user["cup_results"][key] is JsonObject result))
+            {
+                result = new JsonObject { ["cup_type"] = entry["cup_type"].DeepClone(), ["target_schedule_value"] = entry["target_schedule_value"].DeepClone(), ["target_rank_group"] = 0 };
+                for (int number = 1; number <= 4; number++)
+                {
+                    foreach (string field in new[] { "point", "goal_diff", "ranking", "win", "lose", "draw", "result_viewed" })
+                        result["phase_" + number + "_" + field] = 0;
+                }
+                user["cup_results"][key] = result;
+            }
+            result["target_phase_id"] = entry["target_phase_id"]?.DeepClone();
+            string phase = "phase_" + phaseNumber(entry) + "_";
+            List<JsonObject> entrants = cupEntrants(entry).OrderBy(u => (int)u["user"]["user_id"]).ToList();
+            result[phase + "ranking"] = 1 + entrants.Count(other => other != user && outranks(cupStanding(other, entry), result, phase));
+            return result;
+        }
+
+        private int phaseNumber(JsonObject entry)
+        {
+            Dictionary<string, string> phase = entry["target_phase_id"] == null ? null : careerRow("regulation_cup_phases", (int)entry["target_phase_id"]);
+            return phase == null ? 1 : int.Parse(phase["phase_number"]);
+        }
+
+        // Another club's result in the same cup, as it stands (null before it has one).
+        private static JsonObject cupStanding(JsonObject other, JsonObject entry)
+        {
+            return other["cup_results"]?[entry["cup_type"] + "_" + entry["target_schedule_value"]] as JsonObject;
+        }
+
+        private static bool outranks(JsonObject other, JsonObject result, string phase)
+        {
+            int point = (int?)other?[phase + "point"] ?? 0, diff = (int?)other?[phase + "goal_diff"] ?? 0;
+            return point > (int)result[phase + "point"] || (point == (int)result[phase + "point"] && diff > (int)result[phase + "goal_diff"]);
+        }
+
+        // The clubs entered in the entry's cup.
+        private IEnumerable<JsonObject> cupEntrants(JsonObject entry)
+        {
+            return m_usersByUuid.Values.Where(u => cupEntry(u, (int)entry["cup_type"], (int)entry["target_schedule_value"]) != null);
+        }
+
+        // The entry a cup request names (cup_type, target_schedule_value), else null.
+        private static JsonObject requestedCup(JsonObject user, JsonObject request)
+        {
+            return cupEntry(user, (int?)request["cup_type"] ?? 0, (int?)request["target_schedule_value"] ?? 0);
+        }
+
+        // get_cup_info: the club's result in a cup it entered.
+        private JsonObject getCupInfo(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            return ok(new JsonObject { ["current_cup_result"] = cupResult(user, entry).DeepClone() });
+        }
+
+        // get_cup_helpers: the footballers other clubs lend for cup matches; no club lends one here (a club's cup helper
+        // setting, RentalPlayerSetting's, is not kept), so none.
+        private JsonObject getCupHelpers(JsonObject user, JsonObject request)
+        {
+            return ok(new JsonObject { ["helpers"] = new JsonArray() });
+        }
+
+        // get_cup_match_opponent: the next of the other clubs entered (in turn, by the games played in the phase), with the
+        // team it entered, its result, and a transaction the match is saved under; the phase's match point cost is paid.
+        private JsonObject getCupMatchOpponent(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null || entry["target_phase_id"] == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            Dictionary<string, string> phase = careerRow("regulation_cup_phases", (int)entry["target_phase_id"]);
+            JsonObject result = cupResult(user, entry);
+            string field = "phase_" + phase["phase_number"] + "_";
+            int played = (int)result[field + "win"] + (int)result[field + "lose"] + (int)result[field + "draw"];
+            List<JsonObject> rivals = cupEntrants(entry).Where(u => u != user).OrderBy(u => (int)u["user"]["user_id"]).ToList();
+            if (rivals.Count == 0 || played >= int.Parse(phase["max_games"]))
+                return status(INVALID_REQUEST_PARAMETER);
+            var userData = (JsonObject)user["user"];
+            int cost = int.Parse(phase["match_point_cost"]), points = (int?)userData["match_point"] ?? 0;
+            if (points < cost)
+                return status(NOT_ENOUGH_MATCH_POINT);
+            userData["match_point"] = points - cost;
+            JsonObject rival = rivals[played % rivals.Count];
+            JsonObject rivalEntry = cupEntry(rival, (int)entry["cup_type"], (int)entry["target_schedule_value"]);
+            string key = Guid.NewGuid().ToString("N");
+            entry["transaction_key"] = key;
+            entry["opponent_id"] = rival["user"]["user_id"].DeepClone();
+            JsonObject standing = cupStanding(rival, entry);
+            return ok(new JsonObject
+            {
+                ["opponent"] = matchOpponent(rival, (int?)rivalEntry["deck_num"]),
+                ["other_result"] = new JsonObject
+                {
+                    ["ranking"] = (int?)standing?[field + "ranking"] ?? -1,
+                    ["win_count"] = (int?)standing?[field + "win"] ?? 0,
+                    ["lose_count"] = (int?)standing?[field + "lose"] ?? 0,
+                    ["draw_count"] = (int?)standing?[field + "draw"] ?? 0,
+                    ["score_diff"] = (int?)standing?[field + "goal_diff"] ?? 0,
+                },
+                ["transaction_key"] = key,
+            });
+        }
+
+        // start_cup_match: the first half is played under the open transaction.
+        private JsonObject startCupMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null || entry["transaction_key"] == null || (string)entry["transaction_key"] != (string)request["transaction_key"])
+                return status(TRANSACTION_NOT_FOUND);
+            return ok(matchAnswer(user));
+        }
+
+        // save_cup_match: the result goes into the phase's result (3 points a win, 1 a draw) and the transaction closes; as
+        // the league's, the closed transaction posted again gets the answer the result got.
+        private JsonObject saveCupMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null)
+                return status(TRANSACTION_NOT_FOUND);
+            if (entry["saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
+                return ok((JsonObject)saved["answer"].DeepClone());
+            if (entry["transaction_key"] == null || (string)entry["transaction_key"] != (string)request["transaction_key"])
+                return status(TRANSACTION_NOT_FOUND);
+            JsonObject result = cupResult(user, entry);
+            string phase = "phase_" + phaseNumber(entry) + "_";
+            int scored = (int?)request["user_score"] ?? 0, conceded = (int?)request["opponent_score"] ?? 0;
+            addResult(result, scored, conceded, phase);
+            entry["transaction_key"] = null;
+            JsonObject answer = matchAnswer(user);
+            answer["current_cup_result"] = cupResult(user, entry).DeepClone();
+            answer["get_campaign_items"] = new JsonArray();
+            entry["saved"] = new JsonObject { ["transaction_key"] = (string)request["transaction_key"], ["answer"] = answer.DeepClone() };
+            return ok(answer);
+        }
+
         // The league entered: the club's result, the table in rank order and the next rival (null
         // once the league's official games are played).
         private JsonObject leagueStats(JsonObject user)
@@ -582,12 +788,13 @@ namespace GameServer
             };
         }
 
-        private static void addResult(JsonObject row, int scored, int conceded)
+        // A result added to a table's row (or a cup result's phase: its fields' prefix).
+        private static void addResult(JsonObject row, int scored, int conceded, string prefix = "")
         {
-            string key = scored > conceded ? "win" : scored < conceded ? "lose" : "draw";
+            string key = prefix + (scored > conceded ? "win" : scored < conceded ? "lose" : "draw");
             row[key] = (int)row[key] + 1;
-            row["point"] = (int)row["point"] + (scored > conceded ? 3 : scored == conceded ? 1 : 0);
-            row["goal_diff"] = (int)row["goal_diff"] + scored - conceded;
+            row[prefix + "point"] = (int)row[prefix + "point"] + (scored > conceded ? 3 : scored == conceded ? 1 : 0);
+            row[prefix + "goal_diff"] = (int)row[prefix + "goal_diff"] + scored - conceded;
         }
 
         // A match result's answer: the club and its footballers as they stand.

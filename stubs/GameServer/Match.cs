@@ -57,20 +57,24 @@ namespace GameServer
             JsonObject other = matchUserById((int?)request["opponent_id"] ?? 0);
             if (other == null || other == user)
                 return status(USER_NOT_FOUND);
+            return ok(new JsonObject { ["opponent"] = matchOpponent(other, null) });
+        }
+
+        // An Opponent: the club as a user sees a club it has not met, the team it plays with (its main team unless the
+        // deck is given) and its footballers.
+        private static JsonObject matchOpponent(JsonObject other, int? deckNum)
+        {
             var otherUser = (JsonObject)other["user"].DeepClone();
             foreach (var pair in MATCH_OTHER_USER_EXTRA)
                 otherUser[pair.Key] = pair.Value?.DeepClone();
             var teams = ((JsonArray)other["user_teams"]).Cast<JsonObject>();
-            JsonObject team = teams.FirstOrDefault(t => (int?)t["main_deck_flag"] == 1) ?? teams.First();
-            return ok(new JsonObject
+            JsonObject team = teams.FirstOrDefault(t => deckNum == null ? (int?)t["main_deck_flag"] == 1 : (int)t["deck_num"] == deckNum) ?? teams.First();
+            return new JsonObject
             {
-                ["opponent"] = new JsonObject
-                {
-                    ["other_user"] = otherUser,
-                    ["user_team"] = team.DeepClone(),
-                    ["user_footballers"] = other["user_footballers"].DeepClone(),
-                },
-            });
+                ["other_user"] = otherUser,
+                ["user_team"] = team.DeepClone(),
+                ["user_footballers"] = other["user_footballers"].DeepClone(),
+            };
         }
 
         // start_friend_match: the first half is played; a transaction against that opponent opens.

@@ -128,6 +128,7 @@ namespace GameServer
                 if (!request.ContainsKey(slot))
                     team[slot] = null;
             }
+            saveCupTeam(user, team, request);
             return ok(new JsonObject
             {
                 ["get_campaign_items"] = new JsonArray(),

@@ -189,6 +189,15 @@ public static class PlayerStart
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
+        // The cup: the scene's panel is its CupMenuPanel (its texts in CupMenuPanel.TEXT order), whose Get Ready button goes to the next match of the cup entered;
+        // the formation's deck switch (its five markers, each with its animator) goes on to the next deck with its right arrow.
+        Engine.FileValues["CupScene.e_CupMenuPanel"] = "CupMenuPanel";
+        Engine.FileValues["CupMenuPanel.e_TextObjAll"] = "23";
+        Engine.FileComponents["CupMenuPanel.e_TextObjAll"] = "UnityEngine.UI.Text";
+        Engine.FileCalls["CupMenuPanel.e_BtnGetReady"] = "CupScene.OnButtonClickGetReady()";
+        Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
+        Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
+        Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
         // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
         // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.

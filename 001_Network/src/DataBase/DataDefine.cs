@@ -100,6 +100,11 @@ namespace DataBase
 			// the present box (its footballers offered in trades)
 			typeof(PresentReasonsDataManager),
 			typeof(MaxFootballerDataManager),
+			// the regulation cups' phases and awards, and the phases' names
+			typeof(RegulationCupPhaseDataManager),
+			typeof(RegulationCupAwardDataManager),
+			typeof(PhaseGroupsDataManager),
+			typeof(PhasesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
