@@ -170,7 +170,7 @@ public class MenusTests
 
         // The reserve's panel tapped into the sell box, the sell button and the check window's sell: the server pays its
         // price, and the list and the money change.
-        Player reserve = listed(list.ePanelManager).First(p => !TeamManager.mInstance.mEditTeam.m_CurrentTeamData.IsPlayerInTeam(p.m_OwnedFootballerID));
+        Player reserve = listed(list.ePanelManager).First(p => TeamManager.CheckStartingMemberPlayer(p) == null);
         long soldId = reserve.m_OwnedFootballerID;
         int before = gamePoint();
         does("click " + Runner.PathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));

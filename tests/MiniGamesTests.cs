@@ -159,13 +159,13 @@ public class MiniGamesTests
         Assert.Equal(1, coaches());
 
         // The footer's training menu, its coaching (the second entry); the footballer's select button lists the club's
-        // footballers, the first one is picked.
+        // footballers, newest first: the first of the first team's (after the ten rookies) is picked.
         Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[2]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.COACHING), 30 * 30));
         runner.RunFrames(30);
         runner.Execute("click e_DataScript ClickSelectButton");
-        Assert.True(runner.RunUntil(() => runner.Find("ePlayerObjectPrefab(Clone)[1]") != null, 30 * 5));
-        runner.Execute("click ePlayerObjectPrefab(Clone)[1] OnClickButton");
+        Assert.True(runner.RunUntil(() => runner.Find("ePlayerObjectPrefab(Clone)[11]") != null, 30 * 5));
+        runner.Execute("click ePlayerObjectPrefab(Clone)[11] OnClickButton");
         runner.RunFrames(30);
         long id = Object.FindObjectOfType<CoachingScene>().e_PlayerId;
         OwnedFootballerData before = GameStateManager.mOwnedFootballerData.mValue[id];

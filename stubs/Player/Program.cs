@@ -60,7 +60,7 @@ public static class PlayerStart
             Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
         }
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
-        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
+        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "30";
         // The footballers' sell list's check window sells footballers.
         Engine.FileValues["SellCheckWindow.eItemType"] = "DECK_MEMBER";
         // A scout's detail shows two costs (a ticket and the scout's own currency).
