@@ -64,7 +64,7 @@ public static class PlayerStart
         // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
         Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
-        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
+        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "30";
         // The footballers' sell list's check window sells footballers.
         Engine.FileValues["SellCheckWindow.eItemType"] = "DECK_MEMBER";
         // A scout's detail shows two costs (a ticket and the scout's own currency).
@@ -209,6 +209,15 @@ public static class PlayerStart
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
+        // The cup: the scene's panel is its CupMenuPanel (its texts in CupMenuPanel.TEXT order), whose Get Ready button goes to the next match of the cup entered;
+        // the formation's deck switch (its five markers, each with its animator) goes on to the next deck with its right arrow.
+        Engine.FileValues["CupScene.e_CupMenuPanel"] = "CupMenuPanel";
+        Engine.FileValues["CupMenuPanel.e_TextObjAll"] = "23";
+        Engine.FileComponents["CupMenuPanel.e_TextObjAll"] = "UnityEngine.UI.Text";
+        Engine.FileCalls["CupMenuPanel.e_BtnGetReady"] = "CupScene.OnButtonClickGetReady()";
+        Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
+        Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
+        Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
         // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
         // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.

@@ -109,6 +109,11 @@ namespace DataBase
 			typeof(SkillDataManager),
 			typeof(SkillBallDataManager),
 			typeof(PcFootballerSpecialtiesDataManager),
+			// the regulation cups' phases and awards, and the phases' names
+			typeof(RegulationCupPhaseDataManager),
+			typeof(RegulationCupAwardDataManager),
+			typeof(PhaseGroupsDataManager),
+			typeof(PhasesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
