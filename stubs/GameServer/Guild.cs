@@ -310,22 +310,25 @@ namespace GameServer
             return ok(new JsonObject());
         }
 
-        // get_guild_achievements: the guild's titles earned (none: the masters hold no guild
-        // achievements) and where it stands on each measure: its members and the days since it was made.
+        // get_guild_achievements: where the guild stands on each measure (its members and the days since
+        // it was made; it has entered no cup and has no titles' emblems or uniforms) and the titles
+        // (master guild_achievements) whose value1 it has reached.
         private JsonObject getGuildAchievements(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildAsked(user, request, out JsonObject refused);
             if (guild == null)
                 return refused;
             string made = (string)((JsonArray)guild["notices"]).First()["display_date"];
+            var values = new Dictionary<int, int>
+            {
+                [ACHIEVEMENT_MEMBER_NUMBER] = guildMembersOf(guild).Count(),
+                [ACHIEVEMENT_ELAPSED_DAYS] = (int)(DateTime.UtcNow - DateTime.Parse(made)).TotalDays,
+            };
+            var earned = masterRows("guild_achievements").Where(x => values.GetValueOrDefault(int.Parse(x["guild_achievement_type"])) >= int.Parse(x["value1"]));
             return ok(new JsonObject
             {
-                ["guild_get_achievements"] = new JsonArray(),
-                ["guild_achievement_statuses"] = new JsonArray
-                {
-                    new JsonObject { ["guild_achievement_type"] = ACHIEVEMENT_MEMBER_NUMBER, ["value"] = guildMembersOf(guild).Count() },
-                    new JsonObject { ["guild_achievement_type"] = ACHIEVEMENT_ELAPSED_DAYS, ["value"] = (int)(DateTime.UtcNow - DateTime.Parse(made)).TotalDays },
-                },
+                ["guild_get_achievements"] = new JsonArray(earned.Select(x => (JsonNode)new JsonObject { ["guild_achievement_id"] = int.Parse(x["id"]), ["achievement_at"] = made }).ToArray()),
+                ["guild_achievement_statuses"] = new JsonArray(values.Select(x => (JsonNode)new JsonObject { ["guild_achievement_type"] = x.Key, ["value"] = x.Value }).ToArray()),
             });
         }
 

@@ -185,6 +185,11 @@ public static class PlayerStart
         // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
         Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
         Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
+        // The trophy room: a slot a title of a page (the ten trophies' images), its two backgrounds (gold, silver) and their covers.
+        foreach (string slots in new[] { "eTrophyParentObj", "eTrophyImage", "eTrophyButton" })
+            Engine.FileValues["UnionTrophyRoom." + slots] = "10";
+        Engine.FileValues["UnionTrophyRoom.eBgTexture"] = "2";
+        Engine.FileValues["UnionTrophyRoom.eBgCoverTexture"] = "2";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },

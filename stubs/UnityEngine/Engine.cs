@@ -332,9 +332,11 @@ namespace UnityEngine
                             if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
                     if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillFields(v, c, depth + 1);
-                    // a serializable struct of the game's: the same, its filled copy set back
-                    if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsSerializable && ft.Assembly != typeof(object).Assembly && ft.Assembly != typeof(Engine).Assembly && depth <= FillDepth)
+                    // a serializable struct of the game's: the same, its filled copy set back (each slot's, for an array of them)
+                    if (IsGameStruct(ft) && depth <= FillDepth)
                     { FillFields(v, c, depth + 1); f.SetValue(target, v); }
+                    if (v is Array structs && structs.Rank == 1 && IsGameStruct(ft.GetElementType()) && depth <= FillDepth)
+                        for (int i = 0; i < structs.Length; i++) { object slot = structs.GetValue(i); FillFields(slot, c, depth + 1); structs.SetValue(slot, i); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -396,6 +398,10 @@ namespace UnityEngine
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        static bool IsGameStruct(Type t)
+        {
+            return t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsSerializable && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Engine).Assembly;
         }
         /// <summary>An array a file holds: a slot count; or, comma-separated, the words of an array of strings or the paths under the
         /// scene's root of the objects an array of objects holds (with the components the file holds there).</summary>

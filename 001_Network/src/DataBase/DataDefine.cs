@@ -100,6 +100,9 @@ namespace DataBase
 			// the present box (its footballers offered in trades)
 			typeof(PresentReasonsDataManager),
 			typeof(MaxFootballerDataManager),
+			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
+			typeof(GuildAchievementDataManager),
+			typeof(GuildScoutStanceDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
