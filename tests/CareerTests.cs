@@ -184,7 +184,7 @@ public class CareerTests
         playMatch(runner);
         toRaid(runner);
         Assert.True(shows("Storm Raiders"));
-        Assert.StartsWith("clicked", runner.Execute("click CareerRaid OnButtonClickMatch"));
+        Assert.StartsWith("clicked", runner.Execute("click CareerRaid/eMatchButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
         Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());
@@ -200,6 +200,46 @@ public class CareerTests
         Assert.Equal(scored < conceded ? 1 : 0, (int)record["lose"]);
         Assert.Equal(scored == conceded ? 1 : 0, (int)record["draw"]);
         Assert.Equal(scored > conceded ? 2 : 1, (int)record["raid_level"]);
+
+        // The result's next goes on to the league's next match (through the career's blank scene) with no exception.
+        MatchTests.WatchExceptions();
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH) && GameStateManager.mIsCareerMatchType == GameStateManager.CareerMatchType.Official, FRAMES));
+        Assert.Empty(MatchTests.Exceptions);
+    }
+
+    [Fact]
+    public void ALeagueMatchWithANextRivalGoesOnToTheNextMatch()
+    {
+        Runner runner = Session.StartAtTop("FC County");
+
+        // County League (no raid comes on) after its first match: the result's next goes on to the match against the
+        // second rival, Hill United, with no exception.
+        enterLeague(runner, 3);
+        playMatch(runner);
+        MatchTests.WatchExceptions();
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH) && CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, FRAMES));
+        Assert.Equal("Hill United", CareerDataManager.Instance.mNextMatchUser.club_name);
+        Assert.Empty(MatchTests.Exceptions);
+    }
+
+    [Fact]
+    public void AMatchGivenUpAtHalfTimeIsSavedAtItsScore()
+    {
+        Runner runner = Session.StartAtTop("FC Walkout");
+        string uuid = PlayerPrefs.GetString("UUID");
+
+        // County League's first match, given up at half time (the header's back, answered yes): the league table
+        // holds it at its half-time score.
+        enterLeague(runner, 3);
+        TheGame game = playFirstHalf(runner);
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        answer(runner, "Yes");
+        JsonNode own = null;
+        Assert.True(runner.RunUntil(() => (int)(own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 3 }, uuid)["user_career_league_result"])["play_now_league"] == 1, FRAMES));
+        Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)own["goal_diff"]);
     }
 
     [Fact]
@@ -249,10 +289,10 @@ public class CareerTests
     }
 
     // The game menu's career, then the player taps through the career's lists (difficulty 1, area 2,
-    // league 2) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
+    // league 2 unless another is given) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
     // confirmed; the match screen of its next match. The club has cleared the junior area (its league
     // won), which opens area 2.
-    private static void enterLeague(Runner runner)
+    private static void enterLeague(Runner runner, int league = 2)
     {
         string uuid = PlayerPrefs.GetString("UUID");
         Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
@@ -262,7 +302,7 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
-            Assert.True(clickPanel(runner, 2, 1));
+            Assert.True(clickPanel(runner, league, 2, 1));
             runner.RunFrames(60);
         }
         answer(runner, "Yes");
@@ -273,13 +313,20 @@ public class CareerTests
     // building back on once its panels are up), the chances' cut scenes played to the result.
     private static TheGame playMatch(Runner runner)
     {
+        TheGame game = playFirstHalf(runner);
+        Session.PressStart(runner);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        return game;
+    }
+
+    // The match screen's start and the first half, to the half time's formation.
+    private static TheGame playFirstHalf(Runner runner)
+    {
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Session.PressStart(runner);
-        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         return game;
     }
 }

@@ -100,6 +100,15 @@ namespace DataBase
 			// the present box (its footballers offered in trades)
 			typeof(PresentReasonsDataManager),
 			typeof(MaxFootballerDataManager),
+			// the medal and ticket exchanges, and the content stages' unlock conditions
+			typeof(ExchangeMedalDataManager),
+			typeof(ExchangeTicketsDataManager),
+			typeof(UnlockContentDataManager),
+			// the items used on the club and its footballers (tickets, skill balls and awakening)
+			typeof(ExperienceTicketsDataManager),
+			typeof(SkillDataManager),
+			typeof(SkillBallDataManager),
+			typeof(PcFootballerSpecialtiesDataManager),
 			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
 			typeof(GuildAchievementDataManager),
 			typeof(GuildScoutStanceDataManager),
