@@ -114,6 +114,9 @@ namespace DataBase
 			typeof(RegulationCupAwardDataManager),
 			typeof(PhaseGroupsDataManager),
 			typeof(PhasesDataManager),
+			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
+			typeof(GuildAchievementDataManager),
+			typeof(GuildScoutStanceDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
