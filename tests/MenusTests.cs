@@ -358,3 +358,104 @@ public class MenusTests
         Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
     }
 }
+
+/// <summary>
+/// The items a club holds, used from the item screen (the footer's team menu, its items entry): a match drink gives a match
+/// point back, and is refused once the club's match points are full; the club's exp ticket runs, and a second one replaces it.
+/// </summary>
+public class ItemsTests
+{
+    private Runner m_runner;
+
+    private void does(string command)
+    {
+        string answer = m_runner.Execute(command);
+        Assert.True(answer.StartsWith("clicked"), command + ": " + answer);
+    }
+
+    /// <summary>The dialog with the message (as shown) tapped with its button, once it shows.</summary>
+    private void tap(string shown, string button)
+    {
+        BaseDialog dialog = null;
+        Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
+        m_runner.RunFrames(15);
+        does("click " + Runner.PathOf(dialog.gameObject) + "/" + button);
+    }
+
+    private ButtonItem listed(string name)
+    {
+        return UnityEngine.Object.FindObjectOfType<ItemScene>().eItemBaseScene.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == name);
+    }
+
+    /// <summary>The item's button on the item screen, then its dialog's use button.</summary>
+    private void use(string name)
+    {
+        ButtonItem button = null;
+        Assert.True(m_runner.RunUntil(() => (button = listed(name)) != null, 30 * 60), name);
+        m_runner.RunFrames(30);
+        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem OnButtonClick");
+        useInDialog();
+    }
+
+    private void useInDialog()
+    {
+        ItemDialog dialog = null;
+        Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
+        m_runner.RunFrames(30);
+        does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonUse OnButtonClickUse");
+    }
+
+    private static JsonObject server(string endpoint, JsonObject request)
+    {
+        request["session_id"] = NetworkManager.Instance.sessionId;
+        return Session.Call(endpoint, request);
+    }
+
+    private static int held(int itemId)
+    {
+        return ((JsonArray)server("get_user_item_stacks", new JsonObject())["items"]).Where(i => (int)i["item_id"] == itemId).Sum(i => (int)i["cnt"]);
+    }
+
+    private static string used(int itemId)
+    {
+        return TextFormatter.Format(TextDataManager.Change("MSG_COMMON_D_USEITEM"), ItemDataManager.Get(itemId).name);
+    }
+
+    [Fact]
+    public void MatchDrinksAndExpTicketsUsedOnTheItemScreen()
+    {
+        m_runner = Session.StartAtTop("FC Items");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.ITEM + 1) + "]");
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ITEM) && UnityEngine.Object.FindObjectOfType<ItemScene>() != null && listed("Match drink") != null, 30 * 600));
+        const int drink = 11, ticket = 21;
+
+        // Two match drinks: a match point back each (5 of 7), here and on the server, and the screen's count goes down.
+        int points = GameStateManager.mUserData.mValue.match_point;
+        for (int drunk = 1; drunk <= 2; drunk++)
+        {
+            use("Match drink");
+            tap(TextFormatter.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1"), "Match drink", 4 - drunk), "eButtonYes");
+            tap(used(drink), "eButtonOk");
+            Assert.True(m_runner.RunUntil(() => listed("Match drink").eTextItemNumber.text == (3 - drunk).ToString(), 30 * 60));
+            Assert.Equal(points + drunk, (int)server("get_user", new JsonObject())["other_user"]["match_point"]);
+            Assert.Equal(points + drunk, GameStateManager.mUserData.mValue.match_point);
+        }
+        // The club's match points are full: the screen refuses the third, and sends nothing.
+        use("Match drink");
+        tap(TextFormatter.Format(TextDataManager.Change("MSG_MATCH_BEFORE_D_USE_ITEM_CHECK1"), "Match drink", 1), "eButtonYes");
+        tap(TextDataManager.Change("MSG_ITEM_D_COSTCHEAK2"), "eButtonOk");
+        Assert.Equal(1, held(drink));
+
+        // The club's exp ticket runs for its hour; the second replaces it once the screen's question is answered yes.
+        use("Club exp ticket");
+        useInDialog();
+        tap(used(ticket), "eButtonOk");
+        Assert.Equal(ticket, GameStateManager.mUserData.mValue.club_exp_item_id);
+        use("Club exp ticket");
+        useInDialog();
+        tap(TextFormatter.Format(TextDataManager.Change("MSG_ITEM_D_UPTIMERESET"), "Club exp ticket", "Club exp ticket"), "eButtonYes");
+        tap(used(ticket), "eButtonOk");
+        Assert.Equal(0, held(ticket));
+        Assert.Equal(ticket, (int)server("get_user", new JsonObject())["other_user"]["club_exp_item_id"]);
+    }
+}
