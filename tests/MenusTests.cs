@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public class MenusTests
 {
-    private Runner m_runner;
+    internal Runner m_runner;
 
     // The master pack set up after the log-in holds the tables the menu reads.
     private void loaded(Func<bool> tables)
@@ -35,7 +35,7 @@ public class MenusTests
     }
 
     // A known club that received the footballer its user box holds (before this log-in): a reserve beside the starters.
-    private static string clubWithAReserve(string club)
+    internal static string clubWithAReserve(string club)
     {
         string uuid = Session.KnownUser(club);
         JsonNode footballer = ((JsonArray)Session.Call("get_user_box_items", new JsonObject(), uuid)["items"]).First(i => (int)i["target_type"] == 1);
@@ -78,11 +78,11 @@ public class MenusTests
 
         // Another formation picked from the formation list, the list closed.
         int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
-        does("click eTacticalList OnClickFormation");
+        does("click eTacticalList/e_FormationBtn");
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
-        does("click e_FormartionBtn/eList OnClickClose");
+        does("click e_FormartionBtn/eList/eCloseBtn");
         Assert.Equal(formation, team.SelectedFormationIndex);
         // The reserve list opened with the change button, and its footballer dragged onto the first field player.
         does("click eTacticalList/eChangeBtn");
@@ -96,13 +96,13 @@ public class MenusTests
         Assert.Contains(reserveId, fieldIds(TeamManager.mInstance.mNowShowing));
 
         // Saved with the save button, its question answered yes and the saved message closed.
-        does("click eTacticalList/eStartBtn OnClickSaveBtn");
+        does("click eTacticalList/eStartBtn/eButtons[1]");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_01"), "eButtonYes");
         tap(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_05"), "eButtonOk");
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
-        does("click MenuCommon(Clone)/e_HeaderButton[1] OnButtonClickReturn");
+        does("click MenuCommon(Clone)/e_HeaderButton[1]");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         openFormation();
         team = TeamManager.mInstance.mPlayerTeam;
@@ -112,14 +112,14 @@ public class MenusTests
     }
 
     /// <summary>A typed command that taps something (a click or a drag that reached its target).</summary>
-    private void does(string command)
+    internal void does(string command)
     {
         string answer = m_runner.Execute(command);
         Assert.True(answer.StartsWith("clicked") || answer.StartsWith("dragged"), command + ": " + answer);
     }
 
     /// <summary>The player taps a button of the dialog with the message (as shown) once it shows, until the dialog has gone.</summary>
-    private void tap(string shown, string button)
+    internal void tap(string shown, string button)
     {
         Dialog dialog = null;
         Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
@@ -128,7 +128,7 @@ public class MenusTests
 
     /// <summary>The button's object tapped until the dialog has gone (with METHOD, the dialog's method the dialog's file wires
     /// its click to).</summary>
-    private void tap(Dialog dialog, string button, string method = null)
+    internal void tap(Dialog dialog, string button, string method = null)
     {
         string command = "click " + Runner.PathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
         Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute(command); return false; }, 30 * 60), answer);
@@ -145,6 +145,19 @@ public class MenusTests
     }
 
     [Fact]
+    public void AFootballersDetailOpensOnAHeldPressInTheList()
+    {
+        m_runner = Session.StartAtTop("FC Held");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[2]");
+        PlayerListPanel panel = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST) && (panel = UnityEngine.Object.FindObjectOfType<PlayerListPanel>()) != null, 30 * 600));
+        m_runner.RunFrames(30);
+        // A finger held on a footballer's panel half a second opens the footballer's detail.
+        Assert.StartsWith("pressed", m_runner.Execute("press " + Runner.PathOf(panel.gameObject) + " 15"));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<ProfileWindow>());
+    }
+
+    [Fact]
     public void FootballersListedByAnotherKeyAndOneSold()
     {
         m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));
@@ -156,15 +169,15 @@ public class MenusTests
             && (list = UnityEngine.Object.FindObjectOfType<PlayerSellList>()) != null && list.ePanelManager.PlayerCount == owned, 30 * 600));
 
         // Nothing picked: the sell button is locked and opens no check window.
-        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn OnClickSellBtn"));
+        Assert.StartsWith("not interactable", m_runner.Execute("click eSellManager/eSellBtn"));
         Assert.False(list.eSellManager.eCheckWindow.gameObject.activeSelf);
 
         // The sort window: kick power, the weakest first (1001 kicks 40, the others 60).
-        does("click ePlayerList OnClickSortBtn");
+        does("click ePlayerList/eSortBtn");
         Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<PlayerSort.SortManager>() != null, 30 * 60));
-        does("click SortWindow(Clone) OnClickSortType " + (int)PlayerSort.Define.SortType.KickPower);
-        does("click SortWindow(Clone) OnClickOrder");
-        does("click SortWindow(Clone) OnClickOK");
+        does("click SortWindow(Clone)/eKickPower");
+        does("click SortWindow(Clone)/eOrderBtn");
+        does("click SortWindow(Clone)/eOKBtn");
         Assert.Equal(1001, listed(list.ePanelManager)[0].m_PcFootballerID);
         Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingSellList.mType);
 
@@ -175,8 +188,8 @@ public class MenusTests
         int before = gamePoint();
         does("click " + Runner.PathOf(list.ePanelManager.GetPlayerPanel(list.ePanelManager.GetPlayerIndex(reserve)).gameObject));
         Assert.Equal(new[] { soldId }, list.eSellManager.mSellPlayers.Select(p => p.m_OwnedFootballerID));
-        does("click eSellManager/eSellBtn OnClickSellBtn");
-        does("click eSellManager/eCheckWindow OnClickSellBtn");
+        does("click eSellManager/eSellBtn");
+        does("click eSellManager/eCheckWindow/eSellBtn");
         tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
 
         Assert.True(m_runner.RunUntil(() => list.ePanelManager.PlayerCount == owned - 1, 30 * 60));
@@ -209,7 +222,7 @@ public class MenusTests
         does("click e_CenterPanelParent/eScoutButton(Clone)");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
         m_runner.RunFrames(60);
-        does("click eButtonScout ClickScoutButton");
+        does("click eButtonScout");
     }
 
     [Fact]
@@ -312,9 +325,9 @@ public class MenusTests
     }
 
     /// <summary>The club's player at Top opens the footer's shop: its items listed.</summary>
-    private ItemShopDialog openShop(string club)
+    internal ItemShopDialog openShop(string club, string uuid = null)
     {
-        m_runner = Session.StartAtTop(club);
+        m_runner = Session.StartAtTop(club, uuid);
         Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
         ItemShopDialog shop = null;
         Assert.True(m_runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
@@ -343,7 +356,7 @@ public class MenusTests
     {
         m_runner = Session.StartAtTop("FC Box Scene");
         // Top's box button.
-        does("click Top OnButtonClickBox");
+        does("click Box_Btn");
         UserBoxScene scene = null;
         Assert.True(m_runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 2, 30 * 600));
 

@@ -1,0 +1,212 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// The medal and ticket exchanges reached from the shop's tabs, a locked entry refused with its text, and study abroad's
+/// course paid with an abroad ticket, each from the player's typed commands.
+/// </summary>
+public class ExchangesTests
+{
+    private readonly MenusTests m_menus = new MenusTests();
+
+    // A known club holding the given medals (and, where given, scout tickets bought in the shop with coins).
+    private static string club(string name, int medals, int tickets = 0)
+    {
+        string uuid = Session.KnownUser(name);
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["medal"] = medals, ["free_money"] = 300 * tickets }, uuid)["status_code"]);
+        for (int pack = 0; pack < tickets; pack++)
+            Assert.Equal(0, (int)Session.Call("purchase_shop_item", new JsonObject { ["shop_item_id"] = 2 }, uuid)["status_code"]);
+        return uuid;
+    }
+
+    private static int held(string uuid, int itemId)
+    {
+        JsonNode stack = ((JsonArray)Session.Call("get_user_item_stacks", new JsonObject(), uuid)["items"]).FirstOrDefault(s => (int)s["item_id"] == itemId);
+        return stack == null ? 0 : (int)stack["cnt"];
+    }
+
+    // The shop opened from the footer and its tab (ShopSceneTab.TabKind) tapped: the exchange's list shown.
+    private T openExchange<T>(string name, string uuid, ShopSceneTab.TabKind tab) where T : ShopBase
+    {
+        ItemShopDialog shop = m_menus.openShop(name, uuid);
+        m_menus.m_runner.RunFrames(30);
+        m_menus.does("click " + Runner.PathOf(shop.eSceneTab.eTabObjects[(int)tab]));
+        T exchange = null;
+        Assert.True(m_menus.m_runner.RunUntil(() => (exchange = Object.FindObjectOfType<T>()) != null
+            && exchange.GetComponentsInChildren<ButtonItem>().Any(b => b.eButtonItem.activeInHierarchy), 30 * 600));
+        return exchange;
+    }
+
+    // The exchange's button named tapped, its dialog's change button (false where it is locked and no question follows), then yes
+    // to the question
+    // and OK to what was received.
+    private bool exchange(ShopBase screen, string name)
+    {
+        Runner runner = m_menus.m_runner;
+        runner.RunFrames(30);
+        ButtonItem button = screen.GetComponentsInChildren<ButtonItem>().First(b => b.eTextItemName.text == name);
+        m_menus.does("click " + Runner.PathOf(button.eButtonItem));
+        Dialog dialog = null;
+        Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<Dialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && (d is ExchangeDialog || d is ExchangeTicketsExchangeDialog))) != null, 30 * 60));
+        runner.RunFrames(30);
+        m_menus.does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange");
+        // A locked change button takes no tap: no question follows.
+        runner.RunFrames(30);
+        if (!Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy))
+            return false;
+        foreach (string answer in new[] { "eButtonYes", "eButtonOk" })
+        {
+            BaseDialog asked = null;
+            Assert.True(runner.RunUntil(() => (asked = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60), answer);
+            runner.RunFrames(15);
+            m_menus.tap(asked, answer);
+        }
+        return true;
+    }
+
+    [Fact]
+    public void TwoItemsExchangedForMedals()
+    {
+        string uuid = club("FC Medals", 13);
+        MedalTradeDialog trade = openExchange<MedalTradeDialog>("FC Medals", uuid, ShopSceneTab.TabKind.EXCHANGE_MEDAL);
+
+        // An abroad ticket for 10 medals, then two stamina drinks for 3: the server takes the medals and the club holds them.
+        Assert.True(exchange(trade, "Abroad ticket"));
+        Assert.True(m_menus.m_runner.RunUntil(() => GameStateManager.HaveItemStack(41) == 1, 30 * 60));
+        Assert.True(exchange(trade, "Stamina drinks"));
+        Assert.True(m_menus.m_runner.RunUntil(() => GameStateManager.HaveItemStack(1) == 2, 30 * 60));
+        Assert.Equal((1, 2, 0), (held(uuid, 41), held(uuid, 1), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["medal"]));
+        Assert.Equal(new[] { 1, 1, 0 }, trade.mUserExchangeMedals.Select(e => e.now_exchange_count));
+    }
+
+    [Fact]
+    public void MedalExchangeLockedWithTooFewMedals()
+    {
+        string uuid = club("FC Few Medals", 5);
+        MedalTradeDialog trade = openExchange<MedalTradeDialog>("FC Few Medals", uuid, ShopSceneTab.TabKind.EXCHANGE_MEDAL);
+        Assert.False(exchange(trade, "Abroad ticket"));
+        Assert.Equal((0, 5), (held(uuid, 41), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["medal"]));
+    }
+
+    [Fact]
+    public void TwoTicketExchangesThenOneLockedForTooFewTickets()
+    {
+        string uuid = club("FC Tickets", 0, 1);
+        ExchangeTicketsDialog trade = openExchange<ExchangeTicketsDialog>("FC Tickets", uuid, ShopSceneTab.TabKind.EXCHANGE_TICKET);
+
+        // Of the three scout tickets, two for an abroad ticket and one for a stamina drink; none left for another abroad ticket.
+        Assert.True(exchange(trade, "Abroad ticket"));
+        Assert.True(m_menus.m_runner.RunUntil(() => GameStateManager.HaveItemStack(41) == 1, 30 * 60));
+        Assert.True(exchange(trade, "Stamina drink"));
+        Assert.True(m_menus.m_runner.RunUntil(() => GameStateManager.HaveItemStack(2) == 0, 30 * 60));
+        Assert.False(exchange(trade, "Abroad ticket"));
+        Assert.Equal((1, 1, 0), (held(uuid, 41), held(uuid, 1), held(uuid, 2)));
+    }
+
+    [Fact]
+    public void AnAbroadTicketExchangedForMedalsPaysTheStandardCourse()
+    {
+        string uuid = club("FC Abroad Ticket", 10);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 1, ["num"] = 1 }, uuid)["status_code"]);
+        long id = AbroadTests.SendAbroad(Session.StartAtTop("FC Abroad Ticket", uuid), 2);
+        JsonObject abroad = (JsonObject)Session.Call("get_abroad_training", new JsonObject(), uuid)["user_abroads"][0];
+        Assert.Equal((id, 2, 0), ((long)abroad["user_footballer_id"], (int)abroad["abroad_training_id"], held(uuid, 41)));
+    }
+
+    [Fact]
+    public void LockedEntriesRefusedWithTheirTextAtTheFirstContentStage()
+    {
+        string uuid = Session.KnownUser("FC Locked");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["content_status"] = (int)UnlockContentStageManager.UnlockStage.INITIAL }, uuid)["status_code"]);
+        m_menus.m_runner = Session.StartAtTop("FC Locked", uuid);
+
+        // Top's event button and the training menu's study abroad each say the club level they open at, and open nothing.
+        m_menus.m_runner.RunFrames(30);
+        m_menus.does("click TopBtn(Clone) OnButtonClickEvent");
+        m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 4), "eButtonOk");
+        Session.OpenFromFooter(m_menus.m_runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
+        m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 5), "eButtonOk");
+        m_menus.m_runner.RunFrames(60);
+        Assert.True(Session.IsActive(SceneChanger.SceneName.TOP));
+    }
+
+    [Fact]
+    public void TopSavesTheContentStageTheClubLevelReached()
+    {
+        string uuid = Session.KnownUser("FC Level Five");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 5, ["content_status"] = (int)UnlockContentStageManager.UnlockStage.INITIAL }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop("FC Level Five", uuid);
+        Assert.True(runner.RunUntil(() => (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["content_status"] == (int)UnlockContentStageManager.UnlockStage.STAGE_3, 30 * 60));
+    }
+
+    private static int stocked(string uuid)
+    {
+        return (int)Session.Call("get_user_footballer_stocks", new JsonObject(), uuid)["total_count"];
+    }
+
+    // The panels of a footballers' list the club may pick (a starter's is not), tapped.
+    private void pick<T>(T[] panels) where T : PlayerPanelBase
+    {
+        foreach (T panel in panels)
+            m_menus.does("click " + Runner.PathOf(panel.gameObject));
+    }
+
+    [Fact]
+    public void TwoFootballersSentToTheStockyardAndBroughtBack()
+    {
+        // Two reserves, exchanged for medals.
+        string uuid = club("FC Stockyard", 10);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 2 }, uuid)["status_code"]);
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC Stockyard", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD + 1) + "]");
+        PlayerListPanel[] reserves = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST)
+            && (reserves = Object.FindObjectsOfType<PlayerListPanel>().Where(p => p.mPlayer != null && !p.eInfo.mIsDisabled).ToArray()).Length == 2, 30 * 600));
+
+        // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
+        runner.RunFrames(30);
+        m_menus.does("click eSendToClubBtn");
+        runner.RunFrames(30);
+        Assert.Equal(0, stocked(uuid));
+        long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
+        pick(reserves);
+        m_menus.does("click eSendToClubBtn");
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 2 && !ids.Any(GameStateManager.mOwnedFootballerData.mValue.ContainsKey), 30 * 60));
+
+        // The club house toggle: the stockyard lists them; both picked come back.
+        m_menus.does("click eClubHouseToggle");
+        StockPanel[] stocks = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD)
+            && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 600));
+        runner.RunFrames(30);
+        pick(stocks);
+        m_menus.does("click eStockSelection/eSendToReserveBtn");
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
+        JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
+        Assert.All(ids, id => Assert.Contains(owned, f => (long)f["id"] == id));
+    }
+
+    [Fact]
+    public void TwoTitlesChosenAndAClosedChoiceSavesNone()
+    {
+        string uuid = Session.KnownUser("FC Titles");
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC Titles", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.USER + 1) + "]");
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<ClubInformation>() != null, 30 * 600));
+        int? title() => (int?)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["nickname_id"];
+
+        // The titles' button lists the club's titles; the one tapped is the club's title. Closed with none tapped, it stays.
+        foreach (int chosen in new[] { 2, 1, 0 })
+        {
+            // (tapped again until the screen, busy while it sets up or saves, takes the tap)
+            Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<ChoiceNickNamePanel>().Count(p => p.gameObject.activeInHierarchy) == 2
+                || !runner.Execute("click ClubInformation OnClickNickname").StartsWith("clicked"), 30 * 60));
+            runner.RunFrames(15);
+            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "] OnClick" : "click e_ChoiceWindowPrefab(Clone) OnClickCloseBtn");
+            Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
+        }
+    }
+}
