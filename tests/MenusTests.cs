@@ -370,30 +370,9 @@ public class MenusTests
         Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
         Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
     }
-}
 
-/// <summary>
-/// The items a club holds, used from the item screen (the footer's team menu, its items entry): a match drink gives a match
-/// point back, and is refused once the club's match points are full; the club's exp ticket runs, and a second one replaces it.
-/// </summary>
-public class ItemsTests
-{
-    private Runner m_runner;
-
-    private void does(string command)
-    {
-        string answer = m_runner.Execute(command);
-        Assert.True(answer.StartsWith("clicked"), command + ": " + answer);
-    }
-
-    /// <summary>The dialog with the message (as shown) tapped with its button, once it shows.</summary>
-    private void tap(string shown, string button)
-    {
-        BaseDialog dialog = null;
-        Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && d.GetMessage() == shown)) != null, 30 * 60), shown);
-        m_runner.RunFrames(15);
-        does("click " + Runner.PathOf(dialog.gameObject) + "/" + button);
-    }
+    // The items a club holds, used from the item screen (the footer's team menu, its items entry): a match drink gives a match
+    // point back, and is refused once the club's match points are full; the club's exp ticket runs, and a second one replaces it.
 
     private ButtonItem listed(string name)
     {
