@@ -204,7 +204,7 @@ public static class PlayerStart
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
-        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
+        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button, the practice's search; the ranking's tabs (ListType, then RankingType order); the scout's
         // button, and its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text
         // in its badge.
         foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
@@ -214,6 +214,7 @@ public static class PlayerStart
         Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
         Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
         Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
+        Engine.FileCalls["Arena.ArenaOpponentListScene.e_searchCustomButtonText"] = "OnClickButtonSearchCustom()";
         Engine.FileCalls["WarningDialog.e_yesButtonText"] = "OnClickButtonYes()";
         string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
             "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
