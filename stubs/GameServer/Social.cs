@@ -726,8 +726,9 @@ namespace GameServer
         }
 
         // save_arena_match: the result closes the transaction and is recorded in the history; the class's
-        // points for a win, draw or loss (master arena_classes) are added to the league points (a practice
-        // match gives none); a promotion match won moves the club up a class, its points starting over.
+        // points for a win, draw or loss (master arena_classes) and its awards for playing are a league match's
+        // (a practice match gives none); a promotion match won gives the class's promotion awards and moves the
+        // club up a class, its points starting over.
         private JsonObject saveArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
@@ -737,11 +738,12 @@ namespace GameServer
             int opponentScore = (int?)request["opponent_score"] ?? 0;
             string result = userScore > opponentScore ? "win" : userScore < opponentScore ? "lose" : "draw";
             JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
-            int points = (int)leagueType == ARENA_PRACTICE ? 0 : int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
+            bool league = (int)leagueType != ARENA_PRACTICE && (int)leagueType != ARENA_PROMOTION;
+            int points = league ? int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0") : 0;
             state["league_point"] = (int)state["league_point"] + points;
             state["streak_count"] = result == "win" ? ((int?)state["streak_count"] ?? 0) + 1 : 0;
-            // The class's awards for playing (a practice match gives none).
-            JsonArray awards = arenaAwards(user, (int)leagueType == ARENA_PRACTICE ? "0" : arenaClass((int)state["class"])?["play_award_group"] ?? "0");
+            JsonArray awards = arenaAwards(user, league ? arenaClass((int)state["class"])?["play_award_group"] ?? "0"
+                : (int)leagueType == ARENA_PROMOTION && result == "win" ? arenaClass((int)state["class"])?["promotion_award_group"] ?? "0" : "0");
             if ((int)leagueType == ARENA_PROMOTION && result == "win")
             {
                 state["class"] = (int)state["class"] + 1;
