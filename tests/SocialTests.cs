@@ -57,29 +57,29 @@ public class SocialTests
 
 		// Not in a guild yet: the free top, its making panel, the name and comment typed.
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
-		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName Night Owls");
 		does(runner, "type e_InputComment Welcome");
-		does(runner, "click e_ButtonMake OnClickMake");
+		does(runner, "click e_ButtonMake");
 		UnionLobby lobby = null;
 		Assert.True(runner.RunUntil(() => (lobby = active<UnionLobby>()) != null, FRAMES));
 		Assert.Equal("Night Owls", lobby.e_TextUnionName.text);
 		Assert.Equal("Welcome", lobby.e_TextComment.text);
 
 		// The notice: the guild's message changed from its information screen.
-		does(runner, "click e_ButtonInfo OnClickInfo");
+		does(runner, "click e_ButtonInfo");
 		UnionInfo info = null;
 		Assert.True(runner.RunUntil(() => (info = active<UnionInfo>()) != null, FRAMES));
 		runner.RunFrames(10);
 		// The comment row's button (the rows in order: nationality, stance, comment, language).
-		does(runner, "click e_UnionInfoPrefab(Clone)/button[3] OnClickComment");
+		does(runner, "click e_UnionInfoPrefab(Clone)/button[3]");
 		Assert.True(runner.RunUntil(() => info.e_UnionMessageWindow.gameObject.activeSelf, FRAMES));
 		does(runner, "type e_UnionMessageWindow/e_InputMessage Training at nine");
-		does(runner, "click e_UnionMessageWindow OnClickUpdate");
+		does(runner, "click e_UnionMessageWindow/e_BtnUpdateText");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => !UnionMessenger.Instance.IsConnect() && UnionMessenger.Instance.mCommand == Network.Command.SAVE_GUILD, FRAMES));
-		does(runner, "click e_OKButton OnClickOK");
+		does(runner, "click e_OKButton");
 
 		// Back in the guild: the message shown and told in the guild's notices.
 		Assert.True(runner.RunUntil(() => (lobby = active<UnionLobby>()) != null, FRAMES));
@@ -142,10 +142,10 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// The player select's present box tab: the box's footballer offered.
-		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		Assert.True(runner.RunUntil(() => active<CanvasTradePlayerSelect>() != null, FRAMES));
 		runner.RunFrames(10);
-		does(runner, "click eTogglePresent OnClickPresentBox");
+		does(runner, "click eTogglePresent");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
@@ -173,7 +173,7 @@ public class SocialTests
 		runner.RunFrames(10);
 
 		// The mistake: asked with no player to send, the screen refuses and sends nothing.
-		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
 		answerDialog(runner, "eButtonYes");
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = saying(TextDataManager.Change("MSG_TRADE_D_TRADESETTINGNOT"))) != null, FRAMES));
@@ -183,7 +183,7 @@ public class SocialTests
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 
 		// A player chosen from the reserves (the select's first tab), and the proposal sent.
-		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton OnClickAddPlayerButton");
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
@@ -193,6 +193,135 @@ public class SocialTests
 		JsonNode proposed = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"];
 		Assert.Equal("FC Swapper", (string)proposed["other_user"]["club_name"]);
 		Assert.Equal(trade.GetSendUserPlayerList()[0].id, (long)proposed["from_user_footballer_id1"]);
+	}
+
+	[Fact]
+	public void ATradeRepliedToAndDecidedHandsTheFootballersOver()
+	{
+		string proposerUuid = tradingClub("FC Deal Maker");
+		string uuid = tradingClub("FC Deal Taker");
+		befriend(proposerUuid, uuid);
+		// The taker's reserve: its present box's footballer received. The maker's offer of one of its footballers.
+		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		int takerId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		long offered = (long)Session.Call("get_user_team", new JsonObject(), proposerUuid)["user_footballers"][0]["id"];
+		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = takerId, ["user_footballer_id1"] = offered }, proposerUuid)["status_code"]);
+
+		// The taker's reply: the offer shown, a reserve added to it with the add button, sent with the yes button.
+		Runner runner = Session.StartAtTop("FC Deal Taker", uuid);
+		openTradeScene(runner);
+		CanvasTrade trade = null;
+		Assert.True(runner.RunUntil(() => (trade = active<CanvasTrade>()) != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
+		TradePlayerPanel panel = null;
+		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject));
+		runner.RunFrames(10);
+		long replied = trade.GetSendUserPlayerList()[0].id;
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADEREPLYCOMPLETION"), "FC Deal Maker")) != null, FRAMES));
+
+		// The maker decides: the trade is done, and each footballer plays for the other club.
+		runner = Session.StartAtTop("FC Deal Maker", proposerUuid);
+		openTradeScene(runner);
+		Assert.True(runner.RunUntil(() => active<CanvasTrade>() != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADECOMPLETION"), "FC Deal Taker")) != null, FRAMES));
+		Assert.True(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(replied));
+		Assert.False(GameStateManager.mOwnedFootballerData.mValue.ContainsKey(offered));
+		Assert.Contains(Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"].AsArray(), x => (long)x["id"] == offered);
+		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
+	}
+
+	[Fact]
+	public void BecomeADiscipleFoundByClubNameAndSeeTheTeachersCheer()
+	{
+		// A club above the disciples' level (LIMIT_DISCIPLE_LEVEL, 30) to be the teacher.
+		string teacherUuid = Session.KnownUser("FC Wise Mentor");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, teacherUuid)["status_code"]);
+		string uuid = Session.KnownUser("FC Eager Pupil");
+		Runner runner = openTeachers(uuid);
+
+		// The teacher search opens with its search: the club name category chosen, the name typed, the teacher found.
+		does(runner, "click CanvasBackDialog/(Clone)/e_ButtonSelect[1]");
+		runner.RunFrames(10);
+		does(runner, "click CanvasDialog/(Clone)/eContentsPanel/ePrefab(Clone)[3]");
+		runner.RunFrames(3);
+		does(runner, "click CanvasDialog/(Clone)/eButtonOk");
+		runner.RunFrames(10);
+		does(runner, "type CanvasBackDialog/(Clone)/e_InputField[2] Wise Mentor");
+		runner.RunFrames(3);
+		does(runner, "click CanvasBackDialog/(Clone) OnClickOK");
+		InvitePanel teacher = null;
+		Assert.True(runner.RunUntil(() => (teacher = active<InvitePanel>()) != null, FRAMES));
+		Assert.Equal("FC Wise Mentor", teacher.e_ClubName.text);
+
+		// Its disciple button, confirmed: the club is its disciple and meets its teacher.
+		does(runner, "click " + Runner.PathOf(teacher.e_DiscipleButton));
+		answerDialog(runner, "eButtonYes");
+		answerDialog(runner, "eButtonOk");
+		TeacherAndStudent meeting = null;
+		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
+		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mTeacherUser.club_name);
+		Assert.Equal(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+
+		// The teacher's answer: its disciple listed, cheered from the disciple's cheer button.
+		runner = openTeachers(teacherUuid);
+		InvitePanel disciple = null;
+		Assert.True(runner.RunUntil(() => (disciple = active<InvitePanel>()) != null, FRAMES));
+		Assert.Equal("FC Eager Pupil", disciple.e_ClubName.text);
+		does(runner, "click " + Runner.PathOf(disciple.e_CheerButton));
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "FC Eager Pupil")) != null, FRAMES));
+
+		// The cheer in the disciple's history.
+		runner = openTeachers(uuid);
+		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
+		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mCheeringHistory.teacher_club_name);
+		Assert.NotEqual(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+	}
+
+	[Fact]
+	public void AnAcceptedRequestLeavesTheApprovalTab()
+	{
+		string proposerUuid = Session.KnownUser("FC Hopeful Friend");
+		string uuid = Session.KnownUser("FC Approver");
+		int accepter = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = accepter }, proposerUuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Approver", uuid);
+		openFriends(runner);
+
+		// The request on the approval tab, accepted with its yes button: the row goes, and the two are friends.
+		tab(runner, 3);
+		FriendImageWindow request = null;
+		Assert.True(runner.RunUntil(() => (request = shown("FC Hopeful Friend")) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(request.e_ObjButtonYes));
+		Assert.True(runner.RunUntil(() => shown("FC Hopeful Friend") == null, FRAMES));
+		Assert.Equal("FC Hopeful Friend", (string)Session.Call("get_friendships", new JsonObject(), uuid)["friends"][0]["other_user"]["club_name"]);
+	}
+
+	[Fact]
+	public void TheOthersScreensSnsLampShowsALinkedAccount()
+	{
+		string uuid = Session.KnownUser("FC Linked");
+		// The club's Facebook account linked (the check, then the link, as the SNS connection sends them).
+		var account = new JsonObject { ["sns_type"] = 1, ["access_token"] = "facebook account of FC Linked" };
+		Assert.Equal(0, (int)Session.Call("social_login", account, uuid)["status_code"]);
+		account["is_override"] = 1;
+		Assert.Equal(0, (int)Session.Call("social_login", account, uuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Linked", uuid);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.OTHERS, "e_Buttons[" + ((int)MenuCommon.SUBMENU_OTHERS_PANELS.OPTION + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.OTHERS), FRAMES));
+		SNSLamp lamp = active<SNSLamp>();
+		Assert.True(runner.RunUntil(() => lamp.e_LampFacebook.isOn, FRAMES));
+
+		// Another club's link of the same account is refused at its check.
+		account.Remove("is_override");
+		Assert.Equal(1094, (int)Session.Call("social_login", account, Session.KnownUser("FC Copycat"))["status_code"]);
 	}
 
 	// ---- the rules the jobs rest on ----
@@ -241,10 +370,10 @@ public class SocialTests
 		Runner runner = startAtTop("FC Rude", UnlockContentStageManager.UnlockStage.STAGE_5, x => uuid = x);
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.UNION + 1) + "]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeTop>() != null, FRAMES));
-		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3] OnClickMake");
+		does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
 		Assert.True(runner.RunUntil(() => active<UnionFreeMake>() != null, FRAMES));
 		does(runner, "type e_InputUnionName The badword club");
-		does(runner, "click e_ButtonMake OnClickMake");
+		does(runner, "click e_ButtonMake");
 
 		BaseDialog refusal = null;
 		Assert.True(runner.RunUntil(() => (refusal = active<BaseDialog>()) != null, FRAMES));
@@ -281,7 +410,7 @@ public class SocialTests
 	}
 
 	// Two clubs made friends on the server: the one proposes, the other accepts.
-	private static void befriend(string proposerUuid, string accepterUuid)
+	internal static void befriend(string proposerUuid, string accepterUuid)
 	{
 		int proposer = (int)Session.Call("get_user", new JsonObject(), proposerUuid)["other_user"]["user_id"];
 		int accepter = (int)Session.Call("get_user", new JsonObject(), accepterUuid)["other_user"]["user_id"];
@@ -334,15 +463,15 @@ public class SocialTests
 	private static void search(Runner runner, int category, string word)
 	{
 		tab(runner, 2);
-		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
+		does(runner, "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1]");
 		runner.RunFrames(5);
 		string panel = "e_ObjChoiceOkPanel(Clone)[" + (category + 1) + "]";
 		does(runner, "click " + panel + "/e_Toggle");
-		does(runner, "click e_SelectWindowPrefab(Clone) OnClickOkBtn");
+		does(runner, "click e_SelectWindowPrefab(Clone)/eOkBtn");
 		runner.RunFrames(5);
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
 		runner.RunFrames(2);
-		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton OnClickOK");
+		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton");
 	}
 
 	// A club open to trades: played on seven days (PRESENT_LIMIT_LOGIN_DAY).
@@ -356,20 +485,36 @@ public class SocialTests
 	// The trade with a friend: the footer's team menu, its sell list, the list's trade button and the friend's own button.
 	private static void openTrade(Runner runner, string partner)
 	{
-		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
-		runner.RunFrames(10);
-		does(runner, "click eSelManager OnClickPlayerTransfer");
-		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
+		openTradeScene(runner);
 		FriendImageWindow window = null;
 		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes) + " OnClickYes");
 	}
 
+	// The trade scene: the footer's team menu, its sell list and the list's trade button.
+	private static void openTradeScene(Runner runner)
+	{
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click eSelManager/eTransferBtn");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TRADE), FRAMES));
+	}
+
+	// The player at Top with the club of the device, its teacher and disciples opened from the community's second entry.
+	private static Runner openTeachers(string uuid)
+	{
+		Runner runner = Session.StartAtTop(null, uuid);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.COMMUNITY, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_COMMUNITY_PANELS.TEACHERDISCIPLE + 1) + "]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.INVITE), FRAMES));
+		runner.RunFrames(30);
+		return runner;
+	}
+
 	// The trade proposed with the screen's yes button and the check's yes: the screen tells it went to the partner.
 	private static void propose(Runner runner, string partner)
 	{
-		does(runner, "click e_CanvasTrade/e_LockYesButton OnClickYesButton");
+		does(runner, "click e_CanvasTrade/e_LockYesButton");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => saying(partner) != null, FRAMES));
 	}
@@ -381,7 +526,7 @@ public class SocialTests
 	}
 
 	// The chat from the header, its one friend's room entered from the friend's panel.
-	private static OtherUser openChatWithFriend(Runner runner)
+	internal static OtherUser openChatWithFriend(Runner runner)
 	{
 		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
@@ -394,7 +539,7 @@ public class SocialTests
 	}
 
 	// The open dialog whose message holds the text, if one does.
-	private static BaseDialog saying(string text)
+	internal static BaseDialog saying(string text)
 	{
 		return UnityEngine.Object.FindObjectsOfType<BaseDialog>()
 			.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.eMessageText != null && x.eMessageText.text.Contains(text));

@@ -50,6 +50,8 @@ namespace GameServer
             registerSocial();
             registerArena();
             registerPlatform();
+            registerGuild();
+            registerExchanges();
         }
 
         partial void registerScreens();
@@ -60,6 +62,8 @@ namespace GameServer
         partial void registerSocial();
         partial void registerArena();
         partial void registerPlatform();
+        partial void registerGuild();
+        partial void registerExchanges();
 
         public void Start()
         {
@@ -220,6 +224,8 @@ namespace GameServer
                 ["user_formations"] = start["user_formations"].DeepClone(),
             };
             m_usersByUuid[uuid] = user;
+            foreach (JsonObject stack in ((JsonArray)start["user_item_stacks"] ?? new JsonArray()).Cast<JsonObject>())
+                addItem(user, (int)stack["item_id"], (int)stack["cnt"]);
             JsonObject answer = userContent(user);
             var formations = new JsonArray();
             foreach (JsonNode id in (JsonArray)user["user_formations"])
