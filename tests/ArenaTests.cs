@@ -53,7 +53,7 @@ public class ArenaTests
 			ArenaScoutMultiplePlayDialog choice = null;
 			Assert.True(runner.RunUntil(() => (choice = SocialTests.active<ArenaScoutMultiplePlayDialog>()) != null, FRAMES));
 			runner.RunFrames(3);
-			SocialTests.does(runner, "click " + Runner.PathOf(choice.gameObject) + " OnClickChoiceButton " + multiple.ToString().ToLower());
+			SocialTests.does(runner, "click " + Runner.PathOf(choice.gameObject) + (multiple ? "/eButtonMultipleTime" : "/eButtonOneTime"));
 			AwardDialog awards = null;
 			Assert.True(runner.RunUntil(() => (awards = SocialTests.active<AwardDialog>()) != null, 30 * 600));
 			Assert.Equal(drawn, Arena.ArenaDataManager.Instance.mMessenger.mPlayGachaData.mGachaResults.Count);
@@ -83,7 +83,7 @@ public class ArenaTests
 		Arena.ArenaOpponentSearchDialog search = null;
 		Assert.True(runner.RunUntil(() => (search = SocialTests.active<Arena.ArenaOpponentSearchDialog>()) != null, FRAMES));
 		runner.RunFrames(3);
-		SocialTests.does(runner, "click " + Runner.PathOf(search.gameObject) + " OnClickButtonYes");
+		SocialTests.does(runner, "click " + Runner.PathOf(search.gameObject) + "/eButtonYes");
 		string rival = PickOpponent(runner, "e_opponentItemBase(Clone)");
 		Assert.Equal(GameStateManager.ArenaMatchType.Practice, GameStateManager.mArenaMatchType);
 

@@ -231,6 +231,10 @@ public static class PlayerStart
         for (int tab = 0; tab < rankingTabs.Length; tab += 2)
             Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
         Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        // The practice's search dialog's yes; the scout's choice of one draw or as many as the tickets pay for.
+        Engine.FileCalls["Arena.ArenaOpponentSearchDialog/eButtonYes"] = "OnClickButtonYes()";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonOneTime"] = "OnClickChoiceButton(False)";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonMultipleTime"] = "OnClickChoiceButton(True)";
         Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
         Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
