@@ -31,7 +31,16 @@ public class ArenaTests
 		Assert.True(runner.RunUntil(() => (league = shownRanking(runner)).Contains("FC Ranking Viewer"), FRAMES));
 		Assert.True(Array.IndexOf(league, "FC Ranking Leader") < Array.IndexOf(league, "FC Ranking Chaser"));
 		Assert.True(Array.IndexOf(league, "FC Ranking Chaser") < Array.IndexOf(league, "FC Ranking Viewer"));
-		Assert.Equal(Array.IndexOf(league, "FC Ranking Viewer") + 1, Arena.ArenaDataManager.Instance.mMessenger.mArenaRankingData.total_league_ranking.rank);
+		ArenaRanking ranking = Arena.ArenaDataManager.Instance.mMessenger.mArenaRankingData.total_league_ranking;
+		Assert.Equal(Array.IndexOf(league, "FC Ranking Viewer") + 1, ranking.rank);
+
+		// Its rivals: the clubs next to the viewer's rank.
+		SocialTests.does(runner, "click ArenaRanking/e_listTypeToggle[2]");
+		string[] rivals = ranking.rival.Select(rival => rival.other_user.club_name).ToArray();
+		Assert.NotEmpty(rivals);
+		Assert.True(runner.RunUntil(() => shownRanking(runner).SequenceEqual(rivals), FRAMES));
+		Assert.DoesNotContain("FC Ranking Viewer", rivals);
+		Assert.All(ranking.rival, rival => Assert.InRange(rival.rank, ranking.rank - 2, ranking.rank + 2));
 	}
 
 	[Fact]
