@@ -236,27 +236,21 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
-        // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
-        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
-        // button, and its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text
-        // in its badge.
-        foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
-            ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
-            ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
-            Engine.FileCalls["Arena.ArenaLeagueScene." + button] = call + "()";
-        Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
-        Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
-        Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
-        Engine.FileCalls["WarningDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
+        Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // The arena (its other buttons by the rule from names): the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text in its badge.
         string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
             "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
         for (int tab = 0; tab < rankingTabs.Length; tab += 2)
             Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
         Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        // The practice's search dialog's yes; the scout's choice of one draw or as many as the tickets pay for.
+        Engine.FileCalls["Arena.ArenaOpponentSearchDialog/eButtonYes"] = "OnClickButtonYes()";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonOneTime"] = "OnClickChoiceButton(False)";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonMultipleTime"] = "OnClickChoiceButton(True)";
         Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
         Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
-        // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
-        Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
         // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
         Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";
