@@ -164,8 +164,7 @@ public class SocialTests
 		string uuid = tradingClub("FC Swapper");
 		befriend(partnerUuid, uuid);
 		// The footballer of the present box taken into the reserves (the team's eleven stay out of trades).
-		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
-		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		receiveFromBox(uuid, 1);
 		Runner runner = Session.StartAtTop("FC Swapper", uuid);
 		openTrade(runner, "FC Swap Partner");
 		CanvasTrade trade = null;
@@ -202,8 +201,7 @@ public class SocialTests
 		string uuid = tradingClub("FC Deal Taker");
 		befriend(proposerUuid, uuid);
 		// The taker's reserve: its present box's footballer received. The maker's offer of one of its footballers.
-		JsonNode gift = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == 1);
-		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)gift["id"]) }, uuid)["status_code"]);
+		receiveFromBox(uuid, 1);
 		int takerId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
 		long offered = (long)Session.Call("get_user_team", new JsonObject(), proposerUuid)["user_footballers"][0]["id"];
 		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = takerId, ["user_footballer_id1"] = offered }, proposerUuid)["status_code"]);
@@ -324,6 +322,37 @@ public class SocialTests
 		Assert.Equal(1094, (int)Session.Call("social_login", account, Session.KnownUser("FC Copycat"))["status_code"]);
 	}
 
+	[Fact]
+	public void GiveAFriendAnItemFromItsClubInformation()
+	{
+		string friendUuid = tradingClub("FC Gift Taker");
+		string uuid = tradingClub("FC Gift Giver");
+		befriend(friendUuid, uuid);
+		// The giver's stamina drinks (item 1, which may be given): its present box's items received.
+		receiveFromBox(uuid, 2);
+		Runner runner = Session.StartAtTop("FC Gift Giver", uuid);
+		openFriends(runner);
+
+		// The friend's club information, its present button, the drink's button and the item dialog's present button.
+		FriendImageWindow friend = null;
+		Assert.True(runner.RunUntil(() => (friend = shown("FC Gift Taker")) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(friend.gameObject) + " OnClickProfile");
+		Assert.True(runner.RunUntil(() => ClubInformation.IsInstance && runner.Find("e_ClubBasicInfoPanel/e_BtnPresent") != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_ClubBasicInfoPanel/e_BtnPresent");
+		Assert.True(runner.RunUntil(() => active<ItemPresentScene>() != null && runner.Find("eItemPrefab(Clone)/eButtonItem") != null, FRAMES));
+		does(runner, "click eItemPrefab(Clone)/eButtonItem");
+		Assert.True(runner.RunUntil(() => active<ItemDialog>() != null, FRAMES));
+		runner.RunFrames(5);
+		does(runner, "click eButtonPresent");
+
+		// One drink in the friend's present box, from the giver; two left with the giver.
+		Assert.True(runner.RunUntil(() => GameStateManager.mItemStack.mValue[1].cnt == 2, FRAMES));
+		JsonNode given = Session.Call("get_user_box_items", new JsonObject(), friendUuid)["items"].AsArray().Single(x => (string)x["send_club_name"] == "FC Gift Giver");
+		Assert.Equal(1, (int)given["target_value"]);
+		Assert.Equal(1, (int)given["cnt"]);
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]
@@ -361,6 +390,52 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => saying(refusal) != null, FRAMES));
 		Assert.Null(active<CanvasTrade>());
 		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
+	}
+
+	[Fact]
+	public void AProposerCancelsItsTradeWithTheNoButton()
+	{
+		string partnerUuid = tradingClub("FC Cold Feet Partner");
+		string uuid = tradingClub("FC Cold Feet");
+		befriend(partnerUuid, uuid);
+		int partnerId = (int)Session.Call("get_user", new JsonObject(), partnerUuid)["other_user"]["user_id"];
+		long offered = (long)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"][0]["id"];
+		Assert.Equal(0, (int)Session.Call("propose_trade", new JsonObject { ["to_user_id"] = partnerId, ["user_footballer_id1"] = offered }, uuid)["status_code"]);
+
+		// The waiting proposal opened again, cancelled with the no button and the check's yes: no trade is left, nothing moved.
+		Runner runner = Session.StartAtTop("FC Cold Feet", uuid);
+		openTradeScene(runner);
+		Assert.True(runner.RunUntil(() => active<CanvasTrade>() != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_CanvasTrade/e_LockNoButton");
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADECANCELREPORT2"), "FC Cold Feet Partner")) != null, FRAMES));
+		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
+		Assert.Contains(Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"].AsArray(), x => (long)x["id"] == offered);
+	}
+
+	[Fact]
+	public void ATeacherLetsItsDiscipleGo()
+	{
+		string uuid = Session.KnownUser("FC Strict Mentor");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, uuid)["status_code"]);
+		int teacherId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		string discipleUuid = Session.KnownUser("FC Idle Pupil");
+		Assert.Equal(0, (int)Session.Call("propose_disciples", new JsonObject { ["user_id"] = teacherId }, discipleUuid)["status_code"]);
+		// A club above the disciples' level takes no teacher.
+		string elderUuid = Session.KnownUser("FC Too Old");
+		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["level"] = 31 }, elderUuid)["status_code"]);
+		Assert.Equal(GameServer.Server.INVALID_REQUEST_PARAMETER, (int)Session.Call("propose_disciples", new JsonObject { ["user_id"] = teacherId }, elderUuid)["status_code"]);
+
+		// The disciple's panel, its cancel button and the check's yes: the list is empty, the disciple has no teacher.
+		Runner runner = openTeachers(uuid);
+		InvitePanel disciple = null;
+		Assert.True(runner.RunUntil(() => (disciple = active<InvitePanel>()) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(disciple.e_DiscipleCancelButton));
+		answerDialog(runner, "eButtonYes");
+		answerDialog(runner, "eButtonOk");
+		Assert.True(runner.RunUntil(() => InviteManager.Instance.mStudentUsers.Count == 0 && active<InvitePanel>() == null, FRAMES));
+		Assert.Null(Session.Call("get_teacher_disciples", new JsonObject(), discipleUuid)["teacher_user"]);
 	}
 
 	[Fact]
@@ -472,6 +547,13 @@ public class SocialTests
 		does(runner, "type e_SearchSetPrefab(Clone)/e_InputField[2] " + word);
 		runner.RunFrames(2);
 		does(runner, "click e_SearchSetPrefab(Clone)/e_TextDecideButton");
+	}
+
+	// The first entry of the club's present box of a target type (1 a footballer, 2 an item) received.
+	private static void receiveFromBox(string uuid, int targetType)
+	{
+		JsonNode entry = Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray().First(x => (int)x["target_type"] == targetType);
+		Assert.Equal(0, (int)Session.Call("receive_user_box_item", new JsonObject { ["box_receive_ids"] = new JsonArray((int)entry["id"]) }, uuid)["status_code"]);
 	}
 
 	// A club open to trades: played on seven days (PRESENT_LIMIT_LOGIN_DAY).
