@@ -207,7 +207,7 @@ public class ExchangesTests
         {
             // (tapped again until the screen, busy while it sets up or saves, takes the tap)
             Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<ChoiceNickNamePanel>().Count(p => p.gameObject.activeInHierarchy) == 2
-                || !runner.Execute("click ClubInformation OnClickNickname").StartsWith("clicked"), 30 * 60));
+                || !runner.Execute("click e_BtnTitle").StartsWith("clicked"), 30 * 60));
             runner.RunFrames(15);
             m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "] OnClick" : "click e_ChoiceWindowPrefab(Clone) OnClickCloseBtn");
             Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
