@@ -125,7 +125,7 @@ public class ExchangesTests
 
         // Top's event button and the training menu's study abroad each say the club level they open at, and open nothing.
         m_menus.m_runner.RunFrames(30);
-        m_menus.does("click TopBtn(Clone) OnButtonClickEvent");
+        m_menus.does("click TopBtn(Clone)/Event_Btn");
         m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 4), "eButtonOk");
         Session.OpenFromFooter(m_menus.m_runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
         m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 5), "eButtonOk");
@@ -168,7 +168,7 @@ public class ExchangesTests
 
         // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
         runner.RunFrames(30);
-        m_menus.does("click eSendToClubBtn");
+        Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
         runner.RunFrames(30);
         Assert.Equal(0, stocked(uuid));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
@@ -203,9 +203,9 @@ public class ExchangesTests
         {
             // (tapped again until the screen, busy while it sets up or saves, takes the tap)
             Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<ChoiceNickNamePanel>().Count(p => p.gameObject.activeInHierarchy) == 2
-                || !runner.Execute("click ClubInformation OnClickNickname").StartsWith("clicked"), 30 * 60));
+                || !runner.Execute("click e_ClubBasicInfoPanel/e_BtnTitle").StartsWith("clicked"), 30 * 60));
             runner.RunFrames(15);
-            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "] OnClick" : "click e_ChoiceWindowPrefab(Clone) OnClickCloseBtn");
+            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "]" : "click e_ChoiceWindowPrefab(Clone)/eCloseBtn");
             Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
         }
     }

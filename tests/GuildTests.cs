@@ -27,10 +27,10 @@ public class GuildTests
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionFreeTop>() != null, FRAMES));
 
 		// The search (the free top's first panel): no proposals yet, so its search opens; a guild by its name.
-		SocialTests.does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[1] OnClickSearch");
+		SocialTests.does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[1]");
 		Assert.True(runner.RunUntil(() => SocialTests.active<SearchDialog>() != null, FRAMES));
 		runner.RunFrames(30);
-		SocialTests.does(runner, "click CanvasBackDialog/(Clone)/e_ButtonSelect[1] OnClickButtonSelect0");
+		SocialTests.does(runner, "click CanvasBackDialog/(Clone)/e_ButtonSelect[1]");
 		Assert.True(runner.RunUntil(() => SocialTests.active<SelectWindowDialog>() != null, FRAMES));
 		runner.RunFrames(5);
 		// The categories: nationality, language, stance, the guild's name, its number.
@@ -39,7 +39,7 @@ public class GuildTests
 		runner.RunFrames(5);
 		SocialTests.does(runner, "type CanvasBackDialog/(Clone)/e_InputField[2] Open");
 		runner.RunFrames(2);
-		SocialTests.does(runner, "click CanvasBackDialog/(Clone)/e_TextDecideButton OnClickOK");
+		SocialTests.does(runner, "click CanvasBackDialog/(Clone)/e_TextDecideButton");
 
 		// The guild found, its information opened from its panel, the proposal sent with a message.
 		UnionSearchMenuPanel found = null;

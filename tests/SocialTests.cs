@@ -256,7 +256,7 @@ public class SocialTests
 		runner.RunFrames(10);
 		does(runner, "type CanvasBackDialog/(Clone)/e_InputField[2] Wise Mentor");
 		runner.RunFrames(3);
-		does(runner, "click CanvasBackDialog/(Clone) OnClickOK");
+		does(runner, "click CanvasBackDialog/(Clone)/e_TextDecideButton");
 		InvitePanel teacher = null;
 		Assert.True(runner.RunUntil(() => (teacher = active<InvitePanel>()) != null, FRAMES));
 		Assert.Equal("FC Wise Mentor", teacher.e_ClubName.text);

@@ -350,6 +350,9 @@ public static class PlayerStart
         // The friend search's and search dialog's decide button; a choice window's OK and close.
         Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
         Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
+        // A choice window's panel (the club's titles) is its button; the window's close.
+        Engine.FileCalls["ChoicePanel/"] = "OnClick()";
+        Engine.FileCalls["ChoiceWindow/eCloseBtn"] = "OnClickCloseBtn()";
         Engine.FileCalls["ChoiceOkWindow/eOkBtn"] = "OnClickOkBtn()";
         Engine.FileCalls["ChoiceOkWindow/eCloseBtn"] = "OnClickCloseBtn()";
         // The league result's drop item; the raid's match and back.
