@@ -330,6 +330,13 @@ public static class PlayerStart
         Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
         Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
         Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
+        // The scout detail's previous and next buttons.
+        Engine.FileCalls["Scout.ScoutDetail.eButtonLeft"] = "ClickPrevButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonRight"] = "ClickNextButton()";
+        // The footballer's detail: the allocation buttons, the split button.
+        Engine.FileCalls["ProfileWindow.eAutoAllocButton"] = "OnClickAutoAllocatableButton()";
+        Engine.FileCalls["ProfileWindow/eAllocButton"] = "OnClickAllocatableButton()";
+        Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
         // The mini-games' pause button, its resume and retire.
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
         Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
