@@ -31,7 +31,16 @@ public class ArenaTests
 		Assert.True(runner.RunUntil(() => (league = shownRanking(runner)).Contains("FC Ranking Viewer"), FRAMES));
 		Assert.True(Array.IndexOf(league, "FC Ranking Leader") < Array.IndexOf(league, "FC Ranking Chaser"));
 		Assert.True(Array.IndexOf(league, "FC Ranking Chaser") < Array.IndexOf(league, "FC Ranking Viewer"));
-		Assert.Equal(Array.IndexOf(league, "FC Ranking Viewer") + 1, Arena.ArenaDataManager.Instance.mMessenger.mArenaRankingData.total_league_ranking.rank);
+		ArenaRanking ranking = Arena.ArenaDataManager.Instance.mMessenger.mArenaRankingData.total_league_ranking;
+		Assert.Equal(Array.IndexOf(league, "FC Ranking Viewer") + 1, ranking.rank);
+
+		// Its rivals: the clubs next to the viewer's rank.
+		SocialTests.does(runner, "click ArenaRanking/e_listTypeToggle[2]");
+		string[] rivals = ranking.rival.Select(rival => rival.other_user.club_name).ToArray();
+		Assert.NotEmpty(rivals);
+		Assert.True(runner.RunUntil(() => shownRanking(runner).SequenceEqual(rivals), FRAMES));
+		Assert.DoesNotContain("FC Ranking Viewer", rivals);
+		Assert.All(ranking.rival, rival => Assert.InRange(rival.rank, ranking.rank - 2, ranking.rank + 2));
 	}
 
 	[Fact]
@@ -53,7 +62,7 @@ public class ArenaTests
 			ArenaScoutMultiplePlayDialog choice = null;
 			Assert.True(runner.RunUntil(() => (choice = SocialTests.active<ArenaScoutMultiplePlayDialog>()) != null, FRAMES));
 			runner.RunFrames(3);
-			SocialTests.does(runner, "click " + Runner.PathOf(choice.gameObject) + " OnClickChoiceButton " + multiple.ToString().ToLower());
+			SocialTests.does(runner, "click " + Runner.PathOf(choice.gameObject) + (multiple ? "/eButtonMultipleTime" : "/eButtonOneTime"));
 			AwardDialog awards = null;
 			Assert.True(runner.RunUntil(() => (awards = SocialTests.active<AwardDialog>()) != null, 30 * 600));
 			Assert.Equal(drawn, Arena.ArenaDataManager.Instance.mMessenger.mPlayGachaData.mGachaResults.Count);
@@ -83,7 +92,7 @@ public class ArenaTests
 		Arena.ArenaOpponentSearchDialog search = null;
 		Assert.True(runner.RunUntil(() => (search = SocialTests.active<Arena.ArenaOpponentSearchDialog>()) != null, FRAMES));
 		runner.RunFrames(3);
-		SocialTests.does(runner, "click " + Runner.PathOf(search.gameObject) + " OnClickButtonYes");
+		SocialTests.does(runner, "click " + Runner.PathOf(search.gameObject) + "/eButtonYes");
 		string rival = PickOpponent(runner, "e_opponentItemBase(Clone)");
 		Assert.Equal(GameStateManager.ArenaMatchType.Practice, GameStateManager.mArenaMatchType);
 

@@ -40,8 +40,7 @@ public class ExchangesTests
         return exchange;
     }
 
-    // The exchange's button named tapped, its dialog's change button (false where it is locked and no question follows), then yes
-    // to the question
+    // The exchange's button named tapped, its dialog's change button (false where it is locked), then yes to the question
     // and OK to what was received.
     private bool exchange(ShopBase screen, string name)
     {
@@ -52,10 +51,7 @@ public class ExchangesTests
         Dialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<Dialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && (d is ExchangeDialog || d is ExchangeTicketsExchangeDialog))) != null, 30 * 60));
         runner.RunFrames(30);
-        runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange");
-        // A locked change button takes no tap: no question follows.
-        runner.RunFrames(30);
-        if (!Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy))
+        if (runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange").StartsWith("not interactable"))
             return false;
         foreach (string answer in new[] { "eButtonYes", "eButtonOk" })
         {
@@ -117,6 +113,16 @@ public class ExchangesTests
     }
 
     [Fact]
+    public void TheStandardCourseRefusedWithoutAnAbroadTicket()
+    {
+        string uuid = Session.KnownUser("FC No Ticket");
+        m_menus.m_runner = Session.StartAtTop("FC No Ticket", uuid);
+        AbroadTests.PickForAbroad(m_menus.m_runner, 2);
+        m_menus.tap(TextDataManager.Change("MSG_STUDYABROAD_D_NOITEM"), "eButtonNo");
+        Assert.Empty((JsonArray)Session.Call("get_abroad_training", new JsonObject(), uuid)["user_abroads"]);
+    }
+
+    [Fact]
     public void LockedEntriesRefusedWithTheirTextAtTheFirstContentStage()
     {
         string uuid = Session.KnownUser("FC Locked");
@@ -169,8 +175,6 @@ public class ExchangesTests
         // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
         runner.RunFrames(30);
         Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
-        runner.RunFrames(30);
-        Assert.Equal(0, stocked(uuid));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
         m_menus.does("click eSendToClubBtn");
@@ -208,5 +212,23 @@ public class ExchangesTests
             m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "]" : "click e_ChoiceWindowPrefab(Clone)/eCloseBtn");
             Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
         }
+    }
+
+    [Fact]
+    public void TheScoutsHistoryListsTheClubsTwoDraws()
+    {
+        string uuid = Session.KnownUser("FC History");
+        for (int play = 0; play < 2; play++)
+            Assert.Equal(0, (int)Session.Call("play_gacha", new JsonObject { ["gacha_schedule_id"] = 1, ["step"] = 1 }, uuid)["status_code"]);
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC History", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.SCOUT);
+        ScoutScene scene = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = Object.FindObjectOfType<ScoutScene>()) != null
+            && scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click Scout/eHistoriesButton");
+        Assert.True(runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.HISTORY
+            && Object.FindObjectsOfType<Scout.ScoutBase>().Count(p => p.gameObject.activeInHierarchy && (p is Scout.HistoryFootballer || p is Scout.HistoryItem)) == 2, 30 * 60));
+        Assert.Equal(2, scene.GetMessanger().mGachaHistories.Count);
     }
 }

@@ -64,7 +64,7 @@ public static class PlayerStart
         // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
         Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
-        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "20";
+        Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "30";
         // The footballers' sell list's check window sells footballers.
         Engine.FileValues["SellCheckWindow.eItemType"] = "DECK_MEMBER";
         // A scout's detail shows two costs (a ticket and the scout's own currency).
@@ -189,6 +189,11 @@ public static class PlayerStart
         // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
         Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
         Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
+        // The trophy room: a slot a title of a page (the ten trophies' images), its two backgrounds (gold, silver) and their covers.
+        foreach (string slots in new[] { "eTrophyParentObj", "eTrophyImage", "eTrophyButton" })
+            Engine.FileValues["UnionTrophyRoom." + slots] = "10";
+        Engine.FileValues["UnionTrophyRoom.eBgTexture"] = "2";
+        Engine.FileValues["UnionTrophyRoom.eBgCoverTexture"] = "2";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
@@ -209,6 +214,15 @@ public static class PlayerStart
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
+        // The cup: the scene's panel is its CupMenuPanel (its texts in CupMenuPanel.TEXT order), whose Get Ready button goes to the next match of the cup entered;
+        // the formation's deck switch (its five markers, each with its animator) goes on to the next deck with its right arrow.
+        Engine.FileValues["CupScene.e_CupMenuPanel"] = "CupMenuPanel";
+        Engine.FileValues["CupMenuPanel.e_TextObjAll"] = "23";
+        Engine.FileComponents["CupMenuPanel.e_TextObjAll"] = "UnityEngine.UI.Text";
+        Engine.FileCalls["CupMenuPanel.e_BtnGetReady"] = "CupScene.OnButtonClickGetReady()";
+        Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
+        Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
+        Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
         // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
         // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.
@@ -222,27 +236,21 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
-        // The arena: the league screen's buttons (each under its label: ranking, record, practice, scout, league match, promotion),
-        // the dialogs' yes (a warning's, as leaving a match asks), a listed opponent's match button; the ranking's tabs (ListType, then RankingType order); the scout's
-        // button, and its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text
-        // in its badge.
-        foreach (var (button, call) in new[] { ("e_rankingListButtonText", "OnClickButtonRankingList"), ("e_matchRecordButtonText", "OnClickButtonMatchRecord"),
-            ("e_practiceMatchButtonText", "OnClickButtonPracticeMatch"), ("e_arenaScoutButtonText", "OnClickButtonArenaScout"),
-            ("e_leagueMatchCostText", "OnClickButtonLeagueMatch"), ("e_lockPromotionMatchButton", "OnClickButtonPromotionMatch") })
-            Engine.FileCalls["Arena.ArenaLeagueScene." + button] = call + "()";
-        Engine.FileCalls["Arena.ArenaMatchConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
-        Engine.FileCalls["Arena.ArenaMatchOpponentConfirmDialog.e_yesButtonText"] = "OnClickButtonYes()";
-        Engine.FileCalls["Arena.ArenaOpponentItem.e_matchButtonText"] = "OnClickButtonMatch()";
-        Engine.FileCalls["WarningDialog.e_yesButtonText"] = "OnClickButtonYes()";
+        // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
+        Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // The arena (its other buttons by the rule from names): the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text in its badge.
         string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
             "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
         for (int tab = 0; tab < rankingTabs.Length; tab += 2)
             Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
         Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        // The practice's search dialog's yes; the scout's choice of one draw or as many as the tickets pay for.
+        Engine.FileCalls["Arena.ArenaOpponentSearchDialog/eButtonYes"] = "OnClickButtonYes()";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonOneTime"] = "OnClickChoiceButton(False)";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonMultipleTime"] = "OnClickChoiceButton(True)";
         Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
         Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
-        // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
-        Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
         // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
         Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";
@@ -255,6 +263,9 @@ public static class PlayerStart
         // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
         Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
         Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
+        // The club information's present button opens its gift list; an item dialog's present button gives the item.
+        Engine.FileCalls["ClubBasicInfoPanel.e_BtnPresent"] = "ClubInformation.OnClickPresent()";
+        Engine.FileCalls["ItemDialog.eButtonPresent"] = "OnButtonClickPresent()";
         // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
         // go, and to cheer it.
         Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
@@ -330,7 +341,8 @@ public static class PlayerStart
         Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
         Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
         Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
-        // The scout detail's previous and next buttons.
+        // The scout screen's histories button; the scout detail's previous and next buttons.
+        Engine.FileCalls["ScoutScene/eHistoriesButton"] = "ClickHistoriesButton()";
         Engine.FileCalls["Scout.ScoutDetail.eButtonLeft"] = "ClickPrevButton()";
         Engine.FileCalls["Scout.ScoutDetail.eButtonRight"] = "ClickNextButton()";
         // The footballer's detail: the allocation buttons, the split button.
@@ -404,6 +416,9 @@ public static class PlayerStart
         // (InfoPanel, which it keeps under its scroll area).
         Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
         Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
+        // The scout's history (its fifth part): a panel for each draw, of the kind drawn (footballer 1, item 2).
+        Engine.FileComponents["ScoutScene.eScoutObject[4]"] = "Scout.ScoutHistories";
+        Engine.FileValues["Scout.ScoutHistories.eHistoryPanel"] = "3";
         // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
         Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
         Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";

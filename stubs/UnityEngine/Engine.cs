@@ -351,7 +351,7 @@ namespace UnityEngine
                         {
                             string[] same = shared.FirstOrDefault(pair => int.Parse(pair[0]) == i);
                             if (same != null && comps[int.Parse(same[1])]) { comps[i] = comps[int.Parse(same[1])]; continue; }
-                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; var added = g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
+                            if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (FileComponents.ContainsKey(t.FullName + "." + f.Name + "[" + i + "]")) HoldFileComponents(g, target, t, f, depth, i); var added = g.GetComponentNoPlaceholder(ft.GetElementType()) ?? g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
                     // toggles the file puts in groups ("0,1;2,3": each group's slots): as one turns on, the others of its group turn off
@@ -370,9 +370,11 @@ namespace UnityEngine
                             if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
                     if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillHeld(v, c, depth + 1, f.Name);
-                    // a serializable struct of the game's: the same, its filled copy set back
-                    if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsSerializable && ft.Assembly != typeof(object).Assembly && ft.Assembly != typeof(Engine).Assembly && depth <= FillDepth)
+                    // a serializable struct of the game's: the same, its filled copy set back (each slot's, for an array of them)
+                    if (IsGameStruct(ft) && depth <= FillDepth)
                     { FillHeld(v, c, depth + 1, f.Name); f.SetValue(target, v); }
+                    if (v is Array structs && structs.Rank == 1 && IsGameStruct(ft.GetElementType()) && depth <= FillDepth)
+                        for (int i = 0; i < structs.Length; i++) { object slot = structs.GetValue(i); FillHeld(slot, c, depth + 1, f.Name); structs.SetValue(slot, i); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -434,6 +436,10 @@ namespace UnityEngine
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+        static bool IsGameStruct(Type t)
+        {
+            return t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsSerializable && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Engine).Assembly;
         }
         /// <summary>The serializable class or struct a component's field (holder) holds, filled as the component's file fills it.</summary>
         static void FillHeld(object value, Component c, int depth, string holder)

@@ -109,6 +109,14 @@ namespace DataBase
 			typeof(SkillDataManager),
 			typeof(SkillBallDataManager),
 			typeof(PcFootballerSpecialtiesDataManager),
+			// the regulation cups' phases and awards, and the phases' names
+			typeof(RegulationCupPhaseDataManager),
+			typeof(RegulationCupAwardDataManager),
+			typeof(PhaseGroupsDataManager),
+			typeof(PhasesDataManager),
+			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
+			typeof(GuildAchievementDataManager),
+			typeof(GuildScoutStanceDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
