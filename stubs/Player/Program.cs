@@ -341,6 +341,14 @@ public static class PlayerStart
         Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
         Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
         Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
+        // The scout screen's histories button; the scout detail's previous and next buttons.
+        Engine.FileCalls["ScoutScene/eHistoriesButton"] = "ClickHistoriesButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonLeft"] = "ClickPrevButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonRight"] = "ClickNextButton()";
+        // The footballer's detail: the allocation buttons, the split button.
+        Engine.FileCalls["ProfileWindow.eAutoAllocButton"] = "OnClickAutoAllocatableButton()";
+        Engine.FileCalls["ProfileWindow/eAllocButton"] = "OnClickAllocatableButton()";
+        Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
         // The mini-games' pause button, its resume and retire.
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
         Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
@@ -361,6 +369,9 @@ public static class PlayerStart
         // The friend search's and search dialog's decide button; a choice window's OK and close.
         Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
         Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
+        // A choice window's panel (the club's titles) is its button; the window's close.
+        Engine.FileCalls["ChoicePanel/"] = "OnClick()";
+        Engine.FileCalls["ChoiceWindow/eCloseBtn"] = "OnClickCloseBtn()";
         Engine.FileCalls["ChoiceOkWindow/eOkBtn"] = "OnClickOkBtn()";
         Engine.FileCalls["ChoiceOkWindow/eCloseBtn"] = "OnClickCloseBtn()";
         // The league result's drop item; the raid's match and back.
