@@ -111,6 +111,24 @@ public class MenusTests
         Assert.DoesNotContain(starterId, fieldIds(team));
     }
 
+    [Fact]
+    public void FootballersDetailOpensWithHisSkills()
+    {
+        m_runner = Session.StartAtTop("FC Detail");
+        openFormation();
+
+        // A starter's panel tapped: his detail opens, filled to its end, his four skills named.
+        ProfileWindow detail = null;
+        Assert.Empty(Session.ExceptionsWhile(() =>
+        {
+            does("click eFieldList/ePlayer[1]");
+            Assert.True(m_runner.RunUntil(() => (detail = UnityEngine.Object.FindObjectOfType<ProfileWindow>()) != null, 30 * 10));
+            m_runner.RunFrames(10);
+        }));
+        Player starter = m_runner.Get<PlayerPanel>("eFieldList/ePlayer[1]").mPlayer;
+        Assert.Equal(Enumerable.Range(0, 4).Select(starter.GetSkillNameByIndex), detail.eSkill.eSkillText.Select(text => text.text));
+    }
+
     /// <summary>A typed command that taps something (a click or a drag that reached its target).</summary>
     private void does(string command)
     {
@@ -309,6 +327,22 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "100 coins", "500 coins" }), 30 * 60), string.Join(",", goods()));
         does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[2]");
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60), string.Join(",", goods()));
+    }
+
+    [Fact]
+    public void ShopLeftByTheBackKeyAndByTheHeadersReturn()
+    {
+        openShop("FC Shop Exit");
+        // (once the shop has come in)
+        m_runner.RunFrames(60);
+        Assert.Equal("back", m_runner.Execute("back"));
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60));
+
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ITEM_SHOP) && !UnityEngine.Object.FindObjectOfType<ItemShopDialog>().CheckIAPWait(), 30 * 600));
+        m_runner.RunFrames(60);
+        does("click MenuCommon(Clone)/e_HeaderButton[1]");
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60));
     }
 
     /// <summary>The club's player at Top opens the footer's shop: its items listed.</summary>

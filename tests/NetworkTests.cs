@@ -172,6 +172,9 @@ public class NetworkTests
         FormationMenu.Tutorial.DragArrow arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
         PlayerPanel bench = arrow.DragObject.GetComponent<PlayerPanel>(), starter = arrow.DragTarget.GetComponent<PlayerPanel>();
         long benched = bench.mPlayer.m_OwnedFootballerID;
+        // The bench footballer's panel shows his position and rarity, as a starter's does.
+        Assert.Equal(Player.GetPositionName(bench.mPlayer.mPositionCategory), runner.TextOf(Runner.PathOf(bench.gameObject) + "/eHeaderParam/ePosition"));
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_RARE"), bench.mPlayer.mRarityCount), runner.TextOf(Runner.PathOf(bench.gameObject) + "/eFooter/eRare"));
         Assert.Same(starter.gameObject, runner.Find("eFieldList/ePlayer[10]"));
         does(runner, "drag " + Runner.PathOf(bench.gameObject) + " eFieldList/ePlayer[10]");
         runner.RunFrames(30);

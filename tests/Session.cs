@@ -128,6 +128,17 @@ public static class Session
         Assert.StartsWith("clicked", runner.Execute("click " + subMenu + "/" + entry));
     }
 
+    /// <summary>The exceptions the game logs while the player does what the taps do.</summary>
+    public static System.Collections.Generic.List<string> ExceptionsWhile(Action taps)
+    {
+        var thrown = new System.Collections.Generic.List<string>();
+        Application.LogCallback keep = (text, trace, type) => { if (type == LogType.Exception) thrown.Add(text); };
+        Application.logMessageReceived += keep;
+        try { taps(); }
+        finally { Application.logMessageReceived -= keep; }
+        return thrown;
+    }
+
     /// <summary>A tap on the formation's start button, once the menu is up.</summary>
     public static void PressStart(Runner runner)
     {

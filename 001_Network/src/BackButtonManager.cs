@@ -98,7 +98,7 @@ public class BackButtonManager
     }
 
     /// <summary>
-    /// このフレームで戻るボタンが押され、objが一番上か
+    /// このフレームで戻るボタンが押され、objが一番上か、その下にあるか（シーンの部品はシーンの登録で受ける）
     /// </summary>
     public bool IsBackKey(GameObject obj)
     {
@@ -106,7 +106,8 @@ public class BackButtonManager
         {
             return false;
         }
-        return obj != null && getTopObject() == obj;
+        GameObject top = getTopObject();
+        return obj != null && top != null && obj.transform.IsChildOf(top.transform);
     }
 
     /// <summary>

@@ -35,9 +35,11 @@ public class BenchManager : MonoBehaviour
 
 	public void SetPlayer(Player _player, int _index)
 	{
-		// The image is reset before the new player is bound, as on the field.
+		// The image is reset before the new player is bound, as on the field; his position, total and rarity shown, as a
+		// reserve's are.
 		this.m_benchPlayer[_index].ResetImage();
 		this.m_benchPlayer[_index].SetPlayer(_player, PlayerPanelBase.Category.Bench, true);
+		this.m_benchPlayer[_index].UpdateParam();
 	}
 
 	/// <summary>

@@ -78,6 +78,8 @@ public static class PlayerStart
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
         Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
+        // A footballer's detail (ProfileWindow) names his four skills (SkillViewer), as its file's four skill texts show them.
+        Engine.FileValues["SkillViewer.eSkillText"] = "4";
         // A scroll list (DynamicScrollList) lies in its scroll view and holds the controller of its items: the scout top's its
         // scouts' panels, and the scroller that moves it (ScoutScroller); Top's banner list its banners. The scout top's
         // centre panel is a scout's panel (TopButton), which shows two costs, as the list's panels and the club's balances
