@@ -152,6 +152,44 @@ public class CareerTests
     }
 
     [Fact]
+    public void AGuildCupMatchIsPlayedToItsResult()
+    {
+        // The club's guild, and a club of another guild, the guild cup's opponent.
+        string rival = Session.KnownUser("FC Guild Rival"), uuid = Session.KnownUser("FC Guild Cup");
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Rival Guild" }, rival)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Cup Guild" }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The game menu's guild cup, its Get Ready, the club's menu's next game: the match against the rival, played to
+        // its result, whose points the club's guild cup result holds; the result's next and its score window return to the
+        // club's menu.
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Guild Rival", UnionCupDataManager.mOpponent.other_user.club_name);
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.GuildMatch, game.m_MatchType);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        // The points (game_constants): 10 for taking part, 30 a win and 10 a draw, 5 a goal scored and 5 a goal of difference, 1
+        // for each ten percent of possession (the row the result shows).
+        int points = 10 + (scored > conceded ? 30 : scored == conceded ? 10 : 0) + 5 * scored + 5 * System.Math.Max(0, scored - conceded)
+            + MatchSceneData.GetInstance().mGuildCupResultGetPoint.match_possession;
+        JsonNode result = null;
+        Assert.True(runner.RunUntil(() => (result = Session.Call("get_guild_cup_info", new JsonObject(), uuid)["current_user_guild_cup_result"]) != null && (int)result["week_total_point"] > 0, FRAMES));
+        Assert.Equal(points, (int)result["week_total_point"]);
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        UnionScoreResultWindow score = Object.FindObjectOfType<ResultWindowManager>().e_UnionScoreWindow;
+        Assert.True(runner.RunUntil(() => score.gameObject.activeInHierarchy && score.IsAnimEnd(), FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(score.gameObject)));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+    }
+
+    [Fact]
     public void RegulationButtonOfTheEntryShowsTheCupsRules()
     {
         Runner runner = Session.StartAtTop("FC Rulebook");
@@ -354,10 +392,11 @@ public class CareerTests
         return game;
     }
 
-    // The match screen's start and the first half, to the half time's formation.
+    // The match screen's start (its mode's: the plain one, the pennant's) and the first half, to the half time's formation.
     private static TheGame playFirstHalf(Runner runner)
     {
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
+        GameObject[] parts = Object.FindObjectOfType<MatchScene>().e_MatchObjectParts;
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(parts[parts[1].activeSelf ? 1 : 0]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner);

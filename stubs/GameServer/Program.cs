@@ -49,6 +49,7 @@ namespace GameServer
             registerMiniGames();
             registerSocial();
             registerPlatform();
+            registerGuildCup();
         }
 
         partial void registerScreens();
@@ -58,6 +59,7 @@ namespace GameServer
         partial void registerMiniGames();
         partial void registerSocial();
         partial void registerPlatform();
+        partial void registerGuildCup();
 
         public void Start()
         {

@@ -97,7 +97,6 @@ namespace GameServer
             {
                 ["friend_chat_rooms"] = new JsonArray(socialState(user, "social_friends").Select(x => (JsonNode)friendRoom(socialId(user), int.Parse(x.Key))).ToArray()),
             });
-            m_endpoints["get_guild_cup_info"] = getGuildCupInfo;
             m_endpoints["get_teacher_disciples"] = (user, request) => ok(teacherDisciples(user));
             m_chat.RoomsOf = id => { lock (m_lock) return chatRooms(socialUser(id)); };
         }
@@ -402,29 +401,6 @@ namespace GameServer
                 ["guild_notices"] = guildNoticesPage(guild, 0, 20),
                 ["total_count"] = ((JsonArray)guild["notices"]).Count,
             });
-        }
-
-        // get_guild_cup_info: the user's guild and its cup; no cup is held (the masters hold no guild cup schedule). The client
-        // reads these fields with a refusal for a user of no guild too.
-        private JsonObject getGuildCupInfo(JsonObject user, JsonObject request)
-        {
-            JsonObject guild = guildOf(user);
-            var answer = new JsonObject
-            {
-                ["guild"] = guild == null ? null : guildData(guild),
-                ["current_user_guild_cup_result"] = null,
-                ["current_guild_cup_result"] = null,
-                ["finished_guild_cup_result"] = null,
-                ["finished_guild_cup_results"] = new JsonArray(),
-                ["past_guild_cup_schedule_ids"] = new JsonArray(),
-                ["current_guild_cup_schedule_id"] = null,
-            };
-            if (guild == null)
-            {
-                answer["status_code"] = GUILD_NOT_BELONG;
-                return answer;
-            }
-            return ok(answer);
         }
 
         // save_guild: the master or a sub master changes the guild; each change is told in a notice.

@@ -198,6 +198,13 @@ public static class PlayerStart
         Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
         Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
         Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
+        // The guild cup: its top's Get Ready goes to the club's menu, whose next game button plays the next match. A result's
+        // score window (its points, its badges' animations each beside its animator) goes on with a tap.
+        Engine.FileCalls["UnionCup.GuildCupTopMenuScene.eBtnGetReady"] = "ClickGetReady()";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.eNextGameButton"] = "ClickNextGame()";
+        Engine.FileCalls["ResultWindowManager.e_UnionScoreWindow"] = "PushNextOnUnionScoreResultWindow()";
+        foreach (string badge in new[] { "e_ScoreBadgeAnim", "e_TotalScoreBadgeAnim" })
+            Engine.FileComponents["UnionScoreResultWindow." + badge] = "AnimationControler,Animator";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
         // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
         // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.
@@ -217,6 +224,7 @@ public static class PlayerStart
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
+            : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
             : scene.StartsWith("Championship_") ? scene + "_Scene"
             : scene.StartsWith("ScoutDirectorPart") && scene.Contains("_") ? scene.Substring(0, scene.IndexOf('_')) + "Scene" : null;

@@ -154,6 +154,9 @@ namespace UnityEngine
         /// <summary>The game switching an animator on: one that has played no state starts its controller's default state (as the
         /// entrance clips the game enables without naming a state).</summary>
         public new bool enabled { get { return base.enabled; } set { base.enabled = value; if (value && m_layerState.Count == 0 && !s_playing.Contains(this)) StartClip(); } }
+        readonly int m_madeFrame = Time.frameCount;
+        /// <summary>So does one whose object the game shows after the frame it was made in (the guild cup result's badges).</summary>
+        internal override void CallEnable() { base.CallEnable(); if (Time.frameCount > m_madeFrame && m_layerState.Count == 0 && !s_playing.Contains(this)) StartClip(); }
         void StartClip()
         {
             if (ClipEvents == null) return;

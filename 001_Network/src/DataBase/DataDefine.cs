@@ -105,6 +105,8 @@ namespace DataBase
 			typeof(RegulationCupAwardDataManager),
 			typeof(PhaseGroupsDataManager),
 			typeof(PhasesDataManager),
+			// the guild cups
+			typeof(GuildCupSchedulesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>

@@ -1,0 +1,238 @@
+// Stand-in for the game's server, the guild cup part (not part of this source): a guild's clubs play the guild cup
+// running (guild_cup_schedules, between start_at and end_at) against clubs of other guilds, each match under its own
+// transaction; a match's result gives the club guild cup points (ResultGetPoint: the row of each of taking part, the
+// result, the goals scored, the goal difference and the possession, each worth its game_constants GUILD_CUP_MATCH_*
+// points as GuildScoreEvaluate shows them; no streak or level difference is counted), kept in its UserGuildCupResult (the day's points, its best and total, the week's),
+// and the guild's result (GuildCupResult) is its members' points. A club's guild cup is kept under its "guild_cup" key.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        // Network.StatusCode of a guild cup match with too few guild points (pennants).
+        public const int NOT_ENOUGH_GUILD_POINT = 1079;
+
+        private static readonly string[] s_dailyPoints = { "1st", "2nd", "3rd", "4th", "5th", "6th", "7th", "8th", "9th", "10th" };
+
+        partial void registerGuildCup()
+        {
+            m_endpoints["get_guild_cup_info"] = getGuildCupInfo;
+            m_endpoints["get_guild_cup_match_opponent"] = getGuildCupMatchOpponent;
+            m_endpoints["get_guild_cup_helpers"] = (user, request) => ok(new JsonObject
+            {
+                // No club lends a helper here (the user's guild cup helper setting is not kept), and no guild has a uniform.
+                ["helpers"] = new JsonArray(),
+                ["opponent_field_guild_uniform_items"] = null,
+                ["opponent_keeper_guild_uniform_items"] = null,
+                ["field_guild_uniform_items"] = null,
+                ["keeper_guild_uniform_items"] = null,
+            });
+            m_endpoints["start_guild_cup_match"] = startGuildCupMatch;
+            m_endpoints["save_guild_cup_match"] = saveGuildCupMatch;
+        }
+
+        // The guild cup running now (its guild_cup_schedules row), else null.
+        private Dictionary<string, string> runningGuildCup()
+        {
+            DateTime now = DateTime.UtcNow;
+            return masterRows("guild_cup_schedules").FirstOrDefault(cup => DateTime.Parse(cup["start_at"]) <= now && now < DateTime.Parse(cup["end_at"]));
+        }
+
+        // The club's guild cup: its results by schedule and its open match.
+        private static JsonObject guildCup(JsonObject user)
+        {
+            if (!(user["guild_cup"] is JsonObject cup))
+                user["guild_cup"] = cup = new JsonObject { ["results"] = new JsonObject() };
+            return cup;
+        }
+
+        // The club's result in the schedule's guild cup (UserGuildCupResult), its rank in its guild by its week's best.
+        private JsonObject userGuildCupResult(JsonObject user, int schedule)
+        {
+            var results = (JsonObject)guildCup(user)["results"];
+            if (!(results[schedule.ToString()] is JsonObject result))
+            {
+                result = new JsonObject { ["week_max_point"] = 0, ["week_max_get_day"] = 0, ["week_total_point"] = 0, ["in_guild_ranking"] = 0 };
+                for (int day = 1; day <= 7; day++)
+                {
+                    var points = new JsonObject();
+                    foreach (string nth in s_dailyPoints)
+                        points["get_point_" + nth] = null;
+                    result["day_" + day + "_get_points"] = points;
+                    result["day_" + day + "_max_point"] = 0;
+                    result["day_" + day + "_total_point"] = 0;
+                }
+                results[schedule.ToString()] = result;
+            }
+            JsonObject guild = guildOf(user);
+            if (guild != null)
+                result["in_guild_ranking"] = 1 + guildMembersOf(guild).Count(other => other != user && weekMaxPoint(other, schedule) > (int)result["week_max_point"]);
+            return result;
+        }
+
+        private static int weekMaxPoint(JsonObject user, int schedule)
+        {
+            return (int?)user["guild_cup"]?["results"]?[schedule.ToString()]?["week_max_point"] ?? 0;
+        }
+
+        // The guild's result in the schedule's guild cup (GuildCupResult): its members' best points, its rank among the
+        // guilds by their sum.
+        private JsonObject guildCupResult(JsonObject guild, int schedule)
+        {
+            Func<JsonObject, int> total = g => guildMembersOf(g).Sum(member => weekMaxPoint(member, schedule));
+            JsonObject master = m_usersByUuid.Values.FirstOrDefault(u => (int)u["user"]["user_id"] == (int)guild["master_user_id"]);
+            var members = new JsonArray();
+            foreach (JsonObject member in guildMembersOf(guild))
+            {
+                JsonObject result = userGuildCupResult(member, schedule);
+                members.Add(new JsonObject
+                {
+                    ["user"] = matchOpponent(member, null)["other_user"].DeepClone(),
+                    ["week_max_point"] = result["week_max_point"].DeepClone(),
+                    ["week_max_get_day"] = result["week_max_get_day"].DeepClone(),
+                    ["total_max_get_point"] = result["week_total_point"].DeepClone(),
+                    ["in_guild_ranking"] = result["in_guild_ranking"].DeepClone(),
+                });
+            }
+            return new JsonObject
+            {
+                ["master_user_id"] = guild["master_user_id"].DeepClone(),
+                ["master_club_name"] = master?["user"]["club_name"]?.DeepClone(),
+                ["master_short_club_name"] = master?["user"]["short_club_name"]?.DeepClone(),
+                ["master_nationality_id"] = (int?)master?["user"]["nationality_id"] ?? 0,
+                ["participants"] = members.Count,
+                ["guild_ranking"] = 1 + m_guilds.Values.Count(other => other != guild && total(other) > total(guild)),
+                ["total_guild_get_point"] = total(guild),
+                ["guild_cup_members"] = members,
+            };
+        }
+
+        // get_guild_cup_info: the club's guild and, while a guild cup runs, the cup, the club's and the guild's results (the client
+        // reads these fields with a refusal for a club of no guild too).
+        private JsonObject getGuildCupInfo(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildOf(user);
+            Dictionary<string, string> cup = guild == null ? null : runningGuildCup();
+            int schedule = cup == null ? 0 : int.Parse(cup["id"]);
+            var answer = new JsonObject
+            {
+                ["guild"] = guild == null ? null : guildData(guild),
+                ["current_user_guild_cup_result"] = cup == null ? null : userGuildCupResult(user, schedule).DeepClone(),
+                ["current_guild_cup_result"] = cup == null ? null : guildCupResult(guild, schedule),
+                ["finished_guild_cup_result"] = null,
+                ["finished_guild_cup_results"] = new JsonArray(),
+                ["past_guild_cup_schedule_ids"] = new JsonArray(),
+                ["current_guild_cup_schedule_id"] = cup == null ? null : schedule,
+            };
+            if (guild == null)
+            {
+                answer["status_code"] = GUILD_NOT_BELONG;
+                return answer;
+            }
+            return ok(answer);
+        }
+
+        // get_guild_cup_match_opponent: a club of another guild (in turn, by the matches played), with its guild cup team
+        // (else its main team), its results, and a transaction the match is saved under; the cup's guild points are paid.
+        private JsonObject getGuildCupMatchOpponent(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildOf(user);
+            Dictionary<string, string> cup = runningGuildCup();
+            if (guild == null || cup == null)
+                return status(GUILD_NOT_BELONG);
+            int schedule = int.Parse(cup["id"]);
+            List<JsonObject> rivals = m_usersByUuid.Values.Where(u => guildOf(u) != null && guildOf(u) != guild).OrderBy(u => (int)u["user"]["user_id"]).ToList();
+            if (rivals.Count == 0)
+                return status(INVALID_REQUEST_PARAMETER);
+            var userData = (JsonObject)user["user"];
+            int cost = int.Parse(cup["guild_point_cost"]), points = (int?)userData["guild_point"] ?? 0;
+            if (points < cost)
+                return status(NOT_ENOUGH_GUILD_POINT);
+            userData["guild_point"] = points - cost;
+            JsonObject state = guildCup(user);
+            int played = (int?)state["played"] ?? 0;
+            JsonObject rival = rivals[played % rivals.Count];
+            JsonObject rivalResult = userGuildCupResult(rival, schedule);
+            JsonObject deck = ((JsonArray)rival["user_teams"]).Cast<JsonObject>().FirstOrDefault(t => (int?)t["guild_cup_deck_flag"] == 1);
+            string key = Guid.NewGuid().ToString("N");
+            state["transaction_key"] = key;
+            state["schedule"] = schedule;
+            int day = (int?)request["now_play_day"] ?? 1;
+            return ok(new JsonObject
+            {
+                ["opponent"] = matchOpponent(rival, (int?)deck?["deck_num"]),
+                ["opponent_guild_ranking"] = guildCupResult(guildOf(rival), schedule)["guild_ranking"].DeepClone(),
+                ["opponent_week_max_point"] = rivalResult["week_max_point"].DeepClone(),
+                ["opponent_today_point"] = rivalResult["day_" + day + "_max_point"]?.DeepClone(),
+                ["opponent_week_max_get_day"] = rivalResult["week_max_get_day"].DeepClone(),
+                ["opponent_week_total_point"] = rivalResult["week_total_point"].DeepClone(),
+                ["transaction_key"] = key,
+            });
+        }
+
+        // start_guild_cup_match: the first half is played under the open transaction.
+        private JsonObject startGuildCupMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject state = guildCup(user);
+            if (state["transaction_key"] == null || (string)state["transaction_key"] != (string)request["transaction_key"])
+                return status(TRANSACTION_NOT_FOUND);
+            return ok(matchAnswer(user));
+        }
+
+        // save_guild_cup_match: the match's points go into the day's (guild_cup_day) points of the club (its n-th match's,
+        // the day's best and total, the week's best and total) and the transaction closes; as the league's, the closed
+        // transaction posted again gets the answer the result got.
+        private JsonObject saveGuildCupMatch(JsonObject user, JsonObject request)
+        {
+            JsonObject state = guildCup(user);
+            if (state["saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
+                return ok((JsonObject)saved["answer"].DeepClone());
+            if (state["transaction_key"] == null || (string)state["transaction_key"] != (string)request["transaction_key"])
+                return status(TRANSACTION_NOT_FOUND);
+            int schedule = (int)state["schedule"];
+            int day = Math.Max(1, Math.Min(7, (int?)request["guild_cup_day"] ?? 1));
+            int scored = (int?)request["user_score"] ?? 0, conceded = (int?)request["opponent_score"] ?? 0;
+            int outcome = scored > conceded ? 2 : scored == conceded ? 1 : 0;
+            var got = new JsonObject
+            {
+                ["match_join"] = 1,
+                ["match_result"] = outcome,
+                ["match_score"] = Math.Min(10, scored),
+                ["match_goal_diff"] = Math.Min(10, Math.Max(0, scored - conceded)),
+                ["match_possession"] = Math.Min(10, ((int?)request["user_possession"] ?? 0) / 10),
+            };
+            foreach (string field in new[] { "match_consecutive_victory", "match_consecutive_defeats", "match_consecutive_score", "match_consecutive_scoreless", "match_level_diff" })
+                got[field] = 0;
+            int point = constant("GUILD_CUP_MATCH_JOIN_1") + constant("GUILD_CUP_MATCH_RESULT_" + new[] { "LOSE", "DRAW", "WIN" }[outcome])
+                + constant("GUILD_CUP_MATCH_SCORE_" + got["match_score"]) + constant("GUILD_CUP_MATCH_GOAL_DIFF_" + got["match_goal_diff"])
+                + constant("GUILD_CUP_MATCH_POSSESSION_" + got["match_possession"]);
+            JsonObject result = userGuildCupResult(user, schedule);
+            var dayPoints = (JsonObject)result["day_" + day + "_get_points"];
+            string nth = s_dailyPoints.FirstOrDefault(n => dayPoints["get_point_" + n] == null);
+            if (nth != null)
+                dayPoints["get_point_" + nth] = point;
+            result["day_" + day + "_max_point"] = Math.Max((int)result["day_" + day + "_max_point"], point);
+            result["day_" + day + "_total_point"] = (int)result["day_" + day + "_total_point"] + point;
+            result["week_total_point"] = (int)result["week_total_point"] + point;
+            if (point > (int)result["week_max_point"])
+            {
+                result["week_max_point"] = point;
+                result["week_max_get_day"] = day;
+            }
+            state["played"] = ((int?)state["played"] ?? 0) + 1;
+            state["transaction_key"] = null;
+            JsonObject answer = matchAnswer(user);
+            answer["get_items"] = new JsonArray();
+            answer["week_total_point_awards"] = new JsonArray();
+            answer["result_get_point"] = got;
+            answer["current_user_guild_cup_result"] = userGuildCupResult(user, schedule).DeepClone();
+            answer["current_guild_cup_result"] = guildCupResult(guildOf(user), schedule);
+            state["saved"] = new JsonObject { ["transaction_key"] = (string)request["transaction_key"], ["answer"] = answer.DeepClone() };
+            return ok(answer);
+        }
+    }
+}
