@@ -131,7 +131,7 @@ public class ExchangesTests
 
         // Top's event button and the training menu's study abroad each say the club level they open at, and open nothing.
         m_menus.m_runner.RunFrames(30);
-        m_menus.does("click TopBtn(Clone) OnButtonClickEvent");
+        m_menus.does("click TopBtn(Clone)/Event_Btn");
         m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 4), "eButtonOk");
         Session.OpenFromFooter(m_menus.m_runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
         m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 5), "eButtonOk");
@@ -207,9 +207,9 @@ public class ExchangesTests
         {
             // (tapped again until the screen, busy while it sets up or saves, takes the tap)
             Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<ChoiceNickNamePanel>().Count(p => p.gameObject.activeInHierarchy) == 2
-                || !runner.Execute("click e_BtnTitle").StartsWith("clicked"), 30 * 60));
+                || !runner.Execute("click e_ClubBasicInfoPanel/e_BtnTitle").StartsWith("clicked"), 30 * 60));
             runner.RunFrames(15);
-            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "] OnClick" : "click e_ChoiceWindowPrefab(Clone) OnClickCloseBtn");
+            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "]" : "click e_ChoiceWindowPrefab(Clone)/eCloseBtn");
             Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
         }
     }
@@ -226,7 +226,7 @@ public class ExchangesTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = Object.FindObjectOfType<ScoutScene>()) != null
             && scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 600));
         runner.RunFrames(30);
-        m_menus.does("click Scout ClickHistoriesButton");
+        m_menus.does("click Scout/eHistoriesButton");
         Assert.True(runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.HISTORY
             && Object.FindObjectsOfType<Scout.ScoutBase>().Count(p => p.gameObject.activeInHierarchy && (p is Scout.HistoryFootballer || p is Scout.HistoryItem)) == 2, 30 * 60));
         Assert.Equal(2, scene.GetMessanger().mGachaHistories.Count);

@@ -82,6 +82,8 @@ public static class PlayerStart
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
         Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
+        // A footballer's detail (ProfileWindow) names his four skills (SkillViewer), as its file's four skill texts show them.
+        Engine.FileValues["SkillViewer.eSkillText"] = "4";
         // A scroll list (DynamicScrollList) lies in its scroll view and holds the controller of its items: the scout top's its
         // scouts' panels, and the scroller that moves it (ScoutScroller); Top's banner list its banners. The scout top's
         // centre panel is a scout's panel (TopButton), which shows two costs, as the list's panels and the club's balances
@@ -223,6 +225,13 @@ public static class PlayerStart
         Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
         Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
         Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
+        // The guild cup: its top's Get Ready goes to the club's menu, whose next game button plays the next match. A result's
+        // score window (its points, its badges' animations each beside its animator) goes on with a tap.
+        Engine.FileCalls["UnionCup.GuildCupTopMenuScene.eBtnGetReady"] = "ClickGetReady()";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.eNextGameButton"] = "ClickNextGame()";
+        Engine.FileCalls["ResultWindowManager.e_UnionScoreWindow"] = "PushNextOnUnionScoreResultWindow()";
+        foreach (string badge in new[] { "e_ScoreBadgeAnim", "e_TotalScoreBadgeAnim" })
+            Engine.FileComponents["UnionScoreResultWindow." + badge] = "AnimationControler,Animator";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
         // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
         // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.
@@ -341,6 +350,14 @@ public static class PlayerStart
         Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
         Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
         Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
+        // The scout screen's histories button; the scout detail's previous and next buttons.
+        Engine.FileCalls["ScoutScene/eHistoriesButton"] = "ClickHistoriesButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonLeft"] = "ClickPrevButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonRight"] = "ClickNextButton()";
+        // The footballer's detail: the allocation buttons, the split button.
+        Engine.FileCalls["ProfileWindow.eAutoAllocButton"] = "OnClickAutoAllocatableButton()";
+        Engine.FileCalls["ProfileWindow/eAllocButton"] = "OnClickAllocatableButton()";
+        Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
         // The mini-games' pause button, its resume and retire.
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
         Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
@@ -361,6 +378,9 @@ public static class PlayerStart
         // The friend search's and search dialog's decide button; a choice window's OK and close.
         Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
         Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
+        // A choice window's panel (the club's titles) is its button; the window's close.
+        Engine.FileCalls["ChoicePanel/"] = "OnClick()";
+        Engine.FileCalls["ChoiceWindow/eCloseBtn"] = "OnClickCloseBtn()";
         Engine.FileCalls["ChoiceOkWindow/eOkBtn"] = "OnClickOkBtn()";
         Engine.FileCalls["ChoiceOkWindow/eCloseBtn"] = "OnClickCloseBtn()";
         // The league result's drop item; the raid's match and back.
@@ -414,6 +434,7 @@ public static class PlayerStart
         Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
+            : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
             : scene.StartsWith("Championship_") ? scene + "_Scene"
             : scene.StartsWith("ScoutDirectorPart") && scene.Contains("_") ? scene.Substring(0, scene.IndexOf('_')) + "Scene" : null;

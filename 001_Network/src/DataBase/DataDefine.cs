@@ -117,6 +117,8 @@ namespace DataBase
 			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
 			typeof(GuildAchievementDataManager),
 			typeof(GuildScoutStanceDataManager),
+			// the guild cups
+			typeof(GuildCupSchedulesDataManager),
 		};
 
 		/// <summary>AllManager の先頭からこの数がブート時に必要なテーブル</summary>
