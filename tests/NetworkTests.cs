@@ -206,8 +206,16 @@ public class NetworkTests
         // The tutorial's match is over, its step saved on the server; the result's next shows the
         // final table of the league's one game, and back goes on to the league's result.
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
-        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton");
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+        // (with no exception there: the footballers whose faces the screens drew are back in their team, and their
+        // models are built there again)
+        Team team = TeamManager.mInstance.mPlayerTeam;
+        Assert.Empty(Session.ExceptionsWhile(() =>
+        {
+            does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton");
+            Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+            runner.RunFrames(60);
+        }));
+        Assert.All(team.mFieldPlayers.Append(team.mGoalKeeper), footballer => Assert.Same(team.transform, footballer.transform.parent));
         Assert.Equal("back", runner.Execute("back"));
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
 

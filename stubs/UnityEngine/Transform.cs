@@ -51,7 +51,8 @@ namespace UnityEngine
         }
         internal void SetParentInternal(Transform p)
         {
-            if (m_parent != null) m_parent.m_children.Remove(this);
+            // by reference: a transform being destroyed equals none (Object.Equals), and its parent lets it go all the same
+            if (m_parent != null) m_parent.m_children.RemoveAll(child => ReferenceEquals(child, this));
             m_parent = p;
             if (p != null) p.m_children.Add(this);
             else if (m_gameObject != null && !m_gameObject.m_scene.IsValid()) m_gameObject.m_scene = SceneManagement.SceneManager.GetActiveScene();
