@@ -92,8 +92,15 @@ public class CareerTests
     }
 
     [Fact]
-    public void CupEntryWithATeamBreakingTheRegulationIsRefused()
+    public void CupEntryIsRefusedForItsRuleAndTheRookiesPlayItsMatchToItsResult()
     {
+        // Another club entered in the Rookie Cup with its second team (its rookies), the cup's opponent.
+        string rival = Session.KnownUser("FC Cup Rival");
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), rival)["user_teams"][1].DeepClone().AsObject();
+        rookies["cup_type"] = (int)CupType.REGULATION;
+        rookies["target_schedule_value"] = 1;
+        rookies["deck_type"] = 3;
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, rival)["status_code"]);
         Runner runner = Session.StartAtTop("FC Regulation");
 
         // The game menu's cup: the cups open for entry, the regulation cup (Rookie Cup: footballers
@@ -114,6 +121,72 @@ public class CareerTests
         Assert.True(shows(rule));
         Assert.Equal((int)CupType.NONE, SaveDataManager.Data.m_EntryCupType);
         Assert.Null(GameStateManager.mCurrentCupData.next_game_info);
+
+        // The next team (its rookies, of rarity 1) is entered: saved, the entry's notice, back to the cup.
+        answer(runner, "Ok");
+        Assert.StartsWith("clicked", runner.Execute("click eDeckSwitchBtn/eRightBtn"));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eStartBtn/eButtons[4]"));
+        answer(runner, "Ok");
+        answer(runner, "Ok");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
+        Assert.Equal((int)CupType.REGULATION, SaveDataManager.Data.m_EntryCupType);
+
+        // Get Ready: the match against the rival, played to its result; the result's next returns to the cup, whose
+        // panel shows the game played, and Get Ready again shows the cup's next opponent.
+        Assert.True(runner.RunUntil(() => GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.RegulationRepresentationGame, game.m_MatchType);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.GetWin() + GameStateManager.mCurrentCupData.GetDraw() + GameStateManager.mCurrentCupData.GetLose() == 1, FRAMES));
+        runner.RunFrames(30);
+        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_RESULT02"), scored > conceded ? 1 : 0, scored == conceded ? 1 : 0, scored < conceded ? 1 : 0)));
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+    }
+
+    [Fact]
+    public void AGuildCupMatchIsPlayedToItsResult()
+    {
+        // The club's guild, and a club of another guild, the guild cup's opponent.
+        string rival = Session.KnownUser("FC Guild Rival"), uuid = Session.KnownUser("FC Guild Cup");
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Rival Guild" }, rival)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Cup Guild" }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The game menu's guild cup, its Get Ready, the club's menu's next game: the match against the rival, played to
+        // its result, whose points the club's guild cup result holds; the result's next and its score window return to the
+        // club's menu.
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Guild Rival", UnionCupDataManager.mOpponent.other_user.club_name);
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.GuildMatch, game.m_MatchType);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        // The points (game_constants): 10 for taking part, 30 a win and 10 a draw, 5 a goal scored and 5 a goal of difference, 1
+        // for each ten percent of possession (the row the result shows).
+        int points = 10 + (scored > conceded ? 30 : scored == conceded ? 10 : 0) + 5 * scored + 5 * System.Math.Max(0, scored - conceded)
+            + MatchSceneData.GetInstance().mGuildCupResultGetPoint.match_possession;
+        JsonNode result = null;
+        Assert.True(runner.RunUntil(() => (result = Session.Call("get_guild_cup_info", new JsonObject(), uuid)["current_user_guild_cup_result"]) != null && (int)result["week_total_point"] > 0, FRAMES));
+        Assert.Equal(points, (int)result["week_total_point"]);
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        UnionScoreResultWindow score = Object.FindObjectOfType<ResultWindowManager>().e_UnionScoreWindow;
+        Assert.True(runner.RunUntil(() => score.gameObject.activeInHierarchy && score.IsAnimEnd(), FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(score.gameObject)));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
     }
 
     [Fact]
@@ -184,7 +257,7 @@ public class CareerTests
         playMatch(runner);
         toRaid(runner);
         Assert.True(shows("Storm Raiders"));
-        Assert.StartsWith("clicked", runner.Execute("click CareerRaid OnButtonClickMatch"));
+        Assert.StartsWith("clicked", runner.Execute("click CareerRaid/eMatchButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal(GameStateManager.CareerMatchType.Raid, GameStateManager.mIsCareerMatchType);
         Assert.Equal(1, CareerDataManager.Instance.GetLeagueRaidId());
@@ -200,6 +273,46 @@ public class CareerTests
         Assert.Equal(scored < conceded ? 1 : 0, (int)record["lose"]);
         Assert.Equal(scored == conceded ? 1 : 0, (int)record["draw"]);
         Assert.Equal(scored > conceded ? 2 : 1, (int)record["raid_level"]);
+
+        // The result's next goes on to the league's next match (through the career's blank scene) with no exception.
+        MatchTests.WatchExceptions();
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH) && GameStateManager.mIsCareerMatchType == GameStateManager.CareerMatchType.Official, FRAMES));
+        Assert.Empty(MatchTests.Exceptions);
+    }
+
+    [Fact]
+    public void ALeagueMatchWithANextRivalGoesOnToTheNextMatch()
+    {
+        Runner runner = Session.StartAtTop("FC County");
+
+        // County League (no raid comes on) after its first match: the result's next goes on to the match against the
+        // second rival, Hill United, with no exception.
+        enterLeague(runner, 3);
+        playMatch(runner);
+        MatchTests.WatchExceptions();
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH) && CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, FRAMES));
+        Assert.Equal("Hill United", CareerDataManager.Instance.mNextMatchUser.club_name);
+        Assert.Empty(MatchTests.Exceptions);
+    }
+
+    [Fact]
+    public void AMatchGivenUpAtHalfTimeIsSavedAtItsScore()
+    {
+        Runner runner = Session.StartAtTop("FC Walkout");
+        string uuid = PlayerPrefs.GetString("UUID");
+
+        // County League's first match, given up at half time (the header's back, answered yes): the league table
+        // holds it at its half-time score.
+        enterLeague(runner, 3);
+        TheGame game = playFirstHalf(runner);
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        answer(runner, "Yes");
+        JsonNode own = null;
+        Assert.True(runner.RunUntil(() => (int)(own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 3 }, uuid)["user_career_league_result"])["play_now_league"] == 1, FRAMES));
+        Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)own["goal_diff"]);
     }
 
     [Fact]
@@ -249,10 +362,10 @@ public class CareerTests
     }
 
     // The game menu's career, then the player taps through the career's lists (difficulty 1, area 2,
-    // league 2) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
+    // league 2 unless another is given) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
     // confirmed; the match screen of its next match. The club has cleared the junior area (its league
     // won), which opens area 2.
-    private static void enterLeague(Runner runner)
+    private static void enterLeague(Runner runner, int league = 2)
     {
         string uuid = PlayerPrefs.GetString("UUID");
         Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
@@ -262,7 +375,7 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
-            Assert.True(clickPanel(runner, 2, 1));
+            Assert.True(clickPanel(runner, league, 2, 1));
             runner.RunFrames(60);
         }
         answer(runner, "Yes");
@@ -273,13 +386,21 @@ public class CareerTests
     // building back on once its panels are up), the chances' cut scenes played to the result.
     private static TheGame playMatch(Runner runner)
     {
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
+        TheGame game = playFirstHalf(runner);
+        Session.PressStart(runner);
+        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
+        return game;
+    }
+
+    // The match screen's start (its mode's: the plain one, the pennant's) and the first half, to the half time's formation.
+    private static TheGame playFirstHalf(Runner runner)
+    {
+        GameObject[] parts = Object.FindObjectOfType<MatchScene>().e_MatchObjectParts;
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(parts[parts[1].activeSelf ? 1 : 0]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
-        Session.PressStart(runner);
-        Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 600));
         return game;
     }
 }

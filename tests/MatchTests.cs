@@ -196,8 +196,15 @@ public class MatchTests
 
     // ---- helpers ----
 
-    // The exceptions the game logs from the friendly match list's search on.
+    // The exceptions the game logs from the friendly match list's search on (or from WatchExceptions on).
     private static readonly System.Collections.Generic.List<string> s_exceptions = new System.Collections.Generic.List<string>();
+    internal static System.Collections.Generic.List<string> Exceptions { get { return s_exceptions; } }
+    internal static void WatchExceptions()
+    {
+        s_exceptions.Clear();
+        Application.logMessageReceived -= logged;
+        Application.logMessageReceived += logged;
+    }
     private static void logged(string condition, string stackTrace, LogType type)
     {
         if (type == LogType.Exception)
@@ -222,17 +229,15 @@ public class MatchTests
             Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[4]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
         runner.RunFrames(30);
-        s_exceptions.Clear();
-        Application.logMessageReceived -= logged;
-        Application.logMessageReceived += logged;
+        WatchExceptions();
         foreach (string tap in new[]
         {
-            "click e_CanvasFriend/e_Toggles[2] OnToggleValueChangedFriendSearch", "frames 30",
-            "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1] OnClickButtonSelect0", "frames 30",
-            "click e_SelectWindowPrefab(Clone)/e_ObjScrollArea/e_ObjChoiceOkPanel(Clone)[2]/e_Toggle OnToggleValueChanged",
-            "click e_SelectWindowPrefab(Clone) OnClickOkBtn", "frames 30",
-            "type e_SearchSetPrefab(Clone)/e_InputField[2] " + club, "frames 5", "click e_SearchSetPrefab(Clone) OnClickOK", "frames 60",
-            "click e_UserWindow(Clone)[1]/e_ObjButtonYes OnClickYes",
+            "click e_CanvasFriend/e_Toggles[2]", "frames 30",
+            "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1]", "frames 30",
+            "click e_SelectWindowPrefab(Clone)/e_ObjScrollArea/e_ObjChoiceOkPanel(Clone)[2]/e_Toggle",
+            "click e_SelectWindowPrefab(Clone)/eOkBtn", "frames 30",
+            "type e_SearchSetPrefab(Clone)/e_InputField[2] " + club, "frames 5", "click e_SearchSetPrefab(Clone)/e_TextDecideButton", "frames 60",
+            "click e_UserWindow(Clone)[1]/e_ObjButtonYes",
         })
             Assert.DoesNotMatch("^(not found|inactive|no )", runner.Execute(tap));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));

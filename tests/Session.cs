@@ -55,7 +55,7 @@ public static class Session
         }
     }
 
-    /// <summary>A device the server knows: signed up earlier with the tutorial done.</summary>
+    /// <summary>A device the server knows: signed up earlier with the tutorial done and every content open (the last content stage).</summary>
     public static string KnownUser(string clubName)
     {
         string uuid = Guid.NewGuid().ToString();
@@ -64,7 +64,7 @@ public static class Session
         string step = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
             .First(line => line.Contains(",V260_TUTORIAL_STATUS_COMPLETE,"));
         int complete = int.Parse(step.Substring(0, step.IndexOf(',')));
-        Assert.Equal(0, (int)Call("save_user", new JsonObject { ["v260_tutorial_status"] = complete }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Call("save_user", new JsonObject { ["v260_tutorial_status"] = complete, ["content_status"] = (int)UnlockContentStageManager.UnlockStage.FINAL }, uuid)["status_code"]);
         return uuid;
     }
 
@@ -105,7 +105,7 @@ public static class Session
         {
             // Once it has opened.
             runner.RunFrames(30);
-            runner.Execute("click WebViewDialog/eButtonClose OnButtonClickClose");
+            runner.Execute("click WebViewDialog/eButtonClose");
         }
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         return runner;
@@ -120,7 +120,7 @@ public static class Session
     {
         string slot = "[" + ((int)menu + 1) + "]", subMenu = "e_FooterSubMenuParent/e_SubMenuPrefabs(Clone)" + slot;
         runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click TopBtn(Clone) OnButtonClickWeb" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
+        Assert.StartsWith("clicked", runner.Execute(menu == MenuCommon.FOOTER_MENUS.COMMUNITY ? "click Community_Btn" : "click MenuFooter(Clone)/e_EventTriggers" + slot));
         if (entry == null)
             return;
         Assert.True(runner.RunUntil(() => runner.Find(subMenu).activeInHierarchy, 30 * 5));
