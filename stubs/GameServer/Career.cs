@@ -220,8 +220,9 @@ namespace GameServer
         private JsonObject saveCareerMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = career(user);
-            if (state["saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
-                return ok((JsonObject)saved["answer"].DeepClone());
+            JsonObject again = answeredBefore(state, "saved", request);
+            if (again != null)
+                return again;
             string key = (string)state["transaction_key"];
             if (key == null || key != (string)request["transaction_key"] || (int?)state["league_id"] != (int?)request["league_id"])
                 return status(TRANSACTION_NOT_FOUND);
@@ -281,7 +282,7 @@ namespace GameServer
             answer["result_area_awards"] = areaAwards;
             answer["appear_raid"] = appeared?.DeepClone();
             answer["league_result_id"] = (int)state["played"];
-            state["saved"] = new JsonObject { ["transaction_key"] = key, ["answer"] = answer.DeepClone() };
+            keepAnswer(state, "saved", request, answer);
             return ok(answer);
         }
 
@@ -386,8 +387,9 @@ namespace GameServer
         private JsonObject saveCareerRaidMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = career(user);
-            if (state["raid_saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
-                return ok((JsonObject)saved["answer"].DeepClone());
+            JsonObject again = answeredBefore(state, "raid_saved", request);
+            if (again != null)
+                return again;
             var raid = (JsonObject)state["raid"];
             string key = (string)state["raid_transaction_key"];
             if (raid == null || key == null || key != (string)request["transaction_key"])
@@ -414,7 +416,7 @@ namespace GameServer
             answer["raid_match_result_id"] = ((JsonArray)state["raid_results"]).Count;
             answer["next_league_id"] = state["league_id"]?.DeepClone();
             answer["next_raid_league_id"] = null;
-            state["raid_saved"] = new JsonObject { ["transaction_key"] = key, ["answer"] = answer.DeepClone() };
+            keepAnswer(state, "raid_saved", request, answer);
             return ok(answer);
         }
 
@@ -639,7 +641,7 @@ namespace GameServer
         private JsonObject startCupMatch(JsonObject user, JsonObject request)
         {
             JsonObject entry = requestedCup(user, request);
-            if (entry == null || entry["transaction_key"] == null || (string)entry["transaction_key"] != (string)request["transaction_key"])
+            if (entry == null || !isOpen(entry, request))
                 return status(TRANSACTION_NOT_FOUND);
             return ok(matchAnswer(user));
         }
@@ -651,9 +653,10 @@ namespace GameServer
             JsonObject entry = requestedCup(user, request);
             if (entry == null)
                 return status(TRANSACTION_NOT_FOUND);
-            if (entry["saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
-                return ok((JsonObject)saved["answer"].DeepClone());
-            if (entry["transaction_key"] == null || (string)entry["transaction_key"] != (string)request["transaction_key"])
+            JsonObject again = answeredBefore(entry, "saved", request);
+            if (again != null)
+                return again;
+            if (!isOpen(entry, request))
                 return status(TRANSACTION_NOT_FOUND);
             JsonObject result = cupResult(user, entry);
             string phase = "phase_" + phaseNumber(entry) + "_";
@@ -663,7 +666,7 @@ namespace GameServer
             JsonObject answer = matchAnswer(user);
             answer["current_cup_result"] = cupResult(user, entry).DeepClone();
             answer["get_campaign_items"] = new JsonArray();
-            entry["saved"] = new JsonObject { ["transaction_key"] = (string)request["transaction_key"], ["answer"] = answer.DeepClone() };
+            keepAnswer(entry, "saved", request, answer);
             return ok(answer);
         }
 
@@ -795,6 +798,24 @@ namespace GameServer
             row[key] = (int)row[key] + 1;
             row[prefix + "point"] = (int)row[prefix + "point"] + (scored > conceded ? 3 : scored == conceded ? 1 : 0);
             row[prefix + "goal_diff"] = (int)row[prefix + "goal_diff"] + scored - conceded;
+        }
+
+        // A match's transaction open under the request's key.
+        private static bool isOpen(JsonObject state, JsonObject request)
+        {
+            return state["transaction_key"] != null && (string)state["transaction_key"] == (string)request["transaction_key"];
+        }
+
+        // The answer a result got (kept under savedKey by keepAnswer) when the request posts again the transaction it closed,
+        // as the result screen's next does to complete the match; else null.
+        private static JsonObject answeredBefore(JsonObject state, string savedKey, JsonObject request)
+        {
+            return state[savedKey] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"] ? ok((JsonObject)saved["answer"].DeepClone()) : null;
+        }
+
+        private static void keepAnswer(JsonObject state, string savedKey, JsonObject request, JsonObject answer)
+        {
+            state[savedKey] = new JsonObject { ["transaction_key"] = (string)request["transaction_key"], ["answer"] = answer.DeepClone() };
         }
 
         // A match result's answer: the club and its footballers as they stand.

@@ -177,8 +177,7 @@ namespace GameServer
         // start_guild_cup_match: the first half is played under the open transaction.
         private JsonObject startGuildCupMatch(JsonObject user, JsonObject request)
         {
-            JsonObject state = guildCup(user);
-            if (state["transaction_key"] == null || (string)state["transaction_key"] != (string)request["transaction_key"])
+            if (!isOpen(guildCup(user), request))
                 return status(TRANSACTION_NOT_FOUND);
             return ok(matchAnswer(user));
         }
@@ -189,9 +188,10 @@ namespace GameServer
         private JsonObject saveGuildCupMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = guildCup(user);
-            if (state["saved"] is JsonObject saved && (string)saved["transaction_key"] == (string)request["transaction_key"])
-                return ok((JsonObject)saved["answer"].DeepClone());
-            if (state["transaction_key"] == null || (string)state["transaction_key"] != (string)request["transaction_key"])
+            JsonObject again = answeredBefore(state, "saved", request);
+            if (again != null)
+                return again;
+            if (!isOpen(state, request))
                 return status(TRANSACTION_NOT_FOUND);
             int schedule = (int)state["schedule"];
             int day = Math.Max(1, Math.Min(7, (int?)request["guild_cup_day"] ?? 1));
@@ -231,7 +231,7 @@ namespace GameServer
             answer["result_get_point"] = got;
             answer["current_user_guild_cup_result"] = userGuildCupResult(user, schedule).DeepClone();
             answer["current_guild_cup_result"] = guildCupResult(guildOf(user), schedule);
-            state["saved"] = new JsonObject { ["transaction_key"] = (string)request["transaction_key"], ["answer"] = answer.DeepClone() };
+            keepAnswer(state, "saved", request, answer);
             return ok(answer);
         }
     }
