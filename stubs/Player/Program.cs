@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -40,6 +41,7 @@ public static class PlayerStart
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
             .Concat(scene == "FreeKick" ? new[] { "Game/GoalPost:BoxCollider", "Game/GoalPost:BoxCollider", "Game/GoalBar:BoxCollider" } : new string[0])
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
+            .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10).Append("eBadge:UnityEngine.UI.Image") : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
@@ -59,6 +61,8 @@ public static class PlayerStart
             Engine.FileValues[panel + ".eClickControl"] = "";
             Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
         }
+        // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
+        Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
         Engine.FileValues["ScrollPlayerGridViewControl.eLimitCount"] = "30";
         // The footballers' sell list's check window sells footballers.
@@ -78,6 +82,8 @@ public static class PlayerStart
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkillLabel"] = "3";
         Engine.FileValues["Scout.ScoutResultStatus.eTextSkill"] = "3";
         Engine.FileValues["Scout.ScoutResultEleven.ePanels"] = "4";
+        // A footballer's detail (ProfileWindow) names his four skills (SkillViewer), as its file's four skill texts show them.
+        Engine.FileValues["SkillViewer.eSkillText"] = "4";
         // A scroll list (DynamicScrollList) lies in its scroll view and holds the controller of its items: the scout top's its
         // scouts' panels, and the scroller that moves it (ScoutScroller); Top's banner list its banners. The scout top's
         // centre panel is a scout's panel (TopButton), which shows two costs, as the list's panels and the club's balances
@@ -169,6 +175,27 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
+        // The guild: the chat's guild panel enters the guild's room.
+        Engine.FileCalls["ChatWindowUnionField.e_UnionObject"] = "ChatWindow.OnSelectChatGuild(False)";
+        // The guild search's tabs (its proposals and the search) report their toggle's change with its value.
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[0]"] = "ValueChanged:OnToggleValueChangedApplication(*)";
+        Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[1]"] = "ValueChanged:OnToggleValueChangedUnionSearch(*)";
+        // A guild found is listed on its panel (UnionSearchMenuPanel).
+        Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
+        // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
+        foreach (var (button, call) in new[] { ("eBtnClose", "ClickClose"), ("eBtnUnionMember", "ClickMember"), ("eBtnTrophy", "ClickTrophy"), ("eBtnOffer", "ClickAccept"),
+            ("eBtnOfferRequest", "ClickOfferRequest"), ("eBtnOfferCancel", "ClickOfferCancel"), ("eBtnLog", "ClickLog") })
+            Engine.FileCalls["UnionInfoWindow." + button] = call + "()";
+        // The guild members screen's tabs (members, scouts sent, scouting, join proposals) pass their tab.
+        Engine.FileCalls["UnionClient.UnionMember.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
+        // A club's invitation window (a join proposal answered, a scout sent): its yes and no buttons, under their labels.
+        Engine.FileCalls["UnionInvitationWindow.e_YesButtonText"] = "ClickAccept()";
+        Engine.FileCalls["UnionInvitationWindow.e_NoButtonText"] = "ClickClose()";
+        // The trophy room: a slot a title of a page (the ten trophies' images), its two backgrounds (gold, silver) and their covers.
+        foreach (string slots in new[] { "eTrophyParentObj", "eTrophyImage", "eTrophyButton" })
+            Engine.FileValues["UnionTrophyRoom." + slots] = "10";
+        Engine.FileValues["UnionTrophyRoom.eBgTexture"] = "2";
+        Engine.FileValues["UnionTrophyRoom.eBgCoverTexture"] = "2";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
         // the shop's, the friend screen's and the achievements'.
         string[][] tabs = { new[] { "ItemShopDialog.eToggle", "OnButtonClickToggleBelleVoPoint", "OnButtonClickToggleItem", "OnButtonClickToggleUniform", "OnButtonClickToggleEmblem", "OnButtonClickToggleSpiritExchange" },
@@ -220,8 +247,191 @@ public static class PlayerStart
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // The arena (its other buttons by the rule from names): the ranking's tabs (ListType, then RankingType order); the scout's
+        // button, its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text in its badge.
+        string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
+            "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
+        for (int tab = 0; tab < rankingTabs.Length; tab += 2)
+            Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
+        Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
+        // The practice's search dialog's yes; the scout's choice of one draw or as many as the tickets pay for.
+        Engine.FileCalls["Arena.ArenaOpponentSearchDialog/eButtonYes"] = "OnClickButtonYes()";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonOneTime"] = "OnClickChoiceButton(False)";
+        Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonMultipleTime"] = "OnClickChoiceButton(True)";
+        Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
+        Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
+        // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
+        // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
+        Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";
+        Engine.FileCalls["CanvasTrade.e_LockNoButton"] = "OnClickNoButton()";
+        Engine.FileCalls["CanvasTrade.e_LockAddPlayerButton"] = "OnClickAddPlayerButton()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleReserve"] = "ValueChanged:OnClickReserve()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eToggleClubHouse"] = "ValueChanged:OnClickClubHouse()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
+        Engine.FileCalls["TradePlayerPanel.eButtonYes"] = "OnClickYes()";
+        // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
+        Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
+        // The club information's present button opens its gift list; an item dialog's present button gives the item.
+        Engine.FileCalls["ClubBasicInfoPanel.e_BtnPresent"] = "ClubInformation.OnClickPresent()";
+        Engine.FileCalls["ItemDialog.eButtonPresent"] = "OnButtonClickPresent()";
+        // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
+        // go, and to cheer it.
+        Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";
+        Engine.FileCalls["InvitePanel.e_DiscipleCancelButton"] = "OnButtonClickDiscipleCancel()";
+        Engine.FileCalls["InvitePanel.e_CheerButton"] = "OnButtonClickCheer()";
+        // A search dialog's (the teacher search's) rows' select buttons each open their row's choice.
+        for (int row = 0; row < 4; row++)
+            Engine.FileCalls["SearchDialog.e_ButtonSelect[" + row + "]"] = "OnClickButtonSelect" + row + "()";
         // The tutorial's spot mask (SpotSquare, which the list masks its taps with while it moves) has its four panels.
         Engine.FileValues["SpotSquare.e_Panel"] = "4";
+        // The buttons, toggles and input fields the files wire to the handler of their component named after them (eButtonScout
+        // to ClickScoutButton, e_yesButtonText to OnClickButtonYes, the first of e_ButtonSelect to OnClickButtonSelect0), a call that
+        // gives way where the game's code adds its own listener to the button; the others, screen by screen, below.
+        Engine.FileCallRule = HandlerNamedFor;
+        // Registration: the names' input fields end their editing in their handlers; the confirmation's answers.
+        foreach (string form in new[] { "RegistrationForm", "OpeningDemo06Scene" })
+        {
+            Engine.FileCalls[form + ".eInputClubNameText"] = "EndEdit:OnInputTextClubNameEnd()";
+            Engine.FileCalls[form + ".eInputChatNameText"] = "EndEdit:OnInputTextChatNameEnd()";
+            Engine.FileCalls[form + ".eYesBtn"] = "OnButtonClickOk()";
+            Engine.FileCalls[form + "/eDialogObj/eButtonYes"] = "OnButtonYes()";
+            Engine.FileCalls[form + "/eDialogObj/eButtonNo"] = "OnButtonNo()";
+        }
+        // The assistant's panel goes on with its talk; the club customization's close.
+        Engine.FileCalls["SecretaryManager.ePanel"] = "Close()";
+        // The assistant's window (the log-in bonus's) goes on at a tap anywhere on it, as when it waits for a touch.
+        Engine.FileCalls["SecretaryWindow/"] = "OnButtonClick()";
+        Engine.FileCalls["ClubCustomization/e_ClubInfoWindow/eCloseButton"] = "OnClickClose()";
+        // Top: the body's buttons (TopScene finds them by these paths), the career, event and arena buttons; the header's emblem
+        // opens the club's information.
+        foreach (string body in new[] { "News", "Info", "Box", "Achievement" })
+            Engine.FileCalls["TopBodyButton/BodySet/Background/" + body + "_Btn"] = "OnButtonClick" + body + "()";
+        Engine.FileCalls["TopBodyButton/BodySet/Background/Community_Btn"] = "OnButtonClickWeb()";
+        Engine.FileCalls["TopBodyButton.career_button"] = "OnButtonClickCarrer()";
+        Engine.FileCalls["TopBodyButton/Event_Btn"] = "OnButtonClickEvent()";
+        Engine.FileCalls["TopBodyButton/Arena_Btn"] = "OnButtonClickArena()";
+        Engine.FileCalls["MenuCommon/e_Header/LeftFitUI/TopParent/Front_Top/Emblem"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[1]"] = "OnButtonClickEmblem()";
+        Engine.FileCalls["MenuCommon.e_HeaderButton[3]"] = "OnButtonClickBfbCoin()";
+        // Club information (and the registration's club customization, which shows the same panels): the emblem, footballer and
+        // title buttons, the assistant's and the kits' buttons, the battle detail.
+        foreach (var (button, handler) in new[] { ("ClubBasicInfoPanel.e_BtnEmblem", "Emblem"), ("ClubBasicInfoPanel.e_BtnPlayer", "Helper"),
+            ("ClubBasicInfoPanel.e_BtnTitle", "Nickname"), ("ClubMyInfoPanel.e_TextBattleDetailBtn", "BattleDetail") })
+            Engine.FileCalls[button] = "ClubInformation.OnClick" + handler + "();ClubCustomization.OnClick" + handler + "()";
+        foreach (string design in new[] { "Secretary", "Shirt", "Pants", "Socks", "GkShirt", "GkPants", "GkSocks" })
+            Engine.FileCalls["ClubMyInfoPanel.e_RawImage" + design + "Btn"] = "ClubInformation.OnClick" + design + "();ClubCustomization.OnClick" + design + "()";
+        // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
+        Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
+        Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
+        Engine.FileCalls["AchievementDialog/eCloseButton"] = "ClickCloseButton()";
+        // Others: each option's toggle passes its option; the two of each setting (BGM, SE, frame rate, resolution, notices on
+        // iOS and Android, secretary) are one group. The password's OK and close.
+        Engine.FileCalls["OthersScene.e_Toggle"] = "ValueChanged:OnButtonClickOption(#)";
+        Engine.FileToggleGroups["OthersScene.e_Toggle"] = "0,1;2,3;4,5;6,7;8,9;10,11;12,13";
+        // The settings' language, notice and assistant buttons; the notice time's start and end, its hours' and minutes' toggles.
+        foreach (string setting in new[] { "Language", "Notification", "SecretarySelect" })
+            Engine.FileCalls["OthersScene/e_Setting/e" + setting + "Button"] = "OnButtonClick" + setting + "()";
+        Engine.FileCalls["OthersScene/e_TimeSetting/eStartButton"] = "OnClickTimeSettingStart()";
+        Engine.FileCalls["OthersScene/e_TimeSetting/eEndButton"] = "OnClickTimeSettingEnd()";
+        Engine.FileCalls["OthersScene.e_HourToggles"] = "ValueChanged:OnClickChangeTimeHour(#)";
+        Engine.FileCalls["OthersScene.e_MinuteToggles"] = "ValueChanged:OnClickChangeTimeMinute(#)";
+        Engine.FileCalls["PassSetting/eButtonOk"] = "OnClickOk()";
+        Engine.FileCalls["PassSetting/eButtonClose"] = "OnClickClose()";
+        // Shop and box: a present's receive and sell buttons.
+        Engine.FileCalls["PresentPanel.eGetBtn"] = "OnButtonClickReceiveItem()";
+        Engine.FileCalls["PresentPanel.eSellBtn"] = "OnButtonClickSellItem()";
+        // Sell: the sell button of the footballers' or the items' sell list; the check window's sell and cancel; the sell list's transfer.
+        Engine.FileCalls["SellListManager.eSellBtn"] = "PlayerSellList.OnClickSellBtn();Stockyard.OnClickSellBtn()";
+        Engine.FileCalls["SellCheckWindow/eSellBtn"] = "OnClickSellBtn()";
+        Engine.FileCalls["SellCheckWindow/eCancelBtn"] = "OnClickCancelBtn()";
+        Engine.FileCalls["PlayerSellSelectionManager/eTransferBtn"] = "OnClickPlayerTransfer()";
+        // Coaching, daily training and study abroad: a footballer's or coach's panel is its button; the footballer slot selects.
+        Engine.FileCalls["TrainingPlayerPanelInfo/"] = "OnClickButton()";
+        Engine.FileCalls["TrainingPlayerDetail/"] = "ClickSelectButton()";
+        Engine.FileCalls["CoachingScene/e_CoachPanel/SettingButton"] = "ClickCoachSettingButton()";
+        // The scout screen's histories button; the scout detail's previous and next buttons.
+        Engine.FileCalls["ScoutScene/eHistoriesButton"] = "ClickHistoriesButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonLeft"] = "ClickPrevButton()";
+        Engine.FileCalls["Scout.ScoutDetail.eButtonRight"] = "ClickNextButton()";
+        // The footballer's detail: the allocation buttons, the split button.
+        Engine.FileCalls["ProfileWindow.eAutoAllocButton"] = "OnClickAutoAllocatableButton()";
+        Engine.FileCalls["ProfileWindow/eAllocButton"] = "OnClickAllocatableButton()";
+        Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
+        // The mini-games' pause button, its resume and retire.
+        Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
+        Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
+        Engine.FileCalls["MiniGame.Pause/eRetireButton"] = "OnClickRetire()";
+        // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
+        Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
+        Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
+        Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
+        // The footballers' list's sort and formation buttons; the sort window's sort types (a button each), order, OK and cancel.
+        Engine.FileCalls["PlayerList/eSortBtn"] = "OnClickSortBtn()";
+        Engine.FileCalls["PlayerList/eFormationBtn"] = "OnClickFormationBtn()";
+        Engine.FileCalls["PlayerSellList/eSortBtn"] = "OnClickSortBtn()";
+        Type sortType = Engine.FindType("PlayerSort.Define")?.GetNestedType("SortType");
+        foreach (string sort in sortType != null ? Enum.GetNames(sortType) : new string[0])
+            Engine.FileCalls["PlayerSort.SortManager/e" + sort] = "OnClickSortType(" + (int)Enum.Parse(sortType, sort) + ")";
+        foreach (string sortButton in new[] { "Order", "OK", "Cancel" })
+            Engine.FileCalls["PlayerSort.SortManager/e" + sortButton + "Btn"] = "OnClick" + sortButton + "()";
+        // The friend search's and search dialog's decide button; a choice window's OK and close.
+        Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";
+        Engine.FileCalls["SearchDialog.e_TextDecideButton"] = "OnClickOK()";
+        // A choice window's panel (the club's titles) is its button; the window's close.
+        Engine.FileCalls["ChoicePanel/"] = "OnClick()";
+        Engine.FileCalls["ChoiceWindow/eCloseBtn"] = "OnClickCloseBtn()";
+        Engine.FileCalls["ChoiceOkWindow/eOkBtn"] = "OnClickOkBtn()";
+        Engine.FileCalls["ChoiceOkWindow/eCloseBtn"] = "OnClickCloseBtn()";
+        // The league result's drop item; the raid's match and back.
+        Engine.FileCalls["LeagueDropItem.eButton"] = "OnClickButton()";
+        Engine.FileCalls["CareerRaidScene/eMatchButton"] = "OnButtonClickMatch()";
+        Engine.FileCalls["CareerRaidScene/eBackButton"] = "OnButtonClickBack()";
+        // Guild: the free top's panels (search, offers, make); the information's buttons; the message's input.
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[0]"] = "OnClickSearch()";
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[1]"] = "OnClickOffer()";
+        Engine.FileCalls["UnionClient.UnionFreeTop.e_PanelList[2]"] = "OnClickMake()";
+        foreach (string info in new[] { "Nationality", "Stance", "Comment", "Language" })
+            Engine.FileCalls["UnionClient.UnionInfo.e_" + info + ".button"] = "OnClick" + info + "()";
+        Engine.FileCalls["UnionClient.UnionMessageWindow.e_InputMessage"] = "EndEdit:OnEndEdit()";
+        // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
+        Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
+        Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";
+        // Arena: the league's match button; trade: the present box's toggle.
+        Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
+        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
+        // Exchanges: the shop's tabs (ShopSceneTab, in TabKind order: the medal exchange, the ticket exchange, the shop) go to their
+        // screens, each holding the button filter the shop locks; an exchange's or a good's button (ButtonItem) opens its dialog, whose
+        // change button (locked, as its lock beside it says, while the club can't pay) asks for the exchange.
+        Engine.FileValues["ShopSceneTab.eTabObjects"] = "3";
+        Engine.FileComponents["ShopSceneTab.eTabObjects"] = "ButtonFilter";
+        Engine.FileCalls["ShopSceneTab.eTabObjects"] = "OnClickSceneTab(#)";
+        Engine.FileCalls["ButtonItem.eButtonItem"] = "OnButtonClick()";
+        Engine.FileComponents["ExchangeTicketsDialog.eItemPrefab"] = "ExchangeButtonItem";
+        foreach (string dialog in new[] { "ExchangeDialog", "ExchangeTicketsExchangeDialog" })
+        {
+            Engine.FileCalls[dialog + ".eButtonChange"] = "OnButtonClickChange()";
+            Engine.FileValues[dialog + ".eLockButtonChange"] = "eButtonChange";
+        }
+        // The stockyard: the footballers' list's selection is its panels' one, whose send button sends the picked footballers to the stockyard, its club house toggle
+        // goes to the stockyard (the scene's one), whose selection (a stock's) and receive button bring the picked ones back.
+        Engine.FileValues["PlayerList.eSelManager"] = "ePanelManager/eSelectionMgr";
+        Engine.FileCalls["PlayerListSelectionManager.eSendToClubBtn"] = "OnClickSendToClub()";
+        Engine.FileCalls["PlayerList.eClubHouseToggle"] = "ValueChanged:OnValueChangePlayerList(True)";
+        Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
+        Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
+        Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
+        // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
+        // (InfoPanel, which it keeps under its scroll area).
+        Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";
+        Engine.FileValues["ChoiceWindow.e_ObjChoicePanel"] = "e_ObjScrollArea/InfoPanel";
+        // The scout's history (its fifth part): a panel for each draw, of the kind drawn (footballer 1, item 2).
+        Engine.FileComponents["ScoutScene.eScoutObject[4]"] = "Scout.ScoutHistories";
+        Engine.FileValues["Scout.ScoutHistories.eHistoryPanel"] = "3";
+        // Study abroad's setting panel: its three course toggles (trial, standard, elite), each with its label.
+        Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
+        Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
+        Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu"
@@ -264,6 +474,29 @@ public static class PlayerStart
                 try { ((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())(); }
                 catch (Exception e) { if (round == 1) UnityEngine.Debug.LogException(e); }
             }
+    }
+
+    /// <summary>The words of a name less its prefix and the words of a tap ("e_LockStartButton" and "ClickStartButton": "start").</summary>
+    static string NameCore(string name)
+    {
+        string[] tapWords = { "on", "click", "button", "btn", "push", "lock", "text", "obj", "tap" };
+        return string.Concat(Regex.Split(Regex.Replace(name, "^(m_|e_|e(?=[A-Z]))", ""), "_|(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])")
+            .Select(word => word.ToLowerInvariant()).Where(word => !tapWords.Contains(word)));
+    }
+
+    /// <summary>The start's rule from names: the handler of the component a button, toggle or text's field is named for (the
+    /// N-th of an array's: the handler named for it with N-1, or the one taking the slot).</summary>
+    static string HandlerNamedFor(Type type, FieldInfo field, int slot)
+    {
+        Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+        if ((element.Assembly != typeof(GameObject).Assembly && !element.Name.EndsWith("Button")) || typeof(UnityEngine.UI.InputField).IsAssignableFrom(element)) return null;
+        string core = NameCore(field.Name);
+        var handler = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(method => method.ReturnType == typeof(void)
+            && method.DeclaringType.Assembly == type.Assembly && !method.IsSpecialName
+            && (method.GetParameters().Length == 0 ? NameCore(method.Name) == core + (slot >= 0 ? slot.ToString() : "")
+                : slot >= 0 && method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(int) && NameCore(method.Name) == core));
+        if (handler == null) return null;
+        return (typeof(UnityEngine.UI.Toggle).IsAssignableFrom(element) ? "ValueChanged:" : "") + handler.Name + (handler.GetParameters().Length == 0 ? "()" : "(#)");
     }
 
     static string[] CutSceneObjects(string scene)
