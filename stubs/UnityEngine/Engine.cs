@@ -370,10 +370,12 @@ namespace UnityEngine
                             if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
                     if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillHeld(v, c, depth + 1, f.Name);
-                    // a serializable struct of the game's: the same, its filled copy set back (each slot's, for an array of them)
+                    // a serializable struct of the game's: the same, its filled copy set back (each slot's, for an array of them
+                    // that hold the file's objects, as a window's buttons)
                     if (IsGameStruct(ft) && depth <= FillDepth)
                     { FillHeld(v, c, depth + 1, f.Name); f.SetValue(target, v); }
-                    if (v is Array structs && structs.Rank == 1 && IsGameStruct(ft.GetElementType()) && depth <= FillDepth)
+                    if (v is Array structs && structs.Rank == 1 && IsGameStruct(ft.GetElementType()) && depth <= FillDepth
+                        && ft.GetElementType().GetFields().Any(x => typeof(Object).IsAssignableFrom(x.FieldType)))
                         for (int i = 0; i < structs.Length; i++) { object slot = structs.GetValue(i); FillHeld(slot, c, depth + 1, f.Name); structs.SetValue(slot, i); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
