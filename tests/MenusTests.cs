@@ -450,4 +450,65 @@ public class MenusTests
         Assert.Equal(0, held(ticket));
         Assert.Equal(ticket, (int)server("get_user", new JsonObject())["other_user"]["club_exp_item_id"]);
     }
+
+    private OwnedFootballerData onServer(long id)
+    {
+        return getUserTeam().mUserFootballers[id];
+    }
+
+    [Fact]
+    public void BonusPointsSpentAndGivenBackOnTwoFootballersProfiles()
+    {
+        m_runner = Session.StartAtTop("FC Allocate");
+        openFormation();
+        // The field's footballers holding a bonus point (a level's): their profile from their panel, its allocate button.
+        string[] panels = Enumerable.Range(1, 10).Select(i => "eFieldList/ePlayer[" + i + "]")
+            .Where(path => m_runner.Get<PlayerPanel>(path).mPlayer.GetOwnedFootballer().ability_bonus_point > 0).ToArray();
+        Assert.Equal(2, panels.Length);
+        const int reset = 106;
+        foreach (string panel in panels)
+        {
+            long id = m_runner.Get<PlayerPanel>(panel).mPlayer.m_OwnedFootballerID;
+            does("click " + panel);
+            Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() != null, 30 * 60));
+            m_runner.RunFrames(15);
+            does("click ProfileWindowNew(Clone)/eAllocate");
+            Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<AllocateWindow>() != null, 30 * 60));
+            m_runner.RunFrames(15);
+            // Nothing given yet: the decide button takes no tap. The one point goes to the first ability; the next plus is locked.
+            Assert.StartsWith("not interactable", m_runner.Execute("click AllocateWindow(Clone)/e_OkLockButton"));
+            does("click AllocateWindow(Clone)/eFpParam[1]/ePlusBtn");
+            Assert.StartsWith("not interactable", m_runner.Execute("click AllocateWindow(Clone)/eFpParam[2]/ePlusBtn"));
+            does("click AllocateWindow(Clone)/e_OkLockButton");
+            tap(TextDataManager.Change("MSG_PLAYERLIST_D_STATUS_01"), "eButtonYes");
+            Assert.True(m_runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[id].ability_bonus_point == 0, 30 * 60));
+            Assert.Equal((1, 0), (onServer(id).ability_finish, onServer(id).ability_bonus_point));
+
+            // The status reset (one reset item) gives the point back.
+            int items = held(reset);
+            does("click AllocateWindow(Clone)/eResetAllocateButton");
+            tap(TextFormatter.Format(TextDataManager.Change("MSG_RESET_ALLOCATE_D_RESET_CONFIRM"), ItemDataManager.Get(reset).name, items, items - 1), "eButtonYes");
+            Assert.True(m_runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[id].ability_bonus_point == 1, 30 * 60));
+            Assert.Equal((0, 1), (onServer(id).ability_finish, onServer(id).ability_bonus_point));
+            Assert.Equal(items - 1, held(reset));
+            does("click AllocateWindow(Clone)/eCloseButton");
+            does("click ProfileWindowNew(Clone) OnClickClose");
+            Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
+        }
+        // The point spent again, and no reset item left: the window says so, and sends nothing.
+        does("click " + panels[0]);
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() != null, 30 * 60));
+        m_runner.RunFrames(15);
+        does("click ProfileWindowNew(Clone)/eAllocate");
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<AllocateWindow>() != null, 30 * 60));
+        m_runner.RunFrames(15);
+        does("click AllocateWindow(Clone)/eFpParam[1]/ePlusBtn");
+        does("click AllocateWindow(Clone)/e_OkLockButton");
+        tap(TextDataManager.Change("MSG_PLAYERLIST_D_STATUS_01"), "eButtonYes");
+        long first = m_runner.Get<PlayerPanel>(panels[0]).mPlayer.m_OwnedFootballerID;
+        Assert.True(m_runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[first].ability_bonus_point == 0, 30 * 60));
+        does("click AllocateWindow(Clone)/eResetAllocateButton");
+        tap(TextFormatter.Format(TextDataManager.Change("MSG_RESET_ALLOCATE_D_RESET_ERROR"), ItemDataManager.Get(reset).name), "eButtonOk");
+        Assert.Equal((1, 0), (onServer(first).ability_finish, onServer(first).ability_bonus_point));
+    }
 }

@@ -381,6 +381,18 @@ public static class PlayerStart
         Engine.FileValues["TrainingSettingPanel.e_ToggleBtn"] = "3";
         Engine.FileValues["TrainingSettingPanel.e_LabelToggle"] = "3";
         Engine.FileCalls["TrainingSettingPanel.e_ToggleBtn"] = "ValueChanged:ClickToggleButton(#)";
+        // Items: a footballer's profile (ProfileWindowNew) shows his four skills; its buttons open the bonus points' window
+        // (AllocateWindow), the limit break (SpilitDialog), the awakening (AwakeDialog) and the skill items' list. The bonus
+        // points' window's rows give or take a point at a tap (LongPress calls at the press), its buttons decide, reset and close.
+        Engine.FileValues["SkillViewer.eSkillText"] = "4";
+        Engine.FileCalls["ProfileWindow.eAllocate"] = "OnClickAllocatableButton()";
+        Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
+        Engine.FileCalls["ProfileWindow.eAwakeButton"] = "OnClickAwakeButton()";
+        Engine.FileCalls["ProfileWindow.eUseSkillBallButton"] = "OnClickUseSkillBallButton()";
+        Engine.FileValues["LongPress.eCallEventFirstPress"] = "True";
+        Engine.FileCalls["AllocateWindow.e_OkLockButton"] = "OnClickDecideButton()";
+        Engine.FileCalls["AllocateWindow.eResetAllocateButton"] = "OnClickResetAllocate()";
+        Engine.FileCalls["AllocateWindow.eCloseButton"] = "OnClickClose()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
