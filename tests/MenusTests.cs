@@ -511,4 +511,52 @@ public class MenusTests
         tap(TextFormatter.Format(TextDataManager.Change("MSG_RESET_ALLOCATE_D_RESET_ERROR"), ItemDataManager.Get(reset).name), "eButtonOk");
         Assert.Equal((1, 0), (onServer(first).ability_finish, onServer(first).ability_bonus_point));
     }
+
+    /// <summary>The profile of the footballer on the formation's panel, from a tap on it.</summary>
+    private void openProfile(string panel)
+    {
+        does("click " + panel);
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() != null, 30 * 60));
+        m_runner.RunFrames(15);
+    }
+
+    [Fact]
+    public void TwoFootballersAwakenedWithSpiritStones()
+    {
+        m_runner = Session.StartAtTop("FC Awake");
+        openFormation();
+        int limit = GameConstantDataManager.Get("LIMIT_BREAK_LIMIT_NUMBER").intValue;
+        string[] field = Enumerable.Range(1, 10).Select(i => "eFieldList/ePlayer[" + i + "]").ToArray();
+        // A footballer short of every limit break: his profile's awake button is locked.
+        openProfile(field.First(path => m_runner.Get<PlayerPanel>(path).mPlayer.GetOwnedFootballer().limit_break < limit));
+        Assert.StartsWith("not interactable", m_runner.Execute("click ProfileWindowNew(Clone)/eAwakeButton"));
+        does("click ProfileWindowNew(Clone) OnClickClose");
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
+
+        const int stone = 3001;
+        foreach (string panel in field.Where(path => m_runner.Get<PlayerPanel>(path).mPlayer.GetOwnedFootballer().limit_break >= limit).ToArray())
+        {
+            long id = m_runner.Get<PlayerPanel>(panel).mPlayer.m_OwnedFootballerID;
+            int stones = held(stone);
+            openProfile(panel);
+            does("click ProfileWindowNew(Clone)/eAwakeButton");
+            Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<AwakeDialog>() != null, 30 * 60));
+            m_runner.RunFrames(15);
+            // The spirit tab lists the stones (10 awake points each); one falls short of the 20 the first level needs.
+            does("click AwakeDialog(Clone)/m_awakeListToggles[2]");
+            string add = "click AwakeDialog(Clone)/e_scrollObj/e_awakeListElementPrefab(Clone)/e_addButton";
+            Assert.True(m_runner.RunUntil(() => m_runner.Execute(add).StartsWith("clicked"), 30 * 10));
+            Assert.StartsWith("not interactable", m_runner.Execute("click AwakeDialog(Clone)/e_execLockButton"));
+            does(add);
+            does("click AwakeDialog(Clone)/e_execLockButton");
+            Assert.True(m_runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[id].awake_level == 1, 30 * 60));
+            Assert.Equal(1, onServer(id).awake_level);
+            Assert.Equal(stones - 2, held(stone));
+            m_runner.RunFrames(60);
+            does("click AwakeDialog(Clone) OnClickCloseButton");
+            does("click ProfileWindowNew(Clone) OnClickClose");
+            Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
+        }
+        Assert.Equal(2, getUserTeam().mUserFootballers.Values.Count(f => f.awake_level == 1));
+    }
 }

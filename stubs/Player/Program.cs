@@ -393,6 +393,10 @@ public static class PlayerStart
         Engine.FileCalls["AllocateWindow.e_OkLockButton"] = "OnClickDecideButton()";
         Engine.FileCalls["AllocateWindow.eResetAllocateButton"] = "OnClickResetAllocate()";
         Engine.FileCalls["AllocateWindow.eCloseButton"] = "OnClickClose()";
+        // The awakening's tabs (awake, spirit, other items), its run button and a listed item's add button.
+        Engine.FileCalls["AwakeDialog.m_awakeListToggles[1]"] = "ValueChanged:OnChangeToggleSpirit(*)";
+        Engine.FileCalls["AwakeDialog.e_execLockButton"] = "OnClickExecButton()";
+        Engine.FileCalls["AwakeListElement.e_addButton"] = "OnClickAddButton()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
