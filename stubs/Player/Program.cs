@@ -397,9 +397,6 @@ public static class PlayerStart
         // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
         Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
         Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";
-        // Arena: the league's match button; trade: the present box's toggle.
-        Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
-        Engine.FileCalls["CanvasTradePlayerSelect.eTogglePresent"] = "ValueChanged:OnClickPresentBox()";
         // Exchanges: the shop's tabs (ShopSceneTab, in TabKind order: the medal exchange, the ticket exchange, the shop) go to their
         // screens, each holding the button filter the shop locks; an exchange's or a good's button (ButtonItem) opens its dialog, whose
         // change button (locked, as its lock beside it says, while the club can't pay) asks for the exchange.
@@ -435,9 +432,7 @@ public static class PlayerStart
         // Items: a footballer's profile (ProfileWindowNew) shows his four skills; its buttons open the bonus points' window
         // (AllocateWindow), the limit break (SpilitDialog), the awakening (AwakeDialog) and the skill items' list. The bonus
         // points' window's rows give or take a point at a tap (LongPress calls at the press), its buttons decide, reset and close.
-        Engine.FileValues["SkillViewer.eSkillText"] = "4";
         Engine.FileCalls["ProfileWindow.eAllocate"] = "OnClickAllocatableButton()";
-        Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
         Engine.FileCalls["ProfileWindow.eAwakeButton"] = "OnClickAwakeButton()";
         Engine.FileCalls["ProfileWindow.eUseSkillBallButton"] = "OnClickUseSkillBallButton()";
         Engine.FileValues["LongPress.eCallEventFirstPress"] = "True";
