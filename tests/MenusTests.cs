@@ -559,4 +559,49 @@ public class MenusTests
         }
         Assert.Equal(2, getUserTeam().mUserFootballers.Values.Count(f => f.awake_level == 1));
     }
+
+    /// <summary>The profile's skill button, the listed skill item's button, its dialog's use and the skill ball dialog's first slot.</summary>
+    private void useSkillItem(string name)
+    {
+        does("click ProfileWindowNew(Clone)/eUseSkillBallButton");
+        ButtonItem button = null;
+        Assert.True(m_runner.RunUntil(() => (button = UnityEngine.Object.FindObjectOfType<SelectSkillBallWindow>()?.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == name)) != null, 30 * 60), name);
+        m_runner.RunFrames(15);
+        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem");
+        useInDialog();
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SkillBallDialog>() != null, 30 * 60));
+        m_runner.RunFrames(30);
+        does("click eItemUseSkillBallSkillPanel[1]/eBtnOk");
+    }
+
+    [Fact]
+    public void SkillsTaughtAndTakenOutOnTwoFootballersProfiles()
+    {
+        m_runner = Session.StartAtTop("FC Skills");
+        openFormation();
+        const int remover = 1201;
+        foreach (int ballId in new[] { 1101, 1102 })
+        {
+            SkillBallData ball = SkillBallDataManager.GetFromSkillBallItemId(ballId);
+            string panel = Enumerable.Range(1, 10).Select(i => "eFieldList/ePlayer[" + i + "]").Single(path => m_runner.Get<PlayerPanel>(path).mPlayer.m_PcFootballerID == ball.footballer_id);
+            long id = m_runner.Get<PlayerPanel>(panel).mPlayer.m_OwnedFootballerID;
+            openProfile(panel);
+            // His skill ball teaches its skill in his first slot.
+            useSkillItem(ItemDataManager.Get(ballId).name);
+            tap(string.Format(TextDataManager.Change("MSG_ITEM_D_SKILLSET"), SkillDataManager.Get(ball.skill_primary_id).name), "eButtonOk");
+            Assert.Equal((ball.skill_primary_id, ballId), (onServer(id).skill_id1, onServer(id).skill_ball_item_id1));
+            Assert.Equal(0, held(ballId));
+            // The skill remover takes it out again.
+            int removers = held(remover);
+            useSkillItem(ItemDataManager.Get(remover).name);
+            tap(TextDataManager.Change("MSG_ITEM_D_USECHEAK4"), "eButtonYes");
+            tap(TextDataManager.Change("MSG_ITEM_D_SKILLBALLRESET2"), "eButtonOk");
+            Assert.Equal((0, 0), (onServer(id).skill_id1, onServer(id).skill_ball_item_id1));
+            Assert.Equal(removers - 1, held(remover));
+            // No skill left to take out and no ball of his: the profile offers no skill item.
+            Assert.True(m_runner.RunUntil(() => !m_runner.Find("ProfileWindowNew(Clone)/eUseSkillBallButton").activeSelf, 30 * 60));
+            does("click ProfileWindowNew(Clone) OnClickClose");
+            Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
+        }
+    }
 }

@@ -48,7 +48,7 @@ public static class PlayerStart
         // formation's reserve list is made from its prefab when first opened (createReserveList); a sell list refers to
         // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
         // copied (PlayerPanelBase.CopyPanel).
-        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase" };
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase", "ButtonItem.mItemScene" };
         // The formation tutorial hooks a bench footballer's drag (it adds the hook when it asks for the swap).
         // A career league panel's detail lies under its anchor only once the list has put it there.
         Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction", "CareerDetailPanel" };
@@ -397,6 +397,9 @@ public static class PlayerStart
         Engine.FileCalls["AwakeDialog.m_awakeListToggles[1]"] = "ValueChanged:OnChangeToggleSpirit(*)";
         Engine.FileCalls["AwakeDialog.e_execLockButton"] = "OnClickExecButton()";
         Engine.FileCalls["AwakeListElement.e_addButton"] = "OnClickAddButton()";
+        // The skill ball's dialog: a slot panel for each skill (three, the set play's and the passive's), its button choosing it.
+        Engine.FileValues["SkillBallDialog.eItemUseSkillBallSkillPanel"] = "5";
+        Engine.FileCalls["ItemUseSkillBallSkillPanel.eBtnOk"] = "OnButtonClick()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
