@@ -92,8 +92,15 @@ public class CareerTests
     }
 
     [Fact]
-    public void CupEntryWithATeamBreakingTheRegulationIsRefused()
+    public void CupEntryIsRefusedForItsRuleAndTheRookiesPlayItsMatchToItsResult()
     {
+        // Another club entered in the Rookie Cup with its second team (its rookies), the cup's opponent.
+        string rival = Session.KnownUser("FC Cup Rival");
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), rival)["user_teams"][1].DeepClone().AsObject();
+        rookies["cup_type"] = (int)CupType.REGULATION;
+        rookies["target_schedule_value"] = 1;
+        rookies["deck_type"] = 3;
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, rival)["status_code"]);
         Runner runner = Session.StartAtTop("FC Regulation");
 
         // The game menu's cup: the cups open for entry, the regulation cup (Rookie Cup: footballers
@@ -114,6 +121,72 @@ public class CareerTests
         Assert.True(shows(rule));
         Assert.Equal((int)CupType.NONE, SaveDataManager.Data.m_EntryCupType);
         Assert.Null(GameStateManager.mCurrentCupData.next_game_info);
+
+        // The next team (its rookies, of rarity 1) is entered: saved, the entry's notice, back to the cup.
+        answer(runner, "Ok");
+        Assert.StartsWith("clicked", runner.Execute("click eDeckSwitchBtn/eRightBtn"));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eStartBtn/eButtons[4]"));
+        answer(runner, "Ok");
+        answer(runner, "Ok");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
+        Assert.Equal((int)CupType.REGULATION, SaveDataManager.Data.m_EntryCupType);
+
+        // Get Ready: the match against the rival, played to its result; the result's next returns to the cup, whose
+        // panel shows the game played, and Get Ready again shows the cup's next opponent.
+        Assert.True(runner.RunUntil(() => GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.RegulationRepresentationGame, game.m_MatchType);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.GetWin() + GameStateManager.mCurrentCupData.GetDraw() + GameStateManager.mCurrentCupData.GetLose() == 1, FRAMES));
+        runner.RunFrames(30);
+        Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_COMMON_T_RESULT02"), scored > conceded ? 1 : 0, scored == conceded ? 1 : 0, scored < conceded ? 1 : 0)));
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+    }
+
+    [Fact]
+    public void AGuildCupMatchIsPlayedToItsResult()
+    {
+        // The club's guild, and a club of another guild, the guild cup's opponent.
+        string rival = Session.KnownUser("FC Guild Rival"), uuid = Session.KnownUser("FC Guild Cup");
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Rival Guild" }, rival)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Cup Guild" }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The game menu's guild cup, its Get Ready, the club's menu's next game: the match against the rival, played to
+        // its result, whose points the club's guild cup result holds; the result's next and its score window return to the
+        // club's menu.
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal("FC Guild Rival", UnionCupDataManager.mOpponent.other_user.club_name);
+        TheGame game = playMatch(runner);
+        Assert.Equal(TheGame.MatchType.GuildMatch, game.m_MatchType);
+        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        // The points (game_constants): 10 for taking part, 30 a win and 10 a draw, 5 a goal scored and 5 a goal of difference, 1
+        // for each ten percent of possession (the row the result shows).
+        int points = 10 + (scored > conceded ? 30 : scored == conceded ? 10 : 0) + 5 * scored + 5 * System.Math.Max(0, scored - conceded)
+            + MatchSceneData.GetInstance().mGuildCupResultGetPoint.match_possession;
+        JsonNode result = null;
+        Assert.True(runner.RunUntil(() => (result = Session.Call("get_guild_cup_info", new JsonObject(), uuid)["current_user_guild_cup_result"]) != null && (int)result["week_total_point"] > 0, FRAMES));
+        Assert.Equal(points, (int)result["week_total_point"]);
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        UnionScoreResultWindow score = Object.FindObjectOfType<ResultWindowManager>().e_UnionScoreWindow;
+        Assert.True(runner.RunUntil(() => score.gameObject.activeInHierarchy && score.IsAnimEnd(), FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(score.gameObject)));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
     }
 
     [Fact]
@@ -319,10 +392,11 @@ public class CareerTests
         return game;
     }
 
-    // The match screen's start and the first half, to the half time's formation.
+    // The match screen's start (its mode's: the plain one, the pennant's) and the first half, to the half time's formation.
     private static TheGame playFirstHalf(Runner runner)
     {
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene"));
+        GameObject[] parts = Object.FindObjectOfType<MatchScene>().e_MatchObjectParts;
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(parts[parts[1].activeSelf ? 1 : 0]) + " GoToFormationScene"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner);

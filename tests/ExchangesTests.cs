@@ -40,8 +40,7 @@ public class ExchangesTests
         return exchange;
     }
 
-    // The exchange's button named tapped, its dialog's change button (false where it is locked and no question follows), then yes
-    // to the question
+    // The exchange's button named tapped, its dialog's change button (false where it is locked), then yes to the question
     // and OK to what was received.
     private bool exchange(ShopBase screen, string name)
     {
@@ -52,10 +51,7 @@ public class ExchangesTests
         Dialog dialog = null;
         Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<Dialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy && (d is ExchangeDialog || d is ExchangeTicketsExchangeDialog))) != null, 30 * 60));
         runner.RunFrames(30);
-        m_menus.does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange");
-        // A locked change button takes no tap: no question follows.
-        runner.RunFrames(30);
-        if (!Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy))
+        if (runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButtonChange").StartsWith("not interactable"))
             return false;
         foreach (string answer in new[] { "eButtonYes", "eButtonOk" })
         {
@@ -117,6 +113,16 @@ public class ExchangesTests
     }
 
     [Fact]
+    public void TheStandardCourseRefusedWithoutAnAbroadTicket()
+    {
+        string uuid = Session.KnownUser("FC No Ticket");
+        m_menus.m_runner = Session.StartAtTop("FC No Ticket", uuid);
+        AbroadTests.PickForAbroad(m_menus.m_runner, 2);
+        m_menus.tap(TextDataManager.Change("MSG_STUDYABROAD_D_NOITEM"), "eButtonNo");
+        Assert.Empty((JsonArray)Session.Call("get_abroad_training", new JsonObject(), uuid)["user_abroads"]);
+    }
+
+    [Fact]
     public void LockedEntriesRefusedWithTheirTextAtTheFirstContentStage()
     {
         string uuid = Session.KnownUser("FC Locked");
@@ -125,7 +131,7 @@ public class ExchangesTests
 
         // Top's event button and the training menu's study abroad each say the club level they open at, and open nothing.
         m_menus.m_runner.RunFrames(30);
-        m_menus.does("click TopBtn(Clone) OnButtonClickEvent");
+        m_menus.does("click TopBtn(Clone)/Event_Btn");
         m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 4), "eButtonOk");
         Session.OpenFromFooter(m_menus.m_runner, MenuCommon.FOOTER_MENUS.TRAINING, "e_ButtonCache[3]");
         m_menus.tap(string.Format(TextDataManager.Change("MSG_COMMON_D_LOCKED_EXCLUSION_TOTAL_TEAM_POWER"), 5), "eButtonOk");
@@ -168,9 +174,7 @@ public class ExchangesTests
 
         // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
         runner.RunFrames(30);
-        m_menus.does("click eSendToClubBtn");
-        runner.RunFrames(30);
-        Assert.Equal(0, stocked(uuid));
+        Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
         m_menus.does("click eSendToClubBtn");
@@ -203,10 +207,28 @@ public class ExchangesTests
         {
             // (tapped again until the screen, busy while it sets up or saves, takes the tap)
             Assert.True(runner.RunUntil(() => Object.FindObjectsOfType<ChoiceNickNamePanel>().Count(p => p.gameObject.activeInHierarchy) == 2
-                || !runner.Execute("click ClubInformation OnClickNickname").StartsWith("clicked"), 30 * 60));
+                || !runner.Execute("click e_ClubBasicInfoPanel/e_BtnTitle").StartsWith("clicked"), 30 * 60));
             runner.RunFrames(15);
-            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "] OnClick" : "click e_ChoiceWindowPrefab(Clone) OnClickCloseBtn");
+            m_menus.does(chosen > 0 ? "click InfoPanel(Clone)[" + chosen + "]" : "click e_ChoiceWindowPrefab(Clone)/eCloseBtn");
             Assert.True(runner.RunUntil(() => title() == (chosen > 0 ? chosen : 1), 30 * 60));
         }
+    }
+
+    [Fact]
+    public void TheScoutsHistoryListsTheClubsTwoDraws()
+    {
+        string uuid = Session.KnownUser("FC History");
+        for (int play = 0; play < 2; play++)
+            Assert.Equal(0, (int)Session.Call("play_gacha", new JsonObject { ["gacha_schedule_id"] = 1, ["step"] = 1 }, uuid)["status_code"]);
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC History", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.SCOUT);
+        ScoutScene scene = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.SCOUT) && (scene = Object.FindObjectOfType<ScoutScene>()) != null
+            && scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click Scout/eHistoriesButton");
+        Assert.True(runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.HISTORY
+            && Object.FindObjectsOfType<Scout.ScoutBase>().Count(p => p.gameObject.activeInHierarchy && (p is Scout.HistoryFootballer || p is Scout.HistoryItem)) == 2, 30 * 60));
+        Assert.Equal(2, scene.GetMessanger().mGachaHistories.Count);
     }
 }

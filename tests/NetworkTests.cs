@@ -170,6 +170,9 @@ public class NetworkTests
         FormationMenu.Tutorial.DragArrow arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
         PlayerPanel bench = arrow.DragObject.GetComponent<PlayerPanel>(), starter = arrow.DragTarget.GetComponent<PlayerPanel>();
         long benched = bench.mPlayer.m_OwnedFootballerID;
+        // The bench footballer's panel shows his position and rarity, as a starter's does.
+        Assert.Equal(Player.GetPositionName(bench.mPlayer.mPositionCategory), runner.TextOf(Runner.PathOf(bench.gameObject) + "/eHeaderParam/ePosition"));
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_RARE"), bench.mPlayer.mRarityCount), runner.TextOf(Runner.PathOf(bench.gameObject) + "/eFooter/eRare"));
         Assert.Same(starter.gameObject, runner.Find("eFieldList/ePlayer[10]"));
         does(runner, "drag " + Runner.PathOf(bench.gameObject) + " eFieldList/ePlayer[10]");
         runner.RunFrames(30);
@@ -201,8 +204,16 @@ public class NetworkTests
         // The tutorial's match is over, its step saved on the server; the result's next shows the
         // final table of the league's one game, and back goes on to the league's result.
         Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
-        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton");
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+        // (with no exception there: the footballers whose faces the screens drew are back in their team, and their
+        // models are built there again)
+        Team team = TeamManager.mInstance.mPlayerTeam;
+        Assert.Empty(Session.ExceptionsWhile(() =>
+        {
+            does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton");
+            Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+            runner.RunFrames(60);
+        }));
+        Assert.All(team.mFieldPlayers.Append(team.mGoalKeeper), footballer => Assert.Same(team.transform, footballer.transform.parent));
         Assert.Equal("back", runner.Execute("back"));
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
 
@@ -240,7 +251,7 @@ public class NetworkTests
         Assert.True(NetworkManager.Instance.IsLoggedIn);
         Assert.Equal("FC Kept", GameStateManager.mUserData.mValue.club_name);
         Assert.True(GameStateManager.mUserData.mValue.CompletedTutorial);
-        Assert.Equal(11, GameStateManager.mOwnedFootballerData.mValue.Count);
+        Assert.Equal(21, GameStateManager.mOwnedFootballerData.mValue.Count);
     }
 
     [Fact]

@@ -52,6 +52,7 @@ namespace GameServer
             registerPlatform();
             registerGuild();
             registerExchanges();
+            registerGuildCup();
         }
 
         partial void registerScreens();
@@ -64,6 +65,7 @@ namespace GameServer
         partial void registerPlatform();
         partial void registerGuild();
         partial void registerExchanges();
+        partial void registerGuildCup();
 
         public void Start()
         {

@@ -101,7 +101,6 @@ namespace GameServer
             {
                 ["friend_chat_rooms"] = new JsonArray(socialState(user, "social_friends").Select(x => (JsonNode)friendRoom(socialId(user), int.Parse(x.Key))).ToArray()),
             });
-            m_endpoints["get_guild_cup_info"] = getGuildCupInfo;
             m_endpoints["get_teacher_disciples"] = (user, request) => ok(teacherDisciples(user));
             m_endpoints["get_teacher_candidates"] = getTeacherCandidates;
             m_endpoints["propose_disciples"] = proposeDisciples;
@@ -569,29 +568,6 @@ namespace GameServer
             });
         }
 
-        // get_guild_cup_info: the user's guild and its cup; no cup is held (the masters hold no guild cup schedule). The client
-        // reads these fields with a refusal for a user of no guild too.
-        private JsonObject getGuildCupInfo(JsonObject user, JsonObject request)
-        {
-            JsonObject guild = guildOf(user);
-            var answer = new JsonObject
-            {
-                ["guild"] = guild == null ? null : guildData(guild),
-                ["current_user_guild_cup_result"] = null,
-                ["current_guild_cup_result"] = null,
-                ["finished_guild_cup_result"] = null,
-                ["finished_guild_cup_results"] = new JsonArray(),
-                ["past_guild_cup_schedule_ids"] = new JsonArray(),
-                ["current_guild_cup_schedule_id"] = null,
-            };
-            if (guild == null)
-            {
-                answer["status_code"] = GUILD_NOT_BELONG;
-                return answer;
-            }
-            return ok(answer);
-        }
-
         // save_guild: the master or a sub master changes the guild; each change is told in a notice.
         private JsonObject saveGuild(JsonObject user, JsonObject request)
         {
@@ -979,8 +955,9 @@ namespace GameServer
         }
 
         // save_arena_match: the result closes the transaction and is recorded in the history; the class's
-        // points for a win, draw or loss (master arena_classes) are added to the league points (a practice
-        // match gives none); a promotion match won moves the club up a class, its points starting over.
+        // points for a win, draw or loss (master arena_classes) and its awards for playing are a league match's
+        // (a practice match gives none); a promotion match won gives the class's promotion awards and moves the
+        // club up a class, its points starting over.
         private JsonObject saveArenaMatch(JsonObject user, JsonObject request)
         {
             JsonObject state = arenaOf(user);
@@ -990,11 +967,12 @@ namespace GameServer
             int opponentScore = (int?)request["opponent_score"] ?? 0;
             string result = userScore > opponentScore ? "win" : userScore < opponentScore ? "lose" : "draw";
             JsonNode leagueType = state["cached_opponent_data"]["league_type"].DeepClone();
-            int points = (int)leagueType == ARENA_PRACTICE ? 0 : int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0");
+            bool league = (int)leagueType != ARENA_PRACTICE && (int)leagueType != ARENA_PROMOTION;
+            int points = league ? int.Parse(arenaClass((int)state["class"])?[result + "_point"] ?? "0") : 0;
             state["league_point"] = (int)state["league_point"] + points;
             state["streak_count"] = result == "win" ? ((int?)state["streak_count"] ?? 0) + 1 : 0;
-            // The class's awards for playing (a practice match gives none).
-            JsonArray awards = arenaAwards(user, (int)leagueType == ARENA_PRACTICE ? "0" : arenaClass((int)state["class"])?["play_award_group"] ?? "0");
+            JsonArray awards = arenaAwards(user, league ? arenaClass((int)state["class"])?["play_award_group"] ?? "0"
+                : (int)leagueType == ARENA_PROMOTION && result == "win" ? arenaClass((int)state["class"])?["promotion_award_group"] ?? "0" : "0");
             if ((int)leagueType == ARENA_PROMOTION && result == "win")
             {
                 state["class"] = (int)state["class"] + 1;
