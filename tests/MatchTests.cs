@@ -171,6 +171,7 @@ public class MatchTests
         JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = session });
         long played = (long)team["user_footballers"][0]["id"];
         long benched = (long)team["user_footballers"][1]["id"];
+        int benchedExperience = (int)team["user_footballers"][1]["experience"];
 
         JsonObject win = Session.Call("save_friend_match", result(session, start(session, rival), userId(rival), 2, 1, played));
         Assert.Equal(WIN_EXP, (int)win["user_footballers"].AsArray().Single()["experience"]);
@@ -179,7 +180,7 @@ public class MatchTests
         Assert.Equal(10000 + 300 + 100, (int)lose["user_data"]["game_point"]);
 
         JsonObject after = Session.Call("get_user_team", new JsonObject { ["session_id"] = session });
-        Assert.Equal(0, (int)after["user_footballers"].AsArray().First(f => (long)f["id"] == benched)["experience"]);
+        Assert.Equal(benchedExperience, (int)after["user_footballers"].AsArray().First(f => (long)f["id"] == benched)["experience"]);
     }
 
     [Fact]
