@@ -247,12 +247,14 @@ public static class PlayerStart
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
-        // The arena (its other buttons by the rule from names): the ranking's tabs (ListType, then RankingType order); the scout's
-        // button, its prizes' panels, the first children of the scout's award list (the scene's own), and its badge's text in its badge.
+        // The arena (its other buttons by the rule from names): the ranking's tabs (ListType, then RankingType order); the league's
+        // match button; the scout's button, its prizes' panels, the first children of the scout's award list (the scene's own), and
+        // its badge's text in its badge.
         string[] rankingTabs = { "e_listTypeToggle[0]", "OnClickButtonTopTen", "e_listTypeToggle[1]", "OnClickButtonRival",
             "e_rankingTypeToggle[0]", "OnClickButtonRanking", "e_rankingTypeToggle[1]", "OnClickButtonLastRanking", "e_rankingTypeToggle[2]", "OnClickButtonLeagueRanking" };
         for (int tab = 0; tab < rankingTabs.Length; tab += 2)
             Engine.FileCalls["Arena.ArenaRankingScene." + rankingTabs[tab]] = "ValueChanged:" + rankingTabs[tab + 1] + "()";
+        Engine.FileCalls["Arena.ArenaLeagueScene.e_leagueMatchCostText"] = "OnClickButtonLeagueMatch()";
         Engine.FileCalls["Arena.ArenaScoutScene.eButtonScout"] = "OnClickGacha()";
         // The practice's search dialog's yes; the scout's choice of one draw or as many as the tickets pay for.
         Engine.FileCalls["Arena.ArenaOpponentSearchDialog/eButtonYes"] = "OnClickButtonYes()";
