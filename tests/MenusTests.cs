@@ -594,6 +594,25 @@ public class MenusTests
         Assert.Equal(2, getUserTeam().mUserFootballers.Values.Count(f => f.awake_level == 1));
     }
 
+    [Fact]
+    public void AFootballersLimitBrokenWithASpiritStone()
+    {
+        m_runner = Session.StartAtTop("FC Spirit");
+        openFormation();
+        const string panel = "eFieldList/ePlayer[1]";
+        const int stone = 3001;
+        long id = m_runner.Get<PlayerPanel>(panel).mPlayer.m_OwnedFootballerID;
+        int breaks = onServer(id).limit_break, stones = held(stone);
+        openProfile(panel);
+        does("click ProfileWindowNew(Clone)/eProfileSpilitButton");
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SpilitDialog>() != null, 30 * 60));
+        m_runner.RunFrames(15);
+        does("click SpilitDialog(Clone)/ePositiveButton");
+        Assert.True(m_runner.RunUntil(() => GameStateManager.mOwnedFootballerData.mValue[id].limit_break == breaks + 1, 30 * 60));
+        Assert.Equal(breaks + 1, onServer(id).limit_break);
+        Assert.Equal(stones - 1, held(stone));
+    }
+
     /// <summary>The profile's skill button, the listed skill item's button, its dialog's use and the skill ball dialog's first slot.</summary>
     private void useSkillItem(string name)
     {

@@ -436,6 +436,7 @@ public static class PlayerStart
         // points' window's rows give or take a point at a tap (LongPress calls at the press), its buttons decide, reset and close.
         Engine.FileCalls["ProfileWindow.eAllocate"] = "OnClickAllocatableButton()";
         Engine.FileCalls["ProfileWindow.eAwakeButton"] = "OnClickAwakeButton()";
+        Engine.FileCalls["SpilitDialog.ePositiveButton"] = "OnPositiveButtonClicked()";
         Engine.FileCalls["ProfileWindow.eUseSkillBallButton"] = "OnClickUseSkillBallButton()";
         Engine.FileValues["LongPress.eCallEventFirstPress"] = "True";
         Engine.FileCalls["AllocateWindow.e_OkLockButton"] = "OnClickDecideButton()";

@@ -104,11 +104,12 @@ namespace DataBase
 			typeof(ExchangeMedalDataManager),
 			typeof(ExchangeTicketsDataManager),
 			typeof(UnlockContentDataManager),
-			// the items used on the club and its footballers (tickets, skill balls and awakening)
+			// the items used on the club and its footballers (tickets, skill balls, limit breaks and awakening)
 			typeof(ExperienceTicketsDataManager),
 			typeof(SkillDataManager),
 			typeof(SkillBallDataManager),
 			typeof(PcFootballerSpecialtiesDataManager),
+			typeof(LimitBreakItemDataManager),
 			// the regulation cups' phases and awards, and the phases' names
 			typeof(RegulationCupPhaseDataManager),
 			typeof(RegulationCupAwardDataManager),
