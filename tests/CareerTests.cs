@@ -342,7 +342,7 @@ public class CareerTests
     // appeared); the raid's button, once it has come on, goes to the raid.
     private static void toRaid(Runner runner)
     {
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton"));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<ResultWindowManager>().eNext)));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RESULT), FRAMES));
         Assert.NotNull(CareerDataManager.Instance.mCareerStatusResponse.mChallengeRaid);
         Assert.True(runner.RunUntil(() => runner.Find("LeagueResult/eCareerRaidButton").activeInHierarchy, FRAMES));
@@ -397,7 +397,7 @@ public class CareerTests
     private static TheGame playFirstHalf(Runner runner)
     {
         GameObject[] parts = Object.FindObjectOfType<MatchScene>().e_MatchObjectParts;
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(parts[parts[1].activeSelf ? 1 : 0]) + " GoToFormationScene"));
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(parts[parts[1].activeSelf ? 1 : 0])));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), FRAMES));
         TheGame game = Object.FindObjectOfType<TheGame>();
         Session.PressStart(runner);

@@ -45,7 +45,7 @@ public class GuildTests
 		UnionSearchMenuPanel found = null;
 		Assert.True(runner.RunUntil(() => (found = listed()) != null, FRAMES));
 		Assert.Equal("Open Doors", UnionMessenger.Instance.mGuildJoinCandidates.Single().guild_name);
-		SocialTests.does(runner, "click " + Runner.PathOf(found.gameObject) + " OnClickProfileButton");
+		SocialTests.does(runner, "click " + Runner.PathOf(found.gameObject));
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionInfoWindow>() != null, FRAMES));
 		SocialTests.does(runner, "type eInputMessage Let me in");
 		SocialTests.does(runner, "click eBtnOfferRequest");
@@ -58,7 +58,7 @@ public class GuildTests
 		Assert.True(runner.RunUntil(() => (proposal = proposalShown()) != null, FRAMES));
 		runner.RunFrames(10);
 		Assert.Equal("Let me in", UnionMessenger.Instance.mGuildInviting.Single().comment);
-		SocialTests.does(runner, "click " + Runner.PathOf(proposal.gameObject) + "/m_Button[1] ClickButtonAction 0");
+		SocialTests.does(runner, "click " + Runner.PathOf(proposal.gameObject) + "/m_Button[1]");
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionInvitationWindow>() != null, FRAMES));
 		runner.RunFrames(3);
 		SocialTests.does(runner, "click e_YesButtonText");
@@ -84,7 +84,7 @@ public class GuildTests
 		UnionMemberPanel proposal = null;
 		Assert.True(runner.RunUntil(() => (proposal = proposalShown()) != null, FRAMES));
 		runner.RunFrames(10);
-		SocialTests.does(runner, "click " + Runner.PathOf(proposal.gameObject) + "/m_Button[2] ClickButtonAction 1");
+		SocialTests.does(runner, "click " + Runner.PathOf(proposal.gameObject) + "/m_Button[2]");
 		SocialTests.answerDialog(runner, "eButtonYes");
 		SocialTests.answerDialog(runner, "eButtonOk");
 		Assert.True(runner.RunUntil(() => proposalShown() == null, FRAMES));

@@ -252,10 +252,14 @@ public class MatchTests
         if (formationListItem > 0)
         {
             runner.RunFrames(60);
-            string list = "FormationMenu/eTacticalList/e_FormationBtn";
-            foreach (string tap in new[] { "click " + list + " OnClickBtn", "frames 30",
-                "click " + list + "/eList/eScrollViewControl/eContentPanel/eContentsPrefab(Clone)[" + formationListItem + "]", "frames 30", "click " + list + "/eList OnClickClose" })
-                Assert.DoesNotMatch("^(not found|inactive|no )", runner.Execute(tap));
+            Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/e_FormationBtn"));
+            runner.RunFrames(30);
+            FormationMenu.FormartionListItem item = Object.FindObjectsOfType<FormationMenu.FormartionListItem>().First(i => i.FormationIndex == formationListItem - 1);
+            foreach (string tap in new[] { "click " + Runner.PathOf(item.gameObject), "click e_FormartionBtn/eList/eCloseBtn" })
+            {
+                Assert.StartsWith("clicked", runner.Execute(tap));
+                runner.RunFrames(30);
+            }
         }
         Session.PressStart(runner);
         if (formationListItem > 0)

@@ -81,7 +81,7 @@ public class MenusTests
         does("click eTacticalList/e_FormationBtn");
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
-        does("click " + Runner.PathOf(item.gameObject) + " OnClick True");
+        does("click " + Runner.PathOf(item.gameObject));
         does("click e_FormartionBtn/eList/eCloseBtn");
         Assert.Equal(formation, team.SelectedFormationIndex);
         // The reserve list opened with the change button, and its footballer dragged onto the first field player.
@@ -144,11 +144,10 @@ public class MenusTests
         tap(dialog, button);
     }
 
-    /// <summary>The button's object tapped until the dialog has gone (with METHOD, the dialog's method the dialog's file wires
-    /// its click to).</summary>
-    internal void tap(Dialog dialog, string button, string method = null)
+    /// <summary>The button's object tapped until the dialog has gone.</summary>
+    internal void tap(Dialog dialog, string button)
     {
-        string command = "click " + Runner.PathOf(dialog.gameObject) + "/" + button + (method != null ? " " + method : ""), answer = null;
+        string command = "click " + Runner.PathOf(dialog.gameObject) + "/" + button, answer = null;
         Assert.True(m_runner.RunUntil(() => { if (!dialog || !dialog.gameObject.activeInHierarchy) return true; answer = m_runner.Execute(command); return false; }, 30 * 60), answer);
     }
 
@@ -374,15 +373,15 @@ public class MenusTests
         ButtonItem button = null;
         Assert.True(m_runner.RunUntil(() => (button = shop.GetComponentsInChildren<ButtonItem>().FirstOrDefault(b => b.eTextItemName.text == good)) != null, 30 * 60));
         m_runner.RunFrames(60);
-        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem OnButtonClick");
+        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem");
         ItemDialog item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
         m_runner.RunFrames(30);
-        does("click " + Runner.PathOf(item.gameObject) + "/eButtonPurchase OnButtonClickPurchase");
+        does("click " + Runner.PathOf(item.gameObject) + "/eButtonPurchase");
         ItemBuyDialog confirm = null;
         Assert.True(m_runner.RunUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 10));
         m_runner.RunFrames(30);
-        tap(confirm, "e_ButtonYes", "OnButtonClickYes");
+        tap(confirm, "e_ButtonYes");
     }
 
     [Fact]
@@ -398,7 +397,7 @@ public class MenusTests
         int drinksBefore = GameStateManager.HaveItemStack(1);
         PresentPanel drinks = scene.GetComponentsInChildren<PresentPanel>().First(panel => panel.eItemObject.activeSelf);
         int id = drinks.GetId();
-        does("click " + Runner.PathOf(drinks.gameObject) + " OnButtonClickReceiveItem");
+        does("click " + Runner.PathOf(drinks.eGetBtn));
 
         Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
         Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
@@ -419,7 +418,7 @@ public class MenusTests
         ButtonItem button = null;
         Assert.True(m_runner.RunUntil(() => (button = listed(name)) != null, 30 * 60), name);
         m_runner.RunFrames(30);
-        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem OnButtonClick");
+        does("click " + Runner.PathOf(button.gameObject) + "/eButtonItem");
         useInDialog();
     }
 
@@ -428,7 +427,7 @@ public class MenusTests
         ItemDialog dialog = null;
         Assert.True(m_runner.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<ItemDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 30 * 60));
         m_runner.RunFrames(30);
-        does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonUse OnButtonClickUse");
+        does("click " + Runner.PathOf(dialog.gameObject) + "/eButtonUse");
     }
 
     private static JsonObject server(string endpoint, JsonObject request)
@@ -526,7 +525,7 @@ public class MenusTests
             Assert.Equal((0, 1), (onServer(id).ability_finish, onServer(id).ability_bonus_point));
             Assert.Equal(items - 1, held(reset));
             does("click AllocateWindow(Clone)/eCloseButton");
-            does("click ProfileWindowNew(Clone) OnClickClose");
+            does("click ProfileWindowNew(Clone)/eCloseButton");
             Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
         }
         // The point spent again, and no reset item left: the window says so, and sends nothing.
@@ -564,7 +563,7 @@ public class MenusTests
         // A footballer short of every limit break: his profile's awake button is locked.
         openProfile(field.First(path => m_runner.Get<PlayerPanel>(path).mPlayer.GetOwnedFootballer().limit_break < limit));
         Assert.StartsWith("not interactable", m_runner.Execute("click ProfileWindowNew(Clone)/eAwakeButton"));
-        does("click ProfileWindowNew(Clone) OnClickClose");
+        does("click ProfileWindowNew(Clone)/eCloseButton");
         Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
 
         const int stone = 3001;
@@ -587,8 +586,8 @@ public class MenusTests
             Assert.Equal(1, onServer(id).awake_level);
             Assert.Equal(stones - 2, held(stone));
             m_runner.RunFrames(60);
-            does("click AwakeDialog(Clone) OnClickCloseButton");
-            does("click ProfileWindowNew(Clone) OnClickClose");
+            does("click AwakeDialog(Clone)/eCloseButton");
+            does("click ProfileWindowNew(Clone)/eCloseButton");
             Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
         }
         Assert.Equal(2, getUserTeam().mUserFootballers.Values.Count(f => f.awake_level == 1));
@@ -634,7 +633,7 @@ public class MenusTests
             Assert.Equal(removers - 1, held(remover));
             // No skill left to take out and no ball of his: the profile offers no skill item.
             Assert.True(m_runner.RunUntil(() => !m_runner.Find("ProfileWindowNew(Clone)/eUseSkillBallButton").activeSelf, 30 * 60));
-            does("click ProfileWindowNew(Clone) OnClickClose");
+            does("click ProfileWindowNew(Clone)/eCloseButton");
             Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProfileWindow>() == null, 30 * 60));
         }
     }

@@ -145,7 +145,7 @@ public class NetworkTests
         closeAssistant(runner, "MSG_TUTORIAL_S_RESTART01");
         TopBodyButton top = UnityEngine.Object.FindObjectOfType<TopBodyButton>();
         Assert.True(top.career_taphere.activeSelf && top.career_button.enabled && top.e_RightButtons.All(b => b == top.career_button || !b.enabled));
-        does(runner, "click " + Runner.PathOf(top.career_button.gameObject) + " OnButtonClickCarrer");
+        does(runner, "click " + Runner.PathOf(top.career_button.gameObject));
 
         // The career: the assistant's words, then the panel tapped here (the area, then its league) and
         // the league's entry confirmed lead to the tutorial match's screen.
@@ -164,7 +164,7 @@ public class NetworkTests
         // The match screen's formation: the assistant asks for a swap, an arrow points from a bench
         // footballer to the tenth starter, and the player drags the one onto the other.
         runner.RunFrames(90);
-        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]) + " GoToFormationScene");
+        does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1]));
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.FORMATION), 30 * 60));
         closeAssistant(runner, "MSG_TUTORIAL_S_SECRETARY00073");
         FormationMenu.Tutorial.DragArrow arrow = UnityEngine.Object.FindObjectOfType<FormationMenu.Tutorial.TutorialCanvas>().DragArrow;
@@ -209,7 +209,7 @@ public class NetworkTests
         Team team = TeamManager.mInstance.mPlayerTeam;
         Assert.Empty(Session.ExceptionsWhile(() =>
         {
-            does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext) + " PushNextButton");
+            does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext));
             Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
             runner.RunFrames(60);
         }));
@@ -224,16 +224,16 @@ public class NetworkTests
         LeagueResultScene leagueResult = UnityEngine.Object.FindObjectOfType<LeagueResultScene>();
         LeagueResultWait wait = leagueResult.eLeagueResultWait;
         LeagueDropItem drop = leagueResult.eLeagueDropItem;
-        foreach ((GameObject button, string method, string title) in new[]
+        foreach ((GameObject button, string title) in new[]
         {
-            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, "OnClickButton", null),
-            (wait.eButton, "OnButtonClick", "MSG_RESULT_T_AREARESULT"), (drop.eButton, "OnClickButton", null),
+            (wait.eButton, "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, null),
+            (wait.eButton, "MSG_RESULT_T_AREARESULT"), (drop.eButton, null),
         })
         {
             Assert.True(runner.RunUntil(() => button.activeInHierarchy, 30 * 60));
             if (title != null)
                 Assert.Equal(TextDataManager.Change(title), wait.eTextTitle.text);
-            does(runner, "click " + Runner.PathOf(button) + " " + method);
+            does(runner, "click " + Runner.PathOf(button));
             runner.RunFrames(15);
         }
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));

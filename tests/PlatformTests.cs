@@ -167,7 +167,7 @@ public class PlatformTests
     private static void BuyCoins(Runner runner, int panel, string pack)
     {
         Assert.Contains("\"" + pack + "\"", runner.Execute("tree eItemPrefab(Clone)[" + panel + "]"));
-        runner.Execute("click eItemPrefab(Clone)[" + panel + "]/eButtonItem OnButtonClick");
+        runner.Execute("click eItemPrefab(Clone)[" + panel + "]/eButtonItem");
         Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<ItemDialog>() != null, 30 * 10));
         runner.RunFrames(30);
         runner.Execute("click eButtonPurchase");

@@ -31,14 +31,14 @@ public class SocialTests
 		search(runner, 1, "Rival By Name");
 		FriendImageWindow found = null;
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Name")) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes));
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") == null, FRAMES));
 
 		// By invitation id (the first category), the search opened again from the friend list's tab.
 		tab(runner, 1);
 		search(runner, 0, invitation);
 		Assert.True(runner.RunUntil(() => (found = shown("FC Rival By Id")) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(found.e_ObjButtonYes));
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Id") == null, FRAMES));
 
 		// Both listed under the requests, marked as applying.
@@ -148,7 +148,7 @@ public class SocialTests
 		does(runner, "click eTogglePresent");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListClubHouse>())) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject));
 		runner.RunFrames(10);
 		propose(runner, "FC Box Partner");
 		JsonNode offered = Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]["from_user_box_trade_footballers"][0];
@@ -185,7 +185,7 @@ public class SocialTests
 		does(runner, "click e_CanvasTrade/e_LockAddPlayerButton");
 		TradePlayerPanel panel = null;
 		Assert.True(runner.RunUntil(() => (panel = offerable(active<TradeListReserve>())) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(panel.eButtonYes.gameObject));
 		runner.RunFrames(10);
 		Assert.Single(trade.GetSendUserPlayerList());
 		propose(runner, "FC Swap Partner");
@@ -336,7 +336,7 @@ public class SocialTests
 		// The friend's club information, its present button, the drink's button and the item dialog's present button.
 		FriendImageWindow friend = null;
 		Assert.True(runner.RunUntil(() => (friend = shown("FC Gift Taker")) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(friend.gameObject) + " OnClickProfile");
+		does(runner, "click " + Runner.PathOf(friend.gameObject));
 		Assert.True(runner.RunUntil(() => ClubInformation.IsInstance && runner.Find("e_ClubBasicInfoPanel/e_BtnPresent") != null, FRAMES));
 		runner.RunFrames(10);
 		does(runner, "click e_ClubBasicInfoPanel/e_BtnPresent");
@@ -570,7 +570,7 @@ public class SocialTests
 		openTradeScene(runner);
 		FriendImageWindow window = null;
 		Assert.True(runner.RunUntil(() => (window = shown(partner)) != null, FRAMES));
-		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes) + " OnClickYes");
+		does(runner, "click " + Runner.PathOf(window.e_ObjButtonYes));
 	}
 
 	// The trade scene: the footer's team menu, its sell list and the list's trade button.

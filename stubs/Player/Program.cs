@@ -272,6 +272,8 @@ public static class PlayerStart
         // A club's window of the friend screen (the approval tab's, the trade's friends'): its yes and no buttons.
         Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonYes"] = "OnClickYes()";
         Engine.FileCalls["FriendList.FriendImageWindow.e_ObjButtonNo"] = "OnClickNo()";
+        // The window itself opens the club's information.
+        Engine.FileCalls["FriendList.FriendImageWindow/"] = "OnClickProfile()";
         // The club information's present button opens its gift list; an item dialog's present button gives the item.
         Engine.FileCalls["ClubBasicInfoPanel.e_BtnPresent"] = "ClubInformation.OnClickPresent()";
         Engine.FileCalls["ItemDialog.eButtonPresent"] = "OnButtonClickPresent()";
@@ -358,6 +360,9 @@ public static class PlayerStart
         Engine.FileCalls["ProfileWindow.eAutoAllocButton"] = "OnClickAutoAllocatableButton()";
         Engine.FileCalls["ProfileWindow/eAllocButton"] = "OnClickAllocatableButton()";
         Engine.FileCalls["ProfileWindow.eProfileSpilitButton"] = "OnClickSpilitButton()";
+        // Its close button; the awakening dialog's close.
+        Engine.FileCalls["ProfileWindow/eCloseButton"] = "OnClickClose()";
+        Engine.FileCalls["AwakeDialog/eCloseButton"] = "OnClickCloseButton()";
         // The mini-games' pause button, its resume and retire.
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
         Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
@@ -394,6 +399,10 @@ public static class PlayerStart
         foreach (string info in new[] { "Nationality", "Stance", "Comment", "Language" })
             Engine.FileCalls["UnionClient.UnionInfo.e_" + info + ".button"] = "OnClick" + info + "()";
         Engine.FileCalls["UnionClient.UnionMessageWindow.e_InputMessage"] = "EndEdit:OnEndEdit()";
+        // A guild found: its panel opens its information. A member panel's action buttons (ActionButton, in ButtonName order) pass their slot.
+        Engine.FileCalls["UnionClient.UnionSearchMenuPanel/"] = "OnClickProfileButton()";
+        for (int action = 0; action < 2; action++)
+            Engine.FileCalls["UnionClient.UnionMemberPanel.e_ActionButton[" + action + "].m_Button"] = "ClickButtonAction(" + action + ")";
         // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
         Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
         Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";

@@ -367,7 +367,7 @@ namespace UnityEngine
                     // an array of a serializable class: Unity's deserialization leaves no empty slot
                     if (v is Array arr && arr.Rank == 1 && IsSerializableClass(ft.GetElementType()) && ft.GetElementType().GetConstructor(Type.EmptyTypes) != null && depth <= FillDepth)
                         for (int i = 0; i < arr.Length; i++)
-                            if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillFields(made, c, depth + 1); arr.SetValue(made, i); }
+                            if (arr.GetValue(i) == null) { var made = Activator.CreateInstance(ft.GetElementType()); FillHeld(made, c, depth + 1, f.Name + "[" + i + "]"); arr.SetValue(made, i); }
                     // a serializable class the code made itself: the scene file fills its fields too
                     if (v != null && !(v is Object) && IsSerializableClass(ft) && depth <= FillDepth) FillHeld(v, c, depth + 1, f.Name);
                     // a serializable struct of the game's: the same, its filled copy set back (each slot's, for an array of them
