@@ -155,20 +155,14 @@ public class CareerTests
     public void AGuildCupMatchIsPlayedToItsResult()
     {
         // The club's guild, and a club of another guild, the guild cup's opponent.
-        string rival = Session.KnownUser("FC Guild Rival"), uuid = Session.KnownUser("FC Guild Cup");
-        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Rival Guild" }, rival)["status_code"]);
-        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Cup Guild" }, uuid)["status_code"]);
+        guildMaster("FC Guild Rival");
+        string uuid = guildMaster("FC Guild Cup");
         Runner runner = Session.StartAtTop(uuid: uuid);
 
         // The game menu's guild cup, its Get Ready, the club's menu's next game: the match against the rival, played to
         // its result, whose points the club's guild cup result holds; the result's next and its score window return to the
         // club's menu.
-        openGameMenu(runner, 5);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
-        runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
-        runner.RunFrames(30);
+        openGuildCupMenu(runner);
         Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         // (a club of another guild: the rival, or the club of a guild another test has made on the same server)
@@ -403,5 +397,111 @@ public class CareerTests
         Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
         return game;
+    }
+
+    // A known club that has made its guild (named after it).
+    private static string guildMaster(string club)
+    {
+        string uuid = Session.KnownUser(club);
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = club + " Guild" }, uuid)["status_code"]);
+        return uuid;
+    }
+
+    // The game menu's guild cup, its Get Ready: the club's guild cup menu.
+    private static void openGuildCupMenu(Runner runner)
+    {
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        runner.RunFrames(30);
+    }
+
+    // A guild cup match of the cup's first day, its result saved as the match's result saves it; the answer.
+    private static JsonObject saveGuildCupMatch(string uuid, int scored, int conceded)
+    {
+        JsonNode key = Session.Call("get_guild_cup_match_opponent", new JsonObject { ["now_play_day"] = 1 }, uuid)["transaction_key"];
+        return Session.Call("save_guild_cup_match", new JsonObject { ["transaction_key"] = key?.DeepClone(), ["guild_cup_day"] = 1,
+            ["user_score"] = scored, ["opponent_score"] = conceded, ["user_possession"] = 60 }, uuid);
+    }
+
+    [Fact]
+    public void AGuildCupDayPlayedToItsLastMatchIsReplayedWithAWhistle()
+    {
+        guildMaster("FC Whistle Rival");
+        string uuid = guildMaster("FC Whistle");
+        // The day's three matches (GUILD_CUP_DAY_MAX_GAME), each won 1-0 with 60% possession (56 points), played: no fourth,
+        // and no rematch without a whistle; one bought.
+        for (int match = 1; match <= 3; match++)
+            Assert.Equal(0, (int)saveGuildCupMatch(uuid, 1, 0)["status_code"]);
+        Assert.Equal(1055, (int)Session.Call("get_guild_cup_match_opponent", new JsonObject { ["now_play_day"] = 1 }, uuid)["status_code"]);
+        Assert.Equal(1085, (int)Session.Call("use_rematch_guild_cup", new JsonObject { ["now_play_day"] = 1 }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("purchase_shop_item", new JsonObject { ["shop_item_id"] = 33 }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The club's menu's reset, its use of the whistle answered yes and its done answered: the server has spent the
+        // whistle and cleared the day's matches, kept the points won, and the next game plays again.
+        openGuildCupMenu(runner);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnReset"));
+        answer(runner, "Yes");
+        answer(runner, "Ok");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        Assert.DoesNotContain(Session.Call("get_user_item_stacks", new JsonObject(), uuid)["items"].AsArray(), stack => (int)stack["item_id"] == 33);
+        JsonNode result = Session.Call("get_guild_cup_info", new JsonObject(), uuid)["current_user_guild_cup_result"];
+        Assert.Null(result["day_1_get_points"]["get_point_1st"]);
+        Assert.Equal(3 * 56, (int)result["week_total_point"]);
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+    }
+
+    [Fact]
+    public void AGuildCupOpponentIsChangedForGuildPoints()
+    {
+        guildMaster("FC Change Rival");
+        guildMaster("FC Change Other");
+        string uuid = guildMaster("FC Changer");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["guild_point"] = 300 }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The match screen's opponent change, answered yes: a club of another guild, shown, for 100 guild points (after the
+        // match's 1).
+        openGuildCupMenu(runner);
+        Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        string first = UnionCupDataManager.mOpponent.other_user.club_name;
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click e_ChangeOpponent"));
+        answer(runner, "Yes");
+        string changed = null;
+        Assert.True(runner.RunUntil(() => (changed = UnionCupDataManager.mOpponent.other_user.club_name) != first && shows(changed), FRAMES));
+        Assert.NotEqual("FC Changer", changed);
+        Assert.Equal(199, (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_point"]);
+    }
+
+    [Fact]
+    public void TheGuildCupRankingShowsTheGuildsPointsAndAGuildsResultsItsClubs()
+    {
+        guildMaster("FC Ranked Rival");
+        string uuid = guildMaster("FC Ranked");
+        // A match won 3-0 with 60% possession: 10 + 30 + 15 + 15 + 6 points.
+        Assert.Equal(0, (int)saveGuildCupMatch(uuid, 3, 0)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The guild cup's guild record's ranking button: the club's guild's panel with its points; the panel: the guild's
+        // results, its club with its best score.
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eUnionCupSituationScore/button[2]"));
+        UnionCup.UnionRankPanel own = null;
+        Assert.True(runner.RunUntil(() => (own = Object.FindObjectsOfType<UnionCup.UnionRankPanel>().FirstOrDefault(p => p.eGuildNameText.text == "FC Ranked Guild")) != null, FRAMES));
+        Assert.Equal("76 pt", own.eTotalPtsNumText.text);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(own.gameObject)));
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<UnionCup.OtherUnionInfo>() != null, FRAMES));
+        UnionCup.UnionCupMemberPanel member = Object.FindObjectOfType<UnionCup.OtherUnionInfo>().GetComponentInChildren<UnionCup.UnionCupMemberPanel>();
+        Assert.Equal("FC Ranked", member.eClubNameText.text);
+        Assert.Equal("Best score 76", member.ePointText.text);
     }
 }

@@ -4,6 +4,9 @@
 // result, the goals scored, the goal difference and the possession, each worth its game_constants GUILD_CUP_MATCH_*
 // points as GuildScoreEvaluate shows them; no streak or level difference is counted), kept in its UserGuildCupResult (the day's points, its best and total, the week's),
 // and the guild's result (GuildCupResult) is its members' points. A club's guild cup is kept under its "guild_cup" key.
+// A club plays GUILD_CUP_DAY_MAX_GAME matches a day; a rematch whistle (HEAL_ITEM_CATEGORY_UNION_REMATCH_WHISTLE) spent on
+// a day played to that limit lets it play the day's matches again, and an opponent is changed for GUILD_CUP_CHANGE_COST
+// guild points.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +18,12 @@ namespace GameServer
     {
         // Network.StatusCode of a guild cup match with too few guild points (pennants).
         public const int NOT_ENOUGH_GUILD_POINT = 1079;
+        // Network.StatusCode of a rematch before the day's last match, of one with no whistle, of a match past the day's
+        // limit, and of a guild cup the masters don't hold.
+        public const int GUILD_CUP_NOT_USE_REVENGE_TICKET = 1051;
+        public const int NOT_ENOUGH_REVENGE_TICKET = 1085;
+        public const int GUILD_CUP_UPPER_LIMIT_TODAY_MATCH = 1055;
+        public const int GUILD_CUP_SCHEDULE_NOT_FOUND = 1054;
 
         private static readonly string[] s_dailyPoints = { "1st", "2nd", "3rd", "4th", "5th", "6th", "7th", "8th", "9th", "10th" };
 
@@ -33,6 +42,10 @@ namespace GameServer
             });
             m_endpoints["start_guild_cup_match"] = startGuildCupMatch;
             m_endpoints["save_guild_cup_match"] = saveGuildCupMatch;
+            m_endpoints["change_guild_cup_match_opponent"] = changeGuildCupMatchOpponent;
+            m_endpoints["use_rematch_guild_cup"] = useRematchGuildCup;
+            m_endpoints["get_guild_cup_ranks"] = getGuildCupRanks;
+            m_endpoints["get_guild_cup_results"] = getGuildCupResults;
         }
 
         // The guild cup running now (its guild_cup_schedules row), else null.
@@ -83,7 +96,6 @@ namespace GameServer
         // guilds by their sum.
         private JsonObject guildCupResult(JsonObject guild, int schedule)
         {
-            Func<JsonObject, int> total = g => guildMembersOf(g).Sum(member => weekMaxPoint(member, schedule));
             JsonObject master = m_usersByUuid.Values.FirstOrDefault(u => (int)u["user"]["user_id"] == (int)guild["master_user_id"]);
             var members = new JsonArray();
             foreach (JsonObject member in guildMembersOf(guild))
@@ -105,10 +117,26 @@ namespace GameServer
                 ["master_short_club_name"] = master?["user"]["short_club_name"]?.DeepClone(),
                 ["master_nationality_id"] = (int?)master?["user"]["nationality_id"] ?? 0,
                 ["participants"] = members.Count,
-                ["guild_ranking"] = 1 + m_guilds.Values.Count(other => other != guild && total(other) > total(guild)),
-                ["total_guild_get_point"] = total(guild),
+                ["guild_ranking"] = guildCupRanking(guild, schedule),
+                ["total_guild_get_point"] = guildCupPoints(guild, schedule),
                 ["guild_cup_members"] = members,
             };
+        }
+
+        private int guildCupPoints(JsonObject guild, int schedule)
+        {
+            return guildMembersOf(guild).Sum(member => weekMaxPoint(member, schedule));
+        }
+
+        private int guildCupRanking(JsonObject guild, int schedule)
+        {
+            return 1 + m_guilds.Values.Count(other => other != guild && guildCupPoints(other, schedule) > guildCupPoints(guild, schedule));
+        }
+
+        // The day's matches played: its n-th points kept.
+        private static int matchesOn(JsonObject result, int day)
+        {
+            return ((JsonObject)result["day_" + day + "_get_points"]).Count(point => point.Value != null);
         }
 
         // get_guild_cup_info: the club's guild and, while a guild cup runs, the cup, the club's and the guild's results (the client
@@ -136,8 +164,9 @@ namespace GameServer
             return ok(answer);
         }
 
-        // get_guild_cup_match_opponent: a club of another guild (in turn, by the matches played), with its guild cup team
-        // (else its main team), its results, and a transaction the match is saved under; the cup's guild points are paid.
+        // get_guild_cup_match_opponent: a club of another guild (in turn, by the matches played and the opponents changed),
+        // and a transaction the match is saved under, while the day's matches are under their limit; the cup's guild points
+        // are paid.
         private JsonObject getGuildCupMatchOpponent(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildOf(user);
@@ -145,33 +174,132 @@ namespace GameServer
             if (guild == null || cup == null)
                 return status(GUILD_NOT_BELONG);
             int schedule = int.Parse(cup["id"]);
-            List<JsonObject> rivals = m_usersByUuid.Values.Where(u => guildOf(u) != null && guildOf(u) != guild).OrderBy(u => (int)u["user"]["user_id"]).ToList();
-            if (rivals.Count == 0)
+            JsonObject rival = guildCupRival(user);
+            if (rival == null)
                 return status(INVALID_REQUEST_PARAMETER);
-            var userData = (JsonObject)user["user"];
-            int cost = int.Parse(cup["guild_point_cost"]), points = (int?)userData["guild_point"] ?? 0;
-            if (points < cost)
+            int day = Math.Max(1, Math.Min(7, (int?)request["now_play_day"] ?? 1));
+            if (matchesOn(userGuildCupResult(user, schedule), day) >= constant("GUILD_CUP_DAY_MAX_GAME"))
+                return status(GUILD_CUP_UPPER_LIMIT_TODAY_MATCH);
+            if (!payGuildPoints(user, int.Parse(cup["guild_point_cost"])))
                 return status(NOT_ENOUGH_GUILD_POINT);
-            userData["guild_point"] = points - cost;
             JsonObject state = guildCup(user);
-            int played = (int?)state["played"] ?? 0;
-            JsonObject rival = rivals[played % rivals.Count];
-            JsonObject rivalResult = userGuildCupResult(rival, schedule);
-            JsonObject deck = ((JsonArray)rival["user_teams"]).Cast<JsonObject>().FirstOrDefault(t => (int?)t["guild_cup_deck_flag"] == 1);
             string key = Guid.NewGuid().ToString("N");
             state["transaction_key"] = key;
             state["schedule"] = schedule;
-            int day = (int?)request["now_play_day"] ?? 1;
-            return ok(new JsonObject
+            JsonObject answer = guildCupOpponent(rival, schedule, day);
+            answer["transaction_key"] = key;
+            return ok(answer);
+        }
+
+        // change_guild_cup_match_opponent: the open match's opponent is the next club of another guild, for
+        // GUILD_CUP_CHANGE_COST guild points (the club's data answers what is left).
+        private JsonObject changeGuildCupMatchOpponent(JsonObject user, JsonObject request)
+        {
+            JsonObject state = guildCup(user);
+            if (guildOf(user) == null)
+                return status(GUILD_NOT_BELONG);
+            if (!isOpen(state, request))
+                return status(TRANSACTION_NOT_FOUND);
+            if (!payGuildPoints(user, constant("GUILD_CUP_CHANGE_COST")))
+                return status(NOT_ENOUGH_GUILD_POINT);
+            state["changes"] = ((int?)state["changes"] ?? 0) + 1;
+            JsonObject answer = guildCupOpponent(guildCupRival(user), (int)state["schedule"], Math.Max(1, Math.Min(7, (int?)request["day"] ?? 1)));
+            answer["user"] = user["user"].DeepClone();
+            return ok(answer);
+        }
+
+        // The club's guild cup opponent now: the clubs of other guilds in turn, else null.
+        private JsonObject guildCupRival(JsonObject user)
+        {
+            JsonObject guild = guildOf(user), state = guildCup(user);
+            List<JsonObject> rivals = m_usersByUuid.Values.Where(u => guildOf(u) != null && guildOf(u) != guild).OrderBy(u => (int)u["user"]["user_id"]).ToList();
+            return rivals.Count == 0 ? null : rivals[(((int?)state["played"] ?? 0) + ((int?)state["changes"] ?? 0)) % rivals.Count];
+        }
+
+        private static bool payGuildPoints(JsonObject user, int cost)
+        {
+            var userData = (JsonObject)user["user"];
+            int points = (int?)userData["guild_point"] ?? 0;
+            if (points < cost)
+                return false;
+            userData["guild_point"] = points - cost;
+            return true;
+        }
+
+        // An opponent as the client reads it: the club with its guild cup team (else its main team), its guild's rank and its
+        // results.
+        private JsonObject guildCupOpponent(JsonObject rival, int schedule, int day)
+        {
+            JsonObject rivalResult = userGuildCupResult(rival, schedule);
+            JsonObject deck = ((JsonArray)rival["user_teams"]).Cast<JsonObject>().FirstOrDefault(t => (int?)t["guild_cup_deck_flag"] == 1);
+            return new JsonObject
             {
                 ["opponent"] = matchOpponent(rival, (int?)deck?["deck_num"]),
-                ["opponent_guild_ranking"] = guildCupResult(guildOf(rival), schedule)["guild_ranking"].DeepClone(),
+                ["opponent_guild_ranking"] = guildCupRanking(guildOf(rival), schedule),
                 ["opponent_week_max_point"] = rivalResult["week_max_point"].DeepClone(),
                 ["opponent_today_point"] = rivalResult["day_" + day + "_max_point"]?.DeepClone(),
                 ["opponent_week_max_get_day"] = rivalResult["week_max_get_day"].DeepClone(),
                 ["opponent_week_total_point"] = rivalResult["week_total_point"].DeepClone(),
-                ["transaction_key"] = key,
+            };
+        }
+
+        // use_rematch_guild_cup: a day played to its limit (GUILD_CUP_DAY_MAX_GAME) is played again: a rematch whistle is
+        // spent and the day's n-th points are cleared, so its matches count from the first; the points won stay in the day's
+        // and the week's best and total. Refused before the day's last match and with no whistle.
+        private JsonObject useRematchGuildCup(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildOf(user);
+            Dictionary<string, string> cup = runningGuildCup();
+            if (guild == null || cup == null)
+                return status(GUILD_NOT_BELONG);
+            int schedule = int.Parse(cup["id"]), day = Math.Max(1, Math.Min(7, (int?)request["now_play_day"] ?? 1));
+            JsonObject result = userGuildCupResult(user, schedule);
+            if (matchesOn(result, day) < constant("GUILD_CUP_DAY_MAX_GAME"))
+                return status(GUILD_CUP_NOT_USE_REVENGE_TICKET);
+            int whistles = constant("HEAL_ITEM_CATEGORY_UNION_REMATCH_WHISTLE");
+            JsonObject whistle = list(user, "user_item_stacks").Cast<JsonObject>().FirstOrDefault(stack => (int)stack["category"] == whistles);
+            if (whistle == null)
+                return status(NOT_ENOUGH_REVENGE_TICKET);
+            addItem(user, (int)whistle["item_id"], -1);
+            foreach (string nth in s_dailyPoints)
+                result["day_" + day + "_get_points"]["get_point_" + nth] = null;
+            return ok(new JsonObject
+            {
+                ["current_user_guild_cup_result"] = result.DeepClone(),
+                ["current_guild_cup_result"] = guildCupResult(guild, schedule),
             });
+        }
+
+        // get_guild_cup_ranks: the guilds with points in the schedule's guild cup, by their rank (GuildRanking).
+        private JsonObject getGuildCupRanks(JsonObject user, JsonObject request)
+        {
+            int schedule = (int?)request["guild_cup_schedule_id"] ?? 0;
+            if (masterRow("guild_cup_schedules", schedule) == null)
+                return status(GUILD_CUP_SCHEDULE_NOT_FOUND);
+            var rankings = new JsonArray();
+            foreach (JsonObject guild in m_guilds.Values.Where(g => guildCupPoints(g, schedule) > 0).OrderByDescending(g => guildCupPoints(g, schedule)))
+            {
+                rankings.Add(new JsonObject
+                {
+                    ["guild"] = guildData(guild),
+                    ["total_guild_get_point"] = guildCupPoints(guild, schedule),
+                    ["ranking"] = guildCupRanking(guild, schedule),
+                });
+            }
+            return ok(new JsonObject { ["guild_rankings"] = rankings });
+        }
+
+        // get_guild_cup_results: the guild's (guild_id, else the club's own) result in the schedule's guild cup, its members'
+        // points.
+        private JsonObject getGuildCupResults(JsonObject user, JsonObject request)
+        {
+            JsonObject guild = guildAsked(user, request, out JsonObject refused);
+            if (guild == null)
+                return refused;
+            int schedule = (int?)request["guild_cup_schedule_id"] ?? 0;
+            if (masterRow("guild_cup_schedules", schedule) == null)
+                return status(GUILD_CUP_SCHEDULE_NOT_FOUND);
+            return ok(new JsonObject { ["guild_cup_result"] = guildCupResult(guild, schedule) });
         }
 
         // start_guild_cup_match: the first half is played under the open transaction.

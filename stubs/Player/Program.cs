@@ -229,6 +229,11 @@ public static class PlayerStart
         // score window (its points, its badges' animations each beside its animator) goes on with a tap.
         Engine.FileCalls["UnionCup.GuildCupTopMenuScene.eBtnGetReady"] = "ClickGetReady()";
         Engine.FileCalls["UnionCup.UnionCupUserMenu.eNextGameButton"] = "ClickNextGame()";
+        // The match screen's opponent change; the guild's record's ranking button opens the guilds' ranking, whose guild's
+        // panel opens that guild's results.
+        Engine.FileCalls["MatchScene.m_MatchObject.e_ChangeOpponent"] = "OnButtonClickChangeOpponent()";
+        Engine.FileCalls["UnionCup.UnionCupSituationScore.eUnionRankingButton.button"] = "OnClickUnionRanking()";
+        Engine.FileCalls["UnionCup.UnionRankPanel/"] = "ClickProfile()";
         Engine.FileCalls["ResultWindowManager.e_UnionScoreWindow"] = "PushNextOnUnionScoreResultWindow()";
         foreach (string badge in new[] { "e_ScoreBadgeAnim", "e_TotalScoreBadgeAnim" })
             Engine.FileComponents["UnionScoreResultWindow." + badge] = "AnimationControler,Animator";
