@@ -133,6 +133,12 @@ namespace GameServer
             return 1 + m_guilds.Values.Count(other => other != guild && guildCupPoints(other, schedule) > guildCupPoints(guild, schedule));
         }
 
+        // The day of the cup's seven a request names.
+        private static int guildCupDay(JsonNode day)
+        {
+            return Math.Max(1, Math.Min(7, (int?)day ?? 1));
+        }
+
         // The day's matches played: its n-th points kept.
         private static int matchesOn(JsonObject result, int day)
         {
@@ -177,7 +183,7 @@ namespace GameServer
             JsonObject rival = guildCupRival(user);
             if (rival == null)
                 return status(INVALID_REQUEST_PARAMETER);
-            int day = Math.Max(1, Math.Min(7, (int?)request["now_play_day"] ?? 1));
+            int day = guildCupDay(request["now_play_day"]);
             if (matchesOn(userGuildCupResult(user, schedule), day) >= constant("GUILD_CUP_DAY_MAX_GAME"))
                 return status(GUILD_CUP_UPPER_LIMIT_TODAY_MATCH);
             if (!payGuildPoints(user, int.Parse(cup["guild_point_cost"])))
@@ -203,7 +209,7 @@ namespace GameServer
             if (!payGuildPoints(user, constant("GUILD_CUP_CHANGE_COST")))
                 return status(NOT_ENOUGH_GUILD_POINT);
             state["changes"] = ((int?)state["changes"] ?? 0) + 1;
-            JsonObject answer = guildCupOpponent(guildCupRival(user), (int)state["schedule"], Math.Max(1, Math.Min(7, (int?)request["day"] ?? 1)));
+            JsonObject answer = guildCupOpponent(guildCupRival(user), (int)state["schedule"], guildCupDay(request["day"]));
             answer["user"] = user["user"].DeepClone();
             return ok(answer);
         }
@@ -252,7 +258,7 @@ namespace GameServer
             Dictionary<string, string> cup = runningGuildCup();
             if (guild == null || cup == null)
                 return status(GUILD_NOT_BELONG);
-            int schedule = int.Parse(cup["id"]), day = Math.Max(1, Math.Min(7, (int?)request["now_play_day"] ?? 1));
+            int schedule = int.Parse(cup["id"]), day = guildCupDay(request["now_play_day"]);
             JsonObject result = userGuildCupResult(user, schedule);
             if (matchesOn(result, day) < constant("GUILD_CUP_DAY_MAX_GAME"))
                 return status(GUILD_CUP_NOT_USE_REVENGE_TICKET);
@@ -322,7 +328,7 @@ namespace GameServer
             if (!isOpen(state, request))
                 return status(TRANSACTION_NOT_FOUND);
             int schedule = (int)state["schedule"];
-            int day = Math.Max(1, Math.Min(7, (int?)request["guild_cup_day"] ?? 1));
+            int day = guildCupDay(request["guild_cup_day"]);
             int scored = (int?)request["user_score"] ?? 0, conceded = (int?)request["opponent_score"] ?? 0;
             int outcome = scored > conceded ? 2 : scored == conceded ? 1 : 0;
             var got = new JsonObject
