@@ -470,13 +470,12 @@ public class CareerTests
         openGuildCupMenu(runner);
         Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
-        string first = UnionCupDataManager.mOpponent.other_user.club_name;
+        OtherUser first = UnionCupDataManager.mOpponent.other_user, changed = null;
         runner.RunFrames(30);
         Assert.StartsWith("clicked", runner.Execute("click e_ChangeOpponent"));
         answer(runner, "Yes");
-        string changed = null;
-        Assert.True(runner.RunUntil(() => (changed = UnionCupDataManager.mOpponent.other_user.club_name) != first && shows(changed), FRAMES));
-        Assert.NotEqual("FC Changer", changed);
+        Assert.True(runner.RunUntil(() => (changed = UnionCupDataManager.mOpponent.other_user).user_id != first.user_id && shows(changed.club_name), FRAMES));
+        Assert.NotEqual(GameStateManager.mUserData.mValue.guild_id, changed.guild_id);
         Assert.Equal(199, (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_point"]);
     }
 
