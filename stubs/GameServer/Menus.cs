@@ -131,6 +131,71 @@ namespace GameServer
             m_endpoints["assign_bonus_points"] = assignBonusPoints;
             m_endpoints["use_item_limit_break"] = limitBreak;
             m_endpoints["awakening"] = awaken;
+            m_endpoints["get_user_list"] = getUserList;
+            m_endpoints["save_user_active_division"] = saveUserActiveDivision;
+        }
+
+        // ---- the division choice (Others -> division): a device's clubs, one a division ----
+
+        // A device's clubs by their division (uuid -> division -> the user's object); the one it logs in with is m_usersByUuid's.
+        private readonly Dictionary<string, SortedDictionary<int, JsonObject>> m_clubsByDivision = new Dictionary<string, SortedDictionary<int, JsonObject>>();
+        // The division a device's next club signs up in, where it chose one it has no club in (its next log-in finds none).
+        private readonly Dictionary<string, int> m_newClubDivisions = new Dictionary<string, int>();
+
+        private SortedDictionary<int, JsonObject> clubsByDivision(string uuid)
+        {
+            SortedDictionary<int, JsonObject> clubs;
+            if (!m_clubsByDivision.TryGetValue(uuid, out clubs))
+                m_clubsByDivision[uuid] = clubs = new SortedDictionary<int, JsonObject>();
+            JsonObject active;
+            if (m_usersByUuid.TryGetValue(uuid, out active))
+                clubs[(int)active["user"]["division_id"]] = active;
+            return clubs;
+        }
+
+        // get_user_list: the device's clubs (DivisionUser), the divisions table's ids and the division it plays in.
+        private JsonObject getUserList(JsonObject user, JsonObject request)
+        {
+            var clubs = new JsonArray();
+            foreach (JsonObject club in clubsByDivision((string)user["uuid"]).Values)
+            {
+                var data = (JsonObject)club["user"];
+                JsonObject division = withDefaults("DivisionUser", new JsonObject());
+                foreach (string key in division.Select(pair => pair.Key).ToList())
+                {
+                    if (data[key] != null)
+                        division[key] = data[key].DeepClone();
+                }
+                clubs.Add(division);
+            }
+            return ok(new JsonObject
+            {
+                ["user_list"] = clubs,
+                ["division_list"] = new JsonArray(masterRows("divisions").Select(row => (JsonNode)int.Parse(row["id"])).ToArray()),
+                ["active_division_id"] = user["user"]["division_id"].DeepClone(),
+            });
+        }
+
+        // save_user_active_division: the device plays in a division of the divisions table from its next log-in, with its club
+        // there, or, where it has none, with the one it signs up next.
+        private JsonObject saveUserActiveDivision(JsonObject user, JsonObject request)
+        {
+            int division = (int?)request["division_id"] ?? 0;
+            if (masterRow("divisions", division) == null)
+                return status(INVALID_REQUEST_PARAMETER);
+            string uuid = (string)user["uuid"];
+            JsonObject club;
+            if (clubsByDivision(uuid).TryGetValue(division, out club))
+            {
+                m_usersByUuid[uuid] = club;
+                m_newClubDivisions.Remove(uuid);
+            }
+            else
+            {
+                m_usersByUuid.Remove(uuid);
+                m_newClubDivisions[uuid] = division;
+            }
+            return ok(new JsonObject());
         }
 
         // use_item: a match item gives the club back one match point, up to its level's most (club_levels); none is needed there.

@@ -201,6 +201,9 @@ namespace GameServer
             foreach (string key in new[] { "club_name", "short_club_name", "hometown_id", "nationality_id" })
                 userData[key] = request[key]?.DeepClone();
             userData["v260_tutorial_status"] = request["v260_tutorial_status"]?.DeepClone();
+            int division;
+            if (m_newClubDivisions.Remove(uuid, out division))
+                userData["division_id"] = division;
             var footballers = new JsonArray();
             foreach (JsonObject item in ((JsonArray)start["user_footballers"]).Cast<JsonObject>())
             {

@@ -340,6 +340,10 @@ public static class PlayerStart
         Engine.FileCalls["OthersScene/e_TimeSetting/eEndButton"] = "OnClickTimeSettingEnd()";
         Engine.FileCalls["OthersScene.e_HourToggles"] = "ValueChanged:OnClickChangeTimeHour(#)";
         Engine.FileCalls["OthersScene.e_MinuteToggles"] = "ValueChanged:OnClickChangeTimeMinute(#)";
+        // The division block's button opens the division choice; a division's panel's change button and the dialog's close.
+        Engine.FileCalls["OthersScene/e_DivElement/eDivisionButton"] = "OnButtonClickDivision()";
+        Engine.FileCalls["DivisionSelectPanel.eChangeBtn"] = "OnButtonClick()";
+        Engine.FileCalls["DivisionSelectDialog/eButtonClose"] = "OnButtonClickClose()";
         Engine.FileCalls["PassSetting/eButtonOk"] = "OnClickOk()";
         Engine.FileCalls["PassSetting/eButtonClose"] = "OnClickClose()";
         // Shop and box: a present's receive and sell buttons.
