@@ -133,6 +133,58 @@ public class ScreensTests
 		Assert.Equal("abcDEF12", (string)serverUser(uuid)["password"]);
 	}
 
+	// Others' division button tapped: the division choice's panels once listed.
+	private static DivisionSelectPanel[] openDivisions(Runner runner)
+	{
+		PlatformTests.OpenOptions(runner);
+		runner.RunFrames(30);
+		Assert.StartsWith("clicked", runner.Execute("click e_DivElement/eDivisionButton"));
+		DivisionSelectPanel[] panels = null;
+		Assert.True(runner.RunUntil(() => (panels = UnityEngine.Object.FindObjectsOfType<DivisionSelectPanel>()).Length > 0, 30 * 30));
+		return panels;
+	}
+
+	// The N-th division's change button and the confirmation's yes: the game goes back to the title.
+	private static void chooseDivision(Runner runner, int division)
+	{
+		Assert.StartsWith("clicked", runner.Execute("click ePanelPrefab(Clone)[" + division + "]/eChangeBtn"));
+		runner.RunFrames(15);
+		Assert.StartsWith("clicked", runner.Execute("click CanvasDialog/(Clone)/eButtonYes"));
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TITLE), 30 * 60));
+		Assert.Equal(division, SaveDataManager.Data.division_id);
+		runner.RunFrames(30);
+		runner.Execute("click eStartButton");
+	}
+
+	[Fact]
+	public void ADivisionChosenInOthersIsPlayedInFromTheNextStart()
+	{
+		Runner runner = Session.StartAtTop("FC Division One");
+		string uuid = PlayerPrefs.GetString("UUID");
+
+		// The divisions table's three, the club's own the active one (no change button), the others empty.
+		DivisionSelectPanel[] panels = openDivisions(runner);
+		Assert.Equal(new[] { "FC Division One", "MSG_DIVSELECT_T_NODATA_01", "MSG_DIVSELECT_T_NODATA_01" }, Array.ConvertAll(panels, panel => panel.eTextTeamName.text));
+		Assert.Equal(new[] { false, true, true }, Array.ConvertAll(panels, panel => panel.eChangeBtn.gameObject.activeSelf));
+
+		// Division 2, where the device has no club: the next log-in finds none and leads to the registration, and the club
+		// signed up then plays there.
+		chooseDivision(runner, 2);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.INITIAL_REGISTRATION), 30 * 60));
+		Session.KnownUser("FC Division Two", uuid);
+		runner = Session.StartAtTop(uuid: uuid);
+		Assert.Equal(2, GameStateManager.mUserData.mValue.division_id);
+		panels = openDivisions(runner);
+		Assert.Equal("FC Division Two", panels[1].eTextTeamName.text);
+		Assert.Equal(new[] { true, false, true }, Array.ConvertAll(panels, panel => panel.eChangeBtn.gameObject.activeSelf));
+
+		// Back to division 1: its club again from the next log-in.
+		chooseDivision(runner, 1);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP) || DialogManager.mInstance.IsExistWebViewDialog, 30 * 600));
+		Assert.Equal("FC Division One", GameStateManager.mUserData.mValue.club_name);
+		Assert.Equal(1, GameStateManager.mUserData.mValue.division_id);
+	}
+
 	[Fact]
 	public void AnAchievementsRewardIsReceivedAndTheListReopens()
 	{

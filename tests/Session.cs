@@ -55,10 +55,10 @@ public static class Session
         }
     }
 
-    /// <summary>A device the server knows: signed up earlier with the tutorial done and every content open (the last content stage).</summary>
-    public static string KnownUser(string clubName)
+    /// <summary>A device the server knows (a new one unless given): signed up earlier with the tutorial done and every content open (the last content stage).</summary>
+    public static string KnownUser(string clubName, string uuid = null)
     {
-        string uuid = Guid.NewGuid().ToString();
+        uuid = uuid ?? Guid.NewGuid().ToString();
         Assert.Equal(0, (int)Call("sign_up", new JsonObject { ["club_name"] = clubName, ["short_club_name"] = clubName }, uuid)["status_code"]);
         // The tutorial step the server's master data numbers as the last one.
         string step = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "master", "tutorials_o0_r0_all.csv"))
