@@ -95,12 +95,7 @@ public class CareerTests
     public void CupEntryIsRefusedForItsRuleAndTheRookiesPlayItsMatchToItsResult()
     {
         // Another club entered in the Rookie Cup with its second team (its rookies), the cup's opponent.
-        string rival = Session.KnownUser("FC Cup Rival");
-        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), rival)["user_teams"][1].DeepClone().AsObject();
-        rookies["cup_type"] = (int)CupType.REGULATION;
-        rookies["target_schedule_value"] = 1;
-        rookies["deck_type"] = 3;
-        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, rival)["status_code"]);
+        enterRookies("FC Cup Rival");
         Runner runner = Session.StartAtTop("FC Regulation");
 
         // The game menu's cup: the cups open for entry, the regulation cup (Rookie Cup: footballers
@@ -149,6 +144,109 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+    }
+
+    [Fact]
+    public void TheCupsScoreShowsItsTableAndTheTablesStatsTheClubsMatches()
+    {
+        // The club and a rival entered in the Rookie Cup: the rival has won a match 3-1, the club has lost its one 0-2.
+        string rival = enterRookies("FC Table Rival"), uuid = enterRookies("FC Table");
+        cupMatch(rival, 3, 1);
+        string opponent = cupMatch(uuid, 0, 2);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
+
+        // The panel's score: the cup's table at the club's page, each club's row with its record and points.
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/ScorePanel"));
+        Assert.True(runner.RunUntil(() => row("FC Table Rival") != null, FRAMES));
+        Assert.Equal(new[] { "W1", "D0", "L0", "3 pts" }, row("FC Table Rival"));
+        Assert.Equal(new[] { "W0", "D0", "L1", "0 pts" }, row("FC Table"));
+
+        // The table's stats button: the club's matches, the one played against its opponent at its score.
+        Assert.StartsWith("clicked", runner.Execute("click e_CupRanking/SafeAreaHeight/FrameWindow/Aspect/StatsButton"));
+        CupMatchListPanel match = null;
+        Assert.True(runner.RunUntil(() => (match = Object.FindObjectsOfType<CupMatchListPanel>().SingleOrDefault(p => p.isActiveAndEnabled)) != null, FRAMES));
+        Assert.Equal(new[] { opponent, "0", "2" }, new[] { "Text_ClubName", "Text_Score 1", "Text_Score 2" }.Select(text => match.transform.Find(text).GetComponent<UnityEngine.UI.Text>().text));
+    }
+
+    // The record and points the shown table's row of the club holds (null while none shows it).
+    private static string[] row(string club)
+    {
+        CupRankingPanel panel = Object.FindObjectsOfType<CupRankingPanel>().FirstOrDefault(p => p.isActiveAndEnabled && p.transform.parent.name == "RankingLayout" && p.transform.Find("Text_UserName").GetComponent<UnityEngine.UI.Text>().text == club);
+        return panel == null ? null : new[] { "Text_Win", "Text_Draw", "Text_Lose", "Text_Pts" }.Select(text => panel.transform.Find(text).GetComponent<UnityEngine.UI.Text>().text).ToArray();
+    }
+
+    [Fact]
+    public void ACupEntryIsCancelledFromTheFormationsSubMenu()
+    {
+        string uuid = enterRookies("FC Withdrawn");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
+
+        // The starting line-up shows the entered team; the sub-menu's entry cancel, answered yes: the server forgets the
+        // entry, the formation no longer holds it and its cancel button locks.
+        openEntryFormation(runner);
+        Assert.Equal((int)CupType.REGULATION, TeamManager.mInstance.mEditTeam.mEntryCupType);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eSubMenuBtn"));
+        runner.RunFrames(10);
+        FormationMenu.SubMenuWindow menu = Object.FindObjectOfType<FormationMenu.SubMenuWindow>();
+        Assert.StartsWith("clicked", runner.Execute("click eSubMenu/eEntryCancelBtn"));
+        answer(runner, "Yes");
+        Assert.True(runner.RunUntil(() => menu.eEntryCancelBtn.mLocked, FRAMES));
+        Assert.Equal(0, TeamManager.mInstance.mEditTeam.mEntryCupType);
+        Assert.Empty(Session.Call("get_possibility_cup", new JsonObject(), uuid)["current_cups"].AsArray());
+        // A cup the club is not entered in has no entry to cancel.
+        Assert.Equal(1030, (int)Session.Call("cancel_cup_entry", new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 }, uuid)["status_code"]);
+    }
+
+    [Fact]
+    public void ACupMatchGivenUpAtHalfTimeIsSavedAtItsScore()
+    {
+        enterRookies("FC Cup Walkout Rival");
+        string uuid = enterRookies("FC Cup Walkout");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
+
+        // Get Ready, the first half, then the header's back answered yes: the cup's result holds the game at its half-time score.
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        TheGame game = playFirstHalf(runner);
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        answer(runner, "Yes");
+        JsonNode result = null;
+        JsonObject cup = new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
+        Assert.True(runner.RunUntil(() => (int)(result = Session.Call("get_cup_info", cup, uuid)["current_cup_result"])["phase_1_win"] + (int)result["phase_1_lose"] + (int)result["phase_1_draw"] == 1, FRAMES));
+        Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)result["phase_1_goal_diff"]);
+    }
+
+    // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies.
+    private static string enterRookies(string club)
+    {
+        string uuid = Session.KnownUser(club);
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        rookies["cup_type"] = (int)CupType.REGULATION;
+        rookies["target_schedule_value"] = 1;
+        rookies["deck_type"] = 3;
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, uuid)["status_code"]);
+        return uuid;
+    }
+
+    // A Rookie Cup match the club played earlier against its next opponent, at that score; the opponent's club name.
+    private static string cupMatch(string uuid, int scored, int conceded)
+    {
+        JsonObject cup() => new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
+        JsonObject next = Session.Call("get_cup_match_opponent", cup(), uuid), result = cup();
+        result["transaction_key"] = next["transaction_key"].DeepClone();
+        result["user_score"] = scored;
+        result["opponent_score"] = conceded;
+        Assert.Equal(0, (int)Session.Call("save_cup_match", result, uuid)["status_code"]);
+        return (string)next["opponent"]["other_user"]["club_name"];
     }
 
     [Fact]

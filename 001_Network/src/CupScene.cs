@@ -37,6 +37,10 @@ public class CupScene : SceneBaseInMenuCommon
 	/// <summary>選んだカップのパネル（成績、スタメン設定と試合準備のボタン）</summary>
 	public CupMenuPanel e_CupMenuPanel;
 
+	/// <summary>カップのランキング（順位表）と、その戦績ボタンで開くマッチリスト（開くまで隠してある）</summary>
+	public CupRankingBase e_CupRanking;
+	public CupMatchList e_CupMatchList;
+
 	void Awake()
 	{
 		SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.CUP, this);
@@ -60,6 +64,8 @@ public class CupScene : SceneBaseInMenuCommon
 	private void getCupInfo()
 	{
 		CurrentCup entry = GameStateManager.mCurrentCupData.next_game_info;
+		// エントリーしていない（取り消した）カップの試合準備はできない
+		e_CupMenuPanel.e_LockBtnGetReady.mLocked = entry == null;
 		if (entry == null)
 		{
 			return;
@@ -145,17 +151,64 @@ public class CupScene : SceneBaseInMenuCommon
 		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.FORMATION);
 	}
 
+	/// <summary>
+	/// ランキング（CupMenuPanel の成績）：エントリーしたカップの順位表の自分の順位のページ（get_cup_rank_users）を開く
+	/// </summary>
+	public void OnButtonClickRanking()
+	{
+		CupResult result = GameStateManager.mCurrentCupData.mCurrentCupResult;
+		if (result == null || GameStateManager.mCurrentCupData.next_game_info == null)
+		{
+			return;
+		}
+		Sound.PlayDecideSE();
+		new Network.MessageGetCupRankUsers(message =>
+		{
+			if (!message.IsSuccessful)
+			{
+				return false;
+			}
+			Network.MessageGetCupRankUsers ranks = (Network.MessageGetCupRankUsers)message;
+			ranks.mCupResult.target_phase_id = result.target_phase_id;
+			e_CupRanking.Setup(ranks.mCupResult, ranks.mCupRankings, ranks.mRankingTotalPage, ranks.mPage, ranks.mIsOwnRank);
+			e_CupRanking.gameObject.SetActive(true);
+			return true;
+		}, result.cup_type.Value, result.target_schedule_value, result.target_phase_id, 1, true).Send();
+	}
+
 	void Update()
 	{
 		if (gameObject.activeInHierarchy)
 		{
 			BackButtonManager.Instance.BackButtonProc(gameObject);
 		}
+		// ランキングの戦績ボタンの答え（get_user_cup_stats）が来たら、その試合のマッチリストへ
+		if (e_CupRanking.gameObject.activeSelf && e_CupRanking.IsNextMatchList())
+		{
+			e_CupMatchList.Setup(e_CupRanking.GetCupStats());
+			e_CupRanking.Disable();
+			e_CupRanking.gameObject.SetActive(false);
+			e_CupMatchList.gameObject.SetActive(true);
+		}
 	}
 
+	/// <summary>戻る：マッチリストからランキングへ、ランキングからカップのパネルへ、パネルからトップへ</summary>
 	public void OnButtonClickBack()
 	{
 		Sound.PlayCancelSE();
+		if (e_CupMatchList.gameObject.activeSelf)
+		{
+			e_CupMatchList.Disable();
+			e_CupMatchList.gameObject.SetActive(false);
+			e_CupRanking.gameObject.SetActive(true);
+			return;
+		}
+		if (e_CupRanking.gameObject.activeSelf)
+		{
+			e_CupRanking.Disable();
+			e_CupRanking.gameObject.SetActive(false);
+			return;
+		}
 		SceneChanger.Instance.SceneChange(SceneChanger.SceneName.TOP);
 	}
 

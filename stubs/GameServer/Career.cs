@@ -17,6 +17,8 @@ namespace GameServer
         // Network.StatusCode values of the career endpoints.
         public const int CAREER_RAID_EXPIRED = 1019;
         public const int NOT_ENOUGH_MATCH_POINT = 1082;
+        public const int CUP_NOT_STATS = 1027;
+        public const int CUP_USER_NOT_JOINED = 1030;
 
         // LeagueRanking.opponent_type (UserNPC_Flag).
         private const int OPPONENT_USER = 0;
@@ -46,6 +48,9 @@ namespace GameServer
             m_endpoints["get_cup_match_opponent"] = getCupMatchOpponent;
             m_endpoints["start_cup_match"] = startCupMatch;
             m_endpoints["save_cup_match"] = saveCupMatch;
+            m_endpoints["cancel_cup_entry"] = cancelCupEntry;
+            m_endpoints["get_cup_rank_users"] = getCupRankUsers;
+            m_endpoints["get_user_cup_stats"] = getUserCupStats;
         }
 
         private static JsonObject career(JsonObject user)
@@ -533,7 +538,7 @@ namespace GameServer
         {
             if (user["cup_results"] == null)
                 user["cup_results"] = new JsonObject();
-            string key = entry["cup_type"] + "_" + entry["target_schedule_value"];
+            string key = cupKey(entry);
             if (!(user["cup_results"][key] is JsonObject result))
             {
                 result = new JsonObject { ["cup_type"] = entry["cup_type"].DeepClone(), ["target_schedule_value"] = entry["target_schedule_value"].DeepClone(), ["target_rank_group"] = 0 };
@@ -551,6 +556,11 @@ namespace GameServer
             return result;
         }
 
+        private static string cupKey(JsonObject entry)
+        {
+            return entry["cup_type"] + "_" + entry["target_schedule_value"];
+        }
+
         private int phaseNumber(JsonObject entry)
         {
             Dictionary<string, string> phase = entry["target_phase_id"] == null ? null : careerRow("regulation_cup_phases", (int)entry["target_phase_id"]);
@@ -560,7 +570,7 @@ namespace GameServer
         // Another club's result in the same cup, as it stands (null before it has one).
         private static JsonObject cupStanding(JsonObject other, JsonObject entry)
         {
-            return other["cup_results"]?[entry["cup_type"] + "_" + entry["target_schedule_value"]] as JsonObject;
+            return other["cup_results"]?[cupKey(entry)] as JsonObject;
         }
 
         private static bool outranks(JsonObject other, JsonObject result, string phase)
@@ -621,20 +631,25 @@ namespace GameServer
             string key = Guid.NewGuid().ToString("N");
             entry["transaction_key"] = key;
             entry["opponent_id"] = rival["user"]["user_id"].DeepClone();
-            JsonObject standing = cupStanding(rival, entry);
             return ok(new JsonObject
             {
                 ["opponent"] = matchOpponent(rival, (int?)rivalEntry["deck_num"]),
-                ["other_result"] = new JsonObject
-                {
-                    ["ranking"] = (int?)standing?[field + "ranking"] ?? -1,
-                    ["win_count"] = (int?)standing?[field + "win"] ?? 0,
-                    ["lose_count"] = (int?)standing?[field + "lose"] ?? 0,
-                    ["draw_count"] = (int?)standing?[field + "draw"] ?? 0,
-                    ["score_diff"] = (int?)standing?[field + "goal_diff"] ?? 0,
-                },
+                ["other_result"] = otherResult(cupStanding(rival, entry), field),
                 ["transaction_key"] = key,
             });
+        }
+
+        // A club's result in a cup's phase as another sees it (OtherResult; no rank before it has a result).
+        private static JsonObject otherResult(JsonObject standing, string phase)
+        {
+            return new JsonObject
+            {
+                ["ranking"] = (int?)standing?[phase + "ranking"] ?? -1,
+                ["win_count"] = (int?)standing?[phase + "win"] ?? 0,
+                ["lose_count"] = (int?)standing?[phase + "lose"] ?? 0,
+                ["draw_count"] = (int?)standing?[phase + "draw"] ?? 0,
+                ["score_diff"] = (int?)standing?[phase + "goal_diff"] ?? 0,
+            };
         }
 
         // start_cup_match: the first half is played under the open transaction.
@@ -662,12 +677,85 @@ namespace GameServer
             string phase = "phase_" + phaseNumber(entry) + "_";
             int scored = (int?)request["user_score"] ?? 0, conceded = (int?)request["opponent_score"] ?? 0;
             addResult(result, scored, conceded, phase);
+            // The match's stats (CupStats): the cup, its phase, the opponent and the figures the result sent.
+            var stats = new JsonObject
+            {
+                ["cup_type"] = entry["cup_type"].DeepClone(),
+                ["target_schedule_value"] = entry["target_schedule_value"].DeepClone(),
+                ["target_phase_id"] = entry["target_phase_id"]?.DeepClone(),
+                ["other_user"] = otherUserOf(user, matchUserById((int)entry["opponent_id"])),
+            };
+            foreach (string figure in new[] { "score", "formation", "possession", "skill", "shoot", "set_play", "scorer_footballers", "rating_footballers" })
+            {
+                stats["user_" + figure] = request["user_" + figure]?.DeepClone();
+                stats["opponent_" + figure] = request["opponent_" + figure]?.DeepClone();
+            }
+            list(user, "cup_stats_" + cupKey(entry)).Add(stats);
             entry["transaction_key"] = null;
             JsonObject answer = matchAnswer(user);
             answer["current_cup_result"] = cupResult(user, entry).DeepClone();
             answer["get_campaign_items"] = new JsonArray();
             keepAnswer(entry, "saved", request, answer);
             return ok(answer);
+        }
+
+        // cancel_cup_entry: the club leaves the cup: its entry, its result and its matches' stats are forgotten and its deck is no
+        // longer the cup's (a schedule cup's deck, cup_type 1, else the regulation cup's); the answer holds the club's teams.
+        private JsonObject cancelCupEntry(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null)
+                return status(CUP_USER_NOT_JOINED);
+            list(user, "current_cups").Remove(entry);
+            (user["cup_results"] as JsonObject)?.Remove(cupKey(entry));
+            user.Remove("cup_stats_" + cupKey(entry));
+            string flag = (int)entry["cup_type"] == 1 ? "cup_deck_flag" : "regulation_cup_deck_flag";
+            foreach (JsonObject deck in ((JsonArray)user["user_teams"]).Cast<JsonObject>())
+                deck[flag] = 0;
+            return ok(new JsonObject { ["user_teams"] = user["user_teams"].DeepClone() });
+        }
+
+        // Clubs a page of a cup's table holds.
+        private const int CUP_RANKING_PAGE_SIZE = 20;
+
+        // get_cup_rank_users: a page of the cup's table (the clubs entered, by their rank in the phase), the page holding the
+        // club's own rank where own_rank asks for it, and the club's result.
+        private JsonObject getCupRankUsers(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null)
+                return status(CUP_USER_NOT_JOINED);
+            string phase = "phase_" + phaseNumber(entry) + "_";
+            var table = cupEntrants(entry).Select(club => (club, result: cupResult(club, cupEntry(club, (int)entry["cup_type"], (int)entry["target_schedule_value"]))))
+                .OrderBy(row => (int)row.result[phase + "ranking"]).ThenBy(row => (int)row.club["user"]["user_id"]).ToList();
+            int pages = Math.Max(1, (table.Count + CUP_RANKING_PAGE_SIZE - 1) / CUP_RANKING_PAGE_SIZE);
+            bool own = (int?)request["own_rank"] == 1;
+            int page = own ? table.FindIndex(row => row.club == user) / CUP_RANKING_PAGE_SIZE + 1 : Math.Clamp((int?)request["page"] ?? 1, 1, pages);
+            var rankings = new JsonArray();
+            foreach (var row in table.Skip((page - 1) * CUP_RANKING_PAGE_SIZE).Take(CUP_RANKING_PAGE_SIZE))
+                rankings.Add(new JsonObject { ["ranking"] = row.result[phase + "ranking"].DeepClone(), ["other_user"] = otherUserOf(user, row.club), ["other_result"] = otherResult(row.result, phase) });
+            return ok(new JsonObject
+            {
+                ["cup_result"] = cupResult(user, entry).DeepClone(),
+                ["cup_rankings"] = rankings,
+                ["ranking_total_page"] = pages,
+                ["page"] = page,
+                ["is_own_rank"] = own ? 1 : 0,
+            });
+        }
+
+        // get_user_cup_stats: the club's matches in the cup's phase, as save_cup_match kept them; none yet is the cup's "no stats".
+        private JsonObject getUserCupStats(JsonObject user, JsonObject request)
+        {
+            JsonObject entry = requestedCup(user, request);
+            if (entry == null)
+                return status(CUP_USER_NOT_JOINED);
+            var stats = new JsonArray();
+            foreach (JsonObject match in list(user, "cup_stats_" + cupKey(entry)).Cast<JsonObject>().Where(m => (int?)m["target_phase_id"] == (int?)entry["target_phase_id"]))
+                stats.Add(match.DeepClone());
+            if (stats.Count == 0)
+                return status(CUP_NOT_STATS);
+            return ok(new JsonObject { ["cup_stats"] = stats });
         }
 
         // The league entered: the club's result, the table in rank order and the next rival (null

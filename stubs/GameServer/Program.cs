@@ -174,12 +174,14 @@ namespace GameServer
                     badge["user_badges"] = userBadges(user);
                     return ok(badge);
                 case "get_user_team":
+                    // with the cup the club is entered in (none: 0)
+                    JsonObject entered = list(user, "current_cups").Cast<JsonObject>().FirstOrDefault();
                     return ok(new JsonObject
                     {
                         ["user_teams"] = user["user_teams"].DeepClone(),
                         ["user_footballers"] = user["user_footballers"].DeepClone(),
                         ["user_formations"] = user["user_formations"].DeepClone(),
-                        ["cup_type"] = 0, ["target_schedule_value"] = null,
+                        ["cup_type"] = (int?)entered?["cup_type"] ?? 0, ["target_schedule_value"] = entered?["target_schedule_value"]?.DeepClone(),
                     });
             }
             Func<JsonObject, JsonObject, JsonObject> handler;

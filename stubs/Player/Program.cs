@@ -122,7 +122,7 @@ public static class PlayerStart
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
         // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
-        Engine.FileInactive = new[] { "MatchScene.eResult" };
+        Engine.FileInactive = new[] { "MatchScene.eResult", "CupScene.e_CupRanking", "CupScene.e_CupMatchList" };
         // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
         // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
         foreach (int start in new[] { 0, 1, 2, 9 })
@@ -216,12 +216,21 @@ public static class PlayerStart
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
+        // The formation's sub-menu button opens its sub-menu, whose entry cancel cancels the cup entry of the deck.
+        Engine.FileCalls["FormationMenu.TacticalManager.eSubMenuBtn"] = "FormationMenu.FormationEditMenu.OnClickSubMenu()";
         // The cup: the scene's panel is its CupMenuPanel (its texts in CupMenuPanel.TEXT order), whose Get Ready button goes to the next match of the cup entered;
         // the formation's deck switch (its five markers, each with its animator) goes on to the next deck with its right arrow.
         Engine.FileValues["CupScene.e_CupMenuPanel"] = "CupMenuPanel";
         Engine.FileValues["CupMenuPanel.e_TextObjAll"] = "23";
         Engine.FileComponents["CupMenuPanel.e_TextObjAll"] = "UnityEngine.UI.Text";
         Engine.FileCalls["CupMenuPanel.e_BtnGetReady"] = "CupScene.OnButtonClickGetReady()";
+        // The cup's panel's score opens the cup's table (the scene's ranking, hidden until then, as its match list is), whose
+        // stats button opens the club's matches, its change button the top or own ranks, its arrows the pages.
+        Engine.FileCalls["CupMenuPanel/ScorePanel"] = "CupScene.OnButtonClickRanking()";
+        Engine.FileCalls["CupRankingBase/SafeAreaHeight/FrameWindow/Aspect/StatsButton"] = "ClickMatchListButton()";
+        Engine.FileCalls["CupRankingBase/SafeAreaHeight/FrameWindow/Aspect/ViewChangeButton"] = "ClickViewChangeButton()";
+        Engine.FileCalls["CupRankingBase.ePageArrowL"] = "ClickArrowLeftButton()";
+        Engine.FileCalls["CupRankingBase.ePageArrowR"] = "ClickArrowRightButton()";
         Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
         Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
         Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
