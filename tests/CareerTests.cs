@@ -154,9 +154,7 @@ public class CareerTests
         cupMatch(rival, 3, 1);
         string opponent = cupMatch(uuid, 0, 2);
         Runner runner = Session.StartAtTop(uuid: uuid);
-        openGameMenu(runner, 3);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
-        runner.RunFrames(30);
+        openEnteredCup(runner);
 
         // The panel's score: the cup's table at the club's page, each club's row with its record and points.
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/ScorePanel"));
@@ -208,9 +206,7 @@ public class CareerTests
         enterRookies("FC Cup Walkout Rival");
         string uuid = enterRookies("FC Cup Walkout");
         Runner runner = Session.StartAtTop(uuid: uuid);
-        openGameMenu(runner, 3);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
-        runner.RunFrames(30);
+        openEnteredCup(runner);
 
         // Get Ready, the first half, then the header's back answered yes: the cup's result holds the game at its half-time score.
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
@@ -223,6 +219,14 @@ public class CareerTests
         JsonObject cup = new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
         Assert.True(runner.RunUntil(() => (int)(result = Session.Call("get_cup_info", cup, uuid)["current_cup_result"])["phase_1_win"] + (int)result["phase_1_lose"] + (int)result["phase_1_draw"] == 1, FRAMES));
         Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)result["phase_1_goal_diff"]);
+    }
+
+    // The game menu's cup, once it shows the result of the cup the club entered.
+    private static void openEnteredCup(Runner runner)
+    {
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
     }
 
     // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies.
