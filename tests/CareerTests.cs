@@ -169,6 +169,18 @@ public class CareerTests
         Assert.Equal(new[] { opponent, "0", "2" }, new[] { "Text_ClubName", "Text_Score 1", "Text_Score 2" }.Select(text => match.transform.Find(text).GetComponent<UnityEngine.UI.Text>().text));
     }
 
+    [Fact]
+    public void TheTablesStatsAreRefusedBeforeTheClubHasPlayed()
+    {
+        Runner runner = Session.StartAtTop(uuid: enterRookies("FC Unplayed"));
+        openEnteredCup(runner);
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/ScorePanel"));
+        Assert.True(runner.RunUntil(() => row("FC Unplayed") != null, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click e_CupRanking/SafeAreaHeight/FrameWindow/Aspect/StatsButton"));
+        Assert.True(runner.RunUntil(() => shows(TextDataManager.Change("MSG_CUPSTATS_T_09")), FRAMES));
+        Assert.False(Object.FindObjectOfType<CupScene>().e_CupMatchList.gameObject.activeSelf);
+    }
+
     // The record and points the shown table's row of the club holds (null while none shows it).
     private static string[] row(string club)
     {
