@@ -590,11 +590,10 @@ namespace GameServer
             return ok(new JsonObject { ["current_cup_result"] = cupResult(user, entry).DeepClone() });
         }
 
-        // get_cup_helpers: the footballers other clubs lend for cup matches; no club lends one here (a club's cup helper
-        // setting, RentalPlayerSetting's, is not kept), so none.
+        // get_cup_helpers: the footballers other clubs lend for cup matches, as the club's cup helper setting chooses them.
         private JsonObject getCupHelpers(JsonObject user, JsonObject request)
         {
-            return ok(new JsonObject { ["helpers"] = new JsonArray() });
+            return ok(new JsonObject { ["helpers"] = offeredHelpers(user, CUP_HELPER_SETTING) });
         }
 
         // get_cup_match_opponent: the next of the other clubs entered (in turn, by the games played in the phase), with the

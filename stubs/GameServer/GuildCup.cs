@@ -24,8 +24,8 @@ namespace GameServer
             m_endpoints["get_guild_cup_match_opponent"] = getGuildCupMatchOpponent;
             m_endpoints["get_guild_cup_helpers"] = (user, request) => ok(new JsonObject
             {
-                // No club lends a helper here (the user's guild cup helper setting is not kept), and no guild has a uniform.
-                ["helpers"] = new JsonArray(),
+                // The footballers the guild's members lend, as the club's guild cup helper setting chooses them; no guild has a uniform.
+                ["helpers"] = offeredHelpers(user, GUILD_CUP_HELPER_SETTING),
                 ["opponent_field_guild_uniform_items"] = null,
                 ["opponent_keeper_guild_uniform_items"] = null,
                 ["field_guild_uniform_items"] = null,

@@ -53,6 +53,7 @@ namespace GameServer
             registerGuild();
             registerExchanges();
             registerGuildCup();
+            registerCupHelpers();
         }
 
         partial void registerScreens();
@@ -66,6 +67,7 @@ namespace GameServer
         partial void registerGuild();
         partial void registerExchanges();
         partial void registerGuildCup();
+        partial void registerCupHelpers();
 
         public void Start()
         {
@@ -199,7 +201,7 @@ namespace GameServer
             userData["user_id"] = userId;
             userData["invitation_id"] = invitationId(userId);
             foreach (string key in new[] { "club_name", "short_club_name", "hometown_id", "nationality_id" })
-                userData[key] = request[key]?.DeepClone();
+                userData[key] = request[key]?.DeepClone() ?? userData[key]?.DeepClone();
             userData["v260_tutorial_status"] = request["v260_tutorial_status"]?.DeepClone();
             var footballers = new JsonArray();
             foreach (JsonObject item in ((JsonArray)start["user_footballers"]).Cast<JsonObject>())

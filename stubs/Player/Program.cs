@@ -35,7 +35,7 @@ public static class PlayerStart
         // <scene>, the penalty kick's CutScene_PK, else the plain CutScene), its skip button and its end trigger,
         // and the run of its paths (CutSceneRun). The formation scene's menu object holds its edit menu (FormationScene
         // finds it by name, as FormationMenu.Base); the menus showing footballers' panels hold the panels' effects
-        // (PanelEffectManage, which nothing else makes).
+        // (PanelEffectManage, which nothing else makes; the helper settings' own, RentalPlayerSetting's).
         // The free kick's pitch: its goal posts and bar, bodies no field refers to (the ball's contacts with them come from the
         // player's contact command). The cup scene holds its cup's panel.
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
@@ -43,7 +43,8 @@ public static class PlayerStart
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
             .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10).Append("eBadge:UnityEngine.UI.Image") : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
-            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
+            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0])
+            .Concat(scene == "FriendRental" ? new[] { "RentalPlayerSetting.PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
         // formation's reserve list is made from its prefab when first opened (createReserveList); a sell list refers to
         // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
@@ -458,9 +459,19 @@ public static class PlayerStart
         // The skill ball's dialog: a slot panel for each skill (three, the set play's and the passive's), its button choosing it.
         Engine.FileValues["SkillBallDialog.eItemUseSkillBallSkillPanel"] = "5";
         Engine.FileCalls["ItemUseSkillBallSkillPanel.eBtnOk"] = "OnButtonClick()";
+        // The helper settings (FriendRental): the tabs (the lent footballer, the cup's friends, the guild cup's members), the auto
+        // toggle, the OK and close buttons; a footballer's panel is dragged (DragPanel) onto a slot's.
+        foreach (string tab in new[] { "Helper", "Friend", "Guild" })
+            Engine.FileCalls["RentalPlayer.e" + tab + "Toggle"] = "ValueChanged:Click" + tab + "(*)";
+        Engine.FileCalls["RentalPlayer.eAutoToggle"] = "ValueChanged:ClickAuto()";
+        Engine.FileCalls["RentalPlayer/eOkButton"] = "ClickOk()";
+        Engine.FileCalls["RentalPlayer/eCloseButton"] = "ClickClose()";
+        Engine.FileComponents["RentalPlayer.eDragPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragPanel";
+        foreach (string panel in new[] { "RentalPlayer", "RentalPlayerSetting.HelperPanel", "RentalPlayerSetting.RentalPanel" })
+            Engine.FileComponents[panel + ".eRentalPlayerPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragAndDrop";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
-            : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu"
+            : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu" : scene == "FriendRental" ? "RentalPlayer"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
             : scene.StartsWith("Championship_") ? scene + "_Scene"
             : scene.StartsWith("ScoutDirectorPart") && scene.Contains("_") ? scene.Substring(0, scene.IndexOf('_')) + "Scene" : null;

@@ -402,9 +402,10 @@ namespace UnityEngine.StandIn
                     }
                 case "drag":
                     {
-                        int s4 = rest.IndexOf(' ');
-                        if (s4 < 0) return "usage: drag FROM TO";
-                        return Drag(rest.Substring(0, s4), rest.Substring(s4 + 1).Trim());
+                        // FROM TO: FROM is the first word, or a quoted string (a path whose names hold spaces)
+                        int s4 = rest.StartsWith("\"") ? rest.IndexOf('"', 1) + 1 : rest.IndexOf(' ');
+                        if (s4 <= 0 || s4 >= rest.Length) return "usage: drag FROM TO";
+                        return Drag(rest.Substring(0, s4).Trim('"'), rest.Substring(s4 + 1).Trim());
                     }
                 case "flick":
                     {
