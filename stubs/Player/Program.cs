@@ -460,12 +460,13 @@ public static class PlayerStart
         Engine.FileValues["SkillBallDialog.eItemUseSkillBallSkillPanel"] = "5";
         Engine.FileCalls["ItemUseSkillBallSkillPanel.eBtnOk"] = "OnButtonClick()";
         // The helper settings (FriendRental): the tabs (the lent footballer, the cup's friends, the guild cup's members), the auto
-        // toggle, the OK and close buttons; a footballer's panel is dragged (DragPanel) onto a slot's.
+        // toggle, the OK and close buttons, the guild cup's dispatch button that opens them; a footballer's panel is dragged (DragPanel) onto a slot's.
         foreach (string tab in new[] { "Helper", "Friend", "Guild" })
             Engine.FileCalls["RentalPlayer.e" + tab + "Toggle"] = "ValueChanged:Click" + tab + "(*)";
         Engine.FileCalls["RentalPlayer.eAutoToggle"] = "ValueChanged:ClickAuto()";
         Engine.FileCalls["RentalPlayer/eOkButton"] = "ClickOk()";
         Engine.FileCalls["RentalPlayer/eCloseButton"] = "ClickClose()";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.eBtnDispatchText"] = "ClickDispatcher()";
         Engine.FileComponents["RentalPlayer.eDragPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragPanel";
         foreach (string panel in new[] { "RentalPlayer", "RentalPlayerSetting.HelperPanel", "RentalPlayerSetting.RentalPanel" })
             Engine.FileComponents[panel + ".eRentalPlayerPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragAndDrop";
