@@ -404,4 +404,117 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
         return game;
     }
+
+    [Fact]
+    public void TheFootballerLentIsOfferedToTheClubsFriend()
+    {
+        string uuid = Session.KnownUser("FC Lender"), friend = Session.KnownUser("FC Borrower");
+        befriend(uuid, friend);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The club information's footballer button: the helper settings on the lent footballer's tab; the club's second
+        // footballer dragged onto its slot and saved (OK, yes).
+        Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
+        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        saveHelper(runner, "\"eSelectLayout/Rui Alves/ePlayer/Rui Alves\" eHelperLayout/ePlayerLayout(Clone)/eRentalPlayerPanel(Clone)");
+
+        // He is the club's helper, whom its friend's cup match is offered.
+        int lent = GameStateManager.mUserData.mValue.helper_pc_footballer_id;
+        Assert.Equal("Rui Alves", PcFootballerDataManager.Get(lent).name);
+        JsonNode offered = Session.Call("get_cup_helpers", new JsonObject { ["cup_type"] = (int)CupType.REGULATION }, friend)["helpers"].AsArray().Single();
+        Assert.Equal("FC Lender", (string)offered["other_user"]["club_name"]);
+        Assert.Equal(lent, (int)offered["user_footballer"]["footballer_id"]);
+    }
+
+    [Fact]
+    public void TheCupHelpersChosenAreKeptAndOffered()
+    {
+        string uuid = Session.KnownUser("FC Chooser"), chosen = Session.KnownUser("FC Chosen");
+        befriend(uuid, chosen);
+        befriend(uuid, Session.KnownUser("FC Passed"));
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The helper settings' friends tab, set by hand (the auto toggle): one friend's lent footballer (his first) dragged
+        // onto the first slot and saved.
+        Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
+        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eFriendToggle"));
+        string panel = "eSelectLayout/FC Chosen/ePlayer/Taro Yamada";
+        Assert.True(runner.RunUntil(() => runner.Find(panel) != null, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eAutoToggle"));
+        saveHelper(runner, "\"" + panel + "\" eRentalLayout/ePlayerLayout(Clone)[1]/eRentalPlayerPanel(Clone)");
+
+        // Opened again, the tab shows him in the first slot; the club's cup match is offered him alone (not both friends).
+        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eFriendToggle"));
+        string slot = "eRentalLayout/ePlayerLayout(Clone)[1]/eRentalPlayerPanel(Clone)/eNameText";
+        Assert.True(runner.RunUntil(() => runner.Find(slot) != null && runner.TextOf(slot) == "Taro Yamada (2020)", FRAMES));
+        Assert.Equal("FC Chosen", (string)Session.Call("get_cup_helpers", new JsonObject { ["cup_type"] = (int)CupType.REGULATION }, uuid)["helpers"].AsArray().Single()["other_user"]["club_name"]);
+    }
+
+    [Fact]
+    public void TheGuildCupHelpersChosenAreKept()
+    {
+        string uuid = Session.KnownUser("FC Dispatcher"), member = Session.KnownUser("FC Member");
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Helper Guild" }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("propose_guild_joins", new JsonObject { ["guild_id"] = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_id"] }, member)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("accept_guild_join_proposals", new JsonObject { ["user_id"] = userId(member) }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The guild cup's club menu, its dispatch button: the guild's members, set by hand; the member's lent footballer
+        // dragged onto the second slot and saved; opened again, the slot shows him.
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        string panel = "eSelectLayout/FC Member/ePlayer/Taro Yamada", slot = "eRentalLayout/ePlayerLayout(Clone)[2]/eRentalPlayerPanel(Clone)";
+        openHelperSettings(runner, "eBtnDispatchText", panel);
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eAutoToggle"));
+        saveHelper(runner, "\"" + panel + "\" " + slot);
+        openHelperSettings(runner, "eBtnDispatchText", panel);
+        Assert.Equal("Taro Yamada (2020)", runner.TextOf(slot + "/eNameText"));
+    }
+
+    [Fact]
+    public void AHelperSettingIsRefusedAClubNotToChooseAndAFootballerNotItsOwn()
+    {
+        string uuid = Session.KnownUser("FC Stranger"), other = Session.KnownUser("FC Unknown");
+        // A club that is no friend (nor of the club's guild) in a slot; another club's footballer lent.
+        foreach (string setting in new[] { "save_user_cup_helper_setting", "save_user_guild_cup_helper_setting" })
+            Assert.Equal(1061, (int)Session.Call(setting, new JsonObject { ["manual_mode"] = 1, ["cup_helper_user_id_1"] = userId(other) }, uuid)["status_code"]);
+        JsonNode footballer = Session.Call("get_user_team", new JsonObject(), other)["user_footballers"][0]["id"];
+        Assert.Equal(1113, (int)Session.Call("save_user_cup_helper_footballer", new JsonObject { ["cup_helper_user_footballer_id"] = footballer.DeepClone() }, uuid)["status_code"]);
+    }
+
+    private static int userId(string uuid)
+    {
+        return (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+    }
+
+    // Two clubs made friends: one proposes, the other accepts.
+    private static void befriend(string uuid, string other)
+    {
+        Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = userId(uuid) }, other)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("accept_friendship_proposals", new JsonObject { ["user_id"] = userId(other) }, uuid)["status_code"]);
+    }
+
+    // The screen's button that opens the helper settings, tapped (again until the screen, busy while it sets up, takes the
+    // tap); the settings once their list shows the panel.
+    private static void openHelperSettings(Runner runner, string button, string panel)
+    {
+        Assert.True(runner.RunUntil(() => runner.Find(button) != null && runner.Find(button).activeInHierarchy, FRAMES));
+        Assert.True(runner.RunUntil(() => RentalPlayer.IsActive() || !runner.Execute("click " + button).StartsWith("clicked"), FRAMES));
+        Assert.True(runner.RunUntil(() => runner.Find(panel) != null, FRAMES));
+        runner.RunFrames(10);
+    }
+
+    // A panel dragged onto a slot (FROM TO), saved with OK and yes: the settings close.
+    private static void saveHelper(Runner runner, string drag)
+    {
+        Assert.StartsWith("dragged", runner.Execute("drag " + drag));
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eOkButton"));
+        answer(runner, "Yes");
+        Assert.True(runner.RunUntil(() => !RentalPlayer.IsActive(), FRAMES));
+    }
 }

@@ -461,8 +461,9 @@ public static class PlayerStart
         Engine.FileCalls["ItemUseSkillBallSkillPanel.eBtnOk"] = "OnButtonClick()";
         // The helper settings (FriendRental): the tabs (the lent footballer, the cup's friends, the guild cup's members), the auto
         // toggle, the OK and close buttons, the guild cup's dispatch button that opens them; a footballer's panel is dragged (DragPanel) onto a slot's.
-        foreach (string tab in new[] { "Helper", "Friend", "Guild" })
-            Engine.FileCalls["RentalPlayer.e" + tab + "Toggle"] = "ValueChanged:Click" + tab + "(*)";
+        Engine.FileCalls["RentalPlayer.eHelperToggle"] = "ValueChanged:ClickHelper(*)";
+        Engine.FileCalls["RentalPlayer.eFriendToggle"] = "ValueChanged:ClickFriend(*)";
+        Engine.FileCalls["RentalPlayer.eGuildToggle"] = "ValueChanged:ClickGuild(*)";
         Engine.FileCalls["RentalPlayer.eAutoToggle"] = "ValueChanged:ClickAuto()";
         Engine.FileCalls["RentalPlayer/eOkButton"] = "ClickOk()";
         Engine.FileCalls["RentalPlayer/eCloseButton"] = "ClickClose()";
