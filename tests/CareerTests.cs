@@ -163,11 +163,7 @@ public class CareerTests
         // The game menu's guild cup, its Get Ready, the club's menu's next game: the match against the rival, played to
         // its result, whose points the club's guild cup result holds; the result's next and its score window return to the
         // club's menu.
-        openGameMenu(runner, 5);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
-        runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        openGuildCupClubMenu(runner);
         runner.RunFrames(30);
         Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
@@ -338,6 +334,16 @@ public class CareerTests
         Assert.Equal(1, (int)own["play_now_league"]);
     }
 
+    // The game menu's guild cup, its Get Ready: the club's menu.
+    private static void openGuildCupClubMenu(Runner runner)
+    {
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+    }
+
     // The result's next button, on to the league's result, where the raid club comes on (a raid
     // appeared); the raid's button, once it has come on, goes to the raid.
     private static void toRaid(Runner runner)
@@ -463,11 +469,7 @@ public class CareerTests
 
         // The guild cup's club menu, its dispatch button: the guild's members, set by hand; the member's lent footballer
         // dragged onto the second slot and saved; opened again, the slot shows him.
-        openGameMenu(runner, 5);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
-        runner.RunFrames(30);
-        Assert.StartsWith("clicked", runner.Execute("click eBtnGetReady"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
+        openGuildCupClubMenu(runner);
         string panel = "eSelectLayout/FC Member/ePlayer/Taro Yamada", slot = "eRentalLayout/ePlayerLayout(Clone)[2]/eRentalPlayerPanel(Clone)";
         openHelperSettings(runner, "eBtnDispatchText", panel);
         Assert.StartsWith("clicked", runner.Execute("click FriendRental/eAutoToggle"));

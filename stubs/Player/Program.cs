@@ -460,7 +460,8 @@ public static class PlayerStart
         Engine.FileValues["SkillBallDialog.eItemUseSkillBallSkillPanel"] = "5";
         Engine.FileCalls["ItemUseSkillBallSkillPanel.eBtnOk"] = "OnButtonClick()";
         // The helper settings (FriendRental): the tabs (the lent footballer, the cup's friends, the guild cup's members), the auto
-        // toggle, the OK and close buttons, the guild cup's dispatch button that opens them; a footballer's panel is dragged (DragPanel) onto a slot's.
+        // toggle, the OK and close buttons, the guild cup's dispatch button that opens them; a footballer's panel is dragged
+        // (DragPanel) onto a slot's.
         Engine.FileCalls["RentalPlayer.eHelperToggle"] = "ValueChanged:ClickHelper(*)";
         Engine.FileCalls["RentalPlayer.eFriendToggle"] = "ValueChanged:ClickFriend(*)";
         Engine.FileCalls["RentalPlayer.eGuildToggle"] = "ValueChanged:ClickGuild(*)";
