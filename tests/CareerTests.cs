@@ -620,6 +620,8 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click FriendRental/eOkButton"));
         answer(runner, "Yes");
         Assert.True(runner.RunUntil(() => !RentalPlayer.IsActive(), FRAMES));
+    }
+
     // A known club that has made its guild (named after it).
     private static string guildMaster(string club)
     {
