@@ -53,6 +53,7 @@ namespace GameServer
             registerGuild();
             registerExchanges();
             registerGuildCup();
+            registerCupHelpers();
         }
 
         partial void registerScreens();
@@ -66,6 +67,7 @@ namespace GameServer
         partial void registerGuild();
         partial void registerExchanges();
         partial void registerGuildCup();
+        partial void registerCupHelpers();
 
         public void Start()
         {
@@ -174,12 +176,14 @@ namespace GameServer
                     badge["user_badges"] = userBadges(user);
                     return ok(badge);
                 case "get_user_team":
+                    // with the cup the club is entered in (none: 0)
+                    JsonObject entered = list(user, "current_cups").Cast<JsonObject>().FirstOrDefault();
                     return ok(new JsonObject
                     {
                         ["user_teams"] = user["user_teams"].DeepClone(),
                         ["user_footballers"] = user["user_footballers"].DeepClone(),
                         ["user_formations"] = user["user_formations"].DeepClone(),
-                        ["cup_type"] = 0, ["target_schedule_value"] = null,
+                        ["cup_type"] = (int?)entered?["cup_type"] ?? 0, ["target_schedule_value"] = entered?["target_schedule_value"]?.DeepClone(),
                     });
             }
             Func<JsonObject, JsonObject, JsonObject> handler;
@@ -199,7 +203,7 @@ namespace GameServer
             userData["user_id"] = userId;
             userData["invitation_id"] = invitationId(userId);
             foreach (string key in new[] { "club_name", "short_club_name", "hometown_id", "nationality_id" })
-                userData[key] = request[key]?.DeepClone();
+                userData[key] = request[key]?.DeepClone() ?? userData[key]?.DeepClone();
             userData["v260_tutorial_status"] = request["v260_tutorial_status"]?.DeepClone();
             int division;
             if (m_newClubDivisions.Remove(uuid, out division))

@@ -35,7 +35,7 @@ public static class PlayerStart
         // <scene>, the penalty kick's CutScene_PK, else the plain CutScene), its skip button and its end trigger,
         // and the run of its paths (CutSceneRun). The formation scene's menu object holds its edit menu (FormationScene
         // finds it by name, as FormationMenu.Base); the menus showing footballers' panels hold the panels' effects
-        // (PanelEffectManage, which nothing else makes).
+        // (PanelEffectManage, which nothing else makes; the helper settings' own, RentalPlayerSetting's).
         // The free kick's pitch: its goal posts and bar, bodies no field refers to (the ball's contacts with them come from the
         // player's contact command). The cup scene holds its cup's panel.
         UnityEngine.SceneManagement.SceneManager.SceneObjects = scene => CutSceneObjects(scene)
@@ -43,7 +43,8 @@ public static class PlayerStart
             .Concat(scene == "Cup" ? new[] { "CupMenuPanel" } : new string[0])
             .Concat(scene == "ArenaScout" ? Enumerable.Repeat("ePanel:Arena.ArenaScoutAwardPanel", 10).Append("eBadge:UnityEngine.UI.Image") : new string[0])
             .Concat(scene == "Formation" ? new[] { "FormationMenu:FormationMenu.FormationEditMenu" } : new string[0])
-            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0]).ToArray();
+            .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0])
+            .Concat(scene == "FriendRental" ? new[] { "RentalPlayerSetting.PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
         // formation's reserve list is made from its prefab when first opened (createReserveList); a sell list refers to
         // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
@@ -122,7 +123,7 @@ public static class PlayerStart
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
         // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
-        Engine.FileInactive = new[] { "MatchScene.eResult" };
+        Engine.FileInactive = new[] { "MatchScene.eResult", "CupScene.e_CupRanking", "CupScene.e_CupMatchList" };
         // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
         // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
         foreach (int start in new[] { 0, 1, 2, 9 })
@@ -216,12 +217,21 @@ public static class PlayerStart
         Engine.FileCalls["CupMenuPanel.e_BtnStartersSet"] = "CupScene.OnButtonClickStartersSet()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[4]"] = "OnClickEntryBtn()";
         Engine.FileCalls["FormationMenu.TacticalManager.eRegurationBtn"] = "OnClickRegulationBtn()";
+        // The formation's sub-menu button opens its sub-menu, whose entry cancel cancels the cup entry of the deck.
+        Engine.FileCalls["FormationMenu.TacticalManager.eSubMenuBtn"] = "FormationMenu.FormationEditMenu.OnClickSubMenu()";
         // The cup: the scene's panel is its CupMenuPanel (its texts in CupMenuPanel.TEXT order), whose Get Ready button goes to the next match of the cup entered;
         // the formation's deck switch (its five markers, each with its animator) goes on to the next deck with its right arrow.
         Engine.FileValues["CupScene.e_CupMenuPanel"] = "CupMenuPanel";
         Engine.FileValues["CupMenuPanel.e_TextObjAll"] = "23";
         Engine.FileComponents["CupMenuPanel.e_TextObjAll"] = "UnityEngine.UI.Text";
         Engine.FileCalls["CupMenuPanel.e_BtnGetReady"] = "CupScene.OnButtonClickGetReady()";
+        // The cup's panel's score opens the cup's table (the scene's ranking, hidden until then, as its match list is), whose
+        // stats button opens the club's matches, its change button the top or own ranks, its arrows the pages.
+        Engine.FileCalls["CupMenuPanel/ScorePanel"] = "CupScene.OnButtonClickRanking()";
+        Engine.FileCalls["CupRankingBase/SafeAreaHeight/FrameWindow/Aspect/StatsButton"] = "ClickMatchListButton()";
+        Engine.FileCalls["CupRankingBase/SafeAreaHeight/FrameWindow/Aspect/ViewChangeButton"] = "ClickViewChangeButton()";
+        Engine.FileCalls["CupRankingBase.ePageArrowL"] = "ClickArrowLeftButton()";
+        Engine.FileCalls["CupRankingBase.ePageArrowR"] = "ClickArrowRightButton()";
         Engine.FileValues["FormationMenu.DeckSwitchBtn.eMarker"] = "5";
         Engine.FileComponents["FormationMenu.DeckSwitchBtn.eMarker"] = "Animator";
         Engine.FileCalls["FormationMenu.DeckSwitchBtn.eRightBtn"] = "OnClickDeckRight()";
@@ -229,6 +239,11 @@ public static class PlayerStart
         // score window (its points, its badges' animations each beside its animator) goes on with a tap.
         Engine.FileCalls["UnionCup.GuildCupTopMenuScene.eBtnGetReady"] = "ClickGetReady()";
         Engine.FileCalls["UnionCup.UnionCupUserMenu.eNextGameButton"] = "ClickNextGame()";
+        // The match screen's opponent change; the guild's record's ranking button opens the guilds' ranking, whose guild's
+        // panel opens that guild's results.
+        Engine.FileCalls["MatchScene.m_MatchObject.e_ChangeOpponent"] = "OnButtonClickChangeOpponent()";
+        Engine.FileCalls["UnionCup.UnionCupSituationScore.eUnionRankingButton.button"] = "OnClickUnionRanking()";
+        Engine.FileCalls["UnionCup.UnionRankPanel/"] = "ClickProfile()";
         Engine.FileCalls["ResultWindowManager.e_UnionScoreWindow"] = "PushNextOnUnionScoreResultWindow()";
         foreach (string badge in new[] { "e_ScoreBadgeAnim", "e_TotalScoreBadgeAnim" })
             Engine.FileComponents["UnionScoreResultWindow." + badge] = "AnimationControler,Animator";
@@ -462,9 +477,22 @@ public static class PlayerStart
         // The skill ball's dialog: a slot panel for each skill (three, the set play's and the passive's), its button choosing it.
         Engine.FileValues["SkillBallDialog.eItemUseSkillBallSkillPanel"] = "5";
         Engine.FileCalls["ItemUseSkillBallSkillPanel.eBtnOk"] = "OnButtonClick()";
+        // The helper settings (FriendRental): the tabs (the lent footballer, the cup's friends, the guild cup's members), the auto
+        // toggle, the OK and close buttons, the guild cup's dispatch button that opens them; a footballer's panel is dragged
+        // (DragPanel) onto a slot's.
+        Engine.FileCalls["RentalPlayer.eHelperToggle"] = "ValueChanged:ClickHelper(*)";
+        Engine.FileCalls["RentalPlayer.eFriendToggle"] = "ValueChanged:ClickFriend(*)";
+        Engine.FileCalls["RentalPlayer.eGuildToggle"] = "ValueChanged:ClickGuild(*)";
+        Engine.FileCalls["RentalPlayer.eAutoToggle"] = "ValueChanged:ClickAuto()";
+        Engine.FileCalls["RentalPlayer/eOkButton"] = "ClickOk()";
+        Engine.FileCalls["RentalPlayer/eCloseButton"] = "ClickClose()";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.eBtnDispatchText"] = "ClickDispatcher()";
+        Engine.FileComponents["RentalPlayer.eDragPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragPanel";
+        foreach (string panel in new[] { "RentalPlayer", "RentalPlayerSetting.HelperPanel", "RentalPlayerSetting.RentalPanel" })
+            Engine.FileComponents[panel + ".eRentalPlayerPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragAndDrop";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
-            : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu"
+            : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu" : scene == "FriendRental" ? "RentalPlayer"
             : scene.StartsWith("Result_") ? "Result" + scene.Substring("Result_".Length) + "Scene"
             : scene.StartsWith("Championship_") ? scene + "_Scene"
             : scene.StartsWith("ScoutDirectorPart") && scene.Contains("_") ? scene.Substring(0, scene.IndexOf('_')) + "Scene" : null;
