@@ -331,14 +331,14 @@ public class MenusTests
     {
         ItemShopDialog shop = openShop("FC Shop Tabs");
         string[] goods() => shop.GetComponentsInChildren<ButtonItem>().Where(b => b.gameObject.activeInHierarchy).Select(b => b.eTextItemName.text).OrderBy(n => n).ToArray();
-        Assert.True(m_runner.RunUntil(() => goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60));
+        Assert.True(m_runner.RunUntil(() => goods().SequenceEqual(new[] { "Rematch whistle", "Scout ticket pack", "Stamina drink" }), 30 * 60));
 
         // The coins' tab (the first) lists the coin packs, the items' tab (the second) the items again.
         m_runner.RunFrames(30);
         does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[1]");
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "100 coins", "500 coins" }), 30 * 60), string.Join(",", goods()));
         does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[2]");
-        Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "Scout ticket pack", "Stamina drink" }), 30 * 60), string.Join(",", goods()));
+        Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "Rematch whistle", "Scout ticket pack", "Stamina drink" }), 30 * 60), string.Join(",", goods()));
     }
 
     [Fact]
