@@ -164,7 +164,7 @@ public class ScreensTests
 
 		// The divisions table's three, the club's own the active one (no change button), the others empty.
 		DivisionSelectPanel[] panels = openDivisions(runner);
-		Assert.Equal(new[] { "FC Division One", "MSG_DIVSELECT_T_NODATA_01", "MSG_DIVSELECT_T_NODATA_01" }, Array.ConvertAll(panels, panel => panel.eTextTeamName.text));
+		Assert.Equal(new[] { "FC Division One", "No club yet", "No club yet" }, Array.ConvertAll(panels, panel => panel.eTextTeamName.text));
 		Assert.Equal(new[] { false, true, true }, Array.ConvertAll(panels, panel => panel.eChangeBtn.gameObject.activeSelf));
 
 		// Division 2, where the device has no club: the next log-in finds none and leads to the registration, and the club
