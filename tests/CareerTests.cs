@@ -95,12 +95,7 @@ public class CareerTests
     public void CupEntryIsRefusedForItsRuleAndTheRookiesPlayItsMatchToItsResult()
     {
         // Another club entered in the Rookie Cup with its second team (its rookies), the cup's opponent.
-        string rival = Session.KnownUser("FC Cup Rival");
-        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), rival)["user_teams"][1].DeepClone().AsObject();
-        rookies["cup_type"] = (int)CupType.REGULATION;
-        rookies["target_schedule_value"] = 1;
-        rookies["deck_type"] = 3;
-        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, rival)["status_code"]);
+        enterRookies("FC Cup Rival");
         Runner runner = Session.StartAtTop("FC Regulation");
 
         // The game menu's cup: the cups open for entry, the regulation cup (Rookie Cup: footballers
@@ -149,6 +144,125 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
+    }
+
+    [Fact]
+    public void TheCupsScoreShowsItsTableAndTheTablesStatsTheClubsMatches()
+    {
+        // The club and a rival entered in the Rookie Cup: the rival has won a match 3-1, the club has lost its one 0-2.
+        string rival = enterRookies("FC Table Rival"), uuid = enterRookies("FC Table");
+        cupMatch(rival, 3, 1);
+        string opponent = cupMatch(uuid, 0, 2);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        openEnteredCup(runner);
+
+        // The panel's score: the cup's table at the club's page, each club's row with its record and points.
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/ScorePanel"));
+        Assert.True(runner.RunUntil(() => row("FC Table Rival") != null, FRAMES));
+        Assert.Equal(new[] { "W1", "D0", "L0", "3 pts" }, row("FC Table Rival"));
+        Assert.Equal(new[] { "W0", "D0", "L1", "0 pts" }, row("FC Table"));
+
+        // The table's stats button: the club's matches, the one played against its opponent at its score.
+        Assert.StartsWith("clicked", runner.Execute("click e_CupRanking/SafeAreaHeight/FrameWindow/Aspect/StatsButton"));
+        CupMatchListPanel match = null;
+        Assert.True(runner.RunUntil(() => (match = Object.FindObjectsOfType<CupMatchListPanel>().SingleOrDefault(p => p.isActiveAndEnabled)) != null, FRAMES));
+        Assert.Equal(new[] { opponent, "0", "2" }, new[] { "Text_ClubName", "Text_Score 1", "Text_Score 2" }.Select(text => match.transform.Find(text).GetComponent<UnityEngine.UI.Text>().text));
+    }
+
+    [Fact]
+    public void TheTablesStatsAreRefusedBeforeTheClubHasPlayed()
+    {
+        Runner runner = Session.StartAtTop(uuid: enterRookies("FC Unplayed"));
+        openEnteredCup(runner);
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/ScorePanel"));
+        Assert.True(runner.RunUntil(() => row("FC Unplayed") != null, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click e_CupRanking/SafeAreaHeight/FrameWindow/Aspect/StatsButton"));
+        Assert.True(runner.RunUntil(() => shows(TextDataManager.Change("MSG_CUPSTATS_T_09")), FRAMES));
+        Assert.False(Object.FindObjectOfType<CupScene>().e_CupMatchList.gameObject.activeSelf);
+    }
+
+    // The record and points the shown table's row of the club holds (null while none shows it).
+    private static string[] row(string club)
+    {
+        CupRankingPanel panel = Object.FindObjectsOfType<CupRankingPanel>().FirstOrDefault(p => p.isActiveAndEnabled && p.transform.parent.name == "RankingLayout" && p.transform.Find("Text_UserName").GetComponent<UnityEngine.UI.Text>().text == club);
+        return panel == null ? null : new[] { "Text_Win", "Text_Draw", "Text_Lose", "Text_Pts" }.Select(text => panel.transform.Find(text).GetComponent<UnityEngine.UI.Text>().text).ToArray();
+    }
+
+    [Fact]
+    public void ACupEntryIsCancelledFromTheFormationsSubMenu()
+    {
+        string uuid = enterRookies("FC Withdrawn");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
+
+        // The starting line-up shows the entered team; the sub-menu's entry cancel, answered yes: the server forgets the
+        // entry, the formation no longer holds it and its cancel button locks.
+        openEntryFormation(runner);
+        Assert.Equal((int)CupType.REGULATION, TeamManager.mInstance.mEditTeam.mEntryCupType);
+        Assert.StartsWith("clicked", runner.Execute("click eTacticalList/eSubMenuBtn"));
+        runner.RunFrames(10);
+        FormationMenu.SubMenuWindow menu = Object.FindObjectOfType<FormationMenu.SubMenuWindow>();
+        Assert.StartsWith("clicked", runner.Execute("click eSubMenu/eEntryCancelBtn"));
+        answer(runner, "Yes");
+        Assert.True(runner.RunUntil(() => menu.eEntryCancelBtn.mLocked, FRAMES));
+        Assert.Equal(0, TeamManager.mInstance.mEditTeam.mEntryCupType);
+        Assert.Empty(Session.Call("get_possibility_cup", new JsonObject(), uuid)["current_cups"].AsArray());
+        // A cup the club is not entered in has no entry to cancel.
+        Assert.Equal(1030, (int)Session.Call("cancel_cup_entry", new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 }, uuid)["status_code"]);
+    }
+
+    [Fact]
+    public void ACupMatchGivenUpAtHalfTimeIsSavedAtItsScore()
+    {
+        enterRookies("FC Cup Walkout Rival");
+        string uuid = enterRookies("FC Cup Walkout");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        openEnteredCup(runner);
+
+        // Get Ready, the first half, then the header's back answered yes: the cup's result holds the game at its half-time score.
+        Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        TheGame game = playFirstHalf(runner);
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        answer(runner, "Yes");
+        JsonNode result = null;
+        JsonObject cup = new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
+        Assert.True(runner.RunUntil(() => (int)(result = Session.Call("get_cup_info", cup, uuid)["current_cup_result"])["phase_1_win"] + (int)result["phase_1_lose"] + (int)result["phase_1_draw"] == 1, FRAMES));
+        Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)result["phase_1_goal_diff"]);
+    }
+
+    // The game menu's cup, once it shows the result of the cup the club entered.
+    private static void openEnteredCup(Runner runner)
+    {
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.mCurrentCupResult != null, FRAMES));
+        runner.RunFrames(30);
+    }
+
+    // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies.
+    private static string enterRookies(string club)
+    {
+        string uuid = Session.KnownUser(club);
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        rookies["cup_type"] = (int)CupType.REGULATION;
+        rookies["target_schedule_value"] = 1;
+        rookies["deck_type"] = 3;
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, uuid)["status_code"]);
+        return uuid;
+    }
+
+    // A Rookie Cup match the club played earlier against its next opponent, at that score; the opponent's club name.
+    private static string cupMatch(string uuid, int scored, int conceded)
+    {
+        JsonObject cup() => new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
+        JsonObject next = Session.Call("get_cup_match_opponent", cup(), uuid), result = cup();
+        result["transaction_key"] = next["transaction_key"].DeepClone();
+        result["user_score"] = scored;
+        result["opponent_score"] = conceded;
+        Assert.Equal(0, (int)Session.Call("save_cup_match", result, uuid)["status_code"]);
+        return (string)next["opponent"]["other_user"]["club_name"];
     }
 
     [Fact]
@@ -397,6 +511,115 @@ public class CareerTests
         Session.PressStart(runner);
         Assert.True(runner.RunUntil(() => game.m_Is2ndHalf && Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 300));
         return game;
+    }
+
+    [Fact]
+    public void TheFootballerLentIsOfferedToTheClubsFriend()
+    {
+        string uuid = Session.KnownUser("FC Lender"), friend = Session.KnownUser("FC Borrower");
+        befriend(uuid, friend);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The club information's footballer button: the helper settings on the lent footballer's tab; the club's second
+        // footballer dragged onto its slot and saved (OK, yes).
+        Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
+        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        saveHelper(runner, "\"eSelectLayout/Rui Alves/ePlayer/Rui Alves\" eHelperLayout/ePlayerLayout(Clone)/eRentalPlayerPanel(Clone)");
+
+        // He is the club's helper, whom its friend's cup match is offered.
+        int lent = GameStateManager.mUserData.mValue.helper_pc_footballer_id;
+        Assert.Equal("Rui Alves", PcFootballerDataManager.Get(lent).name);
+        JsonNode offered = Session.Call("get_cup_helpers", new JsonObject { ["cup_type"] = (int)CupType.REGULATION }, friend)["helpers"].AsArray().Single();
+        Assert.Equal("FC Lender", (string)offered["other_user"]["club_name"]);
+        Assert.Equal(lent, (int)offered["user_footballer"]["footballer_id"]);
+    }
+
+    [Fact]
+    public void TheCupHelpersChosenAreKeptAndOffered()
+    {
+        string uuid = Session.KnownUser("FC Chooser"), chosen = Session.KnownUser("FC Chosen");
+        befriend(uuid, chosen);
+        befriend(uuid, Session.KnownUser("FC Passed"));
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The helper settings' friends tab, set by hand (the auto toggle): one friend's lent footballer (his first) dragged
+        // onto the first slot and saved.
+        Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
+        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eFriendToggle"));
+        string panel = "eSelectLayout/FC Chosen/ePlayer/Taro Yamada";
+        Assert.True(runner.RunUntil(() => runner.Find(panel) != null, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eAutoToggle"));
+        saveHelper(runner, "\"" + panel + "\" eRentalLayout/ePlayerLayout(Clone)[1]/eRentalPlayerPanel(Clone)");
+
+        // Opened again, the tab shows him in the first slot; the club's cup match is offered him alone (not both friends).
+        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eFriendToggle"));
+        string slot = "eRentalLayout/ePlayerLayout(Clone)[1]/eRentalPlayerPanel(Clone)/eNameText";
+        Assert.True(runner.RunUntil(() => runner.Find(slot) != null && runner.TextOf(slot) == "Taro Yamada (2020)", FRAMES));
+        Assert.Equal("FC Chosen", (string)Session.Call("get_cup_helpers", new JsonObject { ["cup_type"] = (int)CupType.REGULATION }, uuid)["helpers"].AsArray().Single()["other_user"]["club_name"]);
+    }
+
+    [Fact]
+    public void TheGuildCupHelpersChosenAreKept()
+    {
+        string uuid = Session.KnownUser("FC Dispatcher"), member = Session.KnownUser("FC Member");
+        Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = "Helper Guild" }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("propose_guild_joins", new JsonObject { ["guild_id"] = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_id"] }, member)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("accept_guild_join_proposals", new JsonObject { ["user_id"] = userId(member) }, uuid)["status_code"]);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+
+        // The guild cup's club menu, its dispatch button: the guild's members, set by hand; the member's lent footballer
+        // dragged onto the second slot and saved; opened again, the slot shows him.
+        openGuildCupMenu(runner);
+        string panel = "eSelectLayout/FC Member/ePlayer/Taro Yamada", slot = "eRentalLayout/ePlayerLayout(Clone)[2]/eRentalPlayerPanel(Clone)";
+        openHelperSettings(runner, "eBtnDispatchText", panel);
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eAutoToggle"));
+        saveHelper(runner, "\"" + panel + "\" " + slot);
+        openHelperSettings(runner, "eBtnDispatchText", panel);
+        Assert.Equal("Taro Yamada (2020)", runner.TextOf(slot + "/eNameText"));
+    }
+
+    [Fact]
+    public void AHelperSettingIsRefusedAClubNotToChooseAndAFootballerNotItsOwn()
+    {
+        string uuid = Session.KnownUser("FC Stranger"), other = Session.KnownUser("FC Unknown");
+        // A club that is no friend (nor of the club's guild) in a slot; another club's footballer lent.
+        foreach (string setting in new[] { "save_user_cup_helper_setting", "save_user_guild_cup_helper_setting" })
+            Assert.Equal(1061, (int)Session.Call(setting, new JsonObject { ["manual_mode"] = 1, ["cup_helper_user_id_1"] = userId(other) }, uuid)["status_code"]);
+        JsonNode footballer = Session.Call("get_user_team", new JsonObject(), other)["user_footballers"][0]["id"];
+        Assert.Equal(1113, (int)Session.Call("save_user_cup_helper_footballer", new JsonObject { ["cup_helper_user_footballer_id"] = footballer.DeepClone() }, uuid)["status_code"]);
+    }
+
+    private static int userId(string uuid)
+    {
+        return (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+    }
+
+    // Two clubs made friends: one proposes, the other accepts.
+    private static void befriend(string uuid, string other)
+    {
+        Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = userId(uuid) }, other)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("accept_friendship_proposals", new JsonObject { ["user_id"] = userId(other) }, uuid)["status_code"]);
+    }
+
+    // The screen's button that opens the helper settings, tapped (again until the screen, busy while it sets up, takes the
+    // tap); the settings once their list shows the panel.
+    private static void openHelperSettings(Runner runner, string button, string panel)
+    {
+        Assert.True(runner.RunUntil(() => runner.Find(button) != null && runner.Find(button).activeInHierarchy, FRAMES));
+        Assert.True(runner.RunUntil(() => RentalPlayer.IsActive() || !runner.Execute("click " + button).StartsWith("clicked"), FRAMES));
+        Assert.True(runner.RunUntil(() => runner.Find(panel) != null, FRAMES));
+        runner.RunFrames(10);
+    }
+
+    // A panel dragged onto a slot (FROM TO), saved with OK and yes: the settings close.
+    private static void saveHelper(Runner runner, string drag)
+    {
+        Assert.StartsWith("dragged", runner.Execute("drag " + drag));
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eOkButton"));
+        answer(runner, "Yes");
+        Assert.True(runner.RunUntil(() => !RentalPlayer.IsActive(), FRAMES));
     }
 
     // A known club that has made its guild (named after it).
