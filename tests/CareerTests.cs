@@ -209,7 +209,7 @@ public class CareerTests
         Assert.Equal(0, TeamManager.mInstance.mEditTeam.mEntryCupType);
         Assert.Empty(Session.Call("get_possibility_cup", new JsonObject(), uuid)["current_cups"].AsArray());
         // A cup the club is not entered in has no entry to cancel.
-        Assert.Equal(1030, (int)Session.Call("cancel_cup_entry", new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 }, uuid)["status_code"]);
+        Assert.Equal(1030, (int)Session.Call("cancel_cup_entry", rookieCup(), uuid)["status_code"]);
     }
 
     [Fact]
@@ -228,8 +228,7 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
         answer(runner, "Yes");
         JsonNode result = null;
-        JsonObject cup = new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
-        Assert.True(runner.RunUntil(() => (int)(result = Session.Call("get_cup_info", cup, uuid)["current_cup_result"])["phase_1_win"] + (int)result["phase_1_lose"] + (int)result["phase_1_draw"] == 1, FRAMES));
+        Assert.True(runner.RunUntil(() => (int)(result = Session.Call("get_cup_info", rookieCup(), uuid)["current_cup_result"])["phase_1_win"] + (int)result["phase_1_lose"] + (int)result["phase_1_draw"] == 1, FRAMES));
         Assert.Equal(game.m_GameResult.m_HomeScore - game.m_GameResult.m_AwayScore, (int)result["phase_1_goal_diff"]);
     }
 
@@ -253,11 +252,16 @@ public class CareerTests
         return uuid;
     }
 
+    // The Rookie Cup (regulation cup 1), as a request names it.
+    private static JsonObject rookieCup()
+    {
+        return new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
+    }
+
     // A Rookie Cup match the club played earlier against its next opponent, at that score; the opponent's club name.
     private static string cupMatch(string uuid, int scored, int conceded)
     {
-        JsonObject cup() => new JsonObject { ["cup_type"] = (int)CupType.REGULATION, ["target_schedule_value"] = 1 };
-        JsonObject next = Session.Call("get_cup_match_opponent", cup(), uuid), result = cup();
+        JsonObject next = Session.Call("get_cup_match_opponent", rookieCup(), uuid), result = rookieCup();
         result["transaction_key"] = next["transaction_key"].DeepClone();
         result["user_score"] = scored;
         result["opponent_score"] = conceded;
