@@ -231,14 +231,19 @@ public class MenusTests
         return scene.GetNowState() == ScoutScene.State.TOP && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutTop() != null && !NowLoadingImage.Instance.IsEnable() && !Fader.Instance.IsFade();
     }
 
-    // The scout top's centre panel (the first scout's, the carousel starting there) opens its scout's detail; the detail's
-    // scout button.
-    private void pressScout(ScoutScene scene)
+    // The scout top's centre panel (the first scout's, the carousel starting there) opens its scout's detail; (its ticket
+    // toggle turned on: tickets first, the choice's message closed;) the detail's scout button.
+    private void pressScout(ScoutScene scene, bool ticketsFirst = false)
     {
         m_runner.RunFrames(60);
         does("click e_CenterPanelParent/eScoutButton(Clone)");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
         m_runner.RunFrames(60);
+        if (ticketsFirst)
+        {
+            does("click eToggleTicket");
+            tap(TextDataManager.Change("MSG_GACHA_COST_PRIORITY_03"), "eButtonOk");
+        }
         does("click eButtonScout");
     }
 
@@ -300,6 +305,40 @@ public class MenusTests
         Assert.Equal(owned, getUserTeam().mUserFootballers.Keys);
         Assert.Equal(0, ((JsonArray)Session.Call("get_play_gachas", new JsonObject { ["session_id"] = NetworkManager.Instance.sessionId })["user_gachas"])
             .Single(g => (int)g["gacha_schedule_id"] == scout.gacha_schedule_id)["play_total"].GetValue<int>());
+    }
+
+    [Fact]
+    public void ScoutedWithScoutTicketsThenWithMoneyOnceTheyAreShort()
+    {
+        // A known club holding the coins of the shop's scout ticket pack buys it: the header counts its three tickets.
+        string uuid = Session.KnownUser("FC Tickets");
+        Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["free_money"] = 300 }, uuid)["status_code"]);
+        buy(openShop("FC Tickets", uuid), "Scout ticket pack");
+        ItemBuyDialog bought = null;
+        Assert.True(m_runner.RunUntil(() => (bought = UnityEngine.Object.FindObjectsOfType<ItemBuyDialog>().FirstOrDefault(d => d.e_ButtonOk.activeInHierarchy)) != null, 30 * 60));
+        tap(bought, "e_ButtonOk");
+        Assert.Equal("3", m_runner.TextOf("MenuCommon(Clone)/e_TicketsText"));
+        int before = gamePoint();
+        ScoutScene scene = openScout();
+        UserGacha scout = scene.GetMessanger().mUserGachas[0];
+        GachaStepsData step = GachaStepsDataManager.AllData.Single(s => s.gacha_schedule_id == scout.gacha_schedule_id && s.step == scout.step);
+        Assert.Equal(3, step.ticket_value);
+
+        // Tickets first (the detail's toggle): the scout takes the three tickets and no money.
+        pressScout(scene, ticketsFirst: true);
+        Assert.True(SaveDataManager.Data.m_ScoutUseTicket);
+        tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
+        Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+        Assert.Equal((0, before), (held(2), gamePoint()));
+        tap(step.GetStepText(), "eButtonOk");
+        Assert.True(m_runner.RunUntil(() => atTop(scene), 30 * 600));
+        Assert.Equal("0", m_runner.TextOf("MenuCommon(Clone)/e_TicketsText"));
+
+        // Tickets still first, but none left: the scout takes the money.
+        pressScout(scene);
+        tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
+        Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+        Assert.Equal(before - step.cost_value, gamePoint());
     }
 
     [Fact]

@@ -83,7 +83,7 @@ namespace GameServer
             m_endpoints["get_play_gachas"] = (user, request) => ok(new JsonObject
             {
                 ["user_gachas"] = userGachas(user),
-                ["user_tickets"] = new JsonArray(),
+                ["user_tickets"] = userTickets(user),
                 ["retry_gacha_status"] = null,
             });
             m_endpoints["play_gacha"] = playGacha;
@@ -534,9 +534,24 @@ namespace GameServer
             int costType = scheduleCost == constant("COST_TYPE_GAME_POINT") ? COST_GAME_POINT
                 : scheduleCost == constant("COST_TYPE_MONEY") ? COST_MONEY
                 : scheduleCost == constant("COST_TYPE_MEDAL") ? COST_MEDAL : 0;
-            int refused = pay(user, costType, int.Parse(stepRow["cost_value"]));
+            // the scout's tickets (ticket_value of its ticket_item_category) first where the client asks for it (use_priority_ticket),
+            // else the money, and the tickets where the money is short
+            int ticketCategory = int.Parse(schedule["ticket_item_category"]), ticketValue = int.Parse(stepRow["ticket_value"]);
+            bool ticketsHeld = ticketCategory != 0 && ticketValue > 0
+                && userTickets(user).Where(t => (int)t["category"] == ticketCategory).Sum(t => (int)t["cnt"]) >= ticketValue;
+            bool byTicket = ticketsHeld && (int?)request["use_priority_ticket"] == 1;
+            int refused = byTicket ? SUCCESS : pay(user, costType, int.Parse(stepRow["cost_value"]));
+            if (refused != SUCCESS && ticketsHeld)
+                (byTicket, refused) = (true, SUCCESS);
             if (refused != SUCCESS)
                 return status(refused);
+            // the club's own (my gacha) tickets go first
+            foreach (JsonObject ticket in userTickets(user).Cast<JsonObject>().Where(t => (int)t["category"] == ticketCategory).OrderByDescending(t => (int)t["is_my_gacha_ticket"]))
+            {
+                int used = byTicket ? Math.Min(ticketValue, (int)ticket["cnt"]) : 0;
+                addItem(user, (int)ticket["item_id"], -used);
+                ticketValue -= used;
+            }
             int group = int.Parse(stepRow["gacha_group"]);
             List<Dictionary<string, string>> units = masterRows("gacha_units").Where(row => int.Parse(row["gacha_group"]) == group).ToList();
             var results = new JsonArray();
@@ -567,7 +582,7 @@ namespace GameServer
                     ["user_box_id"] = null,
                 });
             }
-            addGachaHistory(user, scheduleId, step, scheduleCost, int.Parse(stepRow["cost_value"]), results);
+            addGachaHistory(user, scheduleId, step, byTicket ? constant("COST_TYPE_TICKET") : scheduleCost, int.Parse(stepRow[byTicket ? "ticket_value" : "cost_value"]), results);
             // the tutorial's scout played: the user's tutorial reaches its scout step (the client reads it from the answer's user)
             if (tutorialScouts().Contains(scheduleId) && ((int?)user["user"]["v260_tutorial_status"] ?? 0) < tutorialScoutStep())
                 user["user"]["v260_tutorial_status"] = tutorialScoutStep();
@@ -590,7 +605,7 @@ namespace GameServer
                 ["retry_end_time"] = "",
                 ["retry_num"] = 0,
                 ["user_gachas"] = userGachas(user),
-                ["user_tickets"] = new JsonArray(),
+                ["user_tickets"] = userTickets(user),
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["user_footballers"] = user["user_footballers"].DeepClone(),
                 ["user"] = user["user"].DeepClone(),
@@ -608,7 +623,7 @@ namespace GameServer
             {
                 ["gacha_results"] = open["gacha_results"].DeepClone(),
                 ["user_gachas"] = userGachas(user),
-                ["user_tickets"] = new JsonArray(),
+                ["user_tickets"] = userTickets(user),
                 ["user_teams"] = user["user_teams"].DeepClone(),
                 ["user_footballers"] = user["user_footballers"].DeepClone(),
             });
@@ -805,6 +820,18 @@ namespace GameServer
             stack["cnt"] = (int)stack["cnt"] + count;
             if ((int)stack["cnt"] <= 0)
                 stacks.Remove(stack);
+            // the header's count (UserData.total_ticket_number): the scout tickets held
+            user["user"]["total_ticket_number"] = userTickets(user).Sum(t => (int)t["cnt"]);
+        }
+
+        // The scout tickets (user_tickets): each item of the ticket categories (GACHA_TICKET_SERIES_ITEM_CATEGORY to
+        // GACHA_TICKET_END, 299) with the count held, none held too (the scout keeps its last list where none comes).
+        private JsonArray userTickets(JsonObject user)
+        {
+            int first = constant("GACHA_TICKET_SERIES_ITEM_CATEGORY");
+            return new JsonArray(masterRows("items").Where(item => int.Parse(item["category"]) >= first && int.Parse(item["category"]) <= 299)
+                .Select(item => (JsonNode)new JsonObject { ["item_id"] = int.Parse(item["id"]), ["cnt"] = itemCount(user, int.Parse(item["id"])),
+                    ["category"] = int.Parse(item["category"]), ["is_my_gacha_ticket"] = int.Parse(item["is_my_gacha_ticket"]) }).ToArray());
         }
 
         // A list kept on the user under key, made empty on first use.

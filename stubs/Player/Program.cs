@@ -70,6 +70,9 @@ public static class PlayerStart
         Engine.FileValues["SellCheckWindow.eItemType"] = "DECK_MEMBER";
         // A scout's detail shows two costs (a ticket and the scout's own currency).
         Engine.FileValues["Scout.ScoutDetail.eCost"] = "2";
+        // The detail's and the result's ticket toggle (tickets first) saves its choice.
+        Engine.FileCalls["Scout.ScoutDetail.eToggleTicket"] = "ValueChanged:ClickUseTicket()";
+        Engine.FileCalls["Scout.ScoutResultInfo.eToggleTicket"] = "ValueChanged:ClickUseTicket()";
         // A scout's staging scenes hold the drawn footballer.
         Engine.FileValues["ScoutDirectorPartAScene.eFootballer"] = "1";
         Engine.FileValues["ScoutDirectorPartBScene.eFootballer"] = "1";
