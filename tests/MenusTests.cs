@@ -175,6 +175,40 @@ public class MenusTests
     }
 
     [Fact]
+    public void AFootballersNameAndNumberEditedFromHisDetail()
+    {
+        m_runner = Session.StartAtTop("FC Names");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[2]");
+        PlayerListPanel panel = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST) && (panel = UnityEngine.Object.FindObjectOfType<PlayerListPanel>()) != null, 30 * 600));
+        m_runner.RunFrames(30);
+        string path = Runner.PathOf(panel.gameObject);
+        long id = panel.mPlayer.m_OwnedFootballerID;
+        // His detail's edit button opens the edit window; its close button closes it, the detail shown again.
+        m_runner.Execute("press " + path + " 15");
+        does("click ProfileWindowNew(Clone)/e_PlayerEditButton");
+        does("click PlayerEditWindowNew(Clone)/eCloseButton");
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<PlayerEditWindow>() == null && m_runner.Find("ProfileWindowNew(Clone)").activeSelf, 30 * 10));
+
+        // A name and a number beyond the last (99 kept), the number reset and 7 typed, OK: the server keeps them, the detail
+        // and, once it is closed, the list show them.
+        does("click ProfileWindowNew(Clone)/e_PlayerEditButton");
+        Assert.StartsWith("typed", m_runner.Execute("type PlayerEditWindowNew(Clone)/eInputFieldFootballerName Jun Mori"));
+        Assert.StartsWith("typed", m_runner.Execute("type PlayerEditWindowNew(Clone)/eInputFieldUniformNumber 250"));
+        Assert.Equal("99", m_runner.Get<UnityEngine.UI.InputField>("PlayerEditWindowNew(Clone)/eInputFieldUniformNumber").text);
+        does("click PlayerEditWindowNew(Clone)/eButtonResetUniformNumber");
+        Assert.Equal("", m_runner.Get<UnityEngine.UI.InputField>("PlayerEditWindowNew(Clone)/eInputFieldUniformNumber").text);
+        Assert.StartsWith("typed", m_runner.Execute("type PlayerEditWindowNew(Clone)/eInputFieldUniformNumber 7"));
+        does("click PlayerEditWindowNew(Clone)/eOkButton");
+        Assert.True(m_runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<PlayerEditWindow>() == null, 30 * 60));
+        Assert.Equal(("Jun Mori", 7), (onServer(id).other_user_footballer_name, onServer(id).other_uniform_number));
+        Assert.Equal("7", m_runner.TextOf("ProfileWindowNew(Clone)/eHeader/eNumberText"));
+        Assert.StartsWith("Jun Mori", m_runner.TextOf("ProfileWindowNew(Clone)/eHeader/eNameText"));
+        does("click ProfileWindowNew(Clone)/eCloseButton");
+        Assert.True(m_runner.RunUntil(() => m_runner.TextOf(path + "/eInfo/eNameText").StartsWith("Jun Mori"), 30 * 60));
+    }
+
+    [Fact]
     public void FootballersListedByAnotherKeyAndOneSold()
     {
         m_runner = Session.StartAtTop("FC Sale", clubWithAReserve("FC Sale"));

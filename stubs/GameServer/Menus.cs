@@ -123,6 +123,7 @@ namespace GameServer
             };
             m_endpoints["receive_user_box_item"] = receiveUserBoxItem;
             m_endpoints["sell_user_box_item"] = sellUserBoxItem;
+            m_endpoints["save_user_footballer"] = saveUserFootballer;
             m_endpoints["use_item"] = useItem;
             m_endpoints["use_exp_ticket"] = useExpTicket;
             m_endpoints["use_item_footballer_give_skill"] = giveSkill;
@@ -244,6 +245,22 @@ namespace GameServer
         {
             long id = (long?)request["user_footballer_id"] ?? 0;
             return ((JsonArray)user["user_footballers"]).OfType<JsonObject>().FirstOrDefault(f => (long)f["id"] == id);
+        }
+
+        // save_user_footballer: what is sent of a footballer: his own name (empty: his master name again), shirt number (-1: none) and
+        // protection; the club's footballers.
+        private JsonObject saveUserFootballer(JsonObject user, JsonObject request)
+        {
+            JsonObject footballer = requestedFootballer(user, request);
+            if (footballer == null)
+                return status(USER_FOOTBALLER_NOT_FOUND);
+            if (request["other_user_footballer_name"] != null)
+                footballer["other_user_footballer_name"] = (string)request["other_user_footballer_name"] == "" ? null : request["other_user_footballer_name"].DeepClone();
+            if (request["other_uniform_number"] != null)
+                footballer["other_uniform_number"] = Math.Max(0, (int)request["other_uniform_number"]);
+            if (request["other_protect"] != null)
+                footballer["other_protect"] = request["other_protect"].DeepClone();
+            return ok(new JsonObject { ["user_footballers"] = user["user_footballers"].DeepClone() });
         }
 
         // The slot a skill ball's kind fills: the sent normal slot (1-3) for a normal one, else the set play's or the passive's.

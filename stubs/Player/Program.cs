@@ -387,6 +387,12 @@ public static class PlayerStart
         // Its close button; the awakening dialog's close.
         Engine.FileCalls["ProfileWindow/eCloseButton"] = "OnClickClose()";
         Engine.FileCalls["AwakeDialog/eCloseButton"] = "OnClickCloseButton()";
+        // The footballer's edit (PlayerEditWindowNew): the name's and the number's end of editing, the number's reset, OK and close.
+        Engine.FileCalls["PlayerEditWindow.eInputFieldFootballerName"] = "EndEdit:InputFieldFootballerNameOnEndEdit(*)";
+        Engine.FileCalls["PlayerEditWindow.eInputFieldUniformNumber"] = "EndEdit:EndInputFieldUniformNumber()";
+        Engine.FileCalls["PlayerEditWindow/eButtonResetUniformNumber"] = "OnClickResetUniformNumber()";
+        Engine.FileCalls["PlayerEditWindow/eOkButton"] = "OnClickOk()";
+        Engine.FileCalls["PlayerEditWindow/eCloseButton"] = "OnClickClose()";
         // The mini-games' pause button, its resume and retire.
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
         Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
