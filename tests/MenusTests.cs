@@ -557,6 +557,28 @@ public class MenusTests
         Assert.Equal(ticket, (int)server("get_user", new JsonObject())["other_user"]["club_exp_item_id"]);
     }
 
+    [Fact]
+    public void ItemScreensTabsListTheItemsAndTheDesigns()
+    {
+        m_runner = Session.StartAtTop("FC Item Tabs");
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.ITEM + 1) + "]");
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ITEM) && UnityEngine.Object.FindObjectOfType<ItemScene>() != null && listed("Match drink") != null, 30 * 600));
+        ItemBaseScene items = UnityEngine.Object.FindObjectOfType<ItemScene>().eItemBaseScene;
+        string[] shown() => items.GetComponentsInChildren<ButtonItem>().Where(b => b.gameObject.activeInHierarchy).Select(b => b.eTextItemName.text).OrderBy(n => n).ToArray();
+        // The club's items held, its designs (kits and emblems) or the others.
+        string[] held(bool designs) => GameStateManager.mItemStack.mValue.Values.Select(s => ItemDataManager.Get(s.item_id))
+            .Where(i => (i.category == ItemCategoryId.AVATAR || i.category == ItemCategoryId.EMBLEM) == designs).Select(i => i.name).OrderBy(n => n).ToArray();
+        Assert.Equal(held(false), shown());
+
+        // The second tab lists the designs, the first the other items again.
+        m_runner.RunFrames(30);
+        does("click eItemBaseScene/eToggle[2]");
+        Assert.True(m_runner.RunUntil(() => shown().SequenceEqual(held(true)), 30 * 60), string.Join(",", shown()));
+        does("click eItemBaseScene/eToggle[1]");
+        Assert.True(m_runner.RunUntil(() => shown().SequenceEqual(held(false)), 30 * 60), string.Join(",", shown()));
+        Assert.Contains("Match drink", shown());
+    }
+
     private OwnedFootballerData onServer(long id)
     {
         return getUserTeam().mUserFootballers[id];

@@ -27,6 +27,7 @@ public class ItemBaseScene : Dialog
 	public enum DrawType
 	{
 		Item = 0,
+		Avatar,				// アイテムシーンのアバター (ユニフォーム、エンブレム)
 		PresentItem,
 		PresentAvatarFP,
 		PresentAvatarGK,
@@ -112,7 +113,11 @@ public class ItemBaseScene : Dialog
 		switch (mDrawType)
 		{
 		case DrawType.Item:
-			stacks = getFilterItems(m_focusCategory != ItemCategoryId.NONE ? new ItemCategoryId[] { m_focusCategory } : null, null, null, false);
+			stacks = m_focusCategory != ItemCategoryId.NONE ? getFilterItems(new ItemCategoryId[] { m_focusCategory }, null, null, false)
+				: getFilterItems(null, new ItemCategoryId[] { ItemCategoryId.AVATAR, ItemCategoryId.EMBLEM }, null, false);
+			break;
+		case DrawType.Avatar:
+			stacks = getFilterItems(new ItemCategoryId[] { ItemCategoryId.AVATAR, ItemCategoryId.EMBLEM }, null, null, false);
 			break;
 		case DrawType.PresentItem:
 			stacks = getFilterItems(null, new ItemCategoryId[] { ItemCategoryId.AVATAR, ItemCategoryId.EMBLEM }, null, true);
@@ -180,6 +185,41 @@ public class ItemBaseScene : Dialog
 		butt.mItemScene = this;
 		butt.SetParamItemStack(stack, ButtonItem.Type.Use);
 		return butt;
+	}
+
+	/// <summary>アイテムシーンの「アイテム」のタブを押した時</summary>
+	public void OnButtonClickToggleItem()
+	{
+		changeTab(TOGGLE_TYPE.ITEM, DrawType.Item);
+	}
+
+	/// <summary>アイテムシーンの「アバター」のタブを押した時</summary>
+	public void OnButtonClickToggleAvatar()
+	{
+		changeTab(TOGGLE_TYPE.AVATAR, DrawType.Avatar);
+	}
+
+	/// <summary>
+	/// 押されたタブがオンになった時、その種類で一覧を作り直す. オンのタブは押せなくし、他のタブを戻す
+	/// </summary>
+	void changeTab(TOGGLE_TYPE tab, DrawType drawType)
+	{
+		if (eToggle[(int)tab] == null || !eToggle[(int)tab].isOn)
+		{
+			return;
+		}
+		for (int i = 0; i < eToggle.Length; i++)
+		{
+			if (eToggle[i] != null && i != (int)tab)
+			{
+				eToggle[i].isOn = false;
+				eToggle[i].enabled = true;
+			}
+		}
+		eToggle[(int)tab].enabled = false;
+		mDrawType = drawType;
+		mScrollInit = true;
+		mState = State.Init;
 	}
 
 	//全非表示

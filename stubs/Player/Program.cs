@@ -208,6 +208,9 @@ public static class PlayerStart
         foreach (string[] tab in tabs)
             for (int slot = 1; slot < tab.Length; slot++)
                 Engine.FileCalls[tab[0] + "[" + (slot - 1) + "]"] = "ValueChanged:" + tab[slot] + "()";
+        // The item screen's two tabs (its items, its designs).
+        Engine.FileCalls["Item/ItemBaseScene.eToggle[0]"] = "ValueChanged:OnButtonClickToggleItem()";
+        Engine.FileCalls["Item/ItemBaseScene.eToggle[1]"] = "ValueChanged:OnButtonClickToggleAvatar()";
         // A choice window's panel (the friend search's categories) reports its toggle's change.
         Engine.FileCalls["ChoiceOkPanel.e_Toggle"] = "ValueChanged:OnToggleValueChanged()";
         // A guild top's panel manager scrolls to the top's three panels (UnionFreeTop's search, offers and make; GuildTop's, GuildFreeTop's).
