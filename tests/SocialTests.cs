@@ -105,6 +105,26 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void EnterAFriendsChatRoomAndSeeItsMessagesAndTheOneSent()
+	{
+		string writerUuid = Session.KnownUser("FC Letter Box");
+		Runner runner = Session.StartAtTop("FC Scribe");
+		befriend(writerUuid, PlayerPrefs.GetString("UUID"));
+		// In frames, however long the answers take: the room's log is shown by the second frame after the tap (its join, then
+		// its log), a message sent is added by the frame after the send.
+		enterFriendsRoom(runner);
+		say(runner, "First word");
+		Assert.Equal(new[] { "First word" }, chatRows());
+
+		// The friend's screen: the room shows it, and the answer sent is added below it.
+		runner = Session.StartAtTop("FC Letter Box", writerUuid);
+		enterFriendsRoom(runner);
+		Assert.Equal(new[] { "First word" }, chatRows());
+		say(runner, "Second word");
+		Assert.Equal(new[] { "Second word", "First word" }, chatRows());
+	}
+
+	[Fact]
 	public void EnterTheArenaPickTheSecondOpponentAndPlayTheMatch()
 	{
 		Session.KnownUser("FC Arena Rival");
@@ -618,6 +638,31 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => Singleton<ChatData>.Instance.m_JoinRoomId == friend.friend_chat_room_no, FRAMES));
 		runner.RunFrames(10);
 		return friend;
+	}
+
+	// The chat from the header, its one friend's room entered from the friend's panel, two frames run.
+	private static void enterFriendsRoom(Runner runner)
+	{
+		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
+		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click e_baseFriendPanel 0/e_Button");
+		runner.RunFrames(2);
+	}
+
+	// A message typed and sent in the chat's room, one frame run.
+	private static void say(Runner runner, string text)
+	{
+		does(runner, "type Chat/e_InputField/e_InputField " + text);
+		does(runner, "click Chat/e_SendButtonLock");
+		runner.RunFrames(1);
+	}
+
+	// The texts of the chat room's rows shown, the newest (lowest) first.
+	private static string[] chatRows()
+	{
+		return UnityEngine.Object.FindObjectsOfType<ChatWindowLogObject>().Where(x => x.gameObject.activeInHierarchy && x.transform.parent.name == "e_ScrollWindowRect")
+			.OrderBy(x => x.transform.localPosition.y).Select(x => x.e_CommentText.text).ToArray();
 	}
 
 	// The open dialog whose message holds the text, if one does.

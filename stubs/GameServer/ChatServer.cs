@@ -2,7 +2,7 @@
 // that the client's ChatManager speaks over a websocket (/chat/websocket on the game server's
 // port). A user joins "control:<user_id>" and gets its room_states, joins "room:<rid>", reads the
 // room's log with get:messages and posts with new:message, which every socket in the room gets
-// back. Logs are kept in memory.
+// back (the sender before its reply). Logs are kept in memory.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -108,7 +108,7 @@ namespace GameServer
                         break;
                 }
             }
-            await Send(client, topic, "phx_reply", new JsonObject { ["status"] = "ok", ["response"] = response }, (string)message["ref"]);
+            // As Phoenix's broadcast from the channel: the room's sockets, the sender's too, get the message before the sender's reply.
             if (receivers != null)
             {
                 foreach (Client receiver in receivers)
@@ -116,6 +116,7 @@ namespace GameServer
                     await Send(receiver, topic, "new:message", (JsonObject)posted.DeepClone(), null);
                 }
             }
+            await Send(client, topic, "phx_reply", new JsonObject { ["status"] = "ok", ["response"] = response }, (string)message["ref"]);
         }
 
         private List<JsonObject> logOf(string topic)

@@ -541,6 +541,9 @@ namespace UnityEngine
         }
 
         // ---- the frame ----
+        /// <summary>Plug-ins' stand-ins whose answers come on their own threads (the Phoenix socket's): each is called at a frame's
+        /// start to wait for the answers to what was sent before it and hand them to the game, as the web requests' answers are.</summary>
+        public static readonly List<Action> FrameStart = new List<Action>();
         internal static bool s_inFrame;
         static float s_fixedTime;
         /// <summary>One frame of the player loop: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, scene loads.</summary>
@@ -549,6 +552,7 @@ namespace UnityEngine
             System.Threading.Thread.Sleep(1); // a frame takes real time, as the player's does: worker threads the game polls get to run
             Networking.UnityWebRequest.WaitPending();
             Networking.UnityWebRequest.PollAll();
+            foreach (var handOn in FrameStart.ToArray()) handOn();
             Time.Advance(deltaTime);
             Input.BeginFrame();
             s_inFrame = true;

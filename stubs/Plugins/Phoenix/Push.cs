@@ -1,8 +1,7 @@
 // Stand-in for the Phoenix channels client (PhoenixSharp): one sent message waiting for its
-// reply (ok, error) or for the socket's timeout.
+// reply (ok, error) or for the socket's timeout (both handed on at a frame's start, Socket.HandOnReceived).
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace Phoenix
@@ -13,10 +12,11 @@ namespace Phoenix
         internal readonly string @event;
         internal readonly Dictionary<string, object> payload;
         internal string @ref;
+        internal DateTime deadline;
+        internal bool answered;
 
         private readonly List<KeyValuePair<Reply.Status, Action<Reply>>> m_hooks = new List<KeyValuePair<Reply.Status, Action<Reply>>>();
         private Reply? m_received;
-        private Timer m_timer;
         private Socket m_socket;
 
         internal Push(Channel channel, string @event, Dictionary<string, object> payload)
@@ -44,7 +44,6 @@ namespace Phoenix
         internal void Send(Socket socket)
         {
             m_socket = socket;
-            m_timer = new Timer(state => Deliver(new Reply { replyStatus = Reply.Status.Timeout }), null, socket.options.timeout, Timeout.InfiniteTimeSpan);
             socket.Send(this);
         }
 
@@ -58,7 +57,6 @@ namespace Phoenix
                 hooks = m_hooks.ToArray();
                 m_hooks.Clear();
             }
-            m_timer.Dispose();
             if (reply.replyStatus == Reply.Status.Timeout) m_socket.Forget(this);
             foreach (var hook in hooks)
             {

@@ -1,9 +1,11 @@
 // Stand-in for the Phoenix channels client (PhoenixSharp): a Phoenix socket speaking the JSON
 // message protocol (topic, event, payload, ref; replies as phx_reply with status and response)
-// over the websocket that the factory builds.
+// over the websocket that the factory builds. What the websocket's threads receive is handed to the game at a frame's start
+// (Engine.FrameStart), in the order it came, after the frame has waited for the replies to the pushes sent before it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace Phoenix
@@ -32,7 +34,16 @@ namespace Phoenix
         private readonly Dictionary<string, Push> m_pending = new Dictionary<string, Push>();
         private readonly List<string> m_sendBuffer = new List<string>();
         private int m_ref;
-        private readonly object m_lock = new object();
+
+        // One lock for every socket: what is received (s_received) and the pushes waiting for their replies.
+        private static readonly object s_lock = new object();
+        private static readonly List<KeyValuePair<Socket, Message>> s_received = new List<KeyValuePair<Socket, Message>>();
+        private static readonly List<Socket> s_sockets = new List<Socket>();
+
+        static Socket()
+        {
+            UnityEngine.Engine.FrameStart.Add(HandOnReceived);
+        }
 
         public Socket(IWebsocketFactory factory, Options options)
         {
@@ -49,6 +60,7 @@ namespace Phoenix
             var query = parameters == null ? string.Empty
                 : "?" + string.Join("&", parameters.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value ?? string.Empty)));
             state = State.Connecting;
+            lock (s_lock) s_sockets.Add(this);
             m_websocket = m_factory.Build(new WebsocketConfiguration
             {
                 uri = new Uri(url.TrimEnd('/') + "/websocket" + query),
@@ -70,21 +82,22 @@ namespace Phoenix
         public Channel MakeChannel(string topic)
         {
             var channel = new Channel(this, topic);
-            lock (m_lock) m_channels.Add(channel);
+            lock (s_lock) m_channels.Add(channel);
             return channel;
         }
 
         internal void Remove(Channel channel)
         {
-            lock (m_lock) m_channels.Remove(channel);
+            lock (s_lock) m_channels.Remove(channel);
         }
 
         internal void Send(Push push)
         {
             string text;
-            lock (m_lock)
+            lock (s_lock)
             {
                 push.@ref = (++m_ref).ToString();
+                push.deadline = DateTime.UtcNow + options.timeout;
                 m_pending[push.@ref] = push;
                 text = new JObject
                 {
@@ -105,13 +118,13 @@ namespace Phoenix
 
         internal void Forget(Push push)
         {
-            lock (m_lock) if (push.@ref != null) m_pending.Remove(push.@ref);
+            lock (s_lock) if (push.@ref != null) m_pending.Remove(push.@ref);
         }
 
         private void OnWebsocketOpen()
         {
             List<string> buffered;
-            lock (m_lock)
+            lock (s_lock)
             {
                 state = State.Open;
                 buffered = new List<string>(m_sendBuffer);
@@ -124,15 +137,17 @@ namespace Phoenix
         private void OnWebsocketClose(ushort code, string reason)
         {
             Channel[] channels;
-            lock (m_lock)
+            lock (s_lock)
             {
                 state = State.Closed;
                 channels = m_channels.ToArray();
+                Monitor.PulseAll(s_lock);
             }
             foreach (var channel in channels) channel.OnSocketClosed();
             if (OnClose != null) OnClose(code, reason);
         }
 
+        // On the websocket's thread: kept for the next frame's start; a reply marks its push answered.
         private void OnWebsocketMessage(string data)
         {
             Log("receive", data);
@@ -144,10 +159,44 @@ namespace Phoenix
                 payload = json["payload"] as JObject,
                 @ref = (string)json["ref"],
             };
+            lock (s_lock)
+            {
+                Push push;
+                if (message.@event == "phx_reply" && message.@ref != null && m_pending.TryGetValue(message.@ref, out push)) push.answered = true;
+                s_received.Add(new KeyValuePair<Socket, Message>(this, message));
+                Monitor.PulseAll(s_lock);
+            }
+        }
+
+        // At a frame's start: waits until each push sent on an open socket has its reply or has passed its timeout, then hands
+        // on what came, in order, and the timeouts.
+        private static void HandOnReceived()
+        {
+            KeyValuePair<Socket, Message>[] received;
+            Push[] late;
+            lock (s_lock)
+            {
+                for (;;)
+                {
+                    var waiting = s_sockets.Where(x => x.state == State.Open).SelectMany(x => x.m_pending.Values).Where(x => !x.answered && x.deadline > DateTime.UtcNow).ToArray();
+                    if (waiting.Length == 0) break;
+                    Monitor.Wait(s_lock, TimeSpan.FromTicks(Math.Max(1, (waiting.Min(x => x.deadline) - DateTime.UtcNow).Ticks)));
+                }
+                received = s_received.ToArray();
+                s_received.Clear();
+                late = s_sockets.SelectMany(x => x.m_pending.Values).Where(x => !x.answered && x.deadline <= DateTime.UtcNow).ToArray();
+                s_sockets.RemoveAll(x => x.state == State.Closed && x.m_pending.Count == 0);
+            }
+            foreach (var pair in received) pair.Key.HandOn(pair.Value);
+            foreach (var push in late) push.Deliver(new Reply { replyStatus = Reply.Status.Timeout });
+        }
+
+        private void HandOn(Message message)
+        {
             if (message.@event == "phx_reply")
             {
                 Push push;
-                lock (m_lock)
+                lock (s_lock)
                 {
                     if (message.@ref == null || !m_pending.TryGetValue(message.@ref, out push)) push = null;
                     else m_pending.Remove(message.@ref);
@@ -165,7 +214,7 @@ namespace Phoenix
             else
             {
                 Channel[] channels;
-                lock (m_lock) channels = m_channels.Where(c => c.topic == message.topic).ToArray();
+                lock (s_lock) channels = m_channels.Where(c => c.topic == message.topic).ToArray();
                 foreach (var channel in channels) channel.Trigger(message);
             }
             if (OnMessage != null) OnMessage(message);
