@@ -224,7 +224,7 @@ namespace GameServer
             return ok(new JsonObject { ["guild_invited"] = guildProposers(user, guild, "guild_scouts") });
         }
 
-        // accept_guild_scout_proposals: a free club takes a guild's scout (guild_id) and joins it.
+        // accept_guild_scout_proposals: a free club takes a guild's scout (guild_id) and joins it; its data names the guild.
         private JsonObject acceptGuildScoutProposals(JsonObject user, JsonObject request)
         {
             if (guildOf(user) != null)
@@ -234,7 +234,7 @@ namespace GameServer
             if (!socialState(user, "guild_scouts").ContainsKey(guild["guild_id"].ToString()))
                 return status(GUILD_INCONSISTENT);
             joinGuild(guild, user);
-            return ok(new JsonObject());
+            return ok(new JsonObject { ["user"] = user["user"].DeepClone() });
         }
 
         // A free club's wish to be scouted (GuildScoutUser), null when it has none.
@@ -286,6 +286,7 @@ namespace GameServer
         }
 
         // cancel_guild_users: a member leaves its guild; its master may leave only as the last member (the guild is then gone).
+        // The user's data after it names no guild.
         private JsonObject cancelGuildUsers(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildOf(user);
@@ -294,7 +295,7 @@ namespace GameServer
             if ((int?)guild["master_user_id"] == socialId(user) && guildMembersOf(guild).Count() > 1)
                 return status(REQUIREMENTS);
             leaveGuild(guild, user);
-            return ok(new JsonObject());
+            return ok(new JsonObject { ["user"] = user["user"].DeepClone() });
         }
 
         // forced_withdraw_guilds: the master (or a sub master) expels a member (user_id), not the master.

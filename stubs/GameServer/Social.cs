@@ -82,6 +82,7 @@ namespace GameServer
             m_endpoints["accept_friendship_proposals"] = acceptFriendshipProposals;
             m_endpoints["decline_friendship_proposals"] = (user, request) => dropProposal(user, socialUser((int?)request["user_id"] ?? 0), user);
             m_endpoints["withdraw_friendship_proposals"] = (user, request) => dropProposal(user, user, socialUser((int?)request["user_id"] ?? 0));
+            m_endpoints["cancel_friendships"] = cancelFriendships;
             m_endpoints["guild_sign_up"] = guildSignUp;
             m_endpoints["get_guild"] = getGuild;
             m_endpoints["save_guild"] = saveGuild;
@@ -264,7 +265,11 @@ namespace GameServer
                 ["target_type"] = TARGET_ITEM,
                 ["target_value"] = itemId,
                 ["cnt"] = count,
+                ["clubhouse_level"] = 0,
+                ["clubhouse_other_can_trade"] = 0,
                 ["receive_end_time"] = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd HH:mm:ss"),
+                ["target_sub_type"] = null,
+                ["limit_break"] = 0,
             });
             return ok(new JsonObject());
         }
@@ -454,6 +459,16 @@ namespace GameServer
             return ok(friendships(user));
         }
 
+        // cancel_friendships: the friendship with user_id ended, on both sides.
+        private JsonObject cancelFriendships(JsonObject user, JsonObject request)
+        {
+            JsonObject other = socialUser((int?)request["user_id"] ?? 0);
+            if (other == null || !socialState(user, "social_friends").Remove(socialId(other).ToString()))
+                return status(USER_NOT_FOUND);
+            socialState(other, "social_friends").Remove(socialId(user).ToString());
+            return ok(friendships(user));
+        }
+
         // decline (by the receiver) or withdraw (by the sender): the proposal is dropped; the user's friendships after it.
         private JsonObject dropProposal(JsonObject user, JsonObject sender, JsonObject receiver)
         {
@@ -507,7 +522,7 @@ namespace GameServer
             return new JsonArray(all.Select(x => x.DeepClone()).ToArray());
         }
 
-        // guild_sign_up: a new guild with the user as its master and only member.
+        // guild_sign_up: a new guild with the user as its master and only member; the user's data names it.
         private JsonObject guildSignUp(JsonObject user, JsonObject request)
         {
             if (guildOf(user) != null)
@@ -535,7 +550,7 @@ namespace GameServer
             }
             m_guilds[id] = guild;
             joinGuild(guild, user);
-            return ok(new JsonObject());
+            return ok(new JsonObject { ["user"] = user["user"].DeepClone() });
         }
 
         // The guild a request asks for (guild_id), else the user's own; null with the refusal when there is none.
@@ -551,7 +566,8 @@ namespace GameServer
             return guild;
         }
 
-        // get_guild: the guild asked for (guild_id), else the user's own, with its newest notices.
+        // get_guild: the guild asked for (guild_id), else the user's own, with its newest notices and the user's data (a
+        // master's answer may have taken it into a guild since the log-in).
         private JsonObject getGuild(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildAsked(user, request, out JsonObject refused);
@@ -565,6 +581,7 @@ namespace GameServer
                 ["current_guild_cup_result"] = null,
                 ["guild_notices"] = guildNoticesPage(guild, 0, 20),
                 ["total_count"] = ((JsonArray)guild["notices"]).Count,
+                ["user"] = user["user"].DeepClone(),
             });
         }
 
