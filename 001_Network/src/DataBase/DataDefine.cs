@@ -115,8 +115,9 @@ namespace DataBase
 			typeof(RegulationCupAwardDataManager),
 			typeof(PhaseGroupsDataManager),
 			typeof(PhasesDataManager),
-			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
+			// the guild's titles (its trophy room), its stances and the stances a club wishing to be scouted hopes for
 			typeof(GuildAchievementDataManager),
+			typeof(GuildStanceDataManager),
 			typeof(GuildScoutStanceDataManager),
 			// the guild cups
 			typeof(GuildCupSchedulesDataManager),
