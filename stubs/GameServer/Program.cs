@@ -176,13 +176,17 @@ namespace GameServer
                     badge["user_badges"] = userBadges(user);
                     return ok(badge);
                 case "get_user_team":
-                    // with the cup the club is entered in (none: 0)
-                    JsonObject entered = list(user, "current_cups").Cast<JsonObject>().FirstOrDefault();
+                    // with the cup the club is entered in (none: 0); another club's (user_id) main team, as its club information shows it
+                    JsonObject owner = request["user_id"] == null ? user : socialUser((int)request["user_id"]);
+                    if (owner == null)
+                        return status(USER_NOT_FOUND);
+                    JsonObject entered = list(owner, "current_cups").Cast<JsonObject>().FirstOrDefault();
                     return ok(new JsonObject
                     {
-                        ["user_teams"] = user["user_teams"].DeepClone(),
-                        ["user_footballers"] = user["user_footballers"].DeepClone(),
-                        ["user_formations"] = user["user_formations"].DeepClone(),
+                        ["user_teams"] = owner == user ? user["user_teams"].DeepClone()
+                            : new JsonArray(((JsonArray)owner["user_teams"]).Where(team => (int)team["main_deck_flag"] == 1).Select(team => team.DeepClone()).ToArray()),
+                        ["user_footballers"] = owner["user_footballers"].DeepClone(),
+                        ["user_formations"] = owner["user_formations"].DeepClone(),
                         ["cup_type"] = (int?)entered?["cup_type"] ?? 0, ["target_schedule_value"] = entered?["target_schedule_value"]?.DeepClone(),
                     });
             }
@@ -261,6 +265,7 @@ namespace GameServer
             return ok(answer);
         }
 
+        // save_user: the fields sent stored on the user's data, which the answer carries (the club information shows it).
         private JsonObject saveUser(JsonObject user, JsonObject request)
         {
             var userData = (JsonObject)user["user"];
@@ -271,6 +276,7 @@ namespace GameServer
             }
             return ok(new JsonObject
             {
+                ["user"] = userData.DeepClone(),
                 ["get_items"] = new JsonArray(),
                 ["get_awards"] = new JsonArray(),
                 ["user_teams"] = user["user_teams"].DeepClone(),

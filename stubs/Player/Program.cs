@@ -294,6 +294,12 @@ public static class PlayerStart
         // The club information's present button opens its gift list; an item dialog's present button gives the item.
         Engine.FileCalls["ClubBasicInfoPanel.e_BtnPresent"] = "ClubInformation.OnClickPresent()";
         Engine.FileCalls["ItemDialog.eButtonPresent"] = "OnButtonClickPresent()";
+        // Its other buttons (greeting, starting members, chat, trade, friend request and release, disciple request), and the battle
+        // detail's window, which a tap on it closes.
+        foreach (var (button, handler) in new[] { ("Greeting", "ClubPhrase"), ("Formation", "Formation"), ("Chat", "Chat"), ("Trade", "Trade"),
+            ("FriendApply", "FriendApply"), ("FriendRelease", "FriendRelease"), ("Enrolling", "Enrolling") })
+            Engine.FileCalls["ClubBasicInfoPanel.e_Btn" + button] = "ClubInformation.OnClick" + handler + "()";
+        Engine.FileCalls["RaidBattleLogWindow/"] = "OnClickClose()";
         // A club's panel of the teacher search and of the disciples' list: its buttons to become its disciple, to let the disciple
         // go, and to cheer it.
         Engine.FileCalls["InvitePanel.e_DiscipleButton"] = "OnButtonClickDisciple()";

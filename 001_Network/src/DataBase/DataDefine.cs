@@ -115,6 +115,8 @@ namespace DataBase
 			typeof(RegulationCupAwardDataManager),
 			typeof(PhaseGroupsDataManager),
 			typeof(PhasesDataManager),
+			// the greetings a club chooses
+			typeof(ClubPhraseDataManager),
 			// the guild's titles (its trophy room), its stances and the stances a club wishing to be scouted hopes for
 			typeof(GuildAchievementDataManager),
 			typeof(GuildStanceDataManager),
