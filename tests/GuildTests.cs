@@ -155,6 +155,52 @@ public class GuildTests
 		Assert.Equal(GameServer.Server.GUILD_ALREADY_BELONGS, (int)Session.Call("propose_guild_joins", propose, joiner)["status_code"]);
 	}
 
+	[Fact]
+	public void TheGuildsStanceIsChosenOnItsInformationSavedAndShown()
+	{
+		string master = guildMaster("FC Stance Taker", "Firm Stance");
+		Runner runner = Session.StartAtTop(null, master);
+		openGuild(runner);
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
+		runner.RunFrames(10);
+		SocialTests.does(runner, "click e_ButtonInfo");
+		UnionInfo info = null;
+		Assert.True(runner.RunUntil(() => (info = SocialTests.active<UnionInfo>()) != null, FRAMES));
+		runner.RunFrames(10);
+
+		// The stance row's button (the second row): the stances (master guild_stance) listed, the third chosen and confirmed.
+		SocialTests.does(runner, "click e_UnionInfoPrefab(Clone)/button[2]");
+		Assert.True(runner.RunUntil(() => runner.Find("e_ObjChoiceOkPanel(Clone)[3]") != null, FRAMES));
+		runner.RunFrames(5);
+		SocialTests.does(runner, "click e_ObjChoiceOkPanel(Clone)[3]/e_Toggle");
+		SocialTests.does(runner, "click e_SelectWindowPrefab(Clone)/eOkBtn");
+		SocialTests.answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => info.e_Stance.text.text == "Beginners welcome", FRAMES));
+		Assert.Equal(3, (int)Session.Call("get_guild", new JsonObject(), master)["guild"]["guild_stance_id"]);
+	}
+
+	[Fact]
+	public void AGuildMadeShowsItsCupButtonsInTheSameSession()
+	{
+		string uuid = Session.KnownUser("FC Cup Founder");
+		Runner runner = Session.StartAtTop(null, uuid);
+		openGuild(runner);
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionFreeTop>() != null, FRAMES));
+		SocialTests.does(runner, "click e_FreeTopPrefab(Clone)/e_PanelList[3]");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionFreeMake>() != null, FRAMES));
+		SocialTests.does(runner, "type e_InputUnionName Early Birds");
+		SocialTests.does(runner, "click e_ButtonMake");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
+
+		// The club's guild is its own at once: the guild cup's top shows its cup data and ranking buttons.
+		Assert.Equal((int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_id"], GameStateManager.mUserData.mValue.guild_id);
+		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[5]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+		runner.RunFrames(30);
+		Assert.True(runner.Find("eUnionCupSituationScore/button[1]").activeInHierarchy);
+		Assert.True(runner.Find("eUnionCupSituationScore/button[2]").activeInHierarchy);
+	}
+
 	// ---- helpers ----
 
 	// A club that has made a guild of the name, with the guild's screens open to it (the fifth unlock stage).

@@ -353,6 +353,84 @@ public class SocialTests
 		Assert.Equal(1, (int)given["cnt"]);
 	}
 
+	[Fact]
+	public void AFriendsGiftIsListedInThePresentBoxAndReceived()
+	{
+		string giverUuid = tradingClub("FC Kind Giver");
+		string uuid = tradingClub("FC Lucky Taker");
+		befriend(giverUuid, uuid);
+		// The taker's own presents received first; the giver's drink (item 1) sent to it.
+		receiveFromBox(uuid, 1);
+		receiveFromBox(uuid, 2);
+		receiveFromBox(giverUuid, 2);
+		int takerId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
+		Assert.Equal(0, (int)Session.Call("send_gift", new JsonObject { ["to_user_id"] = takerId, ["item_id"] = 1 }, giverUuid)["status_code"]);
+		Runner runner = Session.StartAtTop("FC Lucky Taker", uuid);
+		int drinks = GameStateManager.HaveItemStack(1);
+
+		// Top's box button: the gift listed, received with its button.
+		does(runner, "click Box_Btn");
+		UserBoxScene scene = null;
+		Assert.True(runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 1, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click " + Runner.PathOf(scene.GetComponentInChildren<PresentPanel>().eGetBtn));
+		Assert.True(runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 0, FRAMES));
+		Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(1));
+		Assert.Empty(Session.Call("get_user_box_items", new JsonObject(), uuid)["items"].AsArray());
+	}
+
+	[Fact]
+	public void AFriendRemovedFromItsClubInformationIsGoneForBothClubs()
+	{
+		string friendUuid = Session.KnownUser("FC Old Pal");
+		string uuid = Session.KnownUser("FC Parting");
+		befriend(friendUuid, uuid);
+		Runner runner = Session.StartAtTop("FC Parting", uuid);
+		openFriends(runner);
+		FriendImageWindow friend = null;
+		Assert.True(runner.RunUntil(() => (friend = shown("FC Old Pal")) != null, FRAMES));
+		does(runner, "click " + Runner.PathOf(friend.gameObject));
+		Assert.True(runner.RunUntil(() => ClubInformation.IsInstance && runner.Find("e_ClubBasicInfoPanel/e_BtnFriendRelease")?.activeInHierarchy == true, FRAMES));
+		runner.RunFrames(10);
+
+		// Its remove button: the club information offers a request again, and neither club has the other as a friend.
+		does(runner, "click e_ClubBasicInfoPanel/e_BtnFriendRelease");
+		Assert.True(runner.RunUntil(() => runner.Find("e_ClubBasicInfoPanel/e_BtnFriendApply").activeInHierarchy, FRAMES));
+		Assert.Empty(Session.Call("get_friendships", new JsonObject(), uuid)["friends"].AsArray());
+		runner = Session.StartAtTop(null, friendUuid);
+		openFriends(runner);
+		Assert.True(runner.RunUntil(() => runner.TextOf("e_CanvasFriend/e_TextNotFoundMsg") == TextDataManager.Change("MSG_FRIENDSHIP_T_NOFRIEND"), FRAMES));
+		Assert.Null(shown("FC Parting"));
+	}
+
+	[Fact]
+	public void AGreetingChosenOnTheClubInformationIsSavedAndShown()
+	{
+		string uuid = Session.KnownUser("FC Greeter");
+		Runner runner = Session.StartAtTop("FC Greeter", uuid);
+		does(runner, "click e_Header/LeftFitUI/TopParent/Front_Top/Emblem");
+		Assert.True(runner.RunUntil(() => runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextClubNameValue") == "FC Greeter", FRAMES));
+		runner.RunFrames(10);
+
+		// The greeting button lists the greetings (master club_phrases); the third tapped is the club's, saved and shown.
+		does(runner, "click e_ClubBasicInfoPanel/e_BtnGreeting");
+		Assert.True(runner.RunUntil(() => runner.Find("e_ChoiceWindowPrefab(Clone)/e_ObjScrollArea[2]/InfoPanel(Clone)[3]") != null, FRAMES));
+		runner.RunFrames(5);
+		does(runner, "click InfoPanel(Clone)[3]");
+		Assert.True(runner.RunUntil(() => runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextGreetingValue") == "Let us play again!", FRAMES));
+		Assert.Equal(3, (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["club_phrase_id"]);
+
+		// The battle detail opened and closed with a tap on it; back then leaves the club information.
+		does(runner, "click e_ClubMyInfoPanel/e_TextBattleDetailBtn");
+		Assert.True(runner.RunUntil(() => runner.Find("ClubInformation/e_RaidBattleLogWindow").activeSelf, FRAMES));
+		runner.RunFrames(5);
+		does(runner, "click ClubInformation/e_RaidBattleLogWindow");
+		Assert.True(runner.RunUntil(() => !runner.Find("ClubInformation/e_RaidBattleLogWindow").activeSelf, FRAMES));
+		runner.RunFrames(5);
+		runner.Execute("back");
+		Assert.True(runner.RunUntil(() => !ClubInformation.IsInstance, FRAMES));
+	}
+
 	// ---- the rules the jobs rest on ----
 
 	[Fact]
