@@ -115,8 +115,11 @@ namespace DataBase
 			typeof(RegulationCupAwardDataManager),
 			typeof(PhaseGroupsDataManager),
 			typeof(PhasesDataManager),
-			// the guild's titles (its trophy room) and the stances a club wishing to be scouted hopes for
+			// the greetings a club chooses
+			typeof(ClubPhraseDataManager),
+			// the guild's titles (its trophy room), its stances and the stances a club wishing to be scouted hopes for
 			typeof(GuildAchievementDataManager),
+			typeof(GuildStanceDataManager),
 			typeof(GuildScoutStanceDataManager),
 			// the guild cups
 			typeof(GuildCupSchedulesDataManager),
