@@ -41,6 +41,9 @@ public class CupScene : SceneBaseInMenuCommon
 	public CupRankingBase e_CupRanking;
 	public CupMatchList e_CupMatchList;
 
+	/// <summary>選んだカップの情報（賞品とウェブのタブ、賞品一覧ボタンで開くまで隠してある）</summary>
+	public CupInfoPanel e_CupInfoPanel;
+
 	void Awake()
 	{
 		SceneChanger.Instance.SetSceneObject(SceneChanger.SceneName.CUP, this);
@@ -192,10 +195,43 @@ public class CupScene : SceneBaseInMenuCommon
 		}
 	}
 
-	/// <summary>戻る：マッチリストからランキングへ、ランキングからカップのパネルへ、パネルからトップへ</summary>
+	/// <summary>
+	/// 賞品一覧（CupMenuPanel の e_BtnAwardList）：選んだカップの情報を開く
+	/// </summary>
+	public void OnButtonClickAwardList()
+	{
+		Sound.PlayDecideSE();
+		e_CupInfoPanel.gameObject.SetActive(true);
+		e_CupInfoPanel.SetInfo(GameStateManager.mCurrentCupData.cupType, GameStateManager.mCurrentCupData.scheduleValue, Camera.main);
+	}
+
+	/// <summary>
+	/// フレンド（CupMenuPanel の e_BtnFriend）：カップで借りるフレンドの選手の設定（RentalPlayer のフレンドのタブ）を開く
+	/// </summary>
+	public void OnButtonClickFriend()
+	{
+		Sound.PlayDecideSE();
+		RentalPlayer.SceneLoad();
+		StartCoroutine(openFriendRental());
+	}
+
+	private System.Collections.IEnumerator openFriendRental()
+	{
+		yield return new WaitUntil(RentalPlayer.IsLoaded);
+		RentalPlayer.SceneSetActive(true);
+		RentalPlayer.GetScene().Init(RentalPlayer.WINDOW.FRIEND, true);
+	}
+
+	/// <summary>戻る：カップの情報を閉じる、マッチリストからランキングへ、ランキングからカップのパネルへ、パネルからトップへ</summary>
 	public void OnButtonClickBack()
 	{
 		Sound.PlayCancelSE();
+		if (e_CupInfoPanel.gameObject.activeSelf)
+		{
+			e_CupInfoPanel.CloseInfoWebviewAll();
+			e_CupInfoPanel.gameObject.SetActive(false);
+			return;
+		}
 		if (e_CupMatchList.gameObject.activeSelf)
 		{
 			e_CupMatchList.Disable();

@@ -528,6 +528,9 @@ namespace GameServer
                 ["guild_search_no"] = id,
                 ["notices"] = new JsonArray(),
             };
+            // (a guild made with no kit sent wears the plain one: each part 0)
+            foreach (string kit in new[] { "field_guild_uniform_items", "keeper_guild_uniform_items" })
+                guild[kit] = new JsonObject(new[] { "shirt", "pants", "socks", "shoes", "gloves" }.Select(part => KeyValuePair.Create(part + "_guild_item_id", (JsonNode)0)));
             foreach (string key in new[] { "field_guild_uniform_items", "keeper_guild_uniform_items", "nationality_id", "language_id", "guild_emblem_guild_item_id", "guild_stance_id", "guild_comment" })
             {
                 if (request[key] != null)

@@ -123,7 +123,7 @@ public static class PlayerStart
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
         // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
-        Engine.FileInactive = new[] { "MatchScene.eResult", "CupScene.e_CupRanking", "CupScene.e_CupMatchList" };
+        Engine.FileInactive = new[] { "MatchScene.eResult", "CupScene.e_CupRanking", "CupScene.e_CupMatchList", "CupScene.e_CupInfoPanel" };
         // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
         // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
         foreach (int start in new[] { 0, 1, 2, 9 })
@@ -262,6 +262,52 @@ public static class PlayerStart
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
+        // The career's special area lock button and its two tabs (TabMode order, buttons no field points at); a league panel's
+        // match and legend buttons; the league situation's ranking and mission info buttons.
+        Engine.FileCalls["CareerListSwitcher.eSpecialAreaLockButton"] = "OnClickLockButton()";
+        Engine.FileCalls["CareerListSwitcher/eWorldTourTab"] = "OnClickTab(0)";
+        Engine.FileCalls["CareerListSwitcher/eSpecialAreaTab"] = "OnClickTab(1)";
+        Engine.FileCalls["CareerAreaItemPanel.eMatchButton"] = "OnClickSelectButton()";
+        Engine.FileCalls["CareerAreaItemPanel.eLegendButtonNormal"] = "OnClickLegendButton()";
+        Engine.FileCalls["CareerAreaItemPanel.eLegendButtonFieldEffect"] = "OnClickLegendButton()";
+        Engine.FileCalls["LeagueSituationScene/eRankingButton"] = "OnButtonClickRaking()";
+        Engine.FileCalls["LeagueSituationScene/eMissionInfoButton"] = "OnButtonClickMissionInfo()";
+        // The cup's panel: its help button (a help opener on it), award list (the cup's information, hidden until then, its
+        // tabs' toggles) and friend (the helper settings' friends) buttons.
+        Engine.FileComponents["CupMenuPanel.e_BtnHelp"] = "HelpOpenButton";
+        Engine.FileCalls["CupMenuPanel.e_BtnHelp"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["CupMenuPanel.e_BtnAwardList"] = "CupScene.OnButtonClickAwardList()";
+        Engine.FileCalls["CupMenuPanel.e_BtnFriend"] = "CupScene.OnButtonClickFriend()";
+        Engine.FileComponents["CupScene.e_CupInfoPanel"] = "CupInfoPanel,Canvas";
+        Engine.FileValues["CupInfoPanel.e_TextObjAll"] = "5";
+        Engine.FileComponents["CupInfoPanel.e_TextObjAll"] = "UnityEngine.UI.Text";
+        Engine.FileValues["CupInfoPanel.e_AwardChild"] = "9";
+        Engine.FileComponents["CupInfoPanel.e_AwardChild"] = "UnityEngine.UI.Text";
+        Engine.FileComponents["CupInfoPanel.e_AwardChild[0]"] = Engine.FileComponents["CupInfoPanel.e_AwardChild[1]"] = "AwardImage";
+        foreach (var (tab, call) in new[] { ("MainAward", "Award(False)"), ("CupSchedule", "CupSchedule()"), ("AwardList", "AwardList()"), ("Campaign", "Campaign()") })
+            Engine.FileCalls["CupInfoPanel.e_Button" + tab] = "ValueChanged:ClickInfoToggleButton" + call;
+        // The guild cup's record: its cup data button and label, the ranking's label, the points' detail (their summary); the
+        // cup's information (UnionCupInfo: its three tabs, each with its web view) and the guild's history's two cups' tabs.
+        Engine.FileCalls["UnionCup.UnionCupSituationScore.eCupInfoButton.button"] = "OnClickCupInfo()";
+        Engine.FileCalls["UnionCup.UnionCupSituationScore.eCupInfoButton.text"] = "OnClickCupInfo()";
+        Engine.FileCalls["UnionCup.UnionCupSituationScore.eUnionRankingButton.text"] = "OnClickUnionRanking()";
+        Engine.FileCalls["UnionCup.UnionCupSituationScore.eTotalPointDetailText"] = "OnClickPointSummary()";
+        foreach (string info in new[] { "UnionCup.GuildCupTopMenuScene.eUnionCupInfoPrefab", "UnionClient.UnionCupHistory.eUnionCupInfoPrefab" })
+            Engine.FileComponents[info] = "UnionCupInfo";
+        foreach (string views in new[] { "UnionCupInfo.eWebViewPanels", "UnionCupInfo.e_WebViewRect", "UnionCupInfo.eLabelToggles" })
+            Engine.FileValues[views] = "3";
+        Engine.FileCalls["UnionCupInfo.eToggle"] = "ValueChanged:OnValueChangeCupInfo(*)";
+        Engine.FileCalls["UnionCupInfo.eLabelToggles[1]"] = "ValueChanged:OnValueChangeUnionReward(*)";
+        Engine.FileCalls["UnionCupInfo.eLabelToggles[2]"] = "ValueChanged:OnValueChangeIndivisualReward(*)";
+        Engine.FileCalls["UnionClient.UnionCupHistory.eLastTimeToggle.toggle"] = "ValueChanged:OnClickLastTime()";
+        Engine.FileCalls["UnionClient.UnionCupHistory.eBeforeLastToggle.toggle"] = "ValueChanged:OnClickBeforeLast()";
+        // The guild cup's club menu: its help button (a help opener on it), starting member and award buttons under their
+        // labels; a member's panel opens the club's information.
+        Engine.FileComponents["UnionCup.UnionCupUserMenu.e_HelpButton"] = "HelpOpenButton";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.e_HelpButton"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.eBtnFormationText"] = "ClickStartingMember()";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.eBtnAwardText"] = "ClickAward()";
+        Engine.FileCalls["UnionCup.UnionCupMemberPanel/"] = "OnClickClubInformation()";
         // The arena (its other buttons by the rule from names): the ranking's tabs (ListType, then RankingType order); the league's
         // match button; the scout's button, its prizes' panels, the first children of the scout's award list (the scene's own), and
         // its badge's text in its badge.
@@ -422,8 +468,33 @@ public static class PlayerStart
         Engine.FileCalls["UnionClient.UnionMessageWindow.e_InputMessage"] = "EndEdit:OnEndEdit()";
         // A guild found: its panel opens its information. A member panel's action buttons (ActionButton, in ButtonName order) pass their slot.
         Engine.FileCalls["UnionClient.UnionSearchMenuPanel/"] = "OnClickProfileButton()";
-        for (int action = 0; action < 2; action++)
+        for (int action = 0; action < 3; action++)
             Engine.FileCalls["UnionClient.UnionMemberPanel.e_ActionButton[" + action + "].m_Button"] = "ClickButtonAction(" + action + ")";
+        // The guild scout's condition (UnionFreeOfferSet): its set, nationality, language and stance buttons under their labels,
+        // its help and return buttons, its comment's end of editing.
+        foreach (var (button, call) in new[] { ("SetOffer", "Set"), ("SetPlayNationality", "PlayNationality"), ("SetLanguage", "Language"), ("SetPlayStance", "PlayStance") })
+            Engine.FileCalls["UnionClient.UnionFreeOfferSet.e_" + button + "ButtonText"] = "OnClick" + call + "()";
+        Engine.FileCalls["UnionClient.UnionFreeOfferSet/eHelpButton"] = "OnClickHelp()";
+        Engine.FileCalls["UnionClient.UnionFreeOfferSet/eReturnButton"] = "OnClickReturnButton()";
+        Engine.FileCalls["UnionClient.UnionFreeOfferSet.e_SetAppealComment"] = "EndEdit:OnInputEndEdit()";
+        // The guild information's emblem and kit buttons (ImageButton, in ImageBtn order); the members' menu window's buttons
+        // (ButtonParam) pass their slot; the log's page arrows; the rental and the guild's helpers (buttons no field points at).
+        foreach (var (slot, design) in new[] { (0, "Emblem"), (1, "ShirtFP"), (2, "PantsFP"), (3, "SocksFP"), (4, "ShirtGK"), (5, "PantsGK"), (6, "SocksGK") })
+            Engine.FileCalls["UnionClient.UnionInfo.e_ImageButton[" + slot + "].button"] = "OnClick" + design + "()";
+        for (int slot = 0; slot < 3; slot++)
+            Engine.FileCalls["UnionHumanResourceWindow.e_ButtonParam[" + slot + "].m_Button"] = "ClickMainButton(" + slot + ")";
+        Engine.FileCalls["UnionLogWindow.e_ObjArrowLeft"] = "ClickButtonLogArrowLeft()";
+        Engine.FileCalls["UnionLogWindow.e_ObjArrowRight"] = "ClickButtonLogArrowRight()";
+        Engine.FileCalls["UnionScene/eUnionRentalButton"] = "ClickUnionRental()";
+        Engine.FileCalls["UnionScene/eUnionPlayerButton"] = "ClickUnionPlayer()";
+        // The friends' and the chat's help buttons; the trade's item list's and the present box's tabs (ItemBaseScene's toggles 2 to 5).
+        Engine.FileCalls["FriendList.CanvasFriend.e_HelpOpenButton"] = "OnButtonClickHelp()";
+        Engine.FileCalls["ChatWindow.e_HelpOpenButton"] = "OnButtonClickHelp()";
+        foreach (var (slot, trade, present) in new[] { (2, "Item", "Item"), (3, "AvatarFp", "AvatarFP"), (4, "AvatarGk", "AvatarGK"), (5, "Emblem", "Emblem") })
+        {
+            Engine.FileCalls["TradeWindowDialog.eToggle[" + slot + "]"] = "ValueChanged:OnButtonClickToggleTrade" + trade + "()";
+            Engine.FileCalls["ItemPresentScene.eToggle[" + slot + "]"] = "ValueChanged:OnButtonClickTogglePresent" + present + "()";
+        }
         // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
         Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
         Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";

@@ -250,7 +250,9 @@ namespace UnityEngine
         {
             // a field of a serializable class the component holds: "Type.holder.field"
             bool named = false;
-            if (!(s_holder != null && FileCalls.TryGetValue(owner.GetType().FullName + "." + s_holder + "." + f.Name, out string calls))
+            // (the N-th of an array of them: "Type.holder[N].field", else the array's "Type.holder.field")
+            if (!(s_holder != null && (FileCalls.TryGetValue(owner.GetType().FullName + "." + s_holder + "." + f.Name, out string calls)
+                || FileCalls.TryGetValue(owner.GetType().FullName + "." + System.Text.RegularExpressions.Regex.Replace(s_holder, @"\[\d+\]$", "") + "." + f.Name, out calls)))
                 && !FileEntry(FileCalls, owner, t, f, out calls, "[" + slot + "]") && !FileEntry(FileCalls, owner, t, f, out calls))
             {
                 if ((calls = FileCallRule?.Invoke(owner.GetType(), f, slot)) == null) return;
@@ -283,8 +285,9 @@ namespace UnityEngine
                     trigger.triggers.Add(entry);
                     wired = entry.callback;
                 }
-                // "Type.Method": the method of the component of that type at or above the holder's object
-                Component callee = method.Contains('.') ? InParents(owner.transform, FindType(method.Substring(0, method.LastIndexOf('.'))), null) : owner;
+                // "Type.Method": the method of the component of that type at or above the tapped object, else the holder's object
+                Type calleeType = method.Contains('.') ? FindType(method.Substring(0, method.LastIndexOf('.'))) : null;
+                Component callee = calleeType != null ? InParents(go.transform, calleeType, null) ?? InParents(owner.transform, calleeType, null) : owner;
                 if (callee == null) continue;
                 method = method.Substring(method.LastIndexOf('.') + 1);
                 var m = FindMethod(callee.GetType(), method, argument.Length == 0 ? 0 : 1);
@@ -376,7 +379,7 @@ namespace UnityEngine
                     { FillHeld(v, c, depth + 1, f.Name); f.SetValue(target, v); }
                     if (v is Array structs && structs.Rank == 1 && IsGameStruct(ft.GetElementType()) && depth <= FillDepth
                         && ft.GetElementType().GetFields().Any(x => typeof(Object).IsAssignableFrom(x.FieldType)))
-                        for (int i = 0; i < structs.Length; i++) { object slot = structs.GetValue(i); FillHeld(slot, c, depth + 1, f.Name); structs.SetValue(slot, i); }
+                        for (int i = 0; i < structs.Length; i++) { object slot = structs.GetValue(i); FillHeld(slot, c, depth + 1, f.Name + "[" + i + "]"); structs.SetValue(slot, i); }
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
