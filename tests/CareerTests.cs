@@ -170,6 +170,56 @@ public class CareerTests
     }
 
     [Fact]
+    public void TheCupsAwardListShowsTheCupsInformationAndItsFriendButtonTheHelpers()
+    {
+        Runner runner = Session.StartAtTop("FC Cup Info");
+        openGameMenu(runner, 3);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
+        runner.RunFrames(30);
+
+        // The award list: the cup's information on its prizes' tab; its schedule's tab opens the schedule's page; back closes it.
+        Assert.StartsWith("clicked", runner.Execute("click e_BtnAwardList"));
+        CupInfoPanel info = Object.FindObjectOfType<CupInfoPanel>();
+        Assert.True(info.e_AwardWindow.activeInHierarchy);
+        Assert.StartsWith("clicked", runner.Execute("click e_CupInfoPanel/e_ButtonCupSchedule"));
+        Assert.False(info.e_AwardWindow.activeSelf);
+        Assert.True(info.IsOpenWebView());
+        runner.Execute("back");
+        Assert.True(runner.RunUntil(() => !info.gameObject.activeSelf, FRAMES));
+
+        // The friend button: the helper settings, closed by their close button.
+        Assert.StartsWith("clicked", runner.Execute("click e_BtnFriend"));
+        Assert.True(runner.RunUntil(() => RentalPlayer.IsActive(), FRAMES));
+        runner.RunFrames(30);
+        Assert.StartsWith("clicked", runner.Execute("click FriendRental/eCloseButton"));
+        Assert.True(runner.RunUntil(() => !RentalPlayer.IsActive(), FRAMES));
+    }
+
+    [Fact]
+    public void TheGuildCupsRecordShowsTheCupsInformationAndThePointsSummary()
+    {
+        Runner runner = Session.StartAtTop(uuid: guildMaster("FC Guild Info"));
+        openGameMenu(runner, 5);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_TOP_MENU), FRAMES));
+        runner.RunFrames(30);
+
+        // The record's cup data button: the cup's information, its guild awards' tab; back returns to the record.
+        Assert.StartsWith("clicked", runner.Execute("click eUnionCupSituationScore/button[1]"));
+        UnionCupInfo info = null;
+        Assert.True(runner.RunUntil(() => (info = Object.FindObjectsOfType<UnionCupInfo>().FirstOrDefault(x => x.name.EndsWith("(Clone)") && x.gameObject.activeInHierarchy)) != null, FRAMES));
+        runner.RunFrames(10);
+        Assert.StartsWith("clicked", runner.Execute("click eUnionCupInfoPrefab(Clone)/eLabelToggles[2]"));
+        Assert.Equal(info.eUnionRewardText.text, info.eSubTitleText.text);
+        Assert.True(info.eWebViewPanels[1].gameObject.activeSelf);
+        runner.Execute("back");
+        Assert.True(runner.RunUntil(() => !info.gameObject.activeSelf, FRAMES));
+
+        // The points' detail: their summary.
+        Assert.StartsWith("clicked", runner.Execute("click eUnionCupSituationScore/eTotalPointDetailText"));
+        Assert.True(runner.RunUntil(() => shows(TextDataManager.Change("MSG_GUILD_T_UNION_SCORE_SUMMARY")), FRAMES));
+    }
+
+    [Fact]
     public void TheTablesStatsAreRefusedBeforeTheClubHasPlayed()
     {
         Runner runner = Session.StartAtTop(uuid: enterRookies("FC Unplayed"));

@@ -155,6 +155,36 @@ public class GuildTests
 		Assert.Equal(GameServer.Server.GUILD_ALREADY_BELONGS, (int)Session.Call("propose_guild_joins", propose, joiner)["status_code"]);
 	}
 
+	[Fact]
+	public void TheMasterExpelsAMemberFromTheMembersMenu()
+	{
+		string master = guildMaster("FC Strict", "Strict");
+		string member = Session.KnownUser("FC Idle");
+		var asked = new JsonObject { ["user_id"] = (int)Session.Call("get_user", new JsonObject(), member)["other_user"]["user_id"] };
+		Assert.Equal(0, (int)Session.Call("propose_guild_joins", new JsonObject { ["guild_id"] = (int)Session.Call("get_user", new JsonObject(), master)["other_user"]["guild_id"] }, member)["status_code"]);
+		Assert.Equal(0, (int)Session.Call("accept_guild_join_proposals", asked, master)["status_code"]);
+		Runner runner = Session.StartAtTop(null, master);
+		openGuild(runner);
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
+		runner.RunFrames(10);
+		SocialTests.does(runner, "click e_ButtonMember");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionMemberPanel>() != null, FRAMES));
+		runner.RunFrames(10);
+
+		// The members screen's menu, its expel button: the member's panel shows its expel button, which (confirmed) expels it.
+		SocialTests.does(runner, "click e_ResourceButton");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionHumanResourceWindow>() != null, FRAMES));
+		runner.RunFrames(3);
+		SocialTests.does(runner, "click " + Runner.PathOf(SocialTests.active<UnionHumanResourceWindow>().gameObject) + "/m_Button[3]");
+		UnionMemberPanel expelled = null;
+		Assert.True(runner.RunUntil(() => (expelled = UnityEngine.Object.FindObjectsOfType<UnionMemberPanel>().FirstOrDefault(x => x.e_ActionButton[2].m_Button.gameObject.activeInHierarchy)) != null, FRAMES));
+		runner.RunFrames(10);
+		SocialTests.does(runner, "click " + Runner.PathOf(expelled.e_ActionButton[2].m_Button.gameObject));
+		SocialTests.answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => (int)Session.Call("get_user", new JsonObject(), member)["other_user"]["guild_id"] == 0, FRAMES));
+		Assert.Equal(1, (int)Session.Call("get_guild", new JsonObject(), master)["guild"]["guild_member_count"]);
+	}
+
 	// ---- helpers ----
 
 	// A club that has made a guild of the name, with the guild's screens open to it (the fifth unlock stage).

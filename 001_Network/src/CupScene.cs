@@ -201,6 +201,10 @@ public class CupScene : SceneBaseInMenuCommon
 	public void OnButtonClickAwardList()
 	{
 		Sound.PlayDecideSE();
+		if (!WebViewUrlDataManager.IsSetup())
+		{
+			WebViewUrlDataManager.Instance.Load();
+		}
 		e_CupInfoPanel.gameObject.SetActive(true);
 		e_CupInfoPanel.SetInfo(GameStateManager.mCurrentCupData.cupType, GameStateManager.mCurrentCupData.scheduleValue, Camera.main);
 	}
@@ -230,6 +234,7 @@ public class CupScene : SceneBaseInMenuCommon
 		{
 			e_CupInfoPanel.CloseInfoWebviewAll();
 			e_CupInfoPanel.gameObject.SetActive(false);
+			WebViewUrlDataManager.Instance.Reset();
 			return;
 		}
 		if (e_CupMatchList.gameObject.activeSelf)
