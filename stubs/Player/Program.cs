@@ -470,9 +470,9 @@ public static class PlayerStart
         Engine.FileCalls["UnionClient.UnionSearchMenuPanel/"] = "OnClickProfileButton()";
         for (int action = 0; action < 3; action++)
             Engine.FileCalls["UnionClient.UnionMemberPanel.e_ActionButton[" + action + "].m_Button"] = "ClickButtonAction(" + action + ")";
-        // The guild scout's condition (UnionFreeOfferSet): its set, nationality, language and stance buttons under their labels,
+        // The guild scout's condition (UnionFreeOfferSet): its set, nationality, language, stance and cancel buttons under their labels,
         // its help and return buttons, its comment's end of editing.
-        foreach (var (button, call) in new[] { ("SetOffer", "Set"), ("SetPlayNationality", "PlayNationality"), ("SetLanguage", "Language"), ("SetPlayStance", "PlayStance") })
+        foreach (var (button, call) in new[] { ("SetOffer", "Set"), ("SetPlayNationality", "PlayNationality"), ("SetLanguage", "Language"), ("SetPlayStance", "PlayStance"), ("CancelOffer", "Cancel") })
             Engine.FileCalls["UnionClient.UnionFreeOfferSet.e_" + button + "ButtonText"] = "OnClick" + call + "()";
         Engine.FileCalls["UnionClient.UnionFreeOfferSet/eHelpButton"] = "OnClickHelp()";
         Engine.FileCalls["UnionClient.UnionFreeOfferSet/eReturnButton"] = "OnClickReturnButton()";
