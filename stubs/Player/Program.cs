@@ -487,7 +487,8 @@ public static class PlayerStart
         Engine.FileCalls["UnionLogWindow.e_ObjArrowRight"] = "ClickButtonLogArrowRight()";
         Engine.FileCalls["UnionScene/eUnionRentalButton"] = "ClickUnionRental()";
         Engine.FileCalls["UnionScene/eUnionPlayerButton"] = "ClickUnionPlayer()";
-        // The friends' and the chat's help buttons; the trade's item list's and the present box's tabs (ItemBaseScene's toggles 2 to 5).
+        // The friends' and the chat's help buttons; the trade's item list's and the present box's tabs (ItemBaseScene's toggles 2 to
+        // 5) and close buttons.
         Engine.FileCalls["FriendList.CanvasFriend.e_HelpOpenButton"] = "OnButtonClickHelp()";
         Engine.FileCalls["ChatWindow.e_HelpOpenButton"] = "OnButtonClickHelp()";
         foreach (var (slot, trade, present) in new[] { (2, "Item", "Item"), (3, "AvatarFp", "AvatarFP"), (4, "AvatarGk", "AvatarGK"), (5, "Emblem", "Emblem") })
@@ -495,6 +496,8 @@ public static class PlayerStart
             Engine.FileCalls["TradeWindowDialog.eToggle[" + slot + "]"] = "ValueChanged:OnButtonClickToggleTrade" + trade + "()";
             Engine.FileCalls["ItemPresentScene.eToggle[" + slot + "]"] = "ValueChanged:OnButtonClickTogglePresent" + present + "()";
         }
+        foreach (string items in new[] { "TradeWindowDialog", "ItemPresentScene" })
+            Engine.FileCalls[items + "/eButtonClose"] = "OnButtonClickClose()";
         // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
         Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
         Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";
