@@ -262,11 +262,15 @@ public static class PlayerStart
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
-        // The career's special area lock button and its two tabs (TabMode order, buttons no field points at); a league panel's
-        // match and legend buttons; the league situation's ranking and mission info buttons.
+        // The career's special area lock button and its two tabs (TabMode order, buttons no field points at), its area change
+        // button and its difficulty's arrows (left 0, right 1); a league panel's match and legend buttons; the league
+        // situation's ranking and mission info buttons.
         Engine.FileCalls["CareerListSwitcher.eSpecialAreaLockButton"] = "OnClickLockButton()";
         Engine.FileCalls["CareerListSwitcher/eWorldTourTab"] = "OnClickTab(0)";
         Engine.FileCalls["CareerListSwitcher/eSpecialAreaTab"] = "OnClickTab(1)";
+        Engine.FileCalls["CareerAreaSelect/eAreaChangeButton"] = "OnButtonClickAreaChange()";
+        Engine.FileCalls["CareerLeftLayout/eDifficultyArrow/eLeftArrow"] = "OnDifficultyArrawClick(0)";
+        Engine.FileCalls["CareerLeftLayout/eDifficultyArrow/eRightArrow"] = "OnDifficultyArrawClick(1)";
         Engine.FileCalls["CareerAreaItemPanel.eMatchButton"] = "OnClickSelectButton()";
         Engine.FileCalls["CareerAreaItemPanel.eLegendButtonNormal"] = "OnClickLegendButton()";
         Engine.FileCalls["CareerAreaItemPanel.eLegendButtonFieldEffect"] = "OnClickLegendButton()";
@@ -498,6 +502,9 @@ public static class PlayerStart
         }
         foreach (string items in new[] { "TradeWindowDialog", "ItemPresentScene" })
             Engine.FileCalls[items + "/eButtonClose"] = "OnButtonClickClose()";
+        // A search dialog's rows' inputs end their editing (the first row's end does nothing).
+        for (int row = 1; row < 4; row++)
+            Engine.FileCalls["SearchDialog.e_InputField[" + row + "]"] = "EndEdit:OnInputTextEnd" + row + "()";
         // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
         Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
         Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";
@@ -564,6 +571,9 @@ public static class PlayerStart
         Engine.FileComponents["RentalPlayer.eDragPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragPanel";
         foreach (string panel in new[] { "RentalPlayer", "RentalPlayerSetting.HelperPanel", "RentalPlayerSetting.RentalPanel" })
             Engine.FileComponents[panel + ".eRentalPlayerPanel"] = "RentalPlayerSetting.PlayerPanel,RentalPlayerSetting.DragAndDrop";
+        // A helper's or a slot's panel, tapped, opens its footballer's profile.
+        foreach (string panel in new[] { "RentalPlayerSetting.HelperPanel/", "RentalPlayerSetting.RentalPanel/" })
+            Engine.FileCalls[panel] = "ClickPlayerPanel()";
         // The scenes whose root component is not named after them (a scout's staging parts B and C share their part's one).
         UnityEngine.SceneManagement.SceneManager.SceneRoot = scene => scene == "Career" ? "CareerModeScene" : scene == "Guild" ? "UnionScene"
             : scene == "GuildCupUserMenu" ? "UnionCup.UnionCupUserMenu" : scene == "FriendRental" ? "RentalPlayer"
