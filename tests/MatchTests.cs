@@ -255,7 +255,7 @@ public class MatchTests
             Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/e_FormationBtn"));
             runner.RunFrames(30);
             FormationMenu.FormartionListItem item = Object.FindObjectsOfType<FormationMenu.FormartionListItem>().First(i => i.FormationIndex == formationListItem - 1);
-            foreach (string tap in new[] { "click " + Runner.PathOf(item.gameObject), "click e_FormartionBtn/eList/eCloseBtn" })
+            foreach (string tap in new[] { "click " + Runner.PathOf(item.gameObject), "click FormationWindow/eCloseBtn" })
             {
                 Assert.StartsWith("clicked", runner.Execute(tap));
                 runner.RunFrames(30);

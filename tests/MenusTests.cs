@@ -82,7 +82,7 @@ public class MenusTests
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject));
-        does("click e_FormartionBtn/eList/eCloseBtn");
+        does("click FormationWindow/eCloseBtn");
         Assert.Equal(formation, team.SelectedFormationIndex);
         // The reserve list opened with the change button, and its footballer dragged onto the first field player.
         does("click eTacticalList/eChangeBtn");

@@ -413,6 +413,19 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => ClubInformation.IsInstance && runner.Find("e_ClubBasicInfoPanel/e_BtnFriendRelease")?.activeInHierarchy == true, FRAMES));
 		runner.RunFrames(10);
 
+		// Its starting members: the friend's footballers on the formation screen's field, set up with no exception; back returns.
+		Assert.Empty(Session.ExceptionsWhile(() =>
+		{
+			does(runner, "click e_ClubBasicInfoPanel/e_BtnFormation");
+			Team team = null;
+			Assert.True(runner.RunUntil(() => (team = TeamManager.mInstance.mNowShowing) != null && team != TeamManager.mInstance.mPlayerTeam
+				&& runner.Get<PlayerPanel>("eFieldList/ePlayer[1]")?.mPlayer is Player shown && team.mFieldPlayers.Contains(shown.gameObject), FRAMES));
+			runner.RunFrames(30);
+		}));
+		runner.Execute("back");
+		Assert.True(runner.RunUntil(() => runner.Find("e_ClubBasicInfoPanel/e_BtnFriendRelease")?.activeInHierarchy == true, FRAMES));
+		runner.RunFrames(10);
+
 		// Its remove button: the club information offers a request again, and neither club has the other as a friend.
 		does(runner, "click e_ClubBasicInfoPanel/e_BtnFriendRelease");
 		Assert.True(runner.RunUntil(() => runner.Find("e_ClubBasicInfoPanel/e_BtnFriendApply").activeInHierarchy, FRAMES));
