@@ -347,12 +347,12 @@ public static class PlayerStart
         // Others: each option's toggle passes its option; the two of each setting (BGM, SE, frame rate, resolution, notices on
         // iOS and Android, secretary) are one group. The password's OK and close.
         Engine.FileCalls["OthersScene.e_Toggle"] = "ValueChanged:OnButtonClickOption(#)";
-        Engine.FileToggleGroups["OthersScene.e_Toggle"] = "0,1;2,3;4,5;6,7;8,9;10,11;12,13";
-        // The settings' language, notice and assistant buttons; the notice time's start and end, its hours' and minutes' toggles.
+        Engine.FileToggleGroups["OthersScene.e_Toggle"] = "0,1;2,3;4,5;6,7;8,9;10,11;12,13;14,15";
+        // The settings' language, notice and assistant buttons; the notice time's start and end (their times), its hours' and minutes' toggles.
         foreach (string setting in new[] { "Language", "Notification", "SecretarySelect" })
             Engine.FileCalls["OthersScene/e_Setting/e" + setting + "Button"] = "OnButtonClick" + setting + "()";
-        Engine.FileCalls["OthersScene/e_TimeSetting/eStartButton"] = "OnClickTimeSettingStart()";
-        Engine.FileCalls["OthersScene/e_TimeSetting/eEndButton"] = "OnClickTimeSettingEnd()";
+        Engine.FileCalls["OthersScene.e_TimeTextListAndroid[0]"] = "OnClickTimeSettingStart()";
+        Engine.FileCalls["OthersScene.e_TimeTextListAndroid[2]"] = "OnClickTimeSettingEnd()";
         Engine.FileCalls["OthersScene.e_HourToggles"] = "ValueChanged:OnClickChangeTimeHour(#)";
         Engine.FileCalls["OthersScene.e_MinuteToggles"] = "ValueChanged:OnClickChangeTimeMinute(#)";
         // The division block's button opens the division choice; a division's panel's change button and the dialog's close.
@@ -384,14 +384,70 @@ public static class PlayerStart
         // Its close button; the awakening dialog's close.
         Engine.FileCalls["ProfileWindow/eCloseButton"] = "OnClickClose()";
         Engine.FileCalls["AwakeDialog/eCloseButton"] = "OnClickCloseButton()";
-        // The mini-games' pause button, its resume and retire.
+        // The mini-games' pause button (its dialog's answers resume or retire).
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
-        Engine.FileCalls["MiniGame.Pause/eResumeButton"] = "OnClickResume()";
-        Engine.FileCalls["MiniGame.Pause/eRetireButton"] = "OnClickRetire()";
         // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
         Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
         Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
+        // The header's coin button opens the shop, as its iC coin button does. Others: the notice time's start and end toggles
+        // switch its window's side, its OK and cancel texts are its buttons; a label toggle sits on its toggle's object
+        // (LabelToggle needs the Toggle), the achievements' tabs' too; the assistant picker's cancel puts the choice back and closes it. News: its page arrows and news button.
+        // Achievements: a list's page arrows.
+        Engine.FileCalls["MenuCommon.e_HeaderButton[2]"] = "OnButtonClickBfbCoin()";
+        Engine.FileCalls["OthersScene.e_Toggle[14]"] = "ValueChanged:OnClickTimeToggle(0)";
+        Engine.FileCalls["OthersScene.e_Toggle[15]"] = "ValueChanged:OnClickTimeToggle(1)";
+        Engine.FileSameObjects["OthersScene.e_LabelToggles"] = "e_Toggle";
+        Engine.FileSameObjects["OthersScene.e_HourLabelToggles"] = "e_HourToggles";
+        Engine.FileSameObjects["OthersScene.e_MinuteLabelToggles"] = "e_MinuteToggles";
+        Engine.FileCalls["OthersScene.e_DialogTimeTextList[7]"] = "OnClickOkForNotificationSetting()";
+        Engine.FileCalls["OthersScene.e_DialogTimeTextList[8]"] = "OnClickClose()";
+        Engine.FileSameObjects["AchievementDialog.e_LabelToggle"] = "e_ToggleObj";
+        Engine.FileCalls["Others/ClubInfoClient.ClubInfoDesignSelectWindow.eBtnReset"] = "ClickRESET();OthersScene.OnClickCloseSecretaryWindow()";
+        Engine.FileCalls["NewsDialog.ePageArrowL"] = "OnButtonClickLeft()";
+        Engine.FileCalls["NewsDialog.ePageArrowR"] = "OnButtonClickRight()";
+        Engine.FileCalls["NewsDialog/eNewsButton"] = "OnNewsButton()";
+        Engine.FileCalls["AchievementPanelList.ePageLeft"] = "ClickLeftButton()";
+        Engine.FileCalls["AchievementPanelList.ePageRight"] = "ClickRightButton()";
+        // Formation: the sub-menu's send to the club house (its cancel beside the reserves it shows) and deck reset (the deck
+        // switch's), the role choice, the help (the help's list), the cost view (as the status view, the other of the two), the
+        // previous deck, the tactics skills' view and its window's OK and skill list, the opponent's view (home and away).
+        Engine.FileCalls["FormationMenu.SubMenuWindow.eSendClubHouseBtn"] = "FormationMenu.FormationEditMenu.OnClickSendClubHouseBtn()";
+        Engine.FileCalls["FormationMenu.FormationEditMenu/eCancelSendClubHouseBtn"] = "OnClickCancelSendClubHouseBtn()";
+        Engine.FileCalls["FormationMenu.FormationEditMenu/eSubMenu/eDeckInitBtn"] = "FormationMenu.DeckSwitchBtn.OnClickInitDeck()";
+        Engine.FileCalls["FormationMenu.TacticalManager.eSelectRoleBtn"] = "FormationMenu.FormationEditMenu.OnClickSelectRoleBtn()";
+        Engine.FileComponents["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton";
+        Engine.FileCalls["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["FormationMenu.FormationEditMenu.eChangeCostBtn"] = "OnClickChangeStatusBtn()";
+        Engine.FileCalls["FormationMenu.DeckSwitchBtn.eLeftBtn"] = "OnClickDeckLeft()";
+        Engine.FileCalls["FormationMenu.FormationEditMenu/eTacticsSkillBtn"] = "OnClickTacticsSkillViewBtn()";
+        Engine.FileCalls["FormationMenu.TacticsSkillWindow/eOkButton"] = "OnClickOkButton()";
+        Engine.FileCalls["FormationMenu.TacticsSkillWindow/eSkillListButton"] = "OnClickSkillListButton()";
+        Engine.FileCalls["FormationMenu.FormationEditMenu.eAwayTeamChangeBtn"] = "OnClickChangeOpposeBtn()";
+        Engine.FileCalls["FormationMenu.FormationEditMenu.eHomeTeamChangeBtn"] = "OnClickChangeOpposeBtn()";
+        // The reserves' sub-menu button is the reserve list's, which the edit menu finds as it makes the list.
+        Engine.RuntimeOnly = Engine.RuntimeOnly.Concat(new[] { "FormationMenu.FormationEditMenu.e_ReserveSubMenuBtn" }).ToArray();
+        // Scout: the top's help (the help's list) and the history's panel; a scout's line-up, a slot per kind drawn (footballer 1,
+        // item 2, coach 3, trainer 4).
+        Engine.FileComponents["Scout.ScoutTop.eHelpLockButton"] = "HelpOpenButton";
+        Engine.FileCalls["Scout.ScoutTop.eHelpLockButton"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileValues["Scout.ScoutCandidate.eCandidatePanel"] = "5";
+        Engine.FileComponents["Scout.ScoutCandidate.eCandidatePanel[1]"] = "Scout.CandidateFootballer";
+        // A scout's pick-up footballer's three skills on its detail; a result's data button (its status's) opens the footballer's profile.
+        Engine.FileValues["Scout.ScoutDetailStatus.eTextSkill"] = "3";
+        Engine.FileCalls["Scout.ScoutResultStatus.eLockButtonData"] = "Scout.ScoutResult.ClickDataButton()";
+        // Its tabs (footballers, items, the explanation); a footballer's panel opens his profile.
+        foreach (string tab in new[] { "Player", "Item", "Explain" })
+            Engine.FileCalls["Scout.ScoutCandidate.eToggle" + tab] = "ValueChanged:Click" + tab + "Button()";
+        Engine.FileCalls["Scout.CandidateFootballer/"] = "ClickFootballerPanel()";
+        Engine.FileCalls["Scout.ScoutTop/eHistoryButton/eLockButton"] = "ClickHistoriesButton()";
+        // Shop: its help (the list); study abroad's shop and help; the stockyard's formation; coaching's help.
+        Engine.FileComponents["ItemShopDialog.eBtnHelp"] = "HelpOpenButton";
+        Engine.FileCalls["ItemShopDialog.eBtnHelp"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["StudyAbroadScene.e_ShopButtonText"] = "ClickItemButton()";
+        Engine.FileCalls["StudyAbroadScene/e_HelpButton"] = "ClickHelpButton()";
+        Engine.FileCalls["Stockyard.eChangeFormationBtn"] = "OnClickChangeBtn()";
+        Engine.FileCalls["CoachingScene/e_HelpButton"] = "ClickHelpButton()";
         // The footballers' list's sort and formation buttons; the sort window's sort types (a button each), order, OK and cancel.
         Engine.FileCalls["PlayerList/eSortBtn"] = "OnClickSortBtn()";
         Engine.FileCalls["PlayerList/eFormationBtn"] = "OnClickFormationBtn()";
