@@ -441,6 +441,23 @@ public static class PlayerStart
             Engine.FileCalls["Scout.ScoutCandidate.eToggle" + tab] = "ValueChanged:Click" + tab + "Button()";
         Engine.FileCalls["Scout.CandidateFootballer/"] = "ClickFootballerPanel()";
         Engine.FileCalls["Scout.ScoutTop/eHistoryButton/eLockButton"] = "ClickHistoriesButton()";
+        // A footballer's profile: the bonus points' automatic allocation and its position advice (the panel itself); the
+        // awakening's awake and other items' tabs; the limit break's no and close, its effect's skip; the skills' list and close.
+        Engine.FileCalls["AllocateWindow.eAutoAllocButton"] = "OnClickAutoAllocation()";
+        Engine.FileCalls["PositionAdvice/"] = "OnClickAdvice()";
+        Engine.FileCalls["AwakeDialog.m_awakeListToggles[0]"] = "ValueChanged:OnChangeToggleAwake(*)";
+        Engine.FileCalls["AwakeDialog.m_awakeListToggles[2]"] = "ValueChanged:OnChangeToggleEtc(*)";
+        Engine.FileCalls["SpilitDialog/eNegativeButton"] = "OnNegativeButtonClicked()";
+        Engine.FileCalls["SpilitDialog/eCloseButton"] = "OnCloseButtonClicked()";
+        Engine.FileCalls["SpilitEffect/eSkipButton"] = "OnSkipButtonClicked()";
+        Engine.FileCalls["SkillDialog.m_SkillListButtonObject"] = "OnSkillList()";
+        Engine.FileCalls["SkillDialog.m_CloseButtonObject"] = "OnClose()";
+        // The sell list's club house toggle; the scout history's page arrows; a guild match result's evaluation and its OK.
+        Engine.FileCalls["PlayerSellList.eClubHouseToggle"] = "ValueChanged:OnValueChangeClubHouse(*)";
+        Engine.FileCalls["Scout.ScoutHistories/ePage/eButtonArrowL"] = "ScoutScene.ClickPrevPageButton()";
+        Engine.FileCalls["Scout.ScoutHistories/ePage/eButtonArrowR"] = "ScoutScene.ClickNextPageButton()";
+        Engine.FileCalls["ResultWindowManager/eEvaluateButton"] = "PushEvaluateButton()";
+        Engine.FileCalls["GuildScoreEvaluate/eOkButton"] = "ResultWindowManager.OnClickGuildScoreWindowOK()";
         // Shop: its help (the list); study abroad's shop and help; the stockyard's formation; coaching's help.
         Engine.FileComponents["ItemShopDialog.eBtnHelp"] = "HelpOpenButton";
         Engine.FileCalls["ItemShopDialog.eBtnHelp"] = "HelpOpenButton.OnClick(0)";
