@@ -217,6 +217,53 @@ public class MenusTests
         Assert.Equal(gamePoint(), GameStateManager.mUserData.mValue.game_point);
     }
 
+    [Fact]
+    public void FormationsSubMenuSendsToTheClubHouseOrCancelsAndTheTacticsSkillsShow()
+    {
+        m_runner = Session.StartAtTop("FC Club House");
+        openFormation();
+        FormationMenu.FormationEditMenu menu = UnityEngine.Object.FindObjectOfType<FormationMenu.FormationEditMenu>();
+
+        // The sub-menu's send to the club house shows the reserves to send; its cancel brings the sub-menu back.
+        m_runner.RunFrames(60);
+        does("click eTacticalList/eSubMenuBtn");
+        m_runner.RunFrames(10);
+        does("click eSubMenu/eSendClubHouseBtn");
+        Assert.True(m_runner.RunUntil(() => menu.eReserveList != null && menu.eReserveList.activeSelf && !menu.eSubMenu.gameObject.activeSelf, 30 * 30));
+        does("click FormationMenu/eCancelSendClubHouseBtn");
+        Assert.False(menu.eReserveList.activeSelf);
+        Assert.True(menu.eSubMenu.gameObject.activeSelf);
+
+        // The tactics skills' view opens their window, whose OK closes it.
+        does("click FormationMenu/eTacticsSkillBtn");
+        Assert.True(menu.eTacticsSkillWindow.gameObject.activeSelf);
+        does("click eTacticsSkillWindow/eOkButton");
+        Assert.False(menu.eTacticsSkillWindow.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AScoutsPickUpFootballerAndTheOneDrawnShowTheirProfiles()
+    {
+        m_runner = Session.StartAtTop("FC Pick Up");
+        ScoutScene scene = openScout();
+
+        // The club scout's detail: its data button shows the footballer it picks up (the server's master data's), until closed.
+        pressScout(scene, false);
+        does("click eButtonData");
+        Assert.True(m_runner.RunUntil(() => m_runner.Find("ProfileWindowNew(Clone)") != null, 30 * 30));
+        Assert.Equal("Taro Yamada (2020)", m_runner.TextOf("ProfileWindowNew(Clone)/eHeader/eNameText"));
+        does("click ProfileWindowNew(Clone)/eCloseButton");
+        Assert.True(m_runner.RunUntil(() => m_runner.Find("ProfileWindowNew(Clone)") == null, 30 * 30));
+
+        // Drawn: the result's data button shows the footballer drawn.
+        does("click eButtonScout");
+        tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
+        Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+        m_runner.RunFrames(30);
+        does("click eLockButtonData");
+        Assert.True(m_runner.RunUntil(() => m_runner.Find("ProfileWindowNew(Clone)") != null, 30 * 30));
+    }
+
     // The footer's scout menu on Top opened, the scouts on offer listed on the scout top.
     private ScoutScene openScout()
     {
@@ -233,13 +280,14 @@ public class MenusTests
 
     // The scout top's centre panel (the first scout's, the carousel starting there) opens its scout's detail; the detail's
     // scout button.
-    private void pressScout(ScoutScene scene)
+    private void pressScout(ScoutScene scene, bool scout = true)
     {
         m_runner.RunFrames(60);
         does("click e_CenterPanelParent/eScoutButton(Clone)");
         Assert.True(m_runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && scene.GetScoutDetail() != null && !Fader.Instance.IsFade(), 30 * 600));
         m_runner.RunFrames(60);
-        does("click eButtonScout");
+        if (scout)
+            does("click eButtonScout");
     }
 
     [Fact]

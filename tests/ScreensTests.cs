@@ -133,6 +133,48 @@ public class ScreensTests
 		Assert.Equal("abcDEF12", (string)serverUser(uuid)["password"]);
 	}
 
+	[Fact]
+	public void OthersNoticeEndTimeIsSetInItsWindowAndTheAssistantsPickerCancelled()
+	{
+		Runner runner = startAtTop("FC Notice Time");
+		PlatformTests.OpenOptions(runner);
+		runner.RunFrames(30);
+
+		// The notice's start time opens the time window; its end tab, the hour 12 and the minute 5, and its OK keep the end.
+		Assert.StartsWith("clicked", runner.Execute("click e_TimeTextListAndroid[1]"));
+		Assert.True(runner.Find("e_TimeSetting").activeSelf);
+		foreach (string tap in new[] { "e_Toggle[16]", "e_HourToggles[4]", "e_MinuteToggles[2]", "e_DialogTimeTextList[8]" })
+			Assert.StartsWith("clicked", runner.Execute("click " + tap));
+		Assert.False(runner.Find("e_TimeSetting").activeSelf);
+		Assert.Equal(12, SaveDataManager.Data.m_LocalNotificationEndHour);
+		Assert.Equal(5, SaveDataManager.Data.m_LocalNotificationEndMinute);
+
+		// The assistant's picker, once its assistants are listed, closes at its cancel.
+		Assert.StartsWith("clicked", runner.Execute("click e_Setting/eSecretarySelectButton"));
+		Assert.True(runner.RunUntil(() => runner.Find("e_SecretarySelect").activeSelf, 30 * 30));
+		Assert.StartsWith("clicked", runner.Execute("click e_SecretarySelect/eBtnReset"));
+		Assert.False(runner.Find("e_SecretarySelect").activeSelf);
+	}
+
+	[Fact]
+	public void TheNewsNextPageIsReachedByItsArrow()
+	{
+		// Twenty-one clubs proposed friendship to this one: a page of twenty notices and a second of one.
+		string uuid = Session.KnownUser("FC Popular");
+		int userId = (int)serverUser(uuid)["user"]["user_id"];
+		for (int proposer = 1; proposer <= 21; proposer++)
+			Assert.Equal(0, (int)Session.Call("propose_friendships", new JsonObject { ["user_id"] = userId }, Session.KnownUser("FC Proposer " + proposer))["status_code"]);
+		Runner runner = logIn(uuid);
+		Assert.True(leaveLogInScreensToTop(runner));
+
+		Assert.StartsWith("clicked", runner.Execute("click News_Btn"));
+		Assert.True(runner.RunUntil(() => runner.Find("ePrefabObj(Clone)[20]") != null, 30 * 30));
+		Assert.StartsWith("clicked", runner.Execute("click ePageArrowR"));
+		Assert.True(runner.RunUntil(() => runner.TextOf("ePageNumber01") == "2" && runner.Find("ePageArrowL").activeInHierarchy, 30 * 30));
+		Assert.False(runner.Find("ePageArrowR").activeInHierarchy);
+		Assert.EndsWith("asks to be your friend.", runner.TextOf("ePrefabObj(Clone)/eMessageText"));
+	}
+
 	// Others' division button tapped: the division choice's panels once listed.
 	private static DivisionSelectPanel[] openDivisions(Runner runner)
 	{
