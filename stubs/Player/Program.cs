@@ -452,12 +452,10 @@ public static class PlayerStart
         Engine.FileCalls["SpilitEffect/eSkipButton"] = "OnSkipButtonClicked()";
         Engine.FileCalls["SkillDialog.m_SkillListButtonObject"] = "OnSkillList()";
         Engine.FileCalls["SkillDialog.m_CloseButtonObject"] = "OnClose()";
-        // The sell list's club house toggle; the scout history's page arrows; a guild match result's evaluation and its OK.
+        // The sell list's club house toggle; the scout history's page arrows.
         Engine.FileCalls["PlayerSellList.eClubHouseToggle"] = "ValueChanged:OnValueChangeClubHouse(*)";
         Engine.FileCalls["Scout.ScoutHistories/ePage/eButtonArrowL"] = "ScoutScene.ClickPrevPageButton()";
         Engine.FileCalls["Scout.ScoutHistories/ePage/eButtonArrowR"] = "ScoutScene.ClickNextPageButton()";
-        Engine.FileCalls["ResultWindowManager/eEvaluateButton"] = "PushEvaluateButton()";
-        Engine.FileCalls["GuildScoreEvaluate/eOkButton"] = "ResultWindowManager.OnClickGuildScoreWindowOK()";
         // Shop: its help (the list); study abroad's shop and help; the stockyard's formation; coaching's help.
         Engine.FileComponents["ItemShopDialog.eBtnHelp"] = "HelpOpenButton";
         Engine.FileCalls["ItemShopDialog.eBtnHelp"] = "HelpOpenButton.OnClick(0)";
