@@ -410,12 +410,13 @@ public static class PlayerStart
         Engine.FileCalls["AchievementPanelList.ePageLeft"] = "ClickLeftButton()";
         Engine.FileCalls["AchievementPanelList.ePageRight"] = "ClickRightButton()";
         // Formation: the sub-menu's send to the club house (its cancel beside the reserves it shows) and deck reset (the deck
-        // switch's), the role choice, the help (the help's list), the cost view (as the status view, the other of the two), the
+        // switch's), the role choice (and its window's close), the help (the help's list), the cost view (as the status view, the other of the two), the
         // previous deck, the tactics skills' view and its window's OK and skill list, the opponent's view (home and away).
         Engine.FileCalls["FormationMenu.SubMenuWindow.eSendClubHouseBtn"] = "FormationMenu.FormationEditMenu.OnClickSendClubHouseBtn()";
         Engine.FileCalls["FormationMenu.FormationEditMenu/eCancelSendClubHouseBtn"] = "OnClickCancelSendClubHouseBtn()";
         Engine.FileCalls["FormationMenu.FormationEditMenu/eSubMenu/eDeckInitBtn"] = "FormationMenu.DeckSwitchBtn.OnClickInitDeck()";
         Engine.FileCalls["FormationMenu.TacticalManager.eSelectRoleBtn"] = "FormationMenu.FormationEditMenu.OnClickSelectRoleBtn()";
+        Engine.FileCalls["FormationMenu.SelectRoleWindow/eCloseButton"] = "OnClickClose()";
         Engine.FileComponents["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton";
         Engine.FileCalls["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton.OnClick(0)";
         Engine.FileCalls["FormationMenu.FormationEditMenu.eChangeCostBtn"] = "OnClickChangeStatusBtn()";
