@@ -164,14 +164,114 @@ public class ArenaTests
 		Assert.Equal(won ? 0 : 30, (int)info["league_point"]);
 	}
 
+	[Fact]
+	public void MatchRecordListsThePlayedMatchesWithTheirScores()
+	{
+		Session.KnownUser("FC Record Rival");
+		string uuid = null;
+		Runner runner = OpenArena("FC Record Keeper", x => { playedOnServer(uuid = x, 3, 1); playedOnServer(x, 0, 2); playedOnServer(x, 1, 1); });
+
+		// The record lists the three matches, newest first: each one's opponent, score and result (then its time).
+		openRecord(runner);
+		string[] opponents = Session.Call("get_arena_match_result_histories", new JsonObject(), uuid)["arena_match_result_histories"].AsArray()
+			.Select(played => (string)played["opponent"]["club_name"]).ToArray();
+		string[] shown = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(text => text.gameObject.activeInHierarchy && text.name == "e_historyTextBase(Clone)")
+			.Select(text => text.text.Substring(0, text.text.LastIndexOf("  "))).ToArray();
+		Assert.Equal(new[] { opponents[0] + "  1 - 1  DRAW", opponents[1] + "  0 - 2  LOSE", opponents[2] + "  3 - 1  WIN" }, shown);
+
+		// Left by the back key, and again by the header's return: the league each time.
+		runner.Execute("back");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+		openRecord(runner);
+		SocialTests.does(runner, "click MenuCommon(Clone)/e_HeaderButton[1]");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+	}
+
+	[Fact]
+	public void RewardListAndRankingDetailOpenTheClassesAwardsAndClose()
+	{
+		Runner runner = OpenArena("FC Award Reader");
+
+		// The league's reward list, and its ranking detail (no ranking class: the same list): the promotion awards first, the
+		// play awards on the other tab (masters arena_class_awards: 5 and 3 arena scout tickets, item 42), closed with its button.
+		foreach (string button in new[] { "e_rewardListButtonText", "e_rankingDetailButtonText", "e_rankingDetailText" })
+		{
+			SocialTests.does(runner, "click ArenaLeague/" + button);
+			Arena.ArenaLeagueAwardListDialog list = null;
+			Assert.True(runner.RunUntil(() => (list = SocialTests.active<Arena.ArenaLeagueAwardListDialog>()) != null && awardsShown(list).Contains("42 x5"), FRAMES));
+			runner.RunFrames(10);
+			SocialTests.does(runner, "click " + Runner.PathOf(list.gameObject) + "/e_LabelToggles[1]");
+			Assert.Contains("42 x3", awardsShown(list));
+			Assert.DoesNotContain("42 x5", awardsShown(list));
+			SocialTests.does(runner, "click " + Runner.PathOf(list.gameObject) + "/eButtonClose");
+			Assert.True(runner.RunUntil(() => !list, FRAMES));
+			runner.RunFrames(10);
+		}
+	}
+
+	[Fact]
+	public void HowToPlayOpensTheGuideAndAnAwardShowsItsItem()
+	{
+		Runner runner = OpenArena("FC Beginners");
+
+		// How to play: the league's guide again.
+		SocialTests.does(runner, "click ArenaLeague/e_headerUI/HowToPlayButton");
+		closeGuide(runner);
+
+		// The league's award row: its item, the arena scout ticket.
+		SocialTests.does(runner, "click e_leagueAwardListTrans/e_leagueAwardBase(Clone)[1]");
+		ItemDialog item = null;
+		Assert.True(runner.RunUntil(() => (item = SocialTests.active<ItemDialog>()) != null, FRAMES));
+		Assert.Equal(ItemDataManager.Get(42).name, runner.TextOf(Runner.PathOf(item.gameObject) + "/eButtonItem/eTextItemName"));
+	}
+
+	[Fact]
+	public void LeagueMatchPointsThenAwardsLeadBackToTheLeague()
+	{
+		Session.KnownUser("FC Points Rival");
+		Runner runner = OpenArena("FC Point Getter");
+		DrawLeagueOpponents(runner);
+		PickOpponent(runner, "e_opponentItemBase(Clone)[1]");
+		PlayMatch(runner);
+
+		// The result's Next: the point dialog, gone on at two taps (its gauge filled, then closed); the play award's dialog, its OK.
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click eNext");
+		Arena.ArenaMatchPointDialog points = null;
+		Assert.True(runner.RunUntil(() => (points = SocialTests.active<Arena.ArenaMatchPointDialog>()) != null, FRAMES));
+		for (int tap = 0; tap < 2 && points; tap++)
+		{
+			runner.RunFrames(30);
+			SocialTests.does(runner, "click " + Runner.PathOf(points.gameObject));
+		}
+		AwardDialog awards = null;
+		Assert.True(runner.RunUntil(() => (awards = SocialTests.active<AwardDialog>()) != null, FRAMES));
+		runner.RunFrames(10);
+		SocialTests.does(runner, "click " + Runner.PathOf(awards.gameObject) + "/eButtonOk");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
+	}
+
 	/// <summary>The club's player at Top (the arena unlocked) opens the arena from the footer's game menu: its league screen.</summary>
 	internal static Runner OpenArena(string club, Action<string> device = null)
 	{
 		Runner runner = SocialTests.startAtTop(club, UnlockContentStageManager.UnlockStage.STAGE_4, device);
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[" + ((int)MenuCommon.SUBMENU_GAME_PANELS.ARENA + 1) + "]");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
-		runner.RunFrames(10);
+		// The first visit shows the league's guide (its how-to-play), closed with its OK.
+		closeGuide(runner);
 		return runner;
+	}
+
+	// The league's guide (a simple tutorial of one page), once shown, closed with its OK.
+	internal static void closeGuide(Runner runner)
+	{
+		SimpleTutorialDialog guide = null;
+		Assert.True(runner.RunUntil(() => (guide = SocialTests.active<SimpleTutorialDialog>()) != null, FRAMES));
+		runner.RunFrames(10);
+		Assert.StartsWith("Play league matches", runner.TextOf(Runner.PathOf(guide.gameObject) + "/e_simpleTutorialText"));
+		SocialTests.does(runner, "click " + Runner.PathOf(guide.gameObject) + "/e_okButton");
+		Assert.True(runner.RunUntil(() => !guide, FRAMES));
+		runner.RunFrames(10);
 	}
 
 	/// <summary>A league match asked for from the league screen and its tickets confirmed: the opponents drawn and listed.</summary>
@@ -232,6 +332,21 @@ public class ArenaTests
 		SocialTests.does(runner, "click " + Runner.PathOf(warning.gameObject) + "/e_yesButtonText");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		runner.RunFrames(10);
+	}
+
+	// The league's record button: the match record.
+	private static void openRecord(Runner runner)
+	{
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click ArenaLeague/e_matchRecordButtonText");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_MATCH_HISTORY), FRAMES));
+		runner.RunFrames(10);
+	}
+
+	// The award rows the list's open page shows.
+	private static string[] awardsShown(Arena.ArenaLeagueAwardListDialog list)
+	{
+		return list.GetComponentsInChildren<Arena.ArenaLeagueAwardPanel>().Select(panel => panel.eItemText.text).ToArray();
 	}
 
 	// The clubs the ranking screen lists, in order.

@@ -53,6 +53,9 @@ public class StartTests
         {
             Session.OpenFromFooter(runner, (MenuCommon.FOOTER_MENUS)(menu - 1), entry);
             Assert.True(runner.RunUntil(() => Session.IsActive(screen), 30 * 60), screen.ToString());
+            // The arena's first visit shows its guide, which covers the footer till it is closed.
+            if (screen == SceneChanger.SceneName.ARENA_LEAGUE)
+                ArenaTests.closeGuide(runner);
             Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TOP);
             Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60), "back from " + screen);
         }

@@ -277,6 +277,23 @@ public static class PlayerStart
         Engine.FileCalls["ArenaScoutMultiplePlayDialog/eButtonMultipleTime"] = "OnClickChoiceButton(True)";
         Engine.FileValues["Arena.ArenaScoutScene.e_awardContent"] = "";
         Engine.FileValues["Arena.ArenaScoutScene.eBadgeText"] = "eBadge/eBadgeText";
+        // The award list (ArenaLeagueAwardListDialog): its pages (PanelType order), each listing its rows in its content.
+        Engine.FileValues["Arena.ArenaLeagueAwardListDialog.m_panels"] = "JoinAward,PromotionAward";
+        Engine.FileValues["Arena.ArenaLeagueAwardListDialog.m_panelContents"] = "JoinAward/eContent,PromotionAward/eContent";
+        // Its tabs (PanelType order, one group) are its label toggles (the ranking's too: a label toggle and its tab are one object), passing their tab.
+        Engine.FileSharedSlots["Arena.ArenaLeagueAwardListDialog.e_btnToggles"] = "e_LabelToggles";
+        Engine.FileCalls["Arena.ArenaLeagueAwardListDialog.e_btnToggles"] = "ValueChanged:OnClickToggle(#)";
+        Engine.FileToggleGroups["Arena.ArenaLeagueAwardListDialog.e_btnToggles"] = "0,1";
+        Engine.FileSharedSlots["Arena.ArenaRankingScene.e_listTypeToggleText"] = "e_listTypeToggle";
+        Engine.FileSharedSlots["Arena.ArenaRankingScene.e_rankingTypeToggleText"] = "e_rankingTypeToggle";
+        // The league's how-to-play button (in its header; no field points at it); an award's icon (the league's award rows') shows
+        // the award; a scout prize's panel is its button.
+        Engine.FileCalls["Arena.ArenaLeagueScene/e_headerUI/HowToPlayButton"] = "OnClickButtonHowToPlay()";
+        Engine.FileCalls["AwardIcon/"] = "OnButtonClick()";
+        Engine.FileCalls["Arena.ArenaScoutAwardPanel/"] = "OnPanelClick()";
+        // A league match's point dialog (after the result's Next) goes on at a tap on its window; its OK closes it once a promotion is told.
+        Engine.FileCalls["Arena.ArenaMatchPointDialog/"] = "OnClickWindow()";
+        Engine.FileCalls["Arena.ArenaMatchPointDialog.e_lockButton"] = "OnClickPromotionOkButton()";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
         // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
         Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";

@@ -218,7 +218,7 @@ namespace UnityEngine
         /// stubs/Player, names them).</summary>
         public static string[] OnePerScene = new string[0];
         /// <summary>Numbers and choices the game's scene and prefab files set in a component's field ("Type.field" to its value), put in
-        /// where the field holds its default, the slot count of an array the files hold, and for a field of an object the path under
+        /// where the field holds its default, the slot count of an array the files hold (a list's: its objects' paths under the component's object), and for a field of an object the path under
         /// the component's object where the file puts that object (the start, stubs/Player, names them); "Scene/Type.field" for one
         /// scene's file alone (scenes that share their root component, each file its own values).</summary>
         public static Dictionary<string, string> FileValues = new Dictionary<string, string>();
@@ -299,7 +299,8 @@ namespace UnityEngine
         /// derived type ("Type.field[N]" for the N-th slot of an array, from 0, alone); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
         /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
-        /// "slot=other", several joined by commas); the start, stubs/Player, names them.</summary>
+        /// "slot=other", several joined by commas), or each slot at the object of that slot of another array of the component
+        /// ("otherField"); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>The toggles of an array ("Type.field") the files put in one toggle group, a group's slots (from 0) joined by
         /// commas, groups by ';'; the start, stubs/Player, names them.</summary>
@@ -345,12 +346,15 @@ namespace UnityEngine
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
-                        // a slot the file points at the object of another slot ("3=1", several as "3=1,5=1")
-                        string[][] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pairs) ? pairs.Split(',').Select(pair => pair.Split('=')).ToArray() : new string[0][];
+                        // a slot the file points at the object of another slot ("3=1", several as "3=1,5=1"), or each slot at the object
+                        // of the same slot of another array of the component ("field": a tab's toggle and its label, one object)
+                        string[][] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pairs) && pairs.Contains('=') ? pairs.Split(',').Select(pair => pair.Split('=')).ToArray() : new string[0][];
+                        Component[] beside = pairs != null && !pairs.Contains('=') ? t.GetField(pairs, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) as Component[] : null;
                         for (int i = 0; i < comps.Length; i++)
                         {
                             string[] same = shared.FirstOrDefault(pair => int.Parse(pair[0]) == i);
                             if (same != null && comps[int.Parse(same[1])]) { comps[i] = comps[int.Parse(same[1])]; continue; }
+                            if (!comps[i] && beside != null && i < beside.Length && beside[i]) { comps[i] = beside[i].gameObject.GetComponentNoPlaceholder(ft.GetElementType()) ?? PlaceholderComponent(beside[i].gameObject, ft.GetElementType()); WireFileCalls(c, t, f, beside[i].gameObject, i); }
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (FileComponents.ContainsKey(t.FullName + "." + f.Name + "[" + i + "]")) HoldFileComponents(g, target, t, f, depth, i); var added = g.GetComponentNoPlaceholder(ft.GetElementType()) ?? g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
@@ -380,7 +384,9 @@ namespace UnityEngine
                     if (v != null && !(v is Object uo && !uo)) continue;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                    // a list: empty, or the objects the file holds at these paths under the component's object
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                        f.SetValue(target, FileValue(target, t, f, out string listed) ? Activator.CreateInstance(ft, FileArray(ft.GetGenericArguments()[0], listed, c.transform, target, t, f, depth)) : Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
