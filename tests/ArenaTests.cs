@@ -162,6 +162,23 @@ public class ArenaTests
 		JsonObject info = Session.Call("get_arena_info", new JsonObject(), uuid);
 		Assert.Equal(won ? 2 : 1, (int)info["class"]);
 		Assert.Equal(won ? 0 : 30, (int)info["league_point"]);
+
+		// The result's Next: won, the promotion's staging (gone on at a tap), the assistant's word (its OK) and the promotion's
+		// award; lost, none of them. Back on the league either way.
+		runner.RunFrames(30);
+		SocialTests.does(runner, "click eNext");
+		if (won)
+		{
+			ArenaLeaguePromotionComplete staging = null;
+			Assert.True(runner.RunUntil(() => (staging = SocialTests.active<ArenaLeaguePromotionComplete>()) != null, FRAMES));
+			runner.RunFrames(30);
+			SocialTests.does(runner, "click " + Runner.PathOf(staging.gameObject));
+			SecretaryWindow word = null;
+			Assert.True(runner.RunUntil(() => (word = SocialTests.active<SecretaryWindow>()) != null && word.eButton.activeInHierarchy, FRAMES));
+			SocialTests.does(runner, "click " + Runner.PathOf(word.gameObject) + "/eButton");
+			closeAwards(runner);
+		}
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 	}
 
 	[Fact]
@@ -231,23 +248,21 @@ public class ArenaTests
 		Session.KnownUser("FC Points Rival");
 		Runner runner = OpenArena("FC Point Getter");
 		DrawLeagueOpponents(runner);
-		PickOpponent(runner, "e_opponentItemBase(Clone)[1]");
+		PickOpponent(runner, "e_opponentItemBase(Clone)");
 		PlayMatch(runner);
 
-		// The result's Next: the point dialog, gone on at two taps (its gauge filled, then closed); the play award's dialog, its OK.
+		// The result's Next: the point dialog, gone on at two taps (its gauge filled, then closed; a loss's, at one); the play award's dialog, its OK.
 		runner.RunFrames(30);
 		SocialTests.does(runner, "click eNext");
 		Arena.ArenaMatchPointDialog points = null;
 		Assert.True(runner.RunUntil(() => (points = SocialTests.active<Arena.ArenaMatchPointDialog>()) != null, FRAMES));
-		for (int tap = 0; tap < 2 && points; tap++)
+		for (int tap = 0; tap < 2; tap++)
 		{
 			runner.RunFrames(30);
-			SocialTests.does(runner, "click " + Runner.PathOf(points.gameObject));
+			if (points)
+				SocialTests.does(runner, "click " + Runner.PathOf(points.gameObject));
 		}
-		AwardDialog awards = null;
-		Assert.True(runner.RunUntil(() => (awards = SocialTests.active<AwardDialog>()) != null, FRAMES));
-		runner.RunFrames(10);
-		SocialTests.does(runner, "click " + Runner.PathOf(awards.gameObject) + "/eButtonOk");
+		closeAwards(runner);
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 	}
 
@@ -341,6 +356,15 @@ public class ArenaTests
 		SocialTests.does(runner, "click ArenaLeague/e_matchRecordButtonText");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_MATCH_HISTORY), FRAMES));
 		runner.RunFrames(10);
+	}
+
+	// The awards a match gave, shown once its result is left: their dialog's OK.
+	private static void closeAwards(Runner runner)
+	{
+		AwardDialog awards = null;
+		Assert.True(runner.RunUntil(() => (awards = SocialTests.active<AwardDialog>()) != null, FRAMES));
+		runner.RunFrames(10);
+		SocialTests.does(runner, "click " + Runner.PathOf(awards.gameObject) + "/eButtonOk");
 	}
 
 	// The award rows the list's open page shows.

@@ -2390,7 +2390,7 @@ public class MatchScene : SceneBaseInMenuCommon
                                                 (Dialog d, int r) =>
                                                 {
                                                     // OKを押した段階で進む
-                                                    if (d != null && r == (int)Dialog.SELECT_BUTTON.YES)
+                                                    if (d != null && r == (int)Dialog.SELECT_BUTTON.OK)
                                                     {
                                                         m_arenaResultStep = ArenaResultStep.GET_AWARD;
                                                         goToArenaResult();

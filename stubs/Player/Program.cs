@@ -294,6 +294,9 @@ public static class PlayerStart
         // A league match's point dialog (after the result's Next) goes on at a tap on its window; its OK closes it once a promotion is told.
         Engine.FileCalls["Arena.ArenaMatchPointDialog/"] = "OnClickWindow()";
         Engine.FileCalls["Arena.ArenaMatchPointDialog.e_lockButton"] = "OnClickPromotionOkButton()";
+        // A promotion match won: its staging's controller beside its animator, a tap on it goes on.
+        Engine.FileValues["ArenaLeaguePromotionComplete.e_AnimCtrl"] = "e_Animator";
+        Engine.FileCalls["ArenaLeaguePromotionComplete/"] = "OnClickButton()";
         // Trade, teacher and cheering: the trade screen's yes (propose, reply, decide), no (cancel) and add-player buttons; the
         // player select's tabs (reserves, club house, present box) and a footballer panel's yes, which offers it.
         Engine.FileCalls["CanvasTrade.e_LockYesButton"] = "OnClickYesButton()";

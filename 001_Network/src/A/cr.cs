@@ -92,8 +92,6 @@ namespace A
 
 		public int opponent_emblem_id;
 		public int opponent_tactics_id;
-		public int win_set_num;
-		public int lose_set_num;
 		public int league_result_id;
 		public int raid_match_result_id;
 		public GetItem cup_info;
@@ -109,6 +107,9 @@ namespace A
 		#region 別名
 		public int dxx { get { return m_HomeScore; } set { m_HomeScore = value; } }
 		public int dxy { get { return m_AwayScore; } set { m_AwayScore = value; } }
+		// アリーナの昇格戦の勝敗(勝った数、負けた数)は試合の得点
+		public int win_set_num { get { return m_HomeScore; } set { m_HomeScore = value; } }
+		public int lose_set_num { get { return m_AwayScore; } set { m_AwayScore = value; } }
 		public int dxz { get { return m_HomeScoreInTheGame; } set { m_HomeScoreInTheGame = value; } }
 		public int dya { get { return m_AwayScoreInTheGame; } set { m_AwayScoreInTheGame = value; } }
 		public FinishPattern[] dyb { get { return m_FirstHalfChances; } }
