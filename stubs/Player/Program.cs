@@ -486,12 +486,12 @@ public static class PlayerStart
         Engine.FileCalls["MenuCommon.e_HeaderButton[2]"] = "OnButtonClickBfbCoin()";
         Engine.FileCalls["OthersScene.e_Toggle[14]"] = "ValueChanged:OnClickTimeToggle(0)";
         Engine.FileCalls["OthersScene.e_Toggle[15]"] = "ValueChanged:OnClickTimeToggle(1)";
-        Engine.FileSameObjects["OthersScene.e_LabelToggles"] = "e_Toggle";
-        Engine.FileSameObjects["OthersScene.e_HourLabelToggles"] = "e_HourToggles";
-        Engine.FileSameObjects["OthersScene.e_MinuteLabelToggles"] = "e_MinuteToggles";
+        Engine.FileSharedSlots["OthersScene.e_LabelToggles"] = "e_Toggle";
+        Engine.FileSharedSlots["OthersScene.e_HourLabelToggles"] = "e_HourToggles";
+        Engine.FileSharedSlots["OthersScene.e_MinuteLabelToggles"] = "e_MinuteToggles";
         Engine.FileCalls["OthersScene.e_DialogTimeTextList[7]"] = "OnClickOkForNotificationSetting()";
         Engine.FileCalls["OthersScene.e_DialogTimeTextList[8]"] = "OnClickClose()";
-        Engine.FileSameObjects["AchievementDialog.e_LabelToggle"] = "e_ToggleObj";
+        Engine.FileSharedSlots["AchievementDialog.e_LabelToggle"] = "e_ToggleObj";
         Engine.FileCalls["Others/ClubInfoClient.ClubInfoDesignSelectWindow.eBtnReset"] = "ClickRESET();OthersScene.OnClickCloseSecretaryWindow()";
         Engine.FileCalls["NewsDialog.ePageArrowL"] = "OnButtonClickLeft()";
         Engine.FileCalls["NewsDialog.ePageArrowR"] = "OnButtonClickRight()";

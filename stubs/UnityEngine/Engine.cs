@@ -322,34 +322,16 @@ namespace UnityEngine
         {
             if (c == null) return;
             FillFields(c, c, depth);
-            ShareObjects(c);
             WireOwnCalls(c);
-        }
-        /// <summary>An array of components whose slots the file puts on the objects of another array of the same component
-        /// ("Type.field" to "other": slot N's component sits on other's slot N's object, as a label toggle on its toggle's);
-        /// the start, stubs/Player, names them.</summary>
-        public static Dictionary<string, string> FileSameObjects = new Dictionary<string, string>();
-        static void ShareObjects(Component c)
-        {
-            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
-                foreach (var entry in FileSameObjects)
-                    if (entry.Key.StartsWith(t.FullName + ".") && t.GetField(entry.Key.Substring(t.FullName.Length + 1)) is FieldInfo f
-                        && f.GetValue(c) is Component[] own && t.GetField(entry.Value)?.GetValue(c) is Component[] other)
-                        for (int i = 0; i < own.Length && i < other.Length; i++)
-                            if (own[i] && other[i] && own[i].gameObject != other[i].gameObject)
-                            {
-                                Object.DestroyImmediate(own[i].gameObject);
-                                var on = other[i].gameObject.GetComponentNoPlaceholder(f.FieldType.GetElementType());
-                                if (on == null) { on = other[i].gameObject.AddComponentNoActivate(f.FieldType.GetElementType()); FillSerializedFields(on, 1); if (on.gameObject.activeInHierarchy) on.OnActivated(); }
-                                own[i] = on;
-                            }
         }
         /// <summary>The serialized fields of target, a component or a serializable class a component holds; blank children go under owner.</summary>
         static void FillFields(object target, Component c, int depth)
         {
             for (Type t = target.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
             {
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                // the arrays whose objects another array's slots share (FileSharedSlots' "otherField") are filled first
+                var sharedBy = FileSharedSlots.Where(e => e.Key.StartsWith(t.FullName + ".") && !e.Value.Contains('=')).Select(e => e.Value).ToList();
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).OrderBy(f => sharedBy.Contains(f.Name) ? 0 : 1))
                 {
                     if (!IsSerialized(f)) continue;
                     Type ft = ConcreteFor(f.FieldType);
