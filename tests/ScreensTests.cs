@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -62,9 +63,9 @@ public class ScreensTests
 		}, 30 * 120);
 	}
 
-	private static Runner startAtTop(string clubName)
+	private static Runner startAtTop(string clubName = null, string uuid = null)
 	{
-		Runner runner = logIn(Session.KnownUser(clubName));
+		Runner runner = logIn(uuid ?? Session.KnownUser(clubName));
 		Assert.True(leaveLogInScreensToTop(runner));
 		return runner;
 	}
@@ -83,6 +84,10 @@ public class ScreensTests
 		string answer = runner.Execute("click e_ClubName");
 		Assert.StartsWith("nothing to click under", answer);
 		Assert.Contains("TopScene.OnButtonClickEmblem()", answer);
+
+		// Top's assistant has no message in this version: its window, the panel, is hidden and takes no tap.
+		Assert.Empty(Session.ExceptionsWhile(() => answer = runner.Execute("click Top/e_SecretaryManager/ePanel")));
+		Assert.StartsWith("inactive", answer);
 	}
 
 	[Fact]
@@ -103,6 +108,31 @@ public class ScreensTests
 		Assert.Equal(before + 100, GameStateManager.mUserData.mValue.game_point);
 		Assert.Equal(before + 100, (int)serverUser(uuid)["user"]["game_point"]);
 		Assert.True(leaveLogInScreensToTop(runner));
+	}
+
+	[Fact]
+	public void ALogInBonusItemDayGivesTheItemToTheClub()
+	{
+		// The club had its first day's bonus yesterday: today's is the second, a stamina drink.
+		string uuid = Session.KnownUser("FC Day Two");
+		serverUser(uuid)["login_bonus_date"] = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd");
+		serverUser(uuid)["login_bonus_day"] = 1;
+
+		Runner runner = logIn(uuid);
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LOGIN_BONUS), 30 * 60));
+		Assert.Equal(2, LoginBonusScene.mLoginBonusAll.mNormal.get_login_bonus_day);
+		JsonNode drink = ((JsonArray)Session.Call("get_user_item_stacks", new JsonObject(), uuid)["items"]).Single(stack => (int)stack["item_id"] == 1);
+		Assert.Equal(1, (int)drink["cnt"]);
+
+		// The assistant names it on the page after the greeting; Top's items hold it.
+		runner.RunFrames(30);
+		runner.Execute("click eSecretaryWindow");
+		runner.Execute("click eSecretaryWindow");
+		runner.RunFrames(5);
+		Assert.Equal("Stamina drink x1", runner.TextOf("eSecretaryWindow/eSecretaryText"));
+		Assert.True(leaveLogInScreensToTop(runner));
+		Assert.True(runner.RunUntil(() => GameStateManager.mItemStack.mValue != null && GameStateManager.mItemStack.mValue.ContainsKey(1), 30 * 30));
+		Assert.Equal(1, GameStateManager.mItemStack.mValue[1].cnt);
 	}
 
 	[Fact]
@@ -228,6 +258,47 @@ public class ScreensTests
 		Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
 		Assert.True(runner.RunUntil(() => runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextClubNameValue") == "FC Emblem", 30 * 30));
 		Assert.Equal("Taro Yamada (2020)", runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextPlayerName"));
+	}
+
+	// The club information from the header's emblem, and its emblem button's window with a panel an emblem held.
+	private static void openEmblems(Runner runner)
+	{
+		Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
+		Assert.True(runner.RunUntil(() => runner.Find("ClubInformation/e_ClubBasicInfoPanel/e_BtnEmblem") != null, 30 * 30));
+		runner.RunFrames(30);
+		Assert.StartsWith("clicked", runner.Execute("click e_ClubBasicInfoPanel/e_BtnEmblem"));
+		Assert.True(runner.RunUntil(() => runner.Find("e_DesignSelectWindow/eLayout/eItemObject(Clone)[2]") != null, 30 * 30));
+	}
+
+	[Fact]
+	public void AnEmblemChosenInTheClubInformationIsKeptAfterARestart()
+	{
+		Runner runner = startAtTop("FC Colours");
+		string uuid = PlayerPrefs.GetString("UUID");
+
+		// The emblems the new club holds, the one it wears marked; the second chosen.
+		openEmblems(runner);
+		Assert.Equal("Club emblem", runner.TextOf("eItemObject(Clone)[1]/eText"));
+		Assert.Equal("Striped emblem", runner.TextOf("eItemObject(Clone)[2]/eText"));
+		Assert.True(runner.Find("eItemObject(Clone)[1]/eTelop").activeSelf);
+		Assert.StartsWith("clicked", runner.Execute("click eItemObject(Clone)[2]"));
+		Assert.StartsWith("clicked", runner.Execute("click e_DesignSelectWindow/eBtnOk"));
+		Assert.True(runner.RunUntil(() => (int)serverUser(uuid)["user"]["emblem_item_id"] == 4, 30 * 30));
+		Assert.True(runner.RunUntil(() => !runner.Find("e_DesignSelectWindow").activeSelf, 30 * 10));
+		runner.RunFrames(15);
+
+		// The assistant's window lists the one held; its cancel closes it.
+		Assert.StartsWith("clicked", runner.Execute("click e_ClubMyInfoPanel/e_RawImageSecretaryBtn"));
+		Assert.True(runner.RunUntil(() => runner.TextOf("e_DesignSelectWindow/eLayout/eItemObject(Clone)/eText") == "Mia", 30 * 30));
+		Assert.StartsWith("clicked", runner.Execute("click e_DesignSelectWindow/eBtnReset"));
+		Assert.False(runner.Find("e_DesignSelectWindow").activeSelf);
+
+		// The next start: the emblem worn is the one chosen.
+		runner = startAtTop(uuid: uuid);
+		Assert.Equal(4, GameStateManager.mUserData.mValue.emblem_item_id);
+		openEmblems(runner);
+		Assert.True(runner.Find("eItemObject(Clone)[2]/eTelop").activeSelf);
+		Assert.False(runner.Find("eItemObject(Clone)[1]/eTelop").activeSelf);
 	}
 
 	[Fact]

@@ -102,19 +102,14 @@ namespace GameServer
         }
 
         // An item given to the club: money (GAME_POINT_ITEM_ID) to its game points, other items to
-        // the counts it holds.
+        // the item stacks it holds (get_user_item_stacks).
         private void giveItem(JsonObject user, int targetType, int targetValue, int count)
         {
             var userData = (JsonObject)user["user"];
-            if (targetType == 2 && targetValue == gameConstant("GAME_POINT_ITEM_ID"))
-            {
+            if (targetType == TARGET_ITEM && targetValue == gameConstant("GAME_POINT_ITEM_ID"))
                 userData["game_point"] = ((int?)userData["game_point"] ?? 0) + count;
-                return;
-            }
-            var items = user["user_items"] as JsonObject ?? new JsonObject();
-            string key = targetType + ":" + targetValue;
-            items[key] = ((int?)items[key] ?? 0) + count;
-            user["user_items"] = items;
+            else if (targetType == TARGET_ITEM)
+                addItem(user, targetValue, count);
         }
 
         private int gameConstant(string name)

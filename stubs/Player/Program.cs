@@ -319,6 +319,8 @@ public static class PlayerStart
         }
         // The assistant's panel goes on with its talk; the club customization's close.
         Engine.FileCalls["SecretaryManager.ePanel"] = "Close()";
+        // The panel is the assistant's window: hidden with it (Top's, while no message shows).
+        Engine.FileValues["SecretaryManager.eWindowObj"] = "ePanel";
         // The assistant's window (the log-in bonus's) goes on at a tap anywhere on it, as when it waits for a touch.
         Engine.FileCalls["SecretaryWindow/"] = "OnButtonClick()";
         Engine.FileCalls["ClubCustomization/e_ClubInfoWindow/eCloseButton"] = "OnClickClose()";
@@ -340,6 +342,10 @@ public static class PlayerStart
             Engine.FileCalls[button] = "ClubInformation.OnClick" + handler + "();ClubCustomization.OnClick" + handler + "()";
         foreach (string design in new[] { "Secretary", "Shirt", "Pants", "Socks", "GkShirt", "GkPants", "GkSocks" })
             Engine.FileCalls["ClubMyInfoPanel.e_RawImage" + design + "Btn"] = "ClubInformation.OnClick" + design + "();ClubCustomization.OnClick" + design + "()";
+        // The design select window: its panel (eItemObject, copied for each item held) selects at a tap; its cancel closes it.
+        Engine.FileComponents["ClubInfoClient.ClubInfoDesignSelectWindow.eItemObject"] = "ClubInfoClient.ClubInfoDesignSelectPanel";
+        Engine.FileCalls["ClubInfoClient.ClubInfoDesignSelectPanel/"] = "OnClick_Panel()";
+        Engine.FileCalls["ClubInfoClient.ClubInfoDesignSelectWindow.eBtnReset"] = "ClickRESET();ClubInformation.OnClickCloseEmblemUniformWindow();ClubCustomization.OnClickCloseEmblemUniformWindow()";
         // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
         Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
         Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
