@@ -101,6 +101,36 @@ public class DataTests
         Assert.True(Sound.mEnableSe);
     }
 
+    [Fact]
+    public void TheScoutFindsNoMasterUpdateAfterARestart()
+    {
+        // The first start downloads the masters; the next ones, on the same device, read them from their cache (the language
+        // table among them, while other tables' names are made from it: a race, hence several starts).
+        Session.StartAtTop("FC Cached");
+        string uuid = PlayerPrefs.GetString("UUID"), dataDir = Application.persistentDataPath;
+        for (int start = 2; start <= 6; start++)
+        {
+            UnityEngine.StandIn.Runner runner = Session.StartAtTop(uuid: uuid, dataDir: dataDir);
+
+            // The scout's check of its masters (get_master_versions) finds them as the server has them: the scout's question,
+            // the draw, and no update.
+            Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.SCOUT);
+            ScoutScene scene = null;
+            Assert.True(runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<ScoutScene>()) != null && scene.GetNowState() == ScoutScene.State.TOP
+                && scene.GetInternalState() == ScoutScene.InternalState.MAIN, 30 * 600));
+            runner.RunFrames(60);
+            Assert.StartsWith("clicked", runner.Execute("click e_CenterPanelParent/eScoutButton(Clone)"));
+            Assert.True(runner.RunUntil(() => scene.GetNowState() == ScoutScene.State.DETAIL && scene.GetInternalState() == ScoutScene.InternalState.MAIN && !Fader.Instance.IsFade(), 30 * 600));
+            runner.RunFrames(60);
+            Assert.StartsWith("clicked", runner.Execute("click eButtonScout"));
+            Assert.True(runner.RunUntil(() => runner.Find("CanvasDialog/(Clone)/eButtonYes") != null, 30 * 30), "start " + start);
+            runner.RunFrames(10);
+            Assert.StartsWith("clicked", runner.Execute("click CanvasDialog/(Clone)/eButtonYes"));
+            Assert.True(runner.RunUntil(() => scene.IsScoutResult(), 30 * 600), "start " + start);
+            Assert.False(scene.GetMessanger().mMasterDownload, "start " + start);
+        }
+    }
+
     private static void StartFresh()
     {
         new UnityEngine.StandIn.Runner(NewDataDir());

@@ -86,15 +86,15 @@ public static class Session
     }
 
     /// <summary>
-    /// The player started with the device of a known user (a new one unless given), logged in from
-    /// the title with a tap, the news the log-in screens open closed with its button, and on Top.
+    /// The player started with the device of a known user (a new one unless given; its data folder
+    /// when given, as a restart), logged in from the title with a tap, the news the log-in screens open closed with its button, and on Top.
     /// </summary>
-    public static Runner StartAtTop(string clubName = "FC Session", string uuid = null)
+    public static Runner StartAtTop(string clubName = "FC Session", string uuid = null, string dataDir = null)
     {
         uuid = uuid ?? KnownUser(clubName);
         NewDevice();
         TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(Directory.CreateTempSubdirectory("session").FullName, Url);
+        Runner runner = PlayerStart.Create(dataDir ?? Directory.CreateTempSubdirectory("session").FullName, Url);
         PlayerPrefs.SetString("UUID", uuid);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
         Assert.True(runner.RunUntil(() => IsActive(SceneChanger.SceneName.TITLE), 30 * 60));

@@ -450,7 +450,12 @@ namespace DataBase
 				dic.Add (k, v);
             }
 
-            Dictionary = dic;
+            // 言語テーブルは GetBaseNamePlus の一時セットアップと同じロックで差し替える（読む間にバージョン 0 で置かれても戻す）
+            lock (typeof(TManager))
+            {
+                Dictionary = dic;
+                MasterVersion = masterVersion;
+            }
 
             AfterSetup();
             return true;
