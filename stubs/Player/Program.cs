@@ -342,10 +342,11 @@ public static class PlayerStart
             Engine.FileCalls[button] = "ClubInformation.OnClick" + handler + "();ClubCustomization.OnClick" + handler + "()";
         foreach (string design in new[] { "Secretary", "Shirt", "Pants", "Socks", "GkShirt", "GkPants", "GkSocks" })
             Engine.FileCalls["ClubMyInfoPanel.e_RawImage" + design + "Btn"] = "ClubInformation.OnClick" + design + "();ClubCustomization.OnClick" + design + "()";
-        // The design select window: its panel (eItemObject, copied for each item held) selects at a tap; its cancel closes it.
+        // The design select windows (club information's, the registration's, the Others' assistant choice): a panel (eItemObject, copied
+        // for each item held) selects at a tap; the cancel closes the window.
         Engine.FileComponents["ClubInfoClient.ClubInfoDesignSelectWindow.eItemObject"] = "ClubInfoClient.ClubInfoDesignSelectPanel";
         Engine.FileCalls["ClubInfoClient.ClubInfoDesignSelectPanel/"] = "OnClick_Panel()";
-        Engine.FileCalls["ClubInfoClient.ClubInfoDesignSelectWindow.eBtnReset"] = "ClickRESET();ClubInformation.OnClickCloseEmblemUniformWindow();ClubCustomization.OnClickCloseEmblemUniformWindow()";
+        Engine.FileCalls["ClubInfoClient.ClubInfoDesignSelectWindow.eBtnReset"] = "ClickRESET();ClubInformation.OnClickCloseEmblemUniformWindow();ClubCustomization.OnClickCloseEmblemUniformWindow();OthersScene.OnClickCloseSecretaryWindow()";
         // News: a panel opens its notice. Achievements: a panel's receive button, the dialog's close button.
         Engine.FileCalls["WindowNewsPanel/"] = "OnClickPanel()";
         Engine.FileCalls["AchievementPanelInfo.e_ReceiveButton"] = "OnClickButton()";
