@@ -209,13 +209,7 @@ public class GuildTests
 		var asked = new JsonObject { ["user_id"] = (int)Session.Call("get_user", new JsonObject(), member)["other_user"]["user_id"] };
 		Assert.Equal(0, (int)Session.Call("propose_guild_joins", new JsonObject { ["guild_id"] = (int)Session.Call("get_user", new JsonObject(), master)["other_user"]["guild_id"] }, member)["status_code"]);
 		Assert.Equal(0, (int)Session.Call("accept_guild_join_proposals", asked, master)["status_code"]);
-		Runner runner = Session.StartAtTop(null, master);
-		openGuild(runner);
-		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
-		runner.RunFrames(10);
-		SocialTests.does(runner, "click e_ButtonMember");
-		Assert.True(runner.RunUntil(() => SocialTests.active<UnionMemberPanel>() != null, FRAMES));
-		runner.RunFrames(10);
+		Runner runner = atMembers(master);
 
 		// The members screen's menu, its expel button: the member's panel shows its expel button, which (confirmed) expels it.
 		SocialTests.does(runner, "click e_ResourceButton");
@@ -263,15 +257,21 @@ public class GuildTests
 	// The master at its guild's members screen, on its join proposals' tab (the fourth).
 	private static Runner atJoinTab(string master)
 	{
+		Runner runner = atMembers(master);
+		SocialTests.does(runner, "click e_ToggleBtn[4]");
+		return runner;
+	}
+
+	// The master at its guild's members screen, its members listed (the master first).
+	private static Runner atMembers(string master)
+	{
 		Runner runner = Session.StartAtTop(null, master);
 		openGuild(runner);
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
 		runner.RunFrames(10);
 		SocialTests.does(runner, "click e_ButtonMember");
-		// Its members listed (the master first) before a tab is tapped.
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionMemberPanel>() != null, FRAMES));
 		runner.RunFrames(10);
-		SocialTests.does(runner, "click e_ToggleBtn[4]");
 		return runner;
 	}
 

@@ -178,6 +178,10 @@ public static class PlayerStart
         // The chat's input text is its input field's text (what is typed shows there, and the send reads it).
         Engine.FileValues["ChatWindowInputField.e_InputText"] = "e_InputField/Text";
         Engine.FileCalls["ChatWindow.e_SendButtonLock"] = "OnSendText()";
+        // The chat's close button; its friends' page arrows.
+        Engine.FileCalls["ChatWindow/eCloseButton"] = "OnCloseWindow()";
+        Engine.FileCalls["ChatWindowFriendField.e_PageArrowLeft"] = "OnPrev()";
+        Engine.FileCalls["ChatWindowFriendField.e_PageArrowRight"] = "OnNext()";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The guild: the chat's guild panel enters the guild's room.
@@ -252,6 +256,9 @@ public static class PlayerStart
         Engine.FileCalls["UnionCup.UnionCupSituationScore.eUnionRankingButton.button"] = "OnClickUnionRanking()";
         Engine.FileCalls["UnionCup.UnionRankPanel/"] = "ClickProfile()";
         Engine.FileCalls["ResultWindowManager.e_UnionScoreWindow"] = "PushNextOnUnionScoreResultWindow()";
+        // The guild cup result's evaluation button shows the evaluation, whose window a tap moves on and closes.
+        Engine.FileCalls["ResultWindowManager.eScoreEvaluate"] = "PushEvaluateButton()";
+        Engine.FileCalls["ResultWindowManager.e_GuildScoreEvaluate"] = "OnClickGuildScoreWindowOK()";
         foreach (string badge in new[] { "e_ScoreBadgeAnim", "e_TotalScoreBadgeAnim" })
             Engine.FileComponents["UnionScoreResultWindow." + badge] = "AnimationControler,Animator";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
@@ -488,7 +495,7 @@ public static class PlayerStart
         Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
         // The header's coin button opens the shop, as its iC coin button does. Others: the notice time's start and end toggles
         // switch its window's side, its OK and cancel texts are its buttons; a label toggle sits on its toggle's object
-        // (LabelToggle needs the Toggle), the achievements' tabs' too; the assistant picker's cancel puts the choice back and closes it. News: its page arrows and news button.
+        // (LabelToggle needs the Toggle), the achievements' tabs' too. News: its page arrows and news button.
         // Achievements: a list's page arrows.
         Engine.FileCalls["MenuCommon.e_HeaderButton[2]"] = "OnButtonClickBfbCoin()";
         Engine.FileCalls["OthersScene.e_Toggle[14]"] = "ValueChanged:OnClickTimeToggle(0)";
@@ -499,7 +506,6 @@ public static class PlayerStart
         Engine.FileCalls["OthersScene.e_DialogTimeTextList[7]"] = "OnClickOkForNotificationSetting()";
         Engine.FileCalls["OthersScene.e_DialogTimeTextList[8]"] = "OnClickClose()";
         Engine.FileSharedSlots["AchievementDialog.e_LabelToggle"] = "e_ToggleObj";
-        Engine.FileCalls["Others/ClubInfoClient.ClubInfoDesignSelectWindow.eBtnReset"] = "ClickRESET();OthersScene.OnClickCloseSecretaryWindow()";
         Engine.FileCalls["NewsDialog.ePageArrowL"] = "OnButtonClickLeft()";
         Engine.FileCalls["NewsDialog.ePageArrowR"] = "OnButtonClickRight()";
         Engine.FileCalls["NewsDialog/eNewsButton"] = "OnNewsButton()";
