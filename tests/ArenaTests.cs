@@ -210,16 +210,16 @@ public class ArenaTests
 		Runner runner = OpenArena("FC Award Reader");
 
 		// The league's reward list, and its ranking detail (no ranking class: the same list): the promotion awards first, the
-		// play awards on the other tab (masters arena_class_awards: 5 and 3 arena scout tickets, item 42), closed with its button.
+		// play awards on the other tab (masters arena_class_awards: 5 and 3 arena scout tickets), closed with its button.
 		foreach (string button in new[] { "e_rewardListButtonText", "e_rankingDetailButtonText", "e_rankingDetailText" })
 		{
 			SocialTests.does(runner, "click ArenaLeague/" + button);
 			Arena.ArenaLeagueAwardListDialog list = null;
-			Assert.True(runner.RunUntil(() => (list = SocialTests.active<Arena.ArenaLeagueAwardListDialog>()) != null && awardsShown(list).Contains("42 x5"), FRAMES));
+			Assert.True(runner.RunUntil(() => (list = SocialTests.active<Arena.ArenaLeagueAwardListDialog>()) != null && awardsShown(list).Contains("Arena scout ticket x5"), FRAMES));
 			runner.RunFrames(10);
 			SocialTests.does(runner, "click " + Runner.PathOf(list.gameObject) + "/e_LabelToggles[1]");
-			Assert.Contains("42 x3", awardsShown(list));
-			Assert.DoesNotContain("42 x5", awardsShown(list));
+			Assert.Contains("Arena scout ticket x3", awardsShown(list));
+			Assert.DoesNotContain("Arena scout ticket x5", awardsShown(list));
 			SocialTests.does(runner, "click " + Runner.PathOf(list.gameObject) + "/eButtonClose");
 			Assert.True(runner.RunUntil(() => !list, FRAMES));
 			runner.RunFrames(10);

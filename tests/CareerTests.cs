@@ -126,6 +126,8 @@ public class CareerTests
         answer(runner, "Ok");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), FRAMES));
         Assert.Equal((int)CupType.REGULATION, SaveDataManager.Data.m_EntryCupType);
+        // The cup's panel shows its main award, the winner's of the cup's award group.
+        Assert.True(runner.RunUntil(() => shows("Club money x3000"), FRAMES));
 
         // Get Ready: the match against the rival, played to its result; the result's next returns to the cup, whose
         // panel shows the game played, and Get Ready again shows the cup's next opponent.
@@ -181,6 +183,10 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click e_BtnAwardList"));
         CupInfoPanel info = Object.FindObjectOfType<CupInfoPanel>();
         Assert.True(info.e_AwardWindow.activeInHierarchy);
+        // Its main award, the winner's of the cup's award group: club money.
+        GameObject award = info.e_AwardChild[(int)CupInfoPanel.AWARD_CHILD.ITEM_TEXT];
+        Assert.True(award.activeInHierarchy);
+        Assert.Equal("Club money", award.GetComponent<UnityEngine.UI.Text>().text);
         Assert.StartsWith("clicked", runner.Execute("click e_CupInfoPanel/e_ButtonCupSchedule"));
         Assert.False(info.e_AwardWindow.activeSelf);
         Assert.True(info.IsOpenWebView());

@@ -29,7 +29,7 @@ namespace Arena
 			mItems = items;
 			if (eItemText != null)
 			{
-				eItemText.text = string.Join("\n", items.ConvertAll(x => x.target_value + " x" + x.cnt).ToArray());
+				eItemText.text = string.Join("\n", items.ConvertAll(x => BelleVoUtility.GetAwardItemName(x) + " x" + x.cnt).ToArray());
 			}
 		}
 	}
