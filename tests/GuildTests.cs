@@ -156,17 +156,12 @@ public class GuildTests
 	}
 
 	[Fact]
-	public void TheGuildsStanceIsChosenOnItsInformationSavedAndShown()
+	public void TheGuildsStanceEmblemAndKitAreChosenOnItsInformationSavedAndKeptAfterARestart()
 	{
 		string master = guildMaster("FC Stance Taker", "Firm Stance");
 		Runner runner = Session.StartAtTop(null, master);
-		openGuild(runner);
-		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
-		runner.RunFrames(10);
-		SocialTests.does(runner, "click e_ButtonInfo");
-		UnionInfo info = null;
-		Assert.True(runner.RunUntil(() => (info = SocialTests.active<UnionInfo>()) != null, FRAMES));
-		runner.RunFrames(10);
+		string dataDir = Application.persistentDataPath;
+		UnionInfo info = openInformation(runner);
 
 		// The stance row's button (the second row): the stances (master guild_stance) listed, the third chosen and confirmed.
 		SocialTests.does(runner, "click e_UnionInfoPrefab(Clone)/button[2]");
@@ -177,6 +172,37 @@ public class GuildTests
 		SocialTests.answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => info.e_Stance.text.text == "Beginners welcome", FRAMES));
 		Assert.Equal(3, (int)Session.Call("get_guild", new JsonObject(), master)["guild"]["guild_stance_id"]);
+
+		// The emblem button (the image buttons' first) and the field players' shirt's (the second): the guild's emblems and its
+		// field shirts (the items it is made with) listed, the second of each chosen and confirmed. The keepers' shirt's window
+		// lists the keepers' one and closes at its cancel.
+		Assert.Empty(Session.ExceptionsWhile(() =>
+		{
+			chooseDesign(runner, "button[5]", "Guild emblem", "Star emblem");
+			chooseDesign(runner, "button[6]", "Guild shirt", "Striped guild shirt");
+			openDesigns(runner, "button[9]");
+			Assert.Equal("Guild keeper shirt", runner.TextOf("eLayout/eItemObject(Clone)/eText"));
+			SocialTests.does(runner, "click e_UnionDesignWindow/eBtnReset");
+			Assert.True(runner.RunUntil(() => !info.e_UnionDesignWindow.gameObject.activeSelf, 30));
+		}));
+		JsonNode guild = Session.Call("get_guild", new JsonObject(), master)["guild"];
+		Assert.Equal(2, (int)guild["guild_emblem_guild_item_id"]);
+		Assert.Equal(12, (int)guild["field_guild_uniform_items"]["shirt_guild_item_id"]);
+
+		// The next start: the windows mark the emblem and shirt chosen as worn.
+		runner = Session.StartAtTop(uuid: master, dataDir: dataDir);
+		openInformation(runner);
+		Assert.Empty(Session.ExceptionsWhile(() =>
+		{
+			foreach (string button in new[] { "button[5]", "button[6]" })
+			{
+				openDesigns(runner, button);
+				Assert.True(runner.Find("eLayout/eItemObject(Clone)[2]/eTelop").activeSelf);
+				Assert.False(runner.Find("eLayout/eItemObject(Clone)[1]/eTelop").activeSelf);
+				SocialTests.does(runner, "click e_UnionDesignWindow/eBtnReset");
+				runner.RunFrames(5);
+			}
+		}));
 	}
 
 	[Fact]
@@ -191,6 +217,11 @@ public class GuildTests
 		SocialTests.does(runner, "type e_InputUnionName Early Birds");
 		SocialTests.does(runner, "click e_ButtonMake");
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
+		// It wears the first emblem and the first of each kit part that a guild is made with.
+		JsonNode guild = Session.Call("get_guild", new JsonObject(), uuid)["guild"];
+		Assert.Equal(1, (int)guild["guild_emblem_guild_item_id"]);
+		Assert.Equal(11, (int)guild["field_guild_uniform_items"]["shirt_guild_item_id"]);
+		Assert.Equal(21, (int)guild["keeper_guild_uniform_items"]["shirt_guild_item_id"]);
 
 		// The club's guild is its own at once: the guild cup's top shows its cup data and ranking buttons.
 		Assert.Equal((int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_id"], GameStateManager.mUserData.mValue.guild_id);
@@ -234,6 +265,40 @@ public class GuildTests
 		Assert.Equal(0, (int)Session.Call("save_user", new JsonObject { ["content_status"] = (int)UnlockContentStageManager.UnlockStage.STAGE_5 }, uuid)["status_code"]);
 		Assert.Equal(0, (int)Session.Call("guild_sign_up", new JsonObject { ["guild_name"] = guildName }, uuid)["status_code"]);
 		return uuid;
+	}
+
+	// The guild's information, from its lobby.
+	private static UnionInfo openInformation(Runner runner)
+	{
+		openGuild(runner);
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
+		runner.RunFrames(10);
+		SocialTests.does(runner, "click e_ButtonInfo");
+		UnionInfo info = null;
+		Assert.True(runner.RunUntil(() => (info = SocialTests.active<UnionInfo>()) != null, FRAMES));
+		runner.RunFrames(10);
+		return info;
+	}
+
+	// A design button of the guild's information tapped: its window, with a panel each guild item of the kind held.
+	private static void openDesigns(Runner runner, string button)
+	{
+		SocialTests.does(runner, "click e_UnionInfoPrefab(Clone)/" + button);
+		Assert.True(runner.RunUntil(() => runner.Find("e_UnionDesignWindow/eLayout/eItemObject(Clone)")?.activeInHierarchy == true, FRAMES));
+		runner.RunFrames(5);
+	}
+
+	// The design window's two items named, the second chosen and confirmed; the window closes once it is saved.
+	private static void chooseDesign(Runner runner, string button, string first, string second)
+	{
+		openDesigns(runner, button);
+		Assert.Equal(first, runner.TextOf("eLayout/eItemObject(Clone)[1]/eText"));
+		Assert.Equal(second, runner.TextOf("eLayout/eItemObject(Clone)[2]/eText"));
+		SocialTests.does(runner, "click eLayout/eItemObject(Clone)[2]");
+		SocialTests.does(runner, "click e_UnionDesignWindow/eBtnOk");
+		SocialTests.answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionDesignSelectWindow>() == null, FRAMES));
+		runner.RunFrames(30);
 	}
 
 	// The guild from the footer's community menu.

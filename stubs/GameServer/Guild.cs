@@ -26,10 +26,6 @@ namespace GameServer
         private const int ACHIEVEMENT_MEMBER_NUMBER = 1;
         private const int ACHIEVEMENT_ELAPSED_DAYS = 2;
 
-        // GuildItemCategory
-        private const int GUILD_ITEM_UNIFORM = 1;
-        private const int GUILD_ITEM_EMBLEM = 2;
-
         partial void registerGuild()
         {
             m_endpoints["get_guild_candidates"] = getGuildCandidates;
@@ -333,20 +329,15 @@ namespace GameServer
             });
         }
 
-        // get_guild_item_stacks: the guild's items of a category (GuildItemStack): the emblem it
-        // wears, or the uniforms' parts.
+        // get_guild_item_stacks: the guild items the guild holds (GuildItemStack), of the category asked for.
         private JsonObject getGuildItemStacks(JsonObject user, JsonObject request)
         {
             JsonObject guild = guildOf(user);
             if (guild == null)
                 return status(GUILD_NOT_BELONG);
-            int category = (int?)request["category"] ?? GUILD_ITEM_UNIFORM;
-            IEnumerable<JsonNode> ids = category == GUILD_ITEM_EMBLEM ? new[] { guild["guild_emblem_guild_item_id"] }
-                : new[] { guild["field_guild_uniform_items"], guild["keeper_guild_uniform_items"] }.OfType<JsonObject>().SelectMany(x => x.Select(pair => pair.Value));
-            var items = new JsonArray();
-            foreach (int id in ids.Where(x => x != null).Select(x => (int)x).Where(x => x != 0).Distinct())
-                items.Add(new JsonObject { ["guild_item_id"] = id, ["category"] = category, ["cnt"] = 1 });
-            return ok(new JsonObject { ["items"] = items });
+            int? category = (int?)request["category"];
+            var items = ((JsonArray)guild["item_stacks"]).Where(x => category == null || (int)x["category"] == category);
+            return ok(new JsonObject { ["items"] = new JsonArray(items.Select(x => x.DeepClone()).ToArray()) });
         }
     }
 }

@@ -44,7 +44,8 @@ namespace GameServer
         private const int NOTICE_UNIFORM_CHANGE = 11;
         private const int NOTICE_EMBLEM_CHANGE = 12;
 
-        // The guilds by id (Guild), each with its notices under "notices" (newest last).
+        // The guilds by id (Guild), each with its notices under "notices" (newest last) and the guild items it holds under
+        // "item_stacks" (GuildItemStack).
         private readonly Dictionary<int, JsonObject> m_guilds = new Dictionary<int, JsonObject>();
         private int m_nextGuildId = 1;
 
@@ -495,6 +496,7 @@ namespace GameServer
         {
             var values = (JsonObject)guild.DeepClone();
             values.Remove("notices");
+            values.Remove("item_stacks");
             values["guild_member_count"] = guildMembersOf(guild).Count();
             return withDefaults("Guild", values);
         }
@@ -551,6 +553,10 @@ namespace GameServer
                 if (request[key] != null)
                     guild[key] = request[key].DeepClone();
             }
+            // (it holds the guild items it is made with: master guild_initial_item_stacks)
+            var categories = masterRows("guild_items").ToDictionary(x => x["id"], x => int.Parse(x["category"]));
+            guild["item_stacks"] = new JsonArray(masterRows("guild_initial_item_stacks").Select(x => (JsonNode)new JsonObject
+                { ["guild_item_id"] = int.Parse(x["guild_item_id"]), ["category"] = categories[x["guild_item_id"]], ["cnt"] = int.Parse(x["cnt"]) }).ToArray());
             m_guilds[id] = guild;
             joinGuild(guild, user);
             return ok(new JsonObject { ["user"] = user["user"].DeepClone() });
@@ -619,6 +625,9 @@ namespace GameServer
                 if (notice != 0 && told.Add(notice))
                     addGuildNotice(guild, notice, user);
             }
+            // (its members' data name the emblem it wears)
+            foreach (JsonObject member in guildMembersOf(guild))
+                member["user"]["guild_emblem_guild_item_id"] = guild["guild_emblem_guild_item_id"]?.DeepClone() ?? 0;
             return ok(new JsonObject());
         }
 

@@ -609,6 +609,10 @@ public static class PlayerStart
         // (ButtonParam) pass their slot; the log's page arrows; the rental and the guild's helpers (buttons no field points at).
         foreach (var (slot, design) in new[] { (0, "Emblem"), (1, "ShirtFP"), (2, "PantsFP"), (3, "SocksFP"), (4, "ShirtGK"), (5, "PantsGK"), (6, "SocksGK") })
             Engine.FileCalls["UnionClient.UnionInfo.e_ImageButton[" + slot + "].button"] = "OnClick" + design + "()";
+        // Their design window: a panel (eItemObject, copied for each guild item held) selects at a tap; the cancel closes it.
+        Engine.FileComponents["UnionClient.UnionDesignSelectWindow.eItemObject"] = "UnionClient.UnionDesignSelectPanel";
+        Engine.FileCalls["UnionClient.UnionDesignSelectPanel/"] = "OnClickPanel()";
+        Engine.FileCalls["UnionClient.UnionDesignSelectWindow.eBtnReset"] = "OnClickClose()";
         for (int slot = 0; slot < 3; slot++)
             Engine.FileCalls["UnionHumanResourceWindow.e_ButtonParam[" + slot + "].m_Button"] = "ClickMainButton(" + slot + ")";
         Engine.FileCalls["UnionLogWindow.e_ObjArrowLeft"] = "ClickButtonLogArrowLeft()";

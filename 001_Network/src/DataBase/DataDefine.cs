@@ -121,6 +121,9 @@ namespace DataBase
 			typeof(GuildAchievementDataManager),
 			typeof(GuildStanceDataManager),
 			typeof(GuildScoutStanceDataManager),
+			// the guild's emblems and kit parts, and those a guild is made with
+			typeof(GuildItemsDataManager),
+			typeof(GuildInitialItemStacksDataManager),
 			// the guild cups
 			typeof(GuildCupSchedulesDataManager),
 		};
