@@ -122,6 +122,12 @@ public class SocialTests
 		Assert.Equal(new[] { "First word" }, chatRows());
 		say(runner, "Second word");
 		Assert.Equal(new[] { "Second word", "First word" }, chatRows());
+
+		// A third puts the first out of view; a finger dragged down the log, from a row onto the one below it, brings it back.
+		say(runner, "Third word");
+		Assert.Equal(new[] { "Third word", "Second word" }, chatRows());
+		Assert.StartsWith("dragged", runner.Execute("drag " + Runner.PathOf(chatRow("Second word")) + " " + Runner.PathOf(chatRow("Third word"))));
+		Assert.Equal(new[] { "Third word", "Second word", "First word" }, chatRows());
 	}
 
 	[Fact]
@@ -752,8 +758,14 @@ public class SocialTests
 	// The texts of the chat room's rows shown, the newest (lowest) first.
 	private static string[] chatRows()
 	{
-		return UnityEngine.Object.FindObjectsOfType<ChatWindowLogObject>().Where(x => x.gameObject.activeInHierarchy && x.transform.parent.name == "e_ScrollWindowRect")
+		return UnityEngine.Object.FindObjectsOfType<ChatWindowLogObject>().Where(x => x.gameObject.activeInHierarchy && x.transform.parent.name == "Content")
 			.OrderBy(x => x.transform.localPosition.y).Select(x => x.e_CommentText.text).ToArray();
+	}
+
+	// The row that shows the text.
+	private static GameObject chatRow(string text)
+	{
+		return UnityEngine.Object.FindObjectsOfType<ChatWindowLogObject>().Single(x => x.gameObject.activeInHierarchy && x.e_CommentText.text == text).gameObject;
 	}
 
 	// The open dialog whose message holds the text, if one does.

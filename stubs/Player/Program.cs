@@ -182,6 +182,15 @@ public static class PlayerStart
         Engine.FileCalls["ChatWindow/eCloseButton"] = "OnCloseWindow()";
         Engine.FileCalls["ChatWindowFriendField.e_PageArrowLeft"] = "OnPrev()";
         Engine.FileCalls["ChatWindowFriendField.e_PageArrowRight"] = "OnNext()";
+        // The chat's log and friend list each lie in their scroll view (its ScrollRect on their mask, their rows in its Content),
+        // whose move shows the rows then in view; a friend's panel is placed by its own rect (e_RectTransform).
+        Engine.FileValues["ChatWindowLogField.e_ScrollWindowRect"] = "e_ScrollWindow/Content";
+        Engine.FileValues["ChatWindowLogField.e_ScrollWindowMaskRect"] = Engine.FileValues["ChatWindowLogField.e_ScrollWindowScrollRect"] = "e_ScrollWindow";
+        Engine.FileValues["ChatWindowFriendField.e_FieldRect"] = "e_MaskRect/Content";
+        Engine.FileValues["ChatWindowFriendField.e_MaskRect"] = Engine.FileValues["ChatWindowFriendField.e_MaskScrollRect"] = "e_MaskRect";
+        Engine.FileValues["ChatWindowFriendObject.e_RectTransform"] = "";
+        Engine.FileComponents["ChatWindowLogField.e_ScrollWindowScrollRect"] = Engine.FileComponents["ChatWindowFriendField.e_MaskScrollRect"] = "ScrollRect";
+        Engine.FileCalls["ChatWindowLogField.e_ScrollWindowScrollRect"] = Engine.FileCalls["ChatWindowFriendField.e_MaskScrollRect"] = "ValueChanged:OnValueChangedScrollRect(*)";
         // The header's chat button (MenuCommon's header buttons in HEADER_BUTTON order: back, emblem, coins, iC coins, chat) opens the chat.
         Engine.FileCalls["MenuCommon.e_HeaderButton[4]"] = "OnButtonClickChat()";
         // The guild: the chat's guild panel enters the guild's room.

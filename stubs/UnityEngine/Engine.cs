@@ -236,7 +236,7 @@ namespace UnityEngine
         }
         /// <summary>The calls the game's scene and prefab files wire to the object a component's field points at ("Type.field";
         /// for an array, each slot's object): "Method(ARGUMENT)" for its Button's click, "ValueChanged:Method(ARGUMENT)" for its
-        /// Toggle's change, "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
+        /// Toggle's change (its ScrollRect's, where it holds one), "PointerDown:Method(ARGUMENT)" for an entry of its EventTrigger, several joined by ';' ("Type.field[N]" for the N-th slot, from 0, alone). The method is the
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
         /// the one the file passes ("#": the slot's index; "*": the event's own value, as a dynamic call takes it; none: no
         /// argument); none where the holder has no such method. "EndEdit:Method()" for its InputField's end of editing. "Type/PATH"
@@ -276,6 +276,7 @@ namespace UnityEngine
                 string method = call.Substring(colon + 1, open - colon - 1), argument = call.Substring(open + 1, call.Length - open - 2);
                 Events.UnityEventBase wired;
                 if (colon < 0) wired = ((UI.Button)(go.GetComponentNoPlaceholder(typeof(UI.Button)) ?? go.AddComponentNoActivate(typeof(UI.Button)))).onClick;
+                else if (call.StartsWith("ValueChanged:") && go.GetComponentNoPlaceholder(typeof(UI.ScrollRect)) is UI.ScrollRect scrollRect) wired = scrollRect.onValueChanged;
                 else if (call.StartsWith("ValueChanged:")) wired = ((UI.Toggle)(go.GetComponentNoPlaceholder(typeof(UI.Toggle)) ?? go.AddComponentNoActivate(typeof(UI.Toggle)))).onValueChanged;
                 else if (call.StartsWith("EndEdit:")) wired = ((UI.InputField)(go.GetComponentNoPlaceholder(typeof(UI.InputField)) ?? go.AddComponentNoActivate(typeof(UI.InputField)))).onEndEdit;
                 else

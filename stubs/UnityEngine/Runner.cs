@@ -274,12 +274,18 @@ namespace UnityEngine.StandIn
             if (!source.activeInHierarchy) return "inactive: " + PathOf(source);
             var dragged = ExecuteEvents.GetEventHandler<IBeginDragHandler>(source);
             if (dragged == null) return "nothing to drag under " + PathOf(source);
-            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = dragged, rawPointerPress = dragged, pointerDrag = dragged, pointerEnter = source, position = new Vector2(Screen.width / 2f, Screen.height / 2f), dragging = true };
+            // over a scroll view (its ScrollRect takes the drag) the finger goes from where FROM shows to where TO shows
+            bool scroll = dragged.GetComponentNoPlaceholder(typeof(ScrollRect)) != null;
+            Vector2 from = scroll ? RectTransformUtility.WorldToScreenPoint(null, source.transform.position) : new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Vector2 to = scroll ? RectTransformUtility.WorldToScreenPoint(null, target.transform.position) : from;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = dragged, rawPointerPress = dragged, pointerDrag = dragged, pointerEnter = source, position = from, pressPosition = from, dragging = true };
             data.pointerPressRaycast = data.pointerCurrentRaycast = new RaycastResult { gameObject = source };
             ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
             ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
             data.pointerEnter = target;
+            data.delta = to - from;
+            data.position = to;
             data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerEnterHandler);
             ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);

@@ -569,8 +569,8 @@ namespace UnityEngine.UI
         [Serializable] public partial class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 m_Normalized = new Vector2(0, 1);
         RectTransform m_content;
-        // on a blank placeholder, the content the scene file would have set is a blank child
-        public RectTransform content { get { if (m_content == null && gameObject.m_placeholder) m_content = (RectTransform)Engine.PlaceholderChild(gameObject, "Content").transform; return m_content; } set { m_content = value; } }
+        // on a blank placeholder, the content the scene file would have set is its child "Content" (a blank one where none is)
+        public RectTransform content { get { if (m_content == null && gameObject.m_placeholder) m_content = (RectTransform)transform.Find("Content"); return m_content; } set { m_content = value; } }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
@@ -603,9 +603,32 @@ namespace UnityEngine.UI
         }
         public virtual void StopMovement() { velocity = Vector2.zero; }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { velocity = Vector2.zero; }
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
+        // a finger's drag moves the content with it, in the view's units, and the position shown by as much of its range
+        // (kept within it unless unrestricted, as the elastic springs back at the lift)
+        Vector2 m_PointerStartLocalCursor, m_ContentStartPosition, m_NormalizedStart;
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+            if (content == null) return;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(viewRect, eventData.position, eventData.pressEventCamera, out m_PointerStartLocalCursor);
+            m_ContentStartPosition = content.anchoredPosition;
+            m_NormalizedStart = m_Normalized;
+        }
         public virtual void OnEndDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (content == null) return;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(viewRect, eventData.position, eventData.pressEventCamera, out Vector2 cursor);
+            Vector2 delta = cursor - m_PointerStartLocalCursor, range = content.rect.size - viewRect.rect.size, normalized = m_NormalizedStart;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                if (!(axis == 0 ? horizontal : vertical) || range[axis] <= 0) { delta[axis] = 0; continue; }
+                normalized[axis] = m_NormalizedStart[axis] - delta[axis] / range[axis];
+                if (movementType != MovementType.Unrestricted) normalized[axis] = Mathf.Clamp01(normalized[axis]);
+                delta[axis] = (m_NormalizedStart[axis] - normalized[axis]) * range[axis];
+            }
+            SetContentAnchoredPosition(m_ContentStartPosition + delta);
+            Set(normalized);
+        }
         public virtual void OnScroll(PointerEventData data) { }
         protected virtual void SetContentAnchoredPosition(Vector2 position) { if (content != null) content.anchoredPosition = position; }
         protected virtual void LateUpdate() { }
