@@ -184,6 +184,12 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click e_CupInfoPanel/e_ButtonCupSchedule"));
         Assert.False(info.e_AwardWindow.activeSelf);
         Assert.True(info.IsOpenWebView());
+        // The tabs are one group, each label on its toggle: the prizes' tab, tapped once, shows the prizes alone again.
+        Assert.False(info.e_ButtonMainAward.isOn);
+        Assert.Same(info.e_ButtonCupSchedule.gameObject, info.e_ToggleLabels[1].gameObject);
+        Assert.StartsWith("clicked", runner.Execute("click e_CupInfoPanel/e_ButtonMainAward"));
+        Assert.True(info.e_AwardWindow.activeSelf);
+        Assert.False(info.e_ButtonCupSchedule.isOn || info.IsOpenWebView());
         runner.Execute("back");
         Assert.True(runner.RunUntil(() => !info.gameObject.activeSelf, FRAMES));
 
@@ -208,9 +214,15 @@ public class CareerTests
         UnionCupInfo info = null;
         Assert.True(runner.RunUntil(() => (info = Object.FindObjectsOfType<UnionCupInfo>().FirstOrDefault(x => x.name.EndsWith("(Clone)") && x.gameObject.activeInHierarchy)) != null, FRAMES));
         runner.RunFrames(10);
-        Assert.StartsWith("clicked", runner.Execute("click eUnionCupInfoPrefab(Clone)/eLabelToggles[2]"));
+        Assert.StartsWith("clicked", runner.Execute("click eUnionCupInfoPrefab(Clone)/eLabelToggles[1]"));
         Assert.Equal(info.eUnionRewardText.text, info.eSubTitleText.text);
         Assert.True(info.eWebViewPanels[1].gameObject.activeSelf);
+        // The tabs are one group, the first label on its toggle: the schedule's page is hidden, and one tap shows it alone again.
+        Assert.Same(info.eToggle.gameObject, info.eLabelToggles[0].gameObject);
+        Assert.False(info.eToggle.isOn || info.eWebViewPanels[0].GetVisibility());
+        Assert.StartsWith("clicked", runner.Execute("click eUnionCupInfoPrefab(Clone)/eToggle"));
+        Assert.True(info.eWebViewPanels[0].GetVisibility());
+        Assert.False(info.eLabelToggles[1].GetComponent<UnityEngine.UI.Toggle>().isOn || info.eWebViewPanels[1].GetVisibility());
         runner.Execute("back");
         Assert.True(runner.RunUntil(() => !info.gameObject.activeSelf, FRAMES));
 

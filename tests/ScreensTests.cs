@@ -273,6 +273,12 @@ public class ScreensTests
 		Assert.StartsWith("clicked", runner.Execute("click e_ToggleObj[1]"));
 		runner.RunFrames(10);
 		Assert.Equal("Found the club", runner.TextOf("ePanelObjectPrefab(Clone)[1]/e_AchievementName"));
+		// The tab's label is on its toggle and shows it chosen; the daily tab's list, open before, is hidden.
+		AchievementDialog dialog = UnityEngine.Object.FindObjectOfType<AchievementDialog>();
+		Assert.Same(dialog.e_ToggleObj[0].gameObject, dialog.e_LabelToggle[0].gameObject);
+		Assert.NotEqual(Color.black, dialog.e_LabelToggle[0].view.color);
+		Assert.Equal(Color.black, dialog.e_LabelToggle[1].view.color);
+		Assert.False(dialog.e_AchievementPanelLists[1].gameObject.activeSelf);
 
 		// Its reward tapped and received: the server's money and the header's.
 		Assert.StartsWith("clicked", runner.Execute("click ePanelObjectPrefab(Clone)[1]/e_ReceiveButton"));

@@ -304,6 +304,11 @@ public static class PlayerStart
         Engine.FileComponents["CupInfoPanel.e_AwardChild[0]"] = Engine.FileComponents["CupInfoPanel.e_AwardChild[1]"] = "AwardImage";
         foreach (var (tab, call) in new[] { ("MainAward", "Award(False)"), ("CupSchedule", "CupSchedule()"), ("AwardList", "AwardList()"), ("Campaign", "Campaign()") })
             Engine.FileCalls["CupInfoPanel.e_Button" + tab] = "ValueChanged:ClickInfoToggleButton" + call;
+        // Its tabs' labels sit on their toggles (INFO_BTN order), the four one group; the guild cup information's first label on its eToggle.
+        Engine.FileSharedSlots["CupInfoPanel.e_ToggleLabels"] = "0=e_ButtonMainAward,1=e_ButtonCupSchedule,2=e_ButtonAwardList,3=e_ButtonCampaign";
+        Engine.FileToggleGroups["CupInfoPanel.e_ToggleLabels"] = "0,1,2,3";
+        Engine.FileSharedSlots["UnionCupInfo.eLabelToggles"] = "0=eToggle";
+        Engine.FileToggleGroups["UnionCupInfo.eLabelToggles"] = "0,1,2";
         // The guild cup's record: its cup data button and label, the ranking's label, the points' detail (their summary); the
         // cup's information (UnionCupInfo: its three tabs, each with its web view) and the guild's history's two cups' tabs.
         Engine.FileCalls["UnionCup.UnionCupSituationScore.eCupInfoButton.button"] = "OnClickCupInfo()";

@@ -157,9 +157,12 @@ namespace UnityEngine
             if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
             {
                 var slots = Array.CreateInstance(element, int.Parse(text));
+                // each slot on the object of that slot of another array the file fills before it (Engine.FileSharedSlots: a label toggle on its toggle)
+                Engine.FileSharedSlots.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out string other);
+                var beside = other != null && !other.Contains('=') ? field.DeclaringType.GetField(other, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(owner) as Component[] : null;
                 for (int i = 0; i < slots.Length; i++)
                 {
-                    var go = Engine.PlaceholderChild(owner.gameObject, field.Name);
+                    var go = beside != null && i < beside.Length && beside[i] ? beside[i].gameObject : Engine.PlaceholderChild(owner.gameObject, field.Name);
                     slots.SetValue(element == typeof(GameObject) ? (object)go : go.GetComponent(element), i);
                     Engine.WireFileCalls(owner, field.DeclaringType, field, go, i);
                 }

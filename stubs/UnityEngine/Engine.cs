@@ -329,8 +329,8 @@ namespace UnityEngine
         {
             for (Type t = target.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
             {
-                // the arrays whose objects another array's slots share (FileSharedSlots' "otherField") are filled first
-                var sharedBy = FileSharedSlots.Where(e => e.Key.StartsWith(t.FullName + ".") && !e.Value.Contains('=')).Select(e => e.Value).ToList();
+                // the arrays and fields whose objects another array's slots share (FileSharedSlots' "otherField", "slot=field") are filled first
+                var sharedBy = FileSharedSlots.Where(e => e.Key.StartsWith(t.FullName + ".")).SelectMany(e => e.Value.Split(',').Select(pair => pair.Substring(pair.IndexOf('=') + 1))).ToList();
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).OrderBy(f => sharedBy.Contains(f.Name) ? 0 : 1))
                 {
                     if (!IsSerialized(f)) continue;
@@ -352,20 +352,24 @@ namespace UnityEngine
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
-                        // a slot the file points at the object of another slot ("3=1", several as "3=1,5=1"), or each slot at the object
-                        // of the same slot of another array of the component ("field": a tab's toggle and its label, one object)
+                        // a slot the file points at the object of another slot ("3=1", several as "3=1,5=1") or of another field of the
+                        // component ("0=field"), or each slot at the object of the same slot of another array of the component ("field":
+                        // a tab's toggle and its label, one object)
                         string[][] shared = FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string pairs) && pairs.Contains('=') ? pairs.Split(',').Select(pair => pair.Split('=')).ToArray() : new string[0][];
                         Component[] beside = pairs != null && !pairs.Contains('=') ? t.GetField(pairs, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) as Component[] : null;
                         for (int i = 0; i < comps.Length; i++)
                         {
                             string[] same = shared.FirstOrDefault(pair => int.Parse(pair[0]) == i);
-                            if (same != null && comps[int.Parse(same[1])]) { comps[i] = comps[int.Parse(same[1])]; continue; }
-                            if (!comps[i] && beside != null && i < beside.Length && beside[i]) { comps[i] = beside[i].gameObject.GetComponentNoPlaceholder(ft.GetElementType()) ?? PlaceholderComponent(beside[i].gameObject, ft.GetElementType()); WireFileCalls(c, t, f, beside[i].gameObject, i); }
+                            if (same != null && int.TryParse(same[1], out int other) && comps[other]) { comps[i] = comps[other]; continue; }
+                            Component on = same != null && !int.TryParse(same[1], out _) ? t.GetField(same[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) as Component : beside != null && i < beside.Length ? beside[i] : null;
+                            if (!comps[i] && on) { comps[i] = on.gameObject.GetComponentNoPlaceholder(ft.GetElementType()) ?? PlaceholderComponent(on.gameObject, ft.GetElementType()); WireFileCalls(c, t, f, on.gameObject, i); }
                             if (!comps[i]) { var g = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; g.transform.SetParentInternal(c.transform); g.m_isAsset = false; if (FileComponents.ContainsKey(t.FullName + "." + f.Name + "[" + i + "]")) HoldFileComponents(g, target, t, f, depth, i); var added = g.GetComponentNoPlaceholder(ft.GetElementType()) ?? g.AddComponentNoActivate(ConcreteFor(ft.GetElementType())); BlankArt(added); if (added.GetType().Assembly != typeof(Engine).Assembly) FillSerializedFields(added, depth + 1); comps[i] = added; WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                         }
                     }
                     // toggles the file puts in groups ("0,1;2,3": each group's slots): as one turns on, the others of its group turn off
-                    if (v is UI.Toggle[] toggles && FileToggleGroups.TryGetValue(t.FullName + "." + f.Name, out string groups) && toggles.All(toggle => toggle))
+                    // (an array of labels on their toggles' objects: those toggles)
+                    if (v is Component[] members && FileToggleGroups.TryGetValue(t.FullName + "." + f.Name, out string groups)
+                        && members.Select(x => x ? x as UI.Toggle ?? (UI.Toggle)x.gameObject.GetComponentNoPlaceholder(typeof(UI.Toggle)) : null).ToArray() is UI.Toggle[] toggles && toggles.All(toggle => toggle))
                         foreach (int[] group in groups.Split(';').Select(slotsOf => slotsOf.Split(',').Select(int.Parse).ToArray()))
                         {
                             var toggleGroup = (UI.ToggleGroup)(toggles[group[0]].gameObject.GetComponentNoPlaceholder(typeof(UI.ToggleGroup)) ?? toggles[group[0]].gameObject.AddComponent(typeof(UI.ToggleGroup)));
