@@ -358,6 +358,9 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
         UnionScoreResultWindow score = Object.FindObjectOfType<ResultWindowManager>().e_UnionScoreWindow;
         Assert.True(runner.RunUntil(() => score.gameObject.activeInHierarchy && score.IsAnimEnd(), FRAMES));
+        // Its score window has counted up to the day's points and the week's total: the match's points (the club's first match).
+        Assert.Equal(points.ToString(), score.e_ScoreEffect.e_Target.text);
+        Assert.Equal(points.ToString(), score.e_TotalScoreEffect.e_Target.text);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(score.gameObject)));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.UNION_CUP_USER_MENU), FRAMES));
     }

@@ -353,7 +353,8 @@ public class SocialTests
 		Runner runner = Session.StartAtTop("FC Gift Giver", uuid);
 		openFriends(runner);
 
-		// The friend's club information, its present button, the drink's button and the item dialog's present button.
+		// The friend's club information, its present button, the drink's button, the count typed into the item dialog (nine, more
+		// than the three held, is held to three; then two) and its present button.
 		FriendImageWindow friend = null;
 		Assert.True(runner.RunUntil(() => (friend = shown("FC Gift Taker")) != null, FRAMES));
 		does(runner, "click " + Runner.PathOf(friend.gameObject));
@@ -362,15 +363,44 @@ public class SocialTests
 		does(runner, "click e_ClubBasicInfoPanel/e_BtnPresent");
 		Assert.True(runner.RunUntil(() => active<ItemPresentScene>() != null && runner.Find("eItemPrefab(Clone)/eButtonItem") != null, FRAMES));
 		does(runner, "click eItemPrefab(Clone)/eButtonItem");
+		ItemDialog dialog = null;
+		Assert.True(runner.RunUntil(() => (dialog = active<ItemDialog>()) != null, FRAMES));
+		runner.RunFrames(5);
+		does(runner, "type " + Runner.PathOf(dialog.eInputField) + " 9");
+		Assert.Equal("3", dialog.GetInputText());
+		does(runner, "type " + Runner.PathOf(dialog.eInputField) + " 2");
+		does(runner, "click eButtonPresent");
+
+		// Two drinks in the friend's present box, from the giver; one left with the giver.
+		Assert.True(runner.RunUntil(() => GameStateManager.mItemStack.mValue[1].cnt == 1, FRAMES));
+		JsonNode given = Session.Call("get_user_box_items", new JsonObject(), friendUuid)["items"].AsArray().Single(x => (string)x["send_club_name"] == "FC Gift Giver");
+		Assert.Equal(1, (int)given["target_value"]);
+		Assert.Equal(2, (int)given["cnt"]);
+
+		// The gift list closed, the club information's trade (a window over it): the drink added, then cancelled with the cancel
+		// button and the check's yes: the window closes, the friend screen and the club information stay; back leaves it.
+		does(runner, "click " + Runner.PathOf(active<ItemPresentScene>().gameObject) + "/eButtonClose");
+		runner.RunFrames(10);
+		does(runner, "click e_ClubBasicInfoPanel/e_BtnTrade");
+		CanvasTrade trade = null;
+		Assert.True(runner.RunUntil(() => (trade = active<CanvasTrade>()) != null, FRAMES));
+		runner.RunFrames(10);
+		does(runner, "click " + Runner.PathOf(trade.e_LockAddItemButton.gameObject));
+		Assert.True(runner.RunUntil(() => active<TradeWindowDialog>() != null && runner.Find("eItemPrefab(Clone)[1]/eButtonItem[1]") != null, FRAMES));
+		does(runner, "click eItemPrefab(Clone)[1]/eButtonItem[1]");
 		Assert.True(runner.RunUntil(() => active<ItemDialog>() != null, FRAMES));
 		runner.RunFrames(5);
 		does(runner, "click eButtonPresent");
-
-		// One drink in the friend's present box, from the giver; two left with the giver.
-		Assert.True(runner.RunUntil(() => GameStateManager.mItemStack.mValue[1].cnt == 2, FRAMES));
-		JsonNode given = Session.Call("get_user_box_items", new JsonObject(), friendUuid)["items"].AsArray().Single(x => (string)x["send_club_name"] == "FC Gift Giver");
-		Assert.Equal(1, (int)given["target_value"]);
-		Assert.Equal(1, (int)given["cnt"]);
+		Assert.True(runner.RunUntil(() => trade.GetComponentInChildren<TradeConditionPanel>() != null, FRAMES));
+		runner.RunFrames(30);
+		does(runner, "click " + Runner.PathOf(trade.e_LockNoButton.gameObject));
+		answerDialog(runner, "eButtonYes");
+		Assert.True(runner.RunUntil(() => active<CanvasTrade>() == null, FRAMES));
+		runner.RunFrames(30);
+		Assert.True(ClubInformation.IsInstance && Session.IsActive(SceneChanger.SceneName.FRIEND));
+		runner.Execute("back");
+		Assert.True(runner.RunUntil(() => !ClubInformation.IsInstance, FRAMES));
+		Assert.Null(Session.Call("get_trade", new JsonObject(), uuid)["trade"]);
 	}
 
 	[Fact]
@@ -521,6 +551,9 @@ public class SocialTests
 		does(runner, "click e_CanvasTrade/e_LockNoButton");
 		answerDialog(runner, "eButtonYes");
 		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_TRADE_D_TRADECANCELREPORT2"), "FC Cold Feet Partner")) != null, FRAMES));
+		// The report's OK leaves the trade screen (a screen, not a window) for Top.
+		answerDialog(runner, "eButtonOk");
+		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), FRAMES));
 		Assert.Null(Session.Call("get_trade", new JsonObject(), partnerUuid)["trade"]);
 		Assert.Contains(Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"].AsArray(), x => (long)x["id"] == offered);
 	}

@@ -261,6 +261,9 @@ public static class PlayerStart
         Engine.FileCalls["ResultWindowManager.e_GuildScoreEvaluate"] = "OnClickGuildScoreWindowOK()";
         foreach (string badge in new[] { "e_ScoreBadgeAnim", "e_TotalScoreBadgeAnim" })
             Engine.FileComponents["UnionScoreResultWindow." + badge] = "AnimationControler,Animator";
+        // Its points' and total's effects each hold one setting, a count-up (index 0), whose text shows the number counted to.
+        Engine.FileValues["ScoreChangeEffect.e_EffectSettings"] = "1";
+        Engine.FileValues["ScoreChangeEffect.e_TextFormat"] = "{0}";
         // The career screen holds its list beside its panels (CareerListSwitcher, which CareerAreaSelect finds below it, in its
         // scroll view), here the world tour's league list: a scroll list of league panels (CareerAreaItemPanel), whose detail
         // button opens the league's detail panel (CareerDetailLeaguePanel), whose rank button opens the league table.
@@ -378,6 +381,11 @@ public static class PlayerStart
         // The club information's present button opens its gift list; an item dialog's present button gives the item.
         Engine.FileCalls["ClubBasicInfoPanel.e_BtnPresent"] = "ClubInformation.OnClickPresent()";
         Engine.FileCalls["ItemDialog.eButtonPresent"] = "OnButtonClickPresent()";
+        // The item dialog's count field ends its editing in its handler, which holds the count to its limits.
+        Engine.FileCalls["ItemDialog.eInputField"] = "EndEdit:InputEndEdit()";
+        // The club information's trade (its prefab, ClubInformation.e_TradeWindowPrefab) is a window; the Trade scene's is not.
+        Engine.FileValues["CanvasTrade.e_IsWindow"] = "True";
+        Engine.FileValues["Trade/CanvasTrade.e_IsWindow"] = "False";
         // Its other buttons (greeting, starting members, chat, trade, friend request and release, disciple request), and the battle
         // detail's window, which a tap on it closes.
         foreach (var (button, handler) in new[] { ("Greeting", "ClubPhrase"), ("Formation", "Formation"), ("Chat", "Chat"), ("Trade", "Trade"),
