@@ -331,6 +331,8 @@ public class CareerTests
         // its result, whose points the club's guild cup result holds; the result's next and its score window return to the
         // club's menu.
         openGuildCupMenu(runner);
+        // (its help: the guild cup's topic)
+        Session.HelpShows(runner, "e_HelpButton", HelpDefine.HelpID.help_57);
         Assert.StartsWith("clicked", runner.Execute("click eNextGameButton"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         // (a club of another guild: the rival, or the club of a guild another test has made on the same server)
@@ -363,12 +365,32 @@ public class CareerTests
     }
 
     [Fact]
-    public void RegulationButtonOfTheEntryShowsTheCupsRules()
+    public void RegulationButtonOfTheEntryShowsTheCupsRulesAndTheHelpButtonsTheirTopics()
     {
         Runner runner = Session.StartAtTop("FC Rulebook");
         openGameMenu(runner, 3);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP), 30 * 30));
+
+        // The cup's help: the help window at the cup's topic, its categories open (their open animations ended); another
+        // category opens at a tap, its topic shows at a tap, a tap closes the category; back leaves the window, not the cup.
+        runner.RunFrames(30);
+        HelpCategoryManager help = Session.HelpShows(runner, "CupMenuPanel/e_BtnHelp", HelpDefine.HelpID.help_56, true);
+        HelpToggleButton topic(HelpDefine.HelpID id) => help.GetComponentsInChildren<HelpToggleButton>().Single(t => t.mHelpID == id);
+        Assert.True(runner.RunUntil(() => !help.eVerticalObj.GetComponent<UnityEngine.UI.Mask>().enabled, 30 * 5));
+        Assert.True(topic(HelpDefine.HelpID.help_40).eToggle.isOn && topic(HelpDefine.HelpID.help_55).eToggle.isOn);
+        HelpToggleButton club = topic(HelpDefine.HelpID.help_2);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
+        Assert.True(club.eToggle.isOn && club.eAnimator.GetBool("Open"));
+        Session.HelpShows(runner, Runner.PathOf(topic(HelpDefine.HelpID.help_3).eToggle.gameObject), HelpDefine.HelpID.help_3, true);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
+        Assert.False(club.eToggle.isOn || club.eAnimator.GetBool("Open"));
+        runner.Execute("back");
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<HelpCategoryManager>() == null, 30 * 5));
+        Assert.True(Session.IsActive(SceneChanger.SceneName.CUP));
+
+        // The entry formation's help: its topic.
         openEntryFormation(runner);
+        Session.HelpShows(runner, "eTacticalList/eHelpBtn", HelpDefine.HelpID.help_3);
 
         // The formation's regulation button: the rule book of the cup being entered, its name and
         // its rule.
@@ -405,6 +427,8 @@ public class CareerTests
         CareerAreaItemPanel panel = null;
         Assert.True(runner.RunUntil(() => (panel = Object.FindObjectsOfType<CareerAreaItemPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == CareerDataManager.Instance.EntriedNormalLeagueId)) != null, FRAMES));
         runner.RunFrames(60);
+        // The career's help: the leagues' topic.
+        Session.HelpShows(runner, "eAreaSelect/eHelpButton", HelpDefine.HelpID.help_50);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eDetailButton.gameObject)));
         CareerDetailLeaguePanel detail = null;
         Assert.True(runner.RunUntil(() => (detail = Object.FindObjectsOfType<CareerDetailLeaguePanel>().FirstOrDefault(d => d.eRankButton.gameObject.activeInHierarchy)) != null, FRAMES));

@@ -268,9 +268,10 @@ public class MenusTests
         Assert.False(menu.eReserveList.activeSelf);
         Assert.True(menu.eSubMenu.gameObject.activeSelf);
 
-        // The tactics skills' view opens their window, whose OK closes it.
+        // The tactics skills' view opens their window, whose skill list opens the help at their topic, and whose OK closes it.
         does("click FormationMenu/eTacticsSkillBtn");
         Assert.True(menu.eTacticsSkillWindow.gameObject.activeSelf);
+        Session.HelpShows(m_runner, "eTacticsSkillWindow/eSkillListButton", (HelpDefine.HelpID)GameConstantDataManager.Get("HELP_MENU_ID_TACTICS").intValue);
         does("click eTacticsSkillWindow/eOkButton");
         Assert.False(menu.eTacticsSkillWindow.gameObject.activeSelf);
     }
@@ -453,6 +454,8 @@ public class MenusTests
         ItemShopDialog shop = openShop("FC Shop Tabs");
         string[] goods() => shop.GetComponentsInChildren<ButtonItem>().Where(b => b.gameObject.activeInHierarchy).Select(b => b.eTextItemName.text).OrderBy(n => n).ToArray();
         Assert.True(m_runner.RunUntil(() => goods().SequenceEqual(new[] { "Rematch whistle", "Scout ticket pack", "Stamina drink" }), 30 * 60));
+        // (its help: the shop's topic)
+        Session.HelpShows(m_runner, "eBtnHelp", HelpDefine.HelpID.help_159);
 
         // The coins' tab (the first) lists the coin packs, the items' tab (the second) the items again.
         m_runner.RunFrames(30);

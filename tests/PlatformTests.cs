@@ -47,6 +47,8 @@ public class PlatformTests
     {
         Runner runner = Session.StartAtTop("FC Unpaid");
         OpenCoinShop(runner);
+        // (its help: the shop's topic)
+        Session.HelpShows(runner, "eBtnHelp", HelpDefine.HelpID.help_159);
 
         BuyCoins(runner, 1, "100 coins");
 

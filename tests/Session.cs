@@ -139,6 +139,25 @@ public static class Session
         return thrown;
     }
 
+    /// <summary>
+    /// A help button tapped: the help window opens at the button's topic, its title and its texts (help_menus, help_texts) shown;
+    /// back closes it. The window, for more taps first where asked (back then left to the caller).
+    /// </summary>
+    public static HelpCategoryManager HelpShows(Runner runner, string button, HelpDefine.HelpID topic, bool keepOpen = false)
+    {
+        Assert.StartsWith("clicked", runner.Execute("click " + button));
+        HelpCategoryManager help = null;
+        string title = HelpMenuDataManager.GetData((int)topic).text;
+        Assert.True(runner.RunUntil(() => (help = UnityEngine.Object.FindObjectOfType<HelpCategoryManager>()) != null && help.eTitleText.text == title, 30 * 10));
+        runner.RunFrames(2);
+        Assert.Equal(HelpTextDataManager.GetHelpTextDataList((int)topic).Select(text => text.text), help.eTextWindowObj.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
+        if (keepOpen)
+            return help;
+        runner.Execute("back");
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<HelpCategoryManager>() == null, 30 * 5));
+        return null;
+    }
+
     /// <summary>A tap on the formation's start button, once the menu is up.</summary>
     public static void PressStart(Runner runner)
     {

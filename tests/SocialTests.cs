@@ -26,6 +26,8 @@ public class SocialTests
 		Assert.Equal(9, invitation.Length);
 		Runner runner = Session.StartAtTop("FC Seeker");
 		openFriends(runner);
+		// (its help: the friends' topic)
+		Session.HelpShows(runner, "e_CanvasFriend/e_HelpOpenButton", HelpDefine.HelpID.help_114);
 
 		// By club name (the search's second category): found, and its request sent from its own button; it leaves the list.
 		search(runner, 1, "Rival By Name");
@@ -95,6 +97,8 @@ public class SocialTests
 		befriend(friendUuid, PlayerPrefs.GetString("UUID"));
 		OtherUser friend = openChatWithFriend(runner);
 		Assert.Equal("FC Pen Pal", friend.club_name);
+		// (its help: the chat's topic)
+		Session.HelpShows(runner, "Chat/e_HelpOpenButton", HelpDefine.HelpID.help_160);
 
 		does(runner, "type Chat/e_InputField/e_InputField See you on the pitch");
 		does(runner, "click Chat/e_SendButtonLock");

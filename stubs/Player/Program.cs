@@ -293,7 +293,7 @@ public static class PlayerStart
         // The cup's panel: its help button (a help opener on it), award list (the cup's information, hidden until then, its
         // tabs' toggles) and friend (the helper settings' friends) buttons.
         Engine.FileComponents["CupMenuPanel.e_BtnHelp"] = "HelpOpenButton";
-        Engine.FileCalls["CupMenuPanel.e_BtnHelp"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["CupMenuPanel.e_BtnHelp"] = "HelpOpenButton.OnClick(56)";
         Engine.FileCalls["CupMenuPanel.e_BtnAwardList"] = "CupScene.OnButtonClickAwardList()";
         Engine.FileCalls["CupMenuPanel.e_BtnFriend"] = "CupScene.OnButtonClickFriend()";
         Engine.FileComponents["CupScene.e_CupInfoPanel"] = "CupInfoPanel,Canvas";
@@ -322,7 +322,7 @@ public static class PlayerStart
         // The guild cup's club menu: its help button (a help opener on it), starting member and award buttons under their
         // labels; a member's panel opens the club's information.
         Engine.FileComponents["UnionCup.UnionCupUserMenu.e_HelpButton"] = "HelpOpenButton";
-        Engine.FileCalls["UnionCup.UnionCupUserMenu.e_HelpButton"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["UnionCup.UnionCupUserMenu.e_HelpButton"] = "HelpOpenButton.OnClick(57)";
         Engine.FileCalls["UnionCup.UnionCupUserMenu.eBtnFormationText"] = "ClickStartingMember()";
         Engine.FileCalls["UnionCup.UnionCupUserMenu.eBtnAwardText"] = "ClickAward()";
         Engine.FileCalls["UnionCup.UnionCupMemberPanel/"] = "OnClickClubInformation()";
@@ -512,7 +512,7 @@ public static class PlayerStart
         Engine.FileCalls["AchievementPanelList.ePageLeft"] = "ClickLeftButton()";
         Engine.FileCalls["AchievementPanelList.ePageRight"] = "ClickRightButton()";
         // Formation: the sub-menu's send to the club house (its cancel beside the reserves it shows) and deck reset (the deck
-        // switch's), the role choice (and its window's close), the help (the help's list), the cost view (as the status view, the other of the two), the
+        // switch's), the role choice (and its window's close), the help (its topic), the cost view (as the status view, the other of the two), the
         // previous deck, the tactics skills' view and its window's OK and skill list, the opponent's view (home and away).
         Engine.FileCalls["FormationMenu.SubMenuWindow.eSendClubHouseBtn"] = "FormationMenu.FormationEditMenu.OnClickSendClubHouseBtn()";
         Engine.FileCalls["FormationMenu.FormationEditMenu/eCancelSendClubHouseBtn"] = "OnClickCancelSendClubHouseBtn()";
@@ -520,7 +520,7 @@ public static class PlayerStart
         Engine.FileCalls["FormationMenu.TacticalManager.eSelectRoleBtn"] = "FormationMenu.FormationEditMenu.OnClickSelectRoleBtn()";
         Engine.FileCalls["FormationMenu.SelectRoleWindow/eCloseButton"] = "OnClickClose()";
         Engine.FileComponents["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton";
-        Engine.FileCalls["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["FormationMenu.TacticalManager.eHelpBtn"] = "HelpOpenButton.OnClick(3)";
         Engine.FileCalls["FormationMenu.FormationEditMenu.eChangeCostBtn"] = "OnClickChangeStatusBtn()";
         Engine.FileCalls["FormationMenu.DeckSwitchBtn.eLeftBtn"] = "OnClickDeckLeft()";
         Engine.FileCalls["FormationMenu.FormationEditMenu/eTacticsSkillBtn"] = "OnClickTacticsSkillViewBtn()";
@@ -530,10 +530,10 @@ public static class PlayerStart
         Engine.FileCalls["FormationMenu.FormationEditMenu.eHomeTeamChangeBtn"] = "OnClickChangeOpposeBtn()";
         // The reserves' sub-menu button is the reserve list's, which the edit menu finds as it makes the list.
         Engine.RuntimeOnly = Engine.RuntimeOnly.Concat(new[] { "FormationMenu.FormationEditMenu.e_ReserveSubMenuBtn" }).ToArray();
-        // Scout: the top's help (the help's list) and the history's panel; a scout's line-up, a slot per kind drawn (footballer 1,
+        // Scout: the top's help (its topic) and the history's panel; a scout's line-up, a slot per kind drawn (footballer 1,
         // item 2, coach 3, trainer 4).
         Engine.FileComponents["Scout.ScoutTop.eHelpLockButton"] = "HelpOpenButton";
-        Engine.FileCalls["Scout.ScoutTop.eHelpLockButton"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["Scout.ScoutTop.eHelpLockButton"] = "HelpOpenButton.OnClick(4)";
         Engine.FileValues["Scout.ScoutCandidate.eCandidatePanel"] = "5";
         Engine.FileComponents["Scout.ScoutCandidate.eCandidatePanel[1]"] = "Scout.CandidateFootballer";
         // A scout's pick-up footballer's three skills on its detail; a result's data button (its status's) opens the footballer's profile.
@@ -559,9 +559,9 @@ public static class PlayerStart
         Engine.FileCalls["PlayerSellList.eClubHouseToggle"] = "ValueChanged:OnValueChangeClubHouse(*)";
         Engine.FileCalls["Scout.ScoutHistories/ePage/eButtonArrowL"] = "ScoutScene.ClickPrevPageButton()";
         Engine.FileCalls["Scout.ScoutHistories/ePage/eButtonArrowR"] = "ScoutScene.ClickNextPageButton()";
-        // Shop: its help (the list); study abroad's shop and help; the stockyard's formation; coaching's help.
+        // Shop: its help (its topic); study abroad's shop and help; the stockyard's formation; coaching's help.
         Engine.FileComponents["ItemShopDialog.eBtnHelp"] = "HelpOpenButton";
-        Engine.FileCalls["ItemShopDialog.eBtnHelp"] = "HelpOpenButton.OnClick(0)";
+        Engine.FileCalls["ItemShopDialog.eBtnHelp"] = "HelpOpenButton.OnClick(159)";
         Engine.FileCalls["StudyAbroadScene.e_ShopButtonText"] = "ClickItemButton()";
         Engine.FileCalls["StudyAbroadScene/e_HelpButton"] = "ClickHelpButton()";
         Engine.FileCalls["Stockyard.eChangeFormationBtn"] = "OnClickChangeBtn()";
@@ -619,6 +619,14 @@ public static class PlayerStart
         // 5) and close buttons.
         Engine.FileCalls["FriendList.CanvasFriend.e_HelpOpenButton"] = "OnButtonClickHelp()";
         Engine.FileCalls["ChatWindow.e_HelpOpenButton"] = "OnButtonClickHelp()";
+        // The help window's topics (Scene/Help/prefab/Accordion*): a category opens and closes at a tap on its toggle, its topics under
+        // its "Collapse"; a topic shows its text; the open animation's controller is on its animator.
+        Engine.FileCalls["HelpToggleButton.eToggle"] = "ValueChanged:OnValueChanged()";
+        Engine.FileCalls["HelpLargeVerticalController.eToggle"] = "ValueChanged:OnClick()";
+        Engine.FileCalls["HelpMidVerticalController.eToggle"] = "ValueChanged:OnClick()";
+        Engine.FileValues["HelpLargeVerticalController.eToggleChildObj"] = "Collapse";
+        Engine.FileValues["HelpMidVerticalController.eToggleChildObj"] = "Collapse";
+        Engine.FileValues["HelpToggleButton.eOpenAnimationController"] = "eAnimator";
         foreach (var (slot, trade, present) in new[] { (2, "Item", "Item"), (3, "AvatarFp", "AvatarFP"), (4, "AvatarGk", "AvatarGK"), (5, "Emblem", "Emblem") })
         {
             Engine.FileCalls["TradeWindowDialog.eToggle[" + slot + "]"] = "ValueChanged:OnButtonClickToggleTrade" + trade + "()";

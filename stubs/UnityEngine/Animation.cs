@@ -128,8 +128,9 @@ namespace UnityEngine
         public bool keepAnimatorControllerStateOnDisable { get; set; }
         public bool fireEvents { get; set; } = true;
         public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name ?? "") h = h * 31 + c; return h; } }
-        public void SetBool(string name, bool value) { m_params[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { m_params[id] = value; }
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+        /// <summary>A bool changed is its controller's transition: the state it leads to plays (a help topic's open and close).</summary>
+        public void SetBool(int id, bool value) { if (GetBool(id) != value) StartClip(); m_params[id] = value; }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return m_params.TryGetValue(id, out var v) && v is bool b && b; }
         public void SetInteger(string name, int value) { m_params[StringToHash(name)] = value; }

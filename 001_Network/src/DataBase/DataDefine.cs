@@ -54,6 +54,9 @@ namespace DataBase
 			typeof(ClubLevelDataManager),
 			typeof(TutorialsDataManager),
 			typeof(SimpleTutorialsDataManager),
+			// the help window's topics and their texts
+			typeof(HelpMenuDataManager),
+			typeof(HelpTextDataManager),
 			typeof(AssetBundleDataManager),
 			typeof(FormationDataManager),
 			typeof(PositionBonusDataManager),
