@@ -275,7 +275,8 @@ public class SocialTests
 		string uuid = Session.KnownUser("FC Eager Pupil");
 		Runner runner = openTeachers(uuid);
 
-		// The teacher search opens with its search: the club name category chosen, the name typed, the teacher found.
+		// The teacher search opens with its search: the club name category chosen, the name typed, the teacher found
+		// (the search's help shows its topic).
 		does(runner, "click CanvasBackDialog/(Clone)/e_ButtonSelect[1]");
 		runner.RunFrames(10);
 		does(runner, "click CanvasDialog/(Clone)/eContentsPanel/ePrefab(Clone)[3]");
@@ -288,6 +289,7 @@ public class SocialTests
 		InvitePanel teacher = null;
 		Assert.True(runner.RunUntil(() => (teacher = active<InvitePanel>()) != null, FRAMES));
 		Assert.Equal("FC Wise Mentor", teacher.e_ClubName.text);
+		Session.HelpShows(runner, "e_TeacherSearch/eHelpButton", HelpDefine.HelpID.help_121);
 
 		// Its disciple button, confirmed: the club is its disciple and meets its teacher.
 		does(runner, "click " + Runner.PathOf(teacher.e_DiscipleButton));
@@ -297,12 +299,14 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => (meeting = active<TeacherAndStudent>()) != null && meeting.IsInit(), FRAMES));
 		Assert.Equal("FC Wise Mentor", InviteManager.Instance.mTeacherUser.club_name);
 		Assert.Equal(TextDataManager.Change("MSG_SUPPORTLOG_T_NOTYET"), meeting.e_CheerHistoryText.text);
+		Session.HelpShows(runner, "e_TeacherAndStudent/eHelpButton", HelpDefine.HelpID.help_119);
 
 		// The teacher's answer: its disciple listed, cheered from the disciple's cheer button.
 		runner = openTeachers(teacherUuid);
 		InvitePanel disciple = null;
 		Assert.True(runner.RunUntil(() => (disciple = active<InvitePanel>()) != null, FRAMES));
 		Assert.Equal("FC Eager Pupil", disciple.e_ClubName.text);
+		Session.HelpShows(runner, "e_DiscipleWanted/eHelpButton", HelpDefine.HelpID.help_120);
 		does(runner, "click " + Runner.PathOf(disciple.e_CheerButton));
 		Assert.True(runner.RunUntil(() => saying(string.Format(TextDataManager.Change("MSG_YELL_D_COMPLETE_GIVE"), "FC Eager Pupil")) != null, FRAMES));
 

@@ -666,6 +666,9 @@ public static class PlayerStart
         // Teacher and disciples: an invitation's panel; the disciples wanted's reward button.
         Engine.FileCalls["InvitePanel/"] = "OnButtonClickPanel()";
         Engine.FileCalls["DiscipleWanted/eRewardButton"] = "OnButtonClickReward()";
+        // Their help buttons (the teacher search's, the meeting's, the disciples wanted's) open their topics.
+        foreach (string screen in new[] { "TeacherSearch", "TeacherAndStudent", "DiscipleWanted" })
+            Engine.FileCalls[screen + "/eHelpButton"] = "OnButtonClickHelp()";
         // Exchanges: the shop's tabs (ShopSceneTab, in TabKind order: the medal exchange, the ticket exchange, the shop) go to their
         // screens, each holding the button filter the shop locks; an exchange's or a good's button (ButtonItem) opens its dialog, whose
         // change button (locked, as its lock beside it says, while the club can't pay) asks for the exchange.
