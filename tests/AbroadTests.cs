@@ -47,6 +47,8 @@ public class AbroadTests
         if (course > 0)
         {
             Assert.StartsWith("clicked", runner.Execute("click e_SettingScript/e_ToggleBtn[" + course + "]"));
+            TrainingSettingPanel courses = Object.FindObjectOfType<TrainingSettingPanel>();
+            Assert.Same(courses.e_ToggleBtn[course - 1].gameObject, courses.e_LabelToggle[course - 1].gameObject);
             runner.RunFrames(10);
         }
         Assert.StartsWith("clicked", runner.Execute("click e_LockStartButton"));

@@ -54,6 +54,8 @@ public class GuildTests
 
 		// The master's members screen, its join tab: the proposal with its message, accepted.
 		runner = atJoinTab(master);
+		UnionMember members = SocialTests.active<UnionMember>();
+		Assert.Same(members.e_ToggleBtn[3].gameObject, members.e_LabelToggle[3].gameObject);
 		UnionMemberPanel proposal = null;
 		Assert.True(runner.RunUntil(() => (proposal = proposalShown()) != null, FRAMES));
 		runner.RunFrames(10);

@@ -463,6 +463,8 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "100 coins", "500 coins" }), 30 * 60), string.Join(",", goods()));
         does("click " + Runner.PathOf(shop.gameObject) + "/eToggle[2]");
         Assert.True(m_runner.RunUntil(() => !shop.CheckIAPWait() && goods().SequenceEqual(new[] { "Rematch whistle", "Scout ticket pack", "Stamina drink" }), 30 * 60), string.Join(",", goods()));
+        // (each tab's label on its toggle)
+        Assert.Same(shop.eToggle[1].gameObject, shop.eLabelToggle[1].gameObject);
     }
 
     [Fact]
@@ -627,6 +629,7 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => shown().SequenceEqual(held(true)), 30 * 60), string.Join(",", shown()));
         does("click eItemBaseScene/eToggle[1]");
         Assert.True(m_runner.RunUntil(() => shown().SequenceEqual(held(false)), 30 * 60), string.Join(",", shown()));
+        Assert.Same(items.eToggle[0].gameObject, items.eLabelToggle[0].gameObject);
         Assert.Contains("Match drink", shown());
     }
 

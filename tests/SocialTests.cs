@@ -48,6 +48,11 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => shown("FC Rival By Name") != null && shown("FC Rival By Id") != null, FRAMES));
 		Assert.True(shown("FC Rival By Name").e_ObjApplyingIcon.activeSelf);
 		Assert.True(shown("FC Rival By Id").e_ObjApplyingIcon.activeSelf);
+		// The tab's label is on its toggle; the tab stays chosen at another tap (the tabs one group).
+		CanvasFriend friends = active<CanvasFriend>();
+		Assert.Same(friends.e_Toggles[2].gameObject, friends.e_LabelToggles[2].gameObject);
+		tab(runner, 3);
+		Assert.True(friends.e_Toggles[2].isOn);
 	}
 
 	[Fact]

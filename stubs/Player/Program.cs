@@ -198,6 +198,17 @@ public static class PlayerStart
         // The guild search's tabs (its proposals and the search) report their toggle's change with its value.
         Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[0]"] = "ValueChanged:OnToggleValueChangedApplication(*)";
         Engine.FileCalls["UnionClient.UnionSearchMenu.e_ToggleList[1]"] = "ValueChanged:OnToggleValueChangedUnionSearch(*)";
+        // Their labels sit on their toggles (as the members screen's, study abroad's courses', the friend screen's, the shop's and the
+        // item screens' tabs' labels: the trade's item list's and the present box's too).
+        Engine.FileSharedSlots["UnionClient.UnionSearchMenu.e_LabelToggleList"] = "e_ToggleList";
+        Engine.FileSharedSlots["UnionClient.UnionMember.e_LabelToggle"] = "e_ToggleBtn";
+        Engine.FileSharedSlots["TrainingSettingPanel.e_LabelToggle"] = "e_ToggleBtn";
+        Engine.FileSharedSlots["FriendList.CanvasFriend.e_LabelToggles"] = "e_Toggles";
+        Engine.FileSharedSlots["ItemShopDialog.eLabelToggle"] = "eToggle";
+        Engine.FileSharedSlots["ItemBaseScene.eLabelToggle"] = "eToggle";
+        // The guild search's and the friend screen's tabs are one group each: the tab shown stays chosen at a tap on it.
+        Engine.FileToggleGroups["UnionClient.UnionSearchMenu.e_ToggleList"] = "0,1";
+        Engine.FileToggleGroups["FriendList.CanvasFriend.e_Toggles"] = "0,1,2,3";
         // A guild found is listed on its panel (UnionSearchMenuPanel).
         Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
         // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
