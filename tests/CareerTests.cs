@@ -400,6 +400,7 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => !help.eVerticalObj.GetComponent<UnityEngine.UI.Mask>().enabled, 30 * 5));
         Assert.True(topic(HelpDefine.HelpID.help_40).eToggle.isOn && topic(HelpDefine.HelpID.help_55).eToggle.isOn);
         HelpToggleButton club = topic(HelpDefine.HelpID.help_2);
+        Assert.Same(club.eToggle.gameObject, club.eLabelToggle.gameObject);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
         Assert.True(club.eToggle.isOn && club.eAnimator.GetBool("Open"));
         Session.HelpShows(runner, Runner.PathOf(topic(HelpDefine.HelpID.help_3).eToggle.gameObject), HelpDefine.HelpID.help_3, true);

@@ -664,6 +664,8 @@ public static class PlayerStart
         Engine.FileValues["HelpLargeVerticalController.eToggleChildObj"] = "Collapse";
         Engine.FileValues["HelpMidVerticalController.eToggleChildObj"] = "Collapse";
         Engine.FileValues["HelpToggleButton.eOpenAnimationController"] = "eAnimator";
+        // (its label on its toggle)
+        Engine.FileValues["HelpToggleButton.eLabelToggle"] = "eToggle";
         foreach (var (slot, trade, present) in new[] { (2, "Item", "Item"), (3, "AvatarFp", "AvatarFP"), (4, "AvatarGk", "AvatarGK"), (5, "Emblem", "Emblem") })
         {
             Engine.FileCalls["TradeWindowDialog.eToggle[" + slot + "]"] = "ValueChanged:OnButtonClickToggleTrade" + trade + "()";
