@@ -10,7 +10,7 @@ using Xunit;
 /// <summary>
 /// The menus a club is managed with, after the log-in: the formation changed, saved and seen again,
 /// the footballers sorted and one sold (none with nothing picked), two scouts in a row drawn from the server stand-in's data and one it refuses,
-/// an item bought in the shop and a buy it refuses, and an item received in the user box, each on its
+/// an item bought in the shop and a buy it refuses, and an item and a footballer received in the user box, each on its
 /// screen from Top.
 /// </summary>
 public class MenusTests
@@ -528,6 +528,16 @@ public class MenusTests
         Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 1, 30 * 60));
         Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
         Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
+
+        // The footballer received: the footballer list shows him in the same run.
+        List<long> owned = GameStateManager.mOwnedFootballerData.mValue.Keys.ToList();
+        does("click " + Runner.PathOf(scene.GetComponentInChildren<PresentPanel>().eGetBtn));
+        Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 0, 30 * 60));
+        long received = GameStateManager.mOwnedFootballerData.mValue.Keys.Except(owned).Single();
+        Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[2]");
+        PlayerListPanelManager list = null;
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST) && (list = UnityEngine.Object.FindObjectOfType<PlayerListPanelManager>()) != null && list.PlayerCount > 0, 30 * 600));
+        Assert.Contains(listed(list), p => p.m_OwnedFootballerID == received);
     }
 
     // The items a club holds, used from the item screen (the footer's team menu, its items entry): a match drink gives a match

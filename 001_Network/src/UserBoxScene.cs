@@ -122,6 +122,7 @@ public class UserBoxScene : SceneBaseInMenuCommon
 			if (received.mUserFootballers != null)
 			{
 				GameStateManager.OwnedFootballerDataReSetup(received.mUserFootballers.ToDictionary(footballer => footballer.id));
+				TeamManager.mInstance.AddPlayerReserves(GameStateManager.mOwnedFootballerData.mValue.Values.ToList());
 			}
 			if (received.mReceiveItemResults != null)
 			{
