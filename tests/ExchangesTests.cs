@@ -191,6 +191,20 @@ public class ExchangesTests
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
         JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
         Assert.All(ids, id => Assert.Contains(owned, f => (long)f["id"] == id));
+
+        // Its player list tab, one group with the club house tab, goes back to the footballers' list; the sell stockyard's to the sell list.
+        Stockyard stockyard = Object.FindObjectOfType<Stockyard>();
+        m_menus.does("click eStockyard/ePlayerListToggle");
+        Assert.False(stockyard.eClubHouseToggle.GetComponent<UnityEngine.UI.Toggle>().isOn);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST), 30 * 600));
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click eClubHouseToggle");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD), 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click eStockyard/eSellPlayerListToggle");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), 30 * 600));
     }
 
     [Fact]

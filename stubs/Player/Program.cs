@@ -703,6 +703,10 @@ public static class PlayerStart
         Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
         Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
         Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
+        // Its player list tab (the sell stockyard's too) goes back to the list it came from, one group with its club house tab.
+        foreach (string mode in new[] { "", "Sell" })
+            Engine.FileCalls["Stockyard.e" + mode + "PlayerListToggle"] = "ValueChanged:OnValueChangePlayerList(*)";
+        Engine.FileToggleGroups["Stockyard"] = "eClubHouseToggle,ePlayerListToggle;eSellClubHouseToggle,eSellPlayerListToggle";
         // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
         // (InfoPanel, which it keeps under its scroll area).
         Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";

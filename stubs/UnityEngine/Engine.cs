@@ -308,7 +308,7 @@ namespace UnityEngine
         /// ("otherField"); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>The toggles of an array ("Type.field") the files put in one toggle group, a group's slots (from 0) joined by
-        /// commas, groups by ';'; the start, stubs/Player, names them.</summary>
+        /// commas, groups by ';', or of a component's single fields ("Type", a group's fields joined by commas); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileToggleGroups = new Dictionary<string, string>();
         /// <summary>While a serializable class a component holds is filled: the component's field holding it.</summary>
         static string s_holder;
@@ -454,6 +454,14 @@ namespace UnityEngine
                     else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(target, Activator.CreateInstance(ft));
                 }
+                // toggles of single fields the file puts in groups ("Type" to "fieldA,fieldB;fieldC,fieldD": each group's fields)
+                if (FileToggleGroups.TryGetValue(t.FullName, out string fieldGroups))
+                    foreach (UI.Toggle[] group in fieldGroups.Split(';').Select(names => names.Split(',').Select(name => (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) as Component)?.gameObject.GetComponentNoPlaceholder(typeof(UI.Toggle)) as UI.Toggle).ToArray()))
+                        if (group.All(toggle => toggle))
+                        {
+                            var toggleGroup = (UI.ToggleGroup)(group[0].gameObject.GetComponentNoPlaceholder(typeof(UI.ToggleGroup)) ?? group[0].gameObject.AddComponent(typeof(UI.ToggleGroup)));
+                            foreach (UI.Toggle toggle in group) toggle.group = toggleGroup;
+                        }
             }
         }
         static bool IsGameStruct(Type t)
