@@ -186,6 +186,7 @@ public class ExchangesTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD)
             && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 600));
         runner.RunFrames(30);
+        Session.HelpShows(runner, "e_HelpBtn", HelpDefine.HelpID.TEAM_02);
         pick(stocks);
         m_menus.does("click eStockSelection/eSendToReserveBtn");
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));

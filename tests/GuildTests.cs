@@ -45,6 +45,7 @@ public class GuildTests
 		UnionSearchMenuPanel found = null;
 		Assert.True(runner.RunUntil(() => (found = listed()) != null, FRAMES));
 		Assert.Equal("Open Doors", UnionMessenger.Instance.mGuildJoinCandidates.Single().guild_name);
+		Session.HelpShows(runner, "e_ObjHelpButton", HelpDefine.HelpID.help_112);
 		SocialTests.does(runner, "click " + Runner.PathOf(found.gameObject));
 		Assert.True(runner.RunUntil(() => SocialTests.active<UnionInfoWindow>() != null, FRAMES));
 		SocialTests.does(runner, "type eInputMessage Let me in");
@@ -224,6 +225,10 @@ public class GuildTests
 		Assert.Equal(1, (int)guild["guild_emblem_guild_item_id"]);
 		Assert.Equal(11, (int)guild["field_guild_uniform_items"]["shirt_guild_item_id"]);
 		Assert.Equal(21, (int)guild["keeper_guild_uniform_items"]["shirt_guild_item_id"]);
+		// Its trophy room's help: the guilds topic.
+		SocialTests.does(runner, "click e_ButtonTrophy");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyRoom>() != null, FRAMES));
+		Session.HelpShows(runner, "e_TrophyRoomPrefab(Clone)/eBtnHelp", HelpDefine.HelpID.help_112);
 
 		// The club's guild is its own at once: the guild cup's top shows its cup data and ranking buttons.
 		Assert.Equal((int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_id"], GameStateManager.mUserData.mValue.guild_id);

@@ -249,6 +249,11 @@ public class MenusTests
         loaded(() => PcFootballerDataManager.Count > 0);
         Assert.Equal(before + PcFootballerDataManager.Get(reserve.m_PcFootballerID).other_sell_price, gamePoint());
         Assert.Equal(gamePoint(), GameStateManager.mUserData.mValue.game_point);
+
+        // The club house toggle: the stockyard in sell mode, its help at the selling topic.
+        does("click eClubHouseToggle");
+        Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD), 30 * 600));
+        Session.HelpShows(m_runner, "e_HelpBtn", HelpDefine.HelpID.RELEASE_TEAM_02);
     }
 
     [Fact]

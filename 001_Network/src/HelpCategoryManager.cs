@@ -808,7 +808,9 @@ public static class HelpDefine
         help_173 = 173,
         help_174 = 174,
         help_175 = 175,
-        help_176 = 176
+        help_176 = 176,
+        TEAM_02 = 177,
+        RELEASE_TEAM_02 = 178
     };
 
     /// <summary>

@@ -521,7 +521,7 @@ public class Stockyard : MonoBehaviour
     {
         if (e_HelpBtn != null)
         {
-            HelpDefine.HelpID _type = HelpDefine.HelpID.top; // this version lists no team or sell help page
+            HelpDefine.HelpID _type = m_isModeSell ? HelpDefine.HelpID.RELEASE_TEAM_02 : HelpDefine.HelpID.TEAM_02;
             this.e_HelpBtn.OnClick((int)_type);
         }
     }

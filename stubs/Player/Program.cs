@@ -211,6 +211,12 @@ public static class PlayerStart
         Engine.FileToggleGroups["FriendList.CanvasFriend.e_Toggles"] = "0,1,2,3";
         // A guild found is listed on its panel (UnionSearchMenuPanel).
         Engine.FileComponents["UnionClient.UnionSearchMenu.e_ObjUnionPanelPrefab"] = "UnionClient.UnionSearchMenuPanel";
+        // The guild search's help (shown in the free search) and the trophy room's: help openers at the guilds topic.
+        foreach (string help in new[] { "UnionClient.UnionSearchMenu.e_ObjHelpButton", "UnionTrophyRoom.eBtnHelp" })
+        {
+            Engine.FileComponents[help] = "HelpOpenButton";
+            Engine.FileCalls[help] = "HelpOpenButton.OnClick(112)";
+        }
         // A guild's information window: its close, members, trophies, join (a scout taken), proposal, proposal's withdrawal and log buttons.
         foreach (var (button, call) in new[] { ("eBtnClose", "ClickClose"), ("eBtnUnionMember", "ClickMember"), ("eBtnTrophy", "ClickTrophy"), ("eBtnOffer", "ClickAccept"),
             ("eBtnOfferRequest", "ClickOfferRequest"), ("eBtnOfferCancel", "ClickOfferCancel"), ("eBtnLog", "ClickLog") })
