@@ -225,6 +225,33 @@ public class GuildTests
 		Assert.Equal(11, (int)guild["field_guild_uniform_items"]["shirt_guild_item_id"]);
 		Assert.Equal(21, (int)guild["keeper_guild_uniform_items"]["shirt_guild_item_id"]);
 
+		// Its trophy room: the first trophy (two members, not yet earned) tapped shows its title and condition, with no date.
+		Assert.Empty(Session.ExceptionsWhile(() =>
+		{
+			SocialTests.does(runner, "click e_ButtonTrophy");
+			Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyRoom>() != null, FRAMES));
+			runner.RunFrames(10);
+			SocialTests.does(runner, "click e_TrophyRoomPrefab(Clone)/eTrophyButton[1]");
+			Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyInfoWindow>() != null, FRAMES));
+			Assert.Equal("Title 1-1\nHave 2 members in the guild", runner.TextOf("CanvasSkillDialog/(Clone)/eInfoText"));
+			Assert.False(runner.Find("CanvasSkillDialog/(Clone)/eDateBaseObj").activeSelf);
+			SocialTests.does(runner, "click CanvasSkillDialog/(Clone)/eBtnText");
+			Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyInfoWindow>() == null, FRAMES));
+		}));
+		// Its cup history's two tabs, each label on its toggle, are one group: one on at a time.
+		runner.Execute("back");
+		Assert.True(runner.RunUntil(() => SocialTests.active<UnionLobby>() != null, FRAMES));
+		SocialTests.does(runner, "click e_ButtonCupHistory");
+		UnionCupHistory history = null;
+		Assert.True(runner.RunUntil(() => (history = SocialTests.active<UnionCupHistory>()) != null, FRAMES));
+		runner.RunFrames(10);
+		Assert.Same(history.eLastTimeToggle.toggle.gameObject, history.eLastTimeToggle.label.gameObject);
+		foreach (var (tab, on, off) in new[] { ("toggle[2]", history.eBeforeLastToggle, history.eLastTimeToggle), ("toggle[1]", history.eLastTimeToggle, history.eBeforeLastToggle) })
+		{
+			SocialTests.does(runner, "click e_UnionCupHistoryPrefab(Clone)/" + tab);
+			Assert.True(on.toggle.isOn && !off.toggle.isOn);
+		}
+
 		// The club's guild is its own at once: the guild cup's top shows its cup data and ranking buttons.
 		Assert.Equal((int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["guild_id"], GameStateManager.mUserData.mValue.guild_id);
 		Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.GAME, "e_ButtonCache[5]");

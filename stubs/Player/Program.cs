@@ -223,6 +223,10 @@ public static class PlayerStart
         // The trophy room: a slot a title of a page (the ten trophies' images), its two backgrounds (gold, silver) and their covers.
         foreach (string slots in new[] { "eTrophyParentObj", "eTrophyImage", "eTrophyButton" })
             Engine.FileValues["UnionTrophyRoom." + slots] = "10";
+        // A trophy's button opens its dialog (ClickTrophy takes the trophy's place on the page from 1), whose OK is under its label.
+        for (int slot = 0; slot < 10; slot++)
+            Engine.FileCalls["UnionTrophyRoom.eTrophyButton[" + slot + "]"] = "ClickTrophy(" + (slot + 1) + ")";
+        Engine.FileCalls["UnionTrophyInfoWindow.eBtnText"] = "OnButtonClickOk()";
         Engine.FileValues["UnionTrophyRoom.eBgTexture"] = "2";
         Engine.FileValues["UnionTrophyRoom.eBgCoverTexture"] = "2";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:
@@ -347,6 +351,9 @@ public static class PlayerStart
         Engine.FileCalls["UnionCupInfo.eLabelToggles[2]"] = "ValueChanged:OnValueChangeIndivisualReward(*)";
         Engine.FileCalls["UnionClient.UnionCupHistory.eLastTimeToggle.toggle"] = "ValueChanged:OnClickLastTime()";
         Engine.FileCalls["UnionClient.UnionCupHistory.eBeforeLastToggle.toggle"] = "ValueChanged:OnClickBeforeLast()";
+        // Its two tabs' labels sit on their toggles, the two one group.
+        Engine.FileSharedSlots["UnionClient.UnionCupHistory+ToggleInfo.label"] = "toggle";
+        Engine.FileToggleGroups["UnionClient.UnionCupHistory"] = "eLastTimeToggle.toggle,eBeforeLastToggle.toggle";
         // The guild cup's club menu: its help button (a help opener on it), starting member and award buttons under their
         // labels; a member's panel opens the club's information.
         Engine.FileComponents["UnionCup.UnionCupUserMenu.e_HelpButton"] = "HelpOpenButton";

@@ -308,7 +308,7 @@ namespace UnityEngine
         /// ("otherField"); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>The toggles of an array ("Type.field") the files put in one toggle group, a group's slots (from 0) joined by
-        /// commas, groups by ';'; the start, stubs/Player, names them.</summary>
+        /// commas, groups by ';'; or of a component's fields ("Type"), their paths joined by commas; the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileToggleGroups = new Dictionary<string, string>();
         /// <summary>While a serializable class a component holds is filled: the component's field holding it.</summary>
         static string s_holder;
@@ -323,6 +323,13 @@ namespace UnityEngine
         {
             if (c == null) return;
             FillFields(c, c, depth);
+            // toggles of several fields the file puts in one group ("Type" to the fields' paths: "holder.field,holder.field")
+            if (FileToggleGroups.TryGetValue(c.GetType().FullName, out string grouped)
+                && grouped.Split(',').Select(path => path.Split('.').Aggregate((object)c, (held, name) => held?.GetType().GetField(name)?.GetValue(held)) as UI.Toggle).ToArray() is UI.Toggle[] toggles && toggles.All(toggle => toggle))
+            {
+                var toggleGroup = (UI.ToggleGroup)(toggles[0].gameObject.GetComponentNoPlaceholder(typeof(UI.ToggleGroup)) ?? toggles[0].gameObject.AddComponent(typeof(UI.ToggleGroup)));
+                foreach (var toggle in toggles) toggle.group = toggleGroup;
+            }
             WireOwnCalls(c);
         }
         /// <summary>The serialized fields of target, a component or a serializable class a component holds; blank children go under owner.</summary>
@@ -401,6 +408,14 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
+                        // a field the file puts on the object of another field of its holder (FileSharedSlots' "otherField": a label toggle on its toggle)
+                        if (FileEntry(FileSharedSlots, target, t, f, out string besideField) && !besideField.Contains('=')
+                            && t.GetField(besideField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) is Component on && on)
+                        {
+                            f.SetValue(target, ft == typeof(GameObject) ? on.gameObject : on.gameObject.GetComponentNoPlaceholder(ft) ?? PlaceholderComponent(on.gameObject, ft));
+                            WireFileCalls(c, t, f, on.gameObject, -1);
+                            continue;
+                        }
                         // the object the file puts at a path under the component's object (another object of its scene, or one under a holder;
                         // a blank one made there, under the holder its path names, when none is there yet)
                         if (FileValue(target, t, f, out string path) && (c.transform.Find(path) ?? (path.Contains('/') && c.transform.Find(path.Substring(0, path.LastIndexOf('/'))) is Transform holder
