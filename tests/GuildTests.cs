@@ -239,6 +239,8 @@ public class GuildTests
 			Assert.False(runner.Find("CanvasSkillDialog/(Clone)/eDateBaseObj").activeSelf);
 			SocialTests.does(runner, "click CanvasSkillDialog/(Clone)/eBtnText");
 			Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyInfoWindow>() == null, FRAMES));
+			// a slot its page hides (type 1 has two titles, the second shown once the first is earned) takes no tap
+			Assert.StartsWith("inactive", runner.Execute("click e_TrophyRoomPrefab(Clone)/eTrophyButton[2]"));
 		}));
 		// Its cup history's two tabs, each label on its toggle, are one group: one on at a time.
 		runner.Execute("back");

@@ -233,6 +233,8 @@ public static class PlayerStart
         for (int slot = 0; slot < 10; slot++)
             Engine.FileCalls["UnionTrophyRoom.eTrophyButton[" + slot + "]"] = "ClickTrophy(" + (slot + 1) + ")";
         Engine.FileCalls["UnionTrophyInfoWindow.eBtnText"] = "OnButtonClickOk()";
+        // A trophy's slot is its button's object: a slot the page hides takes no tap.
+        Engine.FileSharedSlots["UnionTrophyRoom.eTrophyParentObj"] = "eTrophyButton";
         Engine.FileValues["UnionTrophyRoom.eBgTexture"] = "2";
         Engine.FileValues["UnionTrophyRoom.eBgCoverTexture"] = "2";
         // The tabs' toggles (from 0, in the order of the screen's ToggleType or ListType) call the screen's change for their tab:

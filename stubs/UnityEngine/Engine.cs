@@ -355,9 +355,11 @@ namespace UnityEngine
                         f.SetValue(target, v = text);
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     // (of prefabs, for a field named for them: assets outside every scene)
+                    // (or each on the object of the same slot of another array, FileSharedSlots' "field": a trophy's slot, its button's)
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, target, t, f, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
+                            if (!gos[i] && FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string slotsOn) && t.GetField(slotsOn)?.GetValue(target) is Component[] on && i < on.Length && on[i]) gos[i] = on[i].gameObject;
+                            else if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, target, t, f, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
                     {
