@@ -198,6 +198,10 @@ public class ExchangesTests
         m_menus.does("click eStockyard/ePlayerListToggle");
         Assert.False(stockyard.eClubHouseToggle.GetComponent<UnityEngine.UI.Toggle>().isOn);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST), 30 * 600));
+        runner.RunFrames(30);
+        // There its own list tab, one group with its club house tab, stays chosen at a tap.
+        m_menus.does("click ePlayerList/ePlayerListToggle");
+        Assert.True(Object.FindObjectOfType<PlayerList>().ePlayerListToggle.GetComponent<UnityEngine.UI.Toggle>().isOn);
         Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), 30 * 600));
         runner.RunFrames(30);

@@ -715,6 +715,9 @@ public static class PlayerStart
         Engine.FileValues["PlayerList.eSelManager"] = "ePanelManager/eSelectionMgr";
         Engine.FileCalls["PlayerListSelectionManager.eSendToClubBtn"] = "OnClickSendToClub()";
         Engine.FileCalls["PlayerList.eClubHouseToggle"] = "ValueChanged:OnValueChangePlayerList(True)";
+        // The footballers' list's and the sell list's two tabs (the club house, the list shown), each pair one group.
+        foreach (string list in new[] { "PlayerList", "PlayerSellList" })
+            Engine.FileToggleGroups[list] = "eClubHouseToggle,ePlayerListToggle";
         Engine.FileComponents["StockyardScene.eStockSelection"] = "StockSelectionManager";
         Engine.OnePerScene = Engine.OnePerScene.Concat(new[] { "Stockyard" }).ToArray();
         Engine.FileCalls["StockSelectionManager.eSendToReserveBtn"] = "OnClickSendToReserve()";
