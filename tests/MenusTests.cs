@@ -295,10 +295,20 @@ public class MenusTests
         does("click ProfileWindowNew(Clone)/eCloseButton");
         Assert.True(m_runner.RunUntil(() => m_runner.Find("ProfileWindowNew(Clone)") == null, 30 * 30));
 
-        // Drawn: the result's data button shows the footballer drawn.
+        // Drawn: the result's data button shows the footballer drawn (the step's group may draw an item, which has no data:
+        // its words closed, the scout is played again until a footballer comes).
         does("click eButtonScout");
         tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
         Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+        UserGacha scout = scene.GetMessanger().mUserGachas[0];
+        while (scene.GetMessanger().mGachaResults.Single().target_type != ScoutScene.TargetTypePcFootballer)
+        {
+            tap(GachaStepsDataManager.GetGachaStepsDataWithGroupId(scout.gacha_schedule_id, scout.step).GetStepText(), "eButtonOk");
+            Assert.True(m_runner.RunUntil(() => atTop(scene), 30 * 600));
+            pressScout(scene);
+            tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
+            Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
+        }
         m_runner.RunFrames(30);
         does("click eLockButtonData");
         Assert.True(m_runner.RunUntil(() => m_runner.Find("ProfileWindowNew(Clone)") != null, 30 * 30));
