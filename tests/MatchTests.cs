@@ -74,6 +74,22 @@ public class MatchTests
     }
 
     [Fact]
+    public void AFriendlyMatchAgainstAFriendFromTheFriendsTabIsPlayedToItsResult()
+    {
+        string friend = knownRival();
+        string uuid = Session.KnownUser("FC Befriended");
+        SocialTests.befriend(friend, uuid);
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        // A launch that opened no cup: the match screen's start skips the helpers and goes on to the formation.
+        TheGame game = startFriendlyMatch(runner, friend, fromFriendsTab: true);
+        playToTheResult(runner, game);
+        Assert.Empty(s_exceptions);
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), game.m_GameResult.dxx), Object.FindObjectOfType<ResultWindowManager>().ePlayerPoint.text);
+        // The result was saved against the friend.
+        Assert.Equal(TRANSACTION_ALREADY_COMMITTED, (int)Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(friend), 0, 0))["status_code"]);
+    }
+
+    [Fact]
     public void ACutSceneSkippedWithItsButtonGoesOnToTheNextStateOfTheMatch()
     {
         string rival = knownRival();
@@ -222,8 +238,8 @@ public class MatchTests
     // friendly match, the free match tab's search by club name, the rival's match button, the match
     // screen's start (it answers once the versus animation is over), a formation picked from the
     // formation's list when asked (its start then asks to save the team, and a notice says it is saved),
-    // and the formation's start button.
-    private static TheGame startFriendlyMatch(Runner runner, string rival, int formationListItem = 0)
+    // and the formation's start button. From the friends tab: the first friend's match button instead of the search.
+    private static TheGame startFriendlyMatch(Runner runner, string rival, int formationListItem = 0, bool fromFriendsTab = false)
     {
         string club = (string)Session.Call("login", new JsonObject { ["uuid"] = rival })["user"]["club_name"];
         if (!Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH))
@@ -231,7 +247,7 @@ public class MatchTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
         runner.RunFrames(30);
         WatchExceptions();
-        foreach (string tap in new[]
+        foreach (string tap in fromFriendsTab ? new[] { "click e_CanvasFriend/e_Toggles[1]", "frames 60", "click e_UserWindow(Clone)[1]/e_ObjButtonYes" } : new[]
         {
             "click e_CanvasFriend/e_Toggles[2]", "frames 30",
             "click e_SearchSetPrefab(Clone)/e_ButtonSelect[1]", "frames 30",

@@ -86,7 +86,8 @@ public class CupData
 	public int mAwardWinExp { get { return winFootballerExp; } set { winFootballerExp = value; } }
 	public int mAwardLoseExp { get { return loseFootballerExp; } set { loseFootballerExp = value; } }
 	public int mAwardDrawExp { get { return drawFootballerExp; } set { drawFootballerExp = value; } }
-	public CupResult mCupResult { get { return mCurrentCupResult; } set { mCurrentCupResult = value; } }
+	// カップを開く前は種類(cup_type)の無い成績: 試合開始(MatchScene.getCupFriend)はヘルパーを飛ばしてキックオフへ
+	public CupResult mCupResult { get { return mCurrentCupResult ?? new CupResult { cup_type = null }; } set { mCurrentCupResult = value; } }
 	public EntryCups mCupInfoList { get { return currentCups; } }
 	public EntryCups CupList { get { return currentCups; } }
 	public EntryCups entry_cup { get { return currentCups; } }
