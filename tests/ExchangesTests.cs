@@ -213,6 +213,43 @@ public class ExchangesTests
     }
 
     [Fact]
+    public void TwoStockedFootballersSoldFromTheSellStockyard()
+    {
+        // Two reserves, exchanged for medals, in the stockyard.
+        string uuid = club("FC Stock Sale", 10);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 2 }, uuid)["status_code"]);
+        JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
+        JsonArray ids = new JsonArray(owned.TakeLast(2).Select(f => (JsonNode)(long)f["id"]).ToArray());
+        Assert.Equal(0, (int)Session.Call("send_user_footballer_stocks", new JsonObject { ["user_footballer_ids"] = ids }, uuid)["status_code"]);
+        int points() => (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["game_point"];
+        int before = points();
+
+        // The sell list's club house toggle: the sell stockyard; both stocked tapped into the sell box and sold.
+        Runner runner = m_menus.m_runner = Session.StartAtTop("FC Stock Sale", uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click eClubHouseToggle");
+        PlayerSellPanel[] stocks = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD)
+            && (stocks = Object.FindObjectsOfType<PlayerSellPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 600));
+        runner.RunFrames(30);
+        // The sell box reads their price from the stockyard's list.
+        SellListManager sellBox = Object.FindObjectOfType<Stockyard>().eSellManager;
+        int price = PcFootballerDataManager.Get(1001).other_sell_price;
+        Assert.Empty(Session.ExceptionsWhile(() => pick(stocks)));
+        Assert.Equal(2 * price, sellBox.AfterMoney);
+        m_menus.does("click " + Runner.PathOf(sellBox.eSellBtn.gameObject));
+        m_menus.does("click " + Runner.PathOf(sellBox.eCheckWindow.gameObject) + "/eSellBtn");
+        m_menus.tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
+
+        // The server takes them from the stockyard, not the club, and pays their price.
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 0, 30 * 60));
+        Assert.Equal(owned.Count - 2, ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count);
+        Assert.Equal(before + 2 * price, points());
+    }
+
+    [Fact]
     public void TwoTitlesChosenAndAClosedChoiceSavesNone()
     {
         string uuid = Session.KnownUser("FC Titles");

@@ -426,11 +426,12 @@ namespace GameServer
             });
         }
 
-        // sell_item: footballers (not in a team) or items for their sell price in game points.
+        // sell_item: footballers (not in a team, or in the stockyard) or items for their sell price in game points.
         private JsonObject sellItem(JsonObject user, JsonObject request)
         {
             var sold = JsonNode.Parse((string)request["sell_items"] ?? "[]") as JsonArray ?? new JsonArray();
             var footballers = (JsonArray)user["user_footballers"];
+            JsonArray stocks = list(user, "user_footballer_stocks");
             var inTeams = new HashSet<long>();
             foreach (JsonObject team in ((JsonArray)user["user_teams"]).Cast<JsonObject>())
             {
@@ -442,9 +443,10 @@ namespace GameServer
             }
             int gain = 0;
             // A footballer is named by its own id, or by its footballer id (the sell list and the scout's sale send that
-            // one): the club's first of it outside the teams.
+            // one): the club's first of it outside the teams, else the stockyard's first (the sell stockyard sells its own).
             Func<long, JsonNode> named = value => footballers.FirstOrDefault(f => (long)f["id"] == value)
-                ?? footballers.FirstOrDefault(f => (int)f["footballer_id"] == value && !inTeams.Contains((long)f["id"]));
+                ?? footballers.FirstOrDefault(f => (int)f["footballer_id"] == value && !inTeams.Contains((long)f["id"]))
+                ?? stocks.FirstOrDefault(f => (long)f["id"] == value || (int)f["footballer_id"] == value);
             foreach (JsonObject entry in sold.Cast<JsonObject>())
             {
                 int type = (int)entry["sell_target_type"];
@@ -470,7 +472,8 @@ namespace GameServer
                     JsonNode footballer = named(value);
                     Dictionary<string, string> master = masterRow("pc_footballers", (int)footballer["footballer_id"]);
                     gain += master != null ? int.Parse(master["other_sell_price"]) : 0;
-                    footballers.Remove(footballer);
+                    if (!footballers.Remove(footballer))
+                        stocks.Remove(footballer);
                 }
                 else
                 {

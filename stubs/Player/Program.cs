@@ -46,11 +46,12 @@ public static class PlayerStart
             .Concat(new[] { "Formation", "Stockyard", "PlayerList", "PlayerSellList", "Trade" }.Contains(scene) ? new[] { "PanelEffectManage" } : new string[0])
             .Concat(scene == "FriendRental" ? new[] { "RentalPlayerSetting.PanelEffectManage" } : new string[0]).ToArray();
         // The match's TheGame is instantiated from its prefab by the match scene: no scene file refers to one; the
-        // formation's reserve list is made from its prefab when first opened (createReserveList); a sell list refers to
-        // no stockyard (SellListManager reads the club's footballers without one); a panel's copy source is set as it is
+        // formation's reserve list is made from its prefab when first opened (createReserveList); the sell list's sell box
+        // refers to no stockyard (SellListManager reads the club's footballers without one; the stockyard's, its own stocks);
+        // a panel's copy source is set as it is
         // copied (PlayerPanelBase.CopyPanel); the formation button's list is the one in the front canvas that its tap makes
         // (TacticalManager.createFormation, then FormartionBtn.Init).
-        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "FormationMenu.FormartionBtn.eList", "SellListManager.eStockyard", "PlayerPanelBase.mCopyBase", "ButtonItem.mItemScene" };
+        Engine.RuntimeOnly = new[] { "TheGame", "FormationMenu.FormationEditMenu.eReserveList", "FormationMenu.FormartionBtn.eList", "PlayerSellList/SellListManager.eStockyard", "PlayerPanelBase.mCopyBase", "ButtonItem.mItemScene" };
         // The formation tutorial hooks a bench footballer's drag (it adds the hook when it asks for the swap).
         // A career league panel's detail lies under its anchor only once the list has put it there.
         Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction", "CareerDetailPanel" };

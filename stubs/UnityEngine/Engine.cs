@@ -207,7 +207,8 @@ namespace UnityEngine
         }
 
         /// <summary>What the game's scene and prefab files leave empty, as run time makes or finds it: a component type
-        /// ("TheGame", made from a prefab), or one field ("Type.field") (the start, stubs/Player, names them).</summary>
+        /// ("TheGame", made from a prefab), or one field ("Type.field"; "Scene/Type.field" in one scene's file alone) (the start,
+        /// stubs/Player, names them).</summary>
         public static string[] RuntimeOnly = new string[0];
         /// <summary>The game's components that only its code adds to an object (no scene or prefab file holds one); the start,
         /// stubs/Player, names them.</summary>
@@ -410,7 +411,7 @@ namespace UnityEngine
                         f.SetValue(target, FileValue(target, t, f, out string listed) ? Activator.CreateInstance(ft, FileArray(ft.GetGenericArguments()[0], listed, c.transform, target, t, f, depth)) : Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
-                        if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
+                        if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0 || Array.IndexOf(RuntimeOnly, s_sceneFilled + "/" + t.FullName + "." + f.Name) >= 0) continue;
                         // a field the file puts on the object of another field of its holder (FileSharedSlots' "otherField": a label toggle on its toggle)
                         if (FileEntry(FileSharedSlots, target, t, f, out string besideField) && !besideField.Contains('=')
                             && t.GetField(besideField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) is Component on && on)
