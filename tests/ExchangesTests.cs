@@ -187,6 +187,21 @@ public class ExchangesTests
             && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 600));
         runner.RunFrames(30);
         Session.HelpShows(runner, "e_HelpBtn", HelpDefine.HelpID.TEAM_02);
+        // One tab pair, its selection's list tab the stockyard's own, and no second footballers' list.
+        Stockyard stockyard = Object.FindObjectOfType<Stockyard>();
+        Assert.True(stockyard.eClubHouseToggle.gameObject.activeInHierarchy);
+        Assert.False(stockyard.eSellClubHouseToggle.gameObject.activeInHierarchy || stockyard.eSellPlayerListToggle.gameObject.activeInHierarchy);
+        Assert.Same(stockyard.ePlayerListToggle, Object.FindObjectOfType<StockSelectionManager>().ePlayerListToggle);
+        Assert.Null(Object.FindObjectOfType<PlayerListSelectionManager>());
+        // Its sort window's OK saves the stockyard's setting and lists it again (new panels).
+        StockPanel[] shown = stocks;
+        m_menus.does("click eStockyard/eSortBtn");
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<PlayerSort.SortManager>() != null, 30 * 60));
+        m_menus.does("click SortWindow(Clone)/eKickPower");
+        m_menus.does("click SortWindow(Clone)/eOKBtn");
+        Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingPlayerList.mType);
+        Assert.True(runner.RunUntil(() => Object.FindObjectOfType<PlayerSort.SortManager>() == null && !shown.Any(p => p)
+            && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 60));
         pick(stocks);
         m_menus.does("click eStockSelection/eSendToReserveBtn");
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
@@ -194,8 +209,7 @@ public class ExchangesTests
         Assert.All(ids, id => Assert.Contains(owned, f => (long)f["id"] == id));
 
         // Its player list tab, one group with the club house tab, goes back to the footballers' list; the sell stockyard's to the sell list.
-        Stockyard stockyard = Object.FindObjectOfType<Stockyard>();
-        m_menus.does("click eStockyard/ePlayerListToggle");
+        m_menus.does("click eNotSellToggleBtn/ePlayerListToggle");
         Assert.False(stockyard.eClubHouseToggle.GetComponent<UnityEngine.UI.Toggle>().isOn);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST), 30 * 600));
         runner.RunFrames(30);
@@ -208,8 +222,16 @@ public class ExchangesTests
         m_menus.does("click eClubHouseToggle");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD), 30 * 600));
         runner.RunFrames(30);
-        m_menus.does("click eStockyard/eSellPlayerListToggle");
+        Assert.False(Object.FindObjectOfType<Stockyard>().eClubHouseToggle.gameObject.activeInHierarchy);
+        m_menus.does("click eReleaseParts/eSellPlayerListToggle");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), 30 * 600));
+        // The sell stockyard's reserve button goes on to the formation.
+        runner.RunFrames(30);
+        m_menus.does("click eClubHouseToggle");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.STOCKYARD), 30 * 600));
+        runner.RunFrames(30);
+        m_menus.does("click eStockyard/eReserveBtn");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 600));
     }
 
     [Fact]

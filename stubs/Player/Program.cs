@@ -725,6 +725,17 @@ public static class PlayerStart
         foreach (string mode in new[] { "", "Sell" })
             Engine.FileCalls["Stockyard.e" + mode + "PlayerListToggle"] = "ValueChanged:OnValueChangePlayerList(*)";
         Engine.FileToggleGroups["Stockyard"] = "eClubHouseToggle,ePlayerListToggle;eSellClubHouseToggle,eSellPlayerListToggle";
+        // Each pair lies under the parts its mode shows (Stockyard.Init): the sell pair under the release parts, the other under
+        // the not-sell toggles; the selection's list tab is the stockyard's own. Its panel manager refers to no footballers'
+        // list selection (its SetListData, which alone reads one, is the footballers' list's and never runs here).
+        foreach (string mode in new[] { "", "Sell" })
+            foreach (string tab in new[] { "ClubHouseToggle", "PlayerListToggle" })
+                Engine.FileValues["Stockyard.e" + mode + tab] = (mode == "" ? "eNotSellToggleBtn" : "eReleaseParts") + "/e" + mode + tab;
+        Engine.FileSharedSlots["StockSelectionManager.ePlayerListToggle"] = "eStockyard.ePlayerListToggle";
+        Engine.RuntimeOnly = Engine.RuntimeOnly.Concat(new[] { "StockyardPanelManager.eSelectionMgr" }).ToArray();
+        // Its sort button (its own saved setting in each mode) and reserve button (on to the formation's reserve).
+        Engine.FileCalls["Stockyard/eSortBtn"] = "OnClickSortBtn()";
+        Engine.FileCalls["Stockyard/eReserveBtn"] = "OnClickReserveBtn()";
         // The club information's choice window (the greeting's and the titles') lists the titles it is given, copies of its panel
         // (InfoPanel, which it keeps under its scroll area).
         Engine.FileComponents["ClubInformation.e_ChoiceWindowPrefab"] = "ChoiceNickNameWindow";

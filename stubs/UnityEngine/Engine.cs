@@ -411,9 +411,9 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                     {
                         if (depth > FillDepth || Array.IndexOf(RuntimeOnly, ft.FullName) >= 0 || Array.IndexOf(RuntimeOnly, t.FullName + "." + f.Name) >= 0) continue;
-                        // a field the file puts on the object of another field of its holder (FileSharedSlots' "otherField": a label toggle on its toggle)
+                        // a field the file puts on the object of another field of its holder (FileSharedSlots' "otherField": a label toggle on its toggle; "otherField.field": on that field of the other's object)
                         if (FileEntry(FileSharedSlots, target, t, f, out string besideField) && !besideField.Contains('=')
-                            && t.GetField(besideField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) is Component on && on)
+                            && besideField.Split('.').Skip(1).Aggregate(t.GetField(besideField.Split('.')[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target), (held, name) => held?.GetType().GetField(name)?.GetValue(held)) is Component on && on)
                         {
                             f.SetValue(target, ft == typeof(GameObject) ? on.gameObject : on.gameObject.GetComponentNoPlaceholder(ft) ?? PlaceholderComponent(on.gameObject, ft));
                             WireFileCalls(c, t, f, on.gameObject, -1);
