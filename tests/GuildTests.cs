@@ -225,8 +225,11 @@ public class GuildTests
 		Assert.Equal(1, (int)guild["guild_emblem_guild_item_id"]);
 		Assert.Equal(11, (int)guild["field_guild_uniform_items"]["shirt_guild_item_id"]);
 		Assert.Equal(21, (int)guild["keeper_guild_uniform_items"]["shirt_guild_item_id"]);
-		// Its trophy room: its help shows the guilds topic; the first trophy (two members, not yet earned) tapped shows its
-		// title and condition, with no date.
+		// Its trophy room: its help shows the guilds topic; a second member joins, so the first trophy (two members) tapped
+		// shows its title, condition and the date earned, in Japan's time (the club's region): 9 hours after the server's.
+		string second = Session.KnownUser("FC Cup Second");
+		Session.Call("propose_guild_joins", new JsonObject { ["guild_id"] = (int)guild["guild_id"] }, second);
+		Session.Call("accept_guild_join_proposals", new JsonObject { ["user_id"] = (int)Session.Call("get_user", new JsonObject(), second)["other_user"]["user_id"] }, uuid);
 		Assert.Empty(Session.ExceptionsWhile(() =>
 		{
 			SocialTests.does(runner, "click e_ButtonTrophy");
@@ -236,11 +239,12 @@ public class GuildTests
 			SocialTests.does(runner, "click e_TrophyRoomPrefab(Clone)/eTrophyButton[1]");
 			Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyInfoWindow>() != null, FRAMES));
 			Assert.Equal("Title 1-1\nHave 2 members in the guild", runner.TextOf("CanvasSkillDialog/(Clone)/eInfoText"));
-			Assert.False(runner.Find("CanvasSkillDialog/(Clone)/eDateBaseObj").activeSelf);
+			string earned = (string)Session.Call("get_guild_achievements", new JsonObject(), uuid)["guild_get_achievements"][0]["achievement_at"];
+			Assert.EndsWith(DateTime.Parse(earned).AddHours(9).ToString(GameCommonManager.GetYMDHMS()), runner.TextOf("CanvasSkillDialog/(Clone)/eDateText"));
 			SocialTests.does(runner, "click CanvasSkillDialog/(Clone)/eBtnText");
 			Assert.True(runner.RunUntil(() => SocialTests.active<UnionTrophyInfoWindow>() == null, FRAMES));
-			// a slot its page hides (type 1 has two titles, the second shown once the first is earned) takes no tap
-			Assert.StartsWith("inactive", runner.Execute("click e_TrophyRoomPrefab(Clone)/eTrophyButton[2]"));
+			// a slot its page hides (type 1 has two titles) takes no tap
+			Assert.StartsWith("inactive", runner.Execute("click e_TrophyRoomPrefab(Clone)/eTrophyButton[3]"));
 		}));
 		// Its cup history's two tabs, each label on its toggle, are one group: one on at a time.
 		runner.Execute("back");

@@ -229,6 +229,7 @@ public class MenusTests
         does("click SortWindow(Clone)/eKickPower");
         does("click SortWindow(Clone)/eOrderBtn");
         does("click SortWindow(Clone)/eOKBtn");
+        Assert.False(m_runner.Find("LoadingCircle(Clone)").activeSelf);
         Assert.Equal(1001, listed(list.ePanelManager)[0].m_PcFootballerID);
         Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingSellList.mType);
 
@@ -544,7 +545,10 @@ public class MenusTests
         Assert.NotEqual(id, scene.GetComponentsInChildren<PresentPanel>().Single().GetId());
         Assert.Equal(drinksBefore + 3, GameStateManager.HaveItemStack(1));
 
-        // The footballer received: the footballer list shows him in the same run.
+        // The footballer's info button shows him; then he is received: the footballer list shows him in the same run.
+        does("click " + Runner.PathOf(scene.GetComponentInChildren<PresentPanel>().e_WindowButton.gameObject));
+        Assert.True(m_runner.RunUntil(() => m_runner.TextOf("ProfileWindowNew(Clone)/eHeader/eNameText") == scene.GetComponentInChildren<PresentPanel>().eName.text, 30 * 10));
+        does("click ProfileWindowNew(Clone)/eCloseButton");
         List<long> owned = GameStateManager.mOwnedFootballerData.mValue.Keys.ToList();
         does("click " + Runner.PathOf(scene.GetComponentInChildren<PresentPanel>().eGetBtn));
         Assert.True(m_runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 0, 30 * 60));

@@ -506,9 +506,10 @@ public static class PlayerStart
         Engine.FileCalls["DivisionSelectDialog/eButtonClose"] = "OnButtonClickClose()";
         Engine.FileCalls["PassSetting/eButtonOk"] = "OnClickOk()";
         Engine.FileCalls["PassSetting/eButtonClose"] = "OnClickClose()";
-        // Shop and box: a present's receive and sell buttons.
+        // Shop and box: a present's receive, sell and info buttons.
         Engine.FileCalls["PresentPanel.eGetBtn"] = "OnButtonClickReceiveItem()";
         Engine.FileCalls["PresentPanel.eSellBtn"] = "OnButtonClickSellItem()";
+        Engine.FileCalls["PresentPanel.e_WindowButton"] = "OnButtonClickInfo()";
         // Sell: the sell button of the footballers' or the items' sell list; the check window's sell and cancel; the sell list's transfer.
         Engine.FileCalls["SellListManager.eSellBtn"] = "PlayerSellList.OnClickSellBtn();Stockyard.OnClickSellBtn()";
         Engine.FileCalls["SellCheckWindow/eSellBtn"] = "OnClickSellBtn()";

@@ -26,6 +26,8 @@ namespace PlayerSort {
 		public void Init( SettingData _data, Callback _callback ) {
 			_data.Copy( out m_setting );
 			m_callback = _callback;
+			// The callers turn the loading circle on before the window is made: it is up now.
+			GameStateManager.GetInstance().SetLoadingCircle( false );
 		}
 
 		// 並び替えの項目
