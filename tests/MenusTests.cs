@@ -423,17 +423,19 @@ public class MenusTests
         GachaStepsData step = GachaStepsDataManager.AllData.Single(s => s.gacha_schedule_id == scout.gacha_schedule_id && s.step == scout.step);
         Assert.Equal(3, step.ticket_value);
 
-        // Tickets first (the detail's toggle): the scout takes the three tickets and no money.
+        // Tickets first (the detail's toggle): the scout takes the three tickets and no money (the step's group may
+        // draw one or two tickets a tenth of the time: those are held).
         pressScout(scene, ticketsFirst: true);
         Assert.True(SaveDataManager.Data.m_ScoutUseTicket);
         tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
         Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
-        Assert.Equal((0, before), (held(2), gamePoint()));
+        int drawn = scene.GetMessanger().mGachaResults.Where(r => r.target_type == 2 && r.target_value == 2).Sum(r => r.cnt);
+        Assert.Equal((drawn, before), (held(2), gamePoint()));
         tap(step.GetStepText(), "eButtonOk");
         Assert.True(m_runner.RunUntil(() => atTop(scene), 30 * 600));
-        Assert.Equal("0", m_runner.TextOf("MenuCommon(Clone)/e_TicketsText"));
+        Assert.Equal(drawn.ToString(), m_runner.TextOf("MenuCommon(Clone)/e_TicketsText"));
 
-        // Tickets still first, but none left: the scout takes the money.
+        // Tickets still first, but fewer left than the step takes: the scout takes the money.
         pressScout(scene);
         tap(TextDataManager.Change("MSG_GACHA_D_CHECK18"), "eButtonYes");
         Assert.True(m_runner.RunUntil(() => scene.IsScoutResult(), 30 * 600));
