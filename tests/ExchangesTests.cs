@@ -267,6 +267,8 @@ public class ExchangesTests
 
         // The server takes them from the stockyard, not the club, and pays their price.
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0, 30 * 60));
+        // and the sale clears the stockyard's selection (the sell box's)
+        Assert.True(runner.RunUntil(() => runner.TextOf("eStockSelection/ePlayerSellPercentText").StartsWith("0/"), 30 * 10));
         Assert.Equal(owned.Count - 2, ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count);
         Assert.Equal(before + 2 * price, points());
     }

@@ -734,7 +734,9 @@ public static class PlayerStart
             foreach (string tab in new[] { "ClubHouseToggle", "PlayerListToggle" })
                 Engine.FileValues["Stockyard.e" + mode + tab] = (mode == "" ? "eNotSellToggleBtn" : "eReleaseParts") + "/e" + mode + tab;
         Engine.FileSharedSlots["StockSelectionManager.ePlayerListToggle"] = "eStockyard.ePlayerListToggle";
-        Engine.RuntimeOnly = Engine.RuntimeOnly.Concat(new[] { "StockyardPanelManager.eSelectionMgr" }).ToArray();
+        // The sell box's selection is the stockyard's (its sale clears it), made after the sell box.
+        Engine.RuntimeOnly = Engine.RuntimeOnly.Concat(new[] { "StockyardPanelManager.eSelectionMgr", "Stockyard/SellListManager.eSelectionManager" }).ToArray();
+        Engine.FileLinks["Stockyard/SellListManager.eSelectionManager"] = "StockyardScene.eStockSelection";
         // Its sort button (its own saved setting in each mode) and reserve button (on to the formation's reserve).
         Engine.FileCalls["Stockyard/eSortBtn"] = "OnClickSortBtn()";
         Engine.FileCalls["Stockyard/eReserveBtn"] = "OnClickReserveBtn()";

@@ -210,6 +210,21 @@ namespace UnityEngine
         /// ("TheGame", made from a prefab), or one field ("Type.field"; "Scene/Type.field" in one scene's file alone) (the start,
         /// stubs/Player, names them).</summary>
         public static string[] RuntimeOnly = new string[0];
+        /// <summary>A field one scene's file points at an object its fill makes later ("Scene/Type.field" to the root component's
+        /// "RootType.field": the stockyard's sell box and its selection refer to each other), set once the scene is filled (the start,
+        /// stubs/Player, names them).</summary>
+        public static Dictionary<string, string> FileLinks = new Dictionary<string, string>();
+        internal static void LinkFileFields(GameObject root, string scene)
+        {
+            foreach (var link in FileLinks.Where(e => e.Key.StartsWith(scene + "/")))
+            {
+                string[] held = link.Key.Substring(scene.Length + 1).Split('.'), at = link.Value.Split('.');
+                Type rootType = FindType(at[0]);
+                object value = rootType?.GetField(at[1])?.GetValue(root.GetComponentNoPlaceholder(rootType));
+                foreach (Component holder in root.GetComponentsInChildren(FindType(held[0]), true))
+                    holder.GetType().GetField(held[1])?.SetValue(holder, value);
+            }
+        }
         /// <summary>The game's components that only its code adds to an object (no scene or prefab file holds one); the start,
         /// stubs/Player, names them.</summary>
         public static string[] AddedByCode = new string[0];

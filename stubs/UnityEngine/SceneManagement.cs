@@ -169,7 +169,7 @@ namespace UnityEngine.SceneManagement
             // the root's fields last: a reference to an object its file holds beside it points at that one
             Engine.s_heldBeside = madeBeside;
             Engine.s_sceneFilled = p.name;
-            try { if (type != null) Engine.FillSerializedFields(root.GetComponentNoPlaceholder(type), 1); }
+            try { if (type != null) Engine.FillSerializedFields(root.GetComponentNoPlaceholder(type), 1); Engine.LinkFileFields(root, p.name); }
             finally { Engine.s_heldBeside = null; Engine.s_sceneFilled = null; }
             root.m_isAsset = false;
             Debug.Log("[SceneManager] loaded scene " + p.name + (type != null ? " (" + type.Name + ")" : ""));
