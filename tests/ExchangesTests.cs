@@ -160,20 +160,28 @@ public class ExchangesTests
             m_menus.does("click " + Runner.PathOf(panel.gameObject));
     }
 
+    // The club's footballers' list opened from Top (its team menu's stockyard entry) once it shows the reserves the club may pick.
+    private PlayerListPanel[] reservesListed(string name, string uuid, int count)
+    {
+        Runner runner = m_menus.m_runner = Session.StartAtTop(name, uuid);
+        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD + 1) + "]");
+        PlayerListPanel[] reserves = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST)
+            && (reserves = Object.FindObjectsOfType<PlayerListPanel>().Where(p => p.mPlayer != null && !p.eInfo.mIsDisabled).ToArray()).Length == count, 30 * 600));
+        runner.RunFrames(30);
+        return reserves;
+    }
+
     [Fact]
     public void TwoFootballersSentToTheStockyardAndBroughtBack()
     {
         // Two reserves, exchanged for medals.
         string uuid = club("FC Stockyard", 10);
         Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 2 }, uuid)["status_code"]);
-        Runner runner = m_menus.m_runner = Session.StartAtTop("FC Stockyard", uuid);
-        Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.STOCKYARD + 1) + "]");
-        PlayerListPanel[] reserves = null;
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_LIST)
-            && (reserves = Object.FindObjectsOfType<PlayerListPanel>().Where(p => p.mPlayer != null && !p.eInfo.mIsDisabled).ToArray()).Length == 2, 30 * 600));
+        PlayerListPanel[] reserves = reservesListed("FC Stockyard", uuid, 2);
+        Runner runner = m_menus.m_runner;
 
         // Nothing picked: the send button is locked and sends nothing. The two picked go to the stockyard.
-        runner.RunFrames(30);
         Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
@@ -232,6 +240,49 @@ public class ExchangesTests
         runner.RunFrames(30);
         m_menus.does("click eStockyard/eReserveBtn");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 600));
+    }
+
+    // The stockyard's sort window with the buttons named tapped, then OK: it lists again the footballers (pc ids) expected, in order.
+    private void sortShows(Stockyard stockyard, int[] expected, params string[] buttons)
+    {
+        StockPanel[] panels() => stockyard.ePageManager.ePanelManager.eScroll.eContentPanel.GetComponentsInChildren<StockPanel>().Where(p => p.mPlayer != null).ToArray();
+        int[] shown() => panels().Select(p => p.mPlayer.m_PcFootballerID).ToArray();
+        StockPanel[] before = panels();
+        m_menus.does("click eStockyard/eSortBtn");
+        Assert.True(m_menus.m_runner.RunUntil(() => Object.FindObjectOfType<PlayerSort.SortManager>() != null, 30 * 60));
+        foreach (string button in buttons.Append("eOKBtn"))
+            m_menus.does("click SortWindow(Clone)/" + button);
+        m_menus.m_runner.RunUntil(() => !before.Any(p => p) && shown().SequenceEqual(expected), 30 * 60);
+        Assert.Equal(expected, shown());
+    }
+
+    [Fact]
+    public void ThreeStockedFootballersSortedAndFilteredByPosition()
+    {
+        // A keeper exchanged for medals, and a defender (Ben Clark) and a forward (Sam Reed) left out of the second team.
+        string uuid = club("FC Stock Sort", 5);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 1 }, uuid)["status_code"]);
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        rookies.Remove("user_footballer_id2");
+        rookies.Remove("user_footballer_id10");
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, uuid)["status_code"]);
+        pick(reservesListed("FC Stock Sort", uuid, 3));
+        Runner runner = m_menus.m_runner;
+        m_menus.does("click eSendToClubBtn");
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 3, 30 * 60));
+        m_menus.does("click eClubHouseToggle");
+        Stockyard stockyard = null;
+        Assert.True(runner.RunUntil(() => (stockyard = Object.FindObjectOfType<Stockyard>()) != null
+            && Object.FindObjectsOfType<StockPanel>().Count(p => p.mPlayer != null) == 3, 30 * 600));
+        runner.RunFrames(30);
+
+        // The newest first; by position (the keeper's 4 first), then ascending; a centre back's filter keeps the two field
+        // players, the keeper's the keeper alone.
+        sortShows(stockyard, new[] { 1001, 1021, 1013 }, "eTime");
+        sortShows(stockyard, new[] { 1001, 1013, 1021 }, "ePosition");
+        sortShows(stockyard, new[] { 1021, 1013, 1001 }, "eOrderBtn");
+        sortShows(stockyard, new[] { 1021, 1013 }, "eCenterBack");
+        sortShows(stockyard, new[] { 1001 }, "eCenterBack", "eKeeperBtn");
     }
 
     [Fact]

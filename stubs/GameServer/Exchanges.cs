@@ -140,7 +140,7 @@ namespace GameServer
             });
         }
 
-        // The stockyard's footballers of user_footballer_ids back in the club; the stockyard's page after it (from offset, at most limit).
+        // The stockyard's footballers of user_footballer_ids back in the club; the stockyard's page after it.
         private JsonObject receiveUserFootballerStocks(JsonObject user, JsonObject request)
         {
             JsonArray stocks = list(user, "user_footballer_stocks");
@@ -153,14 +153,9 @@ namespace GameServer
                 stocks.Remove(footballer);
                 ((JsonArray)user["user_footballers"]).Add(footballer);
             }
-            IEnumerable<JsonNode> page = stocks.Skip((int?)request["offset"] ?? 0).Take((int?)request["limit"] ?? stocks.Count);
-            return ok(new JsonObject
-            {
-                ["user_footballer_stocks"] = new JsonArray(page.Select(f => f.DeepClone()).ToArray()),
-                ["total_count"] = stocks.Count,
-                ["filter_count"] = stocks.Count,
-                ["user_footballers"] = user["user_footballers"].DeepClone(),
-            });
+            JsonObject page = stocksPage(user, request);
+            page["user_footballers"] = user["user_footballers"].DeepClone();
+            return ok(page);
         }
 
         // The titles the club holds (start.json's at first).

@@ -72,13 +72,8 @@ namespace GameServer
         partial void registerMenus()
         {
             m_endpoints["save_user_team"] = saveUserTeam;
-            // The club house's stock of footballers (none is sent there here).
-            m_endpoints["get_user_footballer_stocks"] = (user, request) => ok(new JsonObject
-            {
-                ["user_footballer_stocks"] = list(user, "user_footballer_stocks").DeepClone(),
-                ["total_count"] = list(user, "user_footballer_stocks").Count,
-                ["filter_count"] = list(user, "user_footballer_stocks").Count,
-            });
+            // The club house's stock of footballers (the stockyard's page).
+            m_endpoints["get_user_footballer_stocks"] = (user, request) => ok(stocksPage(user, request));
             m_endpoints["sell_item"] = sellItem;
             m_endpoints["get_play_gachas"] = (user, request) => ok(new JsonObject
             {
@@ -134,6 +129,68 @@ namespace GameServer
             m_endpoints["awakening"] = awaken;
             m_endpoints["get_user_list"] = getUserList;
             m_endpoints["save_user_active_division"] = saveUserActiveDivision;
+        }
+
+        // The position keys of the stocks' filter (is_filter_position_bonus_*) in Formation.PositionBonus order: key i keeps the
+        // footballers whose position_bonus[i] (their aptitude there) is above 0, as the stockyard sends them.
+        private static readonly string[] s_positionBonuses =
+            { "CB", "LB", "RB", "DMF", "CMF", "LWB", "RWB", "LM", "RM", "LAM", "RAM", "CAM", "SS", "FW", "LW", "RW", "CF", "ST" };
+
+        // The stockyard's page as PlayerSort.Sort filters and orders a list: the stocks the position filters keep (a keeper by
+        // is_filter_position_bonus_GK alone), by sort_type (PlayerSort.Define.SortType, the newest first where none is sent),
+        // ascending where sort_keyword is 0 (CLASSIFICATION.NORMAL), the highest level, the position and the newest breaking
+        // ties; from offset, at most limit. total_count counts all stocks, filter_count those kept.
+        private JsonObject stocksPage(JsonObject user, JsonObject request)
+        {
+            JsonArray stocks = list(user, "user_footballer_stocks");
+            bool[] positions = s_positionBonuses.Select(key => ((int?)request["is_filter_position_bonus_" + key] ?? 0) != 0).ToArray();
+            bool keeper = ((int?)request["is_filter_position_bonus_GK"] ?? 0) != 0;
+            List<JsonNode> kept = stocks.Where(f => !keeper && !positions.Contains(true) || (pcFootballer(f)["position_id"] == "4" ? keeper
+                : JsonNode.Parse(pcFootballer(f)["position_bonus"]).AsArray().Where((aptitude, i) => i < positions.Length && positions[i] && (int)aptitude > 0).Any())).ToList();
+            int type = (int?)request["sort_type"] ?? 1;
+            Func<JsonNode, (long, long)> key = f => sortKey(f, type);
+            IEnumerable<JsonNode> page = (((int?)request["sort_keyword"] ?? 1) == 0 ? kept.OrderBy(key) : kept.OrderByDescending(key))
+                .ThenByDescending(f => (int)f["level"]).ThenBy(f => int.Parse(pcFootballer(f)["position_id"])).ThenByDescending(f => (long)f["id"])
+                .Skip((int?)request["offset"] ?? 0).Take((int?)request["limit"] ?? stocks.Count);
+            return new JsonObject
+            {
+                ["user_footballer_stocks"] = new JsonArray(page.Select(f => f.DeepClone()).ToArray()),
+                ["total_count"] = stocks.Count,
+                ["filter_count"] = kept.Count,
+            };
+        }
+
+        private Dictionary<string, string> pcFootballer(JsonNode footballer)
+        {
+            return masterRow("pc_footballers", (int)footballer["footballer_id"]);
+        }
+
+        // What PlayerSort.Sort compares a footballer on for a sort type (0 Position, 1 Time, 2 Rare and then the specialty,
+        // 3 Lv, 4 PlayerPower, 5 Specialty, 6 Weight, 7-23 the abilities in s_abilities' order, 24 Mental), the master's values
+        // with the owned ones added. A field ability (not Toughness) puts the keepers first where ascending, a keeper's
+        // (Saving to Coarching) the field players.
+        private (long, long) sortKey(JsonNode footballer, int type)
+        {
+            Dictionary<string, string> pc = pcFootballer(footballer);
+            Dictionary<string, string> specialty = masterRow("pc_footballer_specialties", int.Parse(pc["other_pc_footballers_specialty_id"]));
+            int seq = specialty != null ? int.Parse(specialty["seq"]) : 0;
+            bool isKeeper = pc["position_id"] == "4";
+            Func<string, int> ability = name => int.Parse(pc[name]) + (int)footballer[name];
+            switch (type)
+            {
+                case 0: return (int.Parse(pc["position_id"]), 0);
+                case 1: return ((long)footballer["id"], 0);
+                case 2: return (int.Parse(pc["rarity_id"]), -seq);
+                case 3: return ((int)footballer["level"], 0);
+                // PlayerPower: a field player's twelve abilities, a keeper's Total
+                case 4: return ((isKeeper ? new[] { 10, 12, 13, 14, 15, 16 } : Enumerable.Range(0, 12)).Sum(i => ability(s_abilities[i])), 0);
+                case 5: return (-seq, 0);
+                case 6: return (int.Parse(pc["weight"]), 0);
+                case 17: return (ability("ability_toughness"), 0);
+                case 24: return (int.Parse(pc["talent_mental_toughness"]), 0);
+            }
+            bool keeperAbility = type >= 19;
+            return (isKeeper == keeperAbility ? 1 : 0, isKeeper == keeperAbility ? ability(s_abilities[type - 7]) : 0);
         }
 
         // ---- the division choice (Others -> division): a device's clubs, one a division ----

@@ -616,14 +616,18 @@ public static class PlayerStart
         Engine.FileCalls["StudyAbroadScene/e_HelpButton"] = "ClickHelpButton()";
         Engine.FileCalls["Stockyard.eChangeFormationBtn"] = "OnClickChangeBtn()";
         Engine.FileCalls["CoachingScene/e_HelpButton"] = "ClickHelpButton()";
-        // The footballers' list's sort and formation buttons; the sort window's sort types (a button each), order, OK and cancel.
+        // The footballers' list's sort and formation buttons; the sort window's sort types and positions (a button each), keeper,
+        // order, OK and cancel.
         Engine.FileCalls["PlayerList/eSortBtn"] = "OnClickSortBtn()";
         Engine.FileCalls["PlayerList/eFormationBtn"] = "OnClickFormationBtn()";
         Engine.FileCalls["PlayerSellList/eSortBtn"] = "OnClickSortBtn()";
         Type sortType = Engine.FindType("PlayerSort.Define")?.GetNestedType("SortType");
         foreach (string sort in sortType != null ? Enum.GetNames(sortType) : new string[0])
             Engine.FileCalls["PlayerSort.SortManager/e" + sort] = "OnClickSortType(" + (int)Enum.Parse(sortType, sort) + ")";
-        foreach (string sortButton in new[] { "Order", "OK", "Cancel" })
+        Type positionType = Engine.FindType("Formation")?.GetNestedType("PositionBonus");
+        foreach (string position in positionType != null ? Enum.GetNames(positionType).Where(name => name != "All") : new string[0])
+            Engine.FileCalls["PlayerSort.SortManager/e" + position] = "OnClickPosition(" + (int)Enum.Parse(positionType, position) + ")";
+        foreach (string sortButton in new[] { "Order", "OK", "Cancel", "Keeper" })
             Engine.FileCalls["PlayerSort.SortManager/e" + sortButton + "Btn"] = "OnClick" + sortButton + "()";
         // The friend search's and search dialog's decide button; a choice window's OK and close.
         Engine.FileCalls["FriendList.FriendSearchSet.e_TextDecideButton"] = "OnClickOK()";

@@ -40,6 +40,15 @@ namespace PlayerSort {
 			m_setting.mRole = (m_setting.mRole == Network.CustomTeamData.CLASSIFICATION.NORMAL) ? Network.CustomTeamData.CLASSIFICATION.REVERSE : Network.CustomTeamData.CLASSIFICATION.NORMAL;
 		}
 
+		// 絞り込みのポジション（Formation.PositionBonus）とキーパー
+		public void OnClickPosition( int _position ) {
+			m_setting.mPosition[ _position ] = !m_setting.mPosition[ _position ];
+		}
+
+		public void OnClickKeeper() {
+			m_setting.mKeeper = !m_setting.mKeeper;
+		}
+
 		public void OnClickOK() {
 			m_callback( m_setting );
 		}
