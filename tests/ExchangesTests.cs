@@ -202,6 +202,10 @@ public class ExchangesTests
         Assert.Equal(PlayerSort.Define.SortType.KickPower, SaveDataManager.Data.m_PlayerSortSettingPlayerList.mType);
         Assert.True(runner.RunUntil(() => Object.FindObjectOfType<PlayerSort.SortManager>() == null && !shown.Any(p => p)
             && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 2, 30 * 60));
+        // One dragged onto the reserve panel is back in the club; the other picked and sent back.
+        runner.RunFrames(30);
+        m_menus.does("drag " + Runner.PathOf(stocks[0].gameObject) + " eStockyard/e_ReservePanel");
+        Assert.True(runner.RunUntil(() => stocked(uuid) == 1 && (stocks = Object.FindObjectsOfType<StockPanel>().Where(p => p.mPlayer != null).ToArray()).Length == 1, 30 * 60));
         pick(stocks);
         m_menus.does("click eStockSelection/eSendToReserveBtn");
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0 && Object.FindObjectsOfType<StockPanel>().All(p => p.mPlayer == null || !p.gameObject.activeInHierarchy), 30 * 60));
@@ -237,19 +241,33 @@ public class ExchangesTests
     [Fact]
     public void TwoStockedFootballersSoldFromTheSellStockyard()
     {
-        // Two reserves, exchanged for medals, in the stockyard.
-        string uuid = club("FC Stock Sale", 10);
-        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 2 }, uuid)["status_code"]);
+        // Four reserves, exchanged for medals, two in the stockyard.
+        string uuid = club("FC Stock Sale", 20);
+        Assert.Equal(0, (int)Session.Call("exchange_medal_item", new JsonObject { ["exchange_medal_id"] = 3, ["num"] = 4 }, uuid)["status_code"]);
         JsonArray owned = (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
         JsonArray ids = new JsonArray(owned.TakeLast(2).Select(f => (JsonNode)(long)f["id"]).ToArray());
         Assert.Equal(0, (int)Session.Call("send_user_footballer_stocks", new JsonObject { ["user_footballer_ids"] = ids }, uuid)["status_code"]);
         int points() => (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["game_point"];
         int before = points();
+        JsonArray team() => (JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"];
 
-        // The sell list's club house toggle: the sell stockyard; both stocked tapped into the sell box and sold.
+        // The sell list: the two reserves in the club dragged onto its sell box and sold.
         Runner runner = m_menus.m_runner = Session.StartAtTop("FC Stock Sale", uuid);
         Session.OpenFromFooter(runner, MenuCommon.FOOTER_MENUS.TEAM, "e_Buttons[" + ((int)MenuCommon.SUBMENU_TEAM_PANELS.SELL + 1) + "]");
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST), 30 * 600));
+        PlayerSellPanel[] reserves = null;
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.PLAYER_SELL_LIST)
+            && (reserves = Object.FindObjectsOfType<PlayerSellPanel>().Where(p => p.mPlayer != null && p.CanSell).ToArray()).Length == 2, 30 * 600));
+        runner.RunFrames(30);
+        int price = PcFootballerDataManager.Get(1001).other_sell_price;
+        foreach (PlayerSellPanel reserve in reserves)
+            m_menus.does("drag " + Runner.PathOf(reserve.gameObject) + " eSellManager/eIconPanel");
+        m_menus.does("click eSellManager/eSellBtn");
+        m_menus.does("click eSellManager/eCheckWindow/eSellBtn");
+        m_menus.tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");
+        Assert.True(runner.RunUntil(() => team().Count == owned.Count - 4, 30 * 60));
+        Assert.Equal(before + 2 * price, points());
+
+        // Its club house toggle: the sell stockyard; both stocked tapped into the sell box and sold.
         runner.RunFrames(30);
         m_menus.does("click eClubHouseToggle");
         PlayerSellPanel[] stocks = null;
@@ -258,7 +276,6 @@ public class ExchangesTests
         runner.RunFrames(30);
         // The sell box reads their price from the stockyard's list.
         SellListManager sellBox = Object.FindObjectOfType<Stockyard>().eSellManager;
-        int price = PcFootballerDataManager.Get(1001).other_sell_price;
         Assert.Empty(Session.ExceptionsWhile(() => pick(stocks)));
         Assert.Equal(2 * price, sellBox.AfterMoney);
         m_menus.does("click " + Runner.PathOf(sellBox.eSellBtn.gameObject));
@@ -269,8 +286,8 @@ public class ExchangesTests
         Assert.True(runner.RunUntil(() => stocked(uuid) == 0, 30 * 60));
         // and the sale clears the stockyard's selection (the sell box's)
         Assert.True(runner.RunUntil(() => runner.TextOf("eStockSelection/ePlayerSellPercentText").StartsWith("0/"), 30 * 10));
-        Assert.Equal(owned.Count - 2, ((JsonArray)Session.Call("get_user_team", new JsonObject(), uuid)["user_footballers"]).Count);
-        Assert.Equal(before + 2 * price, points());
+        Assert.Equal(owned.Count - 4, team().Count);
+        Assert.Equal(before + 4 * price, points());
     }
 
     [Fact]

@@ -116,6 +116,8 @@ public class Stockyard : MonoBehaviour
         this.eNotSellToggleBtn.SetActive(!m_isModeSell);
         this.eSendBtn.SetActive(!m_isModeSell);
         this.eChangeFormationBtn.gameObject.SetActive(!m_isModeSell);//控選手への並び替えボタンの表示
+        // The reserve panel takes a dragged stock only once it has read the club's room for him.
+        this.e_ReservePanel.Init();
 
         // Sell mode and the normal list each keep their own saved sort setting. Copy gives this
         // screen its own instance, so changes reach the save data only through CopyFrom.

@@ -55,15 +55,25 @@ public static class PlayerStart
         // The formation tutorial hooks a bench footballer's drag (it adds the hook when it asks for the swap).
         // A career league panel's detail lies under its anchor only once the list has put it there.
         Engine.AddedByCode = new[] { "FormationMenu.Tutorial.TutorialDragAction", "CareerDetailPanel" };
-        // A sell list's panels, selection and sell button share the scene's one sell box.
-        Engine.OnePerScene = new[] { "SellListManager" };
+        // A sell list's panels, selection and sell button share the scene's one sell box; its drag overlay, too, and the
+        // stockyard's the stockyard's one reserve panel.
+        Engine.OnePerScene = new[] { "SellListManager", "SellBoxPanel", "ReservePanel" };
         // A footballers' list panel takes its taps itself: its click control (LongShortClick, which hands a short or long
-        // press of the panel to the selection manager) sits on the panel's own object, beside the panel.
+        // press of the panel to the selection manager) sits on the panel's own object, beside the panel; a sell list's and a
+        // stock's beside their drag handler (DragAndDrop, which hands their drag to the screen's drag overlay).
         foreach (string panel in new[] { "PlayerSellPanel", "StockPanel", "PlayerListPanel" })
         {
             Engine.FileValues[panel + ".eClickControl"] = "";
-            Engine.FileComponents[panel + ".eClickControl"] = "LongShortClick";
+            Engine.FileComponents[panel + ".eClickControl"] = panel == "PlayerListPanel" ? "LongShortClick" : "LongShortClick,DragAndDrop";
         }
+        // The sell list's and the stockyard's drag overlays (InitLink hands them the panels' drags) show the footballer dragged
+        // on their own panel and drop him on the sell box (DragSellListPanel) or, a stock, on the reserve panel (DragStockPanel):
+        // drop icons (their category) that take the finger as the panels do.
+        Engine.FileComponents["PlayerSellListScene.eDragObj"] = Engine.FileComponents["StockyardScene.eDragSellObj"] = "PlayerSellPanel,DragSellListPanel";
+        Engine.FileComponents["StockyardScene.eDragObj"] = "StockPanel,DragStockPanel";
+        Engine.FileComponents["SellListManager.eIconPanel"] = "SellBoxPanel,DragAndDrop";
+        Engine.FileComponents["Stockyard.e_ReservePanel"] = "ReservePanel,DragAndDrop";
+        Engine.FileValues["SellBoxPanel.ePanelCategory"] = Engine.FileValues["ReservePanel.ePanelCategory"] = "Icon";
         // The footballers' list's selection manager is the list's own (a long press opens a footballer's detail).
         Engine.FileComponents["PlayerList.eSelManager"] = "PlayerListSelectionManager";
         // A footballers' list makes panels for the first rows on the screen (the rest are made as it scrolls).
