@@ -90,6 +90,30 @@ public class MatchTests
     }
 
     [Fact]
+    public void TheResultsFriendButtonProposesToAUsersClubAndIsLockedAgainstAComputerClub()
+    {
+        string rival = knownRival();
+        string uuid = Session.KnownUser("FC Proposer");
+        Runner runner = Session.StartAtTop(uuid: uuid);
+        JsonArray inviting() => Session.Call("get_friendships", new JsonObject(), uuid)["inviting"].AsArray();
+
+        // Against a user's club (a friendly match), the result's friend button sends it a friend request.
+        playToTheResult(runner, startFriendlyMatch(runner, rival));
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eFriend"));
+        Assert.True(runner.RunUntil(() => inviting().Count == 1, 30 * 10));
+        Assert.Equal(userId(rival), (int)inviting()[0]["other_user"]["user_id"]);
+
+        // Against the computer-run club of a league match, it is locked: it takes no tap and no request is sent.
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        CareerTests.enterLeague(runner);
+        CareerTests.playMatch(runner);
+        Assert.StartsWith("not interactable", runner.Execute("click eResult/eFriend"));
+        runner.RunFrames(30);
+        Assert.Single(inviting());
+    }
+
+    [Fact]
     public void ACutSceneSkippedWithItsButtonGoesOnToTheNextStateOfTheMatch()
     {
         string rival = knownRival();

@@ -128,6 +128,9 @@ public static class PlayerStart
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
         // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
+        // The result's friend and rematch locks are the LockButtons of their buttons' objects.
+        Engine.FileValues["ResultWindowManager.e_LockFriendButton"] = "eFriend";
+        Engine.FileValues["ResultWindowManager.e_LockRematchButton"] = "eRematch";
         Engine.FileInactive = new[] { "MatchScene.eResult", "CupScene.e_CupRanking", "CupScene.e_CupMatchList", "CupScene.e_CupInfoPanel" };
         // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
         // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
