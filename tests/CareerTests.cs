@@ -584,7 +584,7 @@ public class CareerTests
     // league 2 unless another is given) to the league, Local League (rivals Harbor Rovers and Hill United), whose entry is
     // confirmed; the match screen of its next match. The club has cleared the junior area (its league
     // won), which opens area 2.
-    private static void enterLeague(Runner runner, int league = 2)
+    internal static void enterLeague(Runner runner, int league = 2)
     {
         string uuid = PlayerPrefs.GetString("UUID");
         Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
@@ -603,7 +603,7 @@ public class CareerTests
 
     // The match screen's start, the formation's start button for each half (the menu turns avatar
     // building back on once its panels are up), the chances' cut scenes played to the result.
-    private static TheGame playMatch(Runner runner)
+    internal static TheGame playMatch(Runner runner)
     {
         TheGame game = playFirstHalf(runner);
         Session.PressStart(runner);

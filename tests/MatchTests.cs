@@ -90,6 +90,37 @@ public class MatchTests
     }
 
     [Fact]
+    public void ALeagueMatchsStatsShowTheMatchAndTheirReturnBringsBackTheResultWhoseNextCompletesIt()
+    {
+        Runner runner = Session.StartAtTop("FC Stats");
+        CareerTests.enterLeague(runner, 3);
+        TheGame game = CareerTests.playMatch(runner);
+        A.cr result = game.m_GameResult;
+        WatchExceptions();
+
+        // The result's stats button opens the stats window, filled from the match: its score, the rival and
+        // the keeper's rating; its return (the back key, then the header's) brings the result back.
+        foreach (string back in new[] { "back", "click MenuCommon(Clone)/e_HeaderButton[1]" })
+        {
+            Assert.StartsWith("clicked", runner.Execute("click eResult/eStats"));
+            runner.RunFrames(5);
+            StatsWindowManager stats = Object.FindObjectOfType<StatsWindowManager>();
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), result.dxx), stats.eMainPanelDataText[0].text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), result.dxy), stats.eMainPanelDataText[1].text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), result.dxu), stats.eOpponentTeamName.text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_35"), result.dxj[0].ToString("F1")), stats.ePlayerEvaluation.transform.Find("PlayerReview00/Point").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.DoesNotMatch("^(not found|inactive)", runner.Execute(back));
+            Assert.True(runner.RunUntil(() => !stats.gameObject.activeInHierarchy && Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 5));
+        }
+
+        // Its Next completes the match (the result saved again): on to the match against the second rival.
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => !game && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
+        Assert.Equal("Hill United", CareerDataManager.Instance.mNextMatchUser.club_name);
+        Assert.Empty(s_exceptions);
+    }
+
+    [Fact]
     public void ACutSceneSkippedWithItsButtonGoesOnToTheNextStateOfTheMatch()
     {
         string rival = knownRival();

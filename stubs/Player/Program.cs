@@ -126,9 +126,11 @@ public static class PlayerStart
         // The field's role icons each sit under their own holder, which follows the footballer holding the role.
         foreach (string icon in new[] { "e_CaptainIcon", "e_LeftCornerKickIcon", "e_RightCornerKickIcon", "e_ShortFreeKickIcon", "e_LongFreeKickIcon", "e_PKIcon" })
             Engine.FileValues["FieldPlayerManager." + icon] = icon + "Holder/" + icon;
-        // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result.
+        // The match screen's result window lies in its result part, which the scene file saves hidden until a game's result;
+        // its stats part (hidden too) holds the stats window (StatsWindowManager), which the result's stats button opens.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
-        Engine.FileInactive = new[] { "MatchScene.eResult", "CupScene.e_CupRanking", "CupScene.e_CupMatchList", "CupScene.e_CupInfoPanel" };
+        Engine.FileComponents["MatchScene.eStats"] = "StatsWindowManager";
+        Engine.FileInactive = new[] { "MatchScene.eResult", "MatchScene.eStats", "CupScene.e_CupRanking", "CupScene.e_CupMatchList", "CupScene.e_CupInfoPanel" };
         // The match screen's start buttons (each mode's: plain, pennant, cost, arena ticket) go to the formation; the result
         // window's Next goes on; the formation's start button (the one slot of the match's starts) starts the game.
         foreach (int start in new[] { 0, 1, 2, 9 })
