@@ -200,7 +200,7 @@ public class ArenaTests
 		runner.Execute("back");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 		openRecord(runner);
-		SocialTests.does(runner, "click MenuCommon(Clone)/e_HeaderButton[1]");
+		SocialTests.does(runner, "click MenuCommon(Clone)/e_Header/LeftFitUI/Return");
 		Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ARENA_LEAGUE), FRAMES));
 	}
 
@@ -340,7 +340,7 @@ public class ArenaTests
 	private static void leaveConfirmed(Runner runner)
 	{
 		runner.RunFrames(30);
-		SocialTests.does(runner, "click MenuCommon(Clone)/e_HeaderButton[1]");
+		SocialTests.does(runner, "click MenuCommon(Clone)/e_Header/LeftFitUI/Return");
 		WarningDialog warning = null;
 		Assert.True(runner.RunUntil(() => (warning = SocialTests.active<WarningDialog>()) != null, FRAMES));
 		runner.RunFrames(3);

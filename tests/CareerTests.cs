@@ -293,7 +293,7 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         TheGame game = playFirstHalf(runner);
         runner.RunFrames(60);
-        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_Header/LeftFitUI/Return"));
         answer(runner, "Yes");
         JsonNode result = null;
         Assert.True(runner.RunUntil(() => (int)(result = Session.Call("get_cup_info", rookieCup(), uuid)["current_cup_result"])["phase_1_win"] + (int)result["phase_1_lose"] + (int)result["phase_1_draw"] == 1, FRAMES));
@@ -441,7 +441,7 @@ public class CareerTests
         Assert.Equal(TheGame.MatchType.CareerMatch, game.m_MatchType);
         Assert.True(runner.RunUntil(() => CareerDataManager.Instance.mUserCareerLeagueResult.play_now_league == 1, FRAMES));
         toRaid(runner);
-        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_Header/LeftFitUI/Return"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
         // The career asks whether to go on with the entered league's match: no; it shows the area's leagues, whose list
         // holds the entered league's panel: its detail, then the detail's rank button.
@@ -527,7 +527,7 @@ public class CareerTests
         enterLeague(runner, 3);
         TheGame game = playFirstHalf(runner);
         runner.RunFrames(60);
-        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_HeaderButton[1]"));
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_Header/LeftFitUI/Return"));
         answer(runner, "Yes");
         JsonNode own = null;
         Assert.True(runner.RunUntil(() => (int)(own = Session.Call("get_league_stats", new JsonObject { ["league_id"] = 3 }, uuid)["user_career_league_result"])["play_now_league"] == 1, FRAMES));

@@ -380,7 +380,7 @@ public class GuildTests
 	// The chat from the header, its rooms listed.
 	private static void openChat(Runner runner)
 	{
-		SocialTests.does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
+		SocialTests.does(runner, "click MenuCommon(Clone)/e_HeaderButton[4]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel && Singleton<ChatData>.Instance.m_FriendRoomData.Count > 0, FRAMES));
 		runner.RunFrames(10);
 	}

@@ -124,7 +124,7 @@ public class MatchTests
 
         // The result's stats button opens the stats window, filled from the match: its score, the rival and
         // the keeper's rating; its return (the back key, then the header's) brings the result back.
-        foreach (string back in new[] { "back", "click MenuCommon(Clone)/e_HeaderButton[1]" })
+        foreach (string back in new[] { "back", "click MenuCommon(Clone)/e_Header/LeftFitUI/Return" })
         {
             Assert.StartsWith("clicked", runner.Execute("click eResult/eStats"));
             runner.RunFrames(5);
@@ -141,6 +141,24 @@ public class MatchTests
         Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
         Assert.True(runner.RunUntil(() => !game && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
         Assert.Equal("Hill United", CareerDataManager.Instance.mNextMatchUser.club_name);
+        Assert.Empty(s_exceptions);
+    }
+
+    [Fact]
+    public void AFriendlyMatchsResultHasNoHeaderReturnAndItsNextLeadsToASecondMatch()
+    {
+        string rival = knownRival();
+        Runner runner = Session.StartAtTop("FC No Return");
+        TheGame game = startFriendlyMatch(runner, rival);
+        playToTheResult(runner, game);
+
+        // The result's header (NORETURN_NOFOOTER) shows no return: its Next alone leaves, the match's game with it,
+        // and a second friendly match plays to its result.
+        Assert.Matches("^(not found|inactive)", runner.Execute("click " + Runner.PathOf(MenuCommon.Instance.e_HeaderButton[(int)HEADER_BUTTON.BACK_BUTTON])));
+        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+        Assert.True(runner.RunUntil(() => !game && Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        game = startFriendlyMatch(runner, rival);
+        playToTheResult(runner, game);
         Assert.Empty(s_exceptions);
     }
 

@@ -102,7 +102,7 @@ public class MenusTests
 
         // The server keeps it; back to Top, and the formation screen opened again reads it.
         Assert.Equal(formation + 1, getUserTeam().mUserTeams.Single(t => t.deck_num == saved.deck_num).formation_id);
-        does("click MenuCommon(Clone)/e_HeaderButton[1]");
+        does("click MenuCommon(Clone)/e_Header/LeftFitUI/Return");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 600));
         openFormation();
         team = TeamManager.mInstance.mPlayerTeam;
@@ -497,7 +497,7 @@ public class MenusTests
         Session.OpenFromFooter(m_runner, MenuCommon.FOOTER_MENUS.SHOP);
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.ITEM_SHOP) && !UnityEngine.Object.FindObjectOfType<ItemShopDialog>().CheckIAPWait(), 30 * 600));
         m_runner.RunFrames(60);
-        does("click MenuCommon(Clone)/e_HeaderButton[1]");
+        does("click MenuCommon(Clone)/e_Header/LeftFitUI/Return");
         Assert.True(m_runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.TOP), 30 * 60));
     }
 

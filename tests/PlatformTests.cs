@@ -160,7 +160,7 @@ public class PlatformTests
     /// </summary>
     private static void OpenCoinShop(Runner runner)
     {
-        runner.Execute("click MenuCommon(Clone)/e_HeaderButton[4]");
+        runner.Execute("click MenuCommon(Clone)/e_HeaderButton[3]");
         ItemShopDialog shop = null;
         Assert.True(runner.RunUntil(() => (shop = UnityEngine.Object.FindObjectOfType<ItemShopDialog>()) != null && !shop.CheckIAPWait(), 30 * 600));
     }

@@ -773,7 +773,7 @@ public class SocialTests
 	// The chat from the header, its one friend's room entered from the friend's panel.
 	internal static OtherUser openChatWithFriend(Runner runner)
 	{
-		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
+		does(runner, "click MenuCommon(Clone)/e_HeaderButton[4]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && Singleton<ChatData>.Instance.m_FriendList.Count == 1 && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
 		runner.RunFrames(10);
 		OtherUser friend = Singleton<ChatData>.Instance.m_FriendList[0];
@@ -786,7 +786,7 @@ public class SocialTests
 	// The chat from the header, its one friend's room entered from the friend's panel, two frames run.
 	private static void enterFriendsRoom(Runner runner)
 	{
-		does(runner, "click MenuCommon(Clone)/e_HeaderButton[5]");
+		does(runner, "click MenuCommon(Clone)/e_HeaderButton[4]");
 		Assert.True(runner.RunUntil(() => ChatWindow.IsOpened && BellevoSingletonMonoBehaviour<ChatManager>.Instance.IsJoinedControlChannel, FRAMES));
 		runner.RunFrames(10);
 		does(runner, "click e_baseFriendPanel 0/e_Button");

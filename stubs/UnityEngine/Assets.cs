@@ -109,7 +109,8 @@ namespace UnityEngine
                 // A shipped prefab file holds the type name of the prefab's root component on its first line;
                 // the lines after it are "inactive" when the prefab is saved with its root inactive, and
                 // "field: value" for a value the prefab sets in a serialized field of that component: a
-                // text or number, a comma-separated list for an array, the slot count for an array of objects;
+                // text or number, a comma-separated list for an array, the slot count for an array of objects
+                // (or its objects' paths under the root, an empty one a blank object);
                 // "/PATH Component,..." for an object under the root that the game finds by its name.
                 string[] lines = File.ReadAllLines(file);
                 Type rootType = Engine.FindType(lines[0].Trim());
@@ -156,13 +157,16 @@ namespace UnityEngine
             Type element = type.GetElementType();
             if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
             {
-                var slots = Array.CreateInstance(element, int.Parse(text));
+                // (or, comma-separated, the path under the root of each slot's object, a blank one for an empty path)
+                string[] paths = int.TryParse(text, out int count) ? new string[count] : text.Split(',');
+                var slots = Array.CreateInstance(element, paths.Length);
                 // each slot on the object of that slot of another array the file fills before it (Engine.FileSharedSlots: a label toggle on its toggle)
                 Engine.FileSharedSlots.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out string other);
                 var beside = other != null && !other.Contains('=') ? field.DeclaringType.GetField(other, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(owner) as Component[] : null;
                 for (int i = 0; i < slots.Length; i++)
                 {
-                    var go = beside != null && i < beside.Length && beside[i] ? beside[i].gameObject : Engine.PlaceholderChild(owner.gameObject, field.Name);
+                    var go = beside != null && i < beside.Length && beside[i] ? beside[i].gameObject
+                        : string.IsNullOrEmpty(paths[i]) ? Engine.PlaceholderChild(owner.gameObject, field.Name) : owner.transform.Find(paths[i]).gameObject;
                     slots.SetValue(element == typeof(GameObject) ? (object)go : go.GetComponent(element), i);
                     Engine.WireFileCalls(owner, field.DeclaringType, field, go, i);
                 }
