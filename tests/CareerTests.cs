@@ -464,6 +464,25 @@ public class CareerTests
     }
 
     [Fact]
+    public void TheLeagueListsMatchButtonEntersItsLeagueAndPlaysItsMatch()
+    {
+        Runner runner = Session.StartAtTop("FC Listed");
+
+        // Area 2's panel: its league list, whose County League's match button shows the league's entry dialog; yes goes
+        // on to County League's match, played to its result.
+        openCareer(runner);
+        Assert.True(clickPanel(runner, 2));
+        CareerAreaItemPanel panel = null;
+        Assert.True(runner.RunUntil(() => (panel = Object.FindObjectsOfType<CareerAreaItemPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == 3)) != null, FRAMES));
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eMatchButton.gameObject)));
+        answer(runner, "Yes");
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+        Assert.Equal(TheGame.MatchType.CareerMatch, playMatch(runner).m_MatchType);
+        Assert.True(runner.RunUntil(() => (int?)Session.Call("get_league_stats", new JsonObject { ["league_id"] = 3 }, PlayerPrefs.GetString("UUID"))["user_career_league_result"]?["play_now_league"] == 1, FRAMES));
+    }
+
+    [Fact]
     public void RaidMatchIsTakenPartIn()
     {
         Runner runner = Session.StartAtTop("FC Raid");
@@ -586,12 +605,7 @@ public class CareerTests
     // won), which opens area 2.
     internal static void enterLeague(Runner runner, int league = 2)
     {
-        string uuid = PlayerPrefs.GetString("UUID");
-        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
-        JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
-        Assert.NotEmpty(Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid)["result_area_awards"].AsArray());
-        openGameMenu(runner, 1);
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
+        openCareer(runner);
         for (int step = 0; step < 4 && !dialogShown(); step++)
         {
             Assert.True(clickPanel(runner, league, 2, 1));
@@ -599,6 +613,17 @@ public class CareerTests
         }
         answer(runner, "Yes");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
+    }
+
+    // The junior area's league won, which opens area 2; the game menu's career.
+    private static void openCareer(Runner runner)
+    {
+        string uuid = PlayerPrefs.GetString("UUID");
+        Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
+        JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
+        Assert.NotEmpty(Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid)["result_area_awards"].AsArray());
+        openGameMenu(runner, 1);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
     }
 
     // The match screen's start, the formation's start button for each half (the menu turns avatar

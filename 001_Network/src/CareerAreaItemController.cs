@@ -55,7 +55,10 @@ public class CareerAreaItemController : DynamicScrollItemController
     /// <summary>試合開始(エリア・リーグの選択)</summary>
     public void OnClickSelectButton(CareerAreaItemPanel.ContentHolder holder, CareerAreaItemPanel panel)
     {
-        eAreaSelect.OnButtonClickSelect(holder.m_ItemContent);
+        if (holder.m_ItemContent.mIsArea)
+            eAreaSelect.OnButtonClickArea(holder.m_ItemContent);
+        else
+            eAreaSelect.OnButtonClickLeague(holder.m_ItemContent);
     }
 
     /// <summary>伝説(レイド戦績)</summary>
