@@ -90,12 +90,17 @@ public class MatchTests
     }
 
     [Fact]
-    public void TheResultsFriendButtonProposesToAUsersClubAndIsLockedAgainstAComputerClub()
+    public void TheResultsFriendButtonProposesToAUsersClubAndIsLockedAgainstAnAskedClubOrAComputerClub()
     {
         string rival = knownRival();
         string uuid = Session.KnownUser("FC Proposer");
         Runner runner = Session.StartAtTop(uuid: uuid);
         JsonArray inviting() => Session.Call("get_friendships", new JsonObject(), uuid)["inviting"].AsArray();
+        void next()
+        {
+            Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
+            Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        }
 
         // Against a user's club (a friendly match), the result's friend button sends it a friend request.
         playToTheResult(runner, startFriendlyMatch(runner, rival));
@@ -103,9 +108,15 @@ public class MatchTests
         Assert.True(runner.RunUntil(() => inviting().Count == 1, 30 * 10));
         Assert.Equal(userId(rival), (int)inviting()[0]["other_user"]["user_id"]);
 
+        // Against the club already asked, the next friendly's friend button is locked: no second request.
+        next();
+        playToTheResult(runner, startFriendlyMatch(runner, rival));
+        Assert.StartsWith("not interactable", runner.Execute("click eResult/eFriend"));
+        runner.RunFrames(30);
+        Assert.Single(inviting());
+
         // Against the computer-run club of a league match, it is locked: it takes no tap and no request is sent.
-        Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
-        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
+        next();
         CareerTests.enterLeague(runner);
         CareerTests.playMatch(runner);
         Assert.StartsWith("not interactable", runner.Execute("click eResult/eFriend"));

@@ -632,7 +632,7 @@ namespace GameServer
             entry["opponent_id"] = rival["user"]["user_id"].DeepClone();
             return ok(new JsonObject
             {
-                ["opponent"] = matchOpponent(rival, (int?)rivalEntry["deck_num"]),
+                ["opponent"] = matchOpponent(user, rival, (int?)rivalEntry["deck_num"]),
                 ["other_result"] = otherResult(cupStanding(rival, entry), field),
                 ["transaction_key"] = key,
             });

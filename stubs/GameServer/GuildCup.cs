@@ -103,7 +103,7 @@ namespace GameServer
                 JsonObject result = userGuildCupResult(member, schedule);
                 members.Add(new JsonObject
                 {
-                    ["user"] = matchOpponent(member, null)["other_user"].DeepClone(),
+                    ["user"] = otherUserOf(member, member),
                     ["week_max_point"] = result["week_max_point"].DeepClone(),
                     ["week_max_get_day"] = result["week_max_get_day"].DeepClone(),
                     ["total_max_get_point"] = result["week_total_point"].DeepClone(),
@@ -192,7 +192,7 @@ namespace GameServer
             string key = Guid.NewGuid().ToString("N");
             state["transaction_key"] = key;
             state["schedule"] = schedule;
-            JsonObject answer = guildCupOpponent(rival, schedule, day);
+            JsonObject answer = guildCupOpponent(user, rival, schedule, day);
             answer["transaction_key"] = key;
             return ok(answer);
         }
@@ -209,7 +209,7 @@ namespace GameServer
             if (!payGuildPoints(user, constant("GUILD_CUP_CHANGE_COST")))
                 return status(NOT_ENOUGH_GUILD_POINT);
             state["changes"] = ((int?)state["changes"] ?? 0) + 1;
-            JsonObject answer = guildCupOpponent(guildCupRival(user), (int)state["schedule"], guildCupDay(request["day"]));
+            JsonObject answer = guildCupOpponent(user, guildCupRival(user), (int)state["schedule"], guildCupDay(request["day"]));
             answer["user"] = user["user"].DeepClone();
             return ok(answer);
         }
@@ -234,13 +234,13 @@ namespace GameServer
 
         // An opponent as the client reads it: the club with its guild cup team (else its main team), its guild's rank and its
         // results.
-        private JsonObject guildCupOpponent(JsonObject rival, int schedule, int day)
+        private JsonObject guildCupOpponent(JsonObject user, JsonObject rival, int schedule, int day)
         {
             JsonObject rivalResult = userGuildCupResult(rival, schedule);
             JsonObject deck = ((JsonArray)rival["user_teams"]).Cast<JsonObject>().FirstOrDefault(t => (int?)t["guild_cup_deck_flag"] == 1);
             return new JsonObject
             {
-                ["opponent"] = matchOpponent(rival, (int?)deck?["deck_num"]),
+                ["opponent"] = matchOpponent(user, rival, (int?)deck?["deck_num"]),
                 ["opponent_guild_ranking"] = guildCupRanking(guildOf(rival), schedule),
                 ["opponent_week_max_point"] = rivalResult["week_max_point"].DeepClone(),
                 ["opponent_today_point"] = rivalResult["day_" + day + "_max_point"]?.DeepClone(),

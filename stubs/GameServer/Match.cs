@@ -18,19 +18,6 @@ namespace GameServer
         public const int TRANSACTION_ALREADY_COMMITTED = 1110;
         public const int TRANSACTION_NOT_FOUND = 1111;
 
-        // The OtherUser fields a UserData does not hold, as a user sees a club it has not met.
-        private static readonly JsonObject MATCH_OTHER_USER_EXTRA = new JsonObject
-        {
-            ["tutorial_status"] = 0,
-            ["helper_user_footballer"] = null,
-            ["friendship"] = 0,
-            ["friend_chat_room_no"] = "",
-            ["teacher_disciple"] = 0,
-            ["trade_alive"] = 0,
-            ["trade_created_at"] = "",
-            ["client_edition"] = 0,
-        };
-
         partial void registerMatch()
         {
             m_endpoints["get_friend_match_opponents"] = friendMatchOpponent;
@@ -57,21 +44,18 @@ namespace GameServer
             JsonObject other = matchUserById((int?)request["opponent_id"] ?? 0);
             if (other == null || other == user)
                 return status(USER_NOT_FOUND);
-            return ok(new JsonObject { ["opponent"] = matchOpponent(other, null) });
+            return ok(new JsonObject { ["opponent"] = matchOpponent(user, other, null) });
         }
 
-        // An Opponent: the club as a user sees a club it has not met, the team it plays with (its main team unless the
-        // deck is given) and its footballers.
-        private static JsonObject matchOpponent(JsonObject other, int? deckNum)
+        // An Opponent: the club as the viewer sees it (its friendship too), the team it plays with (its main team unless
+        // the deck is given) and its footballers.
+        private JsonObject matchOpponent(JsonObject viewer, JsonObject other, int? deckNum)
         {
-            var otherUser = (JsonObject)other["user"].DeepClone();
-            foreach (var pair in MATCH_OTHER_USER_EXTRA)
-                otherUser[pair.Key] = pair.Value?.DeepClone();
             var teams = ((JsonArray)other["user_teams"]).Cast<JsonObject>();
             JsonObject team = teams.FirstOrDefault(t => deckNum == null ? (int?)t["main_deck_flag"] == 1 : (int)t["deck_num"] == deckNum) ?? teams.First();
             return new JsonObject
             {
-                ["other_user"] = otherUser,
+                ["other_user"] = otherUserOf(viewer, other),
                 ["user_team"] = team.DeepClone(),
                 ["user_footballers"] = other["user_footballers"].DeepClone(),
             };
