@@ -156,21 +156,18 @@ public class MatchTests
     }
 
     [Fact]
-    public void AFriendlyMatchsResultHasNoHeaderReturnAndItsNextLeadsToASecondMatch()
+    public void AFriendlyMatchsResultHasNoHeaderReturnAndItsNextEndsTheMatch()
     {
         string rival = knownRival();
         Runner runner = Session.StartAtTop("FC No Return");
         TheGame game = startFriendlyMatch(runner, rival);
         playToTheResult(runner, game);
 
-        // The result's header (NORETURN_NOFOOTER) shows no return: its Next alone leaves, the match's game with it,
-        // and a second friendly match plays to its result.
+        // The result's header (NORETURN_NOFOOTER) shows no return: its Next alone leaves, the match's game with it
+        // (the friend button's test plays a second friendly after it).
         Assert.Matches("^(not found|inactive)", runner.Execute("click " + Runner.PathOf(MenuCommon.Instance.e_HeaderButton[(int)HEADER_BUTTON.BACK_BUTTON])));
         Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
         Assert.True(runner.RunUntil(() => !game && Session.IsActive(SceneChanger.SceneName.FRIENDLY_MATCH), 30 * 60));
-        game = startFriendlyMatch(runner, rival);
-        playToTheResult(runner, game);
-        Assert.Empty(s_exceptions);
     }
 
     [Fact]
