@@ -73,7 +73,10 @@ namespace UnityEngine.Networking
         static readonly HttpClient s_client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true, UseCookies = false });
         static readonly List<Task> s_pending = new List<Task>();
 
-        /// <summary>Blocks until every request in flight has its answer (the player calls it before each frame, so a request answers within the frame after it was sent).</summary>
+        /// <summary>Frames a request's answer takes to reach the game, as a network's delay: it is handed on no sooner than this many frames after the one that sent it.</summary>
+        public const int LatencyFrames = 4;
+
+        /// <summary>Blocks until every request in flight has its answer (the player calls it before each frame; PollAll hands each on once its delay is over).</summary>
         public static void WaitPending()
         {
             Task[] tasks;
@@ -86,6 +89,7 @@ namespace UnityEngine.Networking
         CancellationTokenSource m_cts;
         UnityWebRequestAsyncOperation m_op;
         volatile bool m_done;
+        int m_sentFrame;
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -107,7 +111,7 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
-        // As on the player, a sent request is done from the frame after its answer came (PollAll), never within the frame that sent it.
+        // As on the player, a sent request is done from a frame after its answer came (PollAll), never within the frame that sent it.
         public bool isDone { get { return m_op != null ? m_op.isDone : m_done; } }
         public bool isNetworkError { get { return result == Result.ConnectionError; } }
         public bool isHttpError { get { return result == Result.ProtocolError; } }
@@ -126,6 +130,7 @@ namespace UnityEngine.Networking
         {
             if (m_op != null) return m_op;
             m_op = new UnityWebRequestAsyncOperation { webRequest = this };
+            m_sentFrame = Time.frameCount;
             var msg = new HttpRequestMessage(new HttpMethod(method), url);
             if (uploadHandler != null && uploadHandler.data != null)
             {
@@ -207,11 +212,11 @@ namespace UnityEngine.Networking
 
         static readonly List<UnityWebRequest> s_live = new List<UnityWebRequest>();
         internal static void Track(UnityWebRequest r) { lock (s_live) s_live.Add(r); }
-        /// <summary>Completes, on the main thread, the operations whose answer has come.</summary>
+        /// <summary>Completes, on the main thread, the operations whose answer has come and whose delay is over.</summary>
         internal static void PollAll()
         {
             UnityWebRequest[] live;
-            lock (s_live) { live = s_live.Where(r => r.m_done).ToArray(); s_live.RemoveAll(r => r.m_done); }
+            lock (s_live) { live = s_live.Where(r => r.m_done && Time.frameCount >= r.m_sentFrame + LatencyFrames).ToArray(); s_live.RemoveAll(r => live.Contains(r)); }
             foreach (var r in live) r.Poll();
         }
     }
