@@ -49,11 +49,12 @@ public class CareerTests
         return Object.FindObjectsOfType<BaseDialog>().Any(d => d.gameObject.activeInHierarchy);
     }
 
-    // The dialog shown, answered with its button (Yes, No).
+    // The dialog shown with the button (Yes, No), answered with it.
     private static void answer(Runner runner, string button)
     {
         BaseDialog dialog = null;
-        Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, FRAMES));
+        Assert.True(runner.RunUntil(() => (dialog = Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy
+            && runner.Find(Runner.PathOf(d.gameObject) + "/eButton" + button)?.activeInHierarchy == true)) != null, FRAMES));
         runner.RunFrames(10);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(dialog.gameObject) + "/eButton" + button));
     }

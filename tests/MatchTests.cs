@@ -348,10 +348,12 @@ public class MatchTests
         TheGame game = Object.FindObjectOfType<TheGame>();
         if (formationListItem > 0)
         {
-            runner.RunFrames(60);
-            Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/e_FormationBtn"));
+            // Once the formation's loading is over (its panels' reload closes the list).
+            Assert.True(runner.RunUntil(() => !NowLoadingImage.Instance.IsEnable() && !Fader.Instance.IsFade(), 30 * 60));
             runner.RunFrames(30);
-            FormationMenu.FormartionListItem item = Object.FindObjectsOfType<FormationMenu.FormartionListItem>().First(i => i.FormationIndex == formationListItem - 1);
+            Assert.StartsWith("clicked", runner.Execute("click FormationMenu/eTacticalList/e_FormationBtn"));
+            FormationMenu.FormartionListItem item = null;
+            Assert.True(runner.RunUntil(() => (item = Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formationListItem - 1 && i.gameObject.activeInHierarchy)) != null, 30 * 10));
             foreach (string tap in new[] { "click " + Runner.PathOf(item.gameObject), "click FormationWindow/eCloseBtn" })
             {
                 Assert.StartsWith("clicked", runner.Execute(tap));

@@ -435,13 +435,13 @@ public class SocialTests
 		int takerId = (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["user_id"];
 		Assert.Equal(0, (int)Session.Call("send_gift", new JsonObject { ["to_user_id"] = takerId, ["item_id"] = 1 }, giverUuid)["status_code"]);
 		Runner runner = Session.StartAtTop("FC Lucky Taker", uuid);
-		int drinks = GameStateManager.HaveItemStack(1);
 
 		// Top's box button: the gift listed, received with its button.
 		does(runner, "click Box_Btn");
 		UserBoxScene scene = null;
 		Assert.True(runner.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<UserBoxScene>()) != null && scene.GetComponentsInChildren<PresentPanel>().Length == 1, FRAMES));
 		runner.RunFrames(10);
+		int drinks = GameStateManager.HaveItemStack(1);
 		does(runner, "click " + Runner.PathOf(scene.GetComponentInChildren<PresentPanel>().eGetBtn));
 		Assert.True(runner.RunUntil(() => scene.GetComponentsInChildren<PresentPanel>().Length == 0, FRAMES));
 		Assert.Equal(drinks + 1, GameStateManager.HaveItemStack(1));

@@ -187,7 +187,8 @@ namespace Phoenix
                 late = s_sockets.SelectMany(x => x.m_pending.Values).Where(x => !x.answered && x.deadline <= DateTime.UtcNow).ToArray();
                 s_sockets.RemoveAll(x => x.state == State.Closed && x.m_pending.Count == 0);
             }
-            foreach (var pair in received) pair.Key.HandOn(pair.Value);
+            // What a socket received before the game closed it is dropped: a client hands it on as it comes, before the close.
+            foreach (var pair in received) if (pair.Key.state == State.Open) pair.Key.HandOn(pair.Value);
             foreach (var push in late) push.Deliver(new Reply { replyStatus = Reply.Status.Timeout });
         }
 
