@@ -19,10 +19,10 @@ public class NetworkTests
         return (int)Session.Call(endpoint, request, uuid)["status_code"] == 0;
     }
 
-    private Runner startOnTitle()
+    internal static Runner startOnTitle(string dataDir)
     {
         TitleScene.IsOpeningEnd = false;
-        Runner runner = PlayerStart.Create(m_dataDir, Session.Url);
+        Runner runner = PlayerStart.Create(dataDir, Session.Url);
         Assert.True(PlayerStart.Boot(runner, 30 * 60));
         Assert.True(runner.RunUntil(() => SceneChanger.Instance.IsActive(SceneChanger.SceneName.TITLE)
             && !SceneChanger.Instance.IsSceneChanging, 30 * 60));
@@ -43,7 +43,7 @@ public class NetworkTests
 
     // The assistant's words (their first page the message named) shown and tapped through: a tap shows
     // the whole page, the next turns it or closes them.
-    private static void closeAssistant(Runner runner, string message)
+    internal static void closeAssistant(Runner runner, string message)
     {
         Assert.True(runner.RunUntil(() => DialogManager.mInstance.IsExistSecretaryDialog, 30 * 30));
         runner.RunFrames(10);
@@ -83,8 +83,52 @@ public class NetworkTests
     [Fact]
     public void NewUserSignsUpAndIsLedThroughTheTutorialIntoTop()
     {
-        Runner runner = startOnTitle();
+        Runner runner = startOnTitle(m_dataDir);
+        string uuid = signUpAndEnterTheTutorialLeague(runner);
+        playTheTutorialMatch(runner, uuid);
 
+        // The tutorial's match is over, its step saved on the server; the result's next shows the
+        // final table of the league's one game, and back goes on to the league's result.
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+        // (with no exception there: the footballers whose faces the screens drew are back in their team, and their
+        // models are built there again)
+        Team team = TeamManager.mInstance.mPlayerTeam;
+        Assert.Empty(Session.ExceptionsWhile(() =>
+        {
+            does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext));
+            Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+            runner.RunFrames(60);
+        }));
+        Assert.All(team.mFieldPlayers.Append(team.mGoalKeeper), footballer => Assert.Same(team.transform, footballer.transform.parent));
+        Assert.Equal("back", runner.Execute("back"));
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
+
+        // The league is won: the champion's ceremony, then the league's result, its award, the area's
+        // result (the area cleared with its only league) and the area's award, each button tapped in
+        // turn; the tutorial goes on to Top, where the game's summary guide opens (ScreensTests
+        // follows it from there into Top).
+        LeagueResultScene leagueResult = UnityEngine.Object.FindObjectOfType<LeagueResultScene>();
+        LeagueResultWait wait = leagueResult.eLeagueResultWait;
+        LeagueDropItem drop = leagueResult.eLeagueDropItem;
+        foreach ((GameObject button, string title) in new[]
+        {
+            (wait.eButton, "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, null),
+            (wait.eButton, "MSG_RESULT_T_AREARESULT"), (drop.eButton, null),
+        })
+        {
+            Assert.True(runner.RunUntil(() => button.activeInHierarchy, 30 * 60));
+            if (title != null)
+                Assert.Equal(TextDataManager.Change(title), wait.eTextTitle.text);
+            does(runner, "click " + Runner.PathOf(button));
+            runner.RunFrames(15);
+        }
+        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
+        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
+    }
+
+    // A new device on the title signs up, scouts in the tutorial and enters its league, up to the tutorial match's screen; its uuid.
+    internal static string signUpAndEnterTheTutorialLeague(Runner runner)
+    {
         // The server does not know this device: the title's log-in leads to the initial
         // registration, whose assistant's guide is tapped away.
         runner.RunFrames(30);
@@ -160,7 +204,12 @@ public class NetworkTests
         }
         answerYes(runner);
         Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.MATCH), 30 * 60));
+        return uuid;
+    }
 
+    // The tutorial match from its screen, through its formation's swap and half time's substitution, to its result.
+    internal static void playTheTutorialMatch(Runner runner, string uuid)
+    {
         // The match screen's formation: the assistant asks for a swap, an arrow points from a bench
         // footballer to the tenth starter, and the player drags the one onto the other.
         runner.RunFrames(90);
@@ -200,44 +249,6 @@ public class NetworkTests
         does(runner, "click m_KickoffButton");
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && isActive(SceneChanger.SceneName.MATCH), 30 * 600));
         Assert.Contains(substitute, game.m_PlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>()));
-
-        // The tutorial's match is over, its step saved on the server; the result's next shows the
-        // final table of the league's one game, and back goes on to the league's result.
-        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
-        // (with no exception there: the footballers whose faces the screens drew are back in their team, and their
-        // models are built there again)
-        Team team = TeamManager.mInstance.mPlayerTeam;
-        Assert.Empty(Session.ExceptionsWhile(() =>
-        {
-            does(runner, "click " + Runner.PathOf(UnityEngine.Object.FindObjectOfType<ResultWindowManager>().eNext));
-            Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
-            runner.RunFrames(60);
-        }));
-        Assert.All(team.mFieldPlayers.Append(team.mGoalKeeper), footballer => Assert.Same(team.transform, footballer.transform.parent));
-        Assert.Equal("back", runner.Execute("back"));
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.LEAGUE_RESULT), 30 * 60));
-
-        // The league is won: the champion's ceremony, then the league's result, its award, the area's
-        // result (the area cleared with its only league) and the area's award, each button tapped in
-        // turn; the tutorial goes on to Top, where the game's summary guide opens (ScreensTests
-        // follows it from there into Top).
-        LeagueResultScene leagueResult = UnityEngine.Object.FindObjectOfType<LeagueResultScene>();
-        LeagueResultWait wait = leagueResult.eLeagueResultWait;
-        LeagueDropItem drop = leagueResult.eLeagueDropItem;
-        foreach ((GameObject button, string title) in new[]
-        {
-            (wait.eButton, "MSG_RESULT_T_LEAGUERESULT"), (drop.eButton, null),
-            (wait.eButton, "MSG_RESULT_T_AREARESULT"), (drop.eButton, null),
-        })
-        {
-            Assert.True(runner.RunUntil(() => button.activeInHierarchy, 30 * 60));
-            if (title != null)
-                Assert.Equal(TextDataManager.Change(title), wait.eTextTitle.text);
-            does(runner, "click " + Runner.PathOf(button));
-            runner.RunFrames(15);
-        }
-        Assert.True(runner.RunUntil(() => isActive(SceneChanger.SceneName.TOP), 30 * 60));
-        Assert.True(runner.RunUntil(() => UnityEngine.Object.FindObjectOfType<SimpleTutorialDialog>() != null, 30 * 30));
     }
 
     [Fact]
@@ -257,7 +268,7 @@ public class NetworkTests
     [Fact]
     public void RefusedCallShowsTheErrorDialog()
     {
-        Runner runner = startOnTitle();
+        Runner runner = startOnTitle(m_dataDir);
         Network.MessageBase answered = null;
 
         // Not logged in and unknown to the server: saving is refused, and the callback leaves the

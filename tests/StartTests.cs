@@ -86,6 +86,30 @@ public class StartTests
         Assert.Contains(reserveId, TeamManager.mInstance.mPlayerTeam.mFieldPlayers.Select(p => p.GetComponent<Player>().m_OwnedFootballerID));
     }
 
+    // A new device whose tutorial stopped at its league's match (entered, its formation reached, the app then closed) starts
+    // again: Top's career button leads back to the match (the career answers its "go on with the match?" itself, and the
+    // answer's scene change comes once the career's own change is over), which plays to its result, and the tutorial goes on.
+    [Fact]
+    public void ATutorialStoppedAtItsLeagueMatchPlaysItAtTheNextStart()
+    {
+        string dataDir = Directory.CreateTempSubdirectory("resume").FullName;
+        Runner runner = NetworkTests.startOnTitle(dataDir);
+        string uuid = NetworkTests.signUpAndEnterTheTutorialLeague(runner);
+        runner.RunFrames(90);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<MatchScene>().e_MatchObjectParts[1])));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.FORMATION), 30 * 60));
+
+        // The next start of the app on this device.
+        runner = Session.StartAtTop(uuid: uuid, dataDir: dataDir);
+        NetworkTests.closeAssistant(runner, "MSG_TUTORIAL_S_RESTART01");
+        Assert.StartsWith("clicked", runner.Execute("click career_button"));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 60));
+        NetworkTests.playTheTutorialMatch(runner, uuid);
+        Assert.Equal(TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_MATCH_END.ToID(), (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["v260_tutorial_status"]);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(Object.FindObjectOfType<ResultWindowManager>().eNext)));
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), 30 * 60));
+    }
+
     private static bool isOnTitle()
     {
         return SceneChanger.IsInstance
