@@ -483,6 +483,24 @@ public class CareerTests
     }
 
     [Fact]
+    public void TheLeagueListsRetireButtonLeavesTheEnteredLeagueAndHides()
+    {
+        Runner runner = Session.StartAtTop("FC Retired");
+        string uuid = PlayerPrefs.GetString("UUID");
+
+        // County League entered: the career screen asks whether to go on with its match; no shows area 2's league
+        // list, where County League's panel shows the retire button, whose tap leaves the league and hides it.
+        openCareer(runner, 3);
+        answer(runner, "No");
+        CareerAreaItemPanel panel = null;
+        Assert.True(runner.RunUntil(() => (panel = Object.FindObjectsOfType<CareerAreaItemPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == 3)) != null && panel.eRetireButton.gameObject.activeSelf, FRAMES));
+        runner.RunFrames(60);
+        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eRetireButton.gameObject)));
+        Assert.True(runner.RunUntil(() => !panel.eRetireButton.gameObject.activeSelf, FRAMES));
+        Assert.Null(Session.Call("get_area_stats", new JsonObject { ["area_id"] = 2 }, uuid)["current_league_id"]);
+    }
+
+    [Fact]
     public void RaidMatchIsTakenPartIn()
     {
         Runner runner = Session.StartAtTop("FC Raid");
@@ -615,13 +633,15 @@ public class CareerTests
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
     }
 
-    // The junior area's league won, which opens area 2; the game menu's career.
-    private static void openCareer(Runner runner)
+    // The junior area's league won, which opens area 2 (and the league given entered); the game menu's career.
+    private static void openCareer(Runner runner, int entered = 0)
     {
         string uuid = PlayerPrefs.GetString("UUID");
         Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = 1 }, uuid)["status_code"]);
         JsonNode key = Session.Call("get_career_match_opponent", new JsonObject { ["league_id"] = 1 }, uuid)["transaction_key"];
         Assert.NotEmpty(Session.Call("save_career_match", new JsonObject { ["league_id"] = 1, ["transaction_key"] = key.DeepClone(), ["user_score"] = 1, ["opponent_score"] = 0 }, uuid)["result_area_awards"].AsArray());
+        if (entered > 0)
+            Assert.Equal(0, (int)Session.Call("save_entry_league", new JsonObject { ["league_id"] = entered }, uuid)["status_code"]);
         openGameMenu(runner, 1);
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER), FRAMES));
     }

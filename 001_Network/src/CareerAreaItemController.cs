@@ -73,7 +73,7 @@ public class CareerAreaItemController : DynamicScrollItemController
     /// <summary>リーグ脱退</summary>
     public void OnClickRetireButton(CareerAreaItemPanel.ContentHolder holder, CareerAreaItemPanel panel)
     {
-        eAreaSelect.SendRetireLeague(holder.m_ItemContent.mId, null);
+        eAreaSelect.SendRetireLeague(holder.m_ItemContent.mId, retire => panel.OnUpdateItemPanel(holder.m_itemNo, holder, this));
     }
 
     /// <summary>詳細パネルの開閉</summary>
