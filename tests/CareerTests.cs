@@ -449,6 +449,7 @@ public class CareerTests
         CareerAreaItemPanel panel = null;
         Assert.True(runner.RunUntil(() => (panel = Object.FindObjectsOfType<CareerAreaItemPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == CareerDataManager.Instance.EntriedNormalLeagueId)) != null, FRAMES));
         runner.RunFrames(60);
+        Assert.False(runner.Find("Career/eAreaSelect/eRaidBattleLogWindow").activeSelf);
         // The career's help: the leagues' topic.
         Session.HelpShows(runner, "eAreaSelect/eHelpButton", HelpDefine.HelpID.help_50);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eDetailButton.gameObject)));

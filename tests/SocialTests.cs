@@ -502,7 +502,8 @@ public class SocialTests
 		Assert.True(runner.RunUntil(() => runner.TextOf("ClubInformation/e_ClubBasicInfoPanel/e_TextGreetingValue") == "Let us play again!", FRAMES));
 		Assert.Equal(3, (int)Session.Call("get_user", new JsonObject(), uuid)["other_user"]["club_phrase_id"]);
 
-		// The battle detail opened and closed with a tap on it; back then leaves the club information.
+		// The battle detail, hidden on opening, opened and closed with a tap on it; back then leaves the club information.
+		Assert.False(runner.Find("ClubInformation/e_RaidBattleLogWindow").activeSelf);
 		does(runner, "click e_ClubMyInfoPanel/e_TextBattleDetailBtn");
 		Assert.True(runner.RunUntil(() => runner.Find("ClubInformation/e_RaidBattleLogWindow").activeSelf, FRAMES));
 		runner.RunFrames(5);

@@ -140,7 +140,9 @@ public static class PlayerStart
         // its stats part (hidden too) holds the stats window (StatsWindowManager), which the result's stats button opens.
         Engine.FileValues["MatchScene.e_ResultWindowManager"] = "eResult";
         Engine.FileComponents["MatchScene.eStats"] = "StatsWindowManager";
-        Engine.FileInactive = new[] { "MatchScene.eResult", "MatchScene.eStats", "CupScene.e_CupRanking", "CupScene.e_CupMatchList", "CupScene.e_CupInfoPanel" };
+        // The career screen's and the club information's legend windows (RaidBattleLogWindow) are saved hidden until opened.
+        Engine.FileInactive = new[] { "MatchScene.eResult", "MatchScene.eStats", "CupScene.e_CupRanking", "CupScene.e_CupMatchList", "CupScene.e_CupInfoPanel",
+            "CareerAreaSelect.eRaidBattleLogWindow", "ClubInformation.e_RaidBattleLogWindow" };
         // The result's friend and rematch locks are the LockButtons of their buttons' objects.
         Engine.FileValues["ResultWindowManager.e_LockFriendButton"] = "eFriend";
         Engine.FileValues["ResultWindowManager.e_LockRematchButton"] = "eRematch";
