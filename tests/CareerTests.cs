@@ -500,6 +500,9 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eRetireButton.gameObject)));
         Assert.True(runner.RunUntil(() => !panel.eRetireButton.gameObject.activeSelf, FRAMES));
         Assert.Null(Session.Call("get_area_stats", new JsonObject { ["area_id"] = 2 }, uuid)["current_league_id"]);
+        // The career opened again from the menu shows the area list.
+        openGameMenu(runner, 1);
+        Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CAREER) && shows(TextDataManager.Change("MSG_AREA_T_AREA")), FRAMES));
     }
 
     [Fact]

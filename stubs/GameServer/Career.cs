@@ -153,12 +153,13 @@ namespace GameServer
             return ok(answer);
         }
 
-        // retire_league: leaves the league entered.
+        // retire_league: leaves the league entered, and its area, as the league's end does.
         private JsonObject retireLeague(JsonObject user, JsonObject request)
         {
             JsonObject state = career(user);
             if ((int?)state["league_id"] != ((int?)request["league_id"] ?? 0))
                 return status(INVALID_REQUEST_PARAMETER);
+            state["area_id"] = null;
             state["league_id"] = null;
             state["table"] = null;
             state["transaction_key"] = null;
