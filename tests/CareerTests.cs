@@ -470,13 +470,25 @@ public class CareerTests
     {
         Runner runner = Session.StartAtTop("FC Listed");
 
-        // Area 2's panel: its league list, whose County League's match button shows the league's entry dialog; yes goes
-        // on to County League's match, played to its result.
+        // The legend buttons shown on the league's panels of the list.
+        int[] legendButtons(int league) => Object.FindObjectsOfType<CareerAreaItemPanel>().Where(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == league)
+            .Select(p => new[] { p.eLegendButtonNormal, p.eLegendButtonFieldEffect }.Count(b => b.gameObject.activeSelf)).ToArray();
+        // Area 1's panel: its league list, where Junior League (no raid comes on in it, no legend) shows no legend button;
+        // the header's return goes back to the areas.
         openCareer(runner);
+        Assert.True(clickPanel(runner, 1));
+        Assert.True(runner.RunUntil(() => legendButtons(1).Length == 1, FRAMES));
+        runner.RunFrames(60);
+        Assert.Equal(new[] { 0 }, legendButtons(1));
+        Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_Header/LeftFitUI/Return"));
+        // Area 2's panel: its league list, where Local League (a raid comes on in it) shows one legend button and County League
+        // none; County League's match button shows the league's entry dialog; yes goes on to its match, played to its result.
         Assert.True(clickPanel(runner, 2));
         CareerAreaItemPanel panel = null;
         Assert.True(runner.RunUntil(() => (panel = Object.FindObjectsOfType<CareerAreaItemPanel>().FirstOrDefault(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == 3)) != null, FRAMES));
         runner.RunFrames(60);
+        Assert.Equal(new[] { 1 }, legendButtons(2));
+        Assert.Equal(new[] { 0 }, legendButtons(3));
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eMatchButton.gameObject)));
         answer(runner, "Yes");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));

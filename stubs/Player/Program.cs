@@ -341,6 +341,10 @@ public static class PlayerStart
         Engine.FileCalls["CareerAreaItemPanel.eMatchButton"] = "OnClickSelectButton()";
         Engine.FileCalls["CareerAreaItemPanel.eLegendButtonNormal"] = "OnClickLegendButton()";
         Engine.FileCalls["CareerAreaItemPanel.eLegendButtonFieldEffect"] = "OnClickLegendButton()";
+        // Each legend button lies in its parts, shown for a league with a field effect or for one without.
+        Engine.FileValues["CareerAreaItemPanel.eFieldEffectParts"] = Engine.FileValues["CareerAreaItemPanel.eNormalParts"] = "1";
+        Engine.FileSharedSlots["CareerAreaItemPanel.eFieldEffectParts"] = "0=eLegendButtonFieldEffect";
+        Engine.FileSharedSlots["CareerAreaItemPanel.eNormalParts"] = "0=eLegendButtonNormal";
         Engine.FileCalls["LeagueSituationScene/eRankingButton"] = "OnButtonClickRaking()";
         Engine.FileCalls["LeagueSituationScene/eMissionInfoButton"] = "OnButtonClickMissionInfo()";
         // The cup's panel: its help button (a help opener on it), award list (the cup's information, hidden until then, its

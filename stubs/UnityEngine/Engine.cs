@@ -319,8 +319,8 @@ namespace UnityEngine
         /// in the game's files, in order ("PlayerPanel,DragAndDrop"), the field's component among them where the file's is of a
         /// derived type ("Type.field[N]" for the N-th slot of an array, from 0, alone); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileComponents = new Dictionary<string, string>();
-        /// <summary>An array of components the code sized whose file points a slot at the object of another ("Type.field" to
-        /// "slot=other", several joined by commas), or each slot at the object of that slot of another array of the component
+        /// <summary>An array of components or objects the code sized whose file points a slot at the object of another ("Type.field" to
+        /// "slot=other", several joined by commas; of objects, other is a field), or each slot at the object of that slot of another array of the component
         /// ("otherField"); the start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileSharedSlots = new Dictionary<string, string>();
         /// <summary>The toggles of an array ("Type.field") the files put in one toggle group, a group's slots (from 0) joined by
@@ -371,10 +371,12 @@ namespace UnityEngine
                         f.SetValue(target, v = text);
                     // an array the code sized itself: the scene file would hold its objects, so each empty slot gets a blank child
                     // (of prefabs, for a field named for them: assets outside every scene)
-                    // (or each on the object of the same slot of another array, FileSharedSlots' "field": a trophy's slot, its button's)
+                    // (or each on the object of the same slot of another array, FileSharedSlots' "field": a trophy's slot, its button's;
+                    // or a slot on the object of another field, "slot=field": a league panel's parts, its legend button)
                     if (v is GameObject[] gos && depth <= FillDepth)
                         for (int i = 0; i < gos.Length; i++)
-                            if (!gos[i] && FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string slotsOn) && t.GetField(slotsOn)?.GetValue(target) is Component[] on && i < on.Length && on[i]) gos[i] = on[i].gameObject;
+                            if (!gos[i] && FileSharedSlots.TryGetValue(t.FullName + "." + f.Name, out string slotsOn) && (slotsOn.Split(',').FirstOrDefault(slotPair => slotPair.StartsWith(i + "=")) is string onField
+                                ? t.GetField(onField.Substring(onField.IndexOf('=') + 1))?.GetValue(target) as Component : t.GetField(slotsOn)?.GetValue(target) is Component[] on && i < on.Length ? on[i] : null) is Component shared && shared) gos[i] = shared.gameObject;
                             else if (!gos[i]) { var g = gos[i] = new GameObject(f.Name) { m_placeholder = true, m_isAsset = true }; if (f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0) { g.transform.SetParentInternal(c.transform); g.m_isAsset = false; } HoldFileComponents(g, target, t, f, depth, i); WireFileCalls(c, t, f, g, i); if (g.activeInHierarchy) g.Activate(); }
                     // the same for an array of components: each empty slot a blank child holding the component
                     if (v is Component[] comps && depth <= FillDepth && !ConcreteFor(ft.GetElementType()).IsAbstract)
