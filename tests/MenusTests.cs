@@ -78,7 +78,16 @@ public class MenusTests
 
         // Another formation picked from the formation list, the list closed.
         int formation = Enumerable.Range(0, team.mSelectableFormatons.Length).First(i => team.mSelectableFormatons[i] && i != team.SelectedFormationIndex);
+        // (once the panels' reload at the start, which closes the list, is over)
+        m_runner.RunFrames(30);
         does("click eTacticalList/e_FormationBtn");
+        // Its explanation's toggle, once the list is shown, shows the explanation and hides it again.
+        m_runner.RunFrames(30);
+        GameObject explanation = m_runner.Find("FormationWindow/eExplainWindow");
+        does("click eExplainToggle");
+        Assert.True(explanation.activeSelf);
+        does("click eExplainToggle");
+        Assert.True(m_runner.RunUntil(() => !explanation.activeSelf, 30 * 5));
         FormationMenu.FormartionListItem item = null;
         Assert.True(m_runner.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FormationMenu.FormartionListItem>().FirstOrDefault(i => i.FormationIndex == formation)) != null, 30 * 60));
         does("click " + Runner.PathOf(item.gameObject));

@@ -556,10 +556,13 @@ public static class PlayerStart
         Engine.FileCalls["PlayerEditWindow/eCloseButton"] = "OnClickClose()";
         // The mini-games' pause button (its dialog's answers resume or retire).
         Engine.FileCalls["MiniGame.Pause.e_Button"] = "OnClickPause(true)";
-        // Formation: the formation list's button, the edit's save button (the Edit slot of the start buttons).
+        // Formation: the formation list's button (its close and its explanation's toggle), the edit's save button (the Edit slot of the start buttons).
         Engine.FileCalls["FormationMenu.TacticalManager.e_FormationBtn"] = "OnClickFormation()";
         Engine.FileCalls["FormationMenu.StartButton.eButtons[0]"] = "OnClickSaveBtn()";
         Engine.FileCalls["FormationMenu.FormartionList/eCloseBtn"] = "OnClickClose()";
+        Engine.FileCalls["FormationMenu.FormartionList.eExplainToggle"] = "ValueChanged:OnValueChangedExplain(*)";
+        // The explanation's clips: its controller sits beside its animator.
+        Engine.FileValues["FormationMenu.FormartionExplain.eAnimControl"] = "eAnim";
         // The header's coin button opens the shop, as its iC coin button does. Others: the notice time's start and end toggles
         // switch its window's side, its OK and cancel texts are its buttons; a label toggle sits on its toggle's object
         // (LabelToggle needs the Toggle), the achievements' tabs' too. News: its page arrows and news button.
