@@ -327,6 +327,8 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
+        // Its rank's label takes no tap: only the rank button, shown while the league is entered, opens the table.
+        Engine.FileCalls["CareerDetailLeaguePanel.eRankText"] = "";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
         Engine.FileValues["CareerDetailLeaguePanel.eRankTexture"] = "4";
         // The career's special area lock button and its two tabs (TabMode order, buttons no field points at), its area change

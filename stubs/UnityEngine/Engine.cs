@@ -256,8 +256,8 @@ namespace UnityEngine
         /// one of the component holding the field ("Type.Method": of the component of that type at or above it), the argument
         /// the one the file passes ("#": the slot's index; "*": the event's own value, as a dynamic call takes it; none: no
         /// argument); none where the holder has no such method. "EndEdit:Method()" for its InputField's end of editing. "Type/PATH"
-        /// for an object no field points at: the one at PATH under the component's object ("Type/": that object itself). The
-        /// start, stubs/Player, names them.</summary>
+        /// for an object no field points at: the one at PATH under the component's object ("Type/": that object itself). "": the
+        /// file wires none there. The start, stubs/Player, names them.</summary>
         public static Dictionary<string, string> FileCalls = new Dictionary<string, string>();
         /// <summary>The calls a field's object takes where FileCalls names none (the component's type, the field, the slot or -1;
         /// null for none): the start's rule from names. Such a call gives way to the listeners the game's code adds to the event.</summary>
@@ -286,7 +286,7 @@ namespace UnityEngine
         }
         static void WireCalls(Component owner, string calls, GameObject go, int slot, bool named = false)
         {
-            foreach (string call in calls.Split(';'))
+            foreach (string call in calls.Split(';', StringSplitOptions.RemoveEmptyEntries))
             {
                 int colon = call.IndexOf(':'), open = call.IndexOf('(');
                 string method = call.Substring(colon + 1, open - colon - 1), argument = call.Substring(open + 1, call.Length - open - 2);
