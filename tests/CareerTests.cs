@@ -453,9 +453,18 @@ public class CareerTests
         Assert.False(runner.Find("Career/eAreaSelect/eRaidBattleLogWindow").activeSelf);
         // The career's help: the leagues' topic.
         Session.HelpShows(runner, "eAreaSelect/eHelpButton", HelpDefine.HelpID.help_50);
-        Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eDetailButton.gameObject)));
+        // Its detail closed again leaves the league's panel, its match button with it; opened again, its rank button.
+        string detailButton = "click " + Runner.PathOf(panel.eDetailButton.gameObject);
         CareerDetailLeaguePanel detail = null;
-        Assert.True(runner.RunUntil(() => (detail = Object.FindObjectsOfType<CareerDetailLeaguePanel>().FirstOrDefault(d => d.eRankButton.gameObject.activeInHierarchy)) != null, FRAMES));
+        bool opened() => (detail = Object.FindObjectsOfType<CareerDetailLeaguePanel>().FirstOrDefault(d => d.eRankButton.gameObject.activeInHierarchy)) != null;
+        Assert.StartsWith("clicked", runner.Execute(detailButton));
+        Assert.True(runner.RunUntil(opened, FRAMES));
+        Assert.StartsWith("clicked", runner.Execute(detailButton));
+        Assert.True(runner.RunUntil(() => detail == null, FRAMES));
+        Assert.True(panel != null && panel.eMatchButton.gameObject.activeInHierarchy);
+        Assert.Equal(TextDataManager.Change("MSG_CAREER_B_DETAIL_OPEN"), panel.eDetailButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.StartsWith("clicked", runner.Execute(detailButton));
+        Assert.True(runner.RunUntil(opened, FRAMES));
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(detail.eRankButton.gameObject)));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
         LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);

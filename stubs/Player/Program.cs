@@ -325,6 +325,8 @@ public static class PlayerStart
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eScrollContent"] = "DynamicScrollList,CareerAreaItemController";
         Engine.FileComponents["Career/DynamicScrollList.eScrollItemBase"] = "CareerAreaItemPanel";
         Engine.FileComponents["CareerListSwitcher+ListSwitchDesc.eDetailPanel"] = "CareerDetailLeaguePanel";
+        // The arrow drawn beside an opened detail holds its marker (CareerExpandPanelArrow), by which closing finds and removes it.
+        Engine.FileComponents["CareerListSwitcher.eExpandPanelArrow"] = "CareerExpandPanelArrow";
         Engine.FileCalls["CareerAreaItemPanel.eDetailButton"] = "OnClickDetailButton()";
         Engine.FileCalls["CareerDetailLeaguePanel.eRankButton"] = "OnClickRankButton()";
         // Its rank shows as the league situation's does: a texture for no rank and one for each of the first three.
