@@ -498,6 +498,14 @@ public class CareerTests
         runner.RunFrames(60);
         Assert.Equal(new[] { 1 }, legendButtons(2));
         Assert.Equal(new[] { 0 }, legendButtons(3));
+        // Local League's detail open, County League's opened closes it: its button shows open again.
+        CareerAreaItemPanel local = Object.FindObjectsOfType<CareerAreaItemPanel>().Single(p => p.gameObject.activeInHierarchy && p.ContentArea?.mId == 2);
+        foreach (CareerAreaItemPanel opened in new[] { local, panel })
+        {
+            Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(opened.eDetailButton.gameObject)));
+            runner.RunFrames(60);
+        }
+        Assert.Equal(TextDataManager.Change("MSG_CAREER_B_DETAIL_OPEN"), local.eDetailButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(panel.eMatchButton.gameObject)));
         answer(runner, "Yes");
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));

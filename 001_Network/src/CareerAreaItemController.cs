@@ -86,6 +86,9 @@ public class CareerAreaItemController : DynamicScrollItemController
             panel.SetDetailButtonText(true);
             return;
         }
+        // 開いていた他の項目の詳細は閉じられる: そのボタン表示も戻す
+        foreach (CareerAreaItemPanel other in GetComponentsInChildren<CareerAreaItemPanel>())
+            other.SetDetailButtonText(true);
         CareerDetailPanel detail = eListSwitcher.JointDetailPanel(expand_trans, panel.eDetailAnchor);
         if (detail != null)
         {
