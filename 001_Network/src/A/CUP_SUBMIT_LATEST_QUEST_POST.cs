@@ -149,9 +149,9 @@ namespace A
             }
 
             List<object> regulation_obj = null;
-            // The regulation list is read from the "jackpot" key. If that read fails, the whole
+            // The regulation list is read from the "regulation_check" key. If that read fails, the whole
             // response is rejected.
-            if (!TryParseData(data, "jackpot", out regulation_obj))
+            if (!TryParseData(data, "regulation_check", out regulation_obj))
             {
                 return false;
             }
