@@ -268,7 +268,7 @@ namespace A
             AvailableServers = new ca[]
             {
                 server05, server04, server15, server16, server02, server13, server03, server11,
-                server12, server06, server07, server08, server09, server10, PublicServer, server03
+                server12, server06, server07, server08, server09, server10, PublicServer, mainServer
             };
             CommonText = c.amj(16232);
             // LongInterval is 2 minutes and ShortInterval is 10 seconds.
