@@ -104,7 +104,7 @@ public class AdvertisePlayerSetting : MonoBehaviour {
 				ua.CopyFrom (uniform);
 				ua.player_type = is_fieldplayer ? PlayerAvatarType.FieldPlayer : PlayerAvatarType.GoalKeeper;
 
-				m_avatar = AvatarController.CreateDummy (uniform, m_bodyTextures);
+				m_avatar = AvatarController.CreateDummy (ua, m_bodyTextures);
 				m_Player = m_avatar.gameObject;
 				m_Player.name = "DummyPlayer";
 			}
