@@ -57,7 +57,7 @@ public class AfterimageEmitter : MonoBehaviour
         var target_anim_obj = target_obj.GetComponentInChildren<Animator>();
         // Avatars driven by an Animator controller replay their states and bool parameters;
         // otherwise the legacy Animation component is replayed.
-        if (target_anim_obj.runtimeAnimatorController != null)
+        if (target_anim_obj != null && target_anim_obj.runtimeAnimatorController != null)
         {
             yield return StartCoroutine(AfterimageAnimatorUpdater(cut_scene_trans, target_trans, target_anim_obj));
         }
@@ -230,11 +230,14 @@ public class AfterimageEmitter : MonoBehaviour
             }
         }
 
-        var m_after_anim = m_afterimage.GetComponent<Animation>();
+        var m_after_anim = m_afterimage.GetComponentInChildren<Animation>();
         // Seeks the clip to the recorded time before cross-fading, so playback resumes at the
         // moment that was sampled.
-        m_after_anim[target_anim_list[0]].time = target_anim_times[0];
-        m_after_anim.CrossFade(target_anim_list[0]);
+        if (target_anim_list[0] != string.Empty)
+        {
+            m_after_anim[target_anim_list[0]].time = target_anim_times[0];
+            m_after_anim.CrossFade(target_anim_list[0]);
+        }
 
         var index = 0;
 
