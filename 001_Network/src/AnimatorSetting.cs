@@ -16,11 +16,15 @@ public class AnimatorSetting : MonoBehaviour
 
     public void ReleasePlayer()
     {
-        // A player borrowed from the team is handed back: the added Animator is removed, its own
-        // animator rebound, and it is reparented.
+        // A player borrowed from the team is handed back: any Animator other than its own is removed,
+        // its own animator rebound, and it is reparented.
         if (m_pre_parent)
         {
-            Destroy(m_player.GetComponent<Animator>());
+            Animator addedAnimator = m_player.GetComponent<Animator>();
+            if (addedAnimator != m_pre_animator)
+            {
+                Destroy(addedAnimator);
+            }
 
             m_pre_animator.Rebind();
 
