@@ -387,6 +387,8 @@ namespace Arena
 
                                     break;
                                 }
+
+                                break;
                             }
 
                             m_championshipState = CHAMPIONSHIP_STATE.WAIT;
