@@ -852,7 +852,10 @@ namespace Arena
                         if (response.m_playGachaResult != null)
                         {
                             mPlayGachaData = response.m_playGachaResult;
-                            mGachaInfoData.mNewFlag = 1;
+                            if (mGachaInfoData != null)
+                            {
+                                mGachaInfoData.mNewFlag = 1;
+                            }
                         }
                         break;
 					case Network.StatusCode.ARENA_GACHA_EXPIRED:
