@@ -52,8 +52,18 @@ public class AssetBundleLoader : MonoBehaviour
 			return m_instance;
 		}
 	}
+	private static bool m_isCloning = false;	// Clone中はAwakeで破棄しない
 	public static AssetBundleLoader Clone() {
-		return Instantiate<AssetBundleLoader>( mInstance );
+		AssetBundleLoader source = mInstance;
+		m_isCloning = true;
+		try
+		{
+			return Instantiate<AssetBundleLoader>( source );
+		}
+		finally
+		{
+			m_isCloning = false;
+		}
 	}
 
 	//=============================================
@@ -61,13 +71,13 @@ public class AssetBundleLoader : MonoBehaviour
 	//=============================================
 	public void Awake()
 	{		
-		// The first instance becomes the singleton. Any later copy destroys its own GameObject.
+		// The first instance becomes the singleton. Any later copy not made by Clone destroys its own GameObject.
 		if(m_instance == null)
 		{
 			m_instance = this;
 			CommonObject.Instance.Attach( this.gameObject );
 		}
-		else
+		else if(!m_isCloning)
 		{
 			Destroy(this.gameObject);
 		}
