@@ -352,7 +352,7 @@ public class AwardDialog : Dialog
 		if(state != Status.Normal){
 			return;
 		}
-		SetResult(0);
+		SetResult((int)Result.Close);
 
 		// サウンド
 		Sound.PlayCancelSE();
@@ -367,7 +367,7 @@ public class AwardDialog : Dialog
 
 		GameObject gobj = GetButton(idnt);
 		Button button = gobj.transform.GetComponent<Button>();
-		button.GetComponent<GUIText>().text = label;
+		button.GetComponentInChildren<Text>().text = label;
 	}
 
 	/// <summary>
