@@ -412,7 +412,7 @@ public class BaseDialog : Dialog
         {
                 GameObject button = this.GetButton(idnt);
                 UnityEngine.UI.Button btnComponent = button.transform.GetComponent<Button>();
-                btnComponent.GetComponent<GUIText>().text = label;
+                btnComponent.GetComponentInChildren<Text>().text = label;
         }
 
         /// <summary>
