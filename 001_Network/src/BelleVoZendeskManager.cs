@@ -137,9 +137,11 @@ public class BelleVoZendeskManager : ZendeskManager<BelleVoZendeskManager>
 			return NULL_VALUE;
 		}
 
-		// A missing nationality_id becomes 0 through GetValueOrDefault before the lookup; the
-		// lookup results are used without null checks.
-		return RegionDataManager.Get( NationalityDataManager.Get( GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault() ).region_id ).country_code;
+		// A missing nationality_id becomes 0 through GetValueOrDefault before the lookup; a
+		// lookup that finds no entry gives the null value.
+		var nationality = NationalityDataManager.Get( GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault() );
+		var region = nationality == null ? null : RegionDataManager.Get( nationality.region_id );
+		return region == null ? NULL_VALUE : region.country_code;
 	}
 
 	/// <summary>
@@ -173,9 +175,9 @@ public class BelleVoZendeskManager : ZendeskManager<BelleVoZendeskManager>
 		}
 
 		var NationalityData = NationalityDataManager.Get(GameStateManager.mUserData.mValue.nationality_id.GetValueOrDefault());
-		var regionData = RegionDataManager.Get(NationalityData.region_id);
+		var regionData = NationalityData == null ? null : RegionDataManager.Get(NationalityData.region_id);
 
-		return regionData.id.ToString();
+		return regionData == null ? NULL_VALUE : regionData.id.ToString();
 	}
 
 	private string getDivision()
