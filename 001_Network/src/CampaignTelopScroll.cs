@@ -276,9 +276,10 @@ public class CampaignTelopScroll : MonoBehaviour
 		{
 			span = new TimeSpan(0);
 		}
-		// The span is added to DateTime(0) so it can be formatted with a date-time pattern; spans
-		// of a day or more wrap into the day field and are not shown as extra hours.
-		string time_text = new DateTime(0).Add(span).ToString(GameCommonManager.GetElapsedHMS());
+		// The span is added to DateTime(0) so it can be formatted with a date-time pattern; the
+		// hour field is replaced with the total hours so spans of a day or more are shown in full.
+		string time_pattern = System.Text.RegularExpressions.Regex.Replace(GameCommonManager.GetElapsedHMS(), "H+", m => "'" + ((int)span.TotalHours).ToString(new string('0', m.Length)) + "'");
+		string time_text = new DateTime(0).Add(span).ToString(time_pattern);
 		sTime = string.Format(TextDataManager.Change("MSG_GAME_B_EVENTTIME"), time_text);
 
 		return sTime;
