@@ -33,7 +33,7 @@ public class CareerAreaItemPanel : MonoBehaviour
 	[SerializeField]
 	private GameObject			m_TapTarget;				// チュートリアル用のタップ対象オブジェクト
 
-	public Button eLegendButton { get { return eLegendButtonFieldEffect.isActiveAndEnabled ? eLegendButtonFieldEffect : eLegendButtonNormal; } }
+	public Button eLegendButton { get { return (m_contentHolder != null ? m_contentHolder.m_HasFieldEffect : eLegendButtonFieldEffect.isActiveAndEnabled) ? eLegendButtonFieldEffect : eLegendButtonNormal; } }
 
 	/// <summary>
 	/// パネルの表示をアップデートするための要素クラス
@@ -205,8 +205,8 @@ public class CareerAreaItemPanel : MonoBehaviour
 			is_legend_exist				= content_holder.m_IsLegendExist;
 		}
 
-		// eLegendButton picks the field-effect variant only when it is active and enabled, so the
-		// part toggles above must run before this line.
+		// eLegendButton picks the field-effect variant when the stored holder has a field effect, so
+		// m_HasFieldEffect above must be set before this line.
 		eLegendButton.gameObject.SetActive(is_legend_exist);
 
 		// 脱退ボタンの表示
