@@ -420,7 +420,7 @@ public class Championship_01_Scene : SceneBaseInMenuCommon
     private void proc_main()
     {       
         // 土台アニメ.
-        if( m_time >= eBoardInTime && false == eBoardObj.activeSelf )
+        if( m_time >= eBoardInTime && null != eBoardObj && false == eBoardObj.activeSelf )
         {
             eBoardObj.SetActive( true );
             if( null != eBoardAnim )
