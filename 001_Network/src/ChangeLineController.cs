@@ -21,6 +21,9 @@ public class ChangeLineController : MonoBehaviour {
 		if( eCamera == null )
 		{
 			GameObject depth21 = GameObject.Find( "Formation/Camera/Main Camera" );
+			if (depth21 == null) {
+				return false;
+			}
 			eCamera = depth21.gameObject.GetComponent<Camera>();
 			if (eCamera == null) {
 				return false;
