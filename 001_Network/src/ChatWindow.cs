@@ -337,6 +337,7 @@ public class ChatWindow : MonoBehaviour
             else
             {
                 ButtonExclusiveControl.GetInstance().Unlock(ButtonExclusiveControl.Layer.Global);
+                m_state = State.IDLE;
                 isSuccess = false;
             }
             return isSuccess;
@@ -461,7 +462,10 @@ public class ChatWindow : MonoBehaviour
                 // タイプと対話相手のIDで絞る
                 var friend = chatData.m_FriendList.Find(x => (x.user_id == room_data.TargetId));
                 // Find returns null when the friend is no longer listed.
-                OnSelectChatFriend(friend, true);
+                if (friend != null)
+                {
+                    OnSelectChatFriend(friend, true);
+                }
             }
         }
     }
