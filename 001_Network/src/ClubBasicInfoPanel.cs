@@ -206,6 +206,19 @@ public class ClubBasicInfoPanel : MonoBehaviour
         }
 
 
+        // 前回のリクエストとアバターを破棄.
+        if (m_RenderRequestHandle != 0)
+        {
+            RenderPlayer.mInstance.RemoveRequest(m_RenderRequestHandle);
+            m_RenderRequestHandle = 0;
+        }
+        if (m_avatar != null)
+        {
+            m_avatar.CleanAvatar(PlayerAvatar.AvatarController.AccessFlag.Normal);
+            Destroy(m_avatar.gameObject);
+            m_avatar = null;
+        }
+
         // アバターコントローラーの作成
         PlayerAvatar.AvatarInfomation avatarInfomation = new PlayerAvatar.AvatarInfomation();
         avatarInfomation.SetInfomation(pc_footballer_data.GetPersonAvatarInfomation());
