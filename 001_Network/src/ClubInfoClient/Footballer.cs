@@ -104,7 +104,10 @@ namespace ClubInfoClient
 				{
 					field_player = m_avatar.gameObject.AddComponent<FieldPlayer>();
 				}
-				setFieldPlayerParameter(field_player, footballer_data);
+				if (footballer_data != null)
+				{
+					setFieldPlayerParameter(field_player, footballer_data);
+				}
 				m_player = field_player;
 			}
 			else
@@ -115,7 +118,10 @@ namespace ClubInfoClient
 				{
 					goal_keeper = m_avatar.gameObject.AddComponent<GoalKeeper>();
 				}
-				setGoalKeeperParameter(goal_keeper, footballer_data);
+				if (footballer_data != null)
+				{
+					setGoalKeeperParameter(goal_keeper, footballer_data);
+				}
 				m_player = goal_keeper;
 			}
 
@@ -142,14 +148,14 @@ namespace ClubInfoClient
 			{
 				if (m_isFieldPlayer)
 				{
-					// Unlike Init, there is no CopyFrom here: the user's own uniform object is
-					// passed in, so the item overrides are written into it.
-					uniform_info = user_data.field_uniform;
+					// As in Init, the user's uniform is copied so the item overrides are written
+					// into the copy.
+					uniform_info.CopyFrom(user_data.field_uniform);
 					m_bodyTextures = LoadUniformTextureCommon(uniform_info, true, field_uniform, keeper_uniform);
 				}
 				else
 				{
-					uniform_info = user_data.keeper_uniform;
+					uniform_info.CopyFrom(user_data.keeper_uniform);
 					m_bodyTextures = LoadUniformTextureCommon(uniform_info, false, field_uniform, keeper_uniform);
 				}
 			}
