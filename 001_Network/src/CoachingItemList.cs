@@ -353,6 +353,10 @@ public class CoachingItemList : MonoBehaviour
 	public void CoachRestoreBackupList()
 	{
 		m_SelectItemList.Clear();
+		if ( m_BackupSelectItemList != null )
+		{
+			m_SelectItemList.AddRange( m_BackupSelectItemList );
+		}
 		CoachCalcExp();
 	}
 
@@ -427,11 +431,16 @@ public class CoachingItemList : MonoBehaviour
 		// get sort item id
 		if ( sort_list != null )
 		{
+			HashSet<int> added_ids = new HashSet<int>();
 			for ( int i=0;i<sort_list.Count;i++ )
 			{
 				int item_id = sort_list[i].itemid;
-				// Copies every stack that has this id. If sort_list holds the same id twice, its
-				// stacks are added twice.
+				if ( !added_ids.Add( item_id ) )
+				{
+					continue;
+				}
+				// Copies every stack that has this id. An id that appears again in sort_list is
+				// skipped, so its stacks are added once.
 				for ( int j=0;j<_item_list.Count;j++ )
 				{
 					if ( item_id == _item_list[j].item_id )
