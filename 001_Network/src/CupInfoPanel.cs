@@ -522,7 +522,7 @@ public class CupInfoPanel : MonoBehaviour {
 				}
 				RectTransform windows_rect = obj.gameObject.GetComponent<RectTransform>();
 				Canvas canvas_info = gameObject.GetComponent<Canvas>();
-				// Margins are in screen pixels around the rect's screen center. right and bottom
+				// Margins are in screen pixels around the rect's screen center. right and top
 				// are measured from the far edges.
 				Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(canvas_info.worldCamera, windows_rect.position);
 				float windows_rect_sizeX = windows_rect.sizeDelta.x * retioX;
@@ -530,9 +530,9 @@ public class CupInfoPanel : MonoBehaviour {
 				float windows_rect_sizeY = windows_rect.sizeDelta.y * retioY;
 				float halfHeight = windows_rect_sizeY / 2;
 				int left = (int)(screenPos.x - halfWidth);
-				int top = (int)(screenPos.y - halfHeight);
+				int top = (int)(Screen.height - (screenPos.y + halfHeight));
 				int right = (int)(Screen.width - (screenPos.x + halfWidth));
-				int bottom = (int)(Screen.height - (screenPos.y + halfHeight));
+				int bottom = (int)(screenPos.y - halfHeight);
 				obj.SetMargins(left, top, right, bottom);
 				m_isInfoWebObjInit[(int)m_currentBtnType] = true;
 				obj.LoadURL(url);
