@@ -340,7 +340,7 @@ public class FinishedCupResult {
 			RegulationCupScheduleData recsd = RegulationCupScheduleDataManager.Get(target_schedule_value.Value);
 			RegulationCupPhaseData recpd = RegulationCupPhaseDataManager.Get(target_phase_id.Value);
 			// The top phase has no advancement cut, so rankings there are never treated as losses.
-			if(recpd != null && recpd.phase_number < recsd.GetPhaseMax()) {
+			if(recsd != null && recpd != null && recpd.phase_number < recsd.GetPhaseMax()) {
 				// 最高フェイズ以外
 				// 勝ち抜け対象ではないので負けてなければ終了
 				if(phase_ranking == 0 || phase_ranking > recpd.upper_user_count) {
