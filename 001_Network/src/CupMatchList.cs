@@ -116,6 +116,7 @@ public class CupMatchList : MonoBehaviour {
 
 	private void init()
 	{
+		destroy();
 		generate();
 	}
 
