@@ -29,9 +29,9 @@ public class CupMatchListPanel : MonoBehaviour {
 			string other_club_name = string.Empty;
 			if (stats.other_user != null && stats.other_user.club_name != null)
 			{
-                // other_club_name is already formatted with MSG_CUPSTATS_T_08 here, and the same
-                // format is applied again when it is shown.
-                other_club_name = StringUtil.Format(TextDataManager.Change("MSG_CUPSTATS_T_08"), new object[] { stats.other_user.club_name});
+                // other_club_name holds the raw name here; MSG_CUPSTATS_T_08
+                // is applied when it is shown.
+                other_club_name = stats.other_user.club_name;
 			}
 
 			int user_score = stats.GetUserScore();
