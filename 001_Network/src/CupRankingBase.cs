@@ -159,9 +159,9 @@ public class CupRankingBase : MonoBehaviour
 		// a challenge, hides both the pager and the view-change button.
 		switch ((CupType)m_result.cup_type) {
 		case CupType.SCHEDULE:		// ライトカップ
-			// .Value is read without a HasValue check here, unlike in generate.
-			CupScheduleData cup_schedule_data = CupScheduleDataManager.Get( m_result.target_schedule_value.Value );
-			CupPhaseData cup_phase_data = CupPhaseDataManager.Get( m_result.target_phase_id.Value );
+			// A missing id is looked up as -1, as in generate.
+			CupScheduleData cup_schedule_data = CupScheduleDataManager.Get( (m_result.target_schedule_value.HasValue) ? m_result.target_schedule_value.Value : -1 );
+			CupPhaseData cup_phase_data = CupPhaseDataManager.Get( (m_result.target_phase_id.HasValue) ? m_result.target_phase_id.Value : -1 );
 			if( cup_schedule_data != null &&
 				cup_phase_data != null )
 			{
@@ -178,8 +178,8 @@ public class CupRankingBase : MonoBehaviour
 			break;
 
 		case CupType.REGULATION:		// クエスト
-			RegulationCupScheduleData regulation_data = RegulationCupScheduleDataManager.Get(m_result.target_schedule_value.Value);
-			RegulationCupPhaseData regulation_phase_data = RegulationCupPhaseDataManager.Get(m_result.target_phase_id.Value);
+			RegulationCupScheduleData regulation_data = RegulationCupScheduleDataManager.Get( (m_result.target_schedule_value.HasValue) ? m_result.target_schedule_value.Value : -1 );
+			RegulationCupPhaseData regulation_phase_data = RegulationCupPhaseDataManager.Get( (m_result.target_phase_id.HasValue) ? m_result.target_phase_id.Value : -1 );
 			if( regulation_data != null &&
 				regulation_phase_data != null ) {
 				if( regulation_phase_data.phase_number < regulation_data.GetPhaseMax() ) {
