@@ -182,8 +182,7 @@ public partial class CutScene : MonoBehaviour
             PlaneShadow.setCaster(lastPasser);
             if (_rot)
 			{
-				// This role alone uses localRotation, unlike every other role.
-				lastPasser.transform.rotation = startPosLastPasser.localRotation;
+				lastPasser.transform.rotation = startPosLastPasser.rotation;
 			}
 		}
 		if(lastPasserOpponent != null && startPosLastPasserOpponent) {
