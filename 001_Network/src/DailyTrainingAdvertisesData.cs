@@ -88,7 +88,7 @@ public class DailyTrainingAdvertisesData : DataBase.DataBasis
 			// In random mode _id counts only players of the requested kind, taken in the shuffled
 			// idbox order.
 			int count = 0;
-			for(int i = 0; i < this.pc_footballers.Count; i++)
+			for(int i = 0; i < this.idbox.Count; i++)
 			{
 				int idx = this.idbox[i];
 
@@ -171,16 +171,20 @@ public class DailyTrainingAdvertisesData : DataBase.DataBasis
 				continue;
 			}
 
+			int start = this.pc_footballers.Count;
 			this.SettingFootballsers(footballers_data[i], ref this.pc_footballers);
 
-			PcFootballerData data = PcFootballerDataManager.GetPcFootBaller(this.pc_footballers[i].pc_footballer_id);
-			if(null != data)
+			for(int k = start; k < this.pc_footballers.Count; k++)
 			{
-				if(POS.GK == data.position_id)
+				PcFootballerData data = PcFootballerDataManager.GetPcFootBaller(this.pc_footballers[k].pc_footballer_id);
+				if(null != data)
 				{
-					this.gk_count++;
+					if(POS.GK == data.position_id)
+					{
+						this.gk_count++;
+					}
+					this.idbox.Add(k);
 				}
-				this.idbox.Add(i);
 			}
 		}
 		
