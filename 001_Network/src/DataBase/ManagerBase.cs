@@ -115,7 +115,7 @@ namespace DataBase
                 if (m_dictionary == null)
                     Load(-1);
 
-                return m_dictionary;
+                return m_dictionary ?? new Dictionary<string, TData>();
             }
             set { m_dictionary = value; }
         }
@@ -352,6 +352,7 @@ namespace DataBase
 			packer.Pack(stream, MasterVersion.ToString());
 			packer.Pack (stream, Dictionary.Count.ToString());
 			var sw = new Stopwatch();
+			sw.Start ();
 			foreach (var pair in Dictionary)
 			{
 				packer.Pack(stream, pair.Key);
