@@ -339,7 +339,7 @@ public class DynamicScrollList : UIBehaviour
     // コンテンツサイズとスクロールアイテムサイズの差分から
     // 指示された番号をマイナス方向へずらすことができる数値の取得を行う
     var base_rect = m_scrollRect.GetComponent<RectTransform>();
-    var diff_size = (eDirection == Direction.VERTICAL) ? m_scrollRectContent.sizeDelta.y - base_rect.rect.height : -(m_scrollRectContent.sizeDelta.x - base_rect.rect.width);
+    var diff_size = (eDirection == Direction.VERTICAL) ? m_scrollRectContent.sizeDelta.y - base_rect.rect.height : m_scrollRectContent.sizeDelta.x - base_rect.rect.width;
 
     // 下方向にスクロールさせることが出来ないのであれば処理する意味がないのでデフォルト設定
     if (diff_size > 0)
