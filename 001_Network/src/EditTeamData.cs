@@ -193,7 +193,7 @@ public class EditTeamData
 		// owned data the list ends up empty.
 		List<long> reserves_ = new List<long> ();
 		
-		if (GameStateManager.mOwnedFootballerData.mValue != null) {
+		if (m_editTeam != null && GameStateManager.mOwnedFootballerData.mValue != null) {
 			foreach (OwnedFootballerData ofd in GameStateManager.mOwnedFootballerData.mValue.Values) {
 				long id = ofd.id;
 				//先発に含まれている場合は対象としない
