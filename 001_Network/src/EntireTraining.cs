@@ -1243,6 +1243,7 @@ public class EntireTraining : MonoBehaviour
             // of continuing.
             if (GameTotalDataManager.mInstance.mIsDlAstMaster)
             {
+                mState = State.Wait;
                 DialogManager.mInstance.CallAppliDialogBase(
                    TextDataManager.Change("MSG_COMMON_D_VER_UP_02")
                    , BaseDialog.ButtonType.Ok
