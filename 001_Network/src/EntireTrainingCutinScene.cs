@@ -733,7 +733,7 @@ public class EntireTrainingCutinScene : EntireTrainingBaseScene
 				switch(cutinPattern)
 				{
 				case EntireTraining.CutinPattern.L_C_R_R :		//右リーチ限定
-					mSecondPattern = leftNo;
+					mSecondPattern = rightNo;
 					break;
 				case EntireTraining.CutinPattern.L_R_C_C :		//中央リーチ限定
 					mSecondPattern = centerNo;
