@@ -82,7 +82,9 @@ namespace ExtUI {
 
 			if (_DropDownList != null) {
 				_DropDownList.gameObject.SetActive(!(_DropDownList.gameObject.activeSelf == active));
-				_DropDownList._Scrollbar.gameObject.SetActive(_DropDownList.Count() > _DropDownListMax);
+				if (_DropDownList._Scrollbar != null) {
+					_DropDownList._Scrollbar.gameObject.SetActive(_DropDownList.Count() > _DropDownListMax);
+				}
 			}
 		}
 
