@@ -539,7 +539,7 @@ public class FacebookManager : MonoBehaviour
     /// </summary>
     void FBMAccessTokenRefreshCallBack (IAccessTokenRefreshResult result)
     {
-        if( FB.IsLoggedIn )
+        if( FB.IsLoggedIn && result.AccessToken != null )
         {
             // Logged-in state is checked again here because the user may have logged out while the
             // refresh was in flight. Null means no usable token.
