@@ -661,7 +661,7 @@ public class FieldPlayer : Player
 			   break;
  			}
 		}
-		mDefenseBonus = getDefenseLineBonus(Defense, Aptitude, PositionBonusDataManager.Get(pos_id).defense, team_data, goalkeeper_data.dynamicData.coarching ) ;
+		mDefenseBonus = getDefenseLineBonus(Defense, Aptitude, PositionBonusDataManager.Get(pos_id).defense, team_data, (goalkeeper_data != null) ? goalkeeper_data.dynamicData.coarching : 0 ) ;
 		}
 		// The Agility bonus uses the finish rate, in the same way that mAgility is loaded from
 		// finish.
