@@ -33,13 +33,13 @@ public class FileIO
 	    Stream fp = null;
 	    BinaryWriter bw = null;
 	    try {
-	        // FileMode.Create replaces an existing file. Any failure is swallowed, so the caller
-	        // cannot tell that the write failed.
+	        // FileMode.Create replaces an existing file. Any failure is passed on to the caller.
 	        fp = File.Open(m_strSavePath + strFilePath, FileMode.Create, FileAccess.Write);
 	        bw = new BinaryWriter(fp);
 	        bw.Write(bData);
 	    }
 	    catch ( System.Exception ) {
+	        throw;
 	    }
 	    finally {
 	        if (bw != null)
@@ -66,6 +66,7 @@ public class FileIO
 	        bw.Write(bData);
 	    }
 	    catch ( System.Exception ) {
+	        throw;
 	    }
 	    finally {
 	        if (bw != null)
