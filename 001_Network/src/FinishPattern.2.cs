@@ -503,9 +503,9 @@ public partial class FinishPattern
         }
 
         int result_id = 0;
-        kick_param = calculatePlayerParam(GetPlayerData(kick_id), kick_selections[0]);
-        head_param = calculatePlayerParam(GetPlayerData(head_id), head_selections[0]);
-        if(kick_param >= head_param)
+        kick_param = kick_selections != null ? calculatePlayerParam(GetPlayerData(kick_id), kick_selections[0]) : 0;
+        head_param = head_selections != null ? calculatePlayerParam(GetPlayerData(head_id), head_selections[0]) : 0;
+        if(head_selections == null || (kick_selections != null && kick_param >= head_param))
         {
             player_selection = kick_selections;
             m_WhichTypeOfShot = ShotType.Kick;
