@@ -1002,7 +1002,16 @@ public partial class FinishPattern : MonoBehaviour
                 {
                     continue;
                 }
-                if (!isDecisionPropFlag(emitter_data_item, shot_type, cut_scene_id, skill_emit_step, player))
+                if (emitter_data_item.prop_continuous_from > 0)
+                {
+                    if ((emitter_data_item.prop_type / 10 == 1 && shot_type == FinishPattern.ShotType.Head) ||
+                        (emitter_data_item.prop_type / 20 == 1 && shot_type == FinishPattern.ShotType.Kick) ||
+                        !m_SkillEmitData.Where(data => data != null).Select(data => data.id).Contains(emitter_data_item.prop_continuous_from))
+                    {
+                        continue;
+                    }
+                }
+                else if (!isDecisionPropFlag(emitter_data_item, shot_type, cut_scene_id, skill_emit_step, player))
                 {
                     continue;
                 }
