@@ -28,8 +28,12 @@ public partial class FinishPattern : MonoBehaviour
 					FinishPatternUtil.SKillSet higher_skills = null; 
 					// All three checks must pass. Because && short-circuits, the emit group and
 					// decision checks run only after GetHigherSkillRatios succeeds.
+					// A continuation emitter is checked without isDecisionPropFlag, which would claim the step.
 					if (FinishPatternUtil.GetHigherSkillRatios(out higher_skills, player, data.skill_logic_id) && 
-						isContainEmitGroup1(data, player) && isDecisionPropFlag(data, shot_type, cut_scene_id, skill_emit_step, player))
+						isContainEmitGroup1(data, player) && (data.prop_continuous_from > 0 ?
+						!(data.prop_type / 10 == 1 && shot_type == ShotType.Head) && !(data.prop_type / 20 == 1 && shot_type == ShotType.Kick) &&
+						System.Array.Exists(m_SkillEmitData, emit => emit != null && emit.id == data.prop_continuous_from) :
+						isDecisionPropFlag(data, shot_type, cut_scene_id, skill_emit_step, player)))
 					{
 						sorted_data.Add(data);
 					}
@@ -40,6 +44,10 @@ public partial class FinishPattern : MonoBehaviour
 		// The first entry of the sorted result is taken as the maximum, so this relies on
 		// getEmitSkillSortData putting the highest intensity first.
 		var sorted_array = getEmitSkillSortData(sorted_data);
+		if (sorted_array.Length == 0)
+		{
+			return 0;
+		}
 		
 		max_intensity = sorted_array[0].intensity;
 		
