@@ -360,10 +360,10 @@ public partial class FinishPattern :MonoBehaviour
                 // vsKeeper.
                 countUpShot();
                 Goal(m_OtherAttackerAID);
+                yield break;
                			}
 
-            // The keeper duel runs even after the diving branch above, and its outcome overwrites
-            // m_LevelOfSuccess and m_WhichTypeOfShot.
+            // The keeper duel runs only when the diving branch above did not score.
             bResult = vsKeeper(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2);
             m_WhichTypeOfShot = ShotType.Kick;
 
@@ -392,9 +392,10 @@ public partial class FinishPattern :MonoBehaviour
         if (!bResult) {
             //  enum式の三項演算子が定義できないので念のためifで切っておきます
             m_LevelOfSuccess = bResult ? Result.ShotFailed : Result.BadPass;
-            // Yielding a value does not end a coroutine. Only yield break does, so execution
-            // carries on to the second duel after this.
+            // Yielding a value does not end a coroutine. Only yield break does, so the move
+            // ends here.
             yield return true;
+            yield break;
         }
 
         //  ヘディングでモーション選択データリセット
@@ -466,9 +467,10 @@ public partial class FinishPattern :MonoBehaviour
 
         //  読んでだ
         if(m_IsIntercepted) {
-            // There is no yield break after this, so the finishing duel and the keeper duel still
-            // run after an interception.
+            // Ends the move so the finishing duel and the keeper duel do not run after an
+            // interception.
             yield return StartCoroutine(Intercepted());
+            yield break;
         }
 
         //フィニッシュプレイヤー
@@ -643,9 +645,9 @@ public partial class FinishPattern :MonoBehaviour
 
         //読んで判定
         if(m_IsIntercepted) {
-            // There is no yield break after the interception, so the bResult check below still
-            // runs.
+            // Ends the move so the bResult check below does not run after an interception.
             yield return StartCoroutine(Intercepted());
+            yield break;
         }
 
         //ok
@@ -654,10 +656,10 @@ public partial class FinishPattern :MonoBehaviour
 
             //キーパー
             vsFieldPlayer(m_FinishPatternID, 2, ShotType.Kick, SkillEmitStep.EmitStep_Offense2, SkillEmitStep.EmitStep_Deffense2, false);
-            vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, true);
+            bResult = vsFieldPlayer(m_FinishPatternID, 3, ShotType.Kick, SkillEmitStep.EmitStep_Offense3, SkillEmitStep.EmitStep_Deffense3, true);
             
-            // This checks the step-1 result again, because bResult is not reassigned by the calls
-            // above, so the ShotFailed branch below is reached only if step 1 failed.
+            // This checks the step-3 result, so the ShotFailed branch below is reached when
+            // step 3 fails.
             if(bResult) {
                 bResult = vsKeeper(m_FinishPatternID, 4, ShotType.Kick, SkillEmitStep.EmitStep_Offense4, SkillEmitStep.EmitStep_Deffense4);
                 m_WhichTypeOfShot = ShotType.Kick;
