@@ -124,13 +124,14 @@ public class Flick : MonoBehaviour
         m_time  = Time.time;
 
         // Frame-to-frame movement: the previous end becomes this frame's start.
+        if (m_push) m_now_raw_param.position_end = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
         m_now_raw_param.position_start  = m_now_raw_param.position_end;                                                    
         m_now_raw_param.position_end    = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);       
         m_now_raw_param.position_delta  = m_now_raw_param.position_end - m_now_raw_param.position_start;               
         m_now_raw_param.distance_delta  = Vector3.Distance(m_now_raw_param.position_start, m_now_raw_param.position_end);       
-        // This divides by Time.time (seconds since startup), not by the frame time. The value
-        // therefore shrinks the longer the game has run.
-        m_now_raw_param.power_delta     = (m_now_raw_param.distance_delta != 0)? m_now_raw_param.distance_delta / m_time : 0;
+        // This divides by the frame time.
+        m_now_raw_param.power_delta     = (m_now_raw_param.distance_delta != 0)? m_now_raw_param.distance_delta / Time.deltaTime : 0;
+        if (m_push) m_now_fit_param.position_end = FitCanvasSize(m_now_raw_param.position_end);
 
         m_now_fit_param.position_start  = m_now_fit_param.position_end; 
         // This converts position_start, which at this point holds the previous frame's mouse
@@ -138,7 +139,7 @@ public class Flick : MonoBehaviour
         m_now_fit_param.position_end    = FitCanvasSize(m_now_raw_param.position_start);       
         m_now_fit_param.position_delta  = m_now_fit_param.position_end - m_now_fit_param.position_start;               
         m_now_fit_param.distance_delta  = Vector3.Distance(m_now_fit_param.position_start, m_now_fit_param.position_end);       
-        m_now_fit_param.power_delta     = (m_now_fit_param.distance_delta != 0)? m_now_fit_param.distance_delta / m_time : 0;
+        m_now_fit_param.power_delta     = (m_now_fit_param.distance_delta != 0)? m_now_fit_param.distance_delta / Time.deltaTime : 0;
 
         // 軌跡座標のセット
         if (m_now_fit_param.position_start != m_now_fit_param.position_end) {
