@@ -249,6 +249,7 @@ public class FooterSubMenu : MonoBehaviour {
 	/// </summary>
 	public void HideForce() {
 		hideBadge ();
+		m_is_animation_running = false;
 		// Alpha is reset to 1 so a forced hide mid-fade does not leave the menu transparent when
 		// shown again.
 		e_CanvasGroup.alpha = 1f;
