@@ -81,7 +81,7 @@ namespace FormationMenu
                         // The name is stored on the edit team and mirrored on the deck switch
                         // label so both stay in step.
                         m_name = inputStr;
-			            m_btnText.text = string.Format(name_format, m_name);
+			            m_btnText.text = string.Format(TextDataManager.Change("MSG_FORMATION_B_TEAM_NAME_01"), m_name);
 
 			            EditTeamData editData = TeamManager.mInstance.mEditTeam;
 			            editData.SetDeckName( m_name );
