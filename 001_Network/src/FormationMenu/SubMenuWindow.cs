@@ -253,9 +253,9 @@ namespace FormationMenu{
 				{
 					if (_current_cup.cup_type == 1)
 					{
-						// Throws if that cup has no target schedule value, unlike the HasValue
+						// Stays null if that cup has no target schedule value, like the HasValue
 						// check in IsEntryCheck.
-						schedule_id = _current_cup.target_schedule_value.Value;
+						schedule_id = _current_cup.target_schedule_value;
 						break ;
 					}
 				}
