@@ -62,10 +62,12 @@ namespace FormationMenu
         // Use this for initialization
         private void Start()
         {
-            // Start runs after Init on the first frame, so this shows every button again. In
-            // Survey mode Init has already hidden them through ChangeEnemyWindow, and this call
-            // shows them again.
-            SetDisp(true);
+            // Start runs after Init on the first frame. In Survey mode Init has already hidden
+            // the buttons through ChangeEnemyWindow, so they are left hidden here.
+            if (m_editType != Type.Survey)
+            {
+                SetDisp(true);
+            }
         }
 
         public void Init(TheGame _game, Type _type)
