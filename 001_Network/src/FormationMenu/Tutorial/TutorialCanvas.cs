@@ -104,8 +104,11 @@ namespace FormationMenu.Tutorial
 			if( cleanListener == true)
 			{
 				// The previous event is saved whole so DisableKickoffTaphere can put it back;
-				// calling twice with true saves the empty replacement instead.
-				this.m_OldKickoffClickedEvent  = this.m_KickoffButton.onClick;
+				// a later call with true keeps the event that was saved first.
+				if( this.m_OldKickoffClickedEvent == null)
+				{
+					this.m_OldKickoffClickedEvent  = this.m_KickoffButton.onClick;
+				}
 				this.m_KickoffButton.onClick = new Button.ButtonClickedEvent();
 			}
 			
