@@ -111,8 +111,11 @@ namespace FormationPanel
 				NameLabel.gameObject.SetActive(true);
 				break;
 			}
-			// eSpeciality is not null-checked here, unlike in SetParam.
-			eSpeciality.SetActive(isVisibleSpeciality());
+			// eSpeciality is null-checked here, as in SetParam.
+			if (eSpeciality != null)
+			{
+				eSpeciality.SetActive(isVisibleSpeciality());
+			}
 		}
 
 		private bool isVisibleSpeciality()
