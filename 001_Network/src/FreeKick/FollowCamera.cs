@@ -40,10 +40,10 @@ namespace FreeKick
         {
             if (m_enable&&e_Target)
             {
-                // Offset behind and above the target in the camera's own frame. Rotating it by the
-                // current rotation keeps the camera behind whatever way it is facing.
+                // Offset behind and above the target in the camera's horizontal frame. Rotating it by the
+                // current yaw keeps the camera behind whatever way it is facing.
                 Vector3 relativePosition = Vector3.back * e_Distance + Vector3.up * e_Height;
-                relativePosition = m_transform.rotation * relativePosition;
+                relativePosition = Quaternion.Euler(0f, m_transform.eulerAngles.y, 0f) * relativePosition;
                 if (e_FixedHeight)
                 {
                     // With a fixed height, the current y is kept, so only x and z follow the
