@@ -275,6 +275,11 @@ public class FreeKickScene : SceneBaseInMenuCommon
 					}
 				}
 				
+				if(keepeFootballers.Count > 0)
+				{
+					ADVERTISE_KEEPER = keepeFootballers;
+				}
+
 				// キッカーが取得できたらリストに追加
 				if(otherFootballers != null && otherFootballers.Count > 0)
 				{
@@ -812,6 +817,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
             GameObject manager_obj = Instantiate(Resources.Load(MINIGAME_MANAGER_PREFAB)) as GameObject;
             if(manager_obj != null)
             {
+                manager_obj.name = MINIGAME_MANAGER_NAME;
                 MiniGameManager manager = manager_obj.GetComponent<MiniGameManager>();
                 m_minigame_manager = manager;
             }
