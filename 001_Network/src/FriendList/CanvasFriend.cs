@@ -3358,12 +3358,8 @@ namespace FriendList
 						Object.Destroy(transform.gameObject);
 					}
 				}
-				// The award list windows are destroyed by name match, but textures are released
-				// from the social friend windows.
-				for (int i = 0; i < m_snsUserWindowList.Count; i++)
-				{
-					m_snsUserWindowList[i].DestroyTexture();
-				}
+				// The award list windows are destroyed by name match; they hold no textures, and the
+				// social friend windows keep theirs.
 				m_snsAwardItemWindowList.Clear();
 			}
 		}
