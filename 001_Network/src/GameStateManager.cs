@@ -583,7 +583,9 @@ public partial class GameStateManager : MonoBehaviour
 		{
 			m_isInitialLogin = false;
 			Sound.Play(DEFAULT_BGM_PLAY, true);
-			LoginBonusScene.mLoginBonusAll = m_bonusDataAll;
+			if (m_bonusDataAll != null) {
+				LoginBonusScene.mLoginBonusAll = m_bonusDataAll;
+			}
 			LoginBonusScene.mEntryCups = m_entryCups;
 			SceneChanger.Instance.SceneChange(SceneChanger.SceneName.LOGIN_BONUS, true);
 		}
