@@ -98,8 +98,11 @@ namespace GuildClient
                                 int achievementid = (notice.guild_target_value1 != null) ? (int)notice.guild_target_value1 : 0;
 
                                 GuildAchievementData data = GuildAchievementDataManager.Get(achievementid);
-                                // {0} is the achievement type and {1} is the achievement name.
-                                eText.text = string.Format(TextDataManager.Change("MSG_GUILD_T_ACTLOG7"), data.guild_achievement_type, data.name);
+                                if (data != null)
+                                {
+                                    // {0} is the achievement type and {1} is the achievement name.
+                                    eText.text = string.Format(TextDataManager.Change("MSG_GUILD_T_ACTLOG7"), data.guild_achievement_type, data.name);
+                                }
                             }
                             break;
 
