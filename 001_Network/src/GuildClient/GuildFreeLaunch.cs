@@ -201,8 +201,13 @@ public class GuildFreeLaunch : MonoBehaviour {
 			}
 		}
 
-		m_select_stance
-			= GameConstantDataManager.Get("INIT_GUILD_STANCE_ID").intValue; // しんけつ
+		List<GuildStanceData> stances = GuildStanceDataManager.MakeList();
+		m_select_stance = 0;
+		for ( i = 0; i < stances.Count; i++) {
+			if ( stances[i].id == GameConstantDataManager.Get("INIT_GUILD_STANCE_ID").intValue ) { // しんけつ
+				m_select_stance = i;
+			}
+		}
 		m_select_emblem			= find_emblem_index( GameConstantDataManager.Get("INIT_GUILD_EMBLEM_ITEM_ID").intValue);
 		m_select_field_shirt	= find_uniform_index(
 			GameConstantDataManager.Get("INIT_GUILD_FIELD_SHIRT_ITEM_ID").intValue,
@@ -1189,9 +1194,11 @@ public class GuildFreeLaunch : MonoBehaviour {
 
 	//!< emblem_idを探し、Positionを返す。
 	private int find_emblem_index(int id) {
-		if ( eGuildScene.mMessanger.mGuildItemStacks != null ) {
-			for ( int i = 0; i < eGuildScene.mMessanger.mGuildItemStacks.Count; i++) {
-				if ( id == eGuildScene.mMessanger.mGuildItemStacks[i].guild_item_id ) {
+		List<GuildItemStack> stacks =
+			GuildInitialItemStacksDataManager.MakeListForGuildItemStack( GUILD_ITEM_CATEGORY_EMBLEM, 0, 0 );
+		if ( stacks != null ) {
+			for ( int i = 0; i < stacks.Count; i++) {
+				if ( id == stacks[i].guild_item_id ) {
 					return i;
 				}
 			}
