@@ -675,8 +675,8 @@ namespace GuildClient
 					}
 				}
 
-				// Starts one past the end when no language matches, so create_language_box indexes
-				// out of range unless a match is found.
+				// Starts one past the end (no language asked for) when no language matches;
+				// create_language_box shows that entry.
 				m_select_language = _language_data.Count;
 				for (int i = 0; i < _language_data.Count; i++)
 				{
@@ -767,6 +767,7 @@ namespace GuildClient
 			{
 				_list.Add(_data[i].name);
 			}
+			_list.Add(TextDataManager.Change("MSG_COMMON_T_GUILDLANGUAGE10"));
 
 			// 表示反映
 			eCancelLanguageText.text = _list[m_select_language];
