@@ -166,9 +166,9 @@ namespace GuildClient
 			m_prev_state	= STATE.IDLE;
 			m_internal_state= INTERNAL_STATE.INIT;
 			localize();
-			// The guild's stance id is stored here, but Init and select_set later read
-			// m_select_stance as a list index.
-			m_select_stance = eGuildScene.mMessanger.mGuild.guild_stance_id;
+			// The guild's stance id is turned into its position in the stance list, which Init
+			// and select_set read as a list index.
+			m_select_stance = find_stance_index(eGuildScene.mMessanger.mGuild.guild_stance_id);
 			TeamData team_data = GameStateManager.GetTeamData(1);
 			// The preview players come from team 1's user footballers. Without that team, the
 			// starting constants are used instead.
@@ -369,6 +369,7 @@ namespace GuildClient
 		/// </summary>
 		public void ClickSelectUniformKeeper()
 		{
+			eGuildScene.mMessanger.GetGuildItemStacks(GUILD_ITEM_CATEGORY_UNIFORM);
 			m_select_uniform_player = PLAYER.KEEPER;
 			m_next_state = STATE.UNIFORM;
 			Sound.PlayDecideSE ();
@@ -587,9 +588,9 @@ namespace GuildClient
 			}
 			else
 			{
-				// Back goes to the state recorded at the last transition, not to a fixed parent.
-				// For example, from UNIFORM_DETAIL that is usually UNIFORM.
-				m_next_state = m_prev_state;
+				// Back goes to the state recorded at the last transition, except that the kit
+				// screen always returns to IDLE. For example, from UNIFORM_DETAIL that is usually UNIFORM.
+				m_next_state = (m_now_state == STATE.UNIFORM) ? STATE.IDLE : m_prev_state;
 			}
 			Sound.PlayCancelSE ();
 		}
@@ -700,6 +701,22 @@ namespace GuildClient
 				return list[ret].id;
 			}
 			return -1;
+		}
+		//=========================================================================================
+		/// <summary>
+		/// スタンスIDをインデックスに直す
+		/// </summary>
+		int find_stance_index(int id)
+		{
+			List<GuildStanceData> list = GuildStanceDataManager.MakeList();
+			for(int i = 0; i < list.Count; i++)
+			{
+				if(list[i].id == id)
+				{
+					return i;
+				}
+			}
+			return 0;
 		}
 		//=========================================================================================
 		/// <summary>
@@ -1415,6 +1432,7 @@ namespace GuildClient
 			// Every pending edit is rebuilt from mGuild, and the cached indices are recomputed
 			// from the restored ids.
 			List<GuildStanceData> stanceList = GuildStanceDataManager.MakeList();
+			m_select_stance = find_stance_index(eGuildScene.mMessanger.mGuild.guild_stance_id);
 			eTextBtnStance.text = stanceList[m_select_stance].text;
 			eTextStance.text = stanceList[m_select_stance].text;
 			m_guild_message = eGuildScene.mMessanger.mGuild.guild_comment;
