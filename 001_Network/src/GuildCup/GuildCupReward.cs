@@ -289,8 +289,10 @@ namespace GuildCup
 								                       eGuildEvent.mMessanger.mGuild.field_guild_uniform_items,
 								                       eGuildEvent.mMessanger.mGuild.keeper_guild_uniform_items);
 							}
-							break;
 						}
+						// Leaves the frame whether or not the controller was found; the next frame
+						// tries again or waits for its init.
+						break;
 					}
 					
 					eBlackScreen.gameObject.SetActive(false);
@@ -379,7 +381,7 @@ namespace GuildCup
 				eBtnOk.gameObject.SetActive(true);
 				m_next_state    = STATE.IDLE;
 				m_request_state = STATE.GUILD_REWARD;
-				m_award_no  = 0;
+				m_award_no  = -1;	// 待機状態で加算されて0になる
 				break;
 				
 			// 終了.
