@@ -213,7 +213,7 @@ namespace GuildCup
                     levelDiff = max;
                 }
                 int bonus = 0;
-                while (levelDiff <= 0)
+                while (levelDiff > 0)
                 {
                     levelDiff -= unit;
                     bonus++;
