@@ -1098,7 +1098,7 @@ public class GuildEventScene : SceneBaseInMenuCommon {
 		mWeekMaxPoint = mMessanger.mCurrentUserGuildCupResult != null ? mMessanger.mCurrentUserGuildCupResult.week_max_point : 0;
 		mOpponentWeekMaxPoint = mMessanger.mOpponentWeekMaxPoint;
 
-		mGuildRanking = mMessanger.mGuildCupResult == null ? (int?)null : mMessanger.mGuildCupResult.guild_ranking;	
+		mGuildRanking = mMessanger.mCurrentGuildCupResult == null ? (int?)null : mMessanger.mCurrentGuildCupResult.guild_ranking;	
 		// The opponent ranking is null when there is no opponent, no opponent user, or the
 		// opponent has guild_id 0.
 		mOpponentGuildRanking = 
