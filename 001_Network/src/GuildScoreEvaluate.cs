@@ -398,7 +398,7 @@ public class GuildScoreEvaluate : MonoBehaviour
 		"GUILD_CUP_MATCH_CONSECUTIVE_SCORELESS_10",
 	};
 	/// <summary>
-	/// This table has only indices 0 to 9, one fewer than the other streak tables.
+	/// This table has indices 0 to 10, the same as the other streak tables.
 	/// </summary>
 	private readonly string[]	GAME_CONSTANTS_LOSE_STREAK_ESCAPE	=
 	{
@@ -412,6 +412,7 @@ public class GuildScoreEvaluate : MonoBehaviour
 		"GUILD_CUP_MATCH_CONSECUTIVE_DEFEATS_7",
 		"GUILD_CUP_MATCH_CONSECUTIVE_DEFEATS_8",
 		"GUILD_CUP_MATCH_CONSECUTIVE_DEFEATS_9",
+		"GUILD_CUP_MATCH_CONSECUTIVE_DEFEATS_10",
 	};
 	/// <summary>
 	/// Indexed first by match_result, then by match_level_diff from 0 to 5.
