@@ -186,12 +186,15 @@ public class HelpCategoryManager : MonoBehaviour
             }
         }
 
-        foreach(var large_category in mLargeCategorys)
+        if (children_datas.Count == 0 || children_datas.Count >= list_cnt)
         {
-            // Toggle objects are created and wired for every category known so far on each pass,
-            // including those from earlier passes.
-            large_category.SetupToggleView(eVerticalObj);
-            large_category.SetupHelpToggleButton(eVerticalObj.transform, eToggleGroup, UpdateTextView);
+            foreach(var large_category in mLargeCategorys)
+            {
+                // Toggle objects are created and wired once, on the last pass, for every category
+                // placed in the tree.
+                large_category.SetupToggleView(eVerticalObj);
+                large_category.SetupHelpToggleButton(eVerticalObj.transform, eToggleGroup, UpdateTextView);
+            }
         }
 
         var child_cnt = children_datas.Count;
