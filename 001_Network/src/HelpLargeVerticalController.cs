@@ -31,11 +31,11 @@ public class HelpLargeVerticalController : HelpToggleButton
             this.OnValueChanged();
             if (this.eToggle.isOn)
             {
-                var child_toggles = eToggleChildObj.GetComponents<Toggle>();
+                var child_toggles = eToggleChildObj.GetComponentsInChildren<Toggle>();
                 if (child_toggles.Length > 0)
                 {
                     // Open height is one eToggleSize per Toggle component plus PADDING; 3 toggles
-                    // at 138 give 434. GetComponents only sees toggles on the object itself.
+                    // at 138 give 434. Toggles on the container's child objects are counted.
                     eLayout.preferredHeight = eToggleSize * child_toggles.Length + PADDING;
                 }
                 else
