@@ -102,7 +102,8 @@ public class ImageLocalize : MonoBehaviour {
 	
 						// The anisotropic level is read before the swap and written back
 						// afterwards, so the new texture keeps the old filtering.
-						int anisoLevel = raw_image.texture.anisoLevel;
+						bool hasOldTexture = raw_image.texture != null;
+						int anisoLevel = hasOldTexture ? raw_image.texture.anisoLevel : 0;
 
 						Texture2D texture = achievement_text_ab.LoadAsset(fileName, typeof(Texture2D)) as Texture2D;
 						if(texture != null)
@@ -110,7 +111,10 @@ public class ImageLocalize : MonoBehaviour {
 							raw_image.texture = texture;
 							ret = true;
 						}
-						raw_image.texture.anisoLevel = anisoLevel;
+						if(hasOldTexture)
+						{
+							raw_image.texture.anisoLevel = anisoLevel;
+						}
 					}
 				}
 			}
