@@ -1162,11 +1162,11 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
     {
         m_isUseItem = false;
         m_isUseItemDialog = false;
-        // GetItemStack sets m_isUseItem only when training items are held. If none are held, the
-        // state stays at USEITEM and nothing more happens.
-        ItemManager.mInstance.GetItemStacks(ItemCategoryId.FOR_TRAINING, new ItemManager.Callback(GetItemStack));
-
+        // GetItemStack sets m_isUseItem once the training items are fetched (procUseItem then
+        // offers one, or the shop when none is held). A failed fetch returns to PLAYERDATA.
         m_state = State.USEITEM;
+
+        ItemManager.mInstance.GetItemStacks(ItemCategoryId.FOR_TRAINING, new ItemManager.Callback(GetItemStack));
     }
 
     public void GetItemStack(bool flg)
@@ -1174,6 +1174,11 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
         if (flg)
         {
             m_isUseItem = true;
+        }
+        else
+        {
+            m_isCostCheckClear = false;
+            m_state = State.PLAYERDATA;
         }
     }
 
@@ -1375,9 +1380,9 @@ public class IndividualTrainingScene : SceneBaseInMenuCommon
                 s_individualTrainingData =
                     DataBase.ManagerBase<IndividualTrainingDataManager,IndividualTrainingData>.Get( player_level );
 
-                // When the level row is missing, s_individualTrainingData is null and this line
-                // throws. A missing player leaves the previous experience values in place.
-                m_trainingClubExp = s_individualTrainingData.club_exp * training_num;
+                // When the level row is missing, the club experience is shown as 0. A missing
+                // player leaves the previous experience values in place.
+                m_trainingClubExp = (s_individualTrainingData != null) ? s_individualTrainingData.club_exp * training_num : 0;
 
                 // クラブにギルドの有無で経験値ギルド
                 if (GameStateManager.mUserData.mValue.guild_id != 0)
