@@ -361,7 +361,7 @@ public class ItemDialog : Dialog
 			// m_messageText is one of two text slots. The use, sell, present, select and shop
 			// paths choose eMessageItemText; Ok and Close choose the centred one. The slot that
 			// was not chosen is hidden below.
-			eMessageItemText.gameObject.SetActive(true);
+			m_messageText.gameObject.SetActive(true);
 			m_messageText.text = string.Format(TextDataManager.Change("MSG_FRIENDSHIP_T_ITEMINFO"), message_item);
 		}
 
