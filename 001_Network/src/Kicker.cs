@@ -86,8 +86,8 @@ public class Kicker : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keeps the kicker pinned to the first point of the course path each frame until the path can
-	/// no longer be found.
+	/// Keeps the kicker pinned to the first point of the course path each frame until the kicker
+	/// starts or the path can no longer be found.
 	/// </summary>
 	private IEnumerator InitPath()
 	{
@@ -98,7 +98,7 @@ public class Kicker : MonoBehaviour
 		{
 			Vector3[] points = iTweenPath.GetPath(eMotion[currentstate].ePathName);
 
-			while (points != null)
+			while (points != null && !m_start)
 			{
 				m_basePos = points[0];
 				this.gameObject.transform.position = m_basePos;
