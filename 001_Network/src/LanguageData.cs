@@ -24,7 +24,7 @@ public class LanguageData : DataBase.DataBasis
 	public readonly string	manual_line_break;
 
 	/// <summary>
-	/// Null when the row had no publishers value; MakeList then fails on that row.
+	/// Null when the row had no publishers value; MakeList then leaves that row out.
 	/// </summary>
 	[System.NonSerializedAttribute]
 	public List<int> m_publisherList;

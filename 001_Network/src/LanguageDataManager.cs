@@ -45,7 +45,7 @@ public class LanguageDataManager : DataBase.ManagerBase<LanguageDataManager, Lan
 		{
 			var isPublisher = false;
 
-			for (var i = 0; i < data.m_publisherList.Count; ++i)
+			for (var i = 0; data.m_publisherList != null && i < data.m_publisherList.Count; ++i)
 			{
 				if (data.m_publisherList[i] == publisherId)
 				{
