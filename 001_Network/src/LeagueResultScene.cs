@@ -371,9 +371,9 @@ public class LeagueResultScene : SceneBaseInMenuCommon {
 
 				setRaidBossStatus();
 
-				// When entered from a result button the sequence skips straight to RAID_WAIT; it
-				// then waits on eRaidBossNameAnimCtrl, whose object was just hidden here.
-				m_state = State.RAID_WAIT;
+				// When entered from a result button the sequence starts at RAID_IN_WAIT so the
+				// full entrance runs, as in init.
+				m_state = State.RAID_IN_WAIT;
 
 				//Animation初期化
 				eRaidBossInAnim.enabled = true;
