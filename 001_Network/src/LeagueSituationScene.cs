@@ -448,7 +448,7 @@ public class LeagueSituationScene : SceneBaseInMenuCommon
 			eGdText.text = TextDataManager.Change("MSG_COMMON_T_RESULT05_GD_PTS").FormatWith(strGD, tmpPoint);
 
 			int iconFlag = 0;
-			iconFlag = userLeagueResult.consecutive_victory;
+			iconFlag = userLeagueResult != null ? userLeagueResult.consecutive_victory : 0;
 			if (iconFlag > 1)
 			{
 				eStreakBase.SetActive(true);
