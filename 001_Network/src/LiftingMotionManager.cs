@@ -270,6 +270,9 @@ public class LiftingMotionManager {
 		// earlier 2 and following 5 give entry 25.
 		int index = index_aim + (index_pre *AnimData.IndexMax);
 		CrossFadeInfo target = LiftingDefineManager.FadeList [index];
+		if (target == null) {
+			return span;
+		}
 		// A negative hit marks a transition with no touch, so it is reported as a span of exactly
 		// 0.4, which counts as long enough and never triggers a retry.
 		if (target.mHit < 0.0f) {
