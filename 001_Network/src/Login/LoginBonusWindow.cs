@@ -210,6 +210,8 @@ namespace Login
 				eContinuesBonus.Init( index, immediate );
 			}
 			if( eSecretaryWindow != null ) {
+				eSecretaryWindow.gameObject.SetActive( true );
+
 				StringBuilder builder = new StringBuilder();
 				// The continue day is passed as a format argument to the header message. index
 				// must be a valid position in login_continues.
