@@ -56,6 +56,8 @@ public class LoginBonusScene : SceneBase
 
 	private bool m_isApiWait;
 
+	private bool m_isApiSent;
+
 	private bool m_isSetupMaster;
 
 	private int m_bonusId;
@@ -127,6 +129,7 @@ public class LoginBonusScene : SceneBase
 		m_actived = true;
 		m_nextSceneFromWebview = SceneChanger.SceneName.INVALID;
 		m_isApiWait = false;
+		m_isApiSent = false;
 		m_isSetupMaster = false;
 		// Runs one step at once so the first screen is set up in the same frame the scene is
 		// enabled.
@@ -577,8 +580,9 @@ public class LoginBonusScene : SceneBase
 				m_nextState = get_start_state();
 				start_fade_out();
 			}
-			else if (!m_isApiWait)
+			else if (!m_isApiSent)
 			{
+				m_isApiSent = true;
 				if (m_nextSceneFromWebview == SceneChanger.SceneName.DAILY_TRAINING)
 				{
 					m_isApiWait = true;
@@ -601,7 +605,7 @@ public class LoginBonusScene : SceneBase
 					start_fade_out();
 				}
 			}
-			else if (!masterSetupUpdateProc())
+			else if (!m_isApiWait && !masterSetupUpdateProc())
 			{
 				m_nextState = get_start_state();
 				start_fade_out();
@@ -759,6 +763,11 @@ public class LoginBonusScene : SceneBase
 			m_bonusId = 0;
 			return STATE.TODAY_CUP;
 		}
+		if ((int)m_nowState < 8 && eEventWindow != null)
+		{
+			m_bonusId = 0;
+			return STATE.EVENT;
+		}
 		return STATE.TERM;
 	}
 
@@ -890,8 +899,9 @@ public class LoginBonusScene : SceneBase
 	}
 
 	/// <summary>
-	/// Returns true while a reply's master data is still being set up. If setup needs a new asset
-	/// download, asks the user to go back to the title and keeps returning true.
+	/// Returns true while a reply's master data is still being set up. Once setup succeeds, the flag
+	/// clears before any dialog; if setup needs a new asset download, asks the user once to go back
+	/// to the title.
 	/// </summary>
 	private bool masterSetupUpdateProc()
 	{
@@ -899,6 +909,7 @@ public class LoginBonusScene : SceneBase
 		{
 			if (GameTotalDataManager.mInstance.IsSetupSuccess())
 			{
+				m_isSetupMaster = false;
 				if (GameTotalDataManager.mInstance.mIsDlAstMaster)
 				{
 					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_COMMON_D_VER_UP_02"), BaseDialog.ButtonType.Ok, delegate(Dialog dialog, int result)
@@ -908,10 +919,6 @@ public class LoginBonusScene : SceneBase
 							GameStateManager.GotoTitle(false);
 						}
 					});
-				}
-				else
-				{
-					m_isSetupMaster = false;
 				}
 			}
 			return true;
