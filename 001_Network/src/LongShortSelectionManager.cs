@@ -35,9 +35,8 @@ public class LongShortSelectionManager : MonoBehaviour {
 
 	public virtual void delPanel(PlayerPanelBase panel)
 	{
-		// Removes by m_PcFootballerID while the lookups below match on m_OwnedFootballerID, so
-		// both IDs must stay consistent.
-		m_selectedPlayers.RemoveAll(x => panel.mPlayer.m_PcFootballerID == x.m_PcFootballerID);
+		// Removes by m_OwnedFootballerID, matching the lookups below.
+		m_selectedPlayers.RemoveAll(x => panel.mPlayer.m_OwnedFootballerID == x.m_OwnedFootballerID);
 	}
 
 	public virtual void ClearPanels()
