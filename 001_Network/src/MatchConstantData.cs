@@ -57,7 +57,7 @@ public class MatchConstantData : DataBase.DataBasis {
 
 		try
 		{
-			floatValue = float.Parse(stringValue);
+			floatValue = float.Parse(stringValue, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		catch(Exception)
 		{
