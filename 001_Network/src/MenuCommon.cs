@@ -2583,6 +2583,7 @@ public class MenuCommon : MonoBehaviour
 		Network.MessageGetVersions msg = base_message as Network.MessageGetVersions;
 		if (msg == null || false == msg.Successful)
 		{
+			ButtonExclusiveControl.GetInstance().Unlock(ButtonExclusiveControl.Layer.Global);
 			return false;
 		}
 
