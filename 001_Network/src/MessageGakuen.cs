@@ -252,7 +252,7 @@ public class MessageGakuen : ap
         List<object> object_user_item_stacks = null;
         // A list that parses as null is allowed; user_item_stacks is then left unset instead of
         // being emptied.
-        if (!GetTypeDataFromDictionary(data, "owned_footballers", out object_user_item_stacks))
+        if (!GetTypeDataFromDictionary(data, "user_item_stacks", out object_user_item_stacks))
             return false;
         if (object_user_item_stacks != null)
         {
