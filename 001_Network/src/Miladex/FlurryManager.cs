@@ -553,7 +553,7 @@ namespace Miladex
 			{
 				m_enableErrorReceiver = enabled;
 				SetUpUncaughtErrorReceiver(enabled);
-				s_flurryAgent.SetPulseEnabled(enabled);
+				s_flurryAgent.SetCaptureUncaughtExceptions(enabled);
 			}
 		}
 		
@@ -597,7 +597,6 @@ namespace Miladex
 			if (enable)
 			{
 				Application.logMessageReceived += HandleLog;
-				Application.logMessageReceivedThreaded += HandleLog;
 			}
 			else
 			{
