@@ -15,6 +15,7 @@ namespace MiniGame
         private List<AnimationControler> m_animCtr = new List<AnimationControler>();
         private ButtonManager.OnClickCallback m_callback;
         private bool m_isReserveDisableBtn;
+        private bool m_isListenerAdded;
 
         public void Awake()
         {
@@ -32,12 +33,14 @@ namespace MiniGame
         public void SetBtnListener(ButtonManager.OnClickCallback _click)
         {
             m_callback = _click;
+            if (m_isListenerAdded) { return; }
+            m_isListenerAdded = true;
             foreach (EventTrigger trigger in eTrigger)
             {
                 EventTrigger.Entry entry = new EventTrigger.Entry();
                 entry.eventID = EventTriggerType.PointerDown;
-                // Each call adds another listener, so calling this twice makes one press run the
-                // callback twice.
+                // Entries are added only on the first call; later calls just replace the
+                // callback.
                 entry.callback.AddListener((eventData) => { onButtonDown(); });
                 trigger.triggers.Add(entry);
             }
