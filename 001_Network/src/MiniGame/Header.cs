@@ -49,7 +49,8 @@ namespace MiniGame
 					eTotal.gameObject.SetActive(true);
 					eTotal.Init(_init_total, null, 0);
 					// Total and boost remaining time share the slot, so only one is shown.
-					e_ItemRemainingTime.gameObject.SetActive(false);
+					if(e_ItemRemainingTime != null)
+						e_ItemRemainingTime.gameObject.SetActive(false);
 				}
 				else{
 					eTotal.gameObject.SetActive(false);
@@ -72,12 +73,12 @@ namespace MiniGame
 						timeString = GameStateManager.mUserData.mValue.guild_point_up_time;
 					}
 
-					if (expUp)
+					if (e_ItemRemainingTime != null && expUp)
 					{
 						e_ItemRemainingTime.gameObject.SetActive(true);
 						e_ItemRemainingTime.SetRemainingTime(0, timeString);
 					}
-					else
+					else if (e_ItemRemainingTime != null)
 					{
 						e_ItemRemainingTime.gameObject.SetActive(false);
 					}
