@@ -45,10 +45,15 @@ namespace MiniGame
 			if(m_timerFlag)
 				return;
 			// Hides the icon at the current index before moving, so adding -1 removes one icon.
-			if(m_currentLife >= 0 && m_currentLife < eLifeObject.Length){
+			if(_add < 0 && m_currentLife >= 0 && m_currentLife < eLifeObject.Length){
 				eLifeObject[m_currentLife].gameObject.SetActive(false);
 			}
+			int prev = m_currentLife;
 			m_currentLife += _add;
+			for(int i = Mathf.Max(prev + 1, 0); i <= m_currentLife && i < eLifeObject.Length; ++i){
+				eLifeObject[i].gameObject.SetActive(true);
+				eBaseObject[i].gameObject.SetActive(true);
+			}
 		}
 
 		public void SetLife(int startlife=0)
@@ -57,7 +62,7 @@ namespace MiniGame
 			// lives.
 			m_currentLife = m_lifeNum - 1;
 			if (startlife > 0 && startlife < m_lifeNum) {
-				m_currentLife = startlife;
+				m_currentLife = startlife - 1;
 			}
 			for (int i = 0; i < m_lifeNum; ++i) {
 				bool active = i <= m_currentLife ? true : false;
