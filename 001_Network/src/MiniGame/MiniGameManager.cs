@@ -808,11 +808,12 @@ namespace MiniGame
 					this.m_is_schedule_over = true;
 					this.m_state = MiniGame.MiniGameManager.State.SCHEDULE_OVER;
 					return true;
-				// Falls through to return false without changing state.
+				// Restarts the flow from the master check.
 				case Network.StatusCode.CAMPAIGN_EXPIRED:
 					//	daily_plan関連のマスターが古い(メタの条件を満たしていない)
 					//	メタのバージョンもあげる必要があるので、マスターチェックから再度やろう
-					break;
+					this.m_state = MiniGame.MiniGameManager.State.MASTER_CHECK;
+					return true;
 				case Network.StatusCode.DAILY_TRAINING_MASTER_NOT_MATCH:
 					// On a mismatch, master data is re-checked and reloaded before continuing.
 					this.m_state = MiniGame.MiniGameManager.State.MASTER_CHECK;
