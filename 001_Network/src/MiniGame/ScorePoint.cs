@@ -43,12 +43,12 @@ namespace MiniGame
 		public virtual void Init( int _point, string _format = null, int _max_point = 0 )
 		{
 			eFormat	= _format;
-			// Zero means "use the inspector maximum", but the result is not stored, so the gauge
-			// still divides by eMaxPoint.
+			// Zero means "use the inspector maximum"; the result is stored for the gauge.
 			if( _max_point == 0 )
 			{
 				_max_point	= eMaxPoint;
 			}
+			eMaxPoint	= _max_point;
 				
 			base.Init( _point );
 		}
