@@ -185,7 +185,7 @@ public class NickNamePanel : MonoBehaviourBase
 		eIgnoreImage = ignoreImage;
 		// The icon counts only when a texture has loaded; with none, the padding is set to zero
 		// too.
-		bool bExistImage = eIconImage.texture != null; // 画像が存在しているときのみ有効化されます
+		bool bExistImage = eIconImage != null && eIconImage.texture != null; // 画像が存在しているときのみ有効化されます
 		bool renew = eNameText.resizeTextForBestFit;
 
 
@@ -280,8 +280,11 @@ public class NickNamePanel : MonoBehaviourBase
 
 		// 値を代入
 		m_nameRectTransform.SetLocalPositionX(fTextPosX);
-		// Runs even without an icon image, where this transform stays null.
-		m_iconRectTransform.SetLocalPositionX(fIconPosX);
+		// Skipped without an icon image, where this transform stays null.
+		if(m_iconRectTransform != null)
+		{
+			m_iconRectTransform.SetLocalPositionX(fIconPosX);
+		}
 	}
 
 	/// <summary>
