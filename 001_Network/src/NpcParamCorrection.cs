@@ -474,6 +474,7 @@ public class NpcParamCorrection
 				}
 	
 				footballerData = PcFootballerDataManager.Get( npc_param_correction.FootballerID[_i] );
+				if( footballerData == null ) continue;
 				
 				// 0～200の乱数を取得
 				int rndAnchoke = RandomUtil.Range(0, 200, rng);
@@ -488,7 +489,7 @@ public class NpcParamCorrection
 			// ゴールキーパー用補正値計算
 			footballerGkData = PcFootballerDataManager.Get( npc_param_correction.FootballerIDKeeper );
 			int rndGK = RandomUtil.Range(0, 200, rng);
-			setGkParam( gk_correction_param, rndGK, footballerGkData, ref correctSum);
+			if( footballerGkData != null ) setGkParam( gk_correction_param, rndGK, footballerGkData, ref correctSum);
 
 			// A whole pass with no change means every stat hit its bound. Without this check the
 			// outer while(true) would never end.
