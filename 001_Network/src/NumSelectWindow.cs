@@ -95,6 +95,8 @@ public class NumSelectWindow : MonoBehaviour
 	private string m_currSelNumStr;
 	// Toggle更新中判定
 	private bool m_isToggleUpdating = false;
+	// Unity上で設定された表示する数字の数
+	private int m_origShowCellNum;
 
 	/// <summary>
 	/// スクローラーを更新したとき
@@ -111,7 +113,9 @@ public class NumSelectWindow : MonoBehaviour
 		{
 			m_cells = new System.Collections.Generic.Deque<QueueCell>();
 			m_isToggleUpdating = false;
+			m_origShowCellNum = eShowCellNum;
 		}
+		eShowCellNum = m_origShowCellNum;
 
 		m_startNum = startNum;
 		m_endNum = endNum;
@@ -147,6 +151,11 @@ public class NumSelectWindow : MonoBehaviour
 		if (currNum < startNum || currNum > endNum)
 		{
 			return false;
+		}
+
+		for (int i = 0; i < eCellTrans.Length; ++i)
+		{
+			eCellTrans[i].gameObject.SetActive(true);
 		}
 
 		// Unity上でセルを増やしているが決められた所以外非表示にするので制限をつける
@@ -287,7 +296,7 @@ public class NumSelectWindow : MonoBehaviour
 				{
 					QueueCell cell = m_cells.RemoveFront();
 
-					cell.m_trans.localPosition = new Vector2(0, -(m_bottomY + ((i == 0) ? 0 : 1 * m_cellHeight)));
+					cell.m_trans.localPosition = new Vector2(0, -m_bottomY);
 
 					// 最終段のCellから上方向に数字を足して行く
 					eCellTexts[cell.m_index].text = (++endNum).ToString();
