@@ -161,9 +161,8 @@ public class OpeningDemoSceneBase : SceneBase {
 			}
 		}
 
-		// The captain's model must already be spawned above, since e_Object is read without a
-		// check.
-		if (e_Captain != null)
+		// The captain's trophy is set only when its model was spawned above.
+		if (e_Captain != null && e_Captain.e_Object != null)
 		{
 			Transform trophyObj = e_Captain.e_Object.transform.FindChild("root/Upperbody/chest/R_shoulder/R_uparm/R_forearm/R_hand/trophy01");
 			if (trophyObj != null)
