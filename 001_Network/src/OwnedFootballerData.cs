@@ -608,6 +608,7 @@ public class OwnedFootballerData : IDataAfterSetup
             this.ability_toughness          = src.ability_toughness;
             this.ability_stamina            = src.ability_stamina;
             this.ability_saving             = src.ability_saving;
+            this.ability_jump               = src.ability_jump;
             this.ability_positioning        = src.ability_positioning;
             this.ability_reaction           = src.ability_reaction;
             this.ability_coaching           = src.ability_coaching;
@@ -628,7 +629,7 @@ public class OwnedFootballerData : IDataAfterSetup
             this.awake_level				= src.awake_level;
 
             // Rebuilds derived data for the copied level. id, type and footballer_id are not
-            // copied, and neither is ability_jump.
+            // copied.
             this.AfterSetup();
         }
     }
