@@ -286,7 +286,10 @@ public class PanelInfo : ProfileInfo {
 			}
 			
 
-			eSelectText.gameObject.SetActive(false);
+			if (eSelectText != null)
+			{
+				eSelectText.gameObject.SetActive(false);
+			}
 			return;
 		}
 
