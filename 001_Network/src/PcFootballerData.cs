@@ -747,9 +747,10 @@ public class PcFootballerData : CommonFootballerData
 
       // Only this stage's new growth is divided into allocated_abilities. The running total is
       // kept in continous_leveled_abilities.
+      int total_growth = leveled_abilities.Abilities[i];
       leveled_abilities.Abilities[i] -= continous_leveled_abilities[i];
       continous_initial_abilities[i] = abilities[i];
-      continous_leveled_abilities[i] = leveled_abilities.Abilities[i];
+      continous_leveled_abilities[i] = total_growth;
 
       allocated_abilities[i] += (decimal)(leveled_abilities.Abilities[i]) / max_ratio_value;
     }
