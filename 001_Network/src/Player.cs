@@ -345,6 +345,7 @@ public class Player : MonoBehaviour
         mHelperData = null;
 
         Array.Clear( mSkillIdByName, 0, mSkillIdByName.Length );
+        Array.Clear( mOwnedSkill, 0, mOwnedSkill.Length );
 		mPassiveSkill.Init();
 		
 		mEXPinTheGame = 0;
