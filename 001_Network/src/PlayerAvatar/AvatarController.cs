@@ -38,6 +38,7 @@ namespace PlayerAvatar
         }
         private AvatarObject m_avatar = null;
         private AccessFlag m_GenerateFlag;
+        private Coroutine m_faceLookCoroutine = null;
         /// <summary>
         /// Shared by all controllers. It holds the component of the temporary motion instance that
         /// LoadMotion2 makes.
@@ -469,8 +470,11 @@ namespace PlayerAvatar
                 }
                 else
                 {
-                    StopCoroutine("waitAndAnimateToSetFaceLookDistortion");
-                    StartCoroutine(waitAndAnimateToSetFaceLookDistortion(params_eye[2], params_mouth[2], wait_time, anim_duration));
+                    if (m_faceLookCoroutine != null)
+                    {
+                        StopCoroutine(m_faceLookCoroutine);
+                    }
+                    m_faceLookCoroutine = StartCoroutine(waitAndAnimateToSetFaceLookDistortion(params_eye[2], params_mouth[2], wait_time, anim_duration));
                 }
             }
         }
