@@ -514,7 +514,8 @@ namespace PlayerAvatar
 			else
 			{
 				// Without a whole-number texture, digits are loaded one by one from the lowest: 23
-				// gives "3" then "2". The do-while makes number 0 still load one digit.
+				// gives "3" then "2". The do-while makes number 0 still load one digit. The digits
+				// are then put back in reading order.
 				int number = avatarInfo.uniformNumber;
 				do
 				{
@@ -526,6 +527,7 @@ namespace PlayerAvatar
 					number /= 10;
 				}
 				while (0 < number);
+				textureList.Reverse(1, textureList.Count - 1);
 			}
 
 			for (int i = 0; i < textureList.Count; ++i)
@@ -557,7 +559,7 @@ namespace PlayerAvatar
 					}
 
 					// With two or more digits, each digit after the first moves right by 12
-					// pixels: for number 23, "3" sits at x 45 and "2" at x 57 (27 and 39 for a
+					// pixels: for number 23, "2" sits at x 45 and "3" at x 57 (27 and 39 for a
 					// goalkeeper).
 					if (3 <= textureList.Count && 1 <= i)
 					{
