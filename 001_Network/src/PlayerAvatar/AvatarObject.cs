@@ -103,6 +103,9 @@ namespace PlayerAvatar
 				Setup(info);
 				m_visible     = src.m_visible;
 				m_buildState  = src.m_buildState;
+				m_packRenderer = this.gameObject.GetComponentInChildren<SkinnedMeshRenderer>(true);
+				m_skinTex     = src.m_skinTex;
+				m_numberTex   = src.m_numberTex;
 			}
 		}
 
@@ -364,8 +367,7 @@ namespace PlayerAvatar
 				m_avatarInfo.uniformNumber = _number;
 				return;
 			}
-			// Reloads the number texture from m_avatarInfo, whose uniformNumber is not updated in
-			// this branch.
+			// m_avatarInfo is the controller's information, which already holds the new number.
 			m_numberTex = AvatarGenerator.Instance.LoadNumberTexture(m_avatarInfo, false);
 			m_bodyAtrasTex = AvatarGenerator.Instance.CreateAtlasBodyTexture(m_bodyAtrasTex, m_skinTex, m_numberTex, m_avatarInfo);
 			m_packRenderer.material.mainTexture = m_bodyAtrasTex;
