@@ -32,6 +32,7 @@ public class PlayerAvatarInfomation : System.ICloneable
 		if (src == null)
 			return;
 
+		this.footballer_id = src.footballer_id;
 		this.person.CopyFrom(src.person);
 		this.uniform.CopyFrom(src.uniform);
 		this.number = src.number;
