@@ -593,7 +593,7 @@ public class PlayerPanel : PlayerFacePanel
 		{
 			// With no player or an out-of-range position category, the existing frame image is
 			// kept.
-			if( m_player == null ) return;
+			if( m_player == null || mEffectManage == null ) return;
 			int category = m_player.mPositionCategory;
 			if( category <= (int)PositionType.NONE ||
 				(int)PositionType.MAX <= category )
