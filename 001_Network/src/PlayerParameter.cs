@@ -72,8 +72,32 @@ public class PlayerParameter
 			if (_isOpponent && GameConstantDataManager.GetConstantData("DRAW_OPPPSING_STATUS").intValue == 0)
 			{
 				// Masked goalkeeper slots are set in value/bonus pairs: values get the question
-				// text, bonuses are emptied. Level is not written here, so slot 37 keeps the last
-				// text.
+				// text, bonuses are emptied. Level gets the question text, and field-only slots get
+				// the no-value text with their bonuses emptied.
+				string text5 = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
+				PlayerParameter.textData[0x25] = text;
+				PlayerParameter.textData[13] = text5;
+				PlayerParameter.textData[14] = string.Empty;
+				PlayerParameter.textData[5] = text5;
+				PlayerParameter.textData[6] = string.Empty;
+				PlayerParameter.textData[0x11] = text5;
+				PlayerParameter.textData[0x12] = string.Empty;
+				PlayerParameter.textData[15] = text5;
+				PlayerParameter.textData[0x10] = string.Empty;
+				PlayerParameter.textData[0x13] = text5;
+				PlayerParameter.textData[0x14] = string.Empty;
+				PlayerParameter.textData[0x17] = text5;
+				PlayerParameter.textData[0x18] = string.Empty;
+				PlayerParameter.textData[0x15] = text5;
+				PlayerParameter.textData[0x16] = string.Empty;
+				PlayerParameter.textData[1] = text5;
+				PlayerParameter.textData[2] = string.Empty;
+				PlayerParameter.textData[3] = text5;
+				PlayerParameter.textData[4] = string.Empty;
+				PlayerParameter.textData[7] = text5;
+				PlayerParameter.textData[8] = string.Empty;
+				PlayerParameter.textData[11] = text5;
+				PlayerParameter.textData[12] = string.Empty;
 				PlayerParameter.textData[0x19] = text;
 				PlayerParameter.textData[9] = text;
 				PlayerParameter.textData[0x1b] = text;
@@ -238,6 +262,8 @@ public class PlayerParameter
 				PlayerParameter.textData[0x17] = text;
 				PlayerParameter.textData[0x23] = text;
 				PlayerParameter.textData[0x24] = text;
+				PlayerParameter.textData[0x25] = text;
+				clearGoalkeeperSlots();
 				PlayerParameter.textData[2] = string.Empty;
 				PlayerParameter.textData[4] = string.Empty;
 				PlayerParameter.textData[6] = string.Empty;
@@ -376,19 +402,7 @@ public class PlayerParameter
 				}
 				PlayerParameter.textData[0x23] = fieldPlayer.mMental.ToString();
 				PlayerParameter.textData[0x24] = fieldPlayer.mCaptaincy.ToString();
-				// Goalkeeper-only slots get the no-value text so a previous goalkeeper's numbers
-				// don't remain.
-				string text7 = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
-				PlayerParameter.textData[0x1b] = text7;
-				PlayerParameter.textData[0x19] = text7;
-				PlayerParameter.textData[0x1d] = text7;
-				PlayerParameter.textData[0x1f] = text7;
-				PlayerParameter.textData[0x21] = text7;
-				PlayerParameter.textData[0x1a] = string.Empty;
-				PlayerParameter.textData[0x1c] = string.Empty;
-				PlayerParameter.textData[30] = string.Empty;
-				PlayerParameter.textData[0x20] = string.Empty;
-				PlayerParameter.textData[0x22] = string.Empty;
+				clearGoalkeeperSlots();
 			}
 			PlayerParameter.textData[0x26] = string.Empty;
 			if (!_isOpponent)
@@ -412,5 +426,24 @@ public class PlayerParameter
 				PlayerParameter.textData[0x27] = string.Empty;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Goalkeeper-only slots get the no-value text so a previous goalkeeper's numbers
+	/// don't remain.
+	/// </summary>
+	private static void clearGoalkeeperSlots()
+	{
+		string text = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
+		PlayerParameter.textData[0x1b] = text;
+		PlayerParameter.textData[0x19] = text;
+		PlayerParameter.textData[0x1d] = text;
+		PlayerParameter.textData[0x1f] = text;
+		PlayerParameter.textData[0x21] = text;
+		PlayerParameter.textData[0x1a] = string.Empty;
+		PlayerParameter.textData[0x1c] = string.Empty;
+		PlayerParameter.textData[30] = string.Empty;
+		PlayerParameter.textData[0x20] = string.Empty;
+		PlayerParameter.textData[0x22] = string.Empty;
 	}
 }
