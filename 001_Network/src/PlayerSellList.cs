@@ -224,7 +224,7 @@ public class PlayerSellList : MonoBehaviour
 					SaveDataManager.Data.m_PlayerSortSettingSellList.CopyFrom( m_sortSetting );
 					SaveDataManager.Save();
 
-					ePanelManager.SetSortList(GetSortList().ToArray());
+					ePanelManager.SetSortList(GetSortList().FindAll(p => p.GetComponent<Player>() != null && !p.GetComponent<Player>().IsHelper).ToArray());
 
 					ePanelManager.UpdateSortFiltering(m_sortSetting.IsFiltering());
 				}
