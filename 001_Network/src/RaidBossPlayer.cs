@@ -24,9 +24,9 @@ public class RaidBossPlayer : MonoBehaviour
 		// アバターのスケールを等倍に戻す
 		if( player.m_Player != null )
 		{
-			// Calling .transform on the Find result throws if the avatar child is absent, so the
-			// null check below never sees null.
-			Transform avatar = player.m_Player.transform.Find(PlayerAvatar.AvatarController.NAME_AVATAR).transform;
+			// Find returns null if the avatar child is absent, which the
+			// null check below handles.
+			Transform avatar = player.m_Player.transform.Find(PlayerAvatar.AvatarController.NAME_AVATAR);
 			if( avatar != null )
 			{
 				avatar.localScale = new Vector3( 1,1,1);
