@@ -655,17 +655,20 @@ public class RegistrationForm : MonoBehaviour
         // 新規登録終了演出
         if(eAnime)
         {
-            // The animator is checked for null here, but the component lookup below uses it
-            // without a check.
             eAnime.Play("AWrittenOath_Out");
+            AnimationControler lControler = eAnime.GetComponent<AnimationControler>();
+            lControler.SetOnAnimationFinishCalback(() =>
+            {
+                // IsSignedUp turns true only when the exit animation finishes, not when the server
+                // answers.
+                IsSignedUp = true;
+            });
         }
-        AnimationControler lControler = eAnime.GetComponent<AnimationControler>();
-        lControler.SetOnAnimationFinishCalback(() =>
+        else
         {
-            // IsSignedUp turns true only when the exit animation finishes, not when the server
-            // answers.
+            // Without an animator there is no exit animation to wait for.
             IsSignedUp = true;
-        });
+        }
 
         return true;
 	}
