@@ -228,12 +228,12 @@ public class RemainingTime : MonoBehaviourBase
         if( IsDisplay( _timeSpan ) == false ) {
             // Only DETAIL_MINUTE can hide the label, and only while the remaining days reach the
             // hide-day constant.
-            if( CachedG.activeSelf ) { CachedG.SetActive( false ); }
+            if( m_textObject.enabled ) { m_textObject.enabled = false; }
             return;
         }
 
         // 残り時間が表示するものなら、オブジェクトを表示状態にする
-        if( CachedG.activeSelf == false ) { CachedG.SetActive( true ); }
+        if( m_textObject.enabled == false ) { m_textObject.enabled = true; }
 
         string _remain_text = getString( m_remainingType, _timeSpan, m_timeText, m_hoursText, m_daysText ) ;
 
