@@ -612,6 +612,7 @@ public class RenderPlayer : MonoBehaviour
 			// saved parent and pose.
 			StopAllCoroutines ();
 			Restore ();
+			resetAnimationController (m_que.mSetting);
 			SetCameraActive (m_que, false);
 			m_que = null;
 		}
@@ -697,7 +698,7 @@ public class RenderPlayer : MonoBehaviour
 			}
 		}
 		
-		if (!found) {
+		if (!found && (bool)tr_avatar) {
 			// Legacy モーションがあったらば再生するように対応
 			Animation anim = tr_avatar.GetComponent<Animation> ();
 			if (anim != null) {
