@@ -1474,7 +1474,8 @@ public class RentalPlayer : SceneBaseInMenuCommon
                         }
                         else
                         {
-                            panel.m_Helper = getCupHelper( GameStateManager.SearchOwnedFootballerData(OwnedFootballerType.Pc, m_rental_list[ii]));
+                            OwnedFootballerData owned = GameStateManager.SearchOwnedFootballerData(OwnedFootballerType.Pc, m_rental_list[ii]);
+                            panel.m_Helper = ( owned != null ) ? getCupHelper( owned ) : null;
                         }
                         panel.m_ReserveIndex = ii;
                         panel.UpdateParam();
