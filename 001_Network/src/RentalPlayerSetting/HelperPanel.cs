@@ -95,15 +95,13 @@ namespace RentalPlayerSetting
                 return;
             }
 
-            // If m_player_panel or its player is null, no window opens and nothing ever clears
-            // this flag, so later clicks on every panel return early.
-            eRentalPlayer.mExclusion = true;
-
+            // The flag is set only when a window opens, since only closing that window clears it.
             if( m_player_panel != null )
             {
                 Player footballer = m_player_panel.GetPlayer();
                 if( footballer != null )
                 {
+                    eRentalPlayer.mExclusion = true;
                     var profileWindow = ProfileWindow.InstantiateProfileWindow();
                     profileWindow.Init(
                         footballer, 
