@@ -861,11 +861,11 @@ public class SNSDeviceChange : MonoBehaviour
             }
             else if (!m_firstCallFlag && statusCode == StatusCode.SOCIAL_LOGIN_SNS_IDENTIFICATION_NUM_ALREADY_EXIST)
             {
-                dialogMessage = TextDataManager.Change("MSG_SNS_DCHANGE_D_01");
+                dialogMessage = TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_003");
 
                 if (castMessage.mUserList != null)
                 {
-                    var format = TextDataManager.Change("MSG_SNS_DCHANGE_D_02");
+                    var format = TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_003_SUB");
 
                     var valueString = string.Empty;
 
