@@ -54,8 +54,8 @@ public class ScoreChangeEffect : MonoBehaviour {
 
     /// <summary>
     /// Returns false and starts nothing when effect_id is out of range, its setting is null, the
-    /// points are equal, or the type is NUM; the flag is reset on the equal-points path but not
-    /// needed on the others since it is set only after the index check.
+    /// points are equal, or the type is NUM; the flag is reset on the equal-points and NUM paths
+    /// and is set only after the index check.
     /// </summary>
     public bool EffectStart(int point,int prev_point,int effect_id)
     {
@@ -98,6 +98,7 @@ public class ScoreChangeEffect : MonoBehaviour {
                 }
                 break;
             default:
+                m_isPlayEffect = false;
                 return false;
 
         }
@@ -203,9 +204,9 @@ public class ScoreChangeEffect : MonoBehaviour {
         // 加算と減算のずれをなくす為ウェイトを掛ける
         yield return new WaitForSeconds(0.15f);
 
-        // World position plus the offset, yet MoveTo below is local; the target depends on how the
-        // parent space relates to world space.
-        original_pos = original_transform.position + m_curretnEffectSettings.e_TextPos;
+        // Local position plus the offset, matching the local MoveTo below in the shared parent
+        // space.
+        original_pos = original_transform.localPosition + m_curretnEffectSettings.e_TextPos;
         copied_text.text = score.ToString();
         copied_text.color = m_curretnEffectSettings.e_EffectFontColor;
         effect_outline.effectColor = m_curretnEffectSettings.e_EffectFontOutlineColor;
