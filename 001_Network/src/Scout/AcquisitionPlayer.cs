@@ -318,30 +318,30 @@ namespace Scout
 				{
 					if (this.eImageStar[i] != null)
 					{
-						// Indices 0 through rarity_id are shown, so rarity 3 lights four elements
+						// Indices 0 through rarity_id - 1 are shown, so rarity 3 lights three elements
 						// per array.
-						this.eImageStar[i].gameObject.SetActive(i <= rarity_id);
+						this.eImageStar[i].gameObject.SetActive(i < rarity_id);
 					}
 				}
 				for (int j = 0; j < this.eImageEffect.Length; j++)
 				{
 					if (this.eImageEffect[j] != null)
 					{
-						this.eImageEffect[j].gameObject.SetActive(j <= rarity_id);
+						this.eImageEffect[j].gameObject.SetActive(j < rarity_id);
 					}
 				}
 				for (int k = 0; k < this.eImageParticle.Length; k++)
 				{
 					if (this.eImageParticle[k] != null)
 					{
-						this.eImageParticle[k].gameObject.SetActive(k <= rarity_id);
+						this.eImageParticle[k].gameObject.SetActive(k < rarity_id);
 					}
 				}
 				for (int l = 0; l < this.eImageFlash.Length; l++)
 				{
 					if (this.eImageFlash[l] != null)
 					{
-						this.eImageFlash[l].gameObject.SetActive(l <= rarity_id);
+						this.eImageFlash[l].gameObject.SetActive(l < rarity_id);
 					}
 				}
 			}
