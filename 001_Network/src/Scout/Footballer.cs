@@ -209,8 +209,6 @@ namespace Scout
 				{
 					script					= m_avatar.gameObject.AddComponent<GoalKeeper>();
 				}
-				// In the dummy path fp may lack commonData; the setters only check for a null
-				// reference.
 				setGoalKeeperParameter(ref script, ref fp);
 				m_player					= script;
 			}
@@ -334,7 +332,7 @@ namespace Scout
 		/// <param name="data">パラメーター</param>
 		private void setFieldPlayerParameter(ref FieldPlayer player, ref OwnedFootballerData data)
 		{
-			if(player == null || data == null) return;
+			if(player == null || data == null || data.commonData == null) return;
 			player.mName				= data.commonData.name;
 			player.mPlayingYear			= data.commonData.playing_year;
 			player.mPositionCategory	= (int)data.commonData.position_id;
