@@ -115,6 +115,7 @@ namespace Scout {
 
 						if (this.eIconItem != null) {
 								this.eIconItem.texture = null;
+								this.eIconItem.gameObject.SetActive(true);
 						}
 						
 						if (this.eTextItem != null) {
