@@ -29,6 +29,8 @@ namespace Scout
 		private List<UserTicket> m_userTickets;
 		private List<GachaResult> m_originalGachaResults;
 		private List<GachaResult> m_gachaResults;
+		// サーバー順の結果（除外・ソート前）
+		private List<GachaResult> m_serverGachaResults;
 		private RetryGachaStatus m_retryGachaStatus;
 		private string m_transactionKey;
 		private int m_retryNum;
@@ -460,6 +462,7 @@ namespace Scout
 						if (recv.mRetryGachaStatus.gacha_results != null && recv.mRetryGachaStatus.gacha_results.Count > 0)
 						{
 							mGachaResults = recv.mRetryGachaStatus.gacha_results;
+							m_serverGachaResults = new List<GachaResult>(mGachaResults);
 						}
 						mRetryEndTime = recv.mRetryGachaStatus.retry_end_time;
 						mRetryNum = recv.mRetryGachaStatus.retry_num;
@@ -610,6 +613,7 @@ namespace Scout
 					if (recv.mGachaResults != null && recv.mGachaResults.Count > 0)
 					{
 						mGachaResults = recv.mGachaResults;
+						m_serverGachaResults = new List<GachaResult>(mGachaResults);
 					}
 
 					removeAdditionGachaResult();
@@ -714,27 +718,27 @@ namespace Scout
 					if ( recv.mGachaResults != null			&&
 						 recv.mGachaResults.Count > 0		&&
 						 mGachaResults != null				&&
-						 mGachaResults.Count > 0
+						 mGachaResults.Count > 0			&&
+						 m_serverGachaResults != null
 						)
 					{
 						// Results are merged by position: entry i of the reply overwrites the
-						// fields of local entry i. This relies on mGachaResults still being in
-						// server order, which holds only if nothing has re-sorted or removed
-						// entries since the draw. Extra reply entries beyond the local count are
-						// ignored.
-						for(int i = 0; i < mGachaResults.Count; i++)
+						// fields of entry i of the server-order list kept at draw time. Those
+						// entries are the same objects shown in mGachaResults, so the display
+						// list is updated whatever its order. Extra reply entries beyond the
+						// local count are ignored.
+						for(int i = 0; i < m_serverGachaResults.Count; i++)
 						{
 							if( recv.mGachaResults.Count > i		&&
 								recv.mGachaResults[i] != null		&&
-								mGachaResults.Count > i				&&
-								mGachaResults[i] != null
+								m_serverGachaResults[i] != null
 							)
 							{
-								mGachaResults[i].gacha_result = recv.mGachaResults[i].gacha_result;
-								mGachaResults[i].target_type = recv.mGachaResults[i].target_type;
-								mGachaResults[i].target_value = recv.mGachaResults[i].target_value;
-								mGachaResults[i].cnt = recv.mGachaResults[i].cnt;
-								mGachaResults[i].user_box_id = recv.mGachaResults[i].user_box_id;
+								m_serverGachaResults[i].gacha_result = recv.mGachaResults[i].gacha_result;
+								m_serverGachaResults[i].target_type = recv.mGachaResults[i].target_type;
+								m_serverGachaResults[i].target_value = recv.mGachaResults[i].target_value;
+								m_serverGachaResults[i].cnt = recv.mGachaResults[i].cnt;
+								m_serverGachaResults[i].user_box_id = recv.mGachaResults[i].user_box_id;
 							}
 						}
 
