@@ -653,6 +653,11 @@ namespace Scout
             // messenger below.
             clear();
 
+            if (m_gachaId != id)
+            {
+                m_gachaIndex = 0;
+            }
+
             m_gachaId = id;
 
             Messanger msg = eScoutScene.GetMessanger();
@@ -915,6 +920,7 @@ namespace Scout
                 if (eTextCostOr != null)
                 {
                     eTextCostOr.text = TextDataManager.Change("MSG_GACHA_T_MAIN_14");
+                    eTextCostOr.gameObject.SetActive(true);
                 }
 
                 if (eTextCostDayFree != null)
@@ -1562,6 +1568,7 @@ namespace Scout
             if (eImageRarity != null)
             {
                 eImageRarity.texture = null;
+                m_pickupRarityID = -1;
             }
 
             if (eTextPlayerLineUp != null)
