@@ -719,10 +719,10 @@ namespace Scout
                     }
                 }
 
-                GachaStepsData stepsData = GachaStepsDataManager.GetGachaStepsDataWithGroupId(messanger.mScheduleId, messanger.mStepId);
+                GachaStepsData stepsData = messanger != null ? GachaStepsDataManager.GetGachaStepsDataWithGroupId(messanger.mScheduleId, messanger.mStepId) : null;
                 // An eleven-draw whose results are all items is treated as a single result, so
                 // neither the eleven list nor the list button is shown for it.
-                bool isElevenGacha = stepsData.IsElevenGacha() && !ScoutScene.IsGachaResultAllItem(messanger.mOriginalGachaResults);
+                bool isElevenGacha = stepsData != null && stepsData.IsElevenGacha() && !ScoutScene.IsGachaResultAllItem(messanger.mOriginalGachaResults);
 
                 if (m_resultButton.buttonRelease != null)
                 {
