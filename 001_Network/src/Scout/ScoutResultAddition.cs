@@ -51,12 +51,14 @@ namespace Scout
 		{
 			Sound.PlayDecideSE();
 			gameObject.SetActive(false);
+			clear();
 			clickOkButton();
 		}
 
 		public void ClickBackOkButton()
 		{
 			gameObject.SetActive(false);
+			clear();
 			clickOkButton();
 		}
 
