@@ -164,6 +164,7 @@ namespace Scout
 
 		public void ClickOkButton()
 		{
+			m_newFlag = false;
 			gameObject.SetActive(false);
 			m_state = State.IDLE;
 			Sound.PlayDecideSE();
@@ -171,6 +172,7 @@ namespace Scout
 
 		public void ClickCloseButton()
 		{
+			m_newFlag = false;
 			gameObject.SetActive(false);
 			m_state = State.IDLE;
 			Sound.PlayDecideSE();
