@@ -452,6 +452,7 @@ namespace Scout
 				e_Scroller.ScrollTo(initData, false);
 
 				m_centerPanelContent = new ScoutContentHolder();
+				m_currentCenterIndex = -1;
 				m_panels = new List<TopButton>();
 				LinkedList<RectTransform> panels = e_ScrollList.ScrollItemList;
 				// Collects the created panel buttons so updateCenterPanel can find the previously
@@ -520,6 +521,10 @@ namespace Scout
 				if (!flag)
 				{
 					m_centerPanel.enabled = false;
+				}
+				else
+				{
+					m_centerPanel.enabled = true;
 				}
 			}
 		}
