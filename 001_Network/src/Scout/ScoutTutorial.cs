@@ -774,6 +774,7 @@ namespace Scout
 			if (!TutorialData.Define.SERVER_SAVE)
 			{
 				SaveDataManager.Data.m_TutorialEventData.SendUserSaveData();
+				m_isSend = true;
 			}
 			MenuCommon.Instance.SetHeaderGaugeEnable(false);
 			MenuCommon.Instance.setFooterBtnDisable(false);
@@ -789,6 +790,7 @@ namespace Scout
 			if (!TutorialData.Define.SERVER_SAVE)
 			{
 				SaveDataManager.Data.m_TutorialEventData.SendUserSaveData();
+				m_isSend = true;
 			}
 		}
 
@@ -850,6 +852,7 @@ namespace Scout
 				if (SaveDataManager.Data.m_TutorialEventData.IsEndSendUserSaveData())
 				{
 					m_isTutorial = false;
+					m_isSend = false;
 				}
 				else
 				{
