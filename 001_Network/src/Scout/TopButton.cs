@@ -240,8 +240,17 @@ namespace Scout
 
 			if(eObjectCost != null)
 			{
-				// Slots past the last used cost are hidden; Init never reactivates slots, so one
-				// hidden by an earlier call stays hidden here.
+				// Every slot is reactivated first so that a slot hidden by an earlier call can show
+				// again; slots past the last used cost are then hidden.
+				foreach(GameObject obj in eObjectCost)
+				{
+					if(obj == null)
+					{
+						continue;
+					}
+					obj.SetActive(true);
+				}
+
 				for(; item_count < eObjectCost.Length; item_count++)
 				{
 					if(eObjectCost[item_count] != null)
@@ -418,8 +427,8 @@ namespace Scout
 
 			if(eObjectCost != null)
 			{
-				// Unlike Init, every slot is reactivated first so that a slot hidden for an
-				// earlier campaign can show again before the unused ones are hidden.
+				// Every slot is reactivated first so that a slot hidden for an earlier campaign
+				// can show again before the unused ones are hidden.
 				foreach(GameObject obj in eObjectCost)
 				{
 					if(obj == null)
