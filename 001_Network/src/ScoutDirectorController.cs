@@ -658,9 +658,9 @@ public class ScoutDirectorController : SceneBaseInMenuCommon
 			m_soundDelayTime -= m_deltaTime;
 			if (m_soundDelayTime <= 0.0f)
 			{
-				// Only Part.A and Part.B index this two-entry table. With Part.C the index would
-				// be out of range, and the same applies to JINGLE_DELAY_TBL.
-				Sound.Play(JINGLE_TBL[(int)m_part]);
+				// Parts other than Part.B use the Part.A entry of this two-entry table, as procIn
+				// does for JINGLE_DELAY_TBL.
+				Sound.Play(JINGLE_TBL[(int)(m_part == Part.B ? Part.B : Part.A)]);
 				m_jingleRequest = false;
 			}
 		}
@@ -801,7 +801,7 @@ public class ScoutDirectorController : SceneBaseInMenuCommon
 		bool is_start = m_initEndPartA && m_initEndPartB && m_initEndPartC;
 		if (is_start != true) { return; }
 		
-		m_soundDelayTime = JINGLE_DELAY_TBL[(int)m_part][(int)m_target];
+		m_soundDelayTime = JINGLE_DELAY_TBL[(int)(m_part == Part.B ? Part.B : Part.A)][(int)m_target];
 		m_jingleRequest =true;
 
 		// フェードイン.
