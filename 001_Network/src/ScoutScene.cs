@@ -1539,7 +1539,7 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 					m_messanger.mScheduleId = m_messanger.mRetryGachaStatus.gacha_schedule_id;
 				}
 
-				if (m_messanger != null && m_messanger.mUserGachas != null && mGachaId < m_messanger.mUserGachas.Count && m_messanger.mUserGachas[mGachaId] != null)
+				if (m_messanger != null && m_messanger.mUserGachas != null && 0 <= mGachaId && mGachaId < m_messanger.mUserGachas.Count && m_messanger.mUserGachas[mGachaId] != null)
 				{
 					GachaSchedulesData _Schedule = GachaSchedulesDataManager.GetGachaSchedulesDataWithGroupId(m_messanger.mUserGachas[mGachaId].gacha_schedule_id);
 					if (m_messanger.mGachaResults != null)
@@ -1559,14 +1559,17 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 				m_retryAdditionOpen = false;
 				m_retryAdditionClose = false;
 
-				m_nextState = State.RESULT;
+				if (0 <= mGachaId)
+				{
+					m_nextState = State.RESULT;
+				}
 			}
 			else if (m_jumpGacha || m_scrollGacha)
 			{
 				// ガチャ画面に飛ばされた
 				mGachaId = searchGachaId(m_jumpGachaScheduleId);
 				Scout.ScoutTop.SetJumpGachaId(mGachaId);
-				if (m_jumpGacha)
+				if (m_jumpGacha && 0 <= mGachaId)
 				{
 					m_nextState = State.DETAIL;
 					DialogManager.GetInstance().AddNetworkAccess();
@@ -2133,7 +2136,10 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			// プレイヤーの読み込み中
 			if (isPlayerLoading())
 			{
-				DialogManager.GetInstance().AddNetworkAccess();
+				if (!DialogManager.GetInstance().IsNetworkAccess)
+				{
+					DialogManager.GetInstance().AddNetworkAccess();
+				}
 				return;
 			}
 			else if (DialogManager.GetInstance().IsNetworkAccess)
@@ -2639,7 +2645,10 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			{
 				if (isPlayerLoading())
 				{
-					DialogManager.GetInstance().AddNetworkAccess();
+					if (!DialogManager.GetInstance().IsNetworkAccess)
+					{
+						DialogManager.GetInstance().AddNetworkAccess();
+					}
 					return;
 				}
 				else if (DialogManager.GetInstance().IsNetworkAccess)
@@ -2876,7 +2885,10 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 		case InternalState.INIT:
 			if (isPlayerLoading())
 			{
-				DialogManager.GetInstance().AddNetworkAccess();
+				if (!DialogManager.GetInstance().IsNetworkAccess)
+				{
+					DialogManager.GetInstance().AddNetworkAccess();
+				}
 				return;
 			}
 			else if (DialogManager.GetInstance().IsNetworkAccess)
@@ -3073,7 +3085,10 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 			// プレイヤーのリロード中
 			if (isPlayerLoading())
 			{
-				DialogManager.GetInstance().AddNetworkAccess();
+				if (!DialogManager.GetInstance().IsNetworkAccess)
+				{
+					DialogManager.GetInstance().AddNetworkAccess();
+				}
 				return;
 			}
 			else if (DialogManager.GetInstance().IsNetworkAccess)
