@@ -226,9 +226,8 @@ public class ScrollContentsGridViewControl<PanelType, ContentType> : MonoBehavio
 					break;
 				}
 
-				// Always takes the last panel, which assumes m_PanelList holds exactly eLimitCount
-				// panels; with fewer it would index out of range.
-				int lastIndex = eLimitCount - 1;
+				// Always takes the last panel in m_PanelList, however many panels it holds.
+				int lastIndex = m_PanelList.Count - 1;
 				PanelType panel = m_PanelList[lastIndex];
 				m_PanelList.RemoveAt(lastIndex);
 				m_PanelList.Insert(0, panel);
@@ -567,7 +566,18 @@ public class ScrollContentsGridViewControl<PanelType, ContentType> : MonoBehavio
 		if (content == null)
 			return false;
 
+		ContentType oldContent = m_ContentsList[index];
 		m_ContentsList[index] = content;
+
+		foreach (PanelType panel in m_PanelList)
+		{
+			if (panel.Content != null && ConetntEqual(panel.Content, oldContent))
+			{
+				panel.Content = content;
+				updatePanel(panel);
+				break;
+			}
+		}
 
 		return true;
 	}
@@ -673,9 +683,9 @@ public class ScrollContentsGridViewControl<PanelType, ContentType> : MonoBehavio
 			m_ContentsList.Remove(panel.Content);
 			m_PanelList.Remove(panel);
 
-			// When enough content is left, the freed panel is reused at the end of the visible
-			// window rather than destroyed.
-			if (Count >= eLimitCount)
+			// When enough content is left and no forced delete is asked, the freed panel is reused
+			// at the end of the visible window rather than destroyed.
+			if (!forceDelete && Count >= eLimitCount)
 			{
 				ContentType content = null;
 				int index = m_CurrentItemNo + eLimitCount - 1;
@@ -691,8 +701,7 @@ public class ScrollContentsGridViewControl<PanelType, ContentType> : MonoBehavio
 				panel.transform.SetParent(RectTransform);
 			}
 
-			// forceDelete or a short list destroys the panel even after it was re-added above,
-			// leaving a destroyed panel in m_PanelList.
+			// forceDelete or a short list destroys the panel instead of reusing it.
 			if (forceDelete
 				|| Count < eLimitCount)
 			{
