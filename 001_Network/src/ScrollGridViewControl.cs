@@ -234,6 +234,7 @@ public class ScrollGridViewControl : MonoBehaviour
                 DeleteObject(m_objectList[i]);
             }
             m_objectList.Clear();
+            m_contentsNum = 0;
 
             // SizeDeltaを初期値に戻す
             if (eContentPanel)
