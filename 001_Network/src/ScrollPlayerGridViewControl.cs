@@ -478,8 +478,9 @@ public class ScrollPlayerGridViewControl : MonoBehaviour {
                 break;
             }
         }
-        // Only the content size shrinks here; the matched player stays in m_playerList.
+        // The matched player is removed from m_playerList and the content size shrinks.
         if (del_player != null) {
+            this.m_playerList.Remove(del_player);
             this.changeContentsSizeDown();
         }
     }
@@ -494,7 +495,7 @@ public class ScrollPlayerGridViewControl : MonoBehaviour {
         m_playerList.Remove (_player.mPlayer);
 		
         // 個数がスクロール数よりも上なら、削除じゃなくし、最後にもっていく
-        if ( this.mLength >= this.eLimitCount) {
+        if ( !_force_delete && this.mLength >= this.eLimitCount) {
 			int lastNo = m_currentItemNo + eLimitCount -1;
 
             Player newplayer = null;
@@ -562,13 +563,17 @@ public class ScrollPlayerGridViewControl : MonoBehaviour {
 				if( newbottom < m_top_offset ){
 					reload = false;
 				}
+			}else{
+				mLayout.padding.bottom = (int)newbottom;
 			}
 			
             height -= this.ItemScale;
             this._RectTransform.sizeDelta = new Vector2 (this.GetComponent<RectTransform> ().sizeDelta.x, height);
 
             if (reload) {
-                this.ReplaceList(false);
+                if (this.ReplaceList(false)) {
+                    mLayout.padding.bottom -= (int)this.ItemScale;
+                }
                 this.AjustOffset();
             }
         }
