@@ -86,6 +86,7 @@ public class ScrollViewControl : MonoBehaviour {
 			}
         }
 
+        if (ContentsNum % eContetsColum != 0) height += oneObjectHeight;
         // 1オブジェクト分下の隙間を開ける為にもう1行
         if(AddHeaderFooter) height += oneObjectHeight;
 
@@ -253,9 +254,8 @@ public class ScrollViewControl : MonoBehaviour {
         }
 
         if( AddHeaderFooter )   height += oneObjectHeight;    // 上にオブジェクト1つ分開ける
-        // With several columns this gives a fractional row, unlike Awake, which moves down one row
-        // at a time.
-        height += oneObjectHeight * ((float)(Count()-1) / (float)eContetsColum);
+        // Like Awake, this moves down one row at a time.
+        height += oneObjectHeight * ((Count()-1) / eContetsColum);
         
         // 複数列の場合に列数で調整
         float x = 0.0f;
@@ -300,8 +300,8 @@ public class ScrollViewControl : MonoBehaviour {
         float height = contentRect.sizeDelta.y;
 
         objectList.Remove( obj );
-        // Removes a full card height even when the object was not in the list.
-        height -= oneObjectHeight;
+        // Removes a full card height when the last row empties, even when the object was not in the list.
+        if (objectList.Count % eContetsColum == 0) height -= oneObjectHeight;
 
         // スクロール表示領域の大きさを"削除分の大きさ"だけ減らす
         contentRect.sizeDelta = new Vector2(this.GetComponent<RectTransform>().sizeDelta.x, height);
@@ -315,8 +315,13 @@ public class ScrollViewControl : MonoBehaviour {
         {
             GameObject obj2 = objectList[i];
             RectTransform rect = obj2.GetComponent<RectTransform>();
-            // Re-placing is always one column with no half-card offset, unlike Awake.
-            rect.localPosition = new Vector2(0 , i * -oneObjectHeight - headerHeight);
+            // Re-placing has no half-card offset, unlike Awake.
+            int col = i % eContetsColum;
+            float x = 0.0f;
+            if(eContetsColum > 1){
+                x = rect.rect.width * (col - ((eContetsColum-1) / 2.0f));
+            }
+            rect.localPosition = new Vector2(x , (i / eContetsColum) * -oneObjectHeight - headerHeight);
         }
 
         // あった方がメモリ解放早いから入れとく
