@@ -400,9 +400,13 @@ public class SecretaryManager : Dialog
 		}
 
 		m_msgCharaNum = MessageLetterCount;
+		m_step = STEP.WAIT;
+		m_textCnt = 0;
 
 		if (m_msgList == null || m_msgList.Count == 0 || m_msgId == -1) {
 			m_messageStr = null;
+			// カーソルの更新
+			this.ResetArrowActiveId();
 		} else {
 			m_messageStr = TextDataManager.HyphenationString( m_msgList[m_msgId].m_Msg, eText.gameObject );
 			saveNaviMsgData( m_msgList[m_msgId] );
@@ -413,9 +417,6 @@ public class SecretaryManager : Dialog
 
 		this.eSecretaryObj.SetActive(false);
 		this.eWindowObj.SetActive(false);
-
-		// カーソルの更新
-		this.ResetArrowActiveId();
 
 	}
 
