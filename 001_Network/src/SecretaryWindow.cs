@@ -241,6 +241,10 @@ public class SecretaryWindow : Dialog {
 				if( m_itemOffset < m_awardDataList.Count ){
 					// Loading the next batch returns to WAIT, so the new frames animate in and
 					// input is awaited again.
+					if( eButton != null )
+					{
+						eButton.SetActive(false);
+					}
 					setLoadData();
 				} else if( m_callback == null ) {
 					Finish( (int)Result.OK );
