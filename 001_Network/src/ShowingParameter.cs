@@ -34,8 +34,8 @@ public class ShowingParameter : MonoBehaviour
 
     private void Start()
     {
-        // The anchor keeps the line's original local position under its original parent, so it
-        // survives the line being moved below.
+        // The anchor keeps the line's original local position, so it survives the line being
+        // moved below.
         LineAnchor = new GameObject(LINE_ANCHOR_NAME).transform;
         LineAnchor.SetParent(mLine.transform.parent);
         LineAnchor.localPosition = mLine.transform.localPosition;
@@ -44,10 +44,11 @@ public class ShowingParameter : MonoBehaviour
         GameObject old_group = transform.parent.gameObject;
         Transform new_parent = transform.parent.parent;
 
-        // Both board and line move to the grandparent with worldPositionStays false, keeping their
-        // local values in the new parent.
+        // Board, line and anchor move to the grandparent with worldPositionStays false, keeping
+        // their local values in the new parent.
         transform.SetParent(new_parent, false);
         mLine.transform.SetParent(new_parent, false);
+        LineAnchor.SetParent(new_parent, false);
 
         transform.SetAsLastSibling();
         // The line is drawn first and the board last, so the board renders over its connector
@@ -87,6 +88,7 @@ public class ShowingParameter : MonoBehaviour
         // Without an anchor, Start has not reparented the board yet, so the old group is destroyed
         // instead.
         GameObject go = LineAnchor != null ? gameObject : transform.parent.gameObject;
+        if (LineAnchor != null) Destroy(LineAnchor.gameObject);
         Destroy(go);
     }
 
