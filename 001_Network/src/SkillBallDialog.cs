@@ -454,6 +454,12 @@ public class SkillBallDialog : Dialog
 	// パネルをすべて破棄
 	void ResetObject()
 	{
+		foreach (GameObject panelObject in mPanelList)
+		{
+			GameObject.Destroy(panelObject);
+		}
+		mPanelList.Clear();
+
 		// スクロールウィンドウ取得
 		if ( eScrollMask != null && scrollRect == null)
 		{
