@@ -417,7 +417,7 @@ public class SkillDialog : MonoBehaviour
 		case SkillElement.SkillElementType.SkillListDetails:
 			{
 				// 直前にタッチした要素を閉じる.
-				if(m_LastClickElement != null)
+				if(m_LastClickElement != null && m_LastClickElement != skill)
 				{
 					m_LastClickElement.CloseSkillDetails();
 				}
