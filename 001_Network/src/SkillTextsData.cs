@@ -84,8 +84,8 @@ public class SkillTextsDataManager : DataBase.ManagerBase<SkillTextsDataManager,
 			string name = csv[line, idxName];
 			string text = csv[line, idxText];
 
-			// Rows are keyed by seq, not id, so two rows with the same seq share one key.
-			idnt = seq.ToString();
+			// Rows are keyed by id, so rows that share a seq stay distinct.
+			idnt = id.ToString();
 			// The backslash-n sequence is turned into a line break here, since this row type has
 			// no AfterSetup of its own.
 			data = new SkillTextsData(id, name, seq, text.Replace("\\n", "\n"));
