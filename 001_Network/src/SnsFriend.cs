@@ -53,7 +53,7 @@ public class SnsFriend
 		nickname_id = 0;
 		field_uniform_items = null;
 		keeper_uniform_items = null;
-		friend_count = 0;
+		friend_count = null;
 		friend_inviting_count = 0;
 		friend_invited_count = 0;
 		tutorial_status = 0;
