@@ -114,8 +114,8 @@ using UnityEngine.UI;
 			eFadeImage.CrossFadeAlpha(1, EXIT_FADE_DURATION, false);
 			yield return new WaitForSeconds(FADEOUT_TO_EXIT_DELAY);
 
-			// exit can also run from a tap or skip while this coroutine is still waiting, so the
-			// callback can fire more than once.
+			// exit can also run from a tap or skip while this coroutine is still waiting; the
+			// callback still fires only once.
 			exit();
 		}
 
@@ -208,7 +208,9 @@ using UnityEngine.UI;
 
 		void exit( ) {
 			if( m_endCallback != null ) {
-				m_endCallback();
+				Action callback = m_endCallback;
+				m_endCallback = null;
+				callback();
 			}
 			// The end callback runs before Destroy, while this object is still valid.
 			Destroy( gameObject );
