@@ -98,8 +98,12 @@ public class StatsWindowManager : TeamInfoWindowBase
         if (m_cupStats == null)
         {
             TheGame theGame = FindObjectOfType(typeof(TheGame)) as TheGame;
-            // This return leaves the loading circle that was switched on above still showing.
-            if (theGame == null) return;
+            // The loading circle switched on above is cleared before this return.
+            if (theGame == null)
+            {
+                GameStateManager.GetInstance().SetLoadingCircle(false, true);
+                return;
+            }
 
             MenuCommon.Instance.SetOnButtonClickReturnCallback(PushBackButton);
 
@@ -220,10 +224,11 @@ public class StatsWindowManager : TeamInfoWindowBase
 
 
     /// <summary>
-    /// eMatch is not null-checked here, although OnEnable allows it to be null.
+    /// Does nothing when eMatch is null, which OnEnable allows.
     /// </summary>
     public void PushBackButton()
     {
+        if (eMatch == null) return;
         eMatch.GoToResultScene();
     }
 
@@ -667,12 +672,15 @@ public class StatsWindowManager : TeamInfoWindowBase
         result.m_SetPlay[1] = m_cupStats.GetOpponentSetPlay();
 
         ePlayerTeamName.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_14"), GameStateManager.mUserData.mValue.club_name);
-        eOpponentTeamName.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), m_cupStats.other_user.club_name);
+        eOpponentTeamName.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), m_cupStats.other_user != null ? m_cupStats.other_user.club_name : string.Empty);
 
         ePlayerPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), m_cupStats.GetUserScore().ToString());
         eOpponentPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), m_cupStats.GetOpponentScore().ToString());
 
-        Init(m_cupStats.other_user.emblem_item_id, m_cupStats.other_user.division_id);
+        if (m_cupStats.other_user != null)
+        {
+            Init(m_cupStats.other_user.emblem_item_id, m_cupStats.other_user.division_id);
+        }
 
         createStatsWindowCup();
         CreateEvaluationListCup();
@@ -736,11 +744,11 @@ public class StatsWindowManager : TeamInfoWindowBase
         eMainPanelDataText[MAIN_PANEL_FORMATION_OPPONENT].text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_21"), oppFormationName);
         eMainPanelDataText[MAIN_PANEL_POSSESSION].text = TextDataManager.Change("MSG_MATCH_T_STATS_02");
 
-        // The value is always multiplied by 10 here, with no threshold as in SetCupStats. For
-        // example 6 is shown as 60 and 55 is shown as 550.
-        eMainPanelDataText[MAIN_PANEL_POSSESSION_PLAYER].text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_16"), m_cupStats.user_possession * 10);
+        // The values stored by SetCupStats with its threshold are shown here. For example 6 is
+        // shown as 60 and 55 is shown as 55.
+        eMainPanelDataText[MAIN_PANEL_POSSESSION_PLAYER].text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_16"), StatsData.GetInstance().m_Result.m_Possession[0]);
 
-        eMainPanelDataText[MAIN_PANEL_POSSESSION_OPPONENT].text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_22"), m_cupStats.opponent_possession * 10);
+        eMainPanelDataText[MAIN_PANEL_POSSESSION_OPPONENT].text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_22"), StatsData.GetInstance().m_Result.m_Possession[1]);
 
         eMainPanelDataText[MAIN_PANEL_SKILL_ACTIVATE].text = TextDataManager.Change("MSG_MATCH_T_STATS_03");
         eMainPanelDataText[MAIN_PANEL_SKILL_ACTIVATE_PLAYER].text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_17"), m_cupStats.user_skill.ToString());
