@@ -20,9 +20,13 @@ public class StatusSet : MonoBehaviour
 	PlayerParameterDefine.View[] m_fieldList = PlayerParameterDefine.FIELD_PLAYER_COMPARE_VIEW_SETTING;
 	PlayerParameterDefine.View[] m_keeperList = PlayerParameterDefine.GOALKEEPER_COMPARE_VIEW_SETTING;
 
+	void Awake()
+	{
+		OnValidate();
+	}
+
 	/// <summary>
-	/// Runs only in the editor. In a build the field initialisers apply, which are the compare
-	/// settings, whatever mUseMental is set to.
+	/// Runs in the editor, and from Awake at runtime so that mUseMental also applies in a build.
 	/// </summary>
 	void OnValidate()
 	{
