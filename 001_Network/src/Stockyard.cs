@@ -452,7 +452,7 @@ public class Stockyard : MonoBehaviour
         this.m_playerCount = _total;
         this.ePageManager.ChangeTotal(m_playerCount);
         this.setPlayerNumText();
-        int _index = this.GetPlayerOffset();
+        int _index = this.ePageManager.CurrentPage;
         StartCoroutine(this.RequestPlayerList(_index));
     }
 
