@@ -381,6 +381,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			{
 				continue;
 			}
+			m_PlayerList.Remove(m_addedPlayerList[i]);
 			UnityEngine.Object.Destroy(m_addedPlayerList[i].gameObject);
 			m_addedPlayerList[i] = null;
 		}
