@@ -624,6 +624,7 @@ public class TeamManager : MonoBehaviour
         List<playerIdData> reserve_list = new List<playerIdData>();  // リザーブ先頭からの統合リスト
         List<playerIdData> id_list = new List<playerIdData>(); // 選手ID一覧
         bool is_cup_helper_setting = false;
+        bool reserves_listed = false;
 
         if (game) 
         {
@@ -660,7 +661,7 @@ public class TeamManager : MonoBehaviour
                     // Own subs fill the slots the helpers left, and stop at the first empty deck
                     // slot. Helper entries use ids 0..n-1 and own subs continue from n, so
                     // LoadSubPlayer puts them into consecutive bench slots.
-                    for(int i = 0; i < limited_sub_num - cup_helper_count; ++i)
+                    for(int i = 0, own_sub_limit = limited_sub_num - cup_helper_count; i < own_sub_limit; ++i)
                     {
                         if(i >= OWN_SUB_PLAYER_NUM)
                         {
@@ -770,6 +771,7 @@ public class TeamManager : MonoBehaviour
                                     id_list.Add(data);
                                 }
                                 m_NpcParamCorrectionSeed += cnt;
+                                reserves_listed = true;
                             }
                         }
                     }
@@ -797,7 +799,7 @@ public class TeamManager : MonoBehaviour
             }
         }
 
-        if (tData.reserves.Length > 0)
+        if (tData.reserves.Length > 0 && !reserves_listed)
         {
             for(int i = 0; i < tData.reserves.Length; ++i)
             {
