@@ -157,7 +157,7 @@ public class TestAnimation : MonoBehaviour
 				m_page++;
 			}
 		}
-		if ( GUI.Button( new Rect( Screen.width - ( baseWidth + pad ), start_y +  MAX_LINE_NUM * baseHeight + 10, baseWidth, baseHeight ), "戻る" ) )
+		if ( GUI.Button( new Rect( 640f - ( baseWidth + pad ), start_y +  MAX_LINE_NUM * baseHeight + 10, baseWidth, baseHeight ), "戻る" ) )
 		{
 			m_drawAllAnimations = false;
 		}
