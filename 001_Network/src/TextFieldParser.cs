@@ -414,6 +414,7 @@ public class TextFieldParser
 		StringBuilder ret = new StringBuilder();
 		// 改行判定は事前に行っておく
 		newLine = false;
+		bool delimited = false;
 
 		while( index < text.Length )
 		{
@@ -454,6 +455,7 @@ public class TextFieldParser
 						
 						if( CheckStartsWithArray( text, ref index, mDelimiters ) == true )
 						{
+							delimited = true;
 							break;
 						}
 					}
@@ -468,6 +470,7 @@ public class TextFieldParser
 				// 該当パターンの文字列はスキップ
 				if( CheckStartsWithArray( text, ref index, mDelimiters ) == true )
 				{
+					delimited = true;
 					break;
 				}
 
@@ -486,7 +489,7 @@ public class TextFieldParser
 		}
 		
 		// 終了位置が、文末尾ぴったりで止まっている場合、改行による終端として処理する。
-		newLine = (index >= text.Length);
+		newLine = (index >= text.Length) && delimited == false;
 		
 		// 改行フラグが立ってて、かつ継続中であるなら、改行文字を付与する
 		if( newLine == true )
