@@ -11,6 +11,7 @@ public class TextTruncator : MonoBehaviour
     private RectTransform   m_rectTransform;
     private UnityEngine.UI.Text       m_text;
     private bool            m_isSetting;
+    private Color           m_fontColor;
 
     /// <summary>
     /// The shown code never assigns or reads this field. The ellipsis is written as a literal.
@@ -22,6 +23,15 @@ public class TextTruncator : MonoBehaviour
         this.m_rectTransform    = this.GetComponent<RectTransform>();
         this.m_text             = this.GetComponent<UnityEngine.UI.Text>();
         this.m_isSetting        = false;
+    }
+
+    void OnDisable()
+    {
+        if( this.m_isSetting )
+        {
+            this.m_text.color   = this.m_fontColor;
+            this.m_isSetting    = false;
+        }
     }
 
     public void SetText( String text )
@@ -40,6 +50,7 @@ public class TextTruncator : MonoBehaviour
             // テキストのサイズの取得とカラーの変更
             Int32    fontSize    = this.m_text.fontSize;
             Color   fontColor   = this.m_text.color;
+            this.m_fontColor    = fontColor;
             // The text is made transparent while the fitting steps run, so the trial strings are
             // not visible.
             this.m_text.color   = Color.clear;
