@@ -276,8 +276,7 @@ public class LevelUpDialog : Dialog
 		GameObject gameObj = GetButton (idnt);
 		Transform transform = gameObj.transform;
 		UnityEngine.UI.Button button = transform.GetComponent<UnityEngine.UI.Button> ();
-		// Looks for a GUIText on the button itself; if it has none, the next line throws.
-		GUIText guiText = button.GetComponent<GUIText> ();
+		UnityEngine.UI.Text guiText = button.GetComponentInChildren<UnityEngine.UI.Text> ();
 		guiText.text = label;
 	}
 
