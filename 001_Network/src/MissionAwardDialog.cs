@@ -141,7 +141,7 @@ public class MissionAwardDialog : Dialog
 		GameObject			button	= GetButton( idnt );
 
 		Button				b	= button.transform.GetComponent<Button>();
-		GUIText	t		= b.GetComponent<GUIText>();
+		Text	t		= b.GetComponentInChildren<Text>();
 
 		t.text	= label;
 	}
