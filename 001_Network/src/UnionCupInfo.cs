@@ -284,7 +284,7 @@ public class UnionCupInfo : MonoBehaviour
         int right = (int)(Screen.width - (pos.x + half_width));
         int top = (int)(Screen.height - (pos.y + half_height));
 
-        wv.SetMargins(left, bottom, right, top);
+        wv.SetMargins(left, top, right, bottom);
     }
 
     private void openWebView(string url, int button_type)
