@@ -96,11 +96,13 @@ public class ActiveLogPanel : MonoBehaviour {
 				{
 					int guild_achievement_id = data.guild_target_value1 ?? 0;
 
-					// Unlike the cup case, achievementData is not null-checked, so an unknown
-					// achievement id throws here.
+					// As in the cup case, an unknown achievement id leaves the text empty.
 					GuildAchievementData achievementData = GuildAchievementDataManager.Get(guild_achievement_id);
 					int number_of_achievent = GuildAchievementDataManager.GetTrophyNumber(guild_achievement_id);
-					text = string.Format(TextDataManager.Change("MSG_GUILD_T_ACTLOG7"), achievementData.guild_achievement_type, number_of_achievent);
+					if (achievementData != null)
+					{
+						text = string.Format(TextDataManager.Change("MSG_GUILD_T_ACTLOG7"), achievementData.guild_achievement_type, number_of_achievent);
+					}
 				}
 				break;
 			case GuildNoticeType.MESSAGE_CHANGE://部紹介メッセージを変更
