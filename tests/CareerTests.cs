@@ -404,6 +404,7 @@ public class CareerTests
         Assert.Same(club.eToggle.gameObject, club.eLabelToggle.gameObject);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
         Assert.True(club.eToggle.isOn && club.eAnimator.GetBool("Open"));
+        Assert.Equal(138 * 5 + 20, ((HelpLargeVerticalController)club).eLayout.preferredHeight); // its five topics shown
         Session.HelpShows(runner, Runner.PathOf(topic(HelpDefine.HelpID.help_3).eToggle.gameObject), HelpDefine.HelpID.help_3, true);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
         Assert.False(club.eToggle.isOn || club.eAnimator.GetBool("Open"));
