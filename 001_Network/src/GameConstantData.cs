@@ -51,7 +51,7 @@ public class GameConstantData : DataBasis
         {
             // Parsed on its own, so a non-numeric value still keeps stringValue while the numbers
             // stay at 0.
-            this.floatValue = float.Parse(this.stringValue);
+            this.floatValue = float.Parse(this.stringValue, System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (System.Exception) { }
     }
