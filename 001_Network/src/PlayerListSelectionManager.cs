@@ -165,9 +165,9 @@ public class PlayerListSelectionManager : LongShortSelectionManager
 			if( panelTmp == null || panelTmp.mPlayer == null ) continue;
 			for( int j = 0; j < m_selectedPlayers.Count; j++ )
 			{
-				// Players are matched by m_PcFootballerID, not by reference, so a panel whose
+				// Players are matched by m_OwnedFootballerID, not by reference, so a panel whose
 				// Player object was replaced still gets its number.
-				if( m_selectedPlayers[ j ].m_PcFootballerID == panelTmp.mPlayer.m_PcFootballerID )
+				if( m_selectedPlayers[ j ].m_OwnedFootballerID == panelTmp.mPlayer.m_OwnedFootballerID )
 				{
 					panelTmp.updateIndexText( true, ( j + 1 ).ToString() );
 					break;
