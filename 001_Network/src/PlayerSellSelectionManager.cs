@@ -163,7 +163,7 @@ public class PlayerSellSelectionManager : LongShortSelectionManager
 
             for (int j = 0; j < m_selectedPlayers.Count; j++)
             {
-                if (m_selectedPlayers[j].m_PcFootballerID == panelData.mPlayer.m_PcFootballerID)
+                if (m_selectedPlayers[j].m_OwnedFootballerID == panelData.mPlayer.m_OwnedFootballerID)
                 {
                     panelData.updateIndexText(true, (j + 1).ToString());
                     break;
