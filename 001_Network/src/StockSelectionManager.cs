@@ -180,13 +180,13 @@ public class StockSelectionManager : LongShortSelectionManager {
 		}
 
 		// After a removal, every visible selected panel is renumbered to its new one-based
-		// position in m_selectedPlayers. Players are matched by m_PcFootballerID.
+		// position in m_selectedPlayers. Players are matched by m_OwnedFootballerID.
 		List<PlayerPanelBase> deletePlayerIndex = eStockyard.ePageManager.ePanelManager.eScroll.FullList;
 		for (int i = 0; i < deletePlayerIndex.Count; ++i) {
 			PlayerPanelBase currentPlayer = deletePlayerIndex[i];
 			if (currentPlayer == null || currentPlayer.mPlayer == null) { continue; }
 			for (int j = 0; j < m_selectedPlayers.Count; ++j) {
-				if (m_selectedPlayers[j].m_PcFootballerID == currentPlayer.mPlayer.m_PcFootballerID) {
+				if (m_selectedPlayers[j].m_OwnedFootballerID == currentPlayer.mPlayer.m_OwnedFootballerID) {
 					currentPlayer.updateIndexText(true, (j+1).ToString());
 					break;
 				}
