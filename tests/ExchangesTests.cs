@@ -185,6 +185,9 @@ public class ExchangesTests
         Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
+        // The two are the same footballer: a second tap takes that one alone out, a third puts it back.
+        m_menus.does("click " + Runner.PathOf(reserves[1].gameObject));
+        m_menus.does("click " + Runner.PathOf(reserves[1].gameObject));
         m_menus.does("click eSendToClubBtn");
         Assert.True(runner.RunUntil(() => stocked(uuid) == 2 && !ids.Any(GameStateManager.mOwnedFootballerData.mValue.ContainsKey), 30 * 60));
 
