@@ -331,6 +331,10 @@ public class ExchangesTests
         // The sell box reads their price from the stockyard's list.
         SellListManager sellBox = Object.FindObjectOfType<Stockyard>().eSellManager;
         Assert.Empty(Session.ExceptionsWhile(() => pick(stocks)));
+        // Both the same footballer: one tapped again is out alone, unnumbered, then picked again.
+        m_menus.does("click " + Runner.PathOf(stocks[0].gameObject));
+        Assert.Equal("", stocks[0].eInfo.eSelectText.text);
+        m_menus.does("click " + Runner.PathOf(stocks[0].gameObject));
         Assert.Equal(2 * price, sellBox.AfterMoney);
         m_menus.does("click " + Runner.PathOf(sellBox.eSellBtn.gameObject));
         m_menus.does("click " + Runner.PathOf(sellBox.eCheckWindow.gameObject) + "/eSellBtn");
