@@ -222,7 +222,7 @@ public class PlayerList : MonoBehaviour
 				// screen opens.
 				SaveDataManager.Save();
 
-				ePanelManager.SetSortList(GetSortList().ToArray());
+				ePanelManager.SetSortList(GetSortList().FindAll(p => p.GetComponent<Player>() != null && !p.GetComponent<Player>().IsHelper).ToArray());
 				e_SortFilteringObj.SetActive(m_sortSetting.IsFiltering());
 			}
 
