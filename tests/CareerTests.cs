@@ -708,12 +708,19 @@ public class CareerTests
     {
         string uuid = Session.KnownUser("FC Lender"), friend = Session.KnownUser("FC Borrower");
         befriend(uuid, friend);
+        // The footballer it lent first, left out of its second team, is in its stockyard now.
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        JsonNode stocked = rookies["user_footballer_id10"].DeepClone();
+        rookies.Remove("user_footballer_id10");
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("save_user_cup_helper_footballer", new JsonObject { ["cup_helper_user_footballer_id"] = stocked.DeepClone() }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("send_user_footballer_stocks", new JsonObject { ["user_footballer_ids"] = new JsonArray(stocked) }, uuid)["status_code"]);
         Runner runner = Session.StartAtTop(uuid: uuid);
 
-        // The club information's footballer button: the helper settings on the lent footballer's tab; the club's second
-        // footballer dragged onto its slot and saved (OK, yes).
+        // The club information's footballer button: the helper settings on the lent footballer's tab (an empty slot); the
+        // club's second footballer dragged onto its slot and saved (OK, yes).
         Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
-        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        Assert.Empty(Session.ExceptionsWhile(() => openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves")));
         saveHelper(runner, "\"eSelectLayout/Rui Alves/ePlayer/Rui Alves\" eHelperLayout/ePlayerLayout(Clone)/eRentalPlayerPanel(Clone)");
 
         // He is the club's helper, whom its friend's cup match is offered.
