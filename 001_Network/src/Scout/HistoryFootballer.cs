@@ -132,10 +132,12 @@ namespace Scout {
 
 						if (this.eIconNationality != null) {
 								this.eIconNationality.texture = null;
+								this.eIconNationality.gameObject.SetActive(true);
 						}
 						
 						if (this.eIconPosition != null) {
 								this.eIconPosition.texture = null;
+								this.eIconPosition.gameObject.SetActive(true);
 						}
 						
 						if (this.eTextName != null) {
@@ -144,6 +146,7 @@ namespace Scout {
 						
 						if (this.eIconRarity != null) {
 								this.eIconRarity.texture = null;
+								this.eIconRarity.gameObject.SetActive(true);
 						}
 						
 						if (this.eIconSpeciality != null) {
