@@ -285,7 +285,7 @@ public class CareerTests
     public void ACupMatchGivenUpAtHalfTimeIsSavedAtItsScore()
     {
         enterRookies("FC Cup Walkout Rival");
-        string uuid = enterRookies("FC Cup Walkout");
+        string uuid = enterRookies("FC Cup Walkout", 7);
         Runner runner = Session.StartAtTop(uuid: uuid);
         openEnteredCup(runner);
 
@@ -293,6 +293,8 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         TheGame game = playFirstHalf(runner);
+        // The deck's seven substitutes all sit on the bench.
+        Assert.Equal(7, TeamManager.mInstance.mPlayerTeam.mSubPlayers.Count(x => x != null));
         runner.RunFrames(60);
         Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_Header/LeftFitUI/Return"));
         answer(runner, "Yes");
@@ -309,11 +311,15 @@ public class CareerTests
         runner.RunFrames(30);
     }
 
-    // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies.
-    private static string enterRookies(string club)
+    // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies (on its bench the first team's
+    // first footballers, as many as asked).
+    private static string enterRookies(string club, int bench = 0)
     {
         string uuid = Session.KnownUser(club);
-        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        JsonArray teams = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"].AsArray();
+        JsonObject rookies = teams[1].DeepClone().AsObject();
+        for (int i = 1; i <= bench; i++)
+            rookies["user_footballer_id_bench" + i] = teams[0]["user_footballer_id" + i].DeepClone();
         rookies["cup_type"] = (int)CupType.REGULATION;
         rookies["target_schedule_value"] = 1;
         rookies["deck_type"] = 3;
