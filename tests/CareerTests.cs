@@ -285,7 +285,7 @@ public class CareerTests
     public void ACupMatchGivenUpAtHalfTimeIsSavedAtItsScore()
     {
         enterRookies("FC Cup Walkout Rival");
-        string uuid = enterRookies("FC Cup Walkout");
+        string uuid = enterRookies("FC Cup Walkout", 7);
         Runner runner = Session.StartAtTop(uuid: uuid);
         openEnteredCup(runner);
 
@@ -293,6 +293,8 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click CupMenuPanel/e_BtnGetReady"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.MATCH), FRAMES));
         TheGame game = playFirstHalf(runner);
+        // The deck's seven substitutes all sit on the bench.
+        Assert.Equal(7, TeamManager.mInstance.mPlayerTeam.mSubPlayers.Count(x => x != null));
         runner.RunFrames(60);
         Assert.StartsWith("clicked", runner.Execute("click MenuCommon(Clone)/e_Header/LeftFitUI/Return"));
         answer(runner, "Yes");
@@ -309,11 +311,15 @@ public class CareerTests
         runner.RunFrames(30);
     }
 
-    // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies.
-    private static string enterRookies(string club)
+    // A club entered in the Rookie Cup (regulation cup 1) with its second team, its rookies (on its bench the first team's
+    // first footballers, as many as asked).
+    private static string enterRookies(string club, int bench = 0)
     {
         string uuid = Session.KnownUser(club);
-        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        JsonArray teams = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"].AsArray();
+        JsonObject rookies = teams[1].DeepClone().AsObject();
+        for (int i = 1; i <= bench; i++)
+            rookies["user_footballer_id_bench" + i] = teams[0]["user_footballer_id" + i].DeepClone();
         rookies["cup_type"] = (int)CupType.REGULATION;
         rookies["target_schedule_value"] = 1;
         rookies["deck_type"] = 3;
@@ -404,6 +410,7 @@ public class CareerTests
         Assert.Same(club.eToggle.gameObject, club.eLabelToggle.gameObject);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
         Assert.True(club.eToggle.isOn && club.eAnimator.GetBool("Open"));
+        Assert.Equal(138 * 5 + 20, ((HelpLargeVerticalController)club).eLayout.preferredHeight); // its five topics shown
         Session.HelpShows(runner, Runner.PathOf(topic(HelpDefine.HelpID.help_3).eToggle.gameObject), HelpDefine.HelpID.help_3, true);
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(club.eToggle.gameObject)));
         Assert.False(club.eToggle.isOn || club.eAnimator.GetBool("Open"));
@@ -707,12 +714,19 @@ public class CareerTests
     {
         string uuid = Session.KnownUser("FC Lender"), friend = Session.KnownUser("FC Borrower");
         befriend(uuid, friend);
+        // The footballer it lent first, left out of its second team, is in its stockyard now.
+        JsonObject rookies = Session.Call("get_user_team", new JsonObject(), uuid)["user_teams"][1].DeepClone().AsObject();
+        JsonNode stocked = rookies["user_footballer_id10"].DeepClone();
+        rookies.Remove("user_footballer_id10");
+        Assert.Equal(0, (int)Session.Call("save_user_team", rookies, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("save_user_cup_helper_footballer", new JsonObject { ["cup_helper_user_footballer_id"] = stocked.DeepClone() }, uuid)["status_code"]);
+        Assert.Equal(0, (int)Session.Call("send_user_footballer_stocks", new JsonObject { ["user_footballer_ids"] = new JsonArray(stocked) }, uuid)["status_code"]);
         Runner runner = Session.StartAtTop(uuid: uuid);
 
-        // The club information's footballer button: the helper settings on the lent footballer's tab; the club's second
-        // footballer dragged onto its slot and saved (OK, yes).
+        // The club information's footballer button: the helper settings on the lent footballer's tab (an empty slot); the
+        // club's second footballer dragged onto its slot and saved (OK, yes).
         Assert.StartsWith("clicked", runner.Execute("click e_Header/LeftFitUI/TopParent/Front_Top/Emblem"));
-        openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves");
+        Assert.Empty(Session.ExceptionsWhile(() => openHelperSettings(runner, "e_ClubBasicInfoPanel/e_BtnPlayer", "eSelectLayout/Rui Alves")));
         saveHelper(runner, "\"eSelectLayout/Rui Alves/ePlayer/Rui Alves\" eHelperLayout/ePlayerLayout(Clone)/eRentalPlayerPanel(Clone)");
 
         // He is the club's helper, whom its friend's cup match is offered.

@@ -185,6 +185,9 @@ public class ExchangesTests
         Assert.StartsWith("not interactable", runner.Execute("click eSendToClubBtn"));
         long[] ids = reserves.Select(r => r.mPlayer.m_OwnedFootballerID).ToArray();
         pick(reserves);
+        // The two are the same footballer: a second tap takes that one alone out, a third puts it back.
+        m_menus.does("click " + Runner.PathOf(reserves[1].gameObject));
+        m_menus.does("click " + Runner.PathOf(reserves[1].gameObject));
         m_menus.does("click eSendToClubBtn");
         Assert.True(runner.RunUntil(() => stocked(uuid) == 2 && !ids.Any(GameStateManager.mOwnedFootballerData.mValue.ContainsKey), 30 * 60));
 
@@ -328,6 +331,10 @@ public class ExchangesTests
         // The sell box reads their price from the stockyard's list.
         SellListManager sellBox = Object.FindObjectOfType<Stockyard>().eSellManager;
         Assert.Empty(Session.ExceptionsWhile(() => pick(stocks)));
+        // Both the same footballer: one tapped again is out alone, unnumbered, then picked again.
+        m_menus.does("click " + Runner.PathOf(stocks[0].gameObject));
+        Assert.Equal("", stocks[0].eInfo.eSelectText.text);
+        m_menus.does("click " + Runner.PathOf(stocks[0].gameObject));
         Assert.Equal(2 * price, sellBox.AfterMoney);
         m_menus.does("click " + Runner.PathOf(sellBox.eSellBtn.gameObject));
         m_menus.does("click " + Runner.PathOf(sellBox.eCheckWindow.gameObject) + "/eSellBtn");
