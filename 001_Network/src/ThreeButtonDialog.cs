@@ -66,6 +66,11 @@ public class ThreeButtonDialog : MonoBehaviour
 		s_IsExistDialog = true;
 	}
 
+	void OnDestroy()
+	{
+		s_IsExistDialog = false;
+	}
+
 	void Update()
 	{
 		if (m_state == DialogState.NONE)
