@@ -170,10 +170,11 @@ public class TradeConditionPanel : MonoBehaviour
                 }
             }
 
-            // Assumes the avatar and its Player component were created; if CreateAvatar returned
-            // null, m_player is still null and this line throws.
-            m_player.m_OwnedFootballerID = m_tradeOwnedFootballerData.id;
-            m_player.mUserFootballerName = m_tradeOwnedFootballerData.other_user_footballer_name;
+            // The ids are set only when the avatar and its Player component were created.
+            if( m_player != null ){
+                m_player.m_OwnedFootballerID = m_tradeOwnedFootballerData.id;
+                m_player.mUserFootballerName = m_tradeOwnedFootballerData.other_user_footballer_name;
+            }
         }else if( m_player != null ){
             // Reached on reload with an existing Player; m_tradeOwnedFootballerData must be
             // non-null here or this throws.
