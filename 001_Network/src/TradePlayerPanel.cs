@@ -172,10 +172,10 @@ public class TradePlayerPanel : MonoBehaviour
 		if( m_decklist != null ) { m_decklist = null; }
 		if( m_box != null ) { m_box = null; }
 		if( m_canvasTrade != null ) { m_canvasTrade = null; }
-		// The selection lists belong to the caller. Clear() empties them in place, so the caller's
-		// lists are emptied as well.
-		if( m_selectOwneds != null ) { m_selectOwneds.Clear(); m_selectOwneds = null; }
-		if( m_selectBoxes != null ) { m_selectBoxes.Clear(); m_selectBoxes = null; }
+		// The selection lists belong to the caller. Only the references are dropped here, so the
+		// caller's lists keep their contents.
+		if( m_selectOwneds != null ) { m_selectOwneds = null; }
+		if( m_selectBoxes != null ) { m_selectBoxes = null; }
 	}
 
 	//--------------------------
