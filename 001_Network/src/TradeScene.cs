@@ -108,7 +108,7 @@ public class TradeScene : SceneBaseInMenuCommon
 		if( !( GameStateManager.mIsClubInformation ) )
 		{		
 			// Skipped when GameStateManager.mIsClubInformation is set; then m_isGetTradeEnded
-			// stays false and waitInit never reports done.
+			// is set at once so waitInit reports done.
 			if( MaxFootballerDataManager.Count == 0 )
 			{
 				MaxFootballerDataManager.Instance.Load();
@@ -121,6 +121,7 @@ public class TradeScene : SceneBaseInMenuCommon
 			m_isGetTradeEnded = false;
 			return;
 		}
+		m_isGetTradeEnded = true;
 	}
 
 	public void Reload()
