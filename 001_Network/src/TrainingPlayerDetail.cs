@@ -249,9 +249,9 @@ public class TrainingPlayerDetail : ProfileInfo
 				uniformNumber = playerTeam.GetUniformNumber(footballer_id, candidateNumberList);
 				if(uniformNumber == -1)
 				{
-					// Uses the ID passed in, not the fallback above, so this can be null when the
-					// earlier lookup failed.
-					CommonFootballerData commonData = PcFootballerDataManager.Get(footballer_id);
+					// Uses the data resolved above, including the fallback, so it is set even when
+					// the earlier lookup failed.
+					CommonFootballerData commonData = footballer;
 					uniformNumber = Team.GetDummyIndexInTeam((PositionType)commonData.position_id);
 				}
 			}
