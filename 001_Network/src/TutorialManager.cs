@@ -110,6 +110,10 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	public void OnDestroy()
 	{
+		if (m_instance != this)
+		{
+			return;
+		}
 		if (m_BtnPrefab != null)
 		{
 			Destroy(m_BtnPrefab);
