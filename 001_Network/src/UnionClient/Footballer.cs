@@ -69,12 +69,12 @@ namespace UnionClient {
 
 			UniformAvatarInfomation uData = new UniformAvatarInfomation();
 			if (m_is_field_player) {
-				if (keeper_uniform != null) {
-					uData.CopyFrom(keeper_uniform);
-				}
-			} else {
 				if (field_uniform != null) {
 					uData.CopyFrom(field_uniform);
+				}
+			} else {
+				if (keeper_uniform != null) {
+					uData.CopyFrom(keeper_uniform);
 				}
 			}
 
@@ -269,13 +269,13 @@ namespace UnionClient {
 			if (fData != null) {
 				if (ud != null) {
 					if (!m_is_field_player) {
-						// This takes ud's uniform object itself, not a copy, so guild
-						// substitutions in LoadGuildUniformTextureCommon change the stored user
+						// This takes a copy of ud's uniform, so guild substitutions in
+						// LoadGuildUniformTextureCommon do not change the stored user
 						// uniform.
-						uData = ud.keeper_uniform;
+						uData.CopyFrom(ud.keeper_uniform);
 						m_bodyTextures = LoadGuildUniformTextureCommon(uData, false, field_guild_uniform, keeper_guild_uniform);
 					} else if (m_is_field_player) {
-						uData = ud.field_uniform;
+						uData.CopyFrom(ud.field_uniform);
 						m_bodyTextures = LoadGuildUniformTextureCommon(uData, true, field_guild_uniform, keeper_guild_uniform);
 					}
 				}
