@@ -293,7 +293,7 @@ namespace UnionClient
 					}
 					// Panels and m_itemList are appended in step, so a panel's index is also its
 					// index into m_itemList.
-					Add(UnionMessenger.Instance.mGuildItemStacks[i].guild_item_id, (id == i) ? true : false);
+					Add(UnionMessenger.Instance.mGuildItemStacks[i].guild_item_id, (id == m_itemList.Count) ? true : false);
 					m_itemList.Add(GuildItemsDataManager.Get(UnionMessenger.Instance.mGuildItemStacks[i].guild_item_id));
 				}
 			}
