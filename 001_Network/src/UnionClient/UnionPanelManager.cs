@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnionClient {
 public class UnionPanelManager : MonoBehaviour {
 	/// <summary>
-	/// This is a divisor, not seconds. Each frame moves one tenth of the remaining distance.
+	/// This is a count of frames, not seconds. Each frame moves one tenth of the distance taken at the start.
 	/// </summary>
 	private static float AUTO_SCROLL_TIME = 10f;						// オートスクロールの時間
 
@@ -64,13 +64,15 @@ public class UnionPanelManager : MonoBehaviour {
 		if (m_indexSelected != -1 && m_panelAnimatorList [m_indexSelected] != null && m_scrollRectTrans != null) {
 
 			// スクロール量の計算
-			m_deltaScrollX = m_scrollRectTrans.localPosition.x - (-m_panelAnimatorList [m_indexSelected].transform.localPosition.x);
-			// The content sits at minus the panel's x when that panel is centred. For example,
-			// with 200 units left, this frame moves 20 units, and the next frame recalculates from
-			// the remaining 180.
-			m_scrollSpeed = m_deltaScrollX / AUTO_SCROLL_TIME;
+			// The content sits at minus the panel's x when that panel is centred. The distance and the
+			// step are taken when the scroll starts (no distance left): with 200 units, each frame
+			// moves 20 units, and the tenth ends the scroll.
+			if (m_deltaScrollX == 0f) {
+				m_deltaScrollX = m_scrollRectTrans.localPosition.x - (-m_panelAnimatorList [m_indexSelected].transform.localPosition.x);
+				m_scrollSpeed = m_deltaScrollX / AUTO_SCROLL_TIME;
+			}
 			float scrollPos = m_scrollSpeed;
-			if (Mathf.Abs (m_deltaScrollX) < Mathf.Abs (m_scrollSpeed)) {
+			if (Mathf.Abs (m_deltaScrollX) <= Mathf.Abs (m_scrollSpeed)) {
 				scrollPos = m_deltaScrollX;
 				m_deltaScrollX = 0f;
 
@@ -129,6 +131,7 @@ public class UnionPanelManager : MonoBehaviour {
 		// The index must be valid for m_panelAnimatorList; Update indexes it without a range
 		// check.
 		m_indexSelected = index;
+		m_deltaScrollX = 0f;
 	}
 
 	/// <summary>
