@@ -723,8 +723,8 @@ namespace UnionCup
 				}
 				else
 				{
-					// For any status code other than the two listed, no next state is set, so the
-					// screen stays in RESET MAIN.
+					// Any status code other than the two listed moves to RESET_FAILURE, which
+					// shows the failure dialog.
 					switch(UnionCupDataManager.GetInstance().mMessanger.mStatusCode)
 					{
 					case Network.StatusCode.GUILD_CUP_NOT_USE_REVENGE_TICKET:
@@ -734,6 +734,10 @@ namespace UnionCup
 					case Network.StatusCode.NOT_ENOUGH_REVENGE_TICKET:
 						openItemShopDialog();
 						m_next_state = STATE.IDLE;
+						break;
+
+					default:
+						m_next_state = STATE.RESET_FAILURE;
 						break;
 					}
 				}
