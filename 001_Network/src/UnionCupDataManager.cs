@@ -375,11 +375,11 @@ public class UnionCupDataManager : MonoBehaviour
 	{
 		bool isOpenDialog = false;
 
-		// The dialog is raised again on every frame while the download flag holds. Its OK sends
+		// The dialog is raised once while the download flag holds. Its OK sends
 		// the player to the title screen.
 		while( !GameTotalDataManager.mInstance.IsSetupSuccess() )
 		{
-			if( GameTotalDataManager.mInstance.mIsDlAstMaster )
+			if( GameTotalDataManager.mInstance.mIsDlAstMaster && !isOpenDialog )
 			{
 				isOpenDialog = true;
 				{
