@@ -170,7 +170,7 @@ public class UnionScoreResultWindow : MonoBehaviour
 		int currBasPoint = _messanger.GetCurrentGetPoint(matchday);
 
 		// 総獲得ポイント
-		int prevTotalPoint = _prevData.week_total_point == null ? 0 : (int)_prevData.week_total_point;
+		int prevTotalPoint = _prevData == null || _prevData.week_total_point == null ? 0 : (int)_prevData.week_total_point;
 		int currTotalPoint = _currData.week_total_point == null ? 0 : (int)_currData.week_total_point;
 
 		int _matchDay      = UnionCupDataManager.mGuildCupDay;
