@@ -55,6 +55,7 @@ public class WebViewDialog : Dialog
 	private AnimationControler		m_AnimCtrl;
 	private int						mResult;
 	private string					mUrl = string.Empty;
+	private bool					mStarted = false;
 	public  WebViewObject			eSecretaryWebView;
 	public  WebViewObject			eWebView;
 	public  WebViewObject			e_NewsWebView;
@@ -99,16 +100,22 @@ public class WebViewDialog : Dialog
 		base.Start();
 		this.m_Anim = base.GetComponent<Animator>();
 		this.m_AnimCtrl = base.GetComponent<AnimationControler>();
-		if(this.m_AnimCtrl != null)
-		{
-			this.m_AnimCtrl.m_IsFinish = false;
-		}
 
 		base.name = "WebViewDialog";
 		Vector3 localPosition = base.transform.localPosition;
 		localPosition.x = 0f;
 		localPosition.y = 0f;
 		base.transform.localPosition = localPosition;
+		this.mStarted = true;
+		this.BeginOpen();
+	}
+
+	private void BeginOpen()
+	{
+		if(this.m_AnimCtrl != null)
+		{
+			this.m_AnimCtrl.m_IsFinish = false;
+		}
 		this.state = WebViewDialog.Status.In;
 		if(this.m_Anim != null)
 		{
@@ -295,7 +302,8 @@ public class WebViewDialog : Dialog
 	}
 
 	/// <summary>
-	/// Only stores the URL and activates the object; loading starts in Start.
+	/// Stores the URL and activates the object; loading starts in Start, or here when the dialog
+	/// is opened again after Start has run.
 	/// </summary>
 	public void Open(string _url)
 	{
@@ -305,6 +313,10 @@ public class WebViewDialog : Dialog
 		}
 		this.mUrl = _url;
 		base.gameObject.SetActive(true);
+		if (this.mStarted)
+		{
+			this.BeginOpen();
+		}
 	}
 
 	public void Close( bool visibility = false )
