@@ -223,10 +223,13 @@ public class GameCommonManager : MonoBehaviour
 
                     if (is_delete) 
                     {
-                        // The old sprite's texture is unloaded before it is replaced, so is_delete
-                        // must be false whenever that texture is also held elsewhere, such as in a
-                        // cache dictionary.
-                        Resources.UnloadAsset(image.sprite.texture);
+                        // The old sprite's texture is unloaded before it is replaced, unless it is
+                        // the new texture, so is_delete must be false whenever that texture is also
+                        // held elsewhere, such as in a cache dictionary.
+                        if (image.sprite.texture.GetInstanceID() != tex.GetInstanceID())
+                        {
+                            Resources.UnloadAsset(image.sprite.texture);
+                        }
                         
                         // 名前が「ChangeImageObject」なら動的生成したものなので破棄する
                         if(string.Compare(image.sprite.name, "ChangeImageObject") == 0)
