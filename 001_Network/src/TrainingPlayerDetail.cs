@@ -325,7 +325,7 @@ public class TrainingPlayerDetail : ProfileInfo
 			team.GetUniformNumberList(candidateNumberList);
 			no = team.GetUniformNumber(footballerID, candidateNumberList);
 
-			CommonFootballerData commonData = PcFootballerDataManager.Get(footballerID);
+			CommonFootballerData commonData = PcFootballerDataManager.Get(footballerID) ?? PcFootballerDataManager.Get(1);
 			if(no == -1)
 			{
 				// -1 means no free team number, so a position-based number is used.
