@@ -130,8 +130,8 @@ public class ChatWindow : MonoBehaviour
     private void OnDestroy()
     {
         // Clearing the reference lets the next Instance access create a fresh window after Close
-        // destroys this one.
-        s_instance = null;
+        // destroys this one; a duplicate's destroy leaves the first window's reference.
+        if (s_instance == this) s_instance = null;
     }
 
     private void OnEnable()
