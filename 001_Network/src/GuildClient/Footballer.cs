@@ -80,16 +80,16 @@ namespace GuildClient
 
             if (m_is_field_player)
             {
-                if (keeper_uniform != null)
+                if (field_uniform != null)
                 {
-                    uniform_info.CopyFrom(keeper_uniform);
+                    uniform_info.CopyFrom(field_uniform);
                 }
             }
             else
             {
-                if (field_uniform != null)
+                if (keeper_uniform != null)
                 {
-                    uniform_info.CopyFrom(field_uniform);
+                    uniform_info.CopyFrom(keeper_uniform);
                 }
             }
 
@@ -316,15 +316,14 @@ namespace GuildClient
                 {
                     if (!m_is_field_player)
                     {
-                        // This assigns the user data's own uniform object rather than a copy.
-                        // LoadGuildUniformTextureCommon writes guild item ids into it, so those
-                        // writes land in the user data.
-                        uniform_info = my_data.keeper_uniform;
+                        // This takes a copy of the user data's uniform, so the guild item ids that
+                        // LoadGuildUniformTextureCommon writes into it stay out of the user data.
+                        uniform_info.CopyFrom(my_data.keeper_uniform);
                         m_bodyTextures = LoadGuildUniformTextureCommon(uniform_info, false, field_guild_uniform, keeper_guild_uniform);
                     }
                     else if (m_is_field_player)
                     {
-                        uniform_info = my_data.field_uniform;
+                        uniform_info.CopyFrom(my_data.field_uniform);
                         m_bodyTextures = LoadGuildUniformTextureCommon(uniform_info, true, field_guild_uniform, keeper_guild_uniform);
                     }
                 }
