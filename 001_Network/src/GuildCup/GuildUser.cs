@@ -500,10 +500,14 @@ namespace GuildCup
                     break;
                 case INTERNAL_STATE.MAIN:
                     {
-                        // Stays in MAIN unless the code is SUCCESS.
+                        // Any code other than SUCCESS moves to RESET_FAILURE, which shows the failure dialog.
                         if (eGuildEvent.mMessanger.mStatusCode == global::Network.StatusCode.SUCCESS)
                         {
                             m_next_state = STATE.RESET_SUCCESS;
+                        }
+                        else
+                        {
+                            m_next_state = STATE.RESET_FAILURE;
                         }
                     }
                     break;
