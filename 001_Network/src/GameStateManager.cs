@@ -556,7 +556,7 @@ public partial class GameStateManager : MonoBehaviour
 	
 	static void StartGameGetCallbackNextFinish()
 	{
-		// チュートリアル中は以前AssetBundleを読み込んでる場合に開放しちゃう(#36955)
+		// チュートリアル中は以前AssetBundleを読み込んでる場合に開放しちゃう
 		AssetBundleLoader.UnLoadCurrentAssetBundle();
 		int singupState = EventFlagExtensions.ToID( TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_SIGN_UP );
 		int ClubCustomizedState = EventFlagExtensions.ToID( TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_CLUB_CUSTOMIZED );	
@@ -1279,12 +1279,12 @@ public partial class GameStateManager : MonoBehaviour
 		return url;
 	}
 
-	//#49639_ギリギリタップでセリフが戻る
+	//ギリギリタップでセリフが戻る
 	private static readonly bool disableRematchFlag = true;
 	private static readonly bool disableInviteFlag = false;
 	private static readonly bool disableUnionFlag = false;
 	private static readonly bool disableOthersFlag = false;
-	//#49746_[3部]所属エリア切り替えメッセージ表示について
+	//[3部]所属エリア切り替えメッセージ表示について
 	private static readonly bool disableDivisionFlag = true;
 
 	/// <summary>

@@ -62,7 +62,7 @@ public class InviteManager : MonoBehaviour {
 			GameObject.Destroy(gameObject);
 			return;
 		}
-		DontDestroyOnLoad(gameObject);	// [Bugs #7469]応援履歴画面から「ＴＯＰ」に戻ったとき、キャプションが下がったままになっています。
+		DontDestroyOnLoad(gameObject);	// 応援履歴画面から「ＴＯＰ」に戻ったとき、キャプションが下がったままになっています。
 
 		// インスタンスを保存.
 		s_instance = this;

@@ -1691,7 +1691,7 @@ public class MenuCommon : MonoBehaviour
 			return;
 		}
 		e_LvText.text = TextDataManager.Change("MSG_TOP_HEADER_LEVEL").sprintf(GameStateManager.mUserData.mValue.level);
-		// text change (Game Point) #113
+		// text change (Game Point)
 		int nowPoint = GameStateManager.mUserData.mValue.game_point;
 		int maxPoint = GameConstantDataManager.Get("MAX_GAME_POINT").intValue;
 		if (nowPoint > maxPoint)

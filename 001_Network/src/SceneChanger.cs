@@ -647,7 +647,7 @@ public class SceneChanger : MonoBehaviour
 		}
 	}
 
-	// vp-07011 画面描画関連修正 ---------->
+	// 画面描画関連修正 ---------->
 
 	public static bool IsInstance
 	{
@@ -934,7 +934,7 @@ public class SceneChanger : MonoBehaviour
 			TopScene.Instance.RemoveBodyButton();
 		}
 
-		// jira[NEWTOPバグ][スカウト][青い影残り][vp-32268]に対する修正
+		// [NEWTOPバグ][スカウト][青い影残り]に対する修正
 		// 削除してもいいならシーン削除
 		bool is_delete = IsDeleteScene(name, m_nowScene);
 		if (is_delete)

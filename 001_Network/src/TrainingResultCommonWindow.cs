@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// [SQ-1230] ゲームモードのトレーニング結果画面(共通)
+/// ゲームモードのトレーニング結果画面(共通)
 /// </summary>
 public class TrainingResultCommonWindow : Dialog
 {
