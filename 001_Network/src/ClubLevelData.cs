@@ -16,7 +16,7 @@ public class ClubLevelData : DataBase.DataBasis
 	public readonly int    level;                 // クラブレベル
 	public readonly int    supporter_cnt;         // サポーター設置上限
 	public readonly int    match_point_max;       // 試合力最大値
-	[Obsolete("Deprecated in #38041. Don't use this.", true)]
+	[Obsolete("Deprecated. Don't use this.", true)]
 	public readonly int    training_point_max;    // 練習ポイント最大値
 	public readonly int    footballer_cnt_max;    // 選手所持数上限
 	public readonly int    friend_cnt_max;        // フレンド登録数上限

@@ -108,7 +108,7 @@ public partial class GameStateManager : MonoBehaviour
 
 	private enum CostType
 	{
-		[Obsolete("Deprecated in #38041. Don't use this.", true)]
+		[Obsolete("Deprecated. Don't use this.", true)]
 		Training,
 		Match,
 		Kind,

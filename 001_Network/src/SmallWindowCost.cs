@@ -14,7 +14,7 @@ public class SmallWindowCost : MonoBehaviour
         /// The error flag makes any use of TRAINING fail to compile, so GAME is the only usable
         /// member.
         /// </summary>
-        [System.Obsolete("Deprecated in #38041. Don't use this.", true)]
+        [System.Obsolete("Deprecated. Don't use this.", true)]
         TRAINING = 0,   // 日課練
         GAME = 1,       // ゲーム
     };

@@ -8,7 +8,7 @@ public class TutorialManager : MonoBehaviour
 		EMBLEM,
 		LEVEL,
 		MATCH_COST,
-		[Obsolete("Deprecated in #38041. Don't use this.", true)]
+		[Obsolete("Deprecated. Don't use this.", true)]
 		TRAINING_COST,
 		COIN,
 		CHAT,

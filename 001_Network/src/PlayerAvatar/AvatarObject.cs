@@ -36,7 +36,7 @@ namespace PlayerAvatar
 			public AvatarGenerator.MergeResult	result;
 			public bool								useDummyModel;
 			public int								step = 1;
-			[Obsolete("#38242 チュートリアル短縮に伴い廃止。参照禁止。シリアライズされたオブジェクトの後方互換専用に残す")]
+			[Obsolete("チュートリアル短縮に伴い廃止。参照禁止。シリアライズされたオブジェクトの後方互換専用に残す")]
 			public bool tutorial_flag;
 		};
 		private BuildWork		m_buildAsyncWork;

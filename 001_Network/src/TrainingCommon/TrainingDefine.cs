@@ -7,7 +7,7 @@ namespace TrainingCommon {
 			Type3,
 			Type4,
 			Type5,
-			[System.Obsolete("Deprecated in #38041. Don't use this.", true)]
+			[System.Obsolete("Deprecated. Don't use this.", true)]
 			Type6,
 		}
 
