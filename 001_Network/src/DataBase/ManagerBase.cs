@@ -478,7 +478,7 @@ namespace DataBase
 			if (enc_string != null) {
 				// The packed text is parsed first and written to the save cache in the same
 				// storage path only if parsing succeeds.
-				if (Setup ((string)enc_string, version)) {
+				if (Setup (enc_string, version)) {
 					Save (storage_path);
 					return true;
 				}
