@@ -207,7 +207,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     BackButtonManager.Instance.AddList(this.gameObject, false);
     MenuCommon instance = MenuCommon.Instance;
-    if ((UnityEngine.Object) instance == (UnityEngine.Object) null)
+    if (instance == null)
       return;
     if (GameStateManager.mIsClubInformation)
     {
@@ -239,17 +239,17 @@ public partial class CareerAreaSelect : MonoBehaviour
       this.m_state = CareerAreaSelect.State.INIT;
       this.m_selectModeId = -1;
       Sound.Play(Sound.BGM.ID_005, true);
-      if ((UnityEngine.Object) this.m_defaultBgTexture == (UnityEngine.Object) null)
+      if (this.m_defaultBgTexture == null)
         this.m_defaultBgTexture = this.eImageBg.texture;
       else
         this.eImageBg.texture = this.m_defaultBgTexture;
-      if ((UnityEngine.Object) this.eHelpButton != (UnityEngine.Object) null)
+      if (this.eHelpButton != null)
         this.eHelpButton.mLocked = false;
       this.ePanelPageNum1.text = string.Empty;
       this.ePanelPageNum2.text = string.Empty;
       this.eTitleNameText.text = string.Empty;
       this.ePanelPageSlash.text = TextDataManager.Change("MSG_CAREER_FRACTION");
-      ((Component) this.ePanelPageSlash).gameObject.SetActive(false);
+      this.ePanelPageSlash.gameObject.SetActive(false);
       // The web view URL master is loaded only when it is empty, and Exit resets it.
       if ((long) DataBase.ManagerBase<WebViewUrlDataManager, WebViewUrlData>.Count != 0L)
         return;
@@ -267,7 +267,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private AreaObject getObject()
   {
-    AreaObject areaObject = (AreaObject) null;
+    AreaObject areaObject = null;
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
     {
       while (enumerator.MoveNext())
@@ -275,7 +275,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         AreaObject current = enumerator.Current;
         // Pooled panels are reused only when they are free and hidden. Otherwise a new one is
         // created under the scroll content and kept for later reuse.
-        if (!current.mIsUse && !((Component) current).gameObject.activeSelf)
+        if (!current.mIsUse && !current.gameObject.activeSelf)
         {
           areaObject = current;
           areaObject.SetActive(true);
@@ -283,16 +283,16 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
     }
-    if ((UnityEngine.Object) areaObject == (UnityEngine.Object) null)
+    if (areaObject == null)
     {
       GameObject gameObject = new GameObject("AreaObject");
       AreaObject areaObject1 = gameObject.AddComponent<AreaObject>();
       areaObject1.eRectTransform = gameObject.AddComponent<RectTransform>();
-      if ((UnityEngine.Object) gameObject != (UnityEngine.Object) null)
+      if (gameObject != null)
       {
         areaObject = gameObject.GetComponent<AreaObject>();
         areaObject.SetActive(true);
-        ((Component) areaObject).gameObject.transform.SetParent(((Component) this.eScrollRect.content).transform, false);
+        areaObject.gameObject.transform.SetParent(this.eScrollRect.content.transform, false);
         this.m_objectList.Add(areaObject);
       }
     }
@@ -479,7 +479,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         AreaObject current = enumerator.Current;
         if (current.mIsUse)
         {
-          if (!((UnityEngine.Object) add_area_obj == (UnityEngine.Object) current))
+          if (!(add_area_obj == current))
           {
             ++num2;
             AreaObject areaObject = current;
@@ -498,14 +498,14 @@ public partial class CareerAreaSelect : MonoBehaviour
               // Among the panels whose id is lower than the new one, this keeps the smallest x
               // position. The new panel takes that slot, and that panel's id becomes the focus
               // target.
-              if (flag || ((double) num1 > ((Transform) eRectTransform).localPosition.x))
+              if (flag || ((double) num1 > eRectTransform.localPosition.x))
               {
                 flag = false;
                 flag3 = true;
               }
               if (flag3)
               {
-                num1 = ((Transform) eRectTransform).localPosition.x;
+                num1 = eRectTransform.localPosition.x;
                 this.m_focusId = areaObject.GetId();
               }
             }
@@ -936,11 +936,11 @@ public partial class CareerAreaSelect : MonoBehaviour
         num1 += this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f;
       if (is_add)
       {
-        ((Transform) areaObject.eRectTransform).localPosition = (Vector3) new Vector2(num1, 0.0f);
+        areaObject.eRectTransform.localPosition = (Vector3) new Vector2(num1, 0.0f);
         num1 += this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE;
       }
     }
-    if ((UnityEngine.Object) this.m_ListSwitcher != (UnityEngine.Object) null && areaParamList.Count > 0)
+    if (this.m_ListSwitcher != null && areaParamList.Count > 0)
     {
       // -1 means there are no new panels to animate. When there are no new leagues and a league is
       // already entered, the list scrolls to the entered league's row instead.
@@ -961,10 +961,10 @@ public partial class CareerAreaSelect : MonoBehaviour
       if (this.IsMatchingTutorial)
       {
         RectTransform scrollListFirstItem = this.m_ListSwitcher.CurrentScrollListFirstItem;
-        if ((UnityEngine.Object) scrollListFirstItem != (UnityEngine.Object) null)
+        if (scrollListFirstItem != null)
         {
-          CareerAreaItemPanel component = ((Component) scrollListFirstItem).GetComponent<CareerAreaItemPanel>();
-          if ((UnityEngine.Object) component != (UnityEngine.Object) null)
+          CareerAreaItemPanel component = scrollListFirstItem.GetComponent<CareerAreaItemPanel>();
+          if (component != null)
             component.EnableTapHere(true);
         }
         this.m_ListSwitcher.eScrollRect.vertical = false;
@@ -1051,7 +1051,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             break;
         }
         this.SetAnimation(CareerAreaSelect.OUT_ANIMATION_NAME);
-        if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+        if (this.eRaycaster != null)
         {
           this.eRaycaster.enabled = false;
           break;
@@ -1081,7 +1081,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         // Remove deletes the first occurrence of the restored type.
         this.m_prevType.Remove(this.m_type);
         this.SetAnimation(CareerAreaSelect.OUT_ANIMATION_NAME);
-        if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+        if (this.eRaycaster != null)
         {
           this.eRaycaster.enabled = false;
           break;
@@ -1155,7 +1155,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     if (param == null || this.m_state != CareerAreaSelect.State.AREA_TYPE)
       return;
     int num = 0;
-    AreaObject areaObject1 = (AreaObject) null;
+    AreaObject areaObject1 = null;
     // Sorting by position makes num the panel's visual index, which setFocusParam turns into a
     // scroll offset.
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
@@ -1176,7 +1176,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
     }
-    if ((UnityEngine.Object) areaObject1 == (UnityEngine.Object) null)
+    if (areaObject1 == null)
       return;
     // A tap on a small, off-centre panel only scrolls it into focus. The same handler runs again
     // through m_callback once SELECT_FOCUS ends, and the second pass acts on the choice.
@@ -1201,7 +1201,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     if (param == null || this.m_state != CareerAreaSelect.State.DIFFICULTY_SELECT)
       return;
     int num = 0;
-    AreaObject areaObject1 = (AreaObject) null;
+    AreaObject areaObject1 = null;
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
     {
@@ -1220,7 +1220,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
     }
-    if ((UnityEngine.Object) areaObject1 == (UnityEngine.Object) null)
+    if (areaObject1 == null)
       return;
     if (areaObject1.GetIsSmall())
     {
@@ -1251,7 +1251,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     if (param == null)
       return;
     int num = 0;
-    AreaObject areaObject1 = (AreaObject) null;
+    AreaObject areaObject1 = null;
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
     {
@@ -1270,7 +1270,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
     }
-    if ((UnityEngine.Object) areaObject1 == (UnityEngine.Object) null)
+    if (areaObject1 == null)
       return;
     this.m_selectArea = param;
     new MessageGetAreaStats(new MessageCallback(this.callbackMessageGetAreaStats), param.mId).Send();
@@ -1281,13 +1281,13 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     // Leaving the league list first checks whether the special area shown has run out of time. If
     // it has, the expiry dialog takes over and no back navigation happens.
-    if (this.m_state == CareerAreaSelect.State.LEAGUE && (UnityEngine.Object) this.m_ListSwitcher != (UnityEngine.Object) null)
+    if (this.m_state == CareerAreaSelect.State.LEAGUE && this.m_ListSwitcher != null)
     {
       RectTransform scrollListFirstItem = this.m_ListSwitcher.CurrentScrollListFirstItem;
-      if ((UnityEngine.Object) scrollListFirstItem != (UnityEngine.Object) null)
+      if (scrollListFirstItem != null)
       {
-        CareerAreaItemPanel component = ((Component) scrollListFirstItem).GetComponent<CareerAreaItemPanel>();
-        if ((UnityEngine.Object) component != (UnityEngine.Object) null && this.CheckSpecialAreaRemainingTime(component.ContentArea))
+        CareerAreaItemPanel component = scrollListFirstItem.GetComponent<CareerAreaItemPanel>();
+        if (component != null && this.CheckSpecialAreaRemainingTime(component.ContentArea))
           return;
       }
     }
@@ -1299,7 +1299,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     if (this.m_state != CareerAreaSelect.State.LEAGUE)
       return;
     int num = 0;
-    AreaObject areaObject1 = (AreaObject) null;
+    AreaObject areaObject1 = null;
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
     {
@@ -1318,7 +1318,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
       }
     }
-    if ((UnityEngine.Object) areaObject1 == (UnityEngine.Object) null)
+    if (areaObject1 == null)
       return;
     if (areaObject1.GetIsSmall())
     {
@@ -1858,7 +1858,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private void setupListSwitcher(CareerDataManager.Type category_type, bool is_set_callback = true)
   {
-    if (!((UnityEngine.Object) this.m_ListSwitcher != (UnityEngine.Object) null))
+    if (!(this.m_ListSwitcher != null))
       return;
     this.m_ListSwitcher.SwitchTab(category_type == CareerDataManager.Type.NORMAL ? CareerAreaSelect.AreaType.NORMAL : CareerAreaSelect.AreaType.EVENT);
     if (!is_set_callback)
@@ -1924,7 +1924,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       this.skipDifficulty(1, true);
     this.switchList(CareerAreaSelect.AreaType.NORMAL, CareerAreaSelect.Type.NORMAL);
     this.RefreshNewEventAreas();
-    if ((UnityEngine.Object) this.m_ListSwitcher != (UnityEngine.Object) null)
+    if (this.m_ListSwitcher != null)
       this.m_ListSwitcher.UpdateNewBadge(this.IsExistNewAddedNormalArea, this.IsExistNewAddedEventArea);
     this.ChangeInvalidEventAreaToNormalArea();
     int areaID = CareerDataManager.Instance.mSelectAreaNo[1];
@@ -1952,7 +1952,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   private void onEventTabCallback()
   {
     this.RefreshNewEventAreas();
-    if ((UnityEngine.Object) this.m_ListSwitcher != (UnityEngine.Object) null)
+    if (this.m_ListSwitcher != null)
       this.m_ListSwitcher.UpdateNewBadge(this.IsExistNewAddedNormalArea, this.IsExistNewAddedEventArea);
     // If no open event area is in its time window, a finished-event dialog is shown and the scene
     // goes back to the blank career scene instead of switching tabs.
@@ -2216,7 +2216,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     // return value tells callers to fall back to normal areas.
     if (!this.isExistValidEventArea(event_area_ids))
     {
-      if ((UnityEngine.Object) this.m_ListSwitcher != (UnityEngine.Object) null && !this.IsSpecialAreaLocked)
+      if (this.m_ListSwitcher != null && !this.IsSpecialAreaLocked)
         this.m_ListSwitcher.DisplaySpecialAreaLockButtonOnly();
       return true;
     }
@@ -2496,7 +2496,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       new MessageGetCareerStats(new MessageCallback(this.callbackMessageGetCareerStatsFromInitProc), null).Send();
       this.setTitleNameChange(CareerAreaSelect.TitleName.CATEGORY);
       this.SetAnimation(CareerAreaSelect.IN_ANIMATION_NAME);
-      if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+      if (this.eRaycaster != null)
         this.eRaycaster.enabled = false;
     }
     if (!this.IsMatchingTutorial)
@@ -2525,7 +2525,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       while (enumerator.MoveNext())
       {
         AreaObject current = enumerator.Current;
-        if (((Component) current).gameObject.activeSelf)
+        if (current.gameObject.activeSelf)
         {
           // The state waits until every visible panel is idle and has finished its animation.
           if (!current.IsStateNone() || !current.IsAnimeFinish())
@@ -2537,13 +2537,13 @@ public partial class CareerAreaSelect : MonoBehaviour
     // sequence starts with input still blocked.
     if (!this.m_isAddAnimation && this.m_addAnimeCnt <= 0)
     {
-      if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+      if (this.eRaycaster != null)
         this.eRaycaster.enabled = true;
       this.m_state = this.m_nextState;
     }
     else
     {
-      if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+      if (this.eRaycaster != null)
         this.eRaycaster.enabled = false;
       this.m_state = CareerAreaSelect.State.ADD_WAIT;
       this.m_waitTime = CareerAreaSelect.WAIT_TIME;
@@ -2555,7 +2555,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     if (!this.e_ScrollAnimCtrl.m_IsFinish)
       return;
     this.SetAnimation(CareerAreaSelect.IN_ANIMATION_NAME);
-    if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+    if (this.eRaycaster != null)
       this.eRaycaster.enabled = false;
     this.m_state = CareerAreaSelect.State.IN;
     switch (this.m_nextType)
@@ -2630,7 +2630,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       return;
     this.m_state = this.m_nextState;
     this.m_isAddAnimation = false;
-    if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+    if (this.eRaycaster != null)
       this.eRaycaster.enabled = true;
     // Each counted new panel matching the scaled panel has its new mark cleared.
     // clearPanelInsertion then clears the marks on the whole list anyway. Difficulty marks are
@@ -2925,7 +2925,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         this.changeScrollObject(count);
         this.setTitleNameChange(CareerAreaSelect.TitleName.CATEGORY);
         this.SetAnimation(CareerAreaSelect.IN_ANIMATION_NAME);
-        if ((UnityEngine.Object) this.eRaycaster != (UnityEngine.Object) null)
+        if (this.eRaycaster != null)
           this.eRaycaster.enabled = false;
       }
     }
