@@ -468,10 +468,10 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     if (panel_data == null)
       return;
-    float num1 = 0.0f;
-    bool flag = true;
+    float posX = 0.0f;
+    bool isFirst = true;
     this.m_moveAreaObjList.Clear();
-    int num2 = 0;
+    int otherCount = 0;
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
     {
       while (enumerator.MoveNext())
@@ -481,31 +481,31 @@ public partial class CareerAreaSelect : MonoBehaviour
         {
           if (!(add_area_obj == current))
           {
-            ++num2;
+            ++otherCount;
             AreaObject areaObject = current;
             // The panel width is cached from the first visible panel and is then used for every
             // spacing calculation. A value of zero or less means it has not been measured yet.
             if ((double) this.m_contentsOneWidth <= 0.0)
               this.m_contentsOneWidth = current.eRectTransform.rect.width;
-            bool flag2 = false;
+            bool isLowerId = false;
             if (panel_data.id > areaObject.GetId())
-              flag2 = true;
-            if (flag2)
+              isLowerId = true;
+            if (isLowerId)
             {
               this.m_moveAreaObjList.Add(areaObject);
               RectTransform eRectTransform = areaObject.eRectTransform;
-              bool flag3 = false;
+              bool isLeftmost = false;
               // Among the panels whose id is lower than the new one, this keeps the smallest x
               // position. The new panel takes that slot, and that panel's id becomes the focus
               // target.
-              if (flag || ((double) num1 > eRectTransform.localPosition.x))
+              if (isFirst || ((double) posX > eRectTransform.localPosition.x))
               {
-                flag = false;
-                flag3 = true;
+                isFirst = false;
+                isLeftmost = true;
               }
-              if (flag3)
+              if (isLeftmost)
               {
-                num1 = eRectTransform.localPosition.x;
+                posX = eRectTransform.localPosition.x;
                 this.m_focusId = areaObject.GetId();
               }
             }
@@ -514,7 +514,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       }
     }
     RectTransform eRectTransform1 = add_area_obj.eRectTransform;
-    eRectTransform1.anchoredPosition = new Vector2(num1, 0.0f);
+    eRectTransform1.anchoredPosition = new Vector2(posX, 0.0f);
     param.mId = panel_data.id;
     param.mName = panel_data.name;
     param.mPanelImage = panel_data.panel_image;
@@ -523,16 +523,16 @@ public partial class CareerAreaSelect : MonoBehaviour
     param.mClear = panel_data.clear;
     add_area_obj.SetParam(param, this.m_type, callback);
     this.m_scaleAreaObj = add_area_obj;
-    // flag still being true means no existing panel has a lower id, so the new panel goes first
-    // and the focus index is 0. num1 is adjusted after the position has already been applied, so
+    // isFirst still being true means no existing panel has a lower id, so the new panel goes first
+    // and the focus index is 0. posX is adjusted after the position has already been applied, so
     // these two lines do not move the panel.
-    if (flag)
+    if (isFirst)
     {
       this.m_focusNo = 0;
       // This is the offset that centres one panel in the viewport. For example, a viewport 800
       // wide and panels 300 wide give 800/2 - 300/2 = 250.
-      num1 += this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f;
-      num1 += (this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE) * (float) this.m_focusNo;
+      posX += this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f;
+      posX += (this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE) * (float) this.m_focusNo;
     }
     else
       this.m_focusNo = this.getForcusNo(this.m_focusId, add_area_obj.GetId());
@@ -849,7 +849,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     return index;
   }
 
-  private void changeScrollObject(int num)
+  private void changeScrollObject(int count)
   {
     this.clearObject();
     int type = 0;
@@ -875,11 +875,11 @@ public partial class CareerAreaSelect : MonoBehaviour
     }
     this.m_isAddAnimation = false;
     this.m_addAnimeCnt = 0;
-    float num1 = 0.0f;
-    int num2 = 0;
+    float posX = 0.0f;
+    int selectedIndex = 0;
     List<AreaObject.AreaParam> areaParamList = new List<AreaObject.AreaParam>();
     List<int> intList = new List<int>();
-    for (int index = 0; index < num; ++index)
+    for (int index = 0; index < count; ++index)
     {
       AreaObject areaObject = this.getObject();
       if ((double) this.m_contentsOneWidth <= 0.0)
@@ -898,14 +898,14 @@ public partial class CareerAreaSelect : MonoBehaviour
             type = this.changeScrollCategoryObject(type, areaObj, param);
             // A selection number of 0 means no category is picked, so no panel is preselected.
             if (CareerDataManager.Instance.mSelectTypeNo != 0 && CareerDataManager.Instance.mSelectTypeNo == param.mId)
-              num2 = index;
+              selectedIndex = index;
           }
           else
           {
             type = this.changeScrollNormalEventObject(type, areaObj, param, intList, ref is_add);
             // Normal areas use selection slot 1 and event areas use slot 2.
             if (param.mId == CareerDataManager.Instance.mSelectAreaNo[this.m_type != CareerAreaSelect.Type.EVENT ? 1 : 2])
-              num2 = index;
+              selectedIndex = index;
           }
           MenuCommon.Instance.SetOnButtonClickReturnCallback(new MenuCommon.CallbackFunc(MenuCommon.Instance.DefaultOnButtonClickReturn));
           break;
@@ -915,7 +915,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           {
             type = this.changeScrollDifficultyObject(type, areaObj, param, ref is_add);
             if (param.mId == this.m_selectModeIdCursor)
-              num2 = index;
+              selectedIndex = index;
           }
           else
           {
@@ -923,7 +923,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             // After a match is found, the saved league selection for the current category is reset
             // to 0. It therefore centres the list only once.
             if (param.mId == CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo])
-              num2 = index;
+              selectedIndex = index;
             param.mIsInvalidMatch = areaObj.m_IsEnable;
           }
           MenuCommon.Instance.SetOnButtonClickReturnCallback(new MenuCommon.CallbackFunc(this.OnButtonClickBack));
@@ -933,31 +933,31 @@ public partial class CareerAreaSelect : MonoBehaviour
       // The first panel is offset by half the viewport less half a panel, which centres it. Panels
       // that were not added take no space.
       if (index == 0)
-        num1 += this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f;
+        posX += this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f;
       if (is_add)
       {
-        areaObject.eRectTransform.localPosition = (Vector3) new Vector2(num1, 0.0f);
-        num1 += this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE;
+        areaObject.eRectTransform.localPosition = (Vector3) new Vector2(posX, 0.0f);
+        posX += this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE;
       }
     }
     if (this.m_ListSwitcher != null && areaParamList.Count > 0)
     {
       // -1 means there are no new panels to animate. When there are no new leagues and a league is
       // already entered, the list scrolls to the entered league's row instead.
-      int num3 = this.m_addAnimeCnt != 0 ? this.m_addAnimeCnt : -1;
-      if (this.m_type == CareerAreaSelect.Type.LEAGUE && num3 <= 0 && (this.EntriedNormalLeagueId.HasValue || this.EntriedEventLeagueId.HasValue))
+      int focusIndex = this.m_addAnimeCnt != 0 ? this.m_addAnimeCnt : -1;
+      if (this.m_type == CareerAreaSelect.Type.LEAGUE && focusIndex <= 0 && (this.EntriedNormalLeagueId.HasValue || this.EntriedEventLeagueId.HasValue))
       {
         for (int index = 0; index < areaParamList.Count; ++index)
         {
           if ((this.EntriedNormalLeagueId.HasValue || this.EntriedEventLeagueId.HasValue) && (this.EntriedNormalLeagueId.HasValue && this.EntriedNormalLeagueId.Value == areaParamList[index].mId || this.EntriedEventLeagueId.HasValue && this.EntriedEventLeagueId.Value == areaParamList[index].mId))
           {
-            num3 = index;
+            focusIndex = index;
             break;
           }
         }
       }
       this.RefreshCurrentEventAreas();
-      this.m_ListSwitcher.SwitchList(this.m_type, areaParamList, num3, this.m_addAnimeCnt > 0, intList);
+      this.m_ListSwitcher.SwitchList(this.m_type, areaParamList, focusIndex, this.m_addAnimeCnt > 0, intList);
       if (this.IsMatchingTutorial)
       {
         RectTransform scrollListFirstItem = this.m_ListSwitcher.CurrentScrollListFirstItem;
@@ -973,15 +973,15 @@ public partial class CareerAreaSelect : MonoBehaviour
     // The content width is the sum of the panel steps, corrected for the overlap counted after the
     // last panel, plus the centring margin. For example, 3 panels of 300 in a viewport of 800 give
     // 250 + 3×223.2 + 76.8 + 250 = 1246.4.
-    float num4 = num1 - CareerAreaSelect.DISABLE_WIDTH_SIZE + (this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f);
-    this.eScrollRect.content.sizeDelta = new Vector2(num4, this.eScrollRect.content.sizeDelta.y);
+    float contentWidth = posX - CareerAreaSelect.DISABLE_WIDTH_SIZE + (this.eScrollRectTransform.sizeDelta.x / 2f - this.m_contentsOneWidth / 2f);
+    this.eScrollRect.content.sizeDelta = new Vector2(contentWidth, this.eScrollRect.content.sizeDelta.y);
     this.eScrollRect.content.anchoredPosition3D = new Vector3(0.0f, 0.0f, 0.0f);
     this.eScrollRect.velocity = new Vector2(0.0f, 0.0f);
     // The preselected panel is brought under the centre by shifting the content left one step per
     // index. For example, index 2 gives -446.4.
-    if (num2 != 0)
+    if (selectedIndex != 0)
     {
-      float x = -(this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE) * (float) num2;
+      float x = -(this.m_contentsOneWidth + CareerAreaSelect.DISABLE_WIDTH_SIZE) * (float) selectedIndex;
       this.eScrollRect.content.anchoredPosition3D = new Vector3(x, 0.0f, 0.0f);
     }
     if (this.m_type != CareerAreaSelect.Type.EVENT)
@@ -991,7 +991,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private int getForcusNo(int id, int add_id)
   {
-    int num = 0;
+    int focusNo = 0;
     // This sorts by id in descending order and changes m_objectList in place. Later code that
     // expects the list in position order has to sort it again, which the click handlers do.
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => b.GetId() - a.GetId()));
@@ -1005,15 +1005,15 @@ public partial class CareerAreaSelect : MonoBehaviour
           AreaObject areaObject = current;
           if (areaObject.GetId() == id)
             break;
-          ++num;
+          ++focusNo;
         }
       }
     }
-    // num starts at 0 and only increases, so this clamp never changes the result. If id is not
+    // focusNo starts at 0 and only increases, so this clamp never changes the result. If id is not
     // found, the result is the count of all used panels other than the new one.
-    if (num < 0)
-      num = 0;
-    return num;
+    if (focusNo < 0)
+      focusNo = 0;
+    return focusNo;
   }
 
   private void setTitleNameChange(CareerAreaSelect.TitleName title)
@@ -1154,9 +1154,9 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     if (param == null || this.m_state != CareerAreaSelect.State.AREA_TYPE)
       return;
-    int num = 0;
+    int panelIndex = 0;
     AreaObject areaObject1 = null;
-    // Sorting by position makes num the panel's visual index, which setFocusParam turns into a
+    // Sorting by position makes panelIndex the panel's visual index, which setFocusParam turns into a
     // scroll offset.
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
@@ -1172,7 +1172,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             areaObject1 = areaObject2;
             break;
           }
-          ++num;
+          ++panelIndex;
         }
       }
     }
@@ -1182,7 +1182,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     // through m_callback once SELECT_FOCUS ends, and the second pass acts on the choice.
     if (areaObject1.GetIsSmall())
     {
-      this.setFocusParam(param, num);
+      this.setFocusParam(param, panelIndex);
       this.m_callback = new CareerAreaSelect.Callback(this.OnButtonClickSelect);
     }
     else
@@ -1200,7 +1200,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     if (param == null || this.m_state != CareerAreaSelect.State.DIFFICULTY_SELECT)
       return;
-    int num = 0;
+    int panelIndex = 0;
     AreaObject areaObject1 = null;
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
@@ -1216,7 +1216,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             areaObject1 = areaObject2;
             break;
           }
-          ++num;
+          ++panelIndex;
         }
       }
     }
@@ -1224,7 +1224,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       return;
     if (areaObject1.GetIsSmall())
     {
-      this.setFocusParam(param, num);
+      this.setFocusParam(param, panelIndex);
       this.m_callback = new CareerAreaSelect.Callback(this.OnButtonClickDifficulty);
     }
     else
@@ -1250,7 +1250,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     // step, so a tap sends the area request at once.
     if (param == null)
       return;
-    int num = 0;
+    int panelIndex = 0;
     AreaObject areaObject1 = null;
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
@@ -1266,7 +1266,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             areaObject1 = areaObject2;
             break;
           }
-          ++num;
+          ++panelIndex;
         }
       }
     }
@@ -1298,7 +1298,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     if (this.m_state != CareerAreaSelect.State.LEAGUE)
       return;
-    int num = 0;
+    int panelIndex = 0;
     AreaObject areaObject1 = null;
     this.m_objectList.Sort((Comparison<AreaObject>) ((a, b) => (int) a.eRectTransform.anchoredPosition.x - (int) b.eRectTransform.anchoredPosition.x));
     using (List<AreaObject>.Enumerator enumerator = this.m_objectList.GetEnumerator())
@@ -1314,7 +1314,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             areaObject1 = areaObject2;
             break;
           }
-          ++num;
+          ++panelIndex;
         }
       }
     }
@@ -1322,7 +1322,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       return;
     if (areaObject1.GetIsSmall())
     {
-      this.setFocusParam(param, num);
+      this.setFocusParam(param, panelIndex);
       this.m_callback = new CareerAreaSelect.Callback(this.OnButtonClickLeague);
     }
     else
@@ -1406,21 +1406,21 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
         else
         {
-          bool flag1 = true;
+          bool isUnlocked = true;
           List<CareerDataManager.PanelData> careerDataPanelDataList = (List<CareerDataManager.PanelData>) null;
           if (type == 1)
             careerDataPanelDataList = CareerDataManager.Instance.mCareerStatusResponse.mOpenNormalAreas;
           else if (type == 2)
             careerDataPanelDataList = CareerDataManager.Instance.mCareerStatusResponse.mOpenEventAreas;
-          bool flag2 = false;
+          bool hasOpenPrerequisite = false;
           if (careerDataPanelDataList != null)
           {
-            // With an empty open-area list, flag1 is false, so an area that has unlock conditions
+            // With an empty open-area list, isUnlocked is false, so an area that has unlock conditions
             // is hidden until the server reports at least one open area.
             if (careerDataPanelDataList.Count == 0)
-              flag1 = false;
-            int num = careerAreasDataArray1[index].unlock_area_list == null ? 0 : careerAreasDataArray1[index].unlock_area_list.Count;
-            int val2 = 0;
+              isUnlocked = false;
+            int prerequisiteCount = careerAreasDataArray1[index].unlock_area_list == null ? 0 : careerAreasDataArray1[index].unlock_area_list.Count;
+            int metCount = 0;
             using (List<CareerDataManager.PanelData>.Enumerator enumerator1 = careerDataPanelDataList.GetEnumerator())
             {
               while (enumerator1.MoveNext())
@@ -1436,30 +1436,30 @@ public partial class CareerAreaSelect : MonoBehaviour
                     UnlockAreaEvaluations current2 = enumerator2.Current;
                     if (current2.career_area_id == current.id)
                     {
-                      flag2 = true;
+                      hasOpenPrerequisite = true;
                       if (current.clear < numArray[current2.area_evaluation_type])
                       {
-                        flag1 = false;
+                        isUnlocked = false;
                         break;
                       }
-                      ++val2;
+                      ++metCount;
                     }
                   }
                 }
-                if (!flag1)
+                if (!isUnlocked)
                   break;
               }
             }
             // All listed prerequisites must be found and met. For example, with three
-            // prerequisites and only two matching open areas, val2 is 2, which is less than 3, so
+            // prerequisites and only two matching open areas, metCount is 2, which is less than 3, so
             // the area stays hidden.
-            if (val2 < num)
-              flag1 = false;
+            if (metCount < prerequisiteCount)
+              isUnlocked = false;
           }
-          // flag2 also requires at least one prerequisite to appear among the open areas, so an
+          // hasOpenPrerequisite also requires at least one prerequisite to appear among the open areas, so an
           // area whose prerequisites are all unknown to the server is hidden even when the list is
           // empty.
-          if (flag1 && flag2)
+          if (isUnlocked && hasOpenPrerequisite)
             careerAreasDataList.Add(careerAreasDataArray1[index]);
         }
       }
@@ -1469,30 +1469,30 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private bool isCareerSeasonDataId(CareerAreasData[] data, int id)
   {
-    bool flag = false;
+    bool found = false;
     for (int index = 0; index < data.Length; ++index)
     {
       if (data[index].id == id)
       {
-        flag = true;
+        found = true;
         break;
       }
     }
-    return flag;
+    return found;
   }
 
   private bool isCareerLeagueDataId(CareerLeaguesData[] data, int id)
   {
-    bool flag = false;
+    bool found = false;
     for (int index = 0; index < data.Length; ++index)
     {
       if (data[index].id == id)
       {
-        flag = true;
+        found = true;
         break;
       }
     }
-    return flag;
+    return found;
   }
 
   private bool isCareerDifficultyDataId(CareerDataManager.PanelData[] data, int id)
@@ -1550,19 +1550,19 @@ public partial class CareerAreaSelect : MonoBehaviour
     List<CareerDataManager.PanelData> careerDataPanelDataList = new List<CareerDataManager.PanelData>();
     foreach (CareerAreasData careerAreasData in seasonData)
     {
-      bool flag = true;
+      bool isNewMode = true;
       using (List<CareerDataManager.PanelData>.Enumerator enumerator = careerDataPanelDataList.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
           if (enumerator.Current.career_mode_id == careerAreasData.career_mode_id)
           {
-            flag = false;
+            isNewMode = false;
             break;
           }
         }
       }
-      if (flag)
+      if (isNewMode)
       {
         CareerDataManager.PanelData panelData = new CareerDataManager.PanelData();
         // The mode master is loaded on demand the first time it is found empty.
@@ -1604,8 +1604,8 @@ public partial class CareerAreaSelect : MonoBehaviour
       }
       else
       {
-        bool flag1 = false;
-        bool flag2 = true;
+        bool hasUnlockLeague = false;
+        bool isUnlocked = true;
         using (List<CareerDataManager.PanelData>.Enumerator enumerator = CareerDataManager.Instance.mAreaStatusResponse.leagues.GetEnumerator())
         {
           while (enumerator.MoveNext())
@@ -1613,10 +1613,10 @@ public partial class CareerAreaSelect : MonoBehaviour
             CareerDataManager.PanelData current = enumerator.Current;
             if (careerLeaguesDataArray[index].unlock_league_id == current.id)
             {
-              flag1 = true;
+              hasUnlockLeague = true;
               if (current.clear == 0)
               {
-                flag2 = false;
+                isUnlocked = false;
                 break;
               }
             }
@@ -1624,8 +1624,8 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
         // If the area response holds no leagues, every league with an unlock condition is hidden.
         if (CareerDataManager.Instance.mAreaStatusResponse.leagues.Count == 0)
-          flag2 = false;
-        if (flag2 && flag1)
+          isUnlocked = false;
+        if (isUnlocked && hasUnlockLeague)
           careerLeaguesDataList.Add(careerLeaguesDataArray[index]);
       }
     }
@@ -1662,21 +1662,21 @@ public partial class CareerAreaSelect : MonoBehaviour
     {
       foreach (CareerDataManager.PanelData panelData1 in difficultyData)
       {
-        bool flag = true;
+        bool isNew = true;
         using (List<CareerDataManager.PanelData>.Enumerator enumerator = CareerDataManager.Instance.mDifficultyDataList.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
             if (panelData1.id == enumerator.Current.id)
             {
-              flag = false;
+              isNew = false;
               break;
             }
           }
         }
         // A difficulty seen for the first time since the list was first filled is marked new. The
         // first fill marks nothing.
-        if (flag)
+        if (isNew)
         {
           panelData1.isAdd = true;
           CareerDataManager.Instance.mDifficultyDataList.Add(panelData1);
@@ -1754,7 +1754,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     if (is_use_saved && area_type == CareerAreaSelect.AreaType.NORMAL)
     {
-      int num1 = 0;
+      int areaId = 0;
       List<CareerDataManager.PanelData> mOpenNormalAreas = CareerDataManager.Instance.mCareerStatusResponse.mOpenNormalAreas;
       if (mOpenNormalAreas != null)
       {
@@ -1762,21 +1762,21 @@ public partial class CareerAreaSelect : MonoBehaviour
         if (difficulty > 0)
         {
           // A positive difficulty picks the highest open normal area id and 0 picks the lowest. A
-          // negative value leaves num1 at 0, and the saved area is used.
+          // negative value leaves areaId at 0, and the saved area is used.
           list = mOpenNormalAreas.OrderByDescending<CareerDataManager.PanelData, int>((Func<CareerDataManager.PanelData, int>) (dto => dto.id)).ToList<CareerDataManager.PanelData>();
           if (list != null && list.Count > 0)
-            num1 = list[0].id;
+            areaId = list[0].id;
         }
         else if (difficulty == 0)
         {
           list = mOpenNormalAreas.OrderBy<CareerDataManager.PanelData, int>((Func<CareerDataManager.PanelData, int>) (dto => dto.id)).ToList<CareerDataManager.PanelData>();
           if (list != null && list.Count > 0)
-            num1 = list[0].id;
+            areaId = list[0].id;
         }
       }
-      if (num1 <= 0)
-        num1 = SaveDataManager.Data.career_select_normal_area;
-      CareerAreasData careerAreasData = DataBase.ManagerBase<CareerAreasDataManager, CareerAreasData>.Get(num1);
+      if (areaId <= 0)
+        areaId = SaveDataManager.Data.career_select_normal_area;
+      CareerAreasData careerAreasData = DataBase.ManagerBase<CareerAreasDataManager, CareerAreasData>.Get(areaId);
       // The difficulty follows the chosen area's mode only while that area is inside its time
       // window. Otherwise the passed difficulty is kept.
       if (careerAreasData != null && GameStateManager.IsWithinTheTime(careerAreasData.time_zone_type, careerAreasData.start_at, careerAreasData.end_at))
@@ -1794,8 +1794,8 @@ public partial class CareerAreaSelect : MonoBehaviour
     // missing, it returns 0 and nothing changes.
     if (length <= 1 || this.m_selectModeId <= 0)
       return 0;
-    int num1 = array[0].career_mode_id;
-    int num2 = array[length - 1].career_mode_id;
+    int firstModeId = array[0].career_mode_id;
+    int lastModeId = array[length - 1].career_mode_id;
     for (int index = 0; index < length; ++index)
     {
       if (array[index].career_mode_id == this.m_selectModeId)
@@ -1804,10 +1804,10 @@ public partial class CareerAreaSelect : MonoBehaviour
         // forward from 3 goes to 1, back from 1 goes to 3. Mode ids must be contiguous, or a step
         // can land on a missing mode.
         this.m_selectModeId += is_forward ? 1 : -1;
-        if (this.m_selectModeId < num1)
-          this.m_selectModeId = num2;
-        if (this.m_selectModeId > num2)
-          this.m_selectModeId = num1;
+        if (this.m_selectModeId < firstModeId)
+          this.m_selectModeId = lastModeId;
+        if (this.m_selectModeId > lastModeId)
+          this.m_selectModeId = firstModeId;
         this.m_selectModeIdCursor = this.m_selectModeId;
         this.switchList(CareerAreaSelect.AreaType.NORMAL, CareerAreaSelect.Type.NORMAL);
         return this.m_selectModeId;
@@ -1835,8 +1835,8 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   public void SendSaveEntryLeague(int enrtyLeague)
   {
-    List<string> num = SceneDefine.m_MasterCheckList[22];
-    new MessageSaveEntryLeague(new A.ap.aq(this.callbackMessageSaveEntryLeague), enrtyLeague, num).Send();
+    List<string> masterCheck = SceneDefine.m_MasterCheckList[22];
+    new MessageSaveEntryLeague(new A.ap.aq(this.callbackMessageSaveEntryLeague), enrtyLeague, masterCheck).Send();
   }
 
   public void SendRetireLeague(int league_id, Action<MessageRetireLeague> success_callback)
@@ -1871,7 +1871,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     if (this.IsMatchingTutorial)
       return;
-    bool flag = false;
+    bool needRefresh = false;
     // Before switching to the special-area tab, the career stats are refreshed if any event area
     // that passes the season filter is missing from the open list. The tab switch then runs after
     // the refresh succeeds.
@@ -1885,14 +1885,14 @@ public partial class CareerAreaSelect : MonoBehaviour
           CareerAreasData area_data = careerAreasData;
           if (mOpenEventAreas.Where<CareerDataManager.PanelData>((Func<CareerDataManager.PanelData, bool>) (dto => dto.id == area_data.id)).Count<CareerDataManager.PanelData>() == 0)
           {
-            flag = true;
+            needRefresh = true;
             break;
           }
         }
       }
     }
     // If the refresh fails, switch_callback is never called, and the tab does not change.
-    if (flag)
+    if (needRefresh)
       new MessageGetCareerStats(new MessageCallback(message =>
       {
         MessageGetCareerStats messageGetCareerStats = (MessageGetCareerStats) message;
@@ -2118,11 +2118,9 @@ public partial class CareerAreaSelect : MonoBehaviour
       curr_league_id = this.EntriedEventLeagueId;
     if (!curr_league_id.HasValue)
       return false;
-    int? nullable1 = curr_league_id;
-    int num1 = league_id;
     // Entering the league that is already entered sets the current selection and returns true, so
     // the caller goes straight to the match.
-    if (nullable1.GetValueOrDefault() == num1 && nullable1.HasValue)
+    if (curr_league_id.GetValueOrDefault() == league_id && curr_league_id.HasValue)
     {
       CareerDataManager.Instance.mSelectLeagueNo[CareerDataManager.Instance.mSelectTypeNo] = league_id;
       CareerDataManager.Instance.mSelectLeague = this.m_selectLeague;
@@ -2225,37 +2223,37 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private bool isExistValidEventArea(List<int> event_area_ids)
   {
-    int num = 0;
+    int validCount = 0;
     if (event_area_ids != null)
     {
       foreach (int id in event_area_ids)
       {
         CareerAreasData careerAreasData = DataBase.ManagerBase<CareerAreasDataManager, CareerAreasData>.Get(id);
         if (careerAreasData != null && GameStateManager.IsWithinTheTime(careerAreasData.time_zone_type, careerAreasData.start_at, careerAreasData.end_at))
-          ++num;
+          ++validCount;
       }
     }
-    return num > 0;
+    return validCount > 0;
   }
 
   public bool CheckSpecialAreaRemainingTime(AreaObject.AreaParam item_content)
   {
     if (item_content == null)
       return false;
-    int num;
+    int areaId;
     if (item_content.mIsArea)
     {
-      num = item_content.mId;
+      areaId = item_content.mId;
     }
     else
     {
       CareerLeaguesData careerLeaguesData = DataBase.ManagerBase<CareerLeaguesDataManager, CareerLeaguesData>.Get(item_content.mId);
-      num = careerLeaguesData != null ? careerLeaguesData.career_area_id : 0;
+      areaId = careerLeaguesData != null ? careerLeaguesData.career_area_id : 0;
     }
     TimeSpan remainingTimeSpan;
     // This acts only when the remaining time is known and has reached zero or below. A league id
     // with no master data looks up area 0.
-    if (!this.GetSpecialAreaRemainingTime(out remainingTimeSpan, num) || remainingTimeSpan.TotalSeconds > 0.0)
+    if (!this.GetSpecialAreaRemainingTime(out remainingTimeSpan, areaId) || remainingTimeSpan.TotalSeconds > 0.0)
       return false;
     DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GAME_D_FINISHEVENT_02"), BaseDialog.ButtonType.Ok, (Dialog.Callback) ((a, b) => CareerAreaSelect.GotoCareerBlankToBack()), true, (string) null, false, TextAnchor.UpperCenter);
     return true;
@@ -2790,10 +2788,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       else
       {
         CareerDataManager.Instance.mSelectAreaNo[2] = messageGetCareerStats.mCurrentEventAreaId.Value;
-        SaveData data = SaveDataManager.Data;
-        int? currentEventAreaId = messageGetCareerStats.mCurrentEventAreaId;
-        int num = currentEventAreaId.Value;
-        data.career_select_event_area = num;
+        SaveDataManager.Data.career_select_event_area = messageGetCareerStats.mCurrentEventAreaId.Value;
       }
       messageGetCareerStats.mCurrentNormalAreaId = this.repairInvalidNormalArea(messageGetCareerStats.mCurrentNormalAreaId);
       if (!messageGetCareerStats.mCurrentNormalAreaId.HasValue)
@@ -2804,10 +2799,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       else
       {
         CareerDataManager.Instance.mSelectAreaNo[1] = messageGetCareerStats.mCurrentNormalAreaId.Value;
-        SaveData data = SaveDataManager.Data;
-        int? normalAreaId = messageGetCareerStats.mCurrentNormalAreaId;
-        int num = normalAreaId.Value;
-        data.career_select_normal_area = num;
+        SaveDataManager.Data.career_select_normal_area = messageGetCareerStats.mCurrentNormalAreaId.Value;
       }
       CareerDataManager.Instance.SetCareerStatusResonse(messageGetCareerStats.mCurrentNormalAreaId, messageGetCareerStats.mCurrentEventAreaId, messageGetCareerStats.mOpenNormalAreas, messageGetCareerStats.mOpenEventAreas, messageGetCareerStats.mChallengeRaid);
       this.SaveNewAddedAreas(messageGetCareerStats.mOpenNormalAreas, messageGetCareerStats.mOpenEventAreas);
@@ -3012,10 +3004,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       else
       {
         CareerDataManager.Instance.mSelectAreaNo[2] = messageGetCareerStats.mCurrentEventAreaId.Value;
-        SaveData data = SaveDataManager.Data;
-        int? currentEventAreaId = messageGetCareerStats.mCurrentEventAreaId;
-        int num = currentEventAreaId.Value;
-        data.career_select_event_area = num;
+        SaveDataManager.Data.career_select_event_area = messageGetCareerStats.mCurrentEventAreaId.Value;
       }
       messageGetCareerStats.mCurrentNormalAreaId = this.repairInvalidNormalArea(messageGetCareerStats.mCurrentNormalAreaId);
       if (!messageGetCareerStats.mCurrentNormalAreaId.HasValue)
@@ -3026,10 +3015,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       else
       {
         CareerDataManager.Instance.mSelectAreaNo[1] = messageGetCareerStats.mCurrentNormalAreaId.Value;
-        SaveData data = SaveDataManager.Data;
-        int? normalAreaId = messageGetCareerStats.mCurrentNormalAreaId;
-        int num = normalAreaId.Value;
-        data.career_select_normal_area = num;
+        SaveDataManager.Data.career_select_normal_area = messageGetCareerStats.mCurrentNormalAreaId.Value;
       }
       int select_type = SaveDataManager.Data.career_select_type;
       // Only a saved category of 1 or 2 is used. The requested start tab takes priority, and it is
@@ -3086,10 +3072,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       else
       {
         CareerDataManager.Instance.mSelectAreaNo[2] = messageGetCareerStats.mCurrentEventAreaId.Value;
-        SaveData data = SaveDataManager.Data;
-        int? currentEventAreaId = messageGetCareerStats.mCurrentEventAreaId;
-        int num = currentEventAreaId.Value;
-        data.career_select_event_area = num;
+        SaveDataManager.Data.career_select_event_area = messageGetCareerStats.mCurrentEventAreaId.Value;
       }
       messageGetCareerStats.mCurrentNormalAreaId = this.repairInvalidNormalArea(messageGetCareerStats.mCurrentNormalAreaId);
       if (!messageGetCareerStats.mCurrentNormalAreaId.HasValue)
@@ -3100,10 +3083,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       else
       {
         CareerDataManager.Instance.mSelectAreaNo[1] = messageGetCareerStats.mCurrentNormalAreaId.Value;
-        SaveData data = SaveDataManager.Data;
-        int? normalAreaId = messageGetCareerStats.mCurrentNormalAreaId;
-        int num = normalAreaId.Value;
-        data.career_select_normal_area = num;
+        SaveDataManager.Data.career_select_normal_area = messageGetCareerStats.mCurrentNormalAreaId.Value;
       }
       CareerDataManager.Instance.SetCareerStatusResonse(messageGetCareerStats.mCurrentNormalAreaId, messageGetCareerStats.mCurrentEventAreaId, messageGetCareerStats.mOpenNormalAreas, messageGetCareerStats.mOpenEventAreas, messageGetCareerStats.mChallengeRaid);
       this.SaveNewAddedAreas(messageGetCareerStats.mOpenNormalAreas, messageGetCareerStats.mOpenEventAreas);
