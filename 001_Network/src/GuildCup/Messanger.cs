@@ -239,10 +239,10 @@ namespace GuildCup
 		/// </summary>
 		private bool callbackGetGuild(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			// The command check skips the cast below for a reply belonging to a different command.
@@ -258,7 +258,7 @@ namespace GuildCup
 						this.mGuild = messageGetGuild.mGuild;
 					}
 					this.mGuildInvitingCount = messageGetGuild.mGuildInvitingCount;
-					flag = true;
+					handled = true;
 					if (messageGetGuild.mVersionsList != null)
 					{
 						// The master data is applied right away, but the network-access counter
@@ -273,11 +273,11 @@ namespace GuildCup
 				{
 					// Not belonging to a guild counts as a handled outcome, not a failure.
 					this.mNotBelong = true;
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		public void GetGuildCupInfo()
@@ -289,10 +289,10 @@ namespace GuildCup
 
 		private bool callbackGetGuildCupInfo(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.GET_GUILD_CUP_INFO)
@@ -325,20 +325,20 @@ namespace GuildCup
 					{
 						this.mPastGuildCupScheduleIds = messageGetGuildCupInfo.mPastGuildCupScheduleIds;
 					}
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = false;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		/// <summary>
@@ -348,26 +348,26 @@ namespace GuildCup
 		public void GetGuildCupMatchOpponent()
 		{
 			this.mCommand = (af)68;
-			int num;
+			int scheduleId;
 			if (this.mCurrentGuildCupScheduleId != null)
 			{
-				num = this.mCurrentGuildCupScheduleId.Value;
+				scheduleId = this.mCurrentGuildCupScheduleId.Value;
 			}
 			else
 			{
-				num = 0;
+				scheduleId = 0;
 			}
-			int guildCupDay = this.GetGuildCupDay(num);
+			int guildCupDay = this.GetGuildCupDay(scheduleId);
 			new Network.MessageGetGuildCupMatchOpponent(this.callbackGetGuildCupMatchOpponent, guildCupDay).Send();
 			this.m_connect = true;
 		}
 
 		private bool callbackGetGuildCupMatchOpponent(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.GET_GUILD_CUP_MATCH_OPPONENT)
@@ -391,49 +391,49 @@ namespace GuildCup
 					}
 					// The key from the reply is passed on as is, even when it is null.
 					Logger.GetInstance().SetTransactionKey(messageGetGuildCupMatchOpponent.mTransactionKey);
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = false;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
 					// Each of these statuses is accepted as handled, so the caller has to read
 					// mStatusCode to tell them apart from success.
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_OPEN)
 				{
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_DAY_NOT_MATCH)
 				{
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_UPPER_LIMIT_TODAY_MATCH)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		public void GetGuildCupHelpers()
 		{
 			this.mCommand = (af)69;
-			int num;
+			int scheduleId;
 			if (this.mCurrentGuildCupScheduleId != null)
 			{
-				num = this.mCurrentGuildCupScheduleId.Value;
+				scheduleId = this.mCurrentGuildCupScheduleId.Value;
 			}
 			else
 			{
-				num = 0;
+				scheduleId = 0;
 			}
-			int guildCupDay = this.GetGuildCupDay(num);
+			int guildCupDay = this.GetGuildCupDay(scheduleId);
 			// The last argument is always sent as null from here.
 			new Network.MessageGetGuildCupHelpers(this.callbackGetGuildCupHelpers, guildCupDay, default(int?), null).Send();
 			this.m_connect = true;
@@ -441,10 +441,10 @@ namespace GuildCup
 
 		private bool callbackGetGuildCupHelpers(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.GET_GUILD_CUP_HELPERS)
@@ -476,20 +476,20 @@ namespace GuildCup
 					{
 						this.mKeeperGuildUniformItems = messageGetGuildCupHelpers.mKeeperGuildUniformItems;
 					}
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		/// <summary>
@@ -499,26 +499,26 @@ namespace GuildCup
 		public void UseRematchGuildCup()
 		{
 			this.mCommand = (af)72;
-			int num;
+			int scheduleId;
 			if (this.mCurrentGuildCupScheduleId != null)
 			{
-				num = this.mCurrentGuildCupScheduleId.Value;
+				scheduleId = this.mCurrentGuildCupScheduleId.Value;
 			}
 			else
 			{
-				num = 0;
+				scheduleId = 0;
 			}
-			int guildCupDay = this.GetGuildCupDay(num);
+			int guildCupDay = this.GetGuildCupDay(scheduleId);
 			new Network.MessageUseRematchGuildCup(this.callbackUseRematchGuildCup, guildCupDay).Send();
 			this.m_connect = true;
 		}
 
 		private bool callbackUseRematchGuildCup(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.USE_REMATCH_GUILD_CUP)
@@ -536,45 +536,45 @@ namespace GuildCup
 						this.mCurrentGuildCupResult = messageUseRematchGuildCup.mCurrentGuildCupResult;
 						this.SearchMineGuildCupMember();
 					}
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		public void ChangeGuildCupMatchOpponent()
 		{
 			this.mCommand = (af)73;
-			int num;
+			int scheduleId;
 			if (this.mCurrentGuildCupScheduleId != null)
 			{
-				num = this.mCurrentGuildCupScheduleId.Value;
+				scheduleId = this.mCurrentGuildCupScheduleId.Value;
 			}
 			else
 			{
-				num = 0;
+				scheduleId = 0;
 			}
-			int guildCupDay = this.GetGuildCupDay(num);
+			int guildCupDay = this.GetGuildCupDay(scheduleId);
 			new Network.MessageChangeGuildCupMatchOpponent(this.callbackChangeGuildCupMatchOpponent, guildCupDay).Send();
 			this.m_connect = true;
 		}
 
 		private bool callbackChangeGuildCupMatchOpponent(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.CHANGE_GUILD_CUP_MATCH_OPPONENT)
@@ -591,20 +591,20 @@ namespace GuildCup
 					this.mOpponentWeekMaxPoint = messageChangeGuildCupMatchOpponent.mOpponentWeekMaxPoint;
 					this.mOpponentWeekMaxGetDay = messageChangeGuildCupMatchOpponent.mOpponentWeekMaxGetDay;
 					this.mOpponentWeekTotalPoint = messageChangeGuildCupMatchOpponent.mOpponentWeekTotalPoint;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_NOT_JOIN)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		/// <summary>
@@ -620,10 +620,10 @@ namespace GuildCup
 
 		private bool callbackGetGuildCupRanks(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.GET_GUILD_CUP_RANKS)
@@ -635,24 +635,24 @@ namespace GuildCup
 					{
 						this.mGuildRankings = messageGetGuildCupRanks.mGuildRankings;
 					}
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
 				{
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == global::Network.StatusCode.GUILD_NOT_BELONG)
 				{
 					this.mNotBelong = true;
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_RANKING_NOT_FOUND)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		/// <summary>
@@ -668,10 +668,10 @@ namespace GuildCup
 
 		private bool callbackGetGuildCupResults(Network.Message message)
 		{
-			bool flag = false;
+			bool handled = false;
 			if (message == null)
 			{
-				return flag;
+				return handled;
 			}
 			this.mStatusCode = message.mStatusCode;
 			if (message.id == Command.GET_GUILD_CUP_RESULTS)
@@ -683,15 +683,15 @@ namespace GuildCup
 					{
 						this.mGuildCupResult = messageGetGuildCupResults.mGuildCupResult;
 					}
-					flag = true;
+					handled = true;
 				}
 				else if (message.mStatusCode == StatusCode.GUILD_CUP_SCHEDULE_NOT_FOUND)
 				{
-					flag = true;
+					handled = true;
 				}
 			}
 			this.m_connect = false;
-			return flag;
+			return handled;
 		}
 
 		/// <summary>
@@ -744,13 +744,13 @@ namespace GuildCup
 				&& this.mCurrentGuildCupResult != null
 				&& this.mCurrentGuildCupResult.guild_cup_members != null)
 			{
-				for (int num = 0; num < this.mCurrentGuildCupResult.guild_cup_members.Count; num++)
+				for (int index = 0; index < this.mCurrentGuildCupResult.guild_cup_members.Count; index++)
 				{
-					if (this.mCurrentGuildCupResult.guild_cup_members[num] != null
-						&& this.mCurrentGuildCupResult.guild_cup_members[num].user != null
-						&& this.mCurrentGuildCupResult.guild_cup_members[num].user.user_id == mValue.user_id)
+					if (this.mCurrentGuildCupResult.guild_cup_members[index] != null
+						&& this.mCurrentGuildCupResult.guild_cup_members[index].user != null
+						&& this.mCurrentGuildCupResult.guild_cup_members[index].user.user_id == mValue.user_id)
 					{
-						this.mMineGuildCupMember = this.mCurrentGuildCupResult.guild_cup_members[num];
+						this.mMineGuildCupMember = this.mCurrentGuildCupResult.guild_cup_members[index];
 						return;
 					}
 				}
@@ -764,51 +764,51 @@ namespace GuildCup
 		/// </summary>
 		public int GetTotalDailyGetPoint(DailyGetPoint point)
 		{
-			int num = 0;
+			int totalPoint = 0;
 			if (point != null)
 			{
 				if (point.get_point_1st != null)
 				{
-					num += point.get_point_1st.Value;
+					totalPoint += point.get_point_1st.Value;
 				}
 				if (point.get_point_2nd != null)
 				{
-					num += point.get_point_2nd.Value;
+					totalPoint += point.get_point_2nd.Value;
 				}
 				if (point.get_point_3rd != null)
 				{
-					num += point.get_point_3rd.Value;
+					totalPoint += point.get_point_3rd.Value;
 				}
 				if (point.get_point_4th != null)
 				{
-					num += point.get_point_4th.Value;
+					totalPoint += point.get_point_4th.Value;
 				}
 				if (point.get_point_5th != null)
 				{
-					num += point.get_point_5th.Value;
+					totalPoint += point.get_point_5th.Value;
 				}
 				if (point.get_point_6th != null)
 				{
-					num += point.get_point_6th.Value;
+					totalPoint += point.get_point_6th.Value;
 				}
 				if (point.get_point_7th != null)
 				{
-					num += point.get_point_7th.Value;
+					totalPoint += point.get_point_7th.Value;
 				}
 				if (point.get_point_8th != null)
 				{
-					num += point.get_point_8th.Value;
+					totalPoint += point.get_point_8th.Value;
 				}
 				if (point.get_point_9th != null)
 				{
-					num += point.get_point_9th.Value;
+					totalPoint += point.get_point_9th.Value;
 				}
 				if (point.get_point_10th != null)
 				{
-					num += point.get_point_10th.Value;
+					totalPoint += point.get_point_10th.Value;
 				}
 			}
-			return num;
+			return totalPoint;
 		}
 
 		/// <summary>
@@ -965,18 +965,18 @@ namespace GuildCup
 		{
 			int result = 0;
 			DailyGetPoint dailyGetPoint = null;
-			int num;
+			int scheduleId;
 			if (this.mCurrentGuildCupScheduleId != null)
 			{
-				num = this.mCurrentGuildCupScheduleId.Value;
+				scheduleId = this.mCurrentGuildCupScheduleId.Value;
 			}
 			else
 			{
-				num = 0;
+				scheduleId = 0;
 			}
 			// The int from GetGuildCupDay is cast straight to DAY, which assumes the enum values
 			// _1 to _7 equal 1 to 7.
-			GuildCupSchedulesData.DAY day = (GuildCupSchedulesData.DAY)this.GetGuildCupDay(num);
+			GuildCupSchedulesData.DAY day = (GuildCupSchedulesData.DAY)this.GetGuildCupDay(scheduleId);
 			if (this.mCurrentUserGuildCupResult != null)
 			{
 				// A day of 0 matches no case, so dailyGetPoint stays null and the count is 0.
