@@ -44,10 +44,10 @@ public class AllocateHeader : ProfileHeader
 			string text  = TextDataManager.Change( "MSG_PLAYERLIST_T_LEVEL_NUM");
 			// The same level format is used for current and max, then both go into the status
 			// format.
-			string text2 = string.Format( text, this.m_player.mCurrentLevel);
-			string text3 = string.Format( text, this.m_player.mMaxLevel);
+			string currentLevelText = string.Format( text, this.m_player.mCurrentLevel);
+			string maxLevelText = string.Format( text, this.m_player.mMaxLevel);
 			text         = TextDataManager.Change( "MSG_PLAYERSTATUS_T_LEVEL_NUM");
-			this.eLvText.text = string.Format( text, text2, text3);
+			this.eLvText.text = string.Format( text, currentLevelText, maxLevelText);
 		}
 	}
 
@@ -57,17 +57,17 @@ public class AllocateHeader : ProfileHeader
 		if( this.eTotalText != null)
 		{
 			// A field player's power wins; a goalkeeper total is used only without FieldPlayer.
-			FieldPlayer component = this.m_player.GetComponent<FieldPlayer>();
-			if (component != null)
+			FieldPlayer fieldPlayer = this.m_player.GetComponent<FieldPlayer>();
+			if (fieldPlayer != null)
 			{
-				text = component.OrgPlayerPower.ToString();
+				text = fieldPlayer.OrgPlayerPower.ToString();
 			}
 			else
 			{
-				GoalKeeper component2 = this.m_player.GetComponent<GoalKeeper>();
-				if (component2)
+				GoalKeeper goalKeeper = this.m_player.GetComponent<GoalKeeper>();
+				if (goalKeeper)
 				{
-					text = component2.OrgTotal.ToString();
+					text = goalKeeper.OrgTotal.ToString();
 				}
 			}
 			// With neither component the previous total text stays as it was.
@@ -86,19 +86,19 @@ public class AllocateHeader : ProfileHeader
 	public void SetAllocatePtText( int _pt)
 	{
 		// The "&& true" does not change the result; only a positive point count unlocks.
-		bool flag = 0 < _pt && true;
+		bool hasPoint = 0 < _pt && true;
 		if( this.eAllocatePtText != null)
 		{
 			this.eAllocatePtText.text  = string.Format( TextDataManager.Change("MSG_PLAYERLIST_T_POINT_NUM"), _pt);
 			// This color is always overwritten by the branch below, so the final color is white or
 			// gray.
-			this.eAllocatePtText.color = ( !flag) ? Color.white : A.co.drv;
+			this.eAllocatePtText.color = ( !hasPoint) ? Color.white : A.co.drv;
 		}
 		if( this.eAllocateBase != null)
 		{
-			this.eAllocateBase.mLocked = !flag;
+			this.eAllocateBase.mLocked = !hasPoint;
 		}
-		if( !flag)
+		if( !hasPoint)
 		{
 			if( this.eAllocateLabelText != null)
 			{
@@ -128,19 +128,19 @@ public class AllocateHeader : ProfileHeader
 		int mMental     = 0;
 		int mCaptaincy  = 0;
 
-		FieldPlayer component = this.m_player.GetComponent<FieldPlayer>();
-		if( component != null)
+		FieldPlayer fieldPlayer = this.m_player.GetComponent<FieldPlayer>();
+		if( fieldPlayer != null)
 		{
-			mMental         = component.mMental;
-			mCaptaincy      = component.mCaptaincy;
+			mMental         = fieldPlayer.mMental;
+			mCaptaincy      = fieldPlayer.mCaptaincy;
 		}
 		else
 		{
-			GoalKeeper component2 = this.m_player.GetComponent<GoalKeeper>();
-			if (component2)
+			GoalKeeper goalKeeper = this.m_player.GetComponent<GoalKeeper>();
+			if (goalKeeper)
 			{
-				mMental         = component2.mMental;
-				mCaptaincy      = component2.mCaptaincy;
+				mMental         = goalKeeper.mMental;
+				mCaptaincy      = goalKeeper.mCaptaincy;
 			}
 		}
 
