@@ -147,9 +147,9 @@ public class ChatWindowFriendField : MonoBehaviour
 			// This is the content-space Y of the viewport centre, measured before the new page
 			// changes the content height. If the shorter new page puts that centre past its
 			// scrollable range, the view snaps to the bottom.
-			float num = Mathf.Clamp01(1f - e_MaskScrollRect.verticalNormalizedPosition) * (e_FieldRect.rect.height - height) + height / 2f;
+			float viewCenterY = Mathf.Clamp01(1f - e_MaskScrollRect.verticalNormalizedPosition) * (e_FieldRect.rect.height - height) + height / 2f;
 			updateUi(isSort: false);
-			if (e_FieldRect.rect.height - height < num)
+			if (e_FieldRect.rect.height - height < viewCenterY)
 			{
 				e_MaskScrollRect.verticalNormalizedPosition = 0f;
 			}
@@ -162,9 +162,9 @@ public class ChatWindowFriendField : MonoBehaviour
 		{
 			m_nowPageIdx++;
 			float height = e_MaskRect.rect.height;
-			float num = Mathf.Clamp01(1f - e_MaskScrollRect.verticalNormalizedPosition) * (e_FieldRect.rect.height - height) + height / 2f;
+			float viewCenterY = Mathf.Clamp01(1f - e_MaskScrollRect.verticalNormalizedPosition) * (e_FieldRect.rect.height - height) + height / 2f;
 			updateUi(isSort: false);
-			if (e_FieldRect.rect.height - height < num)
+			if (e_FieldRect.rect.height - height < viewCenterY)
 			{
 				e_MaskScrollRect.verticalNormalizedPosition = 0f;
 			}
@@ -175,14 +175,14 @@ public class ChatWindowFriendField : MonoBehaviour
 	{
 		// Only friends in the current list can be selected, and unknown ids are ignored. The page
 		// becomes the one that contains the friend, for example index 45 is on page 1.
-		int num = m_friendList.FindIndex((OtherUser x) => x.user_id == friendData.user_id);
-		if (num < 0)
+		int friendIndex = m_friendList.FindIndex((OtherUser x) => x.user_id == friendData.user_id);
+		if (friendIndex < 0)
 		{
 			return;
 		}
 		UnselectPanel();
 		m_selectedUid = friendData.user_id;
-		m_nowPageIdx = num / MAX_COUNT_PER_PAGE;
+		m_nowPageIdx = friendIndex / MAX_COUNT_PER_PAGE;
 		updateUi(isSort: false);
 		if (isAutoScroll)
 		{
@@ -192,8 +192,8 @@ public class ChatWindowFriendField : MonoBehaviour
 			FriendPanelData friendPanelData = m_panelDatas.Find((FriendPanelData x) => x.UserData.user_id == friendData.user_id);
 			// Turns the row's Y offset, minus the padding and shadow margin, into a normalized
 			// scroll value where 1 is the top.
-			float num2 = 1f - ((0f - friendPanelData.Pos) - PANEL_OFFSET - SHADOW_OFFSET) / (e_FieldRect.sizeDelta.y - e_MaskRect.rect.height);
-			e_MaskScrollRect.verticalNormalizedPosition = Mathf.Clamp01(num2);
+			float scrollPos = 1f - ((0f - friendPanelData.Pos) - PANEL_OFFSET - SHADOW_OFFSET) / (e_FieldRect.sizeDelta.y - e_MaskRect.rect.height);
+			e_MaskScrollRect.verticalNormalizedPosition = Mathf.Clamp01(scrollPos);
 			e_MaskScrollRect.verticalScrollbar.gameObject.SetActive(value: true);
 		}
 	}
@@ -266,27 +266,27 @@ public class ChatWindowFriendField : MonoBehaviour
 			});
 			m_sortFlg = true;
 		}
-		float num = 0f;
+		float contentHeight = 0f;
 		m_panelDatas.Clear();
 		if (m_friendList.Count > 0)
 		{
-			int num2 = 0;
-			int num3 = m_friendList.Count;
+			int startIndex = 0;
+			int rowCount = m_friendList.Count;
 			// Row range for the page, for example page 2 with 75 friends covers indices 60 to 74,
 			// which is 15 rows.
-			num2 = ((m_nowPageIdx >= 0) ? (m_nowPageIdx * MAX_COUNT_PER_PAGE) : 0);
-			num3 = ((m_friendList.Count - num2 >= MAX_COUNT_PER_PAGE) ? MAX_COUNT_PER_PAGE : (m_friendList.Count - num2));
-			for (int i = 0; i < num3; i++)
+			startIndex = ((m_nowPageIdx >= 0) ? (m_nowPageIdx * MAX_COUNT_PER_PAGE) : 0);
+			rowCount = ((m_friendList.Count - startIndex >= MAX_COUNT_PER_PAGE) ? MAX_COUNT_PER_PAGE : (m_friendList.Count - startIndex));
+			for (int i = 0; i < rowCount; i++)
 			{
 				float height = e_baseFriendPanel.e_RectTransform.rect.height;
 				// Rows stack downward from PANEL_OFFSET. With a height of 100, row 2 sits at -(5 +
 				// 200 + 20) = -225.
 				float pos = 0f - (PANEL_OFFSET + height * (float)i + ADD_HEIGHT * (float)i);
-				FriendPanelData friendPanelData = new FriendPanelData(i, pos, height, m_friendList[num2 + i]);
+				FriendPanelData friendPanelData = new FriendPanelData(i, pos, height, m_friendList[startIndex + i]);
 				m_panelDatas.Add(friendPanelData);
 				// After the loop, the content height is the last row's bottom plus the bottom
 				// padding.
-				num = (0f - pos) + height + PANEL_OFFSET;
+				contentHeight = (0f - pos) + height + PANEL_OFFSET;
 			}
 		}
 		// All pooled panels are released here. setPanelObject then claims panels again only for
@@ -295,16 +295,16 @@ public class ChatWindowFriendField : MonoBehaviour
 		{
 			x.gameObject.SetActive(value: false);
 		});
-		e_FieldRect.sizeDelta = new Vector2(0f, num);
+		e_FieldRect.sizeDelta = new Vector2(0f, contentHeight);
 		e_TextFriendNotFound.gameObject.SetActive(m_panelDatas.Count == 0);
 		e_TextPage.text = string.Format(TextDataManager.Change("MSG_COMMON_T_PAGENUM01"), m_nowPageIdx + 1);
 		e_TextPageMax.text = string.Format(TextDataManager.Change("MSG_COMMON_T_PAGENUM02"), m_maxPage);
 		e_TextPageSlash.text = TextDataManager.Change("MSG_COMMON_T_PARTITION4FRACTION");
 		// Both arrows appear only when more than one page exists, and they are never hidden at the
 		// first or last page.
-		bool flag = m_friendList.Count > MAX_COUNT_PER_PAGE;
-		e_PageArrowLeft.SetActive(flag);
-		e_PageArrowRight.SetActive(flag);
+		bool hasPages = m_friendList.Count > MAX_COUNT_PER_PAGE;
+		e_PageArrowLeft.SetActive(hasPages);
+		e_PageArrowRight.SetActive(hasPages);
 		updatePanelObjs();
 	}
 
@@ -372,9 +372,9 @@ public class ChatWindowFriendField : MonoBehaviour
 			chatWindowFriendObject.e_TextDiv.gameObject.SetActive(value: false);
 		}
 		int unread = room.Unread;
-		bool flag = unread >= 1;
-		chatWindowFriendObject.e_NewAraival.SetActive(flag);
-		if (chatWindowFriendObject.e_TextNewArrival != null && flag)
+		bool hasUnread = unread >= 1;
+		chatWindowFriendObject.e_NewAraival.SetActive(hasUnread);
+		if (chatWindowFriendObject.e_TextNewArrival != null && hasUnread)
 		{
 			chatWindowFriendObject.e_TextNewArrival.text = panelData.NewArrival;
 		}
@@ -402,10 +402,10 @@ public class ChatWindowFriendField : MonoBehaviour
 	private bool checkInViewRangePanel(FriendPanelData panelData)
 	{
 		float height = e_MaskRect.rect.height;
-		float num = Mathf.Clamp01(1f - e_MaskScrollRect.verticalNormalizedPosition) * (e_FieldRect.rect.height - height) + height / 2f;
-		float num2 = panelData.Height * 2f;
-		float num3 = 0f - panelData.Pos + panelData.Height / 2f;
-		return Mathf.Abs(num - num3) < (height + num2) / 2f;
+		float viewCenterY = Mathf.Clamp01(1f - e_MaskScrollRect.verticalNormalizedPosition) * (e_FieldRect.rect.height - height) + height / 2f;
+		float margin = panelData.Height * 2f;
+		float panelCenterY = 0f - panelData.Pos + panelData.Height / 2f;
+		return Mathf.Abs(viewCenterY - panelCenterY) < (height + margin) / 2f;
 	}
 
 	/// <summary>
