@@ -279,16 +279,16 @@ public class CupResult
 	/// </summary>
 	public int GetDispGameCount(int pahse_num, int max_game_num, bool increment_flag = true)
 	{
-		int num = GetGames(pahse_num);
+		int gameCount = GetGames(pahse_num);
 		if (increment_flag)
 		{
-			num++;
+			gameCount++;
 		}
-		if (num > max_game_num)
+		if (gameCount > max_game_num)
 		{
-			num = max_game_num;
+			gameCount = max_game_num;
 		}
-		return num;
+		return gameCount;
 	}
 
 	public int GetCurrentGames()
@@ -757,17 +757,17 @@ public class CupResult
 	/// </summary>
 	private bool isLostNormalCup()
 	{
-		bool flag = false;
+		bool isLost = false;
 		if (target_schedule_value.HasValue && target_phase_id.HasValue)
 		{
 			int value = target_schedule_value.Value;
-			int value2 = target_phase_id.Value;
+			int phaseId = target_phase_id.Value;
 			CupScheduleData cupScheduleData = DataBase.ManagerBase<CupScheduleDataManager, CupScheduleData>.Get(value);
 			// Only schedules with world_cup_type 1 are judged; any other type, or a missing
 			// schedule or phase, reports not lost.
 			if (cupScheduleData != null && cupScheduleData.world_cup_type == 1)
 			{
-				CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(value2);
+				CupPhaseData cupPhaseData = DataBase.ManagerBase<CupPhaseDataManager, CupPhaseData>.Get(phaseId);
 				if (cupPhaseData != null)
 				{
 					CupPhaseData cupPhaseData2 = null;
@@ -791,7 +791,7 @@ public class CupResult
 							// upper_user_count 16, rank 17 is out, rank 16 stays in.
 							if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > cupPhaseData2.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 						}
 						break;
@@ -803,15 +803,15 @@ public class CupResult
 						int? rank1 = phase_1_ranking;
 						if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > cupPhaseData2.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
-						if (!flag && IsResultView(2))
+						if (!isLost && IsResultView(2))
 						{
 							cupPhaseData3 = CupPhaseDataManager.GetData(value, 2);
 							int? rank2 = phase_2_ranking;
 							if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > cupPhaseData3.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 						}
 						break;
@@ -823,23 +823,23 @@ public class CupResult
 						int? rank1 = phase_1_ranking;
 						if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > cupPhaseData2.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 						else
 						{
 							int? rank2 = phase_2_ranking;
 							if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > cupPhaseData3.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 						}
-						if (!flag && IsResultView(3))
+						if (!isLost && IsResultView(3))
 						{
 							cupPhaseData4 = CupPhaseDataManager.GetData(value, 3);
 							int? rank3 = phase_3_ranking;
 							if ((rank3.GetValueOrDefault() == 0 && rank3.HasValue) || (rank3.HasValue && rank3.GetValueOrDefault() > cupPhaseData4.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 						}
 						break;
@@ -852,31 +852,31 @@ public class CupResult
 						int? rank1 = phase_1_ranking;
 						if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > cupPhaseData2.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 						else
 						{
 							int? rank2 = phase_2_ranking;
 							if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > cupPhaseData3.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 							else
 							{
 								int? rank3 = phase_3_ranking;
 								if ((rank3.GetValueOrDefault() == 0 && rank3.HasValue) || (rank3.HasValue && rank3.GetValueOrDefault() > cupPhaseData4.upper_user_count))
 								{
-									flag = true;
+									isLost = true;
 								}
 							}
 						}
-						if (!flag && IsResultView(4))
+						if (!isLost && IsResultView(4))
 						{
 							cupPhaseData5 = CupPhaseDataManager.GetData(value, 4);
 							int? rank4 = phase_4_ranking;
 							if ((rank4.GetValueOrDefault() == 0 && rank4.HasValue) || (rank4.HasValue && rank4.GetValueOrDefault() > cupPhaseData5.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 						}
 						break;
@@ -885,18 +885,18 @@ public class CupResult
 				}
 			}
 		}
-		return flag;
+		return isLost;
 	}
 
 	private bool isLostRegulationCup()
 	{
-		bool flag = false;
+		bool isLost = false;
 		if (target_schedule_value.HasValue && target_phase_id.HasValue)
 		{
 			int value = target_schedule_value.Value;
-			int value2 = target_phase_id.Value;
+			int phaseId = target_phase_id.Value;
 			// Same rules as the normal cup, but with no world_cup_type filter on the schedule.
-			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(value2);
+			RegulationCupPhaseData regulationCupPhaseData = DataBase.ManagerBase<RegulationCupPhaseDataManager, RegulationCupPhaseData>.Get(phaseId);
 			if (regulationCupPhaseData != null)
 			{
 				RegulationCupPhaseData regulationCupPhaseData2 = null;
@@ -912,7 +912,7 @@ public class CupResult
 						int? rank1 = phase_1_ranking;
 						if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > regulationCupPhaseData2.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
 					break;
@@ -922,15 +922,15 @@ public class CupResult
 					int? rank1 = phase_1_ranking;
 					if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > regulationCupPhaseData2.upper_user_count))
 					{
-						flag = true;
+						isLost = true;
 					}
-					if (!flag && IsResultView(2))
+					if (!isLost && IsResultView(2))
 					{
 						regulationCupPhaseData3 = RegulationCupPhaseDataManager.GetData(value, 2);
 						int? rank2 = phase_2_ranking;
 						if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > regulationCupPhaseData3.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
 					break;
@@ -942,23 +942,23 @@ public class CupResult
 					int? rank1 = phase_1_ranking;
 					if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > regulationCupPhaseData2.upper_user_count))
 					{
-						flag = true;
+						isLost = true;
 					}
 					else
 					{
 						int? rank2 = phase_2_ranking;
 						if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > regulationCupPhaseData3.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
-					if (!flag && IsResultView(3))
+					if (!isLost && IsResultView(3))
 					{
 						regulationCupPhaseData4 = RegulationCupPhaseDataManager.GetData(value, 3);
 						int? rank3 = phase_3_ranking;
 						if ((rank3.GetValueOrDefault() == 0 && rank3.HasValue) || (rank3.HasValue && rank3.GetValueOrDefault() > regulationCupPhaseData4.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
 					break;
@@ -971,31 +971,31 @@ public class CupResult
 					int? rank1 = phase_1_ranking;
 					if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > regulationCupPhaseData2.upper_user_count))
 					{
-						flag = true;
+						isLost = true;
 					}
 					else
 					{
 						int? rank2 = phase_2_ranking;
 						if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > regulationCupPhaseData3.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 						else
 						{
 							int? rank3 = phase_3_ranking;
 							if ((rank3.GetValueOrDefault() == 0 && rank3.HasValue) || (rank3.HasValue && rank3.GetValueOrDefault() > regulationCupPhaseData4.upper_user_count))
 							{
-								flag = true;
+								isLost = true;
 							}
 						}
 					}
-					if (!flag && IsResultView(4))
+					if (!isLost && IsResultView(4))
 					{
 						regulationCupPhaseData5 = RegulationCupPhaseDataManager.GetData(value, 4);
 						int? rank4 = phase_4_ranking;
 						if ((rank4.GetValueOrDefault() == 0 && rank4.HasValue) || (rank4.HasValue && rank4.GetValueOrDefault() > regulationCupPhaseData5.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
 					break;
@@ -1003,7 +1003,7 @@ public class CupResult
 				}
 			}
 		}
-		return flag;
+		return isLost;
 	}
 
 	/// <summary>
@@ -1012,12 +1012,12 @@ public class CupResult
 	/// </summary>
 	private bool isLostBeginnerCup()
 	{
-		bool flag = false;
+		bool isLost = false;
 		if (target_schedule_value.HasValue && target_phase_id.HasValue)
 		{
 			int value = target_schedule_value.Value;
-			int value2 = target_phase_id.Value;
-			BeginnerCupPhaseData beginnerCupPhaseData = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(value2);
+			int phaseId = target_phase_id.Value;
+			BeginnerCupPhaseData beginnerCupPhaseData = DataBase.ManagerBase<BeginnerCupPhaseDataManager, BeginnerCupPhaseData>.Get(phaseId);
 			if (beginnerCupPhaseData != null)
 			{
 				BeginnerCupPhaseData beginnerCupPhaseData2 = null;
@@ -1031,7 +1031,7 @@ public class CupResult
 						int? rank1 = phase_1_ranking;
 						if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > beginnerCupPhaseData2.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
 					break;
@@ -1041,15 +1041,15 @@ public class CupResult
 					int? rank1 = phase_1_ranking;
 					if ((rank1.GetValueOrDefault() == 0 && rank1.HasValue) || (rank1.HasValue && rank1.GetValueOrDefault() > beginnerCupPhaseData2.upper_user_count))
 					{
-						flag = true;
+						isLost = true;
 					}
-					if (!flag && IsResultView(2))
+					if (!isLost && IsResultView(2))
 					{
 						beginnerCupPhaseData3 = BeginnerCupPhaseDataManager.GetData(value, 2);
 						int? rank2 = phase_2_ranking;
 						if ((rank2.GetValueOrDefault() == 0 && rank2.HasValue) || (rank2.HasValue && rank2.GetValueOrDefault() > beginnerCupPhaseData3.upper_user_count))
 						{
-							flag = true;
+							isLost = true;
 						}
 					}
 					break;
@@ -1057,7 +1057,7 @@ public class CupResult
 				}
 			}
 		}
-		return flag;
+		return isLost;
 	}
 
 	/// <summary>
