@@ -1744,11 +1744,11 @@ namespace FriendList
 							}
 							break;
 						case SearchSetting.Type.CLUB_LEVEL:
-							int num = 0;
+							int level = 0;
 							// Text that cannot be parsed becomes 0 and is then range-checked like
 							// any other level.
-							int.TryParse( setting.m_Value, out num );
-							if( num > ClubLevelDataManager.Instance.LevelMax || num < ClubLevelDataManager.Instance.LevelMin )
+							int.TryParse( setting.m_Value, out level );
+							if( level > ClubLevelDataManager.Instance.LevelMax || level < ClubLevelDataManager.Instance.LevelMin )
 							{
 								// 存在しない値を入力された場合
 								List<OtherUser> list = new List<OtherUser>();
@@ -2864,12 +2864,12 @@ namespace FriendList
 			// awards and a count of 3, index 0 is shown, then 1 and 2 as the dialog callback
 			// decrements the count.
 			int index = m_SnsFriendAwardList.Count - m_snsFriendAwardCount;
-			int num = m_SnsFriendAwardList[index].award_list.Count;
+			int awardCount = m_SnsFriendAwardList[index].award_list.Count;
 			int id = m_SnsFriendAwardList[index].award_id;
 			// This starts as null. String concatenation treats null as empty, so the first +=
 			// yields just the appended line.
 			string awardname = null;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < awardCount; i++)
 			{
 				switch (m_SnsFriendAwardList[index].award_list[i].target_type)
 				{
@@ -3558,7 +3558,7 @@ namespace FriendList
 				{
 					m_state = State.SNS_FRIEND_AWARD_LIST_MAIN;
 
-					int num = 0;
+					int windowCount = 0;
 					float height = 0.0f;
 					GridLayoutGroup chaild = null;
 					RectTransform object_rec = null;
@@ -3656,17 +3656,17 @@ namespace FriendList
 										break;
 									}
 								}
-								// One window is created per award item, not per award, so num
+								// One window is created per award item, not per award, so windowCount
 								// counts items.
 								foreach (AwardItem awarditem in data.m_AwardItemList)
 								{
 									GameObject button_parent_object = GameObject.Instantiate(s_snsAwardWindow) as GameObject;
 									button_parent_object.transform.SetParent(s_snsAwardObject.transform, false);
 									m_snsAwardItemWindowList.Add(button_parent_object.GetComponent<SnsAwardImageWindow>());
-									m_snsAwardItemWindowList[num].SetCanvasFriend(this);
-									m_snsAwardItemWindowList[num].SetSnsAwardItemData(awarditem, data.sns_friend_count, get);
+									m_snsAwardItemWindowList[windowCount].SetCanvasFriend(this);
+									m_snsAwardItemWindowList[windowCount].SetSnsAwardItemData(awarditem, data.sns_friend_count, get);
 									button_parent_object.SetActive(true);
-									num++;
+									windowCount++;
 								}
 							}
 						}
@@ -3680,13 +3680,13 @@ namespace FriendList
 					{
 						// Up to 4 item windows fit without scrolling. Beyond that the content
 						// height is recomputed the same way as the friend list.
-						if (num > 4)
+						if (windowCount > 4)
 						{
 							s_snsAwardScrollBar.SetActive(true);
 							if (object_rec != null)
 							{
 								// サイズ調整
-								height = num * (chaild.cellSize.y + chaild.spacing.y) - chaild.spacing.y;
+								height = windowCount * (chaild.cellSize.y + chaild.spacing.y) - chaild.spacing.y;
 								height += (chaild.padding.top + chaild.padding.bottom);
 
 								object_rec.sizeDelta = new Vector2(object_rec.sizeDelta.x, height);
