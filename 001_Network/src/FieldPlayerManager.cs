@@ -210,27 +210,27 @@ public class FieldPlayerManager : MonoBehaviour
 		{
 			if (mRolePositions[i] != -1)
 			{
-				// num counts earlier roles held by the same player, so stacked icons step down in
+				// roleCount counts earlier roles held by the same player, so stacked icons step down in
 				// rows instead of overlapping.
-				int num = 1;
+				int roleCount = 1;
 				for (int j = 0; j < i; j++)
 				{
 					if (mRolePositions[j] == mRolePositions[i])
 					{
-						num++;
+						roleCount++;
 					}
 				}
 				Transform transform = ((mRolePositions[i] != 11) ? this.ePlayer[mRolePositions[i]].transform : this.eGoalKeeper.transform);
-				if (num > 1)
+				if (roleCount > 1)
 				{
 					RectTransform rectTransform = this.m_rolePanelRectTransforms[i].parent as RectTransform;
 					rectTransform.gameObject.SetActive(true);
 					rectTransform.position = transform.position;
 					Vector3 localPosition = this.m_rolePanelRectTransforms[i].localPosition;
 					localPosition.x = FieldPlayerManager.ROLE_ICON_BASE_POSITION.x;
-					// Example: the third role on one player gives num 3, so y = -45 + 17 * 2 =
+					// Example: the third role on one player gives roleCount 3, so y = -45 + 17 * 2 =
 					// -11. Rows wrap after six.
-					localPosition.y = FieldPlayerManager.ROLE_ICON_BASE_POSITION.y + FieldPlayerManager.ROLE_ICON_HEIGHT_DIFF * (float)((num - 1) % FieldPlayerManager.ROLE_ICON_ROWS);
+					localPosition.y = FieldPlayerManager.ROLE_ICON_BASE_POSITION.y + FieldPlayerManager.ROLE_ICON_HEIGHT_DIFF * (float)((roleCount - 1) % FieldPlayerManager.ROLE_ICON_ROWS);
 					this.m_rolePanelRectTransforms[i].localPosition = localPosition;
 				}
 				else
