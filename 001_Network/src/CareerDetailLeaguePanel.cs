@@ -106,8 +106,8 @@ public class CareerDetailLeaguePanel : CareerDetailPanel
 					// the count; type 3 is passed as true to the substitute lookup.
 					if (awardItem.target_type == 1 || awardItem.target_type == 3)
 					{
-						int num = base.exchangeSubstituteFootballer(awardItem.target_value, awardItem.target_type == 3);
-						CommonFootballerData commonFootballerData = PcFootballerDataManager.Get(num);
+						int footballerId = base.exchangeSubstituteFootballer(awardItem.target_value, awardItem.target_type == 3);
+						CommonFootballerData commonFootballerData = PcFootballerDataManager.Get(footballerId);
 						if (commonFootballerData != null)
 						{
 							text = string.Format(TextDataManager.Change("MSG_COMMON_T_REALITY_STAR"), commonFootballerData.rarity_id);
@@ -183,27 +183,27 @@ public class CareerDetailLeaguePanel : CareerDetailPanel
 			this.eRankImage.gameObject.SetActive(false);
 			this.eRankText.text = GameCommonManager.GetRankString(CareerDataManager.Instance.mRank);
 		}
-		int num = 0;
+		int playedCount = 0;
 		int mLeagueStepMax = 0;
 		int win_count = 0;
 		int draw_count = 0;
 		int lose_count = 0;
 		int num2 = 0;
 		string goal_diff_str = "0";
-		int num3 = 0;
+		int winPoint = 0;
 		if (is_entrying)
 		{
-			num = CareerDataManager.Instance.mLeagueStepNum;
+			playedCount = CareerDataManager.Instance.mLeagueStepNum;
 			// Clamped so the played count never goes below 0; with step number 3 it shows 2
 			// played.
-			num = Mathf.Clamp(num - 1, 0, num);
+			playedCount = Mathf.Clamp(playedCount - 1, 0, playedCount);
 			mLeagueStepMax = CareerDataManager.Instance.mLeagueStepMax;
 			this.getScore(mUserCareerLeagueResult, out win_count, out draw_count, out lose_count);
-			this.getGd(mUserCareerLeagueResult, out goal_diff_str, out num3);
+			this.getGd(mUserCareerLeagueResult, out goal_diff_str, out winPoint);
 		}
-		this.eSituationMatchText.text = string.Format(TextDataManager.Change("MSG_CAREER_T_INFO_MATCH"), num, mLeagueStepMax);
+		this.eSituationMatchText.text = string.Format(TextDataManager.Change("MSG_CAREER_T_INFO_MATCH"), playedCount, mLeagueStepMax);
 		this.eSituationScoreText.text = string.Format(TextDataManager.Change("MSG_CAREER_T_INFO_SCORE"), win_count, draw_count, lose_count);
-		this.eSituationGdText.text = string.Format(TextDataManager.Change("MSG_CAREER_T_INFO_GD"), goal_diff_str, num3);
+		this.eSituationGdText.text = string.Format(TextDataManager.Change("MSG_CAREER_T_INFO_GD"), goal_diff_str, winPoint);
 		this.eRankButton.gameObject.SetActive(is_entrying);
 	}
 
@@ -245,21 +245,21 @@ public class CareerDetailLeaguePanel : CareerDetailPanel
 		win_point = 0;
 		if (league_result != null)
 		{
-			int num = 0;
+			int goalDiff = 0;
 			if (league_result.goal_diff != null)
 			{
 				int? goal_diff = league_result.goal_diff;
-				num = goal_diff.GetValueOrDefault();
+				goalDiff = goal_diff.GetValueOrDefault();
 			}
 			// Positive differences get a leading plus: 3 becomes "+3", while 0 and -2 show as "0"
 			// and "-2".
-			if (num > 0)
+			if (goalDiff > 0)
 			{
-				goal_diff_str = "+" + num.ToString();
+				goal_diff_str = "+" + goalDiff.ToString();
 			}
 			else
 			{
-				goal_diff_str = num.ToString();
+				goal_diff_str = goalDiff.ToString();
 			}
 			if (league_result.point != null)
 			{
