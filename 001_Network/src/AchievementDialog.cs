@@ -1099,7 +1099,7 @@ public class AchievementDialog : Dialog
 
         m_state = State.MAIN;
 
-        int[] num = { 0, 0, 0 };
+        int[] badgeCounts = { 0, 0, 0 };
         // Counts only the three unclaimed tabs. Badges and texts past the array length are
         // skipped.
         for (int i = 0; i < (int)ListType.ALREADY; i++)
@@ -1128,31 +1128,31 @@ public class AchievementDialog : Dialog
             {
                 badgeText = e_ToggleBadgeText[i];
             }
-            num[i] = 0;
+            badgeCounts[i] = 0;
             if (list != null)
             {
                 foreach (int itemID in list)
                 {
                     var item = GetDataGetAchievement(itemID);
                     if (item != null && item.achievement_status == listed) {
-                        num[i]++;
+                        badgeCounts[i]++;
                     }
                 }
             }
 
             if (badge != null)
             {
-                badge.SetActive(num[i] > 0);
+                badge.SetActive(badgeCounts[i] > 0);
             }
 
             if (badgeText != null)
             {
 				// Only the displayed text is capped; the badge is shown whenever the count is
 				// positive.
-				if (num[i] > e_BadgeNumLimit) {
-					num[i] = e_BadgeNumLimit;
+				if (badgeCounts[i] > e_BadgeNumLimit) {
+					badgeCounts[i] = e_BadgeNumLimit;
 				}
-                badgeText.text = num[i].ToString();
+                badgeText.text = badgeCounts[i].ToString();
             }
         }
 
