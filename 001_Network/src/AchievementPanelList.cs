@@ -306,20 +306,20 @@ public class AchievementPanelList : MonoBehaviour {
 						// The bar advances by its own height plus the top padding.
 						ystart += barsize + ypos;
 
-                        GameObject obj2 = GameObject.Instantiate(e_PanelBarObjectPrefab);
-                        obj2.transform.SetParent(eScrollView.transform, false);
-                        m_TopObjectList.Add(obj2);
+                        GameObject barObject = GameObject.Instantiate(e_PanelBarObjectPrefab);
+                        barObject.transform.SetParent(eScrollView.transform, false);
+                        m_TopObjectList.Add(barObject);
                         // テキスト
-                        GameObject objtxt2 = obj2.transform.Find("ImageBar/Text").gameObject;
-                        if (objtxt2 != null) {
+                        GameObject barTextObject = barObject.transform.Find("ImageBar/Text").gameObject;
+                        if (barTextObject != null) {
                             string header = "MSG_ACHIEVEMENT_T_HEADLINE";
                             header = TextDataManager.Change(header);
-                            Text txt = objtxt2.GetComponent<Text>();
+                            Text txt = barTextObject.GetComponent<Text>();
                             txt.text = header;
                         }
-                        obj2.SetActive(true);
+                        barObject.SetActive(true);
 
-                        RectTransform rect = obj2.GetComponent<RectTransform>();
+                        RectTransform rect = barObject.GetComponent<RectTransform>();
                         rect.localPosition = new Vector2(0f, wkypos);
                     }
                 }
@@ -462,25 +462,25 @@ public class AchievementPanelList : MonoBehaviour {
                 // Rows are refilled from two rows above the top row, and one more above in lists
                 // with a featured panel, so rows just off screen are ready; each index goes to the
                 // object at index modulo the row-object count.
-                int num = eScrollTop - 2 + cnt;
+                int listNo = eScrollTop - 2 + cnt;
                 // 推奨分の考慮
                 if (e_ListType != AchievementDialog.ListType.ALREADY) {
-                    num--;
+                    listNo--;
                 }
-                if (num < 0 || m_page_listnum <= num) {
+                if (listNo < 0 || m_page_listnum <= listNo) {
                     continue;
                 }
-                int oref = num % _objcnt;
+                int oref = listNo % _objcnt;
 
                 AchievementPanelInfo achPanel = m_objectList[oref].GetComponent<AchievementPanelInfo>();
 
       
                 // A row already showing this index is not rebuilt.
-                if (achPanel.e_ListNo == num) {
+                if (achPanel.e_ListNo == listNo) {
                     continue;
                 }
 
-                PanelDataSet(achPanel, num);
+                PanelDataSet(achPanel, listNo);
             }
         }
         m_scroll_top_old = eScrollTop;
