@@ -581,9 +581,9 @@ public class CoachingItemList : MonoBehaviour
 			RectTransform my_pos = eScrollRect.transform.GetComponent<RectTransform>();
 			// Scrolling and the scrollbar are only enabled when the content is taller than the
 			// viewport.
-			bool flag = ( spacing_y_size > my_pos.rect.height );
-			eScrollRect.enabled = flag;
-			eScrollbar.SetActive( flag );
+			bool needScroll = ( spacing_y_size > my_pos.rect.height );
+			eScrollRect.enabled = needScroll;
+			eScrollbar.SetActive( needScroll );
 
 			if (eScrollRect != null)
 			{
