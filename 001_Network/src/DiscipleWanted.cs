@@ -1104,9 +1104,9 @@ public class DiscipleWanted : MonoBehaviour
 	{		
 		InviteManager im = InviteManager.Instance;
 
-		string str1 = string.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_GETPRIZE"));
+		string message = string.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_GETPRIZE"));
 
-		string str2 = string.Empty;
+		string prizeText = string.Empty;
 
 		if (im.mAwardResults != null)
 		{
@@ -1121,7 +1121,7 @@ public class DiscipleWanted : MonoBehaviour
 					ItemData itemData = ItemDataManager.Get(target_value);
 					if (itemData != null)
 					{
-						str2 += string.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), new object[]{ itemData.name, cnt});
+						prizeText += string.Format(TextDataManager.Change("MSG_COMMON_T_ITEMNAME_NUM"), new object[]{ itemData.name, cnt});
 					}
 				}
 				else if (target_type == GameConstantDataManager.Get("TARGET_TYPE_PC_FOOTBALLER").intValue)
@@ -1134,13 +1134,13 @@ public class DiscipleWanted : MonoBehaviour
 							PcFootballerSpecialtiesData specialtyData = PcFootballerSpecialtiesDataManager.Get(pcData.other_pc_footballers_specialty_id);
 							if (specialtyData != null)
 							{
-								str2 += string.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"),
+								prizeText += string.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"),
 				                                 new object[] { specialtyData.name, pcData.name, pcData.playing_year });
 							}
 						}
 						else
 						{
-							str2 += string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),
+							prizeText += string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),
 			                                 new object[] { pcData.name, pcData.playing_year });
 						}
 					}
@@ -1158,13 +1158,13 @@ public class DiscipleWanted : MonoBehaviour
 								PcFootballerSpecialtiesData specialtyData = PcFootballerSpecialtiesDataManager.Get(pcData.other_pc_footballers_specialty_id);
 								if (specialtyData != null)
 								{
-										str2 += string.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"),
+										prizeText += string.Format(TextDataManager.Change("MSG_ACHIEVEMENT_D_GETPLAYER"),
 				                                         new object[] { specialtyData.name, pcData.name, pcData.playing_year });
 								}
 							}
 							else
 							{
-								str2 += string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),
+								prizeText += string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"),
 				                                 new object[] { pcData.name, pcData.playing_year });
 							}
 						}
@@ -1174,7 +1174,7 @@ public class DiscipleWanted : MonoBehaviour
 				// Adds a newline between rewards but not after the last one. Rewards whose data
 				// cannot be found add no text but still get a separator.
 				if(i!=im.mAwardResults.Count-1){
-					str2 +="\n";
+					prizeText +="\n";
 				}
 			}
 		}
@@ -1184,7 +1184,7 @@ public class DiscipleWanted : MonoBehaviour
 		im.mAwardResults = null;
 
 		DialogManager.mInstance.CallAppliDialogBase(
-			str1 + str2, 
+			message + prizeText, 
 			BaseDialog.ButtonType.Ok,
 			(dialog, select) =>
 			{
@@ -1224,10 +1224,10 @@ public class DiscipleWanted : MonoBehaviour
 	/// </summary>
 	private void procSpreadNotAwardDialog()
 	{
-		string str1 = string.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_NOPRIZE"));
+		string message = string.Format(TextDataManager.Change("MSG_FOLLOWERSCOUT_D_NOPRIZE"));
 		
 		DialogManager.mInstance.CallAppliDialogBase(
-			str1, 
+			message, 
 			BaseDialog.ButtonType.Ok,
 			(dialog, select) =>
 			{
