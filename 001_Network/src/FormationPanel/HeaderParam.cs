@@ -94,20 +94,20 @@ namespace FormationPanel
 		{
 			if (!(this.m_totalLabel == null))
 			{
-				int num = 0;
+				int total = 0;
 				// The tag picks the cast; a panel tagged "Goal Keeper" must hold a GoalKeeper, and
 				// any other tag must hold a FieldPlayer, or the cast throws.
 				if (_player.gameObject.tag == "Goal Keeper")
 				{
 					GoalKeeper goalKeeper = (GoalKeeper)_player;
-					num = goalKeeper.Total;
+					total = goalKeeper.Total;
 				}
 				else
 				{
 					FieldPlayer fieldPlayer = (FieldPlayer)_player;
-					num = fieldPlayer.PlayerPower;
+					total = fieldPlayer.PlayerPower;
 				}
-				this.m_totalLabel.text = num.ToString();
+				this.m_totalLabel.text = total.ToString();
 			}
 		}
 
@@ -117,25 +117,25 @@ namespace FormationPanel
 			{
 				return;
 			}
-			int num = 0;
+			int bonusTotal = 0;
 			// A tag that is neither leaves the bonus at 0, so the label is blank.
 			if (_player.gameObject.tag == "Field Player")
 			{
 				FieldPlayer fieldPlayer = (FieldPlayer)_player;
-				num = fieldPlayer.mBonusTotal;
+				bonusTotal = fieldPlayer.mBonusTotal;
 			}
 			else if (_player.gameObject.tag == "Goal Keeper")
 			{
 				GoalKeeper goalKeeper = (GoalKeeper)_player;
-				num = goalKeeper.mBonusTotal;
+				bonusTotal = goalKeeper.mBonusTotal;
 			}
 			string text = string.Empty;
 			Team mHisTeam = _player.mHisTeam;
 			// Bonus points are hidden for CPU opponents and when the total is zero or less.
-			if (mHisTeam != null && mHisTeam.mUserOrNPC != UserNPC_Flag.NPC && num > 0)
+			if (mHisTeam != null && mHisTeam.mUserOrNPC != UserNPC_Flag.NPC && bonusTotal > 0)
 			{
 				string format = TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_PARAM_02");
-				text = string.Format(format, num.ToString());
+				text = string.Format(format, bonusTotal.ToString());
 			}
 			this.m_bonusLabel.text = text;
 			this.m_bonusLabel.color = A.co.drs;
@@ -164,18 +164,18 @@ namespace FormationPanel
 			{
 				return;
 			}
-			int num = 0;
+			int weight = 0;
 			if (_player.gameObject.tag == "Goal Keeper")
 			{
 				GoalKeeper goalKeeper = (GoalKeeper)_player;
-				num = goalKeeper.mWeight;
+				weight = goalKeeper.mWeight;
 			}
 			else
 			{
 				FieldPlayer fieldPlayer = (FieldPlayer)_player;
-				num = fieldPlayer.mWeight;
+				weight = fieldPlayer.mWeight;
 			}
-			this.m_weightLabel.text = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYER_WEIGHT_NUM"), num);
+			this.m_weightLabel.text = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYER_WEIGHT_NUM"), weight);
 		}
 
 		public void SetShowType(Footer.Type type)
