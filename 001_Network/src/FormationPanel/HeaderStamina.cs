@@ -26,7 +26,7 @@ namespace FormationPanel
 		{
 			if (!(this.eGauge == null))
 			{
-				bool flag = false;
+				bool showGauge = false;
 				if (_is_field)
 				{
 					if ((_player != null) && (_player.mMaxEnergy > 0f))
@@ -38,9 +38,9 @@ namespace FormationPanel
 						m_disp_stamina = floatValue + _player.mEnergy * (m_stamina_max - floatValue) / m_stamina_max;
 						SetGaugeParam(_player.mEnergy == _player.mMaxEnergy);
 					}
-					flag = true;
+					showGauge = true;
 				}
-				this.eGauge.SetActive(flag);
+				this.eGauge.SetActive(showGauge);
 			}
 		}
 
