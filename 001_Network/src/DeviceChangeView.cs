@@ -91,9 +91,9 @@ public class DeviceChangeView : MonoBehaviour
 	/// </summary>
 	private bool isEnablePassword( string str_password )
 	{
-		bool num = false;
+		bool lower = false;
 		bool upper = false;
-		bool etc = false;
+		bool digit = false;
 
 		if (str_password == null)
 			return false;
@@ -102,7 +102,7 @@ public class DeviceChangeView : MonoBehaviour
 		{
 			if ('a' <= str_password[i] && str_password[i] <= 'z')
 			{
-				num = true;
+				lower = true;
 			}
 			else if ('A' <= str_password[i] && str_password[i] <= 'Z')
 			{
@@ -110,7 +110,7 @@ public class DeviceChangeView : MonoBehaviour
 			}
 			else if ('0' <= str_password[i] && str_password[i] <= '9')
 			{
-				etc = true;
+				digit = true;
 			}
 			else
 			{
@@ -118,7 +118,7 @@ public class DeviceChangeView : MonoBehaviour
 				return false;
 			}
 		}
-		bool result = num && upper && etc && (true);
+		bool result = lower && upper && digit && (true);
 
 		return result;
 	}
