@@ -468,9 +468,8 @@ namespace DataBase
 			string enc_string = null;
 			A_C.CacheFileHandler.LoadRawFile (storage_path, file_name, true, delegate(Stream stream) {
 				var packer = new MsgPack.ObjectPacker();
-				bool flag = false;
 				if (stream.Length < 256)
-					return flag;
+					return false;
 
 				enc_string = (string)packer.Unpack (typeof(string), stream);
 				return true;
