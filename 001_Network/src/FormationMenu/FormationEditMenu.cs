@@ -1655,8 +1655,7 @@ public class FormationEditMenu : Base
 			}
 			else if(result == 2)
 			{
-				string str2 = "MSG_FORMATION_D_DECKCHECK_02";
-				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change(str2), BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog2, int result2)
+				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_FORMATION_D_DECKCHECK_02"), BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog2, int result2)
 				{
 					if(result2 == 1)
 					{
