@@ -361,14 +361,14 @@ public class FinishedCupResult {
 	/// </summary>
 	public int GetAwardNum()
 	{
-		int num = 0;
+		int awardCount = 0;
 		if(cup_award_items != null) {
-			num += cup_award_items.Count;
+			awardCount += cup_award_items.Count;
 		}
 		if(cup_phase_award_items != null) {
-			num += cup_phase_award_items.Count;
+			awardCount += cup_phase_award_items.Count;
 		}
-		return num;
+		return awardCount;
 	}
 
 	/// <summary>
