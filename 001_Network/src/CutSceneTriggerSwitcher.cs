@@ -10,7 +10,7 @@ public class CutSceneTriggerSwitcher : MonoBehaviour {
 		,Reverse	// ボールよりなら切り替えたいトリガー
 	}
 	void Start () {
-		bool flag = this.gameObject.activeSelf;
+		bool active = this.gameObject.activeSelf;
 		CutScene cutScene = GameObject.FindObjectOfType(typeof(CutScene)) as CutScene;
 		if(FlagKind == Kind.Reverse){
 			// The XOR is true in the second half or for the other team, but not both; for example,
@@ -23,10 +23,10 @@ public class CutSceneTriggerSwitcher : MonoBehaviour {
 			}
 			// The object is switched off when the result's reverse flag combined with reverse does
 			// not equal IsSwitch; it is never switched on here.
-			if((cutScene.theResult.m_ReverseFlag ^ reverse)!=IsSwitch)flag=false;
+			if((cutScene.theResult.m_ReverseFlag ^ reverse)!=IsSwitch)active=false;
 		}
-		if (this.gameObject.activeSelf != flag) {
-			this.gameObject.SetActive (flag);
+		if (this.gameObject.activeSelf != active) {
+			this.gameObject.SetActive (active);
 		}
 	}
 	
