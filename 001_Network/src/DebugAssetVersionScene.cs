@@ -26,7 +26,7 @@ public class DebugAssetVersionScene : MonoBehaviour
 			System.Text.StringBuilder		builder = new System.Text.StringBuilder();
 			builder.Append( "Asset Version\n" );
 			builder.Append( "ID: Version: FileName\n" );
-			int num = 0;
+			int lineCount = 0;
 			// Each page holds two columns of ONE_LINE_NUM rows. For example, page 1 starts at
 			// entry 34.
 			int pos = pageNo * ONE_LINE_NUM * 2;
@@ -47,9 +47,9 @@ public class DebugAssetVersionScene : MonoBehaviour
 					builder.Append( data.file_name ) ;
 					builder.Append( "\n" ) ;
 					pos++;
-					num++;
-					if (num >= ONE_LINE_NUM) {
-						num = 0;
+					lineCount++;
+					if (lineCount >= ONE_LINE_NUM) {
+						lineCount = 0;
 						break;
 					}
 				}
