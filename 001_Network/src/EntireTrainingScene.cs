@@ -178,10 +178,10 @@ public class EntireTrainingScene : SceneBaseInMenuCommon
 		campaignInit();
 
 		// > TUTORIAL API
-        bool flag = SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_ENTIRE_TRAINING_DESCRIPTION");
+        bool descriptionDone = SaveDataManager.Data.m_TutorialEventData.GetEventFlag("TUTORIAL_STATUS_ENTIRE_TRAINING_DESCRIPTION");
 		// The tutorial runs only until the flag is set, which happens after the first successful
 		// training request.
-		if(!flag){
+		if(!descriptionDone){
 			// 説明やる
 			m_tutorialEnable = true;
 			m_tutorialMessageStep = 0;
