@@ -112,11 +112,11 @@ public class BelleVoUtility
 		{
 			return null;
 		}
-		int num = award_item_list.Count;
+		int itemCount = award_item_list.Count;
 
-		AwardPanel.ITEM_PARAM[] item_params = new AwardPanel.ITEM_PARAM[num];
+		AwardPanel.ITEM_PARAM[] item_params = new AwardPanel.ITEM_PARAM[itemCount];
 
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < itemCount; i++)
 		{
 			item_params[i] = new AwardPanel.ITEM_PARAM();
 			item_params[i].target_type = award_item_list[i].target_type;
