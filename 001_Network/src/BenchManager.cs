@@ -47,15 +47,15 @@ public class BenchManager : MonoBehaviour
 	/// </summary>
 	public int GetBenchNum()
 	{
-		int num = 0;
+		int benchCount = 0;
 		for (int i = 0; i < this.m_benchPlayer.Length; i++)
 		{
 			if (this.m_benchPlayer[i].mPlayer != null)
 			{
-				num++;
+				benchCount++;
 			}
 		}
-		return num;
+		return benchCount;
 	}
 
 	public void UpdateParam()
