@@ -157,12 +157,12 @@ public class CupMatchList : MonoBehaviour {
 		m_panels = new GameObject[len];
 		for (int i=0; i<len; ++i) 
 		{
-			int num = i + 1;
+			int matchNo = i + 1;
 			// Panel numbers are 1-based, following the list order.
 			m_panels[i] = Instantiate(Resources.Load(PANEL)) as GameObject;
 			CupMatchListPanel hr = m_panels[i].transform.GetComponent<CupMatchListPanel>();
 			hr.m_MatchList = this;
-			hr.Generate(num, m_stats[i]);
+			hr.Generate(matchNo, m_stats[i]);
 			
 			m_panels[i].transform.SetParent(layout,false);
 		}
