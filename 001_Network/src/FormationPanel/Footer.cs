@@ -72,15 +72,15 @@ namespace FormationPanel
 			string text = TextDataManager.Change("MSG_FORMATION_T_HUMBNAIL_RARE");
 			RareLabel.text = string.Format(text, player.mRarityCount.ToString());
 			text = TextDataManager.Change("MSG_COMMON_T_PLAYERNAME");
-			bool flag = true;
+			bool useDefaultName = true;
 			// The user-given name is shown only for the player's own team, or for an opponent
 			// whose owner shares the local user's language; otherwise the default name is used.
 			if (player.mUserFootballerName != null && (player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_PLAYER || ((player.mHisTeam.mTeamType == ConstValue.TeamStatusType.EU_TST_COMMU) && player.mHisTeam.mTeamSource != null && player.mHisTeam.mTeamSource.user != null && player.mHisTeam.mTeamSource.user.language_id == GameStateManager.mUserData.mValue.language_id)))
 			{
 				NameLabel.text = string.Format(text, player.mUserFootballerName, player.mPlayingYear);
-				flag = false;
+				useDefaultName = false;
 			}
-			if (flag)
+			if (useDefaultName)
 			{
 				NameLabel.text = string.Format(text, player.mName, player.mPlayingYear);
 			}
