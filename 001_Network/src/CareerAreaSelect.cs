@@ -303,7 +303,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   {
     AreaObject areaObject = this.getObject();
     AreaObject.AreaParam param = new AreaObject.AreaParam();
-    AreaObject.Callback callback = (AreaObject.Callback) null;
+    AreaObject.Callback callback = null;
     param.mName = string.Empty;
     param.mPanelType = AreaObject.PanelType.CATEGORY;
     CareerDataManager.PanelData panelData = this.addObjectSetupPanel(areaObject, param, out callback);
@@ -314,7 +314,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   private CareerDataManager.PanelData addObjectSetupPanel(AreaObject add_area_obj, AreaObject.AreaParam param, out AreaObject.Callback callback)
   {
     callback = (AreaObject.Callback) null;
-    CareerDataManager.PanelData panelData = (CareerDataManager.PanelData) null;
+    CareerDataManager.PanelData panelData = null;
     switch (this.m_type)
     {
       case CareerAreaSelect.Type.NORMAL:
@@ -334,7 +334,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   private CareerDataManager.PanelData addObjectSetupNormalEventPanel(AreaObject add_area_obj, AreaObject.AreaParam param, out AreaObject.Callback callback)
   {
     callback = (AreaObject.Callback) null;
-    CareerDataManager.PanelData panelData = (CareerDataManager.PanelData) null;
+    CareerDataManager.PanelData panelData = null;
     int type = 1;
     param.mPanelType = AreaObject.PanelType.AREA;
     if (this.m_type == CareerAreaSelect.Type.EVENT)
@@ -393,7 +393,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   private CareerDataManager.PanelData addObjectSetupLeaguePanel(AreaObject add_area_obj, AreaObject.AreaParam param, out AreaObject.Callback callback)
   {
     callback = (AreaObject.Callback) null;
-    CareerDataManager.PanelData panelData = (CareerDataManager.PanelData) null;
+    CareerDataManager.PanelData panelData = null;
     CareerLeaguesData[] leagueData = this.getLeagueData(this.m_selectArea.mId);
     param.mPanelType = AreaObject.PanelType.LEAGUE;
     if (leagueData != null && leagueData.Length > 0)
@@ -436,7 +436,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   private CareerDataManager.PanelData addObjectSetupDifficultyPanel(AreaObject add_area_obj, AreaObject.AreaParam param, out AreaObject.Callback callback)
   {
     callback = (AreaObject.Callback) null;
-    CareerDataManager.PanelData panelData = (CareerDataManager.PanelData) null;
+    CareerDataManager.PanelData panelData = null;
     CareerDataManager.PanelData[] difficultyData = this.getDifficultyData();
     param.mPanelType = AreaObject.PanelType.DIFFICULTY;
     if (difficultyData != null && difficultyData.Length > 0)
@@ -560,7 +560,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     param.mId = index++;
     param.mMode = 0;
     param.mName = string.Empty;
-    param.mPanelImage = (string) null;
+    param.mPanelImage = null;
     param.mAssetbundleNo = 0;
     param.mPanelType = AreaObject.PanelType.CATEGORY;
     if (param.mId == 1)
@@ -1407,7 +1407,7 @@ public partial class CareerAreaSelect : MonoBehaviour
         else
         {
           bool isUnlocked = true;
-          List<CareerDataManager.PanelData> careerDataPanelDataList = (List<CareerDataManager.PanelData>) null;
+          List<CareerDataManager.PanelData> careerDataPanelDataList = null;
           if (type == 1)
             careerDataPanelDataList = CareerDataManager.Instance.mCareerStatusResponse.mOpenNormalAreas;
           else if (type == 2)
@@ -1758,7 +1758,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       List<CareerDataManager.PanelData> mOpenNormalAreas = CareerDataManager.Instance.mCareerStatusResponse.mOpenNormalAreas;
       if (mOpenNormalAreas != null)
       {
-        List<CareerDataManager.PanelData> list = (List<CareerDataManager.PanelData>) null;
+        List<CareerDataManager.PanelData> list = null;
         if (difficulty > 0)
         {
           // A positive difficulty picks the highest open normal area id and 0 picks the lowest. A
@@ -2172,7 +2172,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private void clearPanelInsertion(CareerAreaSelect.Type type)
   {
-    List<CareerDataManager.PanelData> panelDataList = (List<CareerDataManager.PanelData>) null;
+    List<CareerDataManager.PanelData> panelDataList = null;
     if (type == CareerAreaSelect.Type.NORMAL)
       panelDataList = CareerDataManager.Instance.mCareerStatusResponse.mOpenNormalAreas;
     else if (type == CareerAreaSelect.Type.EVENT)
@@ -2635,7 +2635,7 @@ public partial class CareerAreaSelect : MonoBehaviour
     // cleared only by the loop.
     while (this.m_addAnimeCnt > 0)
     {
-      List<CareerDataManager.PanelData> panelDataList = (List<CareerDataManager.PanelData>) null;
+      List<CareerDataManager.PanelData> panelDataList = null;
       switch (this.m_type)
       {
         case CareerAreaSelect.Type.NORMAL:
@@ -2682,7 +2682,7 @@ public partial class CareerAreaSelect : MonoBehaviour
 
   private void callbackOpenContinuMatchDialog(Dialog dialog, int result, int areaID, int leagueID)
   {
-    Action<MessageGetLeagueStats> message = (Action<MessageGetLeagueStats>) null;
+    Action<MessageGetLeagueStats> message = null;
     if (result == 1)
       message = (Action<MessageGetLeagueStats>) (obj => this.callbackMessageGetLeagueStatsFromMatchDialog(obj));
     else
@@ -2961,7 +2961,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           // league present. Existing entries are removed and added again with fresh values, which
           // moves them to the end of the list.
           bool flag2 = CareerDataManager.Instance.mAreaStatusResponse.leagues.Count > 0;
-          CareerDataManager.PanelData panelData = (CareerDataManager.PanelData) null;
+          CareerDataManager.PanelData panelData = null;
           foreach (CareerDataManager.PanelData league in CareerDataManager.Instance.mAreaStatusResponse.leagues)
           {
             if (league.id == messageGetAreaStats.m_LeaguesStatus[index].career_league_id)
@@ -3178,7 +3178,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           // stored. The result is the same, though, because flag1 is false whenever the stored
           // list is empty.
           bool flag2 = true;
-          CareerDataManager.PanelData panelData = (CareerDataManager.PanelData) null;
+          CareerDataManager.PanelData panelData = null;
           foreach (CareerDataManager.PanelData league in CareerDataManager.Instance.mAreaStatusResponse.leagues)
           {
             if (league.id == messageGetAreaStats.m_LeaguesStatus[index].career_league_id)
