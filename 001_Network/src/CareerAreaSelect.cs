@@ -2808,12 +2808,12 @@ public partial class CareerAreaSelect : MonoBehaviour
       // entered areas are kept.
       this.setEntriedLeague(new int?(), CareerDataManager.Type.NORMAL);
       this.setEntriedLeague(new int?(), CareerDataManager.Type.EVENT);
-      bool flag = false;
+      bool fellBackToNormal = false;
       // If event areas have all expired while the event category was selected, the selection falls
       // back to normal areas.
       if (this.changeInvalidEventAreaToNormalArea(messageGetCareerStats.mOpenEventAreas) && CareerDataManager.Instance.mSelectTypeNo == 2)
       {
-        flag = true;
+        fellBackToNormal = true;
         CareerDataManager.Instance.mSelectTypeNo = 1;
         if (!messageGetCareerStats.mCurrentNormalAreaId.HasValue)
           CareerDataManager.Instance.mSelectAreaNo[1] = 0;
@@ -2826,7 +2826,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       this.difficultyListUpdate();
       if (seasonData != null && seasonData.Length > 0)
       {
-        bool flag2 = false;
+        bool openedSavedArea = false;
         for (int index = 0; index < seasonData.Length; ++index)
         {
           if (seasonData[index].id == CareerDataManager.Instance.mSelectAreaNo[type])
@@ -2854,7 +2854,7 @@ public partial class CareerAreaSelect : MonoBehaviour
                 }
                 MenuCommon.Instance.SetOnButtonClickReturnCallback(new MenuCommon.CallbackFunc(this.OnButtonClickBack));
                 this.m_state = CareerAreaSelect.State.WAIT;
-                flag2 = true;
+                openedSavedArea = true;
               }
             }
             if (!CareerDataManager.Instance.IsAddArea() && !this.IsAddDificulty(true) || !flag1)
@@ -2867,11 +2867,11 @@ public partial class CareerAreaSelect : MonoBehaviour
         }
         // Both branches make the same call, so any selection without a mode ends up with a saved
         // or default difficulty.
-        if ((type == 2 || flag) && this.m_selectModeId <= 0)
+        if ((type == 2 || fellBackToNormal) && this.m_selectModeId <= 0)
           this.setDifficulty(CareerAreaSelect.AreaType.NORMAL, 1, true);
         else if (this.m_selectModeId <= 0)
           this.setDifficulty(CareerAreaSelect.AreaType.NORMAL, 1, true);
-        if (!flag2)
+        if (!openedSavedArea)
         {
           if (this.IsAddDificulty(false))
           {
@@ -2882,8 +2882,8 @@ public partial class CareerAreaSelect : MonoBehaviour
                 // The highest-numbered new difficulty is opened first. If none is marked, the
                 // default is 1.
                 CareerDataManager.PanelData panelData = CareerDataManager.Instance.mDifficultyDataList.Where<CareerDataManager.PanelData>((Func<CareerDataManager.PanelData, bool>) (dto => dto.isAdd)).OrderByDescending<CareerDataManager.PanelData, int>((Func<CareerDataManager.PanelData, int>) (dto => dto.career_mode_id)).FirstOrDefault<CareerDataManager.PanelData>();
-                int num = panelData == null ? 1 : panelData.career_mode_id;
-                this.skipDifficulty(num, false);
+                int modeId = panelData == null ? 1 : panelData.career_mode_id;
+                this.skipDifficulty(modeId, false);
                 break;
             }
           }
@@ -2939,8 +2939,8 @@ public partial class CareerAreaSelect : MonoBehaviour
       this.setEntriedLeague(messageGetAreaStats.m_CurrentLeagueID, (CareerDataManager.Type) CareerDataManager.Instance.mSelectTypeNo);
       if (messageGetAreaStats.m_LeaguesStatus != null)
       {
-        bool flag1 = false;
-        // flag1 records whether the stored leagues are from this area already. Leagues are marked
+        bool sameArea = false;
+        // sameArea records whether the stored leagues are from this area already. Leagues are marked
         // new only on a repeat visit, so the first load of an area marks none as new.
         foreach (CareerDataManager.PanelData league in CareerDataManager.Instance.mAreaStatusResponse.leagues)
         {
@@ -2948,19 +2948,19 @@ public partial class CareerAreaSelect : MonoBehaviour
           {
             if (messageGetAreaStats.m_LeaguesStatus[index].career_league_id == league.id)
             {
-              flag1 = true;
+              sameArea = true;
               break;
             }
           }
-          if (flag1)
+          if (sameArea)
             break;
         }
         for (int index = 0; index < messageGetAreaStats.m_LeaguesStatus.Count; ++index)
         {
-          // flag2 is true only for a league that is not stored yet, with at least one stored
+          // isNewLeague is true only for a league that is not stored yet, with at least one stored
           // league present. Existing entries are removed and added again with fresh values, which
           // moves them to the end of the list.
-          bool flag2 = CareerDataManager.Instance.mAreaStatusResponse.leagues.Count > 0;
+          bool isNewLeague = CareerDataManager.Instance.mAreaStatusResponse.leagues.Count > 0;
           CareerDataManager.PanelData panelData = null;
           foreach (CareerDataManager.PanelData league in CareerDataManager.Instance.mAreaStatusResponse.leagues)
           {
@@ -2970,7 +2970,7 @@ public partial class CareerAreaSelect : MonoBehaviour
               // Removing inside the foreach is followed by an immediate break, so the enumerator
               // is never advanced after the list changes.
               CareerDataManager.Instance.mAreaStatusResponse.leagues.Remove(league);
-              flag2 = false;
+              isNewLeague = false;
               break;
             }
           }
@@ -2981,7 +2981,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           panelData.evaluations = messageGetAreaStats.m_LeaguesStatus[index].league_evaluations;
           panelData.league_drops = messageGetAreaStats.m_LeaguesStatus[index].league_drops;
           panelData.clear = CareerDataManager.GetClearParam(panelData.evaluations);
-          panelData.isAdd = flag1 && flag2;
+          panelData.isAdd = sameArea && isNewLeague;
           CareerDataManager.Instance.mAreaStatusResponse.leagues.Add(panelData);
         }
         this.SaveNewAddedLeague(messageGetAreaStats.m_LeaguesStatus);
@@ -3156,7 +3156,7 @@ public partial class CareerAreaSelect : MonoBehaviour
       this.setEntriedLeague(messageGetAreaStats.m_CurrentLeagueID, (CareerDataManager.Type) CareerDataManager.Instance.mSelectTypeNo);
       if (messageGetAreaStats.m_LeaguesStatus != null)
       {
-        bool flag1 = false;
+        bool sameArea = false;
         if (CareerDataManager.Instance.mAreaStatusResponse.leagues == null)
           CareerDataManager.Instance.mAreaStatusResponse.leagues = new List<CareerDataManager.PanelData>();
         foreach (CareerDataManager.PanelData league in CareerDataManager.Instance.mAreaStatusResponse.leagues)
@@ -3165,19 +3165,19 @@ public partial class CareerAreaSelect : MonoBehaviour
           {
             if (messageGetAreaStats.m_LeaguesStatus[index].career_league_id == league.id)
             {
-              flag1 = true;
+              sameArea = true;
               break;
             }
           }
-          if (flag1)
+          if (sameArea)
             break;
         }
         for (int index = 0; index < messageGetAreaStats.m_LeaguesStatus.Count; ++index)
         {
-          // This differs from callbackMessageGetAreaStats: flag2 starts true even when nothing is
-          // stored. The result is the same, though, because flag1 is false whenever the stored
+          // This differs from callbackMessageGetAreaStats: isNewLeague starts true even when nothing is
+          // stored. The result is the same, though, because sameArea is false whenever the stored
           // list is empty.
-          bool flag2 = true;
+          bool isNewLeague = true;
           CareerDataManager.PanelData panelData = null;
           foreach (CareerDataManager.PanelData league in CareerDataManager.Instance.mAreaStatusResponse.leagues)
           {
@@ -3185,7 +3185,7 @@ public partial class CareerAreaSelect : MonoBehaviour
             {
               panelData = league;
               CareerDataManager.Instance.mAreaStatusResponse.leagues.Remove(league);
-              flag2 = false;
+              isNewLeague = false;
               break;
             }
           }
@@ -3196,7 +3196,7 @@ public partial class CareerAreaSelect : MonoBehaviour
           panelData.evaluations = messageGetAreaStats.m_LeaguesStatus[index].league_evaluations;
           panelData.league_drops = messageGetAreaStats.m_LeaguesStatus[index].league_drops;
           panelData.clear = CareerDataManager.GetClearParam(panelData.evaluations);
-          panelData.isAdd = flag1 && flag2;
+          panelData.isAdd = sameArea && isNewLeague;
           CareerDataManager.Instance.mAreaStatusResponse.leagues.Add(panelData);
         }
         this.SaveNewAddedLeague(messageGetAreaStats.m_LeaguesStatus);
