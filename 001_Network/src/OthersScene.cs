@@ -582,8 +582,8 @@ public class OthersScene : SceneBaseInMenuCommon
     private void initTextList()
     {
         // 見出し
-        e_HeadLineTextList[(int)0].text = TextDataManager.Change("MSG_SETTINGS_T_20");
-        e_HeadLineTextList[(int)1].text = TextDataManager.Change("MSG_SETTINGS_T_HEADLINE");
+        e_HeadLineTextList[0].text = TextDataManager.Change("MSG_SETTINGS_T_20");
+        e_HeadLineTextList[1].text = TextDataManager.Change("MSG_SETTINGS_T_HEADLINE");
 
         // サウンドテキスト
         soundText textIndex = soundText.HEAD_LINE;
@@ -608,8 +608,8 @@ public class OthersScene : SceneBaseInMenuCommon
         e_SoundTextList[(int)textIndex].text = TextDataManager.Change("MSG_SETTINGS_B_02");
 
         // 言語テキスト
-        e_LanguageTextList[ (int)0 ].text = TextDataManager.Change("MSG_SETTINGS_T_04");
-        e_LanguageTextList[ (int)1 ].text = TextDataManager.Change("MSG_SETTINGS_B_03");
+        e_LanguageTextList[ 0 ].text = TextDataManager.Change("MSG_SETTINGS_T_04");
+        e_LanguageTextList[ 1 ].text = TextDataManager.Change("MSG_SETTINGS_B_03");
 
         // FPSテキスト
         fpsText fpsTextIndex = fpsText.HEAD_LINE;
