@@ -153,12 +153,12 @@ public class MenuFooter : MonoBehaviour
 		// by the same amount, so their alphas always sum to 1.
 		iTween.ValueTo(base.gameObject, iTween.Hash("time", 0.2f, "from", 0f, "to", 1f, "onupdate", "crossFadeSelected", "oncomplete", "onCompleteCloseFadeSelected", "easeType", iTween.EaseType.easeOutQuad));
 		e_OnSelectedImage.gameObject.SetActive(true);
-		int num = (int)m_lastFooterMenu;
+		int footerIndex = (int)m_lastFooterMenu;
 		RectTransform rectTransform = e_OnSelectedImage.rectTransform;
 		Vector2 anchoredPosition = rectTransform.anchoredPosition;
-		anchoredPosition.y = e_ButtonTransforms[num].anchoredPosition.y;
+		anchoredPosition.y = e_ButtonTransforms[footerIndex].anchoredPosition.y;
 		rectTransform.anchoredPosition = anchoredPosition;
-		MenuCommon.Instance.OnButtonClickFooterMenu(num);
+		MenuCommon.Instance.OnButtonClickFooterMenu(footerIndex);
 	}
 
 	public void OpenMenu(MenuCommon.FOOTER_MENUS menu)
@@ -275,23 +275,23 @@ public class MenuFooter : MonoBehaviour
 
 	private void updateGameBadge()
 	{
-		bool flag = false;
-		bool flag2 = false;
-		bool flag3 = false;
-		bool flag4 = false;
+		bool cupAwardPending = false;
+		bool registrationOpen = false;
+		bool entryCupPhaseOpen = false;
+		bool unionCupDayOpen = false;
 		if (!BelleVoUtility.IsLockedCup())
 		{
-			flag = isCupAward();
-			flag2 = isRegistrationPeriod();
-			flag3 = isDisplayFooterBdageByOpeningEntryCup();
+			cupAwardPending = isCupAward();
+			registrationOpen = isRegistrationPeriod();
+			entryCupPhaseOpen = isDisplayFooterBdageByOpeningEntryCup();
 		}
 		if (!BelleVoUtility.IsLockedUnion())
 		{
-			flag4 = isDisplayFooterBadgeByOpeningUnionCup();
+			unionCupDayOpen = isDisplayFooterBadgeByOpeningUnionCup();
 		}
 		// The game badge shows if any cup award, open registration, unplayed entry-cup phase or
 		// union cup day is pending.
-		bool active = flag || flag2 || flag3 || flag4;
+		bool active = cupAwardPending || registrationOpen || entryCupPhaseOpen || unionCupDayOpen;
 		// Index 1 is the game badge and index 2 the training badge; e_badges needs at least three
 		// entries.
 		e_badges[1].SetActive(active);
@@ -401,8 +401,8 @@ public class MenuFooter : MonoBehaviour
 				// Phase numbers are 1-based, so phase i+1 is looked up.
 				for (int i = 0; i < regulationCupScheduleData.GetPhaseMax(); i++)
 				{
-					int num = i + 1;
-					RegulationCupPhaseData data = RegulationCupPhaseDataManager.GetData(entryTargetScheduleValue, num);
+					int phaseNumber = i + 1;
+					RegulationCupPhaseData data = RegulationCupPhaseDataManager.GetData(entryTargetScheduleValue, phaseNumber);
 					if (data == null || !GameStateManager.IsWithinTheTime(data.time_zone_type, data.start_at, data.end_at))
 					{
 						continue;
@@ -423,8 +423,8 @@ public class MenuFooter : MonoBehaviour
 					{
 						continue;
 					}
-					int num2 = regulationCupPhaseData.phase_number;
-					if (num2 == num - 1)
+					int lastPlayedPhaseNumber = regulationCupPhaseData.phase_number;
+					if (lastPlayedPhaseNumber == phaseNumber - 1)
 					{
 						return true;
 					}
@@ -443,8 +443,8 @@ public class MenuFooter : MonoBehaviour
 	{
 		for (int i = 0; i < CupScene.FINAL_PHASE_IN_COUNTRY; i++)
 		{
-			int num = i + 1;
-			CupPhaseData data = CupPhaseDataManager.GetData(target_schedule_id, num);
+			int phaseNumber = i + 1;
+			CupPhaseData data = CupPhaseDataManager.GetData(target_schedule_id, phaseNumber);
 			if (data == null || !GameStateManager.IsWithinTheTime(data.time_zone_type, data.start_at, data.end_at))
 			{
 				continue;
@@ -466,8 +466,8 @@ public class MenuFooter : MonoBehaviour
 			{
 				continue;
 			}
-			int num2 = cupPhaseData.phase_number;
-			if (num2 == num - 1)
+			int lastPlayedPhaseNumber = cupPhaseData.phase_number;
+			if (lastPlayedPhaseNumber == phaseNumber - 1)
 			{
 				return true;
 			}
@@ -482,10 +482,10 @@ public class MenuFooter : MonoBehaviour
 		{
 			return false;
 		}
-		int num = 0;
-		// num is the current day of the opening union cup; zero means no day is open.
-		GuildCupSchedulesData openingData = GuildCupSchedulesDataManager.GetOpeningData(value.division_id, out num);
-		if (openingData == null || num == 0)
+		int currentDay = 0;
+		// GetOpeningData gives the current day of the opening union cup; zero means no day is open.
+		GuildCupSchedulesData openingData = GuildCupSchedulesDataManager.GetOpeningData(value.division_id, out currentDay);
+		if (openingData == null || currentDay == 0)
 		{
 			return false;
 		}
@@ -495,7 +495,7 @@ public class MenuFooter : MonoBehaviour
 		{
 			// The badge stays until the union cup has been played on the current cup day.
 			int day = openingData.GetDay(result);
-			return num != day;
+			return currentDay != day;
 		}
 		// A missing or unparsable last-played time counts as never played.
 		return true;
@@ -509,10 +509,10 @@ public class MenuFooter : MonoBehaviour
 
 	private void updateTrainingBadge()
 	{
-		bool flag = isOpeningDailyTrainingCampaign();
-		bool flag2 = !BelleVoUtility.IsLockedAbroad();
-		bool flag3 = flag2 && isOpeningAbroadCampaign();
-		bool active = flag3 || flag;
+		bool dailyTrainingCampaignOpen = isOpeningDailyTrainingCampaign();
+		bool abroadUnlocked = !BelleVoUtility.IsLockedAbroad();
+		bool abroadCampaignOpen = abroadUnlocked && isOpeningAbroadCampaign();
+		bool active = abroadCampaignOpen || dailyTrainingCampaignOpen;
 		e_badges[2].SetActive(active);
 	}
 
@@ -709,8 +709,8 @@ public class MenuFooter : MonoBehaviour
 		for (int data_index = footer_index; data_index < block_data.Length && data_index < footer_index + e_EventTriggers.Length; data_index++)
 		{
 			bool enabled = block_data[data_index] == 0;
-			int num = data_index - footer_index;
-			e_EventTriggers[num].enabled = enabled;
+			int triggerIndex = data_index - footer_index;
+			e_EventTriggers[triggerIndex].enabled = enabled;
 		}
 		// block_data must have at least 12 entries here.
 		e_MenuOpenButton.enabled = (block_data[11] == 0);
