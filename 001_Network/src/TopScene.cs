@@ -275,10 +275,10 @@ public class TopScene : SceneBaseInMenuCommon
 			// to the login bonus.
 			if (!isDisplayedGuidance())
 			{
-				int num = getUnlockStage();
-				if (num > value.content_status)
+				int unlockStage = getUnlockStage();
+				if (unlockStage > value.content_status)
 				{
-					new Network.MessageSaveUserContentStatus(num, callbackMessage).Send();
+					new Network.MessageSaveUserContentStatus(unlockStage, callbackMessage).Send();
 					m_state = State.CONTENT_STATUS_UPDATE_WAIT;
 				}
 			}
@@ -757,36 +757,36 @@ public class TopScene : SceneBaseInMenuCommon
 
 	private void updateBadgeIconCommunity()
 	{
-		bool flag = false;
+		bool hasInvitedFriends = false;
 		if (GameStateManager.mIsCommunityOpened && GameStateManager.mUserData.mValue != null)
 		{
-			flag = GameStateManager.mUserData.mValue.friend_invited_count != 0;
+			hasInvitedFriends = GameStateManager.mUserData.mValue.friend_invited_count != 0;
 		}
 		if (m_topBodyButton != null)
 		{
-			m_topBodyButton.SetActiveCommunityBadge(flag);
+			m_topBodyButton.SetActiveCommunityBadge(hasInvitedFriends);
 		}
 	}
 
 	private void updateBadgeIconNews()
 	{
-		bool flag = false;
-		int num = 0;
+		bool hasNotices = false;
+		int noticeCount = 0;
 		UserBadges mUserBadge = GameStateManager.mUserBadge;
 		if (mUserBadge != null && mUserBadge.user_notice_cnt > 0)
 		{
-			flag = true;
-			num = mUserBadge.user_notice_cnt;
+			hasNotices = true;
+			noticeCount = mUserBadge.user_notice_cnt;
 		}
 		if ((bool)m_NewsWindow)
 		{
-			if (flag)
+			if (hasNotices)
 			{
-				if (num > BADGE_TEXT_NUM_MAX)
+				if (noticeCount > BADGE_TEXT_NUM_MAX)
 				{
-					num = BADGE_TEXT_NUM_MAX;
+					noticeCount = BADGE_TEXT_NUM_MAX;
 				}
-				m_newsWindowText.text = StringUtil.Format(TextDataManager.Change("MSG_BADGE_B_NUMBER"), num.ToString());
+				m_newsWindowText.text = StringUtil.Format(TextDataManager.Change("MSG_BADGE_B_NUMBER"), noticeCount.ToString());
 				m_NewsWindow.SetActive(true);
 			}
 			else
@@ -798,24 +798,24 @@ public class TopScene : SceneBaseInMenuCommon
 
 	private void updateBadgeIconBox()
 	{
-		bool flag = false;
-		int num = 0;
+		bool hasBoxItems = false;
+		int boxCount = 0;
 		UserBadges mUserBadge = GameStateManager.mUserBadge;
 		if (mUserBadge != null && mUserBadge.user_box_cnt > 0)
 		{
-			flag = true;
-			num = mUserBadge.user_box_cnt;
+			hasBoxItems = true;
+			boxCount = mUserBadge.user_box_cnt;
 		}
 		if ((bool)m_BoxWindow)
 		{
-			if (flag)
+			if (hasBoxItems)
 			{
 				m_BoxWindow.SetActive(true);
-				if (num > BADGE_TEXT_NUM_MAX)
+				if (boxCount > BADGE_TEXT_NUM_MAX)
 				{
-					num = BADGE_TEXT_NUM_MAX;
+					boxCount = BADGE_TEXT_NUM_MAX;
 				}
-				m_BoxWindowText.text = StringUtil.Format(TextDataManager.Change("MSG_BADGE_B_PRESENT"), num.ToString());
+				m_BoxWindowText.text = StringUtil.Format(TextDataManager.Change("MSG_BADGE_B_PRESENT"), boxCount.ToString());
 			}
 			else
 			{
@@ -826,15 +826,15 @@ public class TopScene : SceneBaseInMenuCommon
 
 	private void updateBadgeIconAchivement()
 	{
-		bool flag = false;
+		bool hasAchievements = false;
 		UserBadges mUserBadge = GameStateManager.mUserBadge;
 		if (mUserBadge != null && mUserBadge.achievement_cnt > 0)
 		{
-			flag = true;
+			hasAchievements = true;
 		}
 		if ((bool)m_AchievementWindow)
 		{
-			if (flag)
+			if (hasAchievements)
 			{
 				m_AchievementWindow.SetActive(true);
 			}
@@ -892,7 +892,7 @@ public class TopScene : SceneBaseInMenuCommon
 		}
 		else if (message.api == Network.Api.aJSON_GBG)
 		{
-			bool flag = false;
+			bool masterUpdated = false;
 			if (message.hasResponse)
 			{
 				Network.MessageGetBadge messageGetBadge = message as Network.MessageGetBadge;
@@ -901,7 +901,7 @@ public class TopScene : SceneBaseInMenuCommon
 					GameStateManager.mUserBadge = messageGetBadge.mUserBadges;
 					if (messageGetBadge.mMasterVersion != null)
 					{
-						flag = true;
+						masterUpdated = true;
 						GameTotalDataManager.mInstance.SetupAll(messageGetBadge.mMasterVersion);
 					}
 				}
@@ -916,7 +916,7 @@ public class TopScene : SceneBaseInMenuCommon
 			}
 			// The badge round ends only after new master data has finished setting up, so later
 			// states see the updated tables.
-			if (flag)
+			if (masterUpdated)
 			{
 				StartCoroutine(waitForMasterUpdate(endGetMessageBadge));
 			}
@@ -1195,8 +1195,8 @@ public class TopScene : SceneBaseInMenuCommon
 	/// </summary>
 	public static void UpdateMaxTeamPower()
 	{
-		int num = 0;
-		OwnedFootballerData[] array = GameStateManager.mOwnedFootballerData.mValue.Values.ToArray();
+		int maxPower = 0;
+		OwnedFootballerData[] ownedFootballers = GameStateManager.mOwnedFootballerData.mValue.Values.ToArray();
 		for (int i = 0; i < 5; i++)
 		{
 			int HisPowerTotalLevel = 0;
@@ -1205,16 +1205,16 @@ public class TopScene : SceneBaseInMenuCommon
 			TeamData teamData = GameStateManager.GetTeamData(i + 1);
 			if (teamData != null)
 			{
-				int power = Team.GetPower(teamData, array, ref HisPowerTotalLevel, ref HisPowerToatlEP, ref power_total_magnification_level);
-				if (num < power)
+				int power = Team.GetPower(teamData, ownedFootballers, ref HisPowerTotalLevel, ref HisPowerToatlEP, ref power_total_magnification_level);
+				if (maxPower < power)
 				{
-					num = power;
+					maxPower = power;
 				}
 			}
 		}
-		if (num > m_MaxTeamPower)
+		if (maxPower > m_MaxTeamPower)
 		{
-			m_MaxTeamPower = num;
+			m_MaxTeamPower = maxPower;
 		}
 	}
 
@@ -1224,12 +1224,12 @@ public class TopScene : SceneBaseInMenuCommon
 	/// </summary>
 	private int getSendMaxTeamPower()
 	{
-		int num = SaveDataManager.Data.m_SentMaxTeamPower;
-		if (num < m_MaxTeamPower)
+		int sendPower = SaveDataManager.Data.m_SentMaxTeamPower;
+		if (sendPower < m_MaxTeamPower)
 		{
-			num = m_MaxTeamPower;
+			sendPower = m_MaxTeamPower;
 		}
-		return num;
+		return sendPower;
 	}
 
 	/// <summary>
