@@ -1237,8 +1237,7 @@ public class TopScene : SceneBaseInMenuCommon
 	/// </summary>
 	private void saveSentMaxTeamPower()
 	{
-		int num = SaveDataManager.Data.m_SentMaxTeamPower;
-		if (num < m_MaxTeamPower)
+		if (SaveDataManager.Data.m_SentMaxTeamPower < m_MaxTeamPower)
 		{
 			SaveDataManager.Data.m_SentMaxTeamPower = m_MaxTeamPower;
 			SaveDataManager.Save();
@@ -1360,8 +1359,7 @@ public class TopScene : SceneBaseInMenuCommon
 			UpdateMaxTeamPower();
 		}
 		int maxTeamPower = m_MaxTeamPower;
-		DataBase.UnlockConditonData[] array = DataBase.UnlockContentDataManager.MakeList();
-		foreach (DataBase.UnlockConditonData unlockConditonData in array)
+		foreach (DataBase.UnlockConditonData unlockConditonData in DataBase.UnlockContentDataManager.MakeList())
 		{
 			if (level >= unlockConditonData.club_level && maxTeamPower >= unlockConditonData.total_team_power)
 			{
