@@ -21,7 +21,7 @@ public class LvViewer : MonoBehaviour {
 	}
 
 	private void SetLvText(ProfileWindow.DispType _type){
-		string str = PlayerParameter.textData [37];
+		string str = PlayerParameter.textData [(int)PlayerParameter.StatusParameter.Level];
 		if (_type == ProfileWindow.DispType.ParameterMask) {
 			str = TextDataManager.Change("MSG_PLAYERSTATUS_T_QUESTION_02");
 			string format = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
@@ -33,7 +33,7 @@ public class LvViewer : MonoBehaviour {
 	}
 
 	private void SetNeedEXPText(ProfileWindow.DispType _type){
-		string str = PlayerParameter.textData [38];
+		string str = PlayerParameter.textData [(int)PlayerParameter.StatusParameter.Exp];
 		if (_type == ProfileWindow.DispType.ParameterMask) {
 			str = TextDataManager.Change("MSG_PLAYERSTATUS_T_QUESTION_02");
 		}

@@ -75,43 +75,43 @@ public class PlayerParameter
 				// text, bonuses are emptied. Level gets the question text, and field-only slots get
 				// the no-value text with their bonuses emptied.
 				string text5 = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
-				PlayerParameter.textData[0x25] = text;
-				PlayerParameter.textData[13] = text5;
-				PlayerParameter.textData[14] = string.Empty;
-				PlayerParameter.textData[5] = text5;
-				PlayerParameter.textData[6] = string.Empty;
-				PlayerParameter.textData[0x11] = text5;
-				PlayerParameter.textData[0x12] = string.Empty;
-				PlayerParameter.textData[15] = text5;
-				PlayerParameter.textData[0x10] = string.Empty;
-				PlayerParameter.textData[0x13] = text5;
-				PlayerParameter.textData[0x14] = string.Empty;
-				PlayerParameter.textData[0x17] = text5;
-				PlayerParameter.textData[0x18] = string.Empty;
-				PlayerParameter.textData[0x15] = text5;
-				PlayerParameter.textData[0x16] = string.Empty;
-				PlayerParameter.textData[1] = text5;
-				PlayerParameter.textData[2] = string.Empty;
-				PlayerParameter.textData[3] = text5;
-				PlayerParameter.textData[4] = string.Empty;
-				PlayerParameter.textData[7] = text5;
-				PlayerParameter.textData[8] = string.Empty;
-				PlayerParameter.textData[11] = text5;
-				PlayerParameter.textData[12] = string.Empty;
-				PlayerParameter.textData[0x19] = text;
-				PlayerParameter.textData[9] = text;
-				PlayerParameter.textData[0x1b] = text;
-				PlayerParameter.textData[0x1d] = text;
-				PlayerParameter.textData[0x1f] = text;
-				PlayerParameter.textData[0x21] = text;
-				PlayerParameter.textData[0x23] = text;
-				PlayerParameter.textData[0x24] = text;
-				PlayerParameter.textData[10] = string.Empty;
-				PlayerParameter.textData[0x1a] = string.Empty;
-				PlayerParameter.textData[0x1c] = string.Empty;
-				PlayerParameter.textData[30] = string.Empty;
-				PlayerParameter.textData[0x20] = string.Empty;
-				PlayerParameter.textData[0x22] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Level] = text;
+				PlayerParameter.textData[(int)StatusParameter.Agilty] = text5;
+				PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Header] = text5;
+				PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Control] = text5;
+				PlayerParameter.textData[(int)StatusParameter.ControlBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Assist] = text5;
+				PlayerParameter.textData[(int)StatusParameter.AssistBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Vision] = text5;
+				PlayerParameter.textData[(int)StatusParameter.VisionBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Defense] = text5;
+				PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Tackle] = text5;
+				PlayerParameter.textData[(int)StatusParameter.TackleBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Kick] = text5;
+				PlayerParameter.textData[(int)StatusParameter.KickBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = text5;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Speed] = text5;
+				PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Stamina] = text5;
+				PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Jump] = text;
+				PlayerParameter.textData[(int)StatusParameter.Toughness] = text;
+				PlayerParameter.textData[(int)StatusParameter.Saving] = text;
+				PlayerParameter.textData[(int)StatusParameter.Positioning] = text;
+				PlayerParameter.textData[(int)StatusParameter.Reaction] = text;
+				PlayerParameter.textData[(int)StatusParameter.Coarching] = text;
+				PlayerParameter.textData[(int)StatusParameter.Mental] = text;
+				PlayerParameter.textData[(int)StatusParameter.Captaincy] = text;
+				PlayerParameter.textData[(int)StatusParameter.ToughnessBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.JumpBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.SavingBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.PositioningBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.ReactionBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.CoarchingBonus] = string.Empty;
 			}
 			else
 			{
@@ -128,94 +128,94 @@ public class PlayerParameter
 					});
 				}
 				string text3 = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
-				PlayerParameter.textData[0x25] = text2;
-				PlayerParameter.textData[0x19] = goalKeeper.Jump.ToString();
-				PlayerParameter.textData[9] = goalKeeper.Toughness.ToString();
-				PlayerParameter.textData[0x1b] = goalKeeper.Saving.ToString();
-				PlayerParameter.textData[0x1d] = goalKeeper.Positioning.ToString();
-				PlayerParameter.textData[0x1f] = goalKeeper.Reaction.ToString();
-				PlayerParameter.textData[0x21] = goalKeeper.Coarching.ToString();
-				PlayerParameter.textData[0x23] = goalKeeper.mMental.ToString();
-				PlayerParameter.textData[0x24] = goalKeeper.mCaptaincy.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Level] = text2;
+				PlayerParameter.textData[(int)StatusParameter.Jump] = goalKeeper.Jump.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Toughness] = goalKeeper.Toughness.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Saving] = goalKeeper.Saving.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Positioning] = goalKeeper.Positioning.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Reaction] = goalKeeper.Reaction.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Coarching] = goalKeeper.Coarching.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Mental] = goalKeeper.mMental.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Captaincy] = goalKeeper.mCaptaincy.ToString();
 				// A bonus of zero or less is shown as empty text, never as "0" or a negative
 				// number.
 				if (goalKeeper.mToughnessBonus > 0)
 				{
-					PlayerParameter.textData[10] = goalKeeper.mToughnessBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.ToughnessBonus] = goalKeeper.mToughnessBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[10] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.ToughnessBonus] = string.Empty;
 				}
 				if (goalKeeper.mJumpBonus > 0)
 				{
-					PlayerParameter.textData[0x1a] = goalKeeper.mJumpBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.JumpBonus] = goalKeeper.mJumpBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x1a] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.JumpBonus] = string.Empty;
 				}
 				if (goalKeeper.mSavingBonus > 0)
 				{
-					PlayerParameter.textData[0x1c] = goalKeeper.mSavingBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.SavingBonus] = goalKeeper.mSavingBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x1c] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.SavingBonus] = string.Empty;
 				}
 				if (goalKeeper.mPositioningBonus > 0)
 				{
-					PlayerParameter.textData[30] = goalKeeper.mPositioningBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.PositioningBonus] = goalKeeper.mPositioningBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[30] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.PositioningBonus] = string.Empty;
 				}
 				if (goalKeeper.mReactionBonus > 0)
 				{
-					PlayerParameter.textData[0x20] = goalKeeper.mReactionBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.ReactionBonus] = goalKeeper.mReactionBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x20] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.ReactionBonus] = string.Empty;
 				}
 				if (goalKeeper.mCoarchingBonus > 0)
 				{
-					PlayerParameter.textData[0x22] = goalKeeper.mCoarchingBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.CoarchingBonus] = goalKeeper.mCoarchingBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x22] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.CoarchingBonus] = string.Empty;
 				}
 				// Field-only stats have no value for a goalkeeper, so each value slot shows the
 				// no-value text and its bonus slot is cleared, leaving nothing stale from a field
 				// player.
-				PlayerParameter.textData[13] = text3;
-				PlayerParameter.textData[14] = string.Empty;
-				PlayerParameter.textData[5] = text3;
-				PlayerParameter.textData[6] = string.Empty;
-				PlayerParameter.textData[0x11] = text3;
-				PlayerParameter.textData[0x12] = string.Empty;
-				PlayerParameter.textData[15] = text3;
-				PlayerParameter.textData[0x10] = string.Empty;
-				PlayerParameter.textData[0x13] = text3;
-				PlayerParameter.textData[0x14] = string.Empty;
-				PlayerParameter.textData[0x17] = text3;
-				PlayerParameter.textData[0x18] = string.Empty;
-				PlayerParameter.textData[0x15] = text3;
-				PlayerParameter.textData[0x16] = string.Empty;
-				PlayerParameter.textData[1] = text3;
-				PlayerParameter.textData[2] = string.Empty;
-				PlayerParameter.textData[3] = text3;
-				PlayerParameter.textData[4] = string.Empty;
-				PlayerParameter.textData[7] = text3;
-				PlayerParameter.textData[8] = string.Empty;
-				PlayerParameter.textData[11] = text3;
-				PlayerParameter.textData[12] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Agilty] = text3;
+				PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Header] = text3;
+				PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Control] = text3;
+				PlayerParameter.textData[(int)StatusParameter.ControlBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Assist] = text3;
+				PlayerParameter.textData[(int)StatusParameter.AssistBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Vision] = text3;
+				PlayerParameter.textData[(int)StatusParameter.VisionBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Defense] = text3;
+				PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Tackle] = text3;
+				PlayerParameter.textData[(int)StatusParameter.TackleBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Kick] = text3;
+				PlayerParameter.textData[(int)StatusParameter.KickBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = text3;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Speed] = text3;
+				PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.Stamina] = text3;
+				PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = string.Empty;
 			}
 			// Cleared first so the growth text stays empty for opponents and for players at or
 			// above max level.
-			PlayerParameter.textData[0x26] = string.Empty;
+			PlayerParameter.textData[(int)StatusParameter.Exp] = string.Empty;
 			if (!_isOpponent)
 			{
 				// With a max level of 0, any current level counts as maxed, so no growth text is
@@ -230,15 +230,15 @@ public class PlayerParameter
 						text4,
 						goalKeeper.mNeededEXP.ToString()
 					});
-					PlayerParameter.textData[0x26] = text4;
+					PlayerParameter.textData[(int)StatusParameter.Exp] = text4;
 				}
 				// Allocatable points are shown only for the player's own side; opponents get empty
 				// text even when their stats are visible.
-				PlayerParameter.textData[0x27] = goalKeeper.mAllocatablePt.ToString();
+				PlayerParameter.textData[(int)StatusParameter.AllocatablePt] = goalKeeper.mAllocatablePt.ToString();
 			}
 			else
 			{
-				PlayerParameter.textData[0x27] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.AllocatablePt] = string.Empty;
 			}
 		}
 		else if (_player.gameObject.tag == "Field Player")
@@ -248,34 +248,34 @@ public class PlayerParameter
 			// plus Mental and Captaincy.
 			if (_isOpponent && GameConstantDataManager.GetConstantData("DRAW_OPPPSING_STATUS").intValue == 0)
 			{
-				PlayerParameter.textData[1] = text;
-				PlayerParameter.textData[3] = text;
-				PlayerParameter.textData[5] = text;
-				PlayerParameter.textData[7] = text;
-				PlayerParameter.textData[9] = text;
-				PlayerParameter.textData[0xb] = text;
-				PlayerParameter.textData[0xd] = text;
-				PlayerParameter.textData[0xf] = text;
-				PlayerParameter.textData[0x11] = text;
-				PlayerParameter.textData[0x13] = text;
-				PlayerParameter.textData[0x15] = text;
-				PlayerParameter.textData[0x17] = text;
-				PlayerParameter.textData[0x23] = text;
-				PlayerParameter.textData[0x24] = text;
-				PlayerParameter.textData[0x25] = text;
+				PlayerParameter.textData[(int)StatusParameter.Kick] = text;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = text;
+				PlayerParameter.textData[(int)StatusParameter.Header] = text;
+				PlayerParameter.textData[(int)StatusParameter.Speed] = text;
+				PlayerParameter.textData[(int)StatusParameter.Toughness] = text;
+				PlayerParameter.textData[(int)StatusParameter.Stamina] = text;
+				PlayerParameter.textData[(int)StatusParameter.Agilty] = text;
+				PlayerParameter.textData[(int)StatusParameter.Assist] = text;
+				PlayerParameter.textData[(int)StatusParameter.Control] = text;
+				PlayerParameter.textData[(int)StatusParameter.Vision] = text;
+				PlayerParameter.textData[(int)StatusParameter.Tackle] = text;
+				PlayerParameter.textData[(int)StatusParameter.Defense] = text;
+				PlayerParameter.textData[(int)StatusParameter.Mental] = text;
+				PlayerParameter.textData[(int)StatusParameter.Captaincy] = text;
+				PlayerParameter.textData[(int)StatusParameter.Level] = text;
 				clearGoalkeeperSlots();
-				PlayerParameter.textData[2] = string.Empty;
-				PlayerParameter.textData[4] = string.Empty;
-				PlayerParameter.textData[6] = string.Empty;
-				PlayerParameter.textData[8] = string.Empty;
-				PlayerParameter.textData[10] = string.Empty;
-				PlayerParameter.textData[0xc] = string.Empty;
-				PlayerParameter.textData[0xe] = string.Empty;
-				PlayerParameter.textData[0x10] = string.Empty;
-				PlayerParameter.textData[0x12] = string.Empty;
-				PlayerParameter.textData[0x14] = string.Empty;
-				PlayerParameter.textData[0x16] = string.Empty;
-				PlayerParameter.textData[0x18] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.KickBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.ToughnessBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.AssistBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.ControlBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.VisionBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.TackleBonus] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = string.Empty;
 			}
 			else
 			{
@@ -289,122 +289,122 @@ public class PlayerParameter
 						fieldPlayer.mMaxLevel.ToString()
 					});
 				}
-				PlayerParameter.textData[0x25] = text6;
+				PlayerParameter.textData[(int)StatusParameter.Level] = text6;
 				// Each stat is written at its value index from StatusParameter, with the bonus in
 				// the next slot up.
-				PlayerParameter.textData[1] = fieldPlayer.ShotPower.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Kick] = fieldPlayer.ShotPower.ToString();
 				if (fieldPlayer.mShotBonus > 0)
 				{
-					PlayerParameter.textData[2] = fieldPlayer.mShotBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.KickBonus] = fieldPlayer.mShotBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[2] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.KickBonus] = string.Empty;
 				}
-				PlayerParameter.textData[3] = fieldPlayer.ShotAccuracy.ToString();
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = fieldPlayer.ShotAccuracy.ToString();
 				if (fieldPlayer.mShotAccuracyBonus > 0)
 				{
-					PlayerParameter.textData[4] = fieldPlayer.mShotAccuracyBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = fieldPlayer.mShotAccuracyBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[4] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = string.Empty;
 				}
-				PlayerParameter.textData[5] = fieldPlayer.Header.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Header] = fieldPlayer.Header.ToString();
 				if (fieldPlayer.mHeaderBonus > 0)
 				{
-					PlayerParameter.textData[6] = fieldPlayer.mHeaderBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = fieldPlayer.mHeaderBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[6] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = string.Empty;
 				}
-				PlayerParameter.textData[7] = fieldPlayer.Speed.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Speed] = fieldPlayer.Speed.ToString();
 				if (fieldPlayer.mSpeedBonus > 0)
 				{
-					PlayerParameter.textData[8] = fieldPlayer.mSpeedBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = fieldPlayer.mSpeedBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[8] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = string.Empty;
 				}
-				PlayerParameter.textData[9] = fieldPlayer.Toughness.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Toughness] = fieldPlayer.Toughness.ToString();
 				if (fieldPlayer.mToughnessBonus > 0)
 				{
-					PlayerParameter.textData[10] = fieldPlayer.mToughnessBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.ToughnessBonus] = fieldPlayer.mToughnessBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[10] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.ToughnessBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0xb] = fieldPlayer.Stamina.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Stamina] = fieldPlayer.Stamina.ToString();
 				if (fieldPlayer.mStaminaBonus > 0)
 				{
-					PlayerParameter.textData[0xc] = fieldPlayer.mStaminaBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = fieldPlayer.mStaminaBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0xc] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0xd] = fieldPlayer.Agility.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Agilty] = fieldPlayer.Agility.ToString();
 				if (fieldPlayer.mAgilityBonus > 0)
 				{
-					PlayerParameter.textData[0xe] = fieldPlayer.mAgilityBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = fieldPlayer.mAgilityBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0xe] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0xf] = fieldPlayer.Assist.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Assist] = fieldPlayer.Assist.ToString();
 				if (fieldPlayer.mAssistBonus > 0)
 				{
-					PlayerParameter.textData[0x10] = fieldPlayer.mAssistBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.AssistBonus] = fieldPlayer.mAssistBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x10] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.AssistBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0x11] = fieldPlayer.Control.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Control] = fieldPlayer.Control.ToString();
 				if (fieldPlayer.mControlBonus > 0)
 				{
-					PlayerParameter.textData[0x12] = fieldPlayer.mControlBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.ControlBonus] = fieldPlayer.mControlBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x12] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.ControlBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0x13] = fieldPlayer.Vision.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Vision] = fieldPlayer.Vision.ToString();
 				if (fieldPlayer.mVisionBonus > 0)
 				{
-					PlayerParameter.textData[0x14] = fieldPlayer.mVisionBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.VisionBonus] = fieldPlayer.mVisionBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x14] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.VisionBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0x15] = fieldPlayer.Tackle.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Tackle] = fieldPlayer.Tackle.ToString();
 				if (fieldPlayer.mTackleBonus > 0)
 				{
-					PlayerParameter.textData[0x16] = fieldPlayer.mTackleBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.TackleBonus] = fieldPlayer.mTackleBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x16] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.TackleBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0x17] = fieldPlayer.Defense.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Defense] = fieldPlayer.Defense.ToString();
 				if (fieldPlayer.mDefenseBonus > 0)
 				{
-					PlayerParameter.textData[0x18] = fieldPlayer.mDefenseBonus.ToString();
+					PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = fieldPlayer.mDefenseBonus.ToString();
 				}
 				else
 				{
-					PlayerParameter.textData[0x18] = string.Empty;
+					PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = string.Empty;
 				}
-				PlayerParameter.textData[0x23] = fieldPlayer.mMental.ToString();
-				PlayerParameter.textData[0x24] = fieldPlayer.mCaptaincy.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Mental] = fieldPlayer.mMental.ToString();
+				PlayerParameter.textData[(int)StatusParameter.Captaincy] = fieldPlayer.mCaptaincy.ToString();
 				clearGoalkeeperSlots();
 			}
-			PlayerParameter.textData[0x26] = string.Empty;
+			PlayerParameter.textData[(int)StatusParameter.Exp] = string.Empty;
 			if (!_isOpponent)
 			{
 				bool flag2 = fieldPlayer.mCurrentLevel >= fieldPlayer.mMaxLevel;
@@ -417,13 +417,13 @@ public class PlayerParameter
 						text8,
 						fieldPlayer.mNeededEXP.ToString()
 					});
-					PlayerParameter.textData[0x26] = text8;
+					PlayerParameter.textData[(int)StatusParameter.Exp] = text8;
 				}
-				PlayerParameter.textData[0x27] = fieldPlayer.mAllocatablePt.ToString();
+				PlayerParameter.textData[(int)StatusParameter.AllocatablePt] = fieldPlayer.mAllocatablePt.ToString();
 			}
 			else
 			{
-				PlayerParameter.textData[0x27] = string.Empty;
+				PlayerParameter.textData[(int)StatusParameter.AllocatablePt] = string.Empty;
 			}
 		}
 	}
@@ -435,15 +435,15 @@ public class PlayerParameter
 	private static void clearGoalkeeperSlots()
 	{
 		string text = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
-		PlayerParameter.textData[0x1b] = text;
-		PlayerParameter.textData[0x19] = text;
-		PlayerParameter.textData[0x1d] = text;
-		PlayerParameter.textData[0x1f] = text;
-		PlayerParameter.textData[0x21] = text;
-		PlayerParameter.textData[0x1a] = string.Empty;
-		PlayerParameter.textData[0x1c] = string.Empty;
-		PlayerParameter.textData[30] = string.Empty;
-		PlayerParameter.textData[0x20] = string.Empty;
-		PlayerParameter.textData[0x22] = string.Empty;
+		PlayerParameter.textData[(int)StatusParameter.Saving] = text;
+		PlayerParameter.textData[(int)StatusParameter.Jump] = text;
+		PlayerParameter.textData[(int)StatusParameter.Positioning] = text;
+		PlayerParameter.textData[(int)StatusParameter.Reaction] = text;
+		PlayerParameter.textData[(int)StatusParameter.Coarching] = text;
+		PlayerParameter.textData[(int)StatusParameter.JumpBonus] = string.Empty;
+		PlayerParameter.textData[(int)StatusParameter.SavingBonus] = string.Empty;
+		PlayerParameter.textData[(int)StatusParameter.PositioningBonus] = string.Empty;
+		PlayerParameter.textData[(int)StatusParameter.ReactionBonus] = string.Empty;
+		PlayerParameter.textData[(int)StatusParameter.CoarchingBonus] = string.Empty;
 	}
 }
