@@ -74,29 +74,29 @@ public class PlayerParameter
 				// Masked goalkeeper slots are set in value/bonus pairs: values get the question
 				// text, bonuses are emptied. Level gets the question text, and field-only slots get
 				// the no-value text with their bonuses emptied.
-				string text5 = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
+				string noValueText = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
 				PlayerParameter.textData[(int)StatusParameter.Level] = text;
-				PlayerParameter.textData[(int)StatusParameter.Agilty] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Agilty] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Header] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Header] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Control] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Control] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.ControlBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Assist] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Assist] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.AssistBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Vision] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Vision] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.VisionBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Defense] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Defense] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Tackle] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Tackle] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.TackleBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Kick] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Kick] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.KickBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = text5;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Speed] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Speed] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Stamina] = text5;
+				PlayerParameter.textData[(int)StatusParameter.Stamina] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = string.Empty;
 				PlayerParameter.textData[(int)StatusParameter.Jump] = text;
 				PlayerParameter.textData[(int)StatusParameter.Toughness] = text;
@@ -115,20 +115,20 @@ public class PlayerParameter
 			}
 			else
 			{
-				string text2 = goalKeeper.mCurrentLevel.ToString();
+				string levelText = goalKeeper.mCurrentLevel.ToString();
 				// A max level of 0 or less shows the current level alone; otherwise the level
 				// format gets current and max, in that order.
 				if (goalKeeper.mMaxLevel > 0)
 				{
-					string format = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
-					text2 = TextFormatter.Format(format, new object[]
+					string levelFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
+					levelText = TextFormatter.Format(levelFormat, new object[]
 					{
-						text2,
+						levelText,
 						goalKeeper.mMaxLevel.ToString()
 					});
 				}
-				string text3 = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
-				PlayerParameter.textData[(int)StatusParameter.Level] = text2;
+				string noValueText = TextDataManager.Change("MSG_PLAYERSTATUS_NO_VALUE");
+				PlayerParameter.textData[(int)StatusParameter.Level] = levelText;
 				PlayerParameter.textData[(int)StatusParameter.Jump] = goalKeeper.Jump.ToString();
 				PlayerParameter.textData[(int)StatusParameter.Toughness] = goalKeeper.Toughness.ToString();
 				PlayerParameter.textData[(int)StatusParameter.Saving] = goalKeeper.Saving.ToString();
@@ -190,27 +190,27 @@ public class PlayerParameter
 				// Field-only stats have no value for a goalkeeper, so each value slot shows the
 				// no-value text and its bonus slot is cleared, leaving nothing stale from a field
 				// player.
-				PlayerParameter.textData[(int)StatusParameter.Agilty] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Agilty] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.AgilityBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Header] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Header] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.HeaderBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Control] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Control] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.ControlBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Assist] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Assist] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.AssistBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Vision] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Vision] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.VisionBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Defense] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Defense] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.DefenseBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Tackle] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Tackle] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.TackleBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Kick] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Kick] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.KickBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = text3;
+				PlayerParameter.textData[(int)StatusParameter.KickAccuracy] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.KickAccuracyBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Speed] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Speed] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.SpeedBonus] = string.Empty;
-				PlayerParameter.textData[(int)StatusParameter.Stamina] = text3;
+				PlayerParameter.textData[(int)StatusParameter.Stamina] = noValueText;
 				PlayerParameter.textData[(int)StatusParameter.StaminaBonus] = string.Empty;
 			}
 			// Cleared first so the growth text stays empty for opponents and for players at or
@@ -220,17 +220,17 @@ public class PlayerParameter
 			{
 				// With a max level of 0, any current level counts as maxed, so no growth text is
 				// shown.
-				bool flag = goalKeeper.mCurrentLevel >= goalKeeper.mMaxLevel;
-				if (!flag)
+				bool isMaxLevel = goalKeeper.mCurrentLevel >= goalKeeper.mMaxLevel;
+				if (!isMaxLevel)
 				{
-					string text4 = goalKeeper.mCurrentEXP.ToString();
-					string format2 = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
-					text4 = TextFormatter.Format(format2, new object[]
+					string expText = goalKeeper.mCurrentEXP.ToString();
+					string growthFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
+					expText = TextFormatter.Format(growthFormat, new object[]
 					{
-						text4,
+						expText,
 						goalKeeper.mNeededEXP.ToString()
 					});
-					PlayerParameter.textData[(int)StatusParameter.Exp] = text4;
+					PlayerParameter.textData[(int)StatusParameter.Exp] = expText;
 				}
 				// Allocatable points are shown only for the player's own side; opponents get empty
 				// text even when their stats are visible.
@@ -279,17 +279,17 @@ public class PlayerParameter
 			}
 			else
 			{
-				string text6 = fieldPlayer.mCurrentLevel.ToString();
+				string levelText = fieldPlayer.mCurrentLevel.ToString();
 				if (fieldPlayer.mMaxLevel > 0)
 				{
-					string format3 = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
-					text6 = TextFormatter.Format(format3, new object[]
+					string levelFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_LEVEL_NUM");
+					levelText = TextFormatter.Format(levelFormat, new object[]
 					{
-						text6,
+						levelText,
 						fieldPlayer.mMaxLevel.ToString()
 					});
 				}
-				PlayerParameter.textData[(int)StatusParameter.Level] = text6;
+				PlayerParameter.textData[(int)StatusParameter.Level] = levelText;
 				// Each stat is written at its value index from StatusParameter, with the bonus in
 				// the next slot up.
 				PlayerParameter.textData[(int)StatusParameter.Kick] = fieldPlayer.ShotPower.ToString();
@@ -407,17 +407,17 @@ public class PlayerParameter
 			PlayerParameter.textData[(int)StatusParameter.Exp] = string.Empty;
 			if (!_isOpponent)
 			{
-				bool flag2 = fieldPlayer.mCurrentLevel >= fieldPlayer.mMaxLevel;
-				if (!flag2)
+				bool isMaxLevel = fieldPlayer.mCurrentLevel >= fieldPlayer.mMaxLevel;
+				if (!isMaxLevel)
 				{
-					string text8 = fieldPlayer.mCurrentEXP.ToString();
-					string format4 = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
-					text8 = TextFormatter.Format(format4, new object[]
+					string expText = fieldPlayer.mCurrentEXP.ToString();
+					string growthFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_GROWTH");
+					expText = TextFormatter.Format(growthFormat, new object[]
 					{
-						text8,
+						expText,
 						fieldPlayer.mNeededEXP.ToString()
 					});
-					PlayerParameter.textData[(int)StatusParameter.Exp] = text8;
+					PlayerParameter.textData[(int)StatusParameter.Exp] = expText;
 				}
 				PlayerParameter.textData[(int)StatusParameter.AllocatablePt] = fieldPlayer.mAllocatablePt.ToString();
 			}
