@@ -1148,7 +1148,7 @@ public class LiftingDefineManager
 					// FailedBallList index plus 62 gives the BallAnim value, so the failed-ball
 					// entries of BallAnim must start at 62 and follow this list's order. For
 					// example, index 3 (FailedRightKnee) gives BallAnim 65.
-					int num = 62;
+					int num = (int)Lifting.BallAnim.FailedHead;
 					int num2 = i + num;
 					return (Lifting.BallAnim)num2;
 				}
@@ -1169,7 +1169,7 @@ public class LiftingDefineManager
 		Lifting.BallAnim failedBallType = GetFailedBallType(_anim);
 		if (failedBallType != Lifting.BallAnim.Num)
 		{
-			int num = 62;
+			int num = (int)Lifting.BallAnim.FailedHead;
 			int num2 = (int)failedBallType - num;
 			return FailedBallList[num2];
 		}
@@ -1184,9 +1184,9 @@ public class LiftingDefineManager
 	/// </summary>
 	public static Lifting.CrossFadeInfo GetFailedBallFadeData(int _index, Lifting.BallAnim _ball_anim, bool _reverse)
 	{
-		int num = 62;
+		int num = (int)Lifting.BallAnim.FailedHead;
 		// 77 - 62 = 15, which equals FailedBallList.Length, so this is the row stride.
-		int num2 = 77 - num;
+		int num2 = (int)Lifting.BallAnim.Num - num;
 		int num3 = (int)_ball_anim - num;
 		if (_reverse)
 		{
