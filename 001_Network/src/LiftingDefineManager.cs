@@ -786,17 +786,17 @@ public class LiftingDefineManager
 	public int GetScore(TrainingCommon.TrainingDefine.Grade _grade, bool _is_trick)
 	{
 		int result = 0;
-		int num = (int)_grade;
+		int gradeIndex = (int)_grade;
 		if (!_is_trick)
 		{
-			if (m_score != null && num >= 0 && num < m_score.Length)
+			if (m_score != null && gradeIndex >= 0 && gradeIndex < m_score.Length)
 			{
-				result = m_score[num];
+				result = m_score[gradeIndex];
 			}
 		}
-		else if (m_trickScore != null && num >= 0 && num < m_trickScore.Length)
+		else if (m_trickScore != null && gradeIndex >= 0 && gradeIndex < m_trickScore.Length)
 		{
-			result = m_trickScore[num];
+			result = m_trickScore[gradeIndex];
 		}
 		return result;
 	}
@@ -808,27 +808,27 @@ public class LiftingDefineManager
 	public int GetComboScore(int _combo, bool _is_trick)
 	{
 		int result = 0;
-		int num = _combo;
+		int comboIndex = _combo;
 		if (!_is_trick)
 		{
-			if (m_comboScore != null && 0 <= num)
+			if (m_comboScore != null && 0 <= comboIndex)
 			{
-				int num2 = m_comboScore.Length;
-				if (num >= num2)
+				int tableLength = m_comboScore.Length;
+				if (comboIndex >= tableLength)
 				{
-					num = num2 - 1;
+					comboIndex = tableLength - 1;
 				}
-				result = m_comboScore[num];
+				result = m_comboScore[comboIndex];
 			}
 		}
-		else if (m_trickComboScore != null && 0 <= num)
+		else if (m_trickComboScore != null && 0 <= comboIndex)
 		{
-			int num3 = m_trickComboScore.Length;
-			if (num >= num3)
+			int tableLength = m_trickComboScore.Length;
+			if (comboIndex >= tableLength)
 			{
-				num = num3 - 1;
+				comboIndex = tableLength - 1;
 			}
-			result = m_trickComboScore[num];
+			result = m_trickComboScore[comboIndex];
 		}
 		return result;
 	}
@@ -848,16 +848,16 @@ public class LiftingDefineManager
 	/// </summary>
 	public int GetLevel(int _combo)
 	{
-		int num = _combo;
-		if (m_levelInComboTable == null || num < 0)
+		int comboIndex = _combo;
+		if (m_levelInComboTable == null || comboIndex < 0)
 		{
 			return 1;
 		}
-		if (num >= m_levelInComboTable.Length)
+		if (comboIndex >= m_levelInComboTable.Length)
 		{
-			num = m_levelInComboTable.Length - 1;
+			comboIndex = m_levelInComboTable.Length - 1;
 		}
-		return m_levelInComboTable[num];
+		return m_levelInComboTable[comboIndex];
 	}
 
 	/// <summary>
@@ -904,26 +904,26 @@ public class LiftingDefineManager
 	/// </summary>
 	private bool InitScoreTable()
 	{
-		int num = 4;
-		m_score = new int[num];
-		m_trickScore = new int[num];
+		int gradeCount = 4;
+		m_score = new int[gradeCount];
+		m_trickScore = new int[gradeCount];
 		IndividualTrainingGameData gameSettingData = IndividualTrainingGameDataManager.GetGameSettingData(LIFTING_ID, 3);
 		IndividualTrainingGameData gameSettingData2 = IndividualTrainingGameDataManager.GetGameSettingData(LIFTING_ID, 81);
 		if (gameSettingData == null)
 		{
 			return false;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < gradeCount; i++)
 		{
 			// Setting slot 1 is skipped: table slots 0, 1, 2, 3 read status slots 0, 2, 3, 4. This
 			// mapping must match the grade values passed to GetScore.
-			int num2 = i;
+			int statusSlot = i;
 			if (i >= 1)
 			{
-				num2++;
+				statusSlot++;
 			}
-			m_score[i] = gameSettingData.status[num2];
-			m_trickScore[i] = gameSettingData2.status[num2];
+			m_score[i] = gameSettingData.status[statusSlot];
+			m_trickScore[i] = gameSettingData2.status[statusSlot];
 		}
 		return true;
 	}
@@ -943,12 +943,12 @@ public class LiftingDefineManager
 		}
 		for (int i = 0; i < mGuageAdd.Length; i++)
 		{
-			int num = i;
+			int statusSlot = i;
 			if (i >= 1)
 			{
-				num++;
+				statusSlot++;
 			}
-			mGuageAdd[i] = gameSettingData.status[num];
+			mGuageAdd[i] = gameSettingData.status[statusSlot];
 		}
 		gameSettingData = IndividualTrainingGameDataManager.GetGameSettingData(LIFTING_ID, 80);
 		if (gameSettingData == null)
@@ -1071,12 +1071,12 @@ public class LiftingDefineManager
 		{
 			return false;
 		}
-		int num = UnityEngine.Random.Range(0, 100);
-		float num2 = 0f;
+		int roll = UnityEngine.Random.Range(0, 100);
+		float weightSum = 0f;
 		for (int i = 0; i < mLotteryChanceBall.Length; i++)
 		{
-			num2 += (float)mLotteryChanceBall[i];
-			if (!((float)num < num2))
+			weightSum += (float)mLotteryChanceBall[i];
+			if (!((float)roll < weightSum))
 			{
 				continue;
 			}
@@ -1148,9 +1148,9 @@ public class LiftingDefineManager
 					// FailedBallList index plus 62 gives the BallAnim value, so the failed-ball
 					// entries of BallAnim must start at 62 and follow this list's order. For
 					// example, index 3 (FailedRightKnee) gives BallAnim 65.
-					int num = (int)Lifting.BallAnim.FailedHead;
-					int num2 = i + num;
-					return (Lifting.BallAnim)num2;
+					int firstFailedBall = (int)Lifting.BallAnim.FailedHead;
+					int ballAnim = i + firstFailedBall;
+					return (Lifting.BallAnim)ballAnim;
 				}
 			}
 			break;
@@ -1169,9 +1169,9 @@ public class LiftingDefineManager
 		Lifting.BallAnim failedBallType = GetFailedBallType(_anim);
 		if (failedBallType != Lifting.BallAnim.Num)
 		{
-			int num = (int)Lifting.BallAnim.FailedHead;
-			int num2 = (int)failedBallType - num;
-			return FailedBallList[num2];
+			int firstFailedBall = (int)Lifting.BallAnim.FailedHead;
+			int listIndex = (int)failedBallType - firstFailedBall;
+			return FailedBallList[listIndex];
 		}
 		return null;
 	}
@@ -1184,22 +1184,22 @@ public class LiftingDefineManager
 	/// </summary>
 	public static Lifting.CrossFadeInfo GetFailedBallFadeData(int _index, Lifting.BallAnim _ball_anim, bool _reverse)
 	{
-		int num = (int)Lifting.BallAnim.FailedHead;
+		int firstFailedBall = (int)Lifting.BallAnim.FailedHead;
 		// 77 - 62 = 15, which equals FailedBallList.Length, so this is the row stride.
-		int num2 = (int)Lifting.BallAnim.Num - num;
-		int num3 = (int)_ball_anim - num;
+		int rowStride = (int)Lifting.BallAnim.Num - firstFailedBall;
+		int column = (int)_ball_anim - firstFailedBall;
 		if (_reverse)
 		{
-			Lifting.AnimData animData = FailedBallList[num3];
+			Lifting.AnimData animData = FailedBallList[column];
 			if (animData.HasReverse())
 			{
-				num3 = animData.mReverseID - num;
+				column = animData.mReverseID - firstFailedBall;
 			}
 		}
 		// Example: _index 2, FailedRightKnee (65) gives column 3, so the entry read is 3 + 2 * 15
 		// = 33.
-		int num4 = num3 + _index * num2;
-		Lifting.CrossFadeInfo crossFadeInfo = FadeFailedBallList[num4];
+		int fadeIndex = column + _index * rowStride;
+		Lifting.CrossFadeInfo crossFadeInfo = FadeFailedBallList[fadeIndex];
 		return crossFadeInfo;
 	}
 
