@@ -146,10 +146,10 @@ public class UnionLogWindow : Dialog
 		{
 			// Requests the previous page by offset, e.g. page 3 with 20 per page asks for offset
 			// 40. The page index itself changes only when Renew arrives.
-			int intValue = GameConstantDataManager.Get("GET_GUILD_NOTICE_NUMBER").intValue;
-			int num = this.m_currentPage - 1;
-			int m_currentPage = num * intValue;
-			this.m_callback(m_currentPage);
+			int perPage = GameConstantDataManager.Get("GET_GUILD_NOTICE_NUMBER").intValue;
+			int targetPage = this.m_currentPage - 1;
+			int offset = targetPage * perPage;
+			this.m_callback(offset);
 		}
 		Sound.PlayDecideSE();
 	}
@@ -158,10 +158,10 @@ public class UnionLogWindow : Dialog
 	{
 		if (this.m_callback != null)
 		{
-			int intValue = GameConstantDataManager.Get("GET_GUILD_NOTICE_NUMBER").intValue;
-			int num = this.m_currentPage + 1;
-			int m_currentPage = num * intValue;
-			this.m_callback(m_currentPage);
+			int perPage = GameConstantDataManager.Get("GET_GUILD_NOTICE_NUMBER").intValue;
+			int targetPage = this.m_currentPage + 1;
+			int offset = targetPage * perPage;
+			this.m_callback(offset);
 		}
 		Sound.PlayDecideSE();
 	}
@@ -201,15 +201,15 @@ public class UnionLogWindow : Dialog
 	/// </summary>
 	private void updateScrollArea()
 	{
-		bool flag = true;
-		float num = (this.e_LayoutScrollArea.cellSize.y + this.e_LayoutScrollArea.spacing.y) * (float)this.m_activeLogList.Count;
-		if (num <= this.e_RectTransScrollMask.sizeDelta.y)
+		bool scrollable = true;
+		float contentHeight = (this.e_LayoutScrollArea.cellSize.y + this.e_LayoutScrollArea.spacing.y) * (float)this.m_activeLogList.Count;
+		if (contentHeight <= this.e_RectTransScrollMask.sizeDelta.y)
 		{
-			num = this.e_RectTransScrollMask.sizeDelta.y;
-			flag = false;
+			contentHeight = this.e_RectTransScrollMask.sizeDelta.y;
+			scrollable = false;
 		}
-		this.e_RectTransScrollArea.sizeDelta = new Vector2(this.e_RectTransScrollArea.sizeDelta.x, num);
-		this.setEnableScroll(flag);
+		this.e_RectTransScrollArea.sizeDelta = new Vector2(this.e_RectTransScrollArea.sizeDelta.x, contentHeight);
+		this.setEnableScroll(scrollable);
 		// Snaps back to the top after each resize so a new page starts at its first entry.
 		this.e_ScrollRect.verticalNormalizedPosition = 1f;
 	}
@@ -263,32 +263,32 @@ public class UnionLogWindow : Dialog
 	/// </summary>
 	private void setPage()
 	{
-		int intValue = GameConstantDataManager.Get("GET_GUILD_NOTICE_NUMBER").intValue;
-		int num = this.m_currentPage + 1;
-		if (num <= 0)
+		int perPage = GameConstantDataManager.Get("GET_GUILD_NOTICE_NUMBER").intValue;
+		int pageNumber = this.m_currentPage + 1;
+		if (pageNumber <= 0)
 		{
-			num = 1;
+			pageNumber = 1;
 		}
-		int num2 = (this.m_totalCount + (intValue - 1)) / intValue;
-		if (num2 <= 0)
+		int pageCount = (this.m_totalCount + (perPage - 1)) / perPage;
+		if (pageCount <= 0)
 		{
-			num2 = 1;
+			pageCount = 1;
 		}
 		if (this.e_TextPageNum != null)
 		{
-			this.e_TextPageNum.text = num.ToString();
+			this.e_TextPageNum.text = pageNumber.ToString();
 		}
 		if (this.e_TextPageAllNum != null)
 		{
-			this.e_TextPageAllNum.text = num2.ToString();
+			this.e_TextPageAllNum.text = pageCount.ToString();
 		}
 		if (this.e_ObjArrowLeft != null)
 		{
-			this.e_ObjArrowLeft.SetActive(num > 1);
+			this.e_ObjArrowLeft.SetActive(pageNumber > 1);
 		}
 		if (this.e_ObjArrowRight != null)
 		{
-			this.e_ObjArrowRight.SetActive(num < num2);
+			this.e_ObjArrowRight.SetActive(pageNumber < pageCount);
 		}
 	}
 
