@@ -207,11 +207,11 @@ public class SNSConnector : MonoBehaviour {
 	/// <summary>
 	/// ログイン開始
 	/// </summary>
-	/// <param name="num1">Num1.</param>
-    private void SNSConnectorLogin(SnsState num1)
+	/// <param name="nextStep">Next step.</param>
+    private void SNSConnectorLogin(SnsState nextStep)
 	{
 		//SNSログアウト
-		m_step = num1;
+		m_step = nextStep;
 		FacebookManager.Instance.FBMLogout();
 
 		//SNSログイン
@@ -223,10 +223,10 @@ public class SNSConnector : MonoBehaviour {
 	/// <summary>
 	/// ログイン待ち
 	/// </summary>
-	/// <param name="num1">ログイン成功時のステータス</param>
-	/// <param name="num2">ログインキャンセル時のステータス</param>
-	/// <param name="num3">ログイン失敗時のステータス</param>
-    private void SNSConnectorLoginWait(SnsState num1, SnsState num2, SnsState num3)
+	/// <param name="successStep">ログイン成功時のステータス</param>
+	/// <param name="cancelStep">ログインキャンセル時のステータス</param>
+	/// <param name="failureStep">ログイン失敗時のステータス</param>
+    private void SNSConnectorLoginWait(SnsState successStep, SnsState cancelStep, SnsState failureStep)
 	{
 		if (FacebookManager.Instance.FBMLoginFinishCheck())
 		{
@@ -235,13 +235,13 @@ public class SNSConnector : MonoBehaviour {
 			if (FacebookManager.Instance.FBMLoginErrorCheck())
 			{//ロ　1.1　FBログイン成功
 				//SNSアクセストークン更新
-				m_step = num1;
+				m_step = successStep;
 				FacebookManager.Instance.FBMAccessTokenRefresh();
 			}
 			else if(FacebookManager.Instance.FBMLoginCancelCheck())
 			{
 				//SNSログインキャンセル
-				m_step = num2;
+				m_step = cancelStep;
 
 				//キャンセルSE
 				if( Sound.mIsSoundLoad )
@@ -253,7 +253,7 @@ public class SNSConnector : MonoBehaviour {
 			{
 				//ロ　1.2　SNSログイン失敗
 				m_fbDialogWaitFlag = false;
-				m_step = num3;
+				m_step = failureStep;
 				SNSConnectorMaskSet(true);
 				m_fbDialogWaitFlag = true;
 			}
@@ -262,8 +262,8 @@ public class SNSConnector : MonoBehaviour {
     /// <summary>
     /// アクセスレフレッシュストークン
     /// </summary>
-    /// <param name="num1">Num1.</param>
-    private void SNSConnectorATRefreshWait(SnsState num1,bool callFlag)
+    /// <param name="nextStep">Next step.</param>
+    private void SNSConnectorATRefreshWait(SnsState nextStep,bool callFlag)
     {
         //SNSアクセストークン取得完了待ち
         if (FacebookManager.Instance.FBMAccessTokenRefreshCheck())
@@ -272,7 +272,7 @@ public class SNSConnector : MonoBehaviour {
             //SNSログイン完了であるかを確認する
             if (FacebookManager.Instance.FBMLoginCheck())
             {
-                m_step = num1;
+                m_step = nextStep;
 
                 //SNSログインが成功していることを確認する
                 m_fbDialogWaitFlag = false;

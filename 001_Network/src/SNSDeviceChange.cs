@@ -315,8 +315,8 @@ public class SNSDeviceChange : MonoBehaviour
     /// <summary>
     /// ログイン
     /// </summary>
-    /// <param name="num1">Number1.</param>
-    private void SNSDeviceChangeLogin(SnsChangeState num1)
+    /// <param name="nextStep">Next step.</param>
+    private void SNSDeviceChangeLogin(SnsChangeState nextStep)
     {
         if (e_MaskObject != null)
         {
@@ -325,7 +325,7 @@ public class SNSDeviceChange : MonoBehaviour
 
         // The step is set before the login call so that this state runs only once and does not
         // open the login again on the next frame.
-        m_step = num1;
+        m_step = nextStep;
 
         // Logging out first makes every attempt start a new login, so a stale session is not
         // reused.
@@ -339,24 +339,24 @@ public class SNSDeviceChange : MonoBehaviour
     /// <summary>
     /// ログインWait
     /// </summary>
-    /// <param name="num1">Number1.</param>
-    /// <param name="num2">Number2.</param>
-    /// <param name="num3">Number3.</param>
-    private void SNSDeviceChangeLoginWait(SnsChangeState num1, SnsChangeState num2, SnsChangeState num3)
+    /// <param name="successStep">Step on login success.</param>
+    /// <param name="cancelStep">Step on login cancel.</param>
+    /// <param name="failureStep">Step on login failure.</param>
+    private void SNSDeviceChangeLoginWait(SnsChangeState successStep, SnsChangeState cancelStep, SnsChangeState failureStep)
     {
-        // The three outcomes map to num1, num2 and num3 in order. When the error check is true,
+        // The three outcomes map to the three steps in order. When the error check is true,
         // the flow moves on to a token refresh. A cancel plays the cancel sound only if sounds are
         // loaded.
         if (FacebookManager.Instance.FBMLoginFinishCheck())
         {
             if (FacebookManager.Instance.FBMLoginErrorCheck())
             {
-                m_step = num1;
+                m_step = successStep;
                 FacebookManager.Instance.FBMAccessTokenRefresh();
             }
             else if (FacebookManager.Instance.FBMLoginCancelCheck())
             {
-                m_step = num2;
+                m_step = cancelStep;
                 if (Sound.mIsSoundLoad)
                 {
                     Sound.PlayCancelSE();
@@ -364,7 +364,7 @@ public class SNSDeviceChange : MonoBehaviour
             }
             else
             {
-                m_step = num3;
+                m_step = failureStep;
             }
         }
     }
@@ -372,8 +372,8 @@ public class SNSDeviceChange : MonoBehaviour
     /// <summary>
     /// AccessToken更新Wait
     /// </summary>
-    /// <param name="num1">Number1.</param>
-    private void SNSDeviceChangeATRefreshWait(SnsChangeState num1,int callFlag)
+    /// <param name="nextStep">Next step.</param>
+    private void SNSDeviceChangeATRefreshWait(SnsChangeState nextStep,int callFlag)
     {
         // Nothing happens until the refresh has finished. The login is then checked again, and a
         // lost session ends in the token failure message instead of a request.
@@ -381,7 +381,7 @@ public class SNSDeviceChange : MonoBehaviour
         {
             if (FacebookManager.Instance.FBMLoginCheck())
             {
-                m_step = num1;
+                m_step = nextStep;
                 m_fbDialogWaitFlag = false;
 
                 if (e_MaskObject != null)
