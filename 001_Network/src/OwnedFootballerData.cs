@@ -104,16 +104,16 @@ public class OwnedFootballerData : IDataAfterSetup
             {
                 return 1;
             }
-            int num = this.levelMax;
+            int maxLevel = this.levelMax;
             FootballerLevelData footballerLevelData = (from dto in DataBase.ManagerBase <FootballerLevelDataManager, FootballerLevelData>.AllData
             where dto.rarity_id == this.commonData.rarity_id && dto.limit_break_number == this.limit_break
             orderby dto.level descending
             select dto).FirstOrDefault<FootballerLevelData>();
             if (footballerLevelData != null)
             {
-                num = footballerLevelData.level;
+                maxLevel = footballerLevelData.level;
             }
-            return num;
+            return maxLevel;
         }
         set
         {
@@ -456,17 +456,17 @@ public class OwnedFootballerData : IDataAfterSetup
     /// </summary>
     public void SetupUserBox(UserBox user_box)
     {
-        bool flag = false;
+        bool loadedPresentReasons = false;
         if (DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.Count == 0L)
         {
             DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.Instance.Load(-1);
-            flag = true;
+            loadedPresentReasons = true;
         }
-        bool flag2 = false;
+        bool loadedMaxFootballers = false;
         if (DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.Count == 0L)
         {
             DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.Instance.Load(-1);
-            flag2 = true;
+            loadedMaxFootballers = true;
         }
         if (user_box != null)
         {
@@ -503,11 +503,11 @@ public class OwnedFootballerData : IDataAfterSetup
 				this.other_can_trade = 1;
 			}
 		}
-        if (flag && DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.IsExistInstance)
+        if (loadedPresentReasons && DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.IsExistInstance)
         {
             DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.Instance.Reset();
         }
-        if (flag2 && DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.IsExistInstance)
+        if (loadedMaxFootballers && DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.IsExistInstance)
         {
             DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.Instance.Reset();
         }
@@ -920,8 +920,8 @@ public class OwnedFootballerData : IDataAfterSetup
             player.mFootballerType = OwnedFootballerType.Pc;
             player.m_PcFootballerID = this.footballer_id;
             player.mCanPresent = this.other_can_present;
-            bool num = GameCommonManager.IsCanTrade(this);
-            player.mCanTrade = ((!num) ? 0 : 1);
+            bool canTrade = GameCommonManager.IsCanTrade(this);
+            player.mCanTrade = ((!canTrade) ? 0 : 1);
 			player.mAwakeLevel = this.awake_level;
 			//設置
 			player.Positioning();
@@ -960,8 +960,8 @@ public class OwnedFootballerData : IDataAfterSetup
             player.mFootballerType = OwnedFootballerType.Pc;
             player.m_PcFootballerID = this.footballer_id;
             player.mCanPresent = this.other_can_present;
-            bool num = GameCommonManager.IsCanTrade(this);
-            player.mCanTrade = ((!num) ? 0 : 1);
+            bool canTrade = GameCommonManager.IsCanTrade(this);
+            player.mCanTrade = ((!canTrade) ? 0 : 1);
 			player.mAwakeLevel = this.awake_level;
 		}
 	}
