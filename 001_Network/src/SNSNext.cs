@@ -273,9 +273,9 @@ public class SNSNext : MonoBehaviour
         }
     }
 
-    private void SNSConnectorLogin(SnsState num1)
+    private void SNSConnectorLogin(SnsState nextStep)
     {
-        m_step = num1;
+        m_step = nextStep;
         // Logging out first makes FBMLogin ask again rather than reuse an earlier session.
         FacebookManager.Instance.FBMLogout();
         List<string> permsList = new List<string>();
@@ -283,7 +283,7 @@ public class SNSNext : MonoBehaviour
         FacebookManager.Instance.FBMLogin(permsList);
     }
 
-    private void SNSConnectorLoginWait(SnsState num1, SnsState num2, SnsState num3)
+    private void SNSConnectorLoginWait(SnsState successStep, SnsState cancelStep, SnsState failureStep)
     {
         if (FacebookManager.Instance.FBMLoginFinishCheck())
         {
@@ -292,12 +292,12 @@ public class SNSNext : MonoBehaviour
             // Facebook-side failure.
             if (FacebookManager.Instance.FBMLoginErrorCheck())
             {
-                m_step = num1;
+                m_step = successStep;
                 FacebookManager.Instance.FBMAccessTokenRefresh();
             }
             else if (FacebookManager.Instance.FBMLoginCancelCheck())
             {
-                m_step = num2;
+                m_step = cancelStep;
                 if (Sound.mIsSoundLoad)
                 {
                     Sound.PlayCancelSE();
@@ -306,7 +306,7 @@ public class SNSNext : MonoBehaviour
             else
             {
                 m_fbDialogWaitFlag = false;
-                m_step = num3;
+                m_step = failureStep;
                 SNSConnectorMaskSet(true);
                 m_fbDialogWaitFlag = true;
             }
@@ -317,7 +317,7 @@ public class SNSNext : MonoBehaviour
     /// callFlag marks the second pass. It decides whether the extra argument 1 is sent and how the
     /// server reply is handled.
     /// </summary>
-    private void SNSConnectorATRefreshWait(SnsState num1, bool callFlag)
+    private void SNSConnectorATRefreshWait(SnsState nextStep, bool callFlag)
     {
         if (FacebookManager.Instance.FBMAccessTokenRefreshCheck())
         {
@@ -325,7 +325,7 @@ public class SNSNext : MonoBehaviour
             // dialog is shown.
             if (FacebookManager.Instance.FBMLoginCheck())
             {
-                m_step = num1;
+                m_step = nextStep;
                 m_fbDialogWaitFlag = false;
                 if (!callFlag)
                 {
