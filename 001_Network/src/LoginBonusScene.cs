@@ -695,8 +695,8 @@ public class LoginBonusScene : SceneBase
 	/// </summary>
 	private STATE get_start_state()
 	{
-		int num = m_bonusId + 1;
-		int num2 = m_specialBonusId + 1;
+		int nextBonusId = m_bonusId + 1;
+		int nextSpecialBonusId = m_specialBonusId + 1;
 		if ((int)m_nowState < 1)
 		{
 			if (mLoginBonusAll != null && mLoginBonusAll.mComeback != null && mLoginBonusAll.mComeback.login_comeback_items != null && mLoginBonusAll.mComeback.login_comeback_items.Count > 0 && eLoginBonusWindow != null)
@@ -715,9 +715,9 @@ public class LoginBonusScene : SceneBase
 		}
 		// Reads mLoginBonusAll without a null check; this branch is reached only while showing a
 		// consecutive-day page, which needed that data.
-		if (m_nowState == STATE.LOGIN_CONTINUES && mLoginBonusAll.mContinue.login_continues != null && num < mLoginBonusAll.mContinue.login_continues.Count && eLoginBonusWindow != null)
+		if (m_nowState == STATE.LOGIN_CONTINUES && mLoginBonusAll.mContinue.login_continues != null && nextBonusId < mLoginBonusAll.mContinue.login_continues.Count && eLoginBonusWindow != null)
 		{
-			m_bonusId = num;
+			m_bonusId = nextBonusId;
 			return STATE.LOGIN_CONTINUES;
 		}
 		if ((int)m_nowState < 3)
@@ -735,9 +735,9 @@ public class LoginBonusScene : SceneBase
 				return STATE.LOGIN_SPECIAL;
 			}
 		}
-		if (m_nowState == STATE.LOGIN_SPECIAL && mLoginBonusAll.mSpecial.login_specials != null && num2 < mLoginBonusAll.mSpecial.login_specials.Count && mLoginBonusAll.mSpecial.login_specials[num2].login_items_all_days != null && 0 < mLoginBonusAll.mSpecial.login_specials[num2].login_items_all_days.Count && eLoginBonusWindow != null)
+		if (m_nowState == STATE.LOGIN_SPECIAL && mLoginBonusAll.mSpecial.login_specials != null && nextSpecialBonusId < mLoginBonusAll.mSpecial.login_specials.Count && mLoginBonusAll.mSpecial.login_specials[nextSpecialBonusId].login_items_all_days != null && 0 < mLoginBonusAll.mSpecial.login_specials[nextSpecialBonusId].login_items_all_days.Count && eLoginBonusWindow != null)
 		{
-			m_specialBonusId = num2;
+			m_specialBonusId = nextSpecialBonusId;
 			return STATE.LOGIN_SPECIAL;
 		}
 		// Always chosen from any bonus state while the campaign window exists; out-of-period saved

@@ -52,20 +52,20 @@ namespace Login
 		{
 			// Builds only when the continuous-login entry at this index and its item list exist;
 			// otherwise nothing is created and the caption is left unchanged.
-			bool flag = LoginBonusScene.mLoginBonusAll != null && LoginBonusScene.mLoginBonusAll.mContinue != null && LoginBonusScene.mLoginBonusAll.mContinue.login_continues != null && index < LoginBonusScene.mLoginBonusAll.mContinue.login_continues.Count && LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index] != null && LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].login_continue_items != null;
-			if (flag)
+			bool hasItems = LoginBonusScene.mLoginBonusAll != null && LoginBonusScene.mLoginBonusAll.mContinue != null && LoginBonusScene.mLoginBonusAll.mContinue.login_continues != null && index < LoginBonusScene.mLoginBonusAll.mContinue.login_continues.Count && LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index] != null && LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].login_continue_items != null;
+			if (hasItems)
 			{
 				int count = LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].login_continue_items.Count;
 				// Items per row. Below the threshold, every item fits in the first row. From the
 				// threshold upward, items are split about evenly, capped at the threshold. With
 				// threshold 5: 4 items give one row; 7 give 4 per row (4+3); 12 give 5 per row.
-				int num = this.eNextLineThreshold;
+				int perRow = this.eNextLineThreshold;
 				if (this.eNextLineThreshold <= count)
 				{
-					num = (count + 1) / 2;
-					if (this.eNextLineThreshold < num)
+					perRow = (count + 1) / 2;
+					if (this.eNextLineThreshold < perRow)
 					{
-						num = this.eNextLineThreshold;
+						perRow = this.eNextLineThreshold;
 					}
 				}
 				// Hide every row first, so a row that gets no items this time stays hidden.
@@ -83,16 +83,16 @@ namespace Login
 				for (int j = 0; j < count; j++)
 				{
 					// Row index for this item. Items whose row index reaches the number of rows
-					// are skipped, so only num × rows items can be shown.
-					int num2 = j / num;
+					// are skipped, so only perRow × rows items can be shown.
+					int row = j / perRow;
 					LoginItem loginItem = LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].login_continue_items[j];
-					if (loginItem != null && this.eBonusItem != null && this.eSubLayout != null && num2 < this.eSubLayout.Length && this.eSubLayout[num2] != null)
+					if (loginItem != null && this.eBonusItem != null && this.eSubLayout != null && row < this.eSubLayout.Length && this.eSubLayout[row] != null)
 					{
 						BonusItem bonusItem = Object.Instantiate<BonusItem>(this.eBonusItem);
 						if (bonusItem != null)
 						{
-							this.eSubLayout[num2].gameObject.SetActive(true);
-							bonusItem.transform.SetParent(this.eSubLayout[num2].transform);
+							this.eSubLayout[row].gameObject.SetActive(true);
+							bonusItem.transform.SetParent(this.eSubLayout[row].transform);
 							bonusItem.gameObject.SetActive(true);
 							bonusItem.Init(loginItem, true, true, immediate);
 							this.m_items.Add(bonusItem);
