@@ -697,7 +697,7 @@ public class LoginBonusScene : SceneBase
 	{
 		int nextBonusId = m_bonusId + 1;
 		int nextSpecialBonusId = m_specialBonusId + 1;
-		if ((int)m_nowState < 1)
+		if (m_nowState < STATE.LOGIN_COMEBACK)
 		{
 			if (mLoginBonusAll != null && mLoginBonusAll.mComeback != null && mLoginBonusAll.mComeback.login_comeback_items != null && mLoginBonusAll.mComeback.login_comeback_items.Count > 0 && eLoginBonusWindow != null)
 			{
@@ -705,7 +705,7 @@ public class LoginBonusScene : SceneBase
 				return STATE.LOGIN_COMEBACK;
 			}
 		}
-		if ((int)m_nowState < 2)
+		if (m_nowState < STATE.LOGIN_CONTINUES)
 		{
 			if (mLoginBonusAll != null && mLoginBonusAll.mContinue != null && mLoginBonusAll.mContinue.login_continues != null && m_bonusId < mLoginBonusAll.mContinue.login_continues.Count && eLoginBonusWindow != null)
 			{
@@ -720,14 +720,14 @@ public class LoginBonusScene : SceneBase
 			m_bonusId = nextBonusId;
 			return STATE.LOGIN_CONTINUES;
 		}
-		if ((int)m_nowState < 3)
+		if (m_nowState < STATE.LOGIN_NORMAL)
 		{
 			if (mLoginBonusAll != null && mLoginBonusAll.mNormal != null && mLoginBonusAll.mNormal.login_bonus_five_days != null && eLoginBonusWindow != null)
 			{
 				return STATE.LOGIN_NORMAL;
 			}
 		}
-		if ((int)m_nowState < 4)
+		if (m_nowState < STATE.LOGIN_SPECIAL)
 		{
 			if (mLoginBonusAll != null && mLoginBonusAll.mSpecial != null && mLoginBonusAll.mSpecial.login_specials != null && m_specialBonusId < mLoginBonusAll.mSpecial.login_specials.Count && mLoginBonusAll.mSpecial.login_specials[m_specialBonusId].login_items_all_days != null && 0 < mLoginBonusAll.mSpecial.login_specials[m_specialBonusId].login_items_all_days.Count && eLoginBonusWindow != null)
 			{
@@ -742,7 +742,7 @@ public class LoginBonusScene : SceneBase
 		}
 		// Always chosen from any bonus state while the campaign window exists; out-of-period saved
 		// campaigns are removed first.
-		if ((int)m_nowState < 5 && eCampaignWindow != null)
+		if (m_nowState < STATE.CAMPAIGN && eCampaignWindow != null)
 		{
 			m_bonusId = 0;
 			SaveDataManager.RemoveCampaignOutOfPeriod();
@@ -752,18 +752,18 @@ public class LoginBonusScene : SceneBase
 		{
 			return STATE.CAMPAIGN;
 		}
-		if ((int)m_nowState < 6 && eNewsWindow != null)
+		if (m_nowState < STATE.NEWS && eNewsWindow != null)
 		{
 			m_bonusId = 0;
 			return STATE.NEWS;
 		}
 		// Shown only when the saved cup-notice flag is off.
-		if ((int)m_nowState < 7 && IsTodayCup() && eCupWindow != null && !SaveDataManager.Data.m_LoginCupNotice)
+		if (m_nowState < STATE.TODAY_CUP && IsTodayCup() && eCupWindow != null && !SaveDataManager.Data.m_LoginCupNotice)
 		{
 			m_bonusId = 0;
 			return STATE.TODAY_CUP;
 		}
-		if ((int)m_nowState < 8 && eEventWindow != null)
+		if (m_nowState < STATE.EVENT && eEventWindow != null)
 		{
 			m_bonusId = 0;
 			return STATE.EVENT;
