@@ -42,7 +42,7 @@ public class CommunitySubMenu : FooterSubMenu
 	{
 		int  index   = 0;
 		bool is_show = false;
-		if( GameStateManager.law && GameStateManager.mUserData.mValue != null )
+		if( GameStateManager.mIsCommunityOpened && GameStateManager.mUserData.mValue != null )
 		{
 			// Shown whenever the invited count is nonzero.
 			is_show = !( GameStateManager.mUserData.mValue.friend_invited_count == 0 );

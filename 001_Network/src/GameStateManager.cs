@@ -2177,10 +2177,8 @@ public partial class GameStateManager : MonoBehaviour
 	public static bool mIsContinueMatch = false;
 	public static bool NoNeedCheckStatus = false;
 	public static bool mIsTutorial { get { return FormationTutorial.IsTutorialMatch(); } }
-	// 所持アイテム(ギルドユニフォーム)とリベンジマッチ無効は、このマネージャーのものを別名で読む
+	// 所持アイテム(ギルドユニフォーム)は、このマネージャーのものを別名で読む
 	public static GameStateManager mPossessionItems { get { return GetInstance(); } }
-	public static GameStateManager lav { get { return GetInstance(); } }
-	public static bool lap { get { return DisableRematch; } }
 
 	// オープニングデモ: スキップ、サイン色紙の完成、サインアップするユーザーデータ
 	private bool m_isDemoSkip = false;
@@ -2213,7 +2211,6 @@ public partial class GameStateManager : MonoBehaviour
 	public static bool IsStartMatchNetwork = false;
 	// コミュニティ（フレンド）は制限なく開いている
 	public static bool mIsCommunityOpened = true;
-	public static bool law { get { return mIsCommunityOpened; } }
 	// 区分選択を SNS 欄の位置に出す新しい表示（既定は使わない）
 	public static bool isNewDivisionCommunicationPermission = false;
 	// 選べる区分が一つしかなければ区分選択は出さない

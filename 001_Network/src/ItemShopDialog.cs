@@ -1638,7 +1638,7 @@ public class ItemShopDialog : ShopBase
 	private bool isSkipItem(ShopItemData shop_item_data)
 	{
 		bool ret = false;
-		if (GameStateManager.lap)
+		if (GameStateManager.DisableRematch)
 		{
 			foreach (ShopItemContents contents in shop_item_data.shop_item_contents_list)
 			{

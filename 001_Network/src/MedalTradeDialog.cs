@@ -415,9 +415,9 @@ public class MedalTradeDialog : ShopBase
     {
         bool isSkip = false;
 
-        // Only while lap is set are entries holding a revenge-ticket item hidden; any one such
+        // Only while rematches are disabled are entries holding a revenge-ticket item hidden; any one such
         // item hides the whole entry.
-        if (GameStateManager.lap)
+        if (GameStateManager.DisableRematch)
         {
             foreach (ExchangeItem item in data.exchange_item)
             {

@@ -163,7 +163,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
         // still loading.
         mExclusion = true;
         // 既にユニフォームが設定されていたら上書きしない
-        if( GameStateManager.lav.mFieldGuildUniform != null )
+        if( GameStateManager.mPossessionItems.mFieldGuildUniform != null )
         {
             m_already_set_union_uniform = true;
         }
@@ -434,7 +434,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
         // Only clears a uniform that this screen applied itself in init_guild.
         if( !m_already_set_union_uniform )
         {
-            GameStateManager.lav.ClearGuildUniform();
+            GameStateManager.mPossessionItems.ClearGuildUniform();
         }
 
         SceneSetActive(false);
@@ -1773,8 +1773,8 @@ public class RentalPlayer : SceneBaseInMenuCommon
             {
                 // Applies the guild's field and keeper uniforms for display, unless a uniform was
                 // already set when the screen opened.
-                GameStateManager.lav.UpdateGuildUniform(mMessanger.mGuild.field_guild_uniform_items);
-                GameStateManager.lav.UpdateGuildUniform(mMessanger.mGuild.keeper_guild_uniform_items);
+                GameStateManager.mPossessionItems.UpdateGuildUniform(mMessanger.mGuild.field_guild_uniform_items);
+                GameStateManager.mPossessionItems.UpdateGuildUniform(mMessanger.mGuild.keeper_guild_uniform_items);
             }
             if (eTitleText != null)
             {

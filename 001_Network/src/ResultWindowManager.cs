@@ -249,9 +249,9 @@ public class ResultWindowManager : MonoBehaviour
                     eRematch.SetActive(true);
                     eFriend.SetActive(false);
 
-                    // On a Raid loss shown outside lap mode, a secretary hint is shown first.
+                    // On a Raid loss shown while rematches are allowed, a secretary hint is shown first.
                     // eLoseObj must already be set by OnEnable, which happens before this call.
-                    if (!GameStateManager.lap && eLoseObj.activeSelf)
+                    if (!GameStateManager.DisableRematch && eLoseObj.activeSelf)
                     {
                         string str = TextDataManager.Change("MSG_MATCH_RESULT_S_REMATCH_03");
                         callSecretaryDialog(str);
@@ -454,8 +454,8 @@ public class ResultWindowManager : MonoBehaviour
             MatchSceneData.GetInstance().mGuildCupWeekTotalPointAwards = null;
         }
 
-        // In lap mode the rematch button is hidden whatever the mode settings chose.
-        if (GameStateManager.lap == true)
+        // With rematches disabled the rematch button is hidden whatever the mode settings chose.
+        if (GameStateManager.DisableRematch == true)
         {
             eRematch.SetActive(false);
         }

@@ -92,7 +92,7 @@ namespace Login
 				uniformAvatarInfomation.socks_id = GameStateManager.mUserData.mValue.field_uniform_items.socks_item_id;
 				uniformAvatarInfomation.shoes_id = GameStateManager.mUserData.mValue.field_uniform_items.shoes_item_id;
 				uniformAvatarInfomation.gloves_id = GameStateManager.mUserData.mValue.field_uniform_items.gloves_item_id;
-				avatarInfomation.SetInfomation(uniformAvatarInfomation, GameStateManager.lav.GetFeildPlayerBodyTexture(false));
+				avatarInfomation.SetInfomation(uniformAvatarInfomation, GameStateManager.mBodyTextureManager.GetFeildPlayerBodyTexture(false));
 				// Field players wear 10 and keepers 1, so the icon number does not depend on the
 				// actual player.
 				avatarInfomation.uniformNumber = 10;
@@ -103,7 +103,7 @@ namespace Login
 				uniformAvatarInfomation.socks_id = GameStateManager.mUserData.mValue.keeper_uniform_items.socks_item_id;
 				uniformAvatarInfomation.shoes_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shoes_item_id;
 				uniformAvatarInfomation.gloves_id = GameStateManager.mUserData.mValue.keeper_uniform_items.gloves_item_id;
-				avatarInfomation.SetInfomation(uniformAvatarInfomation, GameStateManager.lav.GetGoalKeeperBodyTexture(false));
+				avatarInfomation.SetInfomation(uniformAvatarInfomation, GameStateManager.mBodyTextureManager.GetGoalKeeperBodyTexture(false));
 				avatarInfomation.uniformNumber = 1;
 				break;
 			}

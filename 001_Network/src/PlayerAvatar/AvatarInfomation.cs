@@ -226,10 +226,10 @@ namespace PlayerAvatar
 			PlayerType	player_type;
 
 			if( fbType == A.u.FB_GOALKEEPER ){
-				body_tex	= GameStateManager.lav.GetGoalKeeperBodyTexture(false);
+				body_tex	= GameStateManager.mBodyTextureManager.GetGoalKeeperBodyTexture(false);
 				player_type = PlayerType.GoalKeeper;
 			} else {
-				body_tex	= GameStateManager.lav.GetFeildPlayerBodyTexture(false);
+				body_tex	= GameStateManager.mBodyTextureManager.GetFeildPlayerBodyTexture(false);
 				player_type = PlayerType.FieldPlayer;
 			}
 

@@ -471,7 +471,7 @@ namespace RentalPlayerSetting
 					info.person = m_Helper.user_footballer.pcData.GetPersonAvatarInfomation();
 					info.uniform = u;
 					AvatarInfomation ia = new AvatarInfomation();
-					ia.SetInfomation(info, GameStateManager.lav.GetGoalKeeperBodyTexture(m_is_union));
+					ia.SetInfomation(info, GameStateManager.mBodyTextureManager.GetGoalKeeperBodyTexture(m_is_union));
 					avatar.mInfomation = ia;
 				}
 				// キーパー以外
@@ -570,7 +570,7 @@ namespace RentalPlayerSetting
 					info.person = m_Helper.user_footballer.pcData.GetPersonAvatarInfomation();
 					info.uniform = u;
 					AvatarInfomation ia = new AvatarInfomation();
-					ia.SetInfomation(info, GameStateManager.lav.GetFeildPlayerBodyTexture(m_is_union));
+					ia.SetInfomation(info, GameStateManager.mBodyTextureManager.GetFeildPlayerBodyTexture(m_is_union));
 					avatar.mInfomation = ia;
 				}
 				
