@@ -3804,25 +3804,25 @@ public partial class ScoutScene : SceneBaseInMenuCommon
 	// 通貨の個数の取得
 	public int GetCostNum(int cost_type)
 	{
-		int num = 0;
+		int costNum = 0;
 		UserData userData = GameStateManager.mUserData.mValue;
 		if (userData != null)
 		{
 			if (cost_type == CostTypeGamePoint)
 			{
-				num = userData.game_point;
+				costNum = userData.game_point;
 			}
 			else if (cost_type == CostTypeMoney)
 			{
-				num = userData.free_money + userData.toll_money;
+				costNum = userData.free_money + userData.toll_money;
 			}
 			else if (cost_type == CostTypeMedal)
 			{
-				num = userData.medal;
+				costNum = userData.medal;
 			}
 		}
 
-		return num;
+		return costNum;
 	}
 
 	// ガチャIDの取得

@@ -457,7 +457,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 		foreach (UserAbroad chk in mUserAbroadData)
 		{
-            bool flag = false;
+            bool found = false;
 			if (chk != null)
 			{
 				Player player = null;
@@ -466,7 +466,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					player = retPlayerList[i];
 					if (chk.user_footballer_id == player.m_OwnedFootballerID)
 					{
-						flag = true;
+						found = true;
 						m_PlayerList.Add(player);
 						retPlayerList.Remove(player);
 						break;
@@ -474,7 +474,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					
 				}
 
-				if (flag)
+				if (found)
 				{
 					continue;
 				}

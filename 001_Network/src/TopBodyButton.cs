@@ -59,14 +59,14 @@ public class TopBodyButton : MonoBehaviour
 	{
 		// A locked area is tinted with the disable colour and shows its lock icon. The button
 		// still takes clicks, so the unlock dialog can appear.
-		bool flag = BelleVoUtility.IsLockedEventArea();
-		Color color = ((!flag) ? e_DefaultColor : e_DisableColor);
+		bool isLocked = BelleVoUtility.IsLockedEventArea();
+		Color color = ((!isLocked) ? e_DefaultColor : e_DisableColor);
 		Graphic[] eImages = e_EventImages;
 		for (int i = 0; i < eImages.Length; i++)
 		{
 			eImages[i].color = color;
 		}
-		e_EventLock.SetActive(flag);
+		e_EventLock.SetActive(isLocked);
 	}
 
 	private void updateArenaButton()
@@ -77,14 +77,14 @@ public class TopBodyButton : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = BelleVoUtility.IsLockedArena();
-		Color color = ((!flag) ? e_DefaultColor : e_DisableColor);
-		Graphic[] array = arena_images;
-		for (int i = 0; i < array.Length; i++)
+		bool isLocked = BelleVoUtility.IsLockedArena();
+		Color color = ((!isLocked) ? e_DefaultColor : e_DisableColor);
+		Graphic[] arenaImages = arena_images;
+		for (int i = 0; i < arenaImages.Length; i++)
 		{
-			array[i].color = color;
+			arenaImages[i].color = color;
 		}
-		arena_lock.SetActive(flag);
+		arena_lock.SetActive(isLocked);
 	}
 
 	public void UpdateLockStatus()

@@ -91,9 +91,9 @@ namespace UnionCup
 				}
 				// A missing total counts as 0 in the text, while the award check below treats it
 				// as not reached.
-				int num = (result.total_guild_get_point == null) ? 0 : result.total_guild_get_point.Value;
+				int totalPoint = (result.total_guild_get_point == null) ? 0 : result.total_guild_get_point.Value;
 				if (eTotalPointText != null) {
-					eTotalPointText.text = string.Format(TextDataManager.Change("MSG_GUILD_B_GUILDCUPPOINT"), num.ToString());
+					eTotalPointText.text = string.Format(TextDataManager.Change("MSG_GUILD_B_GUILDCUPPOINT"), totalPoint.ToString());
 				}
 				if (eTotalPointDetailText != null) {
 					eTotalPointDetailText.text = string.Format(TextDataManager.Change("MSG_GUILD_T_GUILDCUPPOINT_DETAIL"), UnionUtility.GetTotalGuildGetNonBonusPoint(result), UnionUtility.GetTotalGuildGetBonusPoint(result));
@@ -128,15 +128,15 @@ namespace UnionCup
 			UserData value = GameStateManager.mUserData.mValue;
 			// The cup info and ranking buttons appear only for the player's own team;
 			// force_setting hides them even then.
-			bool flag = value != null && guild != null && value.guild_id == guild.guild_id;
+			bool isOwnUnion = value != null && guild != null && value.guild_id == guild.guild_id;
 			if (force_setting) {
-				flag = false;
+				isOwnUnion = false;
 			}
 			if (eCupInfoButton.button != null) {
-				eCupInfoButton.button.gameObject.SetActive(flag);
+				eCupInfoButton.button.gameObject.SetActive(isOwnUnion);
 			}
 			if (eUnionRankingButton.button != null) {
-				eUnionRankingButton.button.gameObject.SetActive(flag);
+				eUnionRankingButton.button.gameObject.SetActive(isOwnUnion);
 			}
 		}
 
