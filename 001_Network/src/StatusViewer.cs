@@ -12,7 +12,7 @@ public class StatusViewer : MonoBehaviour
 	
 	void Awake()
 	{
-		m_statusSet = gameObject.GetComponent<StatusSet>() as StatusSet;
+		m_statusSet = gameObject.GetComponent<StatusSet>();
 	}
 
 	// 能力値の設定
@@ -24,7 +24,7 @@ public class StatusViewer : MonoBehaviour
 		
 		//キーパーかどうかを判定
 		m_player = _player;
-		FieldPlayer fPlayer = m_player.GetComponent<FieldPlayer>() as FieldPlayer;
+		FieldPlayer fPlayer = m_player.GetComponent<FieldPlayer>();
 		// The "&& true" has no effect. Any player without a FieldPlayer component is treated as a
 		// keeper.
 		bool isGKParam = ((null == fPlayer) && true);
@@ -54,7 +54,7 @@ public class StatusViewer : MonoBehaviour
 	// キーパーをセットアップ
 	protected void setupGoalKeeper()
 	{
-		GoalKeeper keeper = m_player.GetComponent<GoalKeeper>() as GoalKeeper;
+		GoalKeeper keeper = m_player.GetComponent<GoalKeeper>();
 		
 		// If there is no GoalKeeper component, the views are switched to keeper mode but no rows
 		// are filled.
