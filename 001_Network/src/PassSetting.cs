@@ -92,15 +92,15 @@ public class PassSetting : MonoBehaviour {
 		e_TextList[(int)TextList.SUB_TITLE].text					= TextDataManager.Change("MSG_SETTINGS_T_MIGRATION_HEADLINE");
 
 		/* テキストコンポーネント取得 */
-		TextList num = TextList.DESCRIPTION;
+		TextList description = TextList.DESCRIPTION;
 		/* 説明文サイズ調整 */
-		if(e_TextList[(int)num] != null) {
+		if(e_TextList[(int)description] != null) {
 			// The description is resized to fit its text, and the scrollbar appears only when the
 			// text is taller than the scroll area.
-			e_TextList[(int)num].rectTransform.sizeDelta = new Vector2(e_TextList[(int)num].rectTransform.sizeDelta.x, e_TextList[(int)num].preferredHeight);
-			e_TextList[(int)num].rectTransform.anchoredPosition = new Vector2(e_TextList[(int)num].rectTransform.anchoredPosition.x, 0);
+			e_TextList[(int)description].rectTransform.sizeDelta = new Vector2(e_TextList[(int)description].rectTransform.sizeDelta.x, e_TextList[(int)description].preferredHeight);
+			e_TextList[(int)description].rectTransform.anchoredPosition = new Vector2(e_TextList[(int)description].rectTransform.anchoredPosition.x, 0);
 			if(e_Scrollbar != null && e_RectTransform != null) {
-				if(e_TextList[(int)num].rectTransform.sizeDelta.y > e_RectTransform.sizeDelta.y) {
+				if(e_TextList[(int)description].rectTransform.sizeDelta.y > e_RectTransform.sizeDelta.y) {
 					e_Scrollbar.gameObject.SetActive(true);
 					e_ScrollRect.verticalNormalizedPosition = 1.0f;
 				}

@@ -210,14 +210,14 @@ public class PositionAdvice : MonoBehaviour
 					{
 						// Tells the dialog whether another page follows, e.g. on page 0 of 2 this
 						// is true.
-						bool flag = currentCount + 1 < length;
+						bool hasNextPage = currentCount + 1 < length;
 						string assistantMessage = GameStateManager.GetAssistantMessage(text);
 						DialogManager.mInstance.CallSecretaryDialog(TextDataManager.Change("MSG_TOP_S_ADVICE"), assistantMessage, delegate(Dialog dialog, int result)
 						{
 							this.m_msgSet = true;
 							this.m_currentCount++;
 							this.procAdviceMessage();
-						}, false, flag);
+						}, false, hasNextPage);
 					}
 				}
 				else
@@ -238,7 +238,7 @@ public class PositionAdvice : MonoBehaviour
 	/// </summary>
 	private Formation.PositionBonus GetHigherAptitudeID(FieldPlayer _player)
 	{
-		int num = 0;
+		int maxAptitude = 0;
 		Formation.PositionBonus result = Formation.PositionBonus.All;
 		if (_player == null)
 		{
@@ -250,9 +250,9 @@ public class PositionAdvice : MonoBehaviour
 		}
 		for (int i = 0; i < 18; i++)
 		{
-			if (num < _player.mAptitude[i])
+			if (maxAptitude < _player.mAptitude[i])
 			{
-				num = _player.mAptitude[i];
+				maxAptitude = _player.mAptitude[i];
 				result = (Formation.PositionBonus)i;
 			}
 		}

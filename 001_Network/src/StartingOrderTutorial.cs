@@ -152,10 +152,10 @@ class StartingOrderTutorial : FormationTutorial
 			// Skips the swap when the saved progress has already reached the team-save flag. A
 			// flag id below zero means the name is unknown, and then the swap is never skipped.
 			int step = GameStateManager.mUserData.mValue.v260_tutorial_status;
-			int flag = TutorialsDataManager.GetIdFromName( this.SkipSwapFlagName );
+			int flagId = TutorialsDataManager.GetIdFromName( this.SkipSwapFlagName );
 
 			// フィールドメンバーの選抜保存は配置変更前に保存しているため、フラグが発っていればスキップ処理
-			if ( (flag >= 0) && ( step >= flag ) )
+			if ( (flagId >= 0) && ( step >= flagId ) )
 			{
 				return true;
 			}
