@@ -28,13 +28,13 @@ public class GradeEffectManage : MonoBehaviour {
 	public void StartEffect( eScoreGrade _grade ) {
 		m_grade = _grade;
 
-		int num = (int)m_grade;
+		int gradeIndex = (int)m_grade;
 
-		if( eGrade[num] != null ) {
-			eGrade[num].SetActive( true );
-			Sound.Play( eGradeSE[num] );
+		if( eGrade[gradeIndex] != null ) {
+			eGrade[gradeIndex].SetActive( true );
+			Sound.Play( eGradeSE[gradeIndex] );
 			if( eGradeAnim != null ) {
-				eGradeAnim.Play( s_animTrigger[ num ] );
+				eGradeAnim.Play( s_animTrigger[ gradeIndex ] );
 			}
 		}
 	}
@@ -43,15 +43,15 @@ public class GradeEffectManage : MonoBehaviour {
 	/// Excellent is used as the default meaning the last grade started, not as a grade to hide.
 	/// </summary>
 	public void ResetEffect( eScoreGrade _grade = eScoreGrade.Excellent ) {
-		int num = 0;
+		int gradeIndex = 0;
 		if( _grade == eScoreGrade.Excellent ) {
-			num = (int)m_grade;
+			gradeIndex = (int)m_grade;
 		} else {
-			num = (int)_grade;
+			gradeIndex = (int)_grade;
 		}
 
-		if( eGrade[num] != null ) {
-			eGrade[num].SetActive( false );
+		if( eGrade[gradeIndex] != null ) {
+			eGrade[gradeIndex].SetActive( false );
 		}
 
 	}

@@ -594,8 +594,8 @@ namespace UnionClient
 			if (e_TextApplicationNumValue != null)
 			{
 				string str3 = TextDataManager.Change("MSG_GUILD_T_APPLYING");
-				int num = GameConstantDataManager.Get("MAX_GUILD_USER_JOIN").intValue;
-				e_TextApplicationNumValue.text = string.Format(str3, m_unionStatusList.Count, num);
+				int maxJoin = GameConstantDataManager.Get("MAX_GUILD_USER_JOIN").intValue;
+				e_TextApplicationNumValue.text = string.Format(str3, m_unionStatusList.Count, maxJoin);
 			}
 		}
 
@@ -721,14 +721,14 @@ namespace UnionClient
 			// 10 = 330. A height at or below the mask height is raised to the mask height and the
 			// scroll bar is hidden. With 0 panels the sum is padding minus spacing, which is also
 			// raised to the mask height.
-			float num = (float)m_panelList.Count * (e_LayoutScrollArea.cellSize.y + e_LayoutScrollArea.spacing.y) - e_LayoutScrollArea.spacing.y;
-			num += (float)e_LayoutScrollArea.padding.top + (float)e_LayoutScrollArea.padding.bottom;
-			if (num <= e_RectTransScrollMask.sizeDelta.y)
+			float contentHeight = (float)m_panelList.Count * (e_LayoutScrollArea.cellSize.y + e_LayoutScrollArea.spacing.y) - e_LayoutScrollArea.spacing.y;
+			contentHeight += (float)e_LayoutScrollArea.padding.top + (float)e_LayoutScrollArea.padding.bottom;
+			if (contentHeight <= e_RectTransScrollMask.sizeDelta.y)
 			{
 				is_enable = false;
-				num = e_RectTransScrollMask.sizeDelta.y;
+				contentHeight = e_RectTransScrollMask.sizeDelta.y;
 			}
-			e_RectTransScrollArea.sizeDelta = new Vector2(e_RectTransScrollArea.sizeDelta.x, num);
+			e_RectTransScrollArea.sizeDelta = new Vector2(e_RectTransScrollArea.sizeDelta.x, contentHeight);
 			setEnableScroll(is_enable);
 			resetScrollPosition();
 		}
