@@ -61,15 +61,15 @@ namespace Login
 				LoginBonusScene.mLoginBonusAll.mComeback != null &&
 				LoginBonusScene.mLoginBonusAll.mComeback.login_comeback_items != null)
 			{
-				int num = LoginBonusScene.mLoginBonusAll.mComeback.login_comeback_items.Count;
+				int count = LoginBonusScene.mLoginBonusAll.mComeback.login_comeback_items.Count;
 
 				//次の行に表示を開始する値
 				int next_line_thrshold = eNextLineThreshold;
-				if (eNextLineThreshold <= num)
+				if (eNextLineThreshold <= count)
 				{
 					// Many items are split into two near-even rows, capped by the threshold; e.g.
 					// threshold 5 and 7 items give 4 per row, 10 items give 5.
-					next_line_thrshold = (num + 1) / 2;
+					next_line_thrshold = (count + 1) / 2;
 					if (eNextLineThreshold < next_line_thrshold)
 					{
 						next_line_thrshold = eNextLineThreshold;
@@ -90,7 +90,7 @@ namespace Login
 
 				//アイテム作成
 				m_items = new List<BonusItem>();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < count; i++)
 				{
 					//行数
 					int current_line = i / next_line_thrshold;
