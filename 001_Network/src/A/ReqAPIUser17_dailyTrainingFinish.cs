@@ -49,20 +49,20 @@ namespace A
 			{
 				// IDictionary.Add throws on a duplicate key, so none of these keys may already be
 				// in the dictionary the base returned.
-				data.Add(c.amj(8567), this.requestKey);
-				data.Add(c.amj(11795), this.trainingId);
+				data.Add(EncodedStringTable.Get(8567), this.requestKey);
+				data.Add(EncodedStringTable.Get(11795), this.trainingId);
 				// Results and status are sent only when present. The server must accept a request
 				// without them.
 				if (this.results != null)
 				{
-					data.Add(c.amj(11844), this.bug<DailyTrainingResult>(this.results));
+					data.Add(EncodedStringTable.Get(11844), this.bug<DailyTrainingResult>(this.results));
 				}
 				if (this.status != null)
 				{
-					data.Add(c.amj(11889), JsonHelper.ToJson(this.status, null));
+					data.Add(EncodedStringTable.Get(11889), JsonHelper.ToJson(this.status, null));
 				}
 				// The count map is added even when null, so the key is always present.
-				data.Add(c.amj(9890), this.countMap);
+				data.Add(EncodedStringTable.Get(9890), this.countMap);
 			}
 			return true;
 		}
@@ -81,7 +81,7 @@ namespace A
 			// rather than null.
 			this.resultBonuses = new List<ResultBonus>();
 			List<object> values = null;
-			if (!ap.btw(data, c.amj(11932), out values))
+			if (!ap.btw(data, EncodedStringTable.Get(11932), out values))
 			{
 				return false;
 			}
@@ -100,17 +100,17 @@ namespace A
 					this.resultBonuses.Add(item);
 				}
 			}
-			if (!ap.btw(data, c.amj(11961), out this.gainedValue))
+			if (!ap.btw(data, EncodedStringTable.Get(11961), out this.gainedValue))
 			{
 				return false;
 			}
-			if (!ap.btw(data, c.amj(12004), out this.totalValue))
+			if (!ap.btw(data, EncodedStringTable.Get(12004), out this.totalValue))
 			{
 				return false;
 			}
 			this.getItems = new List<GetItem>();
 			List<object> values2 = null;
-			if (!ap.btw(data, c.amj(8717), out values2))
+			if (!ap.btw(data, EncodedStringTable.Get(8717), out values2))
 			{
 				return false;
 			}
@@ -127,11 +127,11 @@ namespace A
 					this.getItems.Add(item2);
 				}
 			}
-			if (!ap.btw(data, c.amj(12043), out this.gainedCount))
+			if (!ap.btw(data, EncodedStringTable.Get(12043), out this.gainedCount))
 			{
 				return false;
 			}
-			if (!ap.btw(data, c.amj(12106), out this.totalCount))
+			if (!ap.btw(data, EncodedStringTable.Get(12106), out this.totalCount))
 			{
 				return false;
 			}

@@ -128,7 +128,7 @@ namespace A
                 // Assigning the server is the only path that updates both addresses, so they stay
                 // in step with the active entry.
                 BaseUrl = value.cqh;
-                ApiUrl = BaseUrl + c.amj(7583);
+                ApiUrl = BaseUrl + EncodedStringTable.Get(7583);
             }
         }
 
@@ -233,36 +233,36 @@ namespace A
         /// </summary>
         static ServerSettings()
         {
-            MainServerKey = c.amj(12876);
-            ExtraText1 = c.amj(12899);
-            SecondServerKey = c.amj(12920);
-            ThirdServerKey = c.amj(12945);
-            ExtraText2 = c.amj(12970);
-            MainServerName = c.amj(12997);
-            SecondServerName = c.amj(13052);
-            ThirdServerName = c.amj(13117);
-            ExtraText3 = c.amj(13178);
-            ExtraText4 = c.amj(13285);
-            ExtraText5 = c.amj(13392);
+            MainServerKey = EncodedStringTable.Get(12876);
+            ExtraText1 = EncodedStringTable.Get(12899);
+            SecondServerKey = EncodedStringTable.Get(12920);
+            ThirdServerKey = EncodedStringTable.Get(12945);
+            ExtraText2 = EncodedStringTable.Get(12970);
+            MainServerName = EncodedStringTable.Get(12997);
+            SecondServerName = EncodedStringTable.Get(13052);
+            ThirdServerName = EncodedStringTable.Get(13117);
+            ExtraText3 = EncodedStringTable.Get(13178);
+            ExtraText4 = EncodedStringTable.Get(13285);
+            ExtraText5 = EncodedStringTable.Get(13392);
             DefaultText = string.Empty;
             // Argument order follows the ca constructor: name, kind, then the address and key
             // strings. The shared trailing values are common to every entry.
-            mainServer = new ca(MainServerName, (bz)0, c.amj(13475), c.amj(13482), c.amj(13482), c.amj(13535), MainServerKey, c.amj(13624));
-            server02 = new ca(c.amj(13667), (bz)4, c.amj(13756), c.amj(13773), c.amj(13773), c.amj(13535), c.amj(13870), c.amj(13624));
-            server03 = new ca(c.amj(13905), (bz)4, c.amj(13950), c.amj(13905), c.amj(13905), c.amj(13535), c.amj(13967), c.amj(13624));
-            server04 = new ca(SecondServerName, (bz)2, c.amj(13996), c.amj(14011), c.amj(14088), c.amj(13535), SecondServerKey, c.amj(13624));
-            server05 = new ca(ThirdServerName, (bz)4, c.amj(14161), c.amj(14176), c.amj(14253), c.amj(13535), ThirdServerKey, c.amj(13624));
-            server06 = new ca(c.amj(14330), (bz)4, c.amj(14395), c.amj(14406), c.amj(14253), c.amj(13535), c.amj(14513), c.amj(13624));
-            server07 = new ca(c.amj(14544), (bz)4, c.amj(14609), c.amj(14626), c.amj(14253), c.amj(13535), c.amj(14733), c.amj(13624));
-            server08 = new ca(c.amj(14764), (bz)4, c.amj(14829), c.amj(14846), c.amj(14253), c.amj(13535), c.amj(14953), c.amj(13624));
-            server09 = new ca(c.amj(14984), (bz)4, c.amj(15049), c.amj(15064), c.amj(14253), c.amj(13535), c.amj(15171), c.amj(13624));
-            server10 = new ca(c.amj(15202), (bz)4, c.amj(15267), c.amj(15288), c.amj(14253), c.amj(13535), c.amj(15395), c.amj(13624));
-            server11 = new ca(c.amj(15426), (bz)4, c.amj(15493), c.amj(15526), c.amj(14253), c.amj(13535), c.amj(15593), c.amj(13624));
-            server12 = new ca(c.amj(15632), (bz)4, c.amj(15703), c.amj(15526), c.amj(14253), c.amj(13535), c.amj(15593), c.amj(13624));
-            server13 = new ca(c.amj(15730), (bz)4, c.amj(15819), c.amj(15846), c.amj(14253), c.amj(13535), c.amj(15941), c.amj(13624));
-            PublicServer = new ca(c.amj(15986), (bz)4, c.amj(16003), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16012), c.amj(13624));
-            server15 = new ca(c.amj(16025), (bz)4, c.amj(16088), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16103), c.amj(13624));
-            server16 = new ca(c.amj(16126), (bz)4, c.amj(16199), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16103), c.amj(13624));
+            mainServer = new ca(MainServerName, (bz)0, EncodedStringTable.Get(13475), EncodedStringTable.Get(13482), EncodedStringTable.Get(13482), EncodedStringTable.Get(13535), MainServerKey, EncodedStringTable.Get(13624));
+            server02 = new ca(EncodedStringTable.Get(13667), (bz)4, EncodedStringTable.Get(13756), EncodedStringTable.Get(13773), EncodedStringTable.Get(13773), EncodedStringTable.Get(13535), EncodedStringTable.Get(13870), EncodedStringTable.Get(13624));
+            server03 = new ca(EncodedStringTable.Get(13905), (bz)4, EncodedStringTable.Get(13950), EncodedStringTable.Get(13905), EncodedStringTable.Get(13905), EncodedStringTable.Get(13535), EncodedStringTable.Get(13967), EncodedStringTable.Get(13624));
+            server04 = new ca(SecondServerName, (bz)2, EncodedStringTable.Get(13996), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), SecondServerKey, EncodedStringTable.Get(13624));
+            server05 = new ca(ThirdServerName, (bz)4, EncodedStringTable.Get(14161), EncodedStringTable.Get(14176), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), ThirdServerKey, EncodedStringTable.Get(13624));
+            server06 = new ca(EncodedStringTable.Get(14330), (bz)4, EncodedStringTable.Get(14395), EncodedStringTable.Get(14406), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14513), EncodedStringTable.Get(13624));
+            server07 = new ca(EncodedStringTable.Get(14544), (bz)4, EncodedStringTable.Get(14609), EncodedStringTable.Get(14626), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14733), EncodedStringTable.Get(13624));
+            server08 = new ca(EncodedStringTable.Get(14764), (bz)4, EncodedStringTable.Get(14829), EncodedStringTable.Get(14846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14953), EncodedStringTable.Get(13624));
+            server09 = new ca(EncodedStringTable.Get(14984), (bz)4, EncodedStringTable.Get(15049), EncodedStringTable.Get(15064), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15171), EncodedStringTable.Get(13624));
+            server10 = new ca(EncodedStringTable.Get(15202), (bz)4, EncodedStringTable.Get(15267), EncodedStringTable.Get(15288), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15395), EncodedStringTable.Get(13624));
+            server11 = new ca(EncodedStringTable.Get(15426), (bz)4, EncodedStringTable.Get(15493), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
+            server12 = new ca(EncodedStringTable.Get(15632), (bz)4, EncodedStringTable.Get(15703), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
+            server13 = new ca(EncodedStringTable.Get(15730), (bz)4, EncodedStringTable.Get(15819), EncodedStringTable.Get(15846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15941), EncodedStringTable.Get(13624));
+            PublicServer = new ca(EncodedStringTable.Get(15986), (bz)4, EncodedStringTable.Get(16003), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16012), EncodedStringTable.Get(13624));
+            server15 = new ca(EncodedStringTable.Get(16025), (bz)4, EncodedStringTable.Get(16088), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
+            server16 = new ca(EncodedStringTable.Get(16126), (bz)4, EncodedStringTable.Get(16199), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
             // This order is the order the list is presented in. Duplicate entries are not removed
             // here.
             AvailableServers = new ca[]
@@ -270,7 +270,7 @@ namespace A
                 server05, server04, server15, server16, server02, server13, server03, server11,
                 server12, server06, server07, server08, server09, server10, PublicServer, mainServer
             };
-            CommonText = c.amj(16232);
+            CommonText = EncodedStringTable.Get(16232);
             // LongInterval is 2 minutes and ShortInterval is 10 seconds.
             LongInterval = new TimeSpan(0, 2, 0);
             ShortInterval = new TimeSpan(0, 0, 10);
