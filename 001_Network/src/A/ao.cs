@@ -2,19 +2,19 @@ namespace A
 {
 	/// <summary>
 	/// The endpoints by number: each value is the Network.Api member at that position, named by
-	/// its number or by its endpoint.
+	/// its endpoint.
 	/// </summary>
 	public enum ao
 	{
-		_6 = 6,
-		_7 = 7,
-		_20 = 20,
-		_69 = 69,
-		_70 = 70,
-		_77 = 77,
-		_78 = 78,
-		_168 = 168,
-		_194 = 194,
+		SaveUser = 6,
+		SaveUseAgreement = 7,
+		SaveUserFootballer = 20,
+		SaveUserCupHelperSetting = 69,
+		SaveUserCupHelperFootballer = 70,
+		SaveGuildCupMatch = 77,
+		SaveGuildCupMatchServer = 78,
+		SaveUserActiveDivision = 168,
+		SaveUserContentStatus = 194,
 		TeacherDiscipleSpreadResult = Network.Api.teacher_disciple_spread_result,
 		UseAbroadTicket = Network.Api.aJSON_UAS,
 		UseCoach = Network.Api.aJSON_UCS,

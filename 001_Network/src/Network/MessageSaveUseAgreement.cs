@@ -9,7 +9,7 @@ namespace Network
 	/// </summary>
 	public class MessageSaveUseAgreement : A.ap
 	{
-		public MessageSaveUseAgreement(A.ap.aq callback) : base(A.ao._7, callback)
+		public MessageSaveUseAgreement(A.ap.aq callback) : base(A.ao.SaveUseAgreement, callback)
 		{
 		}
 

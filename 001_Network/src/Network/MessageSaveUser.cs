@@ -32,7 +32,7 @@ namespace Network
 			int? clubPhraseId, int? nicknameId,
 			int? tutorialStatus, long? gameStatus,
 			UniformItemSet fieldUniformItems, UniformItemSet keeperUniformItems, int? assistantItemId, int? language_id)
-			: base(A.ao._6, callback)
+			: base(A.ao.SaveUser, callback)
 		{
 			m_clubName = clubName;
 			m_shortClubName = shortClubName;
@@ -54,7 +54,7 @@ namespace Network
 		/// </summary>
 		public MessageSaveUser(A.ap.aq callback,
 			int? tutorialStatus, long? gameStatus)
-			: base(A.ao._6, callback)
+			: base(A.ao.SaveUser, callback)
 		{
 			m_clubName = null;
 			m_shortClubName = null;

@@ -17,7 +17,7 @@ namespace Network
 		int m_cupHelperUserId5;
 		
 		public MessageSaveUserCupHelperSetting(A.ap.aq callback,
-			int manualMode, int helperUserId1, int helperUserId2, int helperUserId3, int helperUserId4, int helperUserId5) : base(A.ao._69, callback)
+			int manualMode, int helperUserId1, int helperUserId2, int helperUserId3, int helperUserId4, int helperUserId5) : base(A.ao.SaveUserCupHelperSetting, callback)
 		{
 			m_manualMode = manualMode;
 			m_cupHelperUserId1 = helperUserId1;

@@ -18,7 +18,7 @@ namespace Network
 			string _other_user_footballer_name,
 			int? _other_uniform_number,
 			int? _other_protect)
-			: base(A.ao._20, callback)
+			: base(A.ao.SaveUserFootballer, callback)
 		{
 			m_userFootballerId = _user_footballer_id;
 			m_otherUserFootballerName = _other_user_footballer_name;
