@@ -7,7 +7,7 @@ namespace A
 	/// Sends one finished match result and reads back the rewards it earns. A second send reuses
 	/// the same instance state, so build a new message per result.
 	/// </summary>
-	public class bj : ap
+	public class MessageSaveGuildCupMatch : ap
 	{
 		string m_matchKey;
 		int m_value1;
@@ -31,16 +31,16 @@ namespace A
 		List<Experience> m_experiences;
 		aj m_extraData;
 		Dictionary<string, int> m_counts;
-		public List<OwnedFootballerData> cgj;
-		public List<GetItem> cgk;
-		public List<WeekTotalPointAward> cgl;
-		public ResultGetPoint cgm;
-		public UserGuildCupResult cgn;
-		public GuildCupResult cgo;
+		public List<OwnedFootballerData> mOwnedFootballers;
+		public List<GetItem> mGetItems;
+		public List<WeekTotalPointAward> mWeekTotalPointAwards;
+		public ResultGetPoint mResultGetPoint;
+		public UserGuildCupResult mCurrentUserGuildCupResult;
+		public GuildCupResult mCurrentGuildCupResult;
 		cu m_details;
 
 		[global::System.Diagnostics.DebuggerStepThroughAttribute()]
-		public bj(ap.aq callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao.SaveGuildCupMatch, callback)
+		public MessageSaveGuildCupMatch(ap.aq callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao.SaveGuildCupMatch, callback)
 		{
 			this.m_matchKey = matchKey;
 			this.m_value1 = value1;
@@ -211,12 +211,12 @@ namespace A
 			}
 			// The response is parsed in a fixed order and the first failure stops it, leaving
 			// later result fields unset.
-			if (false == ap.bub(data, out this.cgj))
+			if (false == ap.bub(data, out this.mOwnedFootballers))
 			{
 				return false;
 			}
 			List<object> vals = null;
-			// A missing item list is not an error: vals stays null and cgk is left unassigned
+			// A missing item list is not an error: vals stays null and mGetItems is left unassigned
 			// rather than emptied.
 			if (false == ap.btw(data, EncodedStringTable.Get(12291), out vals))
 			{
@@ -224,7 +224,7 @@ namespace A
 			}
 			if (null != vals)
 			{
-				this.cgk = new List<GetItem>();
+				this.mGetItems = new List<GetItem>();
 				for (int i = 0; i < vals.Count; i++)
 				{
 					// A non-dictionary entry becomes null here and is handed to FromJson, which
@@ -235,7 +235,7 @@ namespace A
 					{
 						return false;
 					}
-					this.cgk.Add(value);
+					this.mGetItems.Add(value);
 				}
 			}
 			// vals is cleared so a failed lookup of the award list cannot leave the item list in
@@ -247,7 +247,7 @@ namespace A
 			}
 			if (null != vals)
 			{
-				this.cgl = new List<WeekTotalPointAward>();
+				this.mWeekTotalPointAwards = new List<WeekTotalPointAward>();
 				for (int i = 0; i < vals.Count; i++)
 				{
 					IDictionary item = vals[i] as IDictionary;
@@ -256,20 +256,20 @@ namespace A
 					{
 						return false;
 					}
-					this.cgl.Add(value);
+					this.mWeekTotalPointAwards.Add(value);
 				}
 			}
 			// Points and both cup results are read from their own keys; any that fails to parse
 			// fails the callback.
-			if (false == JsonHelper.FromJson(data, out this.cgm, EncodedStringTable.Get(12357)))
+			if (false == JsonHelper.FromJson(data, out this.mResultGetPoint, EncodedStringTable.Get(12357)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.cgn, EncodedStringTable.Get(12390)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentUserGuildCupResult, EncodedStringTable.Get(12390)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.cgo, EncodedStringTable.Get(12449)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentGuildCupResult, EncodedStringTable.Get(12449)))
 			{
 				return false;
 			}

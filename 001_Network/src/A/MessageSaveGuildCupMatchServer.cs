@@ -4,10 +4,10 @@ using System.Collections.Generic;
 namespace A
 {
 	/// <summary>
-	/// Same request and parsing as bj but with message id _78, six extra detail fields and a
-	/// trailing game result object.
+	/// Same request and parsing as MessageSaveGuildCupMatch but with endpoint SaveGuildCupMatchServer,
+	/// six extra detail fields and a trailing game result object.
 	/// </summary>
-	public class bk : ap
+	public class MessageSaveGuildCupMatchServer : ap
 	{
 		string m_matchKey;
 		int m_value1;
@@ -31,17 +31,17 @@ namespace A
 		List<Experience> m_experiences;
 		aj m_extraData;
 		Dictionary<string, int> m_counts;
-		public List<OwnedFootballerData> chm;
-		public List<GetItem> chn;
-		public List<WeekTotalPointAward> cho;
-		public ResultGetPoint chp;
-		public UserGuildCupResult chq;
-		public GuildCupResult chr;
-		public GameResultData chs;
+		public List<OwnedFootballerData> mOwnedFootballers;
+		public List<GetItem> mGetItems;
+		public List<WeekTotalPointAward> mWeekTotalPointAwards;
+		public ResultGetPoint mResultGetPoint;
+		public UserGuildCupResult mCurrentUserGuildCupResult;
+		public GuildCupResult mCurrentGuildCupResult;
+		public GameResultData mGameResult;
 		cu m_details;
 
 		[global::System.Diagnostics.DebuggerStepThroughAttribute()]
-		public bk(ap.aq callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao.SaveGuildCupMatchServer, callback)
+		public MessageSaveGuildCupMatchServer(ap.aq callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao.SaveGuildCupMatchServer, callback)
 		{
 			this.m_matchKey = matchKey;
 			this.m_value1 = value1;
@@ -212,19 +212,19 @@ namespace A
 			}
 			// Parsing stops at the first failure, so fields read after it keep their previous
 			// values.
-			if (false == ap.bub(data, out this.chm))
+			if (false == ap.bub(data, out this.mOwnedFootballers))
 			{
 				return false;
 			}
 			List<object> vals = null;
-			// A missing item list leaves chn unassigned rather than empty.
+			// A missing item list leaves mGetItems unassigned rather than empty.
 			if (false == ap.btw(data, EncodedStringTable.Get(12291), out vals))
 			{
 				return false;
 			}
 			if (null != vals)
 			{
-				this.chn = new List<GetItem>();
+				this.mGetItems = new List<GetItem>();
 				for (int i = 0; i < vals.Count; i++)
 				{
 					IDictionary item = vals[i] as IDictionary;
@@ -233,7 +233,7 @@ namespace A
 					{
 						return false;
 					}
-					this.chn.Add(value);
+					this.mGetItems.Add(value);
 				}
 			}
 			// Reset so the award lookup starts from null instead of the item list.
@@ -244,7 +244,7 @@ namespace A
 			}
 			if (null != vals)
 			{
-				this.cho = new List<WeekTotalPointAward>();
+				this.mWeekTotalPointAwards = new List<WeekTotalPointAward>();
 				for (int i = 0; i < vals.Count; i++)
 				{
 					IDictionary item = vals[i] as IDictionary;
@@ -253,24 +253,24 @@ namespace A
 					{
 						return false;
 					}
-					this.cho.Add(value);
+					this.mWeekTotalPointAwards.Add(value);
 				}
 			}
-			if (false == JsonHelper.FromJson(data, out this.chp, EncodedStringTable.Get(12357)))
+			if (false == JsonHelper.FromJson(data, out this.mResultGetPoint, EncodedStringTable.Get(12357)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.chq, EncodedStringTable.Get(12390)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentUserGuildCupResult, EncodedStringTable.Get(12390)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.chr, EncodedStringTable.Get(12449)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentGuildCupResult, EncodedStringTable.Get(12449)))
 			{
 				return false;
 			}
 			// The game result is read last; a failure here rejects a response whose other fields
 			// are already filled.
-			if (false == JsonHelper.FromJson(data, out this.chs, EncodedStringTable.Get(11760)))
+			if (false == JsonHelper.FromJson(data, out this.mGameResult, EncodedStringTable.Get(11760)))
 			{
 				return false;
 			}
