@@ -115,16 +115,16 @@ public class BfbCoinBuyDialog : Dialog
 		{
 			if (e_Text != null)
 			{
-				e_Text.text = A.ak.bis(TextDataManager.Change("MSG_MONEY_D_BUYCOMPLETE"), text);
+				e_Text.text = A.CommonUtil.Format(TextDataManager.Change("MSG_MONEY_D_BUYCOMPLETE"), text);
 			}
 			if (e_BfbNumText != null)
 			{
-				e_BfbNumText.text = A.ak.bis(TextDataManager.Change("MSG_SHOP_T_PURCHASE6_BFBCOIN"), bfb_coin);
+				e_BfbNumText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_SHOP_T_PURCHASE6_BFBCOIN"), bfb_coin);
 			}
 			if (e_FreeNumText != null)
 			{
 				// Free coins use the same format key as paid coins.
-				e_FreeNumText.text = A.ak.bis(TextDataManager.Change("MSG_SHOP_T_PURCHASE6_BFBCOIN"), free_coin);
+				e_FreeNumText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_SHOP_T_PURCHASE6_BFBCOIN"), free_coin);
 			}
 		}
 	}

@@ -196,12 +196,12 @@ public class Championship_01_Scene : SceneBaseInMenuCommon
             AmbientLightManager.mInstance.SetAmbientLightFromStadiumID( stadium_id );
 
 			if (eCupNameObj != null) {
-				eCupNameObj.GetComponent<Text> ().text = ak.bis (TextDataManager.Change ("MSG_CUP3D_T_06"), cup_name);
+				eCupNameObj.GetComponent<Text> ().text = CommonUtil.Format (TextDataManager.Change ("MSG_CUP3D_T_06"), cup_name);
 			}
 
 			var userData = GameStateManager.mUserData.mValue;
 			if (eClubNameObj != null) {
-				eClubNameObj.GetComponent<Text> ().text = ak.bis (TextDataManager.Change ("MSG_CUP3D_T_05"), userData.club_name);
+				eClubNameObj.GetComponent<Text> ().text = CommonUtil.Format (TextDataManager.Change ("MSG_CUP3D_T_05"), userData.club_name);
 			}
 
 			if (eEmblemObj != null) {
@@ -425,7 +425,7 @@ public class Championship_01_Scene : SceneBaseInMenuCommon
             eBoardObj.SetActive( true );
             if( null != eBoardAnim )
             {
-                ak.bit( eBoardAnim, BOARD_ANIM_IN );
+                CommonUtil.PlayFromStart( eBoardAnim, BOARD_ANIM_IN );
             }
         }
 

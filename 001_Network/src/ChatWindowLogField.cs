@@ -124,9 +124,9 @@ public class ChatWindowLogField : MonoBehaviour {
 		e_TextRoomName.gameObject.SetActive(true);
 		e_TextMember.gameObject.SetActive(isViewMember);
 		e_TextMemberNum.gameObject.SetActive(isViewMember);
-		e_TextRoomName.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_ROOMNAME"), new object[] { m_roomName });
+		e_TextRoomName.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_ROOMNAME"), new object[] { m_roomName });
 		e_TextMember.text = TextDataManager.Change("MSG_CHAT_T_MEMBER");
-		e_TextMemberNum.text = A.ak.bis(TextDataManager.Change("MSG_COMMON_B_GUILDMEMBERS_NUM_NUM"), new object[] { m_unionMemberNum });
+		e_TextMemberNum.text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_B_GUILDMEMBERS_NUM_NUM"), new object[] { m_unionMemberNum });
 		
 		initializeWindow();
 	}
@@ -327,7 +327,7 @@ public class ChatWindowLogField : MonoBehaviour {
 			case ChatLogData.EventType.UserText:
 				{
 					var payload = log.m_Data.Payload.ToUserTextPayload();
-					logObj.e_TimeStampText.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_LOGDAY"), new object[] { log.m_Data.TimeStampText });
+					logObj.e_TimeStampText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_LOGDAY"), new object[] { log.m_Data.TimeStampText });
 					logObj.e_CommentText.text = payload.Text;
 					logObj.m_IsViewNewIcon = log.m_Data.IsUnread;
 					logObj.e_NewIconObj.SetActive(logObj.m_IsViewNewIcon && m_isFlushNewIcon);
@@ -348,9 +348,9 @@ public class ChatWindowLogField : MonoBehaviour {
 						chatName = partner.short_club_name;
 					}
 					GameCommonManager.SetEmblemItemImage(logObj.e_EmblemRect.gameObject, eid, true); 
-					logObj.e_ClubNameText.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_LOGNAME"), new object[] { clubName });
-					logObj.e_ClubNameText.text += A.ak.bis(TextDataManager.Change("MSG_CHAT_T_LOGCHATNAME"), new object[] { chatName });
-					logObj.e_TimeStampText.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_LOGDAY"), new object[] { log.m_Data.TimeStampText });
+					logObj.e_ClubNameText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_LOGNAME"), new object[] { clubName });
+					logObj.e_ClubNameText.text += A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_LOGCHATNAME"), new object[] { chatName });
+					logObj.e_TimeStampText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_LOGDAY"), new object[] { log.m_Data.TimeStampText });
 					logObj.e_CommentText.text = payload.Text;
 					logObj.m_IsViewNewIcon = log.m_Data.IsUnread;
 					logObj.e_NewIconObj.SetActive(logObj.m_IsViewNewIcon && m_isFlushNewIcon);
@@ -362,7 +362,7 @@ public class ChatWindowLogField : MonoBehaviour {
 					var payload = log.m_Data.Payload.ToSystemTextPayload();
 					logObj.e_TimeStampText.color = payload.Color;
 					logObj.e_CommentText.color = payload.Color;
-					logObj.e_TimeStampText.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_LOGDAY"), new object[] { log.m_Data.TimeStampText });
+					logObj.e_TimeStampText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_LOGDAY"), new object[] { log.m_Data.TimeStampText });
 					logObj.e_CommentText.text = payload.Text;
 					logObj.m_IsViewNewIcon = false;
 					logObj.e_NewIconObj.SetActive(logObj.m_IsViewNewIcon);

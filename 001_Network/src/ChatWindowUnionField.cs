@@ -76,7 +76,7 @@ public class ChatWindowUnionField : MonoBehaviour {
 		}
 		var val = roomData.Unread;
 		e_UnionObject.e_NewAraival.SetActive(val > 0);
-		e_UnionObject.e_TextNewArrival.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_B_NEWMSG"), new object[] { val.ToString() });
+		e_UnionObject.e_TextNewArrival.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_B_NEWMSG"), new object[] { val.ToString() });
 	}
 
 	public void UpdateInfo()
@@ -102,7 +102,7 @@ public class ChatWindowUnionField : MonoBehaviour {
 		// 初期化しておく
 		e_UnionObject.e_Emblem.SetActive(false);
 		e_UnionObject.e_Nationality.SetActive(false);
-		this.e_UnionObject.e_TextClubName.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_FRIENDNAME"), new object[] { GameStateManager.mUserData.mValue.guild_name ?? string.Empty });
+		this.e_UnionObject.e_TextClubName.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_FRIENDNAME"), new object[] { GameStateManager.mUserData.mValue.guild_name ?? string.Empty });
 		
 		e_UnionObject.e_TextLastLoginBase.SetActive(false);
 		e_UnionObject.e_TextLastLogin.gameObject.SetActive(false);
@@ -135,14 +135,14 @@ public class ChatWindowUnionField : MonoBehaviour {
 
 		var val = roomData.Unread;
 		e_UnionObject.e_NewAraival.SetActive(val > 0);
-		e_UnionObject.e_TextNewArrival.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_B_NEWMSG"), new object[] { val.ToString() });
+		e_UnionObject.e_TextNewArrival.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_B_NEWMSG"), new object[] { val.ToString() });
 	}
 
 	private void updateTime()
 	{
 		e_UnionObject.e_TextLastLoginBase.SetActive(true);
 		e_UnionObject.e_TextLastLogin.gameObject.SetActive(true);
-		e_UnionObject.e_TextLastLogin.text = A.ak.bis(TextDataManager.Change("MSG_CHAT_T_FRIENDLOGINDAY"), new object[] { roomData.TimeStampText });
+		e_UnionObject.e_TextLastLogin.text = A.CommonUtil.Format(TextDataManager.Change("MSG_CHAT_T_FRIENDLOGINDAY"), new object[] { roomData.TimeStampText });
 	}
 	#endregion
 }

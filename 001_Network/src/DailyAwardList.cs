@@ -267,7 +267,7 @@ public class DailyAwardList : MonoBehaviour {
 				reach_val   = this.e_TotalScore;
 				break;
 			}
-			sMessageID = A.ak.bis( sMessageID, point );
+			sMessageID = A.CommonUtil.Format( sMessageID, point );
 			panel.SetScoreText( sMessageID );
 
 			sMessageID = this.GetItemName( target_type, target_id, target_value, CoachIncreaseLimit, CoachRankupLimit );
@@ -377,7 +377,7 @@ public class DailyAwardList : MonoBehaviour {
 			if( fData != null )
 			{
 				string sPlayerName = TextDataManager.Change( "MSG_COMMON_T_PLAYERNAME" );
-				settext = A.ak.bis( sPlayerName, fData.name, fData.playing_year );
+				settext = A.CommonUtil.Format( sPlayerName, fData.name, fData.playing_year );
 			}
 			break;
 
@@ -429,14 +429,14 @@ public class DailyAwardList : MonoBehaviour {
 				// 通常アイテム名
 				string sItemName = "MSG_DAILY_T_AWARDITEM";
 				sItemName = TextDataManager.Change( sItemName );
-				sItemName = A.ak.bis( sItemName, data.name );
+				sItemName = A.CommonUtil.Format( sItemName, data.name );
 
 				// 数があれば数分を後ろにつけておく
 				if( target_cnt > 0 )
 				{
 					string sItemNum = "MSG_DAILY_T_AWARDITEMMANY";
 					sItemNum = TextDataManager.Change( sItemNum );
-					sItemNum = A.ak.bis( sItemNum, target_cnt );
+					sItemNum = A.CommonUtil.Format( sItemNum, target_cnt );
 					sItemName += sItemNum;
 				}
 

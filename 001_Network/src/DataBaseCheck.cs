@@ -19,8 +19,8 @@ public class DataBaseCheck : BellevoSingletonMonoBehaviour<DataBaseCheck>
     public void Failed()
     {
         m_isFailed = true;
-        // The message text is formatted by A.ak.bis with 25000 as its argument.
-        m_failedString = A.ak.bis(TextDataManager.Change("MSG_MASTERGET_D_ERROR_KEYNOTFOUND"), 25000);
+        // The message text is formatted by A.CommonUtil.Format with 25000 as its argument.
+        m_failedString = A.CommonUtil.Format(TextDataManager.Change("MSG_MASTERGET_D_ERROR_KEYNOTFOUND"), 25000);
     }
 
     void Update()

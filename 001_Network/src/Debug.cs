@@ -68,9 +68,9 @@ public static class Debug
 			UnityEngine.Debug.LogFormat( format, args );
 			if( LogFileIsWritable() )
 			{
-				// The file copy is formatted by A.ak.bis while the console copy uses Unity's
+				// The file copy is formatted by A.CommonUtil.Format while the console copy uses Unity's
 				// formatter.
-				LogFile.GetInstance().Write( m_info_tag + A.ak.bis( format, args ) );
+				LogFile.GetInstance().Write( m_info_tag + A.CommonUtil.Format( format, args ) );
 			}
 		}
 	}
@@ -84,7 +84,7 @@ public static class Debug
 			UnityEngine.Debug.LogFormat( context, format, args );
 			if( LogFileIsWritable() )
 			{
-				LogFile.GetInstance().Write( m_info_tag + A.ak.bis( format, args ) );
+				LogFile.GetInstance().Write( m_info_tag + A.CommonUtil.Format( format, args ) );
 			}
 		}
 	}
@@ -133,7 +133,7 @@ public static class Debug
             UnityEngine.Debug.LogErrorFormat( tag, args );
 			if( LogFileIsWritable() )
 			{
-				LogFile.GetInstance().Write( m_error_tag + A.ak.bis( tag, args ) );
+				LogFile.GetInstance().Write( m_error_tag + A.CommonUtil.Format( tag, args ) );
 			}
 		}
 	}
@@ -149,7 +149,7 @@ public static class Debug
             UnityEngine.Debug.LogErrorFormat( context, tag, args );
 			if( LogFileIsWritable() )
 			{
-				LogFile.GetInstance().Write( m_error_tag + A.ak.bis( tag, args ) );
+				LogFile.GetInstance().Write( m_error_tag + A.CommonUtil.Format( tag, args ) );
 			}
 		}
 	}
@@ -197,7 +197,7 @@ public static class Debug
             UnityEngine.Debug.LogWarningFormat( tag, args );
 			if( LogFileIsWritable() )
 			{
-				LogFile.GetInstance().Write( m_warning_tag + A.ak.bis( tag, args ) );
+				LogFile.GetInstance().Write( m_warning_tag + A.CommonUtil.Format( tag, args ) );
 			}
 		}
 	}
@@ -213,7 +213,7 @@ public static class Debug
             UnityEngine.Debug.LogWarningFormat( context, tag, args );
 			if( LogFileIsWritable() )
 			{
-				LogFile.GetInstance().Write( m_warning_tag + A.ak.bis( tag, args ) );
+				LogFile.GetInstance().Write( m_warning_tag + A.CommonUtil.Format( tag, args ) );
 			}
 		}
 	}

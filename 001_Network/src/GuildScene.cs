@@ -446,7 +446,7 @@ public class GuildScene : SceneBaseInMenuCommon
 			case INTERNAL_STATE.INIT:
 				// Clear any earlier answer so a stale 0 does not close this dialog at once.
 				m_dialog_result = -1;
-				DialogManager.mInstance.CallAppliDialogBase( A.ak.bis( TextDataManager.Change("MSG_GUILD_D_GUILDTOP1"), SaveDataManager.Data.m_FiredGuildName ) , BaseDialog.ButtonType.Ok, CallBackDialogCommon);
+				DialogManager.mInstance.CallAppliDialogBase( A.CommonUtil.Format( TextDataManager.Change("MSG_GUILD_D_GUILDTOP1"), SaveDataManager.Data.m_FiredGuildName ) , BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			
@@ -711,15 +711,15 @@ public class GuildScene : SceneBaseInMenuCommon
 				// any other state, no dialog opens and m_dialog_result stays -1.
 				if (m_prev_state == STATE.FREE_SEARCH)
 				{
-					DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDERROR")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
+					DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDERROR")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 				}
 				else if (m_prev_state == STATE.FREE_OFFER)
 				{
-					DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT7")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
+					DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT7")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 				}
 				else if (m_prev_state == STATE.FREE_LAUNCH)
 				{
-					DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GUILD_D_ALREADYGUILDJOIN")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
+					DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_ALREADYGUILDJOIN")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 				}
 
 				m_internal_state = GuildScene.INTERNAL_STATE.MAIN;

@@ -59,7 +59,7 @@ public class HelpToggleButton : MonoBehaviour
 		updateArrow();
 
 		if( eAnimator != null ) {
-			A.ak.biu( eAnimator.gameObject, "Open", !eAnimator.GetBool("Open") );
+			A.CommonUtil.SetAnimatorBool( eAnimator.gameObject, "Open", !eAnimator.GetBool("Open") );
 		}
 		else if( eLabelToggle!=null ) {
 			eLabelToggle.UpdateView();

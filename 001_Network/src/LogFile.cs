@@ -45,7 +45,7 @@ public class LogFile : MonoBehaviour
 		DontDestroyOnLoad( gameObject );
 		m_instance = this;
 
-		string directory = A.ak.bhg();
+		string directory = A.CommonUtil.GetLogDirectory();
 		if( !Directory.Exists( directory ) )
 		{
 			Directory.CreateDirectory( directory );

@@ -105,7 +105,7 @@ public class MasterSaveLoadAsync : MonoBehaviour
             {
                 byte[] readBin = stream.ToArray();
                 // With encrypt false the stream bytes are written unchanged.
-                if (encrypt) readBin = A.ak.bhp(readBin);
+                if (encrypt) readBin = A.CommonUtil.Encrypt(readBin);
 
                 // FileMode.Create truncates an existing file, so a save always replaces the whole
                 // file.
@@ -165,9 +165,9 @@ public class MasterSaveLoadAsync : MonoBehaviour
             try
             {
                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
-                // A read buffer of size A.ak.biz(); the loop copies the file in chunks until Read
+                // A read buffer of size A.CommonUtil.GetReadBufferSize(); the loop copies the file in chunks until Read
                 // returns 0.
-                var buffer = new byte[A.ak.biz()];
+                var buffer = new byte[A.CommonUtil.GetReadBufferSize()];
                 int read;
                 while ((read = ws.Read(buffer, 0, buffer.Length)) > 0)
                 {
@@ -232,10 +232,10 @@ public class MasterSaveLoadAsync : MonoBehaviour
         bool is_success = false;
         byte[] decode_bin = null;
         try
-        {   //  必要に応じてA.ak.bhqでデコードする
+        {   //  必要に応じてA.CommonUtil.Decryptでデコードする
             if (decode)
             {
-                A.ak.bhq(bin, (r) => { decode_bin = r; }, (r) => { is_success = r; });
+                A.CommonUtil.Decrypt(bin, (r) => { decode_bin = r; }, (r) => { is_success = r; });
                 // The bytes are removed after a decode attempt, so each loaded file can be decoded
                 // only once without reloading.
                 m_sourceDatas.Remove(filename); //  不要になったので削除

@@ -47,10 +47,10 @@ public class PanelInfo : ProfileInfo {
 		// year goes into the same template.
 		string nameTmp		= TextDataManager.Change("MSG_COMMON_T_PLAYERNAME");
 		if (m_player.mUserFootballerName != null) {
-			eNameText.text = A.ak.bis(nameTmp, m_player.mUserFootballerName, m_player.mPlayingYear);
+			eNameText.text = A.CommonUtil.Format(nameTmp, m_player.mUserFootballerName, m_player.mPlayingYear);
 		}
 		else {
-			eNameText.text = A.ak.bis(nameTmp, m_player.mName, m_player.mPlayingYear);
+			eNameText.text = A.CommonUtil.Format(nameTmp, m_player.mName, m_player.mPlayingYear);
 		}
 	}
 
@@ -87,7 +87,7 @@ public class PanelInfo : ProfileInfo {
 		}		
 
 		string nameTmp		= TextDataManager.Change("MSG_PLAYERLIST_T_PLAYER_INFO_02_NUM");
-		eLv.text = TextDataManager.Change("MSG_PLAYERLIST_T_PLAYER_INFO_02") + A.ak.bis(nameTmp, _player.mCurrentLevel.ToString());
+		eLv.text = TextDataManager.Change("MSG_PLAYERLIST_T_PLAYER_INFO_02") + A.CommonUtil.Format(nameTmp, _player.mCurrentLevel.ToString());
 	}
 
 	// トータル値表示.
@@ -116,7 +116,7 @@ public class PanelInfo : ProfileInfo {
 			if (total.Length > 0)
 			{
 				string nameFoward = TextDataManager.Change("MSG_PLAYERLIST_T_PLAYER_INFO_06");
-				eTotal.text = A.ak.bis(nameFoward, total);
+				eTotal.text = A.CommonUtil.Format(nameFoward, total);
 			}
 		}
 	}
@@ -126,7 +126,7 @@ public class PanelInfo : ProfileInfo {
         if (eAwake != null)
         {
 			string nameFoward = TextDataManager.Change("MSG_PLAYERLIST_T_PLAYER_INFO_AWAKE");
-			eAwake.text = A.ak.bis(nameFoward, _player.mAwakeLevel.ToString());
+			eAwake.text = A.CommonUtil.Format(nameFoward, _player.mAwakeLevel.ToString());
 			eAwake.gameObject.SetActive(_player.mAwakeLevel > 0);
 		}
 	}

@@ -85,7 +85,7 @@ public class PassSetting : MonoBehaviour {
 		e_TextList[(int)TextList.DESCRIPTION].text					= TextDataManager.Change("MSG_SETTINGS_T_24");
 		e_TextList[(int)TextList.SUB_HEAD_LINE_SUPERVISER].text		= TextDataManager.Change("MSG_SETTINGS_T_22");
 		e_TextList[(int)TextList.SUB_HEAD_LINE_PASSWORD].text		= TextDataManager.Change("MSG_SETTINGS_T_23");
-		e_TextList[(int)TextList.ID].text							= A.ak.bis(TextDataManager.Change("MSG_COMMON_T_USERNUMBER"), userData.invitation_id);
+		e_TextList[(int)TextList.ID].text							= A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_USERNUMBER"), userData.invitation_id);
 		e_TextList[(int)TextList.BUTTON_OK].text					= TextDataManager.Change("MSG_COMMON_B_OK");
 		e_TextList[(int)TextList.BUTTON_CLOSE].text					= TextDataManager.Change("MSG_SETTINGS_B_08");
 		e_TextList[(int)TextList.ATTENTION].text					= TextDataManager.Change("MSG_SETTINGS_T_SUPPLEMENT");
@@ -246,7 +246,7 @@ public class PassSetting : MonoBehaviour {
 					break;
 				/* ブラックリスト */
 				case Network.StatusCode.TERMINAL_CHANGE_BLACKLIST:
-					DialogManager.mInstance.CallAppliDialogError(A.ak.bis(TextDataManager.Change("MSG_ERROR_94"), (int)Network.StatusCode.TERMINAL_CHANGE_BLACKLIST), BaseDialog.ButtonType.Ok, (Dialog dialog, int result)=>{
+					DialogManager.mInstance.CallAppliDialogError(A.CommonUtil.Format(TextDataManager.Change("MSG_ERROR_94"), (int)Network.StatusCode.TERMINAL_CHANGE_BLACKLIST), BaseDialog.ButtonType.Ok, (Dialog dialog, int result)=>{
 						e_InputField.text		= string.Empty;
 						closeDialog();
 						// On a blacklist result the dialog is closed and the game returns to the
@@ -296,7 +296,7 @@ public class PassSetting : MonoBehaviour {
 	 *	@brief パスワードを表示させるメッセージ.
 	 */
 	private void valueMessage(string msg, string str) {
-		DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change(msg), str), BaseDialog.ButtonType.Ok, (Dialog dialog, int result)=>{},true,null,false,TextAnchor.UpperCenter);
+		DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change(msg), str), BaseDialog.ButtonType.Ok, (Dialog dialog, int result)=>{},true,null,false,TextAnchor.UpperCenter);
 	}
 
 	/*
@@ -323,7 +323,7 @@ public class PassSetting : MonoBehaviour {
 		// The cast truncates toward zero, so 39.9 minutes shows as 39; a time already past gives
 		// zero or a negative value.
 		int minute				= (int)ts.TotalMinutes;
-		DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_009"), minute), BaseDialog.ButtonType.Ok, (Dialog dialog, int result)=>{},true,null,false,TextAnchor.UpperCenter);
+		DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_CHANGEUSERTERMINALERROR_D_009"), minute), BaseDialog.ButtonType.Ok, (Dialog dialog, int result)=>{},true,null,false,TextAnchor.UpperCenter);
 	}
 
 }

@@ -400,7 +400,7 @@ public class PcFootballerData : CommonFootballerData
 
       // The generator is reseeded from the player id before any draws. Every stage after this
       // consumes the same sequence, so the order of the three stage calls must not change.
-      A.ak.an.lbl = A.ak.an.bjd + (uint)pc_data.id;
+      A.CommonUtil.AbilityRandom.Seed = A.CommonUtil.AbilityRandom.SEED_BASE + (uint)pc_data.id;
 
       decimal[] allocated_abilities = null;
       int[] continous_initial_abilities = null;
@@ -440,7 +440,7 @@ public class PcFootballerData : CommonFootballerData
         footballer_sum += abilities[i];
       }
 
-      A.ak.an.lbl = A.ak.an.bjd + (uint)pc_data.id;
+      A.CommonUtil.AbilityRandom.Seed = A.CommonUtil.AbilityRandom.SEED_BASE + (uint)pc_data.id;
 
       decimal ability_rise_ratio = (decimal)dto.ability_rise_ratio;
 
@@ -491,7 +491,7 @@ public class PcFootballerData : CommonFootballerData
 
         // This picks a skill with probability proportional to its remaining base value, by walking
         // the cumulative sum until it passes a random value in the range 0 to sum-1.
-        uint target = A.ak.an.bjh() % (uint)footballer_sum;
+        uint target = A.CommonUtil.AbilityRandom.Next() % (uint)footballer_sum;
 
         int sum = 0;
         int target_index = 0;
@@ -697,7 +697,7 @@ public class PcFootballerData : CommonFootballerData
         continue;
       }
 
-      uint target = A.ak.an.bjh() % (uint)onlyValue_abilitySum;
+      uint target = A.CommonUtil.AbilityRandom.Next() % (uint)onlyValue_abilitySum;
 
       int sum = 0;
       int target_index = 0;
@@ -775,7 +775,7 @@ public class PcFootballerData : CommonFootballerData
     int leveled_sum = (int)((decimal)onlyValue_abilitySum * ability_rise_ratio);
     for (; leveled_sum > 0; --leveled_sum)
     {
-      A.ak.an.bjh();
+      A.CommonUtil.AbilityRandom.Next();
     }
 
     allocated_abilities = new decimal[max_abilities_num];

@@ -171,7 +171,7 @@ public class PlayerList : MonoBehaviour
 		var length = filtering ? playerLength : dat.footballer_cnt_max;
 
 		string nameFoward = TextDataManager.Change("MSG_COMMON_T_PLAYERNUMBER");
-		eTotalPlayer.text = A.ak.bis(nameFoward, num.ToString(), length.ToString());
+		eTotalPlayer.text = A.CommonUtil.Format(nameFoward, num.ToString(), length.ToString());
 		eTotalPlayer.color = (filtering) ? Color.yellow : Color.white;
 	}
 

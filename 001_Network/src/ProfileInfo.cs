@@ -82,7 +82,7 @@ public class ProfileInfo : MonoBehaviour
             strName = m_player.mName;
         }
 
-        eNameText.text = A.ak.bis(strFormat, strName, m_player.mPlayingYear);
+        eNameText.text = A.CommonUtil.Format(strFormat, strName, m_player.mPlayingYear);
     }
 
     protected virtual void SetRarityType()

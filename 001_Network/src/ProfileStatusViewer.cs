@@ -94,7 +94,7 @@ public class ProfileStatusViewer : StatusViewer
             if (string.IsNullOrEmpty(strTotal) == false)
             {
                 string strFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_STUTAS_SUM_NUM");
-                eTotalPtText.text = A.ak.bis(strFormat, strTotal);
+                eTotalPtText.text = A.CommonUtil.Format(strFormat, strTotal);
             }
 
             if (eBonusPtText != null)
@@ -118,7 +118,7 @@ public class ProfileStatusViewer : StatusViewer
                 if (bActive)
                 {
                     string strFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_STUTAS_SUM_NUM");
-                    eBonusPtText.text = A.ak.bis(strFormat, bonusPt.ToString());
+                    eBonusPtText.text = A.CommonUtil.Format(strFormat, bonusPt.ToString());
                     eBonusPtText.color = A.co.drs;
                 }
 

@@ -240,7 +240,7 @@ public class RemainingTime : MonoBehaviourBase
         // 基底テキストが用意されており、残り時間のテキストと組み合わせた形で表示
         if( m_baseText != null )
         { // C# の string.Format()メソッドをC++互換の記述が可能にする拡張追加済
-            m_textObject.text = A.ak.bis( m_baseText, _remain_text );
+            m_textObject.text = A.CommonUtil.Format( m_baseText, _remain_text );
         }
 
         else  // 貰ったテキストのみで表示
@@ -509,35 +509,35 @@ public class RemainingTime : MonoBehaviourBase
             else if( remaining_type == RemainingType.DETAIL_MINUTE && remain_time.TotalDays >= sRemainingTimeMatchOverFixedDay  )
             {
                 //残日数が〇〇日以上の時は固定文言を差し込む
-                _remain_text = A.ak.bis( TextDataManager.Change( "MSG_REMAININGTIME_T_OVER_FIXED_DAY" ), sRemainingTimeMatchOverFixedDay );
+                _remain_text = A.CommonUtil.Format( TextDataManager.Change( "MSG_REMAININGTIME_T_OVER_FIXED_DAY" ), sRemainingTimeMatchOverFixedDay );
             }
             else if( REMANING_TABLE[_index].days > 0 && remain_time.TotalDays >= REMANING_TABLE[_index].days )
             {
                 // Rounded up to the next day, so 2.3 days shows as 3 and exactly 2 days also shows
                 // as 3.
                 int days = (int)remain_time.TotalDays + 1;
-                if( days_text != null ) { _remain_text = A.ak.bis( days_text, days  ); }
-                else                    { _remain_text = A.ak.bis( TextDataManager.Change( "MSG_COMMON_DAYSLEFT" ), days  ); }
+                if( days_text != null ) { _remain_text = A.CommonUtil.Format( days_text, days  ); }
+                else                    { _remain_text = A.CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_DAYSLEFT" ), days  ); }
             }
             else if( REMANING_TABLE[_index].hours > 0 && remain_time.TotalHours >= REMANING_TABLE[_index].hours )
             {
                 // Whole hours are cut down, so 1 h 59 min shows as 1.
-                if( hours_text != null ) { _remain_text = A.ak.bis( hours_text, (int)remain_time.TotalHours ); }
-                else                     { _remain_text = A.ak.bis( TextDataManager.Change( "MSG_COMMON_TIMESLEFT" ), (int)remain_time.TotalHours ); }
+                if( hours_text != null ) { _remain_text = A.CommonUtil.Format( hours_text, (int)remain_time.TotalHours ); }
+                else                     { _remain_text = A.CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_TIMESLEFT" ), (int)remain_time.TotalHours ); }
             }
             else if( remaining_type == RemainingType.ABOUT_TIME ||
                      ( remaining_type == RemainingType.DETAIL_MINUTE && remain_time.TotalMinutes >= 1 ) )
             {
-                if( time_text != null ) { _remain_text = A.ak.bis( time_text,  (int)remain_time.TotalMinutes ); }
-                else                    { _remain_text = A.ak.bis( TextDataManager.Change( "MSG_COMMON_MINUTESLEFT" ), (int)remain_time.TotalMinutes ); }
+                if( time_text != null ) { _remain_text = A.CommonUtil.Format( time_text,  (int)remain_time.TotalMinutes ); }
+                else                    { _remain_text = A.CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_MINUTESLEFT" ), (int)remain_time.TotalMinutes ); }
             }
         }
         if( _remain_text == null )
         {
             // Other cases fall back to hours, minutes and seconds, and DETAIL_MINUTE always uses
             // the common format here.
-            if( time_text != null && remaining_type != RemainingType.DETAIL_MINUTE ) { _remain_text = A.ak.bis( time_text,  (int)remain_time.TotalHours, remain_time.Minutes, remain_time.Seconds ); }
-            else { _remain_text = A.ak.bis( TextDataManager.Change( "MSG_COMMON_TIMEDISPLAY" ),  (int)remain_time.TotalHours, remain_time.Minutes, remain_time.Seconds ); }
+            if( time_text != null && remaining_type != RemainingType.DETAIL_MINUTE ) { _remain_text = A.CommonUtil.Format( time_text,  (int)remain_time.TotalHours, remain_time.Minutes, remain_time.Seconds ); }
+            else { _remain_text = A.CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_TIMEDISPLAY" ),  (int)remain_time.TotalHours, remain_time.Minutes, remain_time.Seconds ); }
         }
 
         return _remain_text;    

@@ -106,7 +106,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 
 
 		if (e_CostText != null) {
-			string cost_str = A.ak.bis (TextDataManager.Change("MSG_STUDYABROAD_T_USETICKET_NUM"), m_Cost);
+			string cost_str = A.CommonUtil.Format (TextDataManager.Change("MSG_STUDYABROAD_T_USETICKET_NUM"), m_Cost);
 			// When m_IsEnoughCost is true the cost blinks in red and wins over the special yellow
 			// case.
 			if (m_IsEnoughCost) {
@@ -132,7 +132,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 				TimeSpan time = TimeSpan.FromMinutes(m_TimeMin);
 				time_str = RemainingTime.GetString(RemainingTime.RemainingType.ALWAYS, time, null, null, null);
 			}
-			string time_str2 = A.ak.bis (TextDataManager.Change ("MSG_STUDYABROAD_T_TIMELIMIT_NUM"), time_str);
+			string time_str2 = A.CommonUtil.Format (TextDataManager.Change ("MSG_STUDYABROAD_T_TIMELIMIT_NUM"), time_str);
 			if (m_IsSpecialTime) {
 				e_TimeBlinkObject.SetActive (true);
 				e_TimeText.gameObject.SetActive (false);
@@ -146,7 +146,7 @@ public class StudyAbroadExpWindow : TrainingExpWindow
 		}
 		
 		if (e_RateText != null) {
-			string rate_str = A.ak.bis (TextDataManager.Change ("MSG_STUDYABROAD_T_RATENUM"), m_Rate);
+			string rate_str = A.CommonUtil.Format (TextDataManager.Change ("MSG_STUDYABROAD_T_RATENUM"), m_Rate);
 			if (m_IsSpecialRate) {
 				e_RateBlinkObject.SetActive (true);
 				e_RateText.gameObject.SetActive (false);

@@ -103,9 +103,9 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 
 		//名前と年齢		
 		if (m_player.mUserFootballerName != null ) {
-			eNameText.text = A.ak.bis (str, m_player.mUserFootballerName, m_player.mPlayingYear);
+			eNameText.text = A.CommonUtil.Format (str, m_player.mUserFootballerName, m_player.mPlayingYear);
 		} else {
-			eNameText.text = A.ak.bis (str, m_player.mName, m_player.mPlayingYear);
+			eNameText.text = A.CommonUtil.Format (str, m_player.mName, m_player.mPlayingYear);
 		}
 	}
 	
@@ -199,7 +199,7 @@ public class StudyAbroadPlayerData : TrainingPlayerDetail
 			
 			int level = GetUnlockLevel(e_SlotNo);
 			string str = "MSG_STUDYABROAD_T_OPENLEVEL";
-			str = A.ak.bis (TextDataManager.Change (str), level);
+			str = A.CommonUtil.Format (TextDataManager.Change (str), level);
 			e_CourseText.text = str;
 			e_CourseText.gameObject.SetActive (true);
 			

@@ -400,7 +400,7 @@ public class TradeConditionPanel : MonoBehaviour
     void setPlayerLevel( int level )
     {
         if(e_TextPlayerLevelValue != null){
-            e_TextPlayerLevelValue.text = ak.bis( TextDataManager.Change( "MSG_COMMON_T_LEVELNUM" ), level );
+            e_TextPlayerLevelValue.text = CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_T_LEVELNUM" ), level );
         }
     }
     
@@ -410,7 +410,7 @@ public class TradeConditionPanel : MonoBehaviour
     void setPlayerLevelLimit( int limit )
     {
         if(e_TextPlayerLevelLimit != null){
-            e_TextPlayerLevelLimit.text = ak.bis( TextDataManager.Change( "MSG_TRADE_T_LIMITUPPER" ), limit );
+            e_TextPlayerLevelLimit.text = CommonUtil.Format( TextDataManager.Change( "MSG_TRADE_T_LIMITUPPER" ), limit );
             // The text is filled in but always kept hidden.
             e_TextPlayerLevelLimit.gameObject.SetActive( false );
         }
@@ -422,7 +422,7 @@ public class TradeConditionPanel : MonoBehaviour
     void setPlayerNameAndYear( string name, string year )
     {
         if(e_TextPlayerNameAndYear != null){
-            e_TextPlayerNameAndYear.text = ak.bis(
+            e_TextPlayerNameAndYear.text = CommonUtil.Format(
                 TextDataManager.Change( "MSG_COMMON_T_PLAYERNAME" ),
                 name,
                 year
@@ -436,7 +436,7 @@ public class TradeConditionPanel : MonoBehaviour
     void setPlayerParameter( int param )
     {
         if(e_TextPlayerParameter != null){
-            e_TextPlayerParameter.text = ak.bis( TextDataManager.Change( "MSG_TRADE_T_PLAYERPOWER" ), param );
+            e_TextPlayerParameter.text = CommonUtil.Format( TextDataManager.Change( "MSG_TRADE_T_PLAYERPOWER" ), param );
         }
     }
 
@@ -446,7 +446,7 @@ public class TradeConditionPanel : MonoBehaviour
     void setPlayerAwake( int awake )
     {
         if(e_TextPlayerAwake != null){
-            e_TextPlayerAwake.text = ak.bis( TextDataManager.Change( "MSG_COMMON_T_PLAYER_AWAKE" ), awake );
+            e_TextPlayerAwake.text = CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_T_PLAYER_AWAKE" ), awake );
             // The awake line is shown only for levels above zero.
             e_TextPlayerAwake.gameObject.SetActive( awake > 0 );
         }
@@ -465,7 +465,7 @@ public class TradeConditionPanel : MonoBehaviour
             GameCommonManager.SetItemName( e_TextItemName.gameObject ,item_id );
         }
         if(e_TextItemNum != null){
-            e_TextItemNum.text = ak.bis( TextDataManager.Change( "MSG_COMMON_T_ITEMNUM" ), num );
+            e_TextItemNum.text = CommonUtil.Format( TextDataManager.Change( "MSG_COMMON_T_ITEMNUM" ), num );
         }
     }
 

@@ -30,7 +30,7 @@ public class TradeListClubHouse : TradeListBase
         if( eTextCount != null ){
             // Placeholder count that is shown when players is null; it is overwritten below
             // otherwise.
-            eTextCount.text = ak.bis(
+            eTextCount.text = CommonUtil.Format(
                 TextDataManager.Change( "MSG_TRADE_T_CLUBHOUSEPLAYERNUM" ),
                 0,
                 GameConstantDataManager.Get( "MAX_FOOTBALLER_STOCK" ).intValue.ToString()
@@ -58,7 +58,7 @@ public class TradeListClubHouse : TradeListBase
 				// When filtering, the denominator is the unfiltered total and the text turns
 				// yellow; otherwise the stock limit is used, e.g. 12/300.
 				int max_num = ( is_filtering )? total : GameConstantDataManager.Get( "MAX_FOOTBALLER_STOCK" ).intValue;
-				eTextCount.text = ak.bis(
+				eTextCount.text = CommonUtil.Format(
 					TextDataManager.Change( "MSG_TRADE_T_CLUBHOUSEPLAYERNUM" ),
 					players.Count.ToString(),
 					max_num.ToString()
@@ -82,7 +82,7 @@ public class TradeListClubHouse : TradeListBase
 			eTextTitle.text = TextDataManager.Change("MSG_COMMON_T_PRESENTBOX");
 		}
 		if( eTextCount != null ){
-			eTextCount.text =  ak.bis( TextDataManager.Change( "MSG_TRADE_T_PRESENTBOXPLAYERNUM" ), 0 );
+			eTextCount.text =  CommonUtil.Format( TextDataManager.Change( "MSG_TRADE_T_PRESENTBOXPLAYERNUM" ), 0 );
 			eTextCount.color = Color.white;
 		}
 
@@ -107,7 +107,7 @@ public class TradeListClubHouse : TradeListBase
 
 			if( eTextCount != null ){
 				// Shows the given total rather than the number of panels actually built.
-				eTextCount.text = ak.bis(
+				eTextCount.text = CommonUtil.Format(
 					TextDataManager.Change( "MSG_TRADE_T_PRESENTBOXPLAYERNUM" ),
 					total.ToString()
 				);

@@ -21,7 +21,7 @@ public class TradeListReserve : TradeListBase
 			eTextTitle.text = TextDataManager.Change("MSG_TRADE_T_RESERVE");
 		}
 		if( eTextCount != null ){
-			eTextCount.text = ak.bis(
+			eTextCount.text = CommonUtil.Format(
 				TextDataManager.Change( "MSG_TRADE_T_RESERVEPLAYERNUM" ),
 				0,
 				0
@@ -50,7 +50,7 @@ public class TradeListReserve : TradeListBase
 
 				// リザーブ保有数の切り替え
 				int max_num = ( is_filtering )? GameStateManager.mOwnedFootballerData.mValue.Count : clubData.footballer_cnt_max;
-				eTextCount.text = ak.bis(
+				eTextCount.text = CommonUtil.Format(
 					TextDataManager.Change( "MSG_TRADE_T_RESERVEPLAYERNUM" ),
 					players.Count.ToString(),
 					max_num.ToString()

@@ -161,7 +161,7 @@ namespace GuildClient
 
 			// The count shows 0 first, so an empty list still displays a value against the scout
 			// maximum.
-			eOfferNumText.text = A.ak.bis(
+			eOfferNumText.text = A.CommonUtil.Format(
 				TextDataManager.Change("MSG_GUILD_T_OFFERNUM"),
 				0,
 				GameConstantDataManager.Get("MAX_GUILD_USER_SCOUT").intValue
@@ -219,7 +219,7 @@ namespace GuildClient
 				eScrollbar.gameObject.SetActive(eScrollRect.GetComponent<RectTransform>().sizeDelta.y < height);
 
 
-				eOfferNumText.text = A.ak.bis(
+				eOfferNumText.text = A.CommonUtil.Format(
 					TextDataManager.Change("MSG_GUILD_T_OFFERNUM"),
 					m_panel.Count,
 					GameConstantDataManager.Get("MAX_GUILD_USER_SCOUT").intValue
@@ -509,14 +509,14 @@ namespace GuildClient
 				if(m_prev_state == STATE.DETAIL) {
 					DialogManager.mInstance.CallAppliDialogBase
 					(
-						A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT3"),m_name_backup),
+						A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT3"),m_name_backup),
 						BaseDialog.ButtonType.YesNo,
 						CallBackDialogCommon
 					);
 				} else {
 					DialogManager.mInstance.CallAppliDialogBase
 					(
-						A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT5"),m_name_backup),
+						A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT5"),m_name_backup),
 						BaseDialog.ButtonType.YesNo,
 						CallBackDialogCommon
 					);
@@ -559,7 +559,7 @@ namespace GuildClient
 				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase
 				(
-					A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT6"),m_name_backup),
+					A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT6"),m_name_backup),
 					BaseDialog.ButtonType.Ok,
 					CallBackDialogCommon
 				);
@@ -586,7 +586,7 @@ namespace GuildClient
 				m_dialog_result = -1;
 				DialogManager.mInstance.CallAppliDialogBase
 				(
-					A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT4"),m_name_backup),
+					A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT4"),m_name_backup),
 					BaseDialog.ButtonType.Ok,
 					CallBackDialogCommon
 				);

@@ -103,7 +103,7 @@ namespace Login
 				{
 					// The caption shows the required consecutive-day count, inserted into the
 					// localized format string.
-					this.eContinuesText.text = A.ak.bis(TextDataManager.Change("MSG_LOGBO_T_CONTINUATION_DAYS"), new object[]
+					this.eContinuesText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_CONTINUATION_DAYS"), new object[]
 					{
 						LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].continue_day.ToString()
 					});

@@ -155,7 +155,7 @@ namespace Login
 				eSecretaryWindow.gameObject.SetActive( true );
 
 				StringBuilder builder = new StringBuilder();
-				builder.Append( A.ak.bis( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_COMEBACK_GETITEMS" ) ) );
+				builder.Append( A.CommonUtil.Format( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_COMEBACK_GETITEMS" ) ) );
 				// The header sits alone on the first page, and the item list begins on the next
 				// page.
 				builder.Append( SecretaryManager.CODE_NEW_PAGE );
@@ -185,7 +185,7 @@ namespace Login
 				eSecretaryWindow.gameObject.SetActive( true );
 
 				StringBuilder builder = new StringBuilder();
-				builder.Append( A.ak.bis( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_NORMAL_GETITEMS" ) ) );
+				builder.Append( A.CommonUtil.Format( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_NORMAL_GETITEMS" ) ) );
 				builder.Append( SecretaryManager.CODE_NEW_PAGE );
 
 				setStringBuilderLoginItems( LoginBonusScene.mLoginBonusAll.mNormal.login_bonus_five_days[get_normal_index()].login_bonus_item, ePageLineCount, ref builder );
@@ -215,7 +215,7 @@ namespace Login
 				StringBuilder builder = new StringBuilder();
 				// The continue day is passed as a format argument to the header message. index
 				// must be a valid position in login_continues.
-				builder.Append( A.ak.bis( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_CONTINUATION_GETITEMS" ), LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].continue_day ) );
+				builder.Append( A.CommonUtil.Format( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_CONTINUATION_GETITEMS" ), LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].continue_day ) );
 				builder.Append( SecretaryManager.CODE_NEW_PAGE );
 
 				setStringBuilderLoginItems( LoginBonusScene.mLoginBonusAll.mContinue.login_continues[index].login_continue_items, ePageLineCount, ref builder );
@@ -312,9 +312,9 @@ namespace Login
 
 			if( player != null ) {
 				if( specialty != null && specialty.name != null ) {
-					builder.Append( A.ak.bis( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_REWARD_PLAYER_SP" ), specialty.name , player.commonData.name, player.commonData.playing_year ) );
+					builder.Append( A.CommonUtil.Format( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_REWARD_PLAYER_SP" ), specialty.name , player.commonData.name, player.commonData.playing_year ) );
 				} else {
-					builder.Append( A.ak.bis( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_REWARD_PLAYER_NOSP" ), player.commonData.name, player.commonData.playing_year ) );
+					builder.Append( A.CommonUtil.Format( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_REWARD_PLAYER_NOSP" ), player.commonData.name, player.commonData.playing_year ) );
 				}
 			}
 		}
@@ -322,7 +322,7 @@ namespace Login
 		///	テキストに表示するアイテム情報を取得する
 		private static void setStringBuilderItemInfo( ItemData item, int count, ref StringBuilder builder ) {
 			if( item != null ) {
-				builder.Append( A.ak.bis( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_REWARD_ITEM" ), item.name, count.ToString() ) );
+				builder.Append( A.CommonUtil.Format( GameStateManager.GetAssistantMessage( "MSG_LOGBO_S_REWARD_ITEM" ), item.name, count.ToString() ) );
 			}
 		}
 

@@ -273,7 +273,7 @@ namespace Login
             // path again.
             Application.logMessageReceived -= checkExceptionHandleLog;
 
-            m_messageOnClose = ak.bis("Handle exception. Forced close. log : {0}\nstack : {1}", log, stack_trace);
+            m_messageOnClose = CommonUtil.Format("Handle exception. Forced close. log : {0}\nstack : {1}", log, stack_trace);
 
             // この時点で破棄されてるならDialogはないと思ってそのまま抜ける(DialogのUpdateを止めるために強制Closeしたい)
             if (this.gameObject == null)
@@ -396,12 +396,12 @@ namespace Login
 
             if (e_nameText != null)
             {
-                e_nameText.text = ak.bis(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_NAME"), bonus.name);
+                e_nameText.text = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_NAME"), bonus.name);
             }
 
             if (e_descriptionText != null)
             {
-                e_descriptionText.text = ak.bis(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_DESCRIPTION"), bonus.description);
+                e_descriptionText.text = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_DESCRIPTION"), bonus.description);
             }
 
             if (e_emptyItemBase != null && e_emptyItemBase.activeSelf)
@@ -461,7 +461,7 @@ namespace Login
                 DateTime end_at = LocalTimeZone.ConvertToLocalTime(DateTime.Parse(bonus.end_at));
                 string end_date = end_at.ToString(GameCommonManager.GetYMD(GameCommonManager.YMDType.NORMAL));
 
-                e_periodText.text = ak.bis(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_PERIOD_TEXT"), start_date, end_date);
+                e_periodText.text = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_PERIOD_TEXT"), start_date, end_date);
             }
             catch (Exception)
             {
@@ -676,7 +676,7 @@ namespace Login
                 // instead of a days-left count.
                 if (m_daysLeftFeatureBonus > 0 && bonus.feature_bonus_day > 0)
                 {
-                    e_featureBonusText.text = ak.bis(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_FEATURE_DAYS_LEFT"), m_daysLeftFeatureBonus);
+                    e_featureBonusText.text = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_SPECIAL_FEATURE_DAYS_LEFT"), m_daysLeftFeatureBonus);
                 }
                 else
                 {
@@ -704,11 +704,11 @@ namespace Login
             {
                 if (isFootballerAward(m_featureItem))
                 {
-                    e_featureItemCntText.text = ak.bis(TextDataManager.Change("MSG_LOGBO_T_REWARD_LEVEL"), m_featureItem.cnt);
+                    e_featureItemCntText.text = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_REWARD_LEVEL"), m_featureItem.cnt);
                 }
                 else
                 {
-                    e_featureItemCntText.text = ak.bis(TextDataManager.Change("MSG_LOGBO_T_REWARD_NUM"), m_featureItem.cnt);
+                    e_featureItemCntText.text = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_REWARD_NUM"), m_featureItem.cnt);
                 }
             }
 
@@ -1033,14 +1033,14 @@ namespace Login
                 {
                     if (isFootballerAward(item))
                     {
-                        secretary_comment = ak.bis(
+                        secretary_comment = CommonUtil.Format(
                             TextDataManager.Change("MSG_LOGBO_T_SPECIAL_RECEIVE_TODAY_BONUS_FOOTBALLER"),
                             BelleVoUtility.GetAwardItemName(item), item.cnt
                             );
                     }
                     else
                     {
-                        secretary_comment = ak.bis(
+                        secretary_comment = CommonUtil.Format(
                             TextDataManager.Change("MSG_LOGBO_T_SPECIAL_RECEIVE_TODAY_BONUS_ITEM"),
                             BelleVoUtility.GetAwardItemName(item), item.cnt
                             );
@@ -1112,14 +1112,14 @@ namespace Login
                     {
                         if (isFootballerAward(item))
                         {
-                            secretary_comment = ak.bis(
+                            secretary_comment = CommonUtil.Format(
                                 TextDataManager.Change("MSG_LOGBO_T_SPECIAL_TOMORROW_BONUS_FOOTBALLER"),
                                 BelleVoUtility.GetAwardItemName(item), item.cnt
                                 );
                         }
                         else
                         {
-                            secretary_comment = ak.bis(
+                            secretary_comment = CommonUtil.Format(
                                 TextDataManager.Change("MSG_LOGBO_T_SPECIAL_TOMORROW_BONUS_ITEM"),
                                 BelleVoUtility.GetAwardItemName(item), item.cnt
                                 );
@@ -1559,7 +1559,7 @@ namespace Login
             AwardIcon.SubInfo sub_info = new AwardIcon.SubInfo();
 
             sub_info.m_Type = AwardIcon.SubInfoType.DEFAULT;
-            sub_info.m_InfoText = ak.bis(TextDataManager.Change("MSG_LOGBO_T_REWARD_NOT_DONE"), m_daysLeftFeatureBonus);
+            sub_info.m_InfoText = CommonUtil.Format(TextDataManager.Change("MSG_LOGBO_T_REWARD_NOT_DONE"), m_daysLeftFeatureBonus);
 
             // The info text is built first, but nothing opens for an award that fails validation.
             // Only footballer and item targets open a window.

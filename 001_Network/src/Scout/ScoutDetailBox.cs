@@ -142,7 +142,7 @@ namespace Scout
                             // The panel is hidden first, then rebuilt from the reset counts, so
                             // reopening it shows the refreshed box.
                             generate();
-                            DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GACHA_D_CHECK12")), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
+                            DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GACHA_D_CHECK12")), BaseDialog.ButtonType.Ok, new Dialog.Callback(CallBackDialogCommon));
                         }
                     }
                     break;
@@ -155,7 +155,7 @@ namespace Scout
             // Clears any earlier answer so CONFIRM does not act on it before the new dialog
             // replies.
             m_dialogResult = -1;
-            DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GACHA_D_CHECK11")), BaseDialog.ButtonType.YesNoClose, new Dialog.Callback(CallBackDialogCommon));
+            DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GACHA_D_CHECK11")), BaseDialog.ButtonType.YesNoClose, new Dialog.Callback(CallBackDialogCommon));
             m_state = State.CONFIRM;
             Sound.PlayDecideSE();
         }
@@ -234,7 +234,7 @@ namespace Scout
             int type_index = (int)type;
             if (type_index < eBoxTexts.Length)
             {
-                if (eBoxTexts[type_index].title != null) { eBoxTexts[type_index].title.text = A.ak.bis(TextDataManager.Change("MSG_GACHA_T_BOX_03"), TEXT_BOX_RARERITY_NUM[type_index].ToString()); }
+                if (eBoxTexts[type_index].title != null) { eBoxTexts[type_index].title.text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHA_T_BOX_03"), TEXT_BOX_RARERITY_NUM[type_index].ToString()); }
                 if (eBoxTexts[type_index].speciality != null) { GameCommonManager.SetRarityShortImage(eBoxTexts[type_index].speciality.gameObject, ScoutScene.SpecialtyIdSpecial); }
                 if (eBoxTexts[type_index].colon != null) { eBoxTexts[type_index].colon.text = TextDataManager.Change("MSG_GACHA_T_BOX_06"); }
 
@@ -248,7 +248,7 @@ namespace Scout
                         // Added only when the value Text exists, so a row with no value label
                         // never blocks the reset button.
                         reset_wait_count += gachaed_num;
-                        eBoxTexts[type_index].value.text = A.ak.bis(TextDataManager.Change("MSG_GACHA_T_BOX_18"), gachaed_num.ToString(), amount.ToString());
+                        eBoxTexts[type_index].value.text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHA_T_BOX_18"), gachaed_num.ToString(), amount.ToString());
                     }
                     else
                     {

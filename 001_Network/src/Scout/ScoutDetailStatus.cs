@@ -81,7 +81,7 @@ namespace Scout
                     // The speciality image shows only when SetRarityShortImage reports a rarity
                     // image was set.
                     if (eImageSpeciality != null) { eImageSpeciality.gameObject.SetActive(GameCommonManager.SetRarityShortImage(eImageSpeciality.gameObject, player.commonData.other_pc_footballers_specialty_id)); }
-                    if (eTextName != null) { eTextName.text = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), player.commonData.name, player.commonData.playing_year); }
+                    if (eTextName != null) { eTextName.text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), player.commonData.name, player.commonData.playing_year); }
 
                     if (eTextSkillTitle != null) { eTextSkillTitle.text = TextDataManager.Change("MSG_GACHA_T_MAIN_05"); }
 
@@ -146,7 +146,7 @@ namespace Scout
                 } else {
                     name = DataBase.ManagerBase<PassiveSkillDataManager, PassiveSkillData>.Get(passive_skill_id)?.name;
                 }
-                if (name != null) { skill.text = A.ak.bis(TextDataManager.Change("MSG_GACHA_T_MAIN_06"), name); }
+                if (name != null) { skill.text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHA_T_MAIN_06"), name); }
                 skill.gameObject.SetActive(true);
             }
             else
@@ -165,7 +165,7 @@ namespace Scout
             if (item_id > 0)
             {
                 ItemData item_data_ = DataBase.ManagerBase<ItemDataManager, ItemData>.Get(item_id);
-                if (item_data_ != null) { skill.text = A.ak.bis(TextDataManager.Change("MSG_GACHA_T_MAIN_21"), item_data_.name); }
+                if (item_data_ != null) { skill.text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHA_T_MAIN_21"), item_data_.name); }
                 item_data_ = null;
                 skill.gameObject.SetActive(true);
             }

@@ -116,7 +116,7 @@ namespace Scout
 					if (_Messanger.mTransactionKey != null && (_Messanger.mRetryGachaStatus != null || _Messanger.mRetryNum < schedule.retry_num))
 					{
 						eNoticeText.gameObject.SetActive(true);
-						eNoticeText.text = A.ak.bis(TextDataManager.Change("MSG_GACHARESULT_D_CHECK28"), (schedule.retry_num - _Messanger.mRetryNum));
+						eNoticeText.text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHARESULT_D_CHECK28"), (schedule.retry_num - _Messanger.mRetryNum));
 						if (eIconImage != null)
 						{
 							eIconImage.gameObject.SetActive(false);
@@ -420,11 +420,11 @@ namespace Scout
 							// the player's own tickets.
 							if (schedule.ticket_item_category == 200)
 							{
-								notice_text = A.ak.bis(TextDataManager.Change("MSG_GACHARESULT_T_CHECK26"), step.ticket_value.ToString(), ticketCount.ToString(), myTicketCount.ToString());
+								notice_text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHARESULT_T_CHECK26"), step.ticket_value.ToString(), ticketCount.ToString(), myTicketCount.ToString());
 							}
 							else
 							{
-								notice_text = A.ak.bis(TextDataManager.Change("MSG_GACHARESULT_T_CHECK27"), itemData.name, step.ticket_value.ToString(), ticketCount.ToString());
+								notice_text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHARESULT_T_CHECK27"), itemData.name, step.ticket_value.ToString(), ticketCount.ToString());
 							}
 
 							//ガチャで使うアイテムのアイコン
@@ -490,7 +490,7 @@ namespace Scout
 									result = 0;
 								}
 							}
-							notice_text = A.ak.bis(TextDataManager.Change("MSG_GACHARESULT_T_CHECK24"), step.cost_value.ToString(), result.ToString());
+							notice_text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHARESULT_T_CHECK24"), step.cost_value.ToString(), result.ToString());
 						}
 					}
 				}
@@ -529,7 +529,7 @@ namespace Scout
 									result = 0;
 								}
 							}
-							notice_text = A.ak.bis(TextDataManager.Change("MSG_GACHARESULT_T_CHECK25"), step.cost_value.ToString(), result.ToString());
+							notice_text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHARESULT_T_CHECK25"), step.cost_value.ToString(), result.ToString());
 						}
 					}
 				}
@@ -568,7 +568,7 @@ namespace Scout
 									result = 0;
 								}
 							}
-							notice_text = A.ak.bis(TextDataManager.Change("MSG_GACHARESULT_T_CHECK27"), ScoutScene.GetCostName(ref itemData), step.cost_value.ToString(), result.ToString());
+							notice_text = A.CommonUtil.Format(TextDataManager.Change("MSG_GACHARESULT_T_CHECK27"), ScoutScene.GetCostName(ref itemData), step.cost_value.ToString(), result.ToString());
 						}
 					}
 				}

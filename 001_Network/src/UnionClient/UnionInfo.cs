@@ -411,7 +411,7 @@ namespace UnionClient
 			// starting disband.
 			if( e_DisbandLockImage.mLocked == true )
 			{
-				DialogManager.mInstance.CallAppliDialogBase( A.ak.bis( TextDataManager.Change( "MSG_GUILD_D_CANNOTDISBAND" )), BaseDialog.ButtonType.Ok, (Dialog dialog, int result) => {} );
+				DialogManager.mInstance.CallAppliDialogBase( A.CommonUtil.Format( TextDataManager.Change( "MSG_GUILD_D_CANNOTDISBAND" )), BaseDialog.ButtonType.Ok, (Dialog dialog, int result) => {} );
 				return;
 			}
 			
@@ -543,70 +543,70 @@ namespace UnionClient
 			// シーン名
 			if (e_TitleSceneNameText != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_GUILDCUP_T_UNIONSTATES"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILDCUP_T_UNIONSTATES"));
 				e_TitleSceneNameText.text = text;
 			}
 
 			// 国
 			if (e_Nationality.title != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_COUNTRYOFCITIZENSHIP"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_COUNTRYOFCITIZENSHIP"));
 				e_Nationality.title.text = text;
 			}
 
 			// スタンス
 			if (e_Stance.title != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_GUILDSTANCESPACETITLE1"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_GUILDSTANCESPACETITLE1"));
 				e_Stance.title.text = text;
 			}
 
 			// コメント欄
 			if (e_Comment.title != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_COMMENT04"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_COMMENT04"));
 				e_Comment.title.text = text;
 			}
 
 			// 通話言語
 			if (e_Language.title != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_GUILDLANGUAGESPACETITLE1"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_GUILDLANGUAGESPACETITLE1"));
 				e_Language.title.text = text;
 			}
 
 			// 所属人数
 			if (e_Member.title != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_UNIONMEMBERNUM"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_UNIONMEMBERNUM"));
 				e_Member.title.text = text;
 			}
 
 			// ユニオンID
 			if (e_UnionId.title != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_GUILD_B_UNIONSEARCH"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_B_UNIONSEARCH"));
 				e_UnionId.title.text = text;
 			}
 
 			// OKボタン
 			if (e_OKButtonText != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_COMMON_B_OK"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_B_OK"));
 				e_OKButtonText.text = text;
 			}
 
 			// ユニオンから脱出ボタン
 			if (e_LeaveButtonText != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_GUILD_B_LEAVE"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_B_LEAVE"));
 				e_LeaveButtonText.text = text;
 			}
 
 			// ユニオンを解除ボタン
 			if (e_DisbandButtonText != null)
 			{
-				text = A.ak.bis(TextDataManager.Change("MSG_GUILD_B_BREAKUP"));
+				text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_B_BREAKUP"));
 				e_DisbandButtonText.text = text;
 			}
 		}
@@ -615,7 +615,7 @@ namespace UnionClient
 		private void setupImageButtonText()
 		{
 			string title = string.Empty;
-			string text = A.ak.bis(TextDataManager.Change("MSG_CLUBINFO_T_TAPCHANGE"));
+			string text = A.CommonUtil.Format(TextDataManager.Change("MSG_CLUBINFO_T_TAPCHANGE"));
 
 			UserData userData = GameStateManager.mUserData.mValue;
 			if (UnionMessenger.IsInstance == true && userData != null)
@@ -632,7 +632,7 @@ namespace UnionClient
 						//タイトル
 						if (e_ImageButton[ii].title != null)
 						{
-							title = A.ak.bis(TextDataManager.Change(m_ImageBtnChangeTextTable[ii]));
+							title = A.CommonUtil.Format(TextDataManager.Change(m_ImageBtnChangeTextTable[ii]));
 							e_ImageButton[ii].title.text = title;
 						}
 
@@ -681,7 +681,7 @@ namespace UnionClient
 					// ユニオン名
 					if (e_TitleUnionNameText != null)
 					{
-						text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_GUILDNAME"), unionMessenger.mGuild.guild_name);
+						text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_GUILDNAME"), unionMessenger.mGuild.guild_name);
 						e_TitleUnionNameText.text = text;
 					}
 
@@ -696,7 +696,7 @@ namespace UnionClient
 						}
 
 						// テキスト
-						text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_GUILDCOUNTRY"), nationalityData.name);
+						text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_GUILDCOUNTRY"), nationalityData.name);
 						if (e_Nationality.text != null)
 						{
 							e_Nationality.text.text = text;
@@ -718,7 +718,7 @@ namespace UnionClient
 					GuildStanceData guildStanceData = GuildStanceDataManager.Get(m_stanceId);
 					if (guildStanceData != null)
 					{
-						text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_GUILDSTANCE"), guildStanceData.text);
+						text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_GUILDSTANCE"), guildStanceData.text);
 
 						if (e_Stance.text != null)
 						{
@@ -738,7 +738,7 @@ namespace UnionClient
 					}
 
 					// コメント
-					text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_GUILDMESSAGE"), m_comment);
+					text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_GUILDMESSAGE"), m_comment);
 					if (e_Comment.text != null)
 					{
 						e_Comment.text.text = text;
@@ -756,7 +756,7 @@ namespace UnionClient
 					}
 
 					// 通話言語
-					text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_GUILDLANGUAGE"), UnionUtility.GetUnionLanguageName(m_languageId));
+					text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_GUILDLANGUAGE"), UnionUtility.GetUnionLanguageName(m_languageId));
 
 					if (e_Language.text != null)
 					{
@@ -777,14 +777,14 @@ namespace UnionClient
 					// ユニオン人数
 					if (e_Member.text != null)
 					{
-						text = A.ak.bis(TextDataManager.Change("MSG_COMMON_B_GUILDMEMBERS_NUM"), unionMessenger.mGuild.guild_member_count, GameConstantDataManager.Get("MAX_GUILD_USER").intValue);
+						text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_B_GUILDMEMBERS_NUM"), unionMessenger.mGuild.guild_member_count, GameConstantDataManager.Get("MAX_GUILD_USER").intValue);
 						e_Member.text.text = text;
 					}
 
 					// ユニオンID
 					if (e_UnionId.text != null)
 					{
-						text = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_UNIONNUMBER"), unionMessenger.mGuild.guild_search_no);
+						text = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_UNIONNUMBER"), unionMessenger.mGuild.guild_search_no);
 						e_UnionId.text.text = text;
 					}
 				}
@@ -1015,7 +1015,7 @@ namespace UnionClient
 						{
 							// The input is filled with the formatted comment text, and whatever
 							// the user leaves there becomes the new comment.
-							e_UnionMessageWindow.e_InputMessage.text = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_GUILDMESSAGE"), m_comment);
+							e_UnionMessageWindow.e_InputMessage.text = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_GUILDMESSAGE"), m_comment);
 						}
 
 						e_UnionMessageWindow.Open();
@@ -1941,7 +1941,7 @@ namespace UnionClient
 					if( UnionMessenger.Instance.IsConnect() == false )
 					{
 						m_dialog_result = -1;
-						DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDINFO7"), m_unionName), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
+						DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO7"), m_unionName), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 						m_internalState = INTERNAL_STATE.TERM;
 					}
 				}
@@ -2027,7 +2027,7 @@ namespace UnionClient
 					if( UnionMessenger.Instance.IsConnect() == false )
 					{
 						m_dialog_result = -1;
-						DialogManager.mInstance.CallAppliDialogBase(A.ak.bis(TextDataManager.Change("MSG_GUILD_D_GUILDINFO6"), m_unionName), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
+						DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDINFO6"), m_unionName), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 						m_internalState = INTERNAL_STATE.TERM;
 					}
 				}

@@ -279,18 +279,18 @@ namespace UnionClient
                 if (e_ClubNameText != null)
                 {
                     str_temp = other_user.club_name;
-                    str_temp = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_CLUBNAME"), str_temp);
+                    str_temp = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_CLUBNAME"), str_temp);
                     e_ClubNameText.text = str_temp;
                 }
                 if (e_ChatNameText != null)
                 {
                     str_temp = other_user.short_club_name;
-                    str_temp = A.ak.bis(TextDataManager.Change("MSG_GUILD_T_CHATNAME"), str_temp);
+                    str_temp = A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_T_CHATNAME"), str_temp);
                     e_ChatNameText.text = str_temp;
                 }
                 if (e_ClubLevelText != null)
                 {
-                    str_temp = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), other_user.level);
+                    str_temp = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_LEVELNUM"), other_user.level);
                     e_ClubLevelText.text = str_temp;
                 }
 
@@ -310,7 +310,7 @@ namespace UnionClient
                     {
                         if (e_DivisionText != null)
                         {
-                            str_temp = A.ak.bis(TextDataManager.Change("MSG_COMMON_T_DIVISION"), other_user.division_id);
+                            str_temp = A.CommonUtil.Format(TextDataManager.Change("MSG_COMMON_T_DIVISION"), other_user.division_id);
                             e_DivisionText.text = str_temp;
                         }
                     }
