@@ -92,7 +92,7 @@ public class AllocateHeader : ProfileHeader
 			this.eAllocatePtText.text  = string.Format( TextDataManager.Change("MSG_PLAYERLIST_T_POINT_NUM"), _pt);
 			// This color is always overwritten by the branch below, so the final color is white or
 			// gray.
-			this.eAllocatePtText.color = ( !hasPoint) ? Color.white : A.co.drv;
+			this.eAllocatePtText.color = ( !hasPoint) ? Color.white : A.PointColors.ALLOCATABLE_POINT_COLOR;
 		}
 		if( this.eAllocateBase != null)
 		{

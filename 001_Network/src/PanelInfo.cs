@@ -143,7 +143,7 @@ public class PanelInfo : ProfileInfo {
 				// The badge shows only when there are unspent bonus points; zero or fewer hides
 				// it.
 				bool active = (badgeValue > 0) && true;
-				eBadge.SetCount(badgeValue, A.co.drv, false);
+				eBadge.SetCount(badgeValue, A.PointColors.ALLOCATABLE_POINT_COLOR, false);
 				eBadge.gameObject.SetActive(active);
 			}
 		}

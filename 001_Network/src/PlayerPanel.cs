@@ -368,7 +368,7 @@ public class PlayerPanel : PlayerFacePanel
 				int allocatable_pt = _player.mAllocatablePt;
 				// The badge appears only for a positive count; zero or negative leaves it hidden.
 				active = (0 < allocatable_pt) && true;
-				eBadge.SetCount( allocatable_pt, A.co.drv, false );
+				eBadge.SetCount( allocatable_pt, A.PointColors.ALLOCATABLE_POINT_COLOR, false );
 			}
 
 			eBadge.gameObject.SetActive( active );

@@ -112,14 +112,14 @@ public class ProfileStatusViewer : StatusViewer
                 if (eBonusPtIconText != null)
                 {
                     eBonusPtIconText.gameObject.SetActive(bActive);
-                    eBonusPtIconText.color = A.co.drs;
+                    eBonusPtIconText.color = A.PointColors.BONUS_POINT_COLOR;
                 }
                 
                 if (bActive)
                 {
                     string strFormat = TextDataManager.Change("MSG_PLAYERSTATUS_T_STUTAS_SUM_NUM");
                     eBonusPtText.text = A.CommonUtil.Format(strFormat, bonusPt.ToString());
-                    eBonusPtText.color = A.co.drs;
+                    eBonusPtText.color = A.PointColors.BONUS_POINT_COLOR;
                 }
 
             }

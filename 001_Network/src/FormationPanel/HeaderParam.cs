@@ -138,7 +138,7 @@ namespace FormationPanel
 				text = string.Format(format, bonusTotal.ToString());
 			}
 			this.m_bonusLabel.text = text;
-			this.m_bonusLabel.color = A.co.drs;
+			this.m_bonusLabel.color = A.PointColors.BONUS_POINT_COLOR;
 		}
 
 		private void SetAllocatable(Player _player)
@@ -154,7 +154,7 @@ namespace FormationPanel
 					text = string.Format(format, mAllocatablePt.ToString());
 				}
 				this.m_additionalLabel.text = text;
-				this.m_additionalLabel.color = A.co.drv;
+				this.m_additionalLabel.color = A.PointColors.ALLOCATABLE_POINT_COLOR;
 			}
 		}
 
