@@ -174,7 +174,7 @@ public class ArenaClassesDataManager : DataBase.ManagerBase<ArenaClassesDataMana
 			var position_id = owned_footballer_data.commonData.position_id;
 			// The goalkeeper gets the six keeper deltas in Param order; field players get twelve
 			// deltas taken from their own slot.
-			if (position_id == A.u.GK) {
+			if (position_id == A.FootballerPosition.GK) {
 				// ゴールキーパー
 				int[] common_params = goalkeeper_param.Param;
 				owned_footballer_data.dynamicData.toughness += common_params[0];

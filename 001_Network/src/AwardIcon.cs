@@ -132,16 +132,16 @@ public class AwardIcon : MonoBehaviour
 		// Positions not listed keep whatever uniform number the info already had.
 		switch (footballerData.position_id)
 		{
-			case (A.u)PositionId.FW:
+			case (A.FootballerPosition)PositionId.FW:
 				info.uniformNumber = 9;
 				break;
-			case (A.u)PositionId.MF:
+			case (A.FootballerPosition)PositionId.MF:
 				info.uniformNumber = 7;
 				break;
-			case (A.u)PositionId.DF:
+			case (A.FootballerPosition)PositionId.DF:
 				info.uniformNumber = 5;
 				break;
-			case (A.u)PositionId.GK:
+			case (A.FootballerPosition)PositionId.GK:
 				info.uniformNumber = 1;
 				break;
 		}

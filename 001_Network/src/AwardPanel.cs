@@ -227,10 +227,10 @@ public class AwardPanel : MonoBehaviour
 
 		switch(data.position_id)
 		{//背番号
-			case (A.u)PositionId.FW:		{	avatarInfo.uniformNumber = 9;	}break;   //出場登録：9番（名前なし：ユニ部分が無かった。名前ありは、9番の色違いユニが出ていた）
-			case (A.u)PositionId.MF:		{	avatarInfo.uniformNumber = 7;	}break;   //出場登録：7番（名前なし）
-			case (A.u)PositionId.DF:		{	avatarInfo.uniformNumber = 5;	}break;   //出場登録：5番（名前なし）
-			case (A.u)PositionId.GK:		{	avatarInfo.uniformNumber = 1;	}break;   //出場登録：1番（名前なし）
+			case (A.FootballerPosition)PositionId.FW:		{	avatarInfo.uniformNumber = 9;	}break;   //出場登録：9番（名前なし：ユニ部分が無かった。名前ありは、9番の色違いユニが出ていた）
+			case (A.FootballerPosition)PositionId.MF:		{	avatarInfo.uniformNumber = 7;	}break;   //出場登録：7番（名前なし）
+			case (A.FootballerPosition)PositionId.DF:		{	avatarInfo.uniformNumber = 5;	}break;   //出場登録：5番（名前なし）
+			case (A.FootballerPosition)PositionId.GK:		{	avatarInfo.uniformNumber = 1;	}break;   //出場登録：1番（名前なし）
 		}
 		m_avatar = PlayerAvatar.AvatarController.Create(avatarInfo, true);		//初期ユニだと、名前がぼんやり表示されるので。
         m_avatar.transform.SetParent(this.transform, false);

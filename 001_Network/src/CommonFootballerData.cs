@@ -9,7 +9,7 @@ using MiniJSON;
 public abstract class CommonFootballerData : DataBase.DataBasis
 {
 	public readonly int rarity_id;
-	public readonly A.u position_id;
+	public readonly A.FootballerPosition position_id;
 	public readonly int nationality_id;
 	public readonly string name;
 	public readonly string playing_year;
@@ -73,7 +73,7 @@ public abstract class CommonFootballerData : DataBase.DataBasis
 	{
 	}
 
-	protected CommonFootballerData(int rarity_id, A.u position_id, int nationality_id, string name, string playing_year,
+	protected CommonFootballerData(int rarity_id, A.FootballerPosition position_id, int nationality_id, string name, string playing_year,
 		int kick_power, int kick_accuracy, int heading, int speed, int toughness, int finish, int assist, int control,
 		int vision, int tackle, int defense, int stamina, int jump, int saving, int positioning, int reaction, int coarching,
 		int skill_id1, int skill_id2, int skill_id3, int setplay_skill_id, int passive_skill_id)
@@ -129,7 +129,7 @@ public abstract class CommonFootballerData : DataBase.DataBasis
 		return m_positionBonus[position_index];
 	}
 
-	public bool IsGoalKeeper { get { return position_id == A.u.FB_GOALKEEPER; } }
+	public bool IsGoalKeeper { get { return position_id == A.FootballerPosition.FB_GOALKEEPER; } }
 
 	// レベルによる上昇前の能力
 	public int UnlevelAbilityKickPower { get { return ability_kick_power; } }

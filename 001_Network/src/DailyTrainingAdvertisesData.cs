@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using POS = A.u;
+using POS = A.FootballerPosition;
 
 /// <summary>
 /// Row of the daily training line-up table. Up to eleven JSON footballer strings are expanded into

@@ -1010,10 +1010,10 @@ public class DiscipleWanted : MonoBehaviour
 		{
 		// The uniform number depends on the position id; other ids keep the default from
 		// AvatarInfomation.
-		case (A.u)PositionId.FW:info.uniformNumber = 9;break;
-		case (A.u)PositionId.MF:info.uniformNumber = 7;break;
-		case (A.u)PositionId.DF:info.uniformNumber = 5;break;
-		case (A.u)PositionId.GK:info.uniformNumber = 1;break;
+		case (A.FootballerPosition)PositionId.FW:info.uniformNumber = 9;break;
+		case (A.FootballerPosition)PositionId.MF:info.uniformNumber = 7;break;
+		case (A.FootballerPosition)PositionId.DF:info.uniformNumber = 5;break;
+		case (A.FootballerPosition)PositionId.GK:info.uniformNumber = 1;break;
 		}
 
 		// 前回読み込まれたものを解放

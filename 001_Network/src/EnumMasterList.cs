@@ -5,6 +5,6 @@ public static class EnumMasterList
 {
 	public static class Position
 	{
-		public const A.u GoalKeeper = A.u.FB_GOALKEEPER;
+		public const A.FootballerPosition GoalKeeper = A.FootballerPosition.FB_GOALKEEPER;
 	}
 }

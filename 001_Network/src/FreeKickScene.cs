@@ -267,7 +267,7 @@ public class FreeKickScene : SceneBaseInMenuCommon
 								keepeFootballers.Add(ADVERTISE_DATA.pc_footballers[i]);
 
 							}
-							else if(temp.commonData.position_id != A.u.NONE) // 格納ポジション不明
+							else if(temp.commonData.position_id != A.FootballerPosition.NONE) // 格納ポジション不明
 							{
 								otherFootballers.Add(ADVERTISE_DATA.pc_footballers[i]);
 							}

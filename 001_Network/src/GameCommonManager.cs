@@ -550,7 +550,7 @@ public class GameCommonManager : MonoBehaviour
     {
         return SetPositionImage(obj, (PositionId)id);
     }
-    public static bool SetPositionImage(GameObject obj, A.u id)
+    public static bool SetPositionImage(GameObject obj, A.FootballerPosition id)
     {
         return SetPositionImage(obj, (PositionId)id);
     }

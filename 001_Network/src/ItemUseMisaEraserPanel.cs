@@ -183,19 +183,19 @@ public class ItemUseMisaEraserPanel : MonoBehaviour
 			{
 				// Each position gets a fixed shirt number, e.g. forwards always wear 9; a position
 				// not listed here keeps the number from the uniform info.
-				case A.u.FW:
+				case A.FootballerPosition.FW:
 					introAvatarInfo.uniformNumber = 9;
 					break;
 
-				case A.u.MF:
+				case A.FootballerPosition.MF:
 					introAvatarInfo.uniformNumber = 7;
 					break;
 
-				case A.u.DF:
+				case A.FootballerPosition.DF:
 					introAvatarInfo.uniformNumber = 5;
 					break;
 
-				case A.u.GK:
+				case A.FootballerPosition.GK:
 					introAvatarInfo.uniformNumber = 1;
 					break;
 			}

@@ -578,10 +578,10 @@ public class LevelUpPanel : MonoBehaviour {
 		// ポジションごとの背番号
 		switch(padata.position_id){
 			// Other positions keep the uniform number that info already has.
-			case A.u.FW: info.uniformNumber = 9; break;
-			case A.u.MF: info.uniformNumber = 7; break;
-			case A.u.DF: info.uniformNumber = 5; break;
-			case A.u.GK: info.uniformNumber = 1; break;
+			case A.FootballerPosition.FW: info.uniformNumber = 9; break;
+			case A.FootballerPosition.MF: info.uniformNumber = 7; break;
+			case A.FootballerPosition.DF: info.uniformNumber = 5; break;
+			case A.FootballerPosition.GK: info.uniformNumber = 1; break;
 		}
 		
 		m_avatar = AvatarController.Create( info, true, false );

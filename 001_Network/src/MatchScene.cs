@@ -2807,7 +2807,7 @@ public class MatchScene : SceneBaseInMenuCommon
                             careerManager.mOpponentData.user_footballers[iCtr].SetNpcSkillLevel(npcData);
 
                             // スキルアビリティに補正値を加える
-                            if (careerManager.mOpponentData.user_footballers[iCtr].commonData.position_id == A.u.FB_GOALKEEPER)
+                            if (careerManager.mOpponentData.user_footballers[iCtr].commonData.position_id == A.FootballerPosition.FB_GOALKEEPER)
                             {
                                 // キーパーの場合
                                 // フットボーラーの補正値を取得

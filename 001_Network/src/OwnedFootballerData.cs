@@ -644,7 +644,7 @@ public class OwnedFootballerData : IDataAfterSetup
         if (this.commonData != null && this.dynamicData != null)
         {
             //ポジション依存の取得方法処理
-            if (commonData.position_id == A.u.GK)
+            if (commonData.position_id == A.FootballerPosition.GK)
             {
                 total = dynamicData.jump
                     + dynamicData.saving
@@ -681,7 +681,7 @@ public class OwnedFootballerData : IDataAfterSetup
         if (this.commonData != null && this.dynamicData != null)
         {
             //ポジション依存の取得方法処理
-            if (commonData.position_id == A.u.GK)
+            if (commonData.position_id == A.FootballerPosition.GK)
             {
                 // Gives only the gain from the skill: the boosted sum minus the plain total, e.g.
                 // 480 boosted against 450 plain gives 30.
@@ -773,7 +773,7 @@ public class OwnedFootballerData : IDataAfterSetup
         UniformAvatarInfomation uAvatarInfo = new UniformAvatarInfomation();
         if (userData != null)
         {
-            if (this.commonData.position_id == A.u.GK)
+            if (this.commonData.position_id == A.FootballerPosition.GK)
             {
                 uAvatarInfo.CopyFrom(userData.keeper_uniform);
                 uAvatarInfo.SetItem(userData.keeper_uniform_items);
@@ -782,7 +782,7 @@ public class OwnedFootballerData : IDataAfterSetup
                     texture = TeamManager.FastCreateUserUniformTexture(userData.keeper_uniform_items, false);
                 }
             }
-            else if (this.commonData.position_id != A.u.NONE)
+            else if (this.commonData.position_id != A.FootballerPosition.NONE)
             {
                 uAvatarInfo.CopyFrom(userData.field_uniform);
                 uAvatarInfo.SetItem(userData.field_uniform_items);
@@ -797,7 +797,7 @@ public class OwnedFootballerData : IDataAfterSetup
             result.name = this.commonData.name;
         }
         texture = null;
-        if (this.commonData.position_id == A.u.GK)
+        if (this.commonData.position_id == A.FootballerPosition.GK)
         {
             result.gameObject.tag = "Goal Keeper";
             GoalKeeper comp = result.gameObject.GetComponent<GoalKeeper>();
@@ -811,7 +811,7 @@ public class OwnedFootballerData : IDataAfterSetup
         else
         {
             // A footballer without a position gets no tag or player component.
-            if (this.commonData.position_id == A.u.NONE)
+            if (this.commonData.position_id == A.FootballerPosition.NONE)
             {
                 return result;
             }

@@ -25,7 +25,7 @@ public class PcFootballerData : CommonFootballerData
 
 	public PcFootballerData(
 		int      rarity_id
-	  , A.u       position_id
+	  , A.FootballerPosition       position_id
 	  , int      nationality_id
 	  , string   name
 	  , string   playing_year

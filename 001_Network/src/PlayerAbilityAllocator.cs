@@ -86,7 +86,7 @@ public static class PlayerAbilityAllocator
 
         // 配分テーブル選出
         AbilityAllocationData.AbilityPosition position;
-        if (user_footballer.commonData.position_id == A.u.GK)
+        if (user_footballer.commonData.position_id == A.FootballerPosition.GK)
         {
             position = AbilityAllocationData.AbilityPosition.GK;
         }

@@ -47,7 +47,7 @@ public class ProfileInfo : MonoBehaviour
     {
         if(ePosition != null)
         {
-            GameCommonManager.SetPositionImage(ePosition.gameObject, (A.u)m_player.mPositionCategory);
+            GameCommonManager.SetPositionImage(ePosition.gameObject, (A.FootballerPosition)m_player.mPositionCategory);
         }
     }
 

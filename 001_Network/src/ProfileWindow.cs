@@ -461,12 +461,12 @@ public class ProfileWindow : MonoBehaviour
 		infomation.SetInfomation(uniform, player_data.position_id);
 		
 		switch (player_data.position_id) {
-		case A.u.FW:
-		case A.u.MF:
-		case A.u.DF:
+		case A.FootballerPosition.FW:
+		case A.FootballerPosition.MF:
+		case A.FootballerPosition.DF:
 			infomation.uniformNumber = DEFAULT_UNIFORM_NUMBER;
 			break;
-		case A.u.GK:
+		case A.FootballerPosition.GK:
 			infomation.uniformNumber = DEFAULT_UNIFORM_NUMBER;
 			break;
 		}

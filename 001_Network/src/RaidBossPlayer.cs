@@ -12,7 +12,7 @@ public class RaidBossPlayer : MonoBehaviour
 		// keeper uniform in place of the field one.
 		CommonFootballerData _data = PcFootballerDataManager.Get(raids_data.pc_footballer_id);
 		bool keeper = false;
-		if( _data.position_id == (A.u)PositionId.GK ) keeper = true;
+		if( _data.position_id == (A.FootballerPosition)PositionId.GK ) keeper = true;
 
 		// 装備情報をCareerRaidsDataが持つGK装備と、FIELD PLAYER装備で決定
 		UniformAvatarInfomation ava = new UniformAvatarInfomation();

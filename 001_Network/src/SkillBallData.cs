@@ -203,7 +203,7 @@ public class SkillBallDataManager : DataBase.ManagerBase<SkillBallDataManager, S
 		// FW以外に固有ノーマルスキルボールは設定できない 
 		if (sbd.IsNormalSkillBall)
 		{
-			if (ownedFootballer.commonData.position_id != A.u.FW)
+			if (ownedFootballer.commonData.position_id != A.FootballerPosition.FW)
 			{
 				// Non-FW players accept only normal balls of skill_type 1 and FW players only
 				// skill_type 2.

@@ -1225,7 +1225,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui = new CreatePlayerUniformInfo();
-        if (data.commonData.position_id == A.u.FB_GOALKEEPER)
+        if (data.commonData.position_id == A.FootballerPosition.FB_GOALKEEPER)
         {
             // The number lookup index is 11..17, after the keeper at 0 and field players at 1..10.
             ui.number = mPlayerTeam.GetUniformNumberInit(index + 1 + 10, false, false);
@@ -1295,7 +1295,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui = new CreatePlayerUniformInfo();
-        if (data.commonData.position_id == A.u.FB_GOALKEEPER)
+        if (data.commonData.position_id == A.FootballerPosition.FB_GOALKEEPER)
         {
             // The reserve number lookup index starts at 18, after the bench indices.
             ui.number = mPlayerTeam.GetUniformNumberInit(index + 1 + 10 + 7, false, false);
@@ -1336,7 +1336,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui = new CreatePlayerUniformInfo();
-        if (pData.commonData.position_id == A.u.FB_GOALKEEPER)
+        if (pData.commonData.position_id == A.FootballerPosition.FB_GOALKEEPER)
         {
             ui.number = mPlayerTeam.GetUniformNumberInit(0, false, false);
             ui.info = uData.keeper_uniform;
@@ -1426,7 +1426,7 @@ public class TeamManager : MonoBehaviour
         }
 
         CreatePlayerUniformInfo ui;
-        if (player_data.commonData.position_id == A.u.FB_GOALKEEPER)
+        if (player_data.commonData.position_id == A.FootballerPosition.FB_GOALKEEPER)
         {
             ui.number = mOpposingTeam.GetUniformNumberInit(index + 1 + 10, false, false);
             ui.info = data.keeper_uniform;
@@ -1719,7 +1719,7 @@ public class TeamManager : MonoBehaviour
 
 
         // off_data is non-null here; both null cases returned above.
-        if (off_data.commonData.position_id == A.u.FB_GOALKEEPER)
+        if (off_data.commonData.position_id == A.FootballerPosition.FB_GOALKEEPER)
         {
             foreach (Transform team_player in _team.gameObject.transform)
             {
@@ -1772,7 +1772,7 @@ public class TeamManager : MonoBehaviour
     private void CreateFieldPlayerAvatarAsync(ref Player player,OwnedFootballerData ofbData, CreatePlayerUniformInfo uniform , Team team, bool isGenerate,bool simple = false) 
     {
 
-        bool isKeeper = ofbData.commonData.position_id == A.u.FB_GOALKEEPER;
+        bool isKeeper = ofbData.commonData.position_id == A.FootballerPosition.FB_GOALKEEPER;
 
         // Reuses the avatar when the same footballer already holds this slot. Otherwise the old
         // object is destroyed and replaced, so callers must reassign the slot from the ref result.

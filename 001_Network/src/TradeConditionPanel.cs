@@ -366,7 +366,7 @@ public class TradeConditionPanel : MonoBehaviour
     //-----------------------------------------------
     //  ポジションの登録
     //-----------------------------------------------
-    void setPlayerPosition( A.u position_id )
+    void setPlayerPosition( A.FootballerPosition position_id )
     {
         if(e_ObjPlayerPosition != null){
             GameCommonManager.SetPositionImage( e_ObjPlayerPosition,position_id );

@@ -14,7 +14,7 @@ public class TutorialFootballerData : CommonFootballerData
 
 	public TutorialFootballerData(
 		int rarity_id,
-		A.u position_id,
+		A.FootballerPosition position_id,
 		int nationality_id,
 		string name,
 		string playing_year,

@@ -85,8 +85,8 @@ public class UserData : IDataAfterSetup, ICloneable
 	[JsonNonSerialized] public UniformAvatarInfomation keeper_uniform = new UniformAvatarInfomation(PlayerAvatarType.GoalKeeper);
 
 	/// <summary>ポジションに応じたユニフォーム情報を返す</summary>
-	public UniformItemSet UniformItemSetFor(A.u position) { return position == A.u.FB_GOALKEEPER ? keeper_uniform_items : field_uniform_items; }
-	public UniformAvatarInfomation UniformFor(A.u position) { return position == A.u.FB_GOALKEEPER ? keeper_uniform : field_uniform; }
+	public UniformItemSet UniformItemSetFor(A.FootballerPosition position) { return position == A.FootballerPosition.FB_GOALKEEPER ? keeper_uniform_items : field_uniform_items; }
+	public UniformAvatarInfomation UniformFor(A.FootballerPosition position) { return position == A.FootballerPosition.FB_GOALKEEPER ? keeper_uniform : field_uniform; }
 
 	/// <summary>
 	/// Each derived field is built only when its master table is already loaded, so calling this

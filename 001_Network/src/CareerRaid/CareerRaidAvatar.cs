@@ -61,19 +61,19 @@ namespace CareerRaid
             // the default number.
             switch (data.position_id)
             {
-                case (A.u)PositionId.FW:
+                case (A.FootballerPosition)PositionId.FW:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[1];
                     break;
 
-                case (A.u)PositionId.MF:
+                case (A.FootballerPosition)PositionId.MF:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[2];
                     break;
 
-                case (A.u)PositionId.DF:
+                case (A.FootballerPosition)PositionId.DF:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[3];
                     break;
 
-                case (A.u)PositionId.GK:
+                case (A.FootballerPosition)PositionId.GK:
                     avatarInfomation.uniformNumber = DEFAULT_UNIFORM_NUMBER_LIST[4];
                     break;
             }

@@ -227,9 +227,9 @@ namespace Login
 			// Positions other than those listed keep the default uniform and number.
 			switch (playerData.commonData.position_id)
 			{
-				case (A.u)PositionId.FW:
-				case (A.u)PositionId.MF:
-				case (A.u)PositionId.DF:
+				case (A.FootballerPosition)PositionId.FW:
+				case (A.FootballerPosition)PositionId.MF:
+				case (A.FootballerPosition)PositionId.DF:
 					uniformAvatarInfo.shirt_id = GameStateManager.mUserData.mValue.field_uniform_items.shirt_item_id;
 					uniformAvatarInfo.pants_id = GameStateManager.mUserData.mValue.field_uniform_items.pants_item_id;
 					uniformAvatarInfo.socks_id = GameStateManager.mUserData.mValue.field_uniform_items.socks_item_id;
@@ -238,7 +238,7 @@ namespace Login
 					avatarInfo.SetInfomation(uniformAvatarInfo, GameStateManager.mBodyTextureManager.GetFeildPlayerBodyTexture(false));
 					avatarInfo.uniformNumber = 10;
 					break;
-				case (A.u)PositionId.GK:
+				case (A.FootballerPosition)PositionId.GK:
 					uniformAvatarInfo.shirt_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shirt_item_id;
 					uniformAvatarInfo.pants_id = GameStateManager.mUserData.mValue.keeper_uniform_items.pants_item_id;
 					uniformAvatarInfo.socks_id = GameStateManager.mUserData.mValue.keeper_uniform_items.socks_item_id;

@@ -84,9 +84,9 @@ namespace Login
 			// personal look and no uniform.
 			switch (playerData.commonData.position_id)
 			{
-			case (A.u)PositionId.DF:
-			case (A.u)PositionId.MF:
-			case (A.u)PositionId.FW:
+			case (A.FootballerPosition)PositionId.DF:
+			case (A.FootballerPosition)PositionId.MF:
+			case (A.FootballerPosition)PositionId.FW:
 				uniformAvatarInfomation.shirt_id = GameStateManager.mUserData.mValue.field_uniform_items.shirt_item_id;
 				uniformAvatarInfomation.pants_id = GameStateManager.mUserData.mValue.field_uniform_items.pants_item_id;
 				uniformAvatarInfomation.socks_id = GameStateManager.mUserData.mValue.field_uniform_items.socks_item_id;
@@ -97,7 +97,7 @@ namespace Login
 				// actual player.
 				avatarInfomation.uniformNumber = 10;
 				break;
-			case (A.u)PositionId.GK:
+			case (A.FootballerPosition)PositionId.GK:
 				uniformAvatarInfomation.shirt_id = GameStateManager.mUserData.mValue.keeper_uniform_items.shirt_item_id;
 				uniformAvatarInfomation.pants_id = GameStateManager.mUserData.mValue.keeper_uniform_items.pants_item_id;
 				uniformAvatarInfomation.socks_id = GameStateManager.mUserData.mValue.keeper_uniform_items.socks_item_id;

@@ -220,12 +220,12 @@ namespace PlayerAvatar
 		/// Picks the body texture and player type from the footballer type. Anything other than
 		/// FB_GOALKEEPER is treated as a field player.
 		/// </summary>
-		public void SetInfomation(UniformAvatarInfomation src, A.u fbType)
+		public void SetInfomation(UniformAvatarInfomation src, A.FootballerPosition fbType)
 		{
 			Color32[] 	body_tex;
 			PlayerType	player_type;
 
-			if( fbType == A.u.FB_GOALKEEPER ){
+			if( fbType == A.FootballerPosition.FB_GOALKEEPER ){
 				body_tex	= GameStateManager.mBodyTextureManager.GetGoalKeeperBodyTexture(false);
 				player_type = PlayerType.GoalKeeper;
 			} else {

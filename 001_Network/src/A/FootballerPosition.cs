@@ -3,7 +3,7 @@ namespace A
 	/// <summary>
 	/// 選手のポジション(マスターの position_id). 番号は Player.Category、PositionId と同じ.
 	/// </summary>
-	public enum u
+	public enum FootballerPosition
 	{
 		NONE = 0,
 		FW = 1,
