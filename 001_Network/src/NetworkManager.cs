@@ -44,7 +44,7 @@ public class NetworkManager : MonoBehaviour
 	/// <summary>
 	/// The server in use (its resource address).
 	/// </summary>
-	public static A.ca ConnectInfo
+	public static A.ServerEntry ConnectInfo
 	{
 		get { return A.ServerSettings.Current; }
 	}

@@ -12,7 +12,7 @@ namespace A
 		/// <summary>
 		/// The server in use.
 		/// </summary>
-		internal static ca Current
+		internal static ServerEntry Current
 		{
 			get { return CurrentServer; }
 		}
@@ -20,9 +20,9 @@ namespace A
 		/// <summary>
 		/// Servers offered for choice: those with an address.
 		/// </summary>
-		private static bool cto(ca server)
+		private static bool cto(ServerEntry server)
 		{
-			return !string.IsNullOrEmpty(server.cqh);
+			return !string.IsNullOrEmpty(server.baseUrl);
 		}
 
 		/// <summary>
@@ -34,7 +34,7 @@ namespace A
 			string url = PlayerPrefs.GetString(ServerUrlKey, string.Empty).TrimEnd('/');
 			if (!string.IsNullOrEmpty(url))
 			{
-				CurrentServer = new ca(url, (bz)0, url, url, url, url, DefaultText, DefaultText);
+				CurrentServer = new ServerEntry(url, (ServerKind)0, url, url, url, url, DefaultText, DefaultText);
 			}
 			else if (AvailableServers.Length > 0)
 			{

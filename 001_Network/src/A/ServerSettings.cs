@@ -39,39 +39,39 @@ namespace A
 
         public static readonly string DefaultText;
 
-        private static readonly ca mainServer;
+        private static readonly ServerEntry mainServer;
 
-        private static readonly ca server02;
+        private static readonly ServerEntry server02;
 
-        private static readonly ca server03;
+        private static readonly ServerEntry server03;
 
-        private static readonly ca server04;
+        private static readonly ServerEntry server04;
 
-        private static readonly ca server05;
+        private static readonly ServerEntry server05;
 
-        private static readonly ca server06;
+        private static readonly ServerEntry server06;
 
-        private static readonly ca server07;
+        private static readonly ServerEntry server07;
 
-        private static readonly ca server08;
+        private static readonly ServerEntry server08;
 
-        private static readonly ca server09;
+        private static readonly ServerEntry server09;
 
-        private static readonly ca server10;
+        private static readonly ServerEntry server10;
 
-        private static readonly ca server11;
+        private static readonly ServerEntry server11;
 
-        private static readonly ca server12;
+        private static readonly ServerEntry server12;
 
-        private static readonly ca server13;
+        private static readonly ServerEntry server13;
 
-        public static readonly ca PublicServer;
+        public static readonly ServerEntry PublicServer;
 
-        private static readonly ca server15;
+        private static readonly ServerEntry server15;
 
-        private static readonly ca server16;
+        private static readonly ServerEntry server16;
 
-        internal static readonly ca[] AvailableServers;
+        internal static readonly ServerEntry[] AvailableServers;
 
         public static readonly string CommonText;
 
@@ -79,7 +79,7 @@ namespace A
 
         public static readonly TimeSpan ShortInterval;
 
-        private static ca currentServer;
+        private static ServerEntry currentServer;
 
         private static string baseUrl;
 
@@ -99,7 +99,7 @@ namespace A
             {
                 // Kinds 0, 1 and 2 count as in-house. Any other kind value, including ones added
                 // later, reads as external.
-                return CurrentServer.cqi != (bz)0 && CurrentServer.cqi != (bz)1 && CurrentServer.cqi != (bz)2;
+                return CurrentServer.kind != (ServerKind)0 && CurrentServer.kind != (ServerKind)1 && CurrentServer.kind != (ServerKind)2;
             }
         }
 
@@ -109,11 +109,11 @@ namespace A
             {
                 // Kind 3 is not 0, 1 or 2, so the external check always passes when the kind is 3.
                 // It stays only as a guard on the same property.
-                return IsExternalServer && CurrentServer.cqi == (bz)3;
+                return IsExternalServer && CurrentServer.kind == (ServerKind)3;
             }
         }
 
-        private static ca CurrentServer
+        private static ServerEntry CurrentServer
         {
             get
             {
@@ -127,7 +127,7 @@ namespace A
                 currentServer = value;
                 // Assigning the server is the only path that updates both addresses, so they stay
                 // in step with the active entry.
-                BaseUrl = value.cqh;
+                BaseUrl = value.baseUrl;
                 ApiUrl = BaseUrl + EncodedStringTable.Get(7583);
             }
         }
@@ -214,11 +214,11 @@ namespace A
 
         private static AndroidJavaObject androidObject;
 
-        internal static bz ServerKind
+        internal static ServerKind ServerKind
         {
             get
             {
-                return CurrentServer.cqi;
+                return CurrentServer.kind;
             }
         }
 
@@ -245,27 +245,27 @@ namespace A
             ExtraText4 = EncodedStringTable.Get(13285);
             ExtraText5 = EncodedStringTable.Get(13392);
             DefaultText = string.Empty;
-            // Argument order follows the ca constructor: name, kind, then the address and key
+            // Argument order follows the ServerEntry constructor: name, kind, then the address and key
             // strings. The shared trailing values are common to every entry.
-            mainServer = new ca(MainServerName, (bz)0, EncodedStringTable.Get(13475), EncodedStringTable.Get(13482), EncodedStringTable.Get(13482), EncodedStringTable.Get(13535), MainServerKey, EncodedStringTable.Get(13624));
-            server02 = new ca(EncodedStringTable.Get(13667), (bz)4, EncodedStringTable.Get(13756), EncodedStringTable.Get(13773), EncodedStringTable.Get(13773), EncodedStringTable.Get(13535), EncodedStringTable.Get(13870), EncodedStringTable.Get(13624));
-            server03 = new ca(EncodedStringTable.Get(13905), (bz)4, EncodedStringTable.Get(13950), EncodedStringTable.Get(13905), EncodedStringTable.Get(13905), EncodedStringTable.Get(13535), EncodedStringTable.Get(13967), EncodedStringTable.Get(13624));
-            server04 = new ca(SecondServerName, (bz)2, EncodedStringTable.Get(13996), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), SecondServerKey, EncodedStringTable.Get(13624));
-            server05 = new ca(ThirdServerName, (bz)4, EncodedStringTable.Get(14161), EncodedStringTable.Get(14176), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), ThirdServerKey, EncodedStringTable.Get(13624));
-            server06 = new ca(EncodedStringTable.Get(14330), (bz)4, EncodedStringTable.Get(14395), EncodedStringTable.Get(14406), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14513), EncodedStringTable.Get(13624));
-            server07 = new ca(EncodedStringTable.Get(14544), (bz)4, EncodedStringTable.Get(14609), EncodedStringTable.Get(14626), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14733), EncodedStringTable.Get(13624));
-            server08 = new ca(EncodedStringTable.Get(14764), (bz)4, EncodedStringTable.Get(14829), EncodedStringTable.Get(14846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14953), EncodedStringTable.Get(13624));
-            server09 = new ca(EncodedStringTable.Get(14984), (bz)4, EncodedStringTable.Get(15049), EncodedStringTable.Get(15064), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15171), EncodedStringTable.Get(13624));
-            server10 = new ca(EncodedStringTable.Get(15202), (bz)4, EncodedStringTable.Get(15267), EncodedStringTable.Get(15288), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15395), EncodedStringTable.Get(13624));
-            server11 = new ca(EncodedStringTable.Get(15426), (bz)4, EncodedStringTable.Get(15493), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
-            server12 = new ca(EncodedStringTable.Get(15632), (bz)4, EncodedStringTable.Get(15703), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
-            server13 = new ca(EncodedStringTable.Get(15730), (bz)4, EncodedStringTable.Get(15819), EncodedStringTable.Get(15846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15941), EncodedStringTable.Get(13624));
-            PublicServer = new ca(EncodedStringTable.Get(15986), (bz)4, EncodedStringTable.Get(16003), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16012), EncodedStringTable.Get(13624));
-            server15 = new ca(EncodedStringTable.Get(16025), (bz)4, EncodedStringTable.Get(16088), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
-            server16 = new ca(EncodedStringTable.Get(16126), (bz)4, EncodedStringTable.Get(16199), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
+            mainServer = new ServerEntry(MainServerName, (ServerKind)0, EncodedStringTable.Get(13475), EncodedStringTable.Get(13482), EncodedStringTable.Get(13482), EncodedStringTable.Get(13535), MainServerKey, EncodedStringTable.Get(13624));
+            server02 = new ServerEntry(EncodedStringTable.Get(13667), (ServerKind)4, EncodedStringTable.Get(13756), EncodedStringTable.Get(13773), EncodedStringTable.Get(13773), EncodedStringTable.Get(13535), EncodedStringTable.Get(13870), EncodedStringTable.Get(13624));
+            server03 = new ServerEntry(EncodedStringTable.Get(13905), (ServerKind)4, EncodedStringTable.Get(13950), EncodedStringTable.Get(13905), EncodedStringTable.Get(13905), EncodedStringTable.Get(13535), EncodedStringTable.Get(13967), EncodedStringTable.Get(13624));
+            server04 = new ServerEntry(SecondServerName, (ServerKind)2, EncodedStringTable.Get(13996), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), SecondServerKey, EncodedStringTable.Get(13624));
+            server05 = new ServerEntry(ThirdServerName, (ServerKind)4, EncodedStringTable.Get(14161), EncodedStringTable.Get(14176), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), ThirdServerKey, EncodedStringTable.Get(13624));
+            server06 = new ServerEntry(EncodedStringTable.Get(14330), (ServerKind)4, EncodedStringTable.Get(14395), EncodedStringTable.Get(14406), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14513), EncodedStringTable.Get(13624));
+            server07 = new ServerEntry(EncodedStringTable.Get(14544), (ServerKind)4, EncodedStringTable.Get(14609), EncodedStringTable.Get(14626), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14733), EncodedStringTable.Get(13624));
+            server08 = new ServerEntry(EncodedStringTable.Get(14764), (ServerKind)4, EncodedStringTable.Get(14829), EncodedStringTable.Get(14846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14953), EncodedStringTable.Get(13624));
+            server09 = new ServerEntry(EncodedStringTable.Get(14984), (ServerKind)4, EncodedStringTable.Get(15049), EncodedStringTable.Get(15064), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15171), EncodedStringTable.Get(13624));
+            server10 = new ServerEntry(EncodedStringTable.Get(15202), (ServerKind)4, EncodedStringTable.Get(15267), EncodedStringTable.Get(15288), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15395), EncodedStringTable.Get(13624));
+            server11 = new ServerEntry(EncodedStringTable.Get(15426), (ServerKind)4, EncodedStringTable.Get(15493), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
+            server12 = new ServerEntry(EncodedStringTable.Get(15632), (ServerKind)4, EncodedStringTable.Get(15703), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
+            server13 = new ServerEntry(EncodedStringTable.Get(15730), (ServerKind)4, EncodedStringTable.Get(15819), EncodedStringTable.Get(15846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15941), EncodedStringTable.Get(13624));
+            PublicServer = new ServerEntry(EncodedStringTable.Get(15986), (ServerKind)4, EncodedStringTable.Get(16003), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16012), EncodedStringTable.Get(13624));
+            server15 = new ServerEntry(EncodedStringTable.Get(16025), (ServerKind)4, EncodedStringTable.Get(16088), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
+            server16 = new ServerEntry(EncodedStringTable.Get(16126), (ServerKind)4, EncodedStringTable.Get(16199), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
             // This order is the order the list is presented in. Duplicate entries are not removed
             // here.
-            AvailableServers = new ca[]
+            AvailableServers = new ServerEntry[]
             {
                 server05, server04, server15, server16, server02, server13, server03, server11,
                 server12, server06, server07, server08, server09, server10, PublicServer, mainServer

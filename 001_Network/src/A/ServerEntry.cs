@@ -1,13 +1,13 @@
 namespace A
 {
 	/// <summary>
-	/// One server entry of ServerSettings: its name, kind, address (cqh) and keys.
+	/// One server entry of ServerSettings: its name, kind, address (baseUrl) and keys.
 	/// </summary>
-	public class ca
+	public class ServerEntry
 	{
 		internal string name;
-		internal bz cqi;
-		internal string cqh;
+		internal ServerKind kind;
+		internal string baseUrl;
 		internal string resourceUrl;
 		internal string websiteUrl;
 		internal string extraUrl;
@@ -23,11 +23,11 @@ namespace A
 			get { return resourceUrl + "/"; }
 		}
 
-		internal ca(string name, bz kind, string address, string resource_url, string website_url, string extra_url, string key, string common_key)
+		internal ServerEntry(string name, ServerKind kind, string address, string resource_url, string website_url, string extra_url, string key, string common_key)
 		{
 			this.name = name;
-			cqi = kind;
-			cqh = address;
+			this.kind = kind;
+			baseUrl = address;
 			resourceUrl = resource_url;
 			websiteUrl = website_url;
 			extraUrl = extra_url;
