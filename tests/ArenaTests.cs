@@ -111,7 +111,7 @@ public class ArenaTests
 		Assert.True(runner.RunUntil(() => Arena.ArenaDataManager.Instance.mMessenger.mMatchResultHistories != null, FRAMES));
 		var played = (System.Collections.IDictionary)Arena.ArenaDataManager.Instance.mMessenger.mMatchResultHistories.histories.Single();
 		Assert.Equal(rival, ((System.Collections.IDictionary)played["opponent"])["club_name"]);
-		Assert.Equal(new[] { game.m_GameResult.dxx, game.m_GameResult.dxy }, new[] { Convert.ToInt32(played["user_score"]), Convert.ToInt32(played["opponent_score"]) });
+		Assert.Equal(new[] { game.m_GameResult.HomeScore, game.m_GameResult.AwayScore }, new[] { Convert.ToInt32(played["user_score"]), Convert.ToInt32(played["opponent_score"]) });
 	}
 
 	[Fact]
@@ -158,7 +158,7 @@ public class ArenaTests
 		TheGame game = PlayMatch(runner);
 
 		// Won, the club is in the second class, its points starting over; else it stays, its points kept.
-		bool won = game.m_GameResult.dxx > game.m_GameResult.dxy;
+		bool won = game.m_GameResult.HomeScore > game.m_GameResult.AwayScore;
 		JsonObject info = Session.Call("get_arena_info", new JsonObject(), uuid);
 		Assert.Equal(won ? 2 : 1, (int)info["class"]);
 		Assert.Equal(won ? 0 : 30, (int)info["league_point"]);

@@ -139,7 +139,7 @@ public class CareerTests
         Assert.Equal("FC Cup Rival", GameStateManager.mCurrentCupData.opponentData.user.club_name);
         TheGame game = playMatch(runner);
         Assert.Equal(TheGame.MatchType.RegulationRepresentationGame, game.m_MatchType);
-        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        int scored = game.m_GameResult.HomeScore, conceded = game.m_GameResult.AwayScore;
         Assert.StartsWith("clicked", runner.Execute("click eResult/eNext"));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.CUP) && GameStateManager.mCurrentCupData.GetWin() + GameStateManager.mCurrentCupData.GetDraw() + GameStateManager.mCurrentCupData.GetLose() == 1, FRAMES));
         runner.RunFrames(30);
@@ -364,7 +364,7 @@ public class CareerTests
         Assert.NotEqual("FC Guild Cup", UnionCupDataManager.mOpponent.other_user.club_name);
         TheGame game = playMatch(runner);
         Assert.Equal(TheGame.MatchType.GuildMatch, game.m_MatchType);
-        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        int scored = game.m_GameResult.HomeScore, conceded = game.m_GameResult.AwayScore;
         // The points (game_constants): 10 for taking part, 30 a win and 10 a draw, 5 a goal scored and 5 a goal of difference, 1
         // for each ten percent of possession (the row the result shows).
         int points = 10 + (scored > conceded ? 30 : scored == conceded ? 10 : 0) + 5 * scored + 5 * System.Math.Max(0, scored - conceded)
@@ -475,7 +475,7 @@ public class CareerTests
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(detail.eRankButton.gameObject)));
         Assert.True(runner.RunUntil(() => Session.IsActive(SceneChanger.SceneName.LEAGUE_RANKING), FRAMES));
         LeagueRanking own = CareerDataManager.Instance.mLeagueRanking.Single(r => r.opponent_type == (int)UserNPC_Flag.User);
-        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        int scored = game.m_GameResult.HomeScore, conceded = game.m_GameResult.AwayScore;
         Assert.Equal(scored > conceded ? 3 : scored == conceded ? 1 : 0, own.point);
         Assert.Equal(scored - conceded, own.goal_diff);
         Assert.True(shows(TextFormatter.Format(TextDataManager.Change("MSG_LEAGUERANKING_T_RANKING"), own.ranking, "FC League", own.point, own.win, own.draw, own.lose, own.goal_diff)));
@@ -565,7 +565,7 @@ public class CareerTests
         Assert.Equal(TheGame.MatchType.CareerRaidMatch, game.m_MatchType);
         JsonObject record = null;
         Assert.True(runner.RunUntil(() => (record = Session.Call("get_user_career_raid_results", new JsonObject(), uuid)["user_career_raid_results"].AsArray().FirstOrDefault()?.AsObject()) != null, FRAMES));
-        int scored = game.m_GameResult.dxx, conceded = game.m_GameResult.dxy;
+        int scored = game.m_GameResult.HomeScore, conceded = game.m_GameResult.AwayScore;
         Assert.Equal(scored > conceded ? 1 : 0, (int)record["win"]);
         Assert.Equal(scored < conceded ? 1 : 0, (int)record["lose"]);
         Assert.Equal(scored == conceded ? 1 : 0, (int)record["draw"]);

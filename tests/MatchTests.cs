@@ -40,29 +40,29 @@ public class MatchTests
 
         // Ten chances shared out from the two teams' strength, each a finish pattern the attacking team's
         // formation weighs (formation 1 plays patterns 0 to 3); the score and scorers are their goals.
-        A.cr result = game.m_GameResult;
+        A.GameResultRecord result = game.m_GameResult;
         Assert.All(result.m_FirstHalfChances.Concat(result.m_SecondHalfChances), c => Assert.InRange(c.m_FinishPatternID, 0, 3));
         FinishPattern[] goals = result.m_FirstHalfChances.Concat(result.m_SecondHalfChances).Where(c => c.m_LevelOfSuccess == FinishPattern.Result.Goaled).ToArray();
-        Assert.Equal(goals.Count(c => c.m_IsPlayerTeamOffence), result.dxx);
-        Assert.Equal(goals.Count(c => !c.m_IsPlayerTeamOffence), result.dxy);
-        Assert.Equal(goals.Where(c => c.m_IsPlayerTeamOffence).Select(c => c.m_ShooterID).OrderBy(id => id), result.dyf.Take(result.dxx).OrderBy(id => id));
+        Assert.Equal(goals.Count(c => c.m_IsPlayerTeamOffence), result.HomeScore);
+        Assert.Equal(goals.Count(c => !c.m_IsPlayerTeamOffence), result.AwayScore);
+        Assert.Equal(goals.Where(c => c.m_IsPlayerTeamOffence).Select(c => c.m_ShooterID).OrderBy(id => id), result.HomeTeamFinishPatterns.Take(result.HomeScore).OrderBy(id => id));
 
         // The result scene played is the one of that score, and the result window shows the score and
         // names each scorer.
-        Assert.Equal(result.dxx > result.dxy ? SceneChanger.SceneName.RESULT_WIN : result.dxx < result.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW, CutScene.mScene);
+        Assert.Equal(result.HomeScore > result.AwayScore ? SceneChanger.SceneName.RESULT_WIN : result.HomeScore < result.AwayScore ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW, CutScene.mScene);
         ResultWindowManager window = Object.FindObjectOfType<ResultWindowManager>();
-        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), result.dxx), window.ePlayerPoint.text);
-        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42_ENEMY"), result.dxy), window.eOpponentPoint.text);
-        for (int i = 0; i < result.dxx; i++)
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), result.HomeScore), window.ePlayerPoint.text);
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42_ENEMY"), result.AwayScore), window.eOpponentPoint.text);
+        for (int i = 0; i < result.HomeScore; i++)
         {
-            Player scorer = game.m_PlayerTeam.SearchPlayerData(result.dyf[i]);
+            Player scorer = game.m_PlayerTeam.SearchPlayerData(result.HomeTeamFinishPatterns[i]);
             Assert.Equal(string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), scorer.mUserFootballerName ?? scorer.mName, scorer.mPlayingYear),
                 window.ePlayerPointPanael.transform.Find("NameText" + i).GetComponent<UnityEngine.UI.Text>().text);
         }
 
         // The rewards the server gave the footballers who played (the friendly_matches row's experience for
         // the result) are the ones the game holds for the result screen.
-        int rowExp = result.dxx > result.dxy ? WIN_EXP : result.dxx < result.dxy ? LOSE_EXP : DRAW_EXP;
+        int rowExp = result.HomeScore > result.AwayScore ? WIN_EXP : result.HomeScore < result.AwayScore ? LOSE_EXP : DRAW_EXP;
         var rewarded = MatchSceneData.GetInstance().mUser_footballers;
         Assert.NotEmpty(rewarded);
         JsonObject team = Session.Call("get_user_team", new JsonObject { ["session_id"] = login(uuid) });
@@ -84,7 +84,7 @@ public class MatchTests
         TheGame game = startFriendlyMatch(runner, friend, fromFriendsTab: true);
         playToTheResult(runner, game);
         Assert.Empty(s_exceptions);
-        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), game.m_GameResult.dxx), Object.FindObjectOfType<ResultWindowManager>().ePlayerPoint.text);
+        Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), game.m_GameResult.HomeScore), Object.FindObjectOfType<ResultWindowManager>().ePlayerPoint.text);
         // The result was saved against the friend.
         Assert.Equal(TRANSACTION_ALREADY_COMMITTED, (int)Session.Call("save_friend_match", result(login(uuid), game.m_TransactionKey, userId(friend), 0, 0))["status_code"]);
     }
@@ -130,7 +130,7 @@ public class MatchTests
         Runner runner = Session.StartAtTop("FC Stats");
         CareerTests.enterLeague(runner, 3);
         TheGame game = CareerTests.playMatch(runner);
-        A.cr result = game.m_GameResult;
+        A.GameResultRecord result = game.m_GameResult;
         WatchExceptions();
 
         // The result's stats button opens the stats window, filled from the match: its score, the rival and
@@ -140,10 +140,10 @@ public class MatchTests
             Assert.StartsWith("clicked", runner.Execute("click eResult/eStats"));
             runner.RunFrames(5);
             StatsWindowManager stats = Object.FindObjectOfType<StatsWindowManager>();
-            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), result.dxx), stats.eMainPanelDataText[0].text);
-            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), result.dxy), stats.eMainPanelDataText[1].text);
-            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), result.dxu), stats.eOpponentTeamName.text);
-            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_35"), result.dxj[0].ToString("F1")), stats.ePlayerEvaluation.transform.Find("PlayerReview00/Point").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), result.HomeScore), stats.eMainPanelDataText[0].text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), result.AwayScore), stats.eMainPanelDataText[1].text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), result.OpponentTeamName), stats.eOpponentTeamName.text);
+            Assert.Equal(string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_35"), result.HomeTeamMemberRanks[0].ToString("F1")), stats.ePlayerEvaluation.transform.Find("PlayerReview00/Point").GetComponent<UnityEngine.UI.Text>().text);
             Assert.DoesNotMatch("^(not found|inactive)", runner.Execute(back));
             Assert.True(runner.RunUntil(() => !stats.gameObject.activeInHierarchy && Object.FindObjectOfType<ResultWindowManager>() != null, 30 * 5));
         }
@@ -188,8 +188,8 @@ public class MatchTests
         // The match goes on: the second half starts, and its skip leads to the result.
         Session.PressStart(runner);
         skipToTheNextState(runner);
-        SceneChanger.SceneName shown = game.m_GameResult.dxx > game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_WIN
-            : game.m_GameResult.dxx < game.m_GameResult.dxy ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
+        SceneChanger.SceneName shown = game.m_GameResult.HomeScore > game.m_GameResult.AwayScore ? SceneChanger.SceneName.RESULT_WIN
+            : game.m_GameResult.HomeScore < game.m_GameResult.AwayScore ? SceneChanger.SceneName.RESULT_LOSE : SceneChanger.SceneName.RESULT_DRAW;
         Assert.True(runner.RunUntil(() => CutScene.mScene == shown, 30 * 30));
         Assert.True(runner.RunUntil(() => game.m_CutSceneIndex == 5 && Session.IsActive(SceneChanger.SceneName.MATCH), 30 * 120));
     }

@@ -158,7 +158,7 @@ public class SocialTests
 		// Played from the match screen's ticket button and the formation's start: the arena's match begun on the
 		// server, both halves played, and the result sent: the class's points for it added to the league points.
 		TheGame game = ArenaTests.PlayMatch(runner);
-		int score = game.m_GameResult.dxx, against = game.m_GameResult.dxy;
+		int score = game.m_GameResult.HomeScore, against = game.m_GameResult.AwayScore;
 		// The class of level 1 (master arena_classes): 10 points a win, 5 a draw, none a loss.
 		int points = score > against ? 10 : score < against ? 0 : 5;
 		Assert.Equal(points, MatchSceneData.GetInstance().mGetArenaLeaguePoint);

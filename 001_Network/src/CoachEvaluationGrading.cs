@@ -53,7 +53,7 @@ public class CoachEvaluationGrading
     /// Does nothing when either argument is null. Expects mGoalLog to hold at least five entries,
     /// or indexing at HALF_LAST_CHANCE_OFFSET throws.
     /// </summary>
-    public void Grading(A.cr game_result, Team player_team)
+    public void Grading(A.GameResultRecord game_result, Team player_team)
     {
         if (game_result == null || player_team == null)
         {
@@ -62,7 +62,7 @@ public class CoachEvaluationGrading
 
         ////////////////////////////
         // 勝利時追加処理
-        if (game_result.m_GameResult == A.cr.GameResult.Victory)
+        if (game_result.m_GameResult == A.GameResultRecord.GameResult.Victory)
         {
             // プレイヤーが操作できるチャンスが前半分で勝った時は加算
             if (m_playerChanceNum > 0 && m_playerChanceNum < HALF_CHANCE_NUM)
@@ -151,7 +151,7 @@ public class CoachEvaluationGrading
         ////////////////////////////
         // 選手交代
         // 勝利時
-        if (game_result.m_GameResult == A.cr.GameResult.Victory)
+        if (game_result.m_GameResult == A.GameResultRecord.GameResult.Victory)
         {
             // 得点に絡んだ選手
             var goalpointraiser = game_result.mGoalShooter.ToList();
@@ -183,7 +183,7 @@ public class CoachEvaluationGrading
                 }
             }
         }
-        else if (game_result.m_GameResult == A.cr.GameResult.Defeat)
+        else if (game_result.m_GameResult == A.GameResultRecord.GameResult.Defeat)
         {
             // PK
             var givePKFromPlayer = game_result.mGoalLog.ToList();

@@ -64,7 +64,7 @@ public partial class CutScene : MonoBehaviour
     #region Get/Set
 
     /// <summary> ゲームの結果 </summary>
-	public A.cr GameResult { get { return gameMaster.m_GameResult; } }
+	public A.GameResultRecord GameResult { get { return gameMaster.m_GameResult; } }
 
 	#endregion
 }

@@ -315,12 +315,12 @@ public partial class CutScene : MonoBehaviour
 				team = gameMaster.m_PlayerTeam;
 				playerTeam = gameMaster.m_PlayerTeam;
 			} else if (gameMaster.m_CutSceneIndex == 6) {
-				theResult = GameResult.dyc [4];
+				theResult = GameResult.SecondHalfChances [4];
 				team = theResult.m_PlayerTeam;
 				playerTeam = theResult.m_PlayerTeam;
 				opposingTeam = theResult.m_OpposingTeam;
 			} else if (gameMaster.m_Is2ndHalf && gameMaster.m_CutSceneIndex == 5) {
-				theResult = GameResult.dyc [4];
+				theResult = GameResult.SecondHalfChances [4];
 				team = theResult.m_PlayerTeam;
 				playerTeam = theResult.m_PlayerTeam;
 				opposingTeam = theResult.m_OpposingTeam;
@@ -431,16 +431,16 @@ public partial class CutScene : MonoBehaviour
     /// <summary>
     /// Any result other than WIN or LOSE, such as a draw, leaves both teams looking sad.
     /// </summary>
-    protected void makeFaceLookByWinOrLose(A.cr.cs game_result)
+    protected void makeFaceLookByWinOrLose(A.GameResultRecord.WinOrLose game_result)
     {
         PlayerAvatar.AvatarDefine.FaceLookType player_face;
         PlayerAvatar.AvatarDefine.FaceLookType opponent_face;
-        if (A.cr.cs.WIN == game_result)
+        if (A.GameResultRecord.WinOrLose.WIN == game_result)
         {
             player_face = PlayerAvatar.AvatarDefine.FaceLookType.SMILE;
             opponent_face = PlayerAvatar.AvatarDefine.FaceLookType.SAD;
         }
-        else if (A.cr.cs.LOSE == game_result)
+        else if (A.GameResultRecord.WinOrLose.LOSE == game_result)
         {
             player_face = PlayerAvatar.AvatarDefine.FaceLookType.SAD;
             opponent_face = PlayerAvatar.AvatarDefine.FaceLookType.SMILE;
@@ -558,13 +558,13 @@ public partial class CutScene : MonoBehaviour
 
         if (team == playerTeam)
         {
-            yours = GameResult.dxz;
-            theirs = GameResult.dya;
+            yours = GameResult.HomeScoreInTheGame;
+            theirs = GameResult.AwayScoreInTheGame;
         }
         else
         {
-            theirs = GameResult.dxz;
-            yours = GameResult.dya;
+            theirs = GameResult.HomeScoreInTheGame;
+            yours = GameResult.AwayScoreInTheGame;
         }
 
 
@@ -682,11 +682,11 @@ public partial class CutScene : MonoBehaviour
             gameMaster.m_CutSceneIndex++;
             if (!gameMaster.m_Is2ndHalf)
             {
-                yield return StartCoroutine(PlayTheScene(GameResult.dyb[gameMaster.m_CutSceneIndex].m_FinishPatternID));
+                yield return StartCoroutine(PlayTheScene(GameResult.FirstHalfChances[gameMaster.m_CutSceneIndex].m_FinishPatternID));
             }
             else
             {
-                yield return StartCoroutine(PlayTheScene(GameResult.dyc[gameMaster.m_CutSceneIndex].m_FinishPatternID));
+                yield return StartCoroutine(PlayTheScene(GameResult.SecondHalfChances[gameMaster.m_CutSceneIndex].m_FinishPatternID));
             }
         }
         else if (gameMaster.m_CutSceneIndex == 5)
@@ -705,7 +705,7 @@ public partial class CutScene : MonoBehaviour
             }
             else
             {
-                yield return StartCoroutine(PlayTheScene(GameResult.dyc[gameMaster.m_CutSceneIndex].m_FinishPatternID));
+                yield return StartCoroutine(PlayTheScene(GameResult.SecondHalfChances[gameMaster.m_CutSceneIndex].m_FinishPatternID));
             }
         }
         else
@@ -1174,26 +1174,26 @@ public partial class CutScene : MonoBehaviour
 
     public IEnumerator StartResultScene()
     {
-        A.cr.cs result = GameResult.dyu;
+        A.GameResultRecord.WinOrLose result = GameResult.WinOrLoseResult;
         // Copies the final match score into the running score before the result screen is shown.
-        GameResult.dxz = GameResult.dxx;
-        GameResult.dya = GameResult.dxy;
+        GameResult.HomeScoreInTheGame = GameResult.HomeScore;
+        GameResult.AwayScoreInTheGame = GameResult.AwayScore;
         SceneChanger.Instance.DeleteScene(mScene);
         SceneChanger.Instance.SceneSetActive(mScene, false);
 
 		switch (result) {
 		//リザルトシーンに結果を加える
-		case A.cr.cs.WIN:
+		case A.GameResultRecord.WinOrLose.WIN:
 			mScene = SceneChanger.SceneName.RESULT_WIN;
 			break;
-		case A.cr.cs.LOSE:
+		case A.GameResultRecord.WinOrLose.LOSE:
 			mScene = SceneChanger.SceneName.RESULT_LOSE;
 			break;
-		case A.cr.cs.DRAW:
+		case A.GameResultRecord.WinOrLose.DRAW:
 			mScene = SceneChanger.SceneName.RESULT_DRAW;
 			break;
 		//結果が無効の場合はリザルトシーンをとばす
-		case A.cr.cs.INVALID:
+		case A.GameResultRecord.WinOrLose.INVALID:
 			yield return StartCoroutine (EndGame ());
 			yield return true;
 			// An INVALID result skips the result screen and ends the game directly.
@@ -1252,9 +1252,9 @@ public partial class CutScene : MonoBehaviour
 	{
 		is2ndHalf = gameMaster.m_Is2ndHalf;
 		if (!is2ndHalf) {
-			theResult = GameResult.dyb [index];
+			theResult = GameResult.FirstHalfChances [index];
 		} else {
-			theResult = GameResult.dyc [index];
+			theResult = GameResult.SecondHalfChances [index];
 		}
 
 		if (score) {
@@ -1262,7 +1262,7 @@ public partial class CutScene : MonoBehaviour
 			// attacking.
 			score.text =
 				TextDataManager.Change ("MSG_MATCH_NOW_T_SCORE_01").WFormat (
-					new object[]{ GameResult.dxz, GameResult.dya });
+					new object[]{ GameResult.HomeScoreInTheGame, GameResult.AwayScoreInTheGame });
 		}
 
 		team = theResult.OffenseTeam;
@@ -1456,12 +1456,12 @@ public partial class CutScene : MonoBehaviour
 		isGoalScene = false;
         gameMaster.m_IsReplay = true;
         gameMaster.m_CutSceneIndex = 0;
-		GameResult.dxz = 0;
-		GameResult.dya = 0;
+		GameResult.HomeScoreInTheGame = 0;
+		GameResult.AwayScoreInTheGame = 0;
 		Sound.Play(Sound.BGM.ID_003, true);
 		gameMaster.m_Is2ndHalf = false;
 
-        StartCoroutine(PlayTheScene(GameResult.dyb[0].m_FinishPatternID));
+        StartCoroutine(PlayTheScene(GameResult.FirstHalfChances[0].m_FinishPatternID));
 		yield return true;
 	}
 
@@ -1482,16 +1482,16 @@ public partial class CutScene : MonoBehaviour
         {
             // The player who scored the latest goal is at entry score - 1 of the scorer list; the
             // bounds check returns null when the score is 0 or runs past the list.
-            int temp_score = GameResult.dxz - 1;
-            if (temp_score >= 0 && temp_score < GameResult.dyf.Length) {
-                shooter = team.SearchPlayerObject(GameResult.dyf[GameResult.dxz - 1]);
+            int temp_score = GameResult.HomeScoreInTheGame - 1;
+            if (temp_score >= 0 && temp_score < GameResult.HomeTeamFinishPatterns.Length) {
+                shooter = team.SearchPlayerObject(GameResult.HomeTeamFinishPatterns[GameResult.HomeScoreInTheGame - 1]);
             }
         }
         else
         {
-            int temp_score = GameResult.dya - 1;
-            if (temp_score >= 0 && temp_score < GameResult.dyg.Length) {
-                shooter = team.SearchPlayerObject(GameResult.dyg[GameResult.dya - 1]);
+            int temp_score = GameResult.AwayScoreInTheGame - 1;
+            if (temp_score >= 0 && temp_score < GameResult.AwayTeamFinishPatterns.Length) {
+                shooter = team.SearchPlayerObject(GameResult.AwayTeamFinishPatterns[GameResult.AwayScoreInTheGame - 1]);
             }
         }
         return shooter;

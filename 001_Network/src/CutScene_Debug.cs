@@ -361,11 +361,11 @@ public partial class CutScene : MonoBehaviour
 		// A team that is neither playerTeam nor opposingTeam scores nothing.
 		if (team == playerTeam)
         {
-		    GameResult.dxz++;
+		    GameResult.HomeScoreInTheGame++;
 		}
 		if (team == opposingTeam)
         {
-		    GameResult.dya++;
+		    GameResult.AwayScoreInTheGame++;
 		}
 	}
 }

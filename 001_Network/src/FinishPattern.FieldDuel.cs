@@ -15,17 +15,17 @@ public partial class FinishPattern
         if(m_TheGame != null &&  m_TheGame.m_Is2ndHalf && m_ChanceIndex == TheGame.CHANCE_TIMES - 1)
         {
             // The flag is set when the team behind on the scoreboard is the one attacking, or when
-            // the team ahead is defending. The score comparison uses GameResult.dxx against dxy,
+            // the team ahead is defending. The score comparison uses GameResult.HomeScore against AwayScore,
             // seen from the player team's side. A draw never sets it.
             bool is_time_up_leak_shot = false;
-            if(GameResult.dxx < GameResult.dxy)
+            if(GameResult.HomeScore < GameResult.AwayScore)
             {
                 if(m_IsPlayerTeamOffence && OffenseTeam == target_team)
                 {
                     is_time_up_leak_shot = true;
                 }
             }
-            else if(GameResult.dxx > GameResult.dxy)
+            else if(GameResult.HomeScore > GameResult.AwayScore)
             {
                 if(!m_IsPlayerTeamOffence && OffenseTeam != target_team)
                 {
@@ -33,14 +33,14 @@ public partial class FinishPattern
                 }
             }
 
-            if(GameResult.dxx > GameResult.dxy)
+            if(GameResult.HomeScore > GameResult.AwayScore)
             {
                 if(!m_IsPlayerTeamOffence && OffenseTeam == target_team)
                 {
                     is_time_up_leak_shot = true;
                 }
             }
-            else if(GameResult.dxx < GameResult.dxy)
+            else if(GameResult.HomeScore < GameResult.AwayScore)
             {
                 if(m_IsPlayerTeamOffence && OffenseTeam != target_team)
                 {

@@ -952,7 +952,7 @@ public partial class FinishPattern : MonoBehaviour
         }
     }
 
-    public A.cr GameResult { get { return m_TheGame.m_GameResult; } }
+    public A.GameResultRecord GameResult { get { return m_TheGame.m_GameResult; } }
 
     /// <summary>
     /// 選手配置をフリーキック前に戻す

@@ -1,4 +1,4 @@
-using static A.cr;
+using static A.GameResultRecord;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 

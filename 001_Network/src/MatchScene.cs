@@ -1948,7 +1948,7 @@ public class MatchScene : SceneBaseInMenuCommon
 
                     if (game.m_GameResult == null)
                     {
-                        game.m_GameResult = new A.cr();
+                        game.m_GameResult = new A.GameResultRecord();
                     }
                     game.m_GameResult.opponent_emblem_id = m_OpponentEmblemID;
                     game.m_GameResult.opponent_tactics_id = m_OpponentDomainID;
@@ -2336,7 +2336,7 @@ public class MatchScene : SceneBaseInMenuCommon
                         {
                             break;
                         }
-                        A.cr result = FindObjectOfType<TheGame>().m_GameResult;
+                        A.GameResultRecord result = FindObjectOfType<TheGame>().m_GameResult;
 
                         MatchSceneData MSD = MatchSceneData.GetInstance();
 
@@ -2363,7 +2363,7 @@ public class MatchScene : SceneBaseInMenuCommon
                 break;
             case ArenaResultStep.PROMOTE:
                 {
-                    A.cr result = FindObjectOfType<TheGame>().m_GameResult;
+                    A.GameResultRecord result = FindObjectOfType<TheGame>().m_GameResult;
 
                     int mystate = result.win_set_num;
                     int opponentstate = result.lose_set_num;

@@ -14,7 +14,7 @@ public class PlayerEvaluationGrading
 	// プレイヤーチームのチャンスの数(監督の評価に使う)
 	public int m_Chance;
 
-	public void Grading(A.cr game_result, Team player_team, Team opposing_team, int exp_base, bool is_2nd_half)
+	public void Grading(A.GameResultRecord game_result, Team player_team, Team opposing_team, int exp_base, bool is_2nd_half)
 	{
 		float total = 0.0f;
 		int graded = 0;

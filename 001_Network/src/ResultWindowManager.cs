@@ -117,7 +117,7 @@ public class ResultWindowManager : MonoBehaviour
     }
     /// <summary>
     /// Fills goal rows 0..maxPoint-1 for both teams and sizes the scroll area to the longer scorer
-    /// list. The dyf/dyd arrays give the player's scorer ids and times, and dyg/dye give the
+    /// list. The HomeTeamFinishPatterns/HomeScoredTime arrays give the player's scorer ids and times, and AwayTeamFinishPatterns/AwayScoredTime give the
     /// opponent's, matched by index.
     /// </summary>
     void setScrollingArea(int maxPoint, int blankPos)
@@ -137,7 +137,7 @@ public class ResultWindowManager : MonoBehaviour
 
             // An id with no matching player leaves the name and time empty, so that side's row
             // stays blank and is not counted as a goal.
-            Player playerPlayerData = game.m_PlayerTeam.SearchPlayerData(game.m_GameResult.dyf[i]);
+            Player playerPlayerData = game.m_PlayerTeam.SearchPlayerData(game.m_GameResult.HomeTeamFinishPatterns[i]);
             if (playerPlayerData != null)
             {
                 if (playerPlayerData.mUserFootballerName != null)
@@ -150,13 +150,13 @@ public class ResultWindowManager : MonoBehaviour
                 }
                 //チーム名が変わることも考慮して、プレイした年度を混ぜることにしました。
                 playerName = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), playerName, playerPlayerData.mPlayingYear); ;
-                // The dyd and dye arrays are read at index i without a length check. They must be
+                // The HomeScoredTime and AwayScoredTime arrays are read at index i without a length check. They must be
                 // at least maxPoint long.
-                playerScoredTime = string.Format(TextDataManager.Change("MSG_MATICH_RESULT_T_GOAL_TIME_01"), game.m_GameResult.dyd[i].ToString());
+                playerScoredTime = string.Format(TextDataManager.Change("MSG_MATICH_RESULT_T_GOAL_TIME_01"), game.m_GameResult.HomeScoredTime[i].ToString());
                 playerGoalNum++;
             }
 
-            Player opponentPlayerData = game.m_OpposingTeam.SearchPlayerData(game.m_GameResult.dyg[i]);
+            Player opponentPlayerData = game.m_OpposingTeam.SearchPlayerData(game.m_GameResult.AwayTeamFinishPatterns[i]);
             if (opponentPlayerData != null)
             {
                 // ユーザー名をアサイン
@@ -173,15 +173,15 @@ public class ResultWindowManager : MonoBehaviour
                 }
                 //チーム名が変わることも考慮して、プレイした年度を混ぜることにしました。
                 oponnentName = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), oponnentName, opponentPlayerData.mPlayingYear); ;
-                oponnentScoredTime = string.Format(TextDataManager.Change("MSG_MATICH_RESULT_T_GOAL_TIME_01"), game.m_GameResult.dye[i].ToString());
+                oponnentScoredTime = string.Format(TextDataManager.Change("MSG_MATICH_RESULT_T_GOAL_TIME_01"), game.m_GameResult.AwayScoredTime[i].ToString());
                 opponentGoalNum++;
             }
 
             setPlayerPointPanel(ref ePlayerPointPanael, playerName, playerScoredTime, i);
             setPlayerPointPanel(ref eOpponentPointPanel, oponnentName, oponnentScoredTime, i);
-            GameObject playerObject = game.m_PlayerTeam.SearchPlayerObject(game.m_GameResult.dyf[i]);
+            GameObject playerObject = game.m_PlayerTeam.SearchPlayerObject(game.m_GameResult.HomeTeamFinishPatterns[i]);
             setRarity(ref playerObject, ref ePlayerPointPanael, i);
-            GameObject opponentObject = game.m_OpposingTeam.SearchPlayerObject(game.m_GameResult.dyg[i]);
+            GameObject opponentObject = game.m_OpposingTeam.SearchPlayerObject(game.m_GameResult.AwayTeamFinishPatterns[i]);
             setRarity(ref opponentObject, ref eOpponentPointPanel, i);
 
             // Both names start as string.Empty and are never null, so this condition never holds
@@ -358,8 +358,8 @@ public class ResultWindowManager : MonoBehaviour
         MenuCommon.Instance.SetOnButtonClickReturnCallback(new MenuCommon.CallbackFunc(MenuCommon.Instance.DefaultOnButtonClickReturn));
         
         //点数
-        int playerPoint = game.m_GameResult.dxx;
-        int opponentPoint = game.m_GameResult.dxy;
+        int playerPoint = game.m_GameResult.HomeScore;
+        int opponentPoint = game.m_GameResult.AwayScore;
 
         //Text更新
         ePlayerPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_RESULT_D_LAYOUT_42"), playerPoint.ToString());
@@ -387,14 +387,14 @@ public class ResultWindowManager : MonoBehaviour
 
         // Rows are limited to the shorter of the two scorer arrays. blankPlace follows the same
         // value.
-        int maxPoint = game.m_GameResult.dyf.Length;
-        int blankPlace = game.m_GameResult.dyf.Length;
-        if (game.m_GameResult.dyf.Length != game.m_GameResult.dyg.Length)
+        int maxPoint = game.m_GameResult.HomeTeamFinishPatterns.Length;
+        int blankPlace = game.m_GameResult.HomeTeamFinishPatterns.Length;
+        if (game.m_GameResult.HomeTeamFinishPatterns.Length != game.m_GameResult.AwayTeamFinishPatterns.Length)
         {
-            if (game.m_GameResult.dyg.Length < maxPoint)
+            if (game.m_GameResult.AwayTeamFinishPatterns.Length < maxPoint)
             {
-                maxPoint = game.m_GameResult.dyg.Length;
-                blankPlace = game.m_GameResult.dyg.Length;
+                maxPoint = game.m_GameResult.AwayTeamFinishPatterns.Length;
+                blankPlace = game.m_GameResult.AwayTeamFinishPatterns.Length;
             }
         }
 
@@ -492,7 +492,7 @@ public class ResultWindowManager : MonoBehaviour
                 }
                 else
                 {
-                    new Network.MessageUseCompleteCareerMatch(CallbackMessage, mTransactionKey, mLeagueId, 0, game.m_GameResult.dxx, game.m_GameResult.dxy).Send();
+                    new Network.MessageUseCompleteCareerMatch(CallbackMessage, mTransactionKey, mLeagueId, 0, game.m_GameResult.HomeScore, game.m_GameResult.AwayScore).Send();
                 }
                 break;
             case GameStateManager.GameMode.Cup:
@@ -754,7 +754,7 @@ public class ResultWindowManager : MonoBehaviour
                     if (_msg.isSuccess == true)
                     {
                         TheGame game = GameObject.FindObjectOfType(typeof(TheGame)) as TheGame;
-                        game.m_GameResult.dyl = _msg.mLeagueResultId;
+                        game.m_GameResult.LeagueResultId = _msg.mLeagueResultId;
 
                         CareerDataManager.Instance.SetSaveCareerMatchResponse(_msg.mVictoryFlag,
                                                                                 _msg.mLeagueProgress,
@@ -828,8 +828,8 @@ public class ResultWindowManager : MonoBehaviour
                     if (_msg.isSuccess == true)
                     {
                         TheGame game = GameObject.FindObjectOfType(typeof(TheGame)) as TheGame;
-                        game.m_GameResult.dyl = _msg.mLeagueResultId;
-                        game.m_GameResult.dym = _msg.mRaidMatchResultId;
+                        game.m_GameResult.LeagueResultId = _msg.mLeagueResultId;
+                        game.m_GameResult.RaidMatchResultId = _msg.mRaidMatchResultId;
 
                         CareerDataManager.Instance.SetCareerStatusResonse(_msg.mVictoryFlag,
                                                                             _msg.mLeagueProgress,

@@ -107,9 +107,9 @@ public class StatsWindowManager : TeamInfoWindowBase
 
             MenuCommon.Instance.SetOnButtonClickReturnCallback(PushBackButton);
 
-            ePlayerPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), theGame.m_GameResult.dxx.ToString());
-            eOpponentPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), theGame.m_GameResult.dxy.ToString());
-            eOpponentTeamName.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), theGame.m_GameResult.dxu);
+            ePlayerPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26"), theGame.m_GameResult.HomeScore.ToString());
+            eOpponentPoint.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_26_ENEMY"), theGame.m_GameResult.AwayScore.ToString());
+            eOpponentTeamName.text = string.Format(TextDataManager.Change("MSG_MATCH_T_STATS_20"), theGame.m_GameResult.OpponentTeamName);
             Init(MatchScene.m_OpponentEmblemID, MatchScene.m_OpponentDomainID);
 
             createStatsWindow();
@@ -130,7 +130,7 @@ public class StatsWindowManager : TeamInfoWindowBase
                 GameStateManager.GetInstance().SetLoadingCircle(false, true);
                 return;
             }
-            var gradePoint = theGame.m_GameResult.dyn;
+            var gradePoint = theGame.m_GameResult.EvaluatedPoint;
             SetCoachEvaluation(gradePoint);
         }
 
@@ -352,7 +352,7 @@ public class StatsWindowManager : TeamInfoWindowBase
         int i = 0;
         if (playerTeam != null)
         {
-            for (int ii = 0; ii < theGame.m_GameResult.dxi.Length; ii++)
+            for (int ii = 0; ii < theGame.m_GameResult.HomeTeamMemberNames.Length; ii++)
             {
                 GameObject member = null;
                 if (ii == 0)
@@ -372,7 +372,7 @@ public class StatsWindowManager : TeamInfoWindowBase
 						if (player != null)
 						{
 							// 出場していない選手を表示しない処理
-							if (theGame.m_GameResult.dxj[ii] == 0)
+							if (theGame.m_GameResult.HomeTeamMemberRanks[ii] == 0)
 							{
 								continue;
 							}
@@ -392,7 +392,7 @@ public class StatsWindowManager : TeamInfoWindowBase
 
                 Transform review = ePlayerEvaluation.transform.Find("PlayerReview" + i.ToString().PadLeft(2, '0'));
 
-                string name = theGame.m_GameResult.dxi[ii];
+                string name = theGame.m_GameResult.HomeTeamMemberNames[ii];
 
                 if (name == null)
                 {
@@ -412,7 +412,7 @@ public class StatsWindowManager : TeamInfoWindowBase
                     string combineFootballerName = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), name, playingYear);
                     nameUI.text = combineFootballerName;
 
-                    float rateVal = theGame.m_GameResult.dxj[ii];
+                    float rateVal = theGame.m_GameResult.HomeTeamMemberRanks[ii];
 
                     string rateStr;
 
@@ -460,7 +460,7 @@ public class StatsWindowManager : TeamInfoWindowBase
         i = 0;
         if (oppTeam != null)
         {
-            for (int ii = 0; ii < theGame.m_GameResult.dxm.Length; ii++)
+            for (int ii = 0; ii < theGame.m_GameResult.AwayTeamMemberNames.Length; ii++)
             {
                 // The slot is looked up before the member check, so a null member skips the row
                 // without using a slot.
@@ -486,7 +486,7 @@ public class StatsWindowManager : TeamInfoWindowBase
                     continue;
                 }
 
-                string name = theGame.m_GameResult.dxm[ii];
+                string name = theGame.m_GameResult.AwayTeamMemberNames[ii];
                 if (name == null)
                 {
                     review.gameObject.SetActive(false);
@@ -503,7 +503,7 @@ public class StatsWindowManager : TeamInfoWindowBase
                     string combineFootballerName = string.Format(TextDataManager.Change("MSG_COMMON_T_PLAYERNAME"), name, playingYear);
                     nameUI.text = combineFootballerName;
 
-                    float rateVal = theGame.m_GameResult.dxn[ii];
+                    float rateVal = theGame.m_GameResult.AwayTeamMemberRanks[ii];
                     string rateStr;
                     if (rateVal < 1.0f)
                     {

@@ -71,7 +71,7 @@ public class TheGame : MonoBehaviour
     /// <summary>
     /// 試合結果.
     /// </summary>
-    public A.cr m_GameResult;
+    public A.GameResultRecord m_GameResult;
 
     /// <summary>
     /// プレイヤーのチーム.
@@ -827,15 +827,15 @@ public class TheGame : MonoBehaviour
 		}
 
 		int expbase = 0;
-		if (m_GameResult.m_Result == A.cr.ResultType.Win)
+		if (m_GameResult.m_Result == A.GameResultRecord.ResultType.Win)
 		{
 			expbase = m_AwardWinExp;
 		}
-		else if (m_GameResult.m_Result == A.cr.ResultType.Lose)
+		else if (m_GameResult.m_Result == A.GameResultRecord.ResultType.Lose)
 		{
 			expbase = m_AwardLoseExp;
 		}
-		else if (m_GameResult.m_Result == A.cr.ResultType.Draw)
+		else if (m_GameResult.m_Result == A.GameResultRecord.ResultType.Draw)
 		{
 			expbase = m_AwardDrawExp;
 		}
@@ -1454,8 +1454,8 @@ public class TheGame : MonoBehaviour
 	/// </summary>
 	void UpdateStats()
 	{
-		A.cr.TeamStats home = m_GameResult.m_HomeTeamStatus;
-		A.cr.TeamStats away = m_GameResult.m_AwayTeamStatus;
+		A.GameResultRecord.TeamStats home = m_GameResult.m_HomeTeamStatus;
+		A.GameResultRecord.TeamStats away = m_GameResult.m_AwayTeamStatus;
 
 		home.mScore = m_GameResult.m_HomeScore;
 		home.mFormation = m_PlayerTeam.mFormationID;

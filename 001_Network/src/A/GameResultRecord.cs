@@ -8,10 +8,10 @@ namespace A
 	/// 同じ値をいくつかの名前で読む呼び出し元があるので、別名はすべて同じフィールドを指す.
 	/// </summary>
 	[Serializable]
-	public class cr
+	public class GameResultRecord
 	{
 		public enum ResultType { Win, Lose, Draw, Invalid }
-		public enum cs { WIN, LOSE, DRAW, INVALID }
+		public enum WinOrLose { WIN, LOSE, DRAW, INVALID }
 		public enum GameResult { Victory, Defeat, Draw, Invalid }
 
 		/// <summary>
@@ -99,34 +99,34 @@ namespace A
 		// 立っているとカットシーンは結果を読まずに試合を終える
 		public bool dys;
 
-		public cr()
+		public GameResultRecord()
 		{
 			InitializeResult();
 		}
 
 		#region 別名
-		public int dxx { get { return m_HomeScore; } set { m_HomeScore = value; } }
-		public int dxy { get { return m_AwayScore; } set { m_AwayScore = value; } }
+		public int HomeScore { get { return m_HomeScore; } set { m_HomeScore = value; } }
+		public int AwayScore { get { return m_AwayScore; } set { m_AwayScore = value; } }
 		// アリーナの昇格戦の勝敗(勝った数、負けた数)は試合の得点
 		public int win_set_num { get { return m_HomeScore; } set { m_HomeScore = value; } }
 		public int lose_set_num { get { return m_AwayScore; } set { m_AwayScore = value; } }
-		public int dxz { get { return m_HomeScoreInTheGame; } set { m_HomeScoreInTheGame = value; } }
-		public int dya { get { return m_AwayScoreInTheGame; } set { m_AwayScoreInTheGame = value; } }
-		public FinishPattern[] dyb { get { return m_FirstHalfChances; } }
-		public FinishPattern[] dyc { get { return m_SecondHalfChances; } }
-		public int[] dyd { get { return m_HomeScoredTime; } }
-		public int[] dye { get { return m_AwayScoredTime; } }
-		public int[] dyf { get { return m_HomeTeamFinishPatterns; } }
-		public int[] dyg { get { return m_AwayTeamFinishPatterns; } }
-		public int dyl { get { return league_result_id; } set { league_result_id = value; } }
-		public int dym { get { return raid_match_result_id; } set { raid_match_result_id = value; } }
-		public float dyn { get { return mEvaluatedPoint; } }
-		public cs dyu { get { return (cs)m_Result; } }
-		public string dxu { get { return m_OpponentTeamName; } }
-		public string[] dxi { get { return m_HomeTeamMemberNames; } }
-		public float[] dxj { get { return m_HomeTeamMemberRanks; } }
-		public string[] dxm { get { return m_AwayTeamMemberNames; } }
-		public float[] dxn { get { return m_AwayTeamMemberRanks; } }
+		public int HomeScoreInTheGame { get { return m_HomeScoreInTheGame; } set { m_HomeScoreInTheGame = value; } }
+		public int AwayScoreInTheGame { get { return m_AwayScoreInTheGame; } set { m_AwayScoreInTheGame = value; } }
+		public FinishPattern[] FirstHalfChances { get { return m_FirstHalfChances; } }
+		public FinishPattern[] SecondHalfChances { get { return m_SecondHalfChances; } }
+		public int[] HomeScoredTime { get { return m_HomeScoredTime; } }
+		public int[] AwayScoredTime { get { return m_AwayScoredTime; } }
+		public int[] HomeTeamFinishPatterns { get { return m_HomeTeamFinishPatterns; } }
+		public int[] AwayTeamFinishPatterns { get { return m_AwayTeamFinishPatterns; } }
+		public int LeagueResultId { get { return league_result_id; } set { league_result_id = value; } }
+		public int RaidMatchResultId { get { return raid_match_result_id; } set { raid_match_result_id = value; } }
+		public float EvaluatedPoint { get { return mEvaluatedPoint; } }
+		public WinOrLose WinOrLoseResult { get { return (WinOrLose)m_Result; } }
+		public string OpponentTeamName { get { return m_OpponentTeamName; } }
+		public string[] HomeTeamMemberNames { get { return m_HomeTeamMemberNames; } }
+		public float[] HomeTeamMemberRanks { get { return m_HomeTeamMemberRanks; } }
+		public string[] AwayTeamMemberNames { get { return m_AwayTeamMemberNames; } }
+		public float[] AwayTeamMemberRanks { get { return m_AwayTeamMemberRanks; } }
 
 		public int mPlayerTeamScore { get { return m_HomeScore; } set { m_HomeScore = value; } }
 		public int mOpposingTeamScore { get { return m_AwayScore; } set { m_AwayScore = value; } }
