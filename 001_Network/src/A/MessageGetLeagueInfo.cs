@@ -33,8 +33,8 @@ namespace A
 
 		[DebuggerStepThrough]
 		protected override bool SendContent(ref string url, ref IDictionary data) {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null) {
                 // The target id is the only parameter sent.
                 data.Add((object)EncodedStringTable.Get(8265), (object)this.m_targetId);
@@ -55,7 +55,7 @@ namespace A
 				return false;
 			}
 			List<object> list = null;
-			if (!ap.btw(data, (object)EncodedStringTable.Get(8335), out list))
+			if (!ap.GetData(data, (object)EncodedStringTable.Get(8335), out list))
 			{
 				return false;
 			}

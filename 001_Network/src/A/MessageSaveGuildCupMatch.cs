@@ -72,9 +72,9 @@ namespace A
 		{
 			// The URL and the base payload come from the base class; fields are only added when
 			// that payload exists.
-			_url = btu(lbn);
-			_data = btv();
-			// When btv() yields null, nothing is added and the method still returns true, so the
+			_url = GetURL(HOST_NAME);
+			_data = GetHeaderData();
+			// When GetHeaderData() yields null, nothing is added and the method still returns true, so the
 			// request goes out without the match fields.
 			if (null != _data)
 			{
@@ -86,11 +86,11 @@ namespace A
 				// null, whereas the rating lists are always added.
 				if (null != this.m_scorers1)
 				{
-					_data.Add(EncodedStringTable.Get(9325), this.bug<ScorerFootballer>(this.m_scorers1));
+					_data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.m_scorers1));
 				}
 				if (null != this.m_scorers2)
 				{
-					_data.Add(EncodedStringTable.Get(9372), this.bug<ScorerFootballer>(this.m_scorers2));
+					_data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.m_scorers2));
 				}
 				_data.Add(EncodedStringTable.Get(9427), this.m_stat1);
 				_data.Add(EncodedStringTable.Get(9456), this.m_stat2);
@@ -104,20 +104,20 @@ namespace A
 				_data.Add(EncodedStringTable.Get(9690), this.m_stat10);
 				// Ratings are serialised without a null check, so both rating lists must be
 				// non-null when the message is built.
-				_data.Add(EncodedStringTable.Get(9725), this.bug<Rating>(this.m_ratings1));
-				_data.Add(EncodedStringTable.Get(9772), this.bug<Rating>(this.m_ratings2));
+				_data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.m_ratings1));
+				_data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.m_ratings2));
 				if (null != this.m_rentedHelpers)
 				{
-					_data.Add(EncodedStringTable.Get(9827), this.bug<RentedHelper>(this.m_rentedHelpers));
+					_data.Add(EncodedStringTable.Get(9827), ToDataList<RentedHelper>(this.m_rentedHelpers));
 				}
 				if (null != this.m_experiences)
 				{
-					_data.Add(EncodedStringTable.Get(9842), this.bug<Experience>(this.m_experiences));
+					_data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.m_experiences));
 				}
 				// m_extraData is dereferenced unconditionally; constructing this message with a
 				// null extraData throws here.
 				_data.Add(EncodedStringTable.Get(9865), this.m_extraData.axv());
-				// The counts dictionary is passed as is, not serialised through bug, so it is sent
+				// The counts dictionary is passed as is, not serialised through ToDataList, so it is sent
 				// as a nested map.
 				_data.Add(EncodedStringTable.Get(9890), this.m_counts);
 				// Each nullable detail value is sent only when it has a value; only ebw goes out
@@ -211,14 +211,14 @@ namespace A
 			}
 			// The response is parsed in a fixed order and the first failure stops it, leaving
 			// later result fields unset.
-			if (false == ap.bub(data, out this.mOwnedFootballers))
+			if (false == ap.TryGetUserFootballers(data, out this.mOwnedFootballers))
 			{
 				return false;
 			}
 			List<object> vals = null;
 			// A missing item list is not an error: vals stays null and mGetItems is left unassigned
 			// rather than emptied.
-			if (false == ap.btw(data, EncodedStringTable.Get(12291), out vals))
+			if (false == ap.GetData(data, EncodedStringTable.Get(12291), out vals))
 			{
 				return false;
 			}
@@ -241,7 +241,7 @@ namespace A
 			// vals is cleared so a failed lookup of the award list cannot leave the item list in
 			// it.
 			vals = null;
-			if (false == ap.btw(data, EncodedStringTable.Get(12310), out vals))
+			if (false == ap.GetData(data, EncodedStringTable.Get(12310), out vals))
 			{
 				return false;
 			}

@@ -71,9 +71,9 @@ namespace A
 		[global::System.Diagnostics.DebuggerStepThroughAttribute()]
 		protected override bool SendContent(ref string _url, ref IDictionary _data)
 		{
-			_url = btu(lbn);
-			_data = btv();
-			// When btv() returns null, no fields are added but true is still returned.
+			_url = GetURL(HOST_NAME);
+			_data = GetHeaderData();
+			// When GetHeaderData() returns null, no fields are added but true is still returned.
 			if (null != _data)
 			{
 				_data.Add(EncodedStringTable.Get(8567), this.m_matchKey);
@@ -82,11 +82,11 @@ namespace A
 				_data.Add(EncodedStringTable.Get(9296), this.m_value3);
 				if (null != this.m_scorers1)
 				{
-					_data.Add(EncodedStringTable.Get(9325), this.bug<ScorerFootballer>(this.m_scorers1));
+					_data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.m_scorers1));
 				}
 				if (null != this.m_scorers2)
 				{
-					_data.Add(EncodedStringTable.Get(9372), this.bug<ScorerFootballer>(this.m_scorers2));
+					_data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.m_scorers2));
 				}
 				_data.Add(EncodedStringTable.Get(9427), this.m_stat1);
 				_data.Add(EncodedStringTable.Get(9456), this.m_stat2);
@@ -99,15 +99,15 @@ namespace A
 				_data.Add(EncodedStringTable.Get(9663), this.m_stat9);
 				_data.Add(EncodedStringTable.Get(9690), this.m_stat10);
 				// Both rating lists are serialised without a null check and must be non-null.
-				_data.Add(EncodedStringTable.Get(9725), this.bug<Rating>(this.m_ratings1));
-				_data.Add(EncodedStringTable.Get(9772), this.bug<Rating>(this.m_ratings2));
+				_data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.m_ratings1));
+				_data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.m_ratings2));
 				if (null != this.m_rentedHelpers)
 				{
-					_data.Add(EncodedStringTable.Get(9827), this.bug<RentedHelper>(this.m_rentedHelpers));
+					_data.Add(EncodedStringTable.Get(9827), ToDataList<RentedHelper>(this.m_rentedHelpers));
 				}
 				if (null != this.m_experiences)
 				{
-					_data.Add(EncodedStringTable.Get(9842), this.bug<Experience>(this.m_experiences));
+					_data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.m_experiences));
 				}
 				// m_extraData is used without a null check, so a null extraData throws when
 				// sending.
@@ -212,13 +212,13 @@ namespace A
 			}
 			// Parsing stops at the first failure, so fields read after it keep their previous
 			// values.
-			if (false == ap.bub(data, out this.mOwnedFootballers))
+			if (false == ap.TryGetUserFootballers(data, out this.mOwnedFootballers))
 			{
 				return false;
 			}
 			List<object> vals = null;
 			// A missing item list leaves mGetItems unassigned rather than empty.
-			if (false == ap.btw(data, EncodedStringTable.Get(12291), out vals))
+			if (false == ap.GetData(data, EncodedStringTable.Get(12291), out vals))
 			{
 				return false;
 			}
@@ -238,7 +238,7 @@ namespace A
 			}
 			// Reset so the award lookup starts from null instead of the item list.
 			vals = null;
-			if (false == ap.btw(data, EncodedStringTable.Get(12310), out vals))
+			if (false == ap.GetData(data, EncodedStringTable.Get(12310), out vals))
 			{
 				return false;
 			}

@@ -91,9 +91,9 @@ namespace A
         [System.Diagnostics.DebuggerStepThroughAttribute]
         protected override bool SendContent(ref string _url, ref System.Collections.IDictionary _data)
         {
-            // When btv yields null, no fields are added, yet the method still returns true.
-            _url = btu(lbn);
-            _data = btv();
+            // When GetHeaderData yields null, no fields are added, yet the method still returns true.
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             System.Collections.IDictionary a = _data;
             if (a != null)
             {
@@ -107,11 +107,11 @@ namespace A
                 // rather than sending a null value.
                 if (m_scorers1 != null)
                 {
-                    a.Add((object)EncodedStringTable.Get(9325), (object)bug(m_scorers1));
+                    a.Add((object)EncodedStringTable.Get(9325), (object)ToDataList(m_scorers1));
                 }
                 if (m_scorers2 != null)
                 {
-                    a.Add((object)EncodedStringTable.Get(9372), (object)bug(m_scorers2));
+                    a.Add((object)EncodedStringTable.Get(9372), (object)ToDataList(m_scorers2));
                 }
                 // All ten counters are always sent, zero included, so the server always receives
                 // every one of them.
@@ -126,8 +126,8 @@ namespace A
                 a.Add((object)EncodedStringTable.Get(9663), (object)m_stat9);
                 a.Add((object)EncodedStringTable.Get(9690), (object)m_stat10);
                 // The rating lists are added with no null check, unlike the scorer lists above.
-                a.Add((object)EncodedStringTable.Get(9725), (object)bug(m_ratings1));
-                a.Add((object)EncodedStringTable.Get(9772), (object)bug(m_ratings2));
+                a.Add((object)EncodedStringTable.Get(9725), (object)ToDataList(m_ratings1));
+                a.Add((object)EncodedStringTable.Get(9772), (object)ToDataList(m_ratings2));
                 // axv is called on m_playData directly, so playData must be non-null when this
                 // request is built.
                 a.Add((object)EncodedStringTable.Get(9865), (object)m_playData.axv());

@@ -43,8 +43,8 @@ namespace A
 		/// </summary>
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = this.btu(ap.lbn);
-			data = this.btv();
+			url = this.GetURL(HOST_NAME);
+			data = this.GetHeaderData();
 			if (data != null)
 			{
 				// IDictionary.Add throws on a duplicate key, so none of these keys may already be
@@ -55,7 +55,7 @@ namespace A
 				// without them.
 				if (this.results != null)
 				{
-					data.Add(EncodedStringTable.Get(11844), this.bug<DailyTrainingResult>(this.results));
+					data.Add(EncodedStringTable.Get(11844), ToDataList<DailyTrainingResult>(this.results));
 				}
 				if (this.status != null)
 				{
@@ -81,7 +81,7 @@ namespace A
 			// rather than null.
 			this.resultBonuses = new List<ResultBonus>();
 			List<object> values = null;
-			if (!ap.btw(data, EncodedStringTable.Get(11932), out values))
+			if (!ap.GetData(data, EncodedStringTable.Get(11932), out values))
 			{
 				return false;
 			}
@@ -100,17 +100,17 @@ namespace A
 					this.resultBonuses.Add(item);
 				}
 			}
-			if (!ap.btw(data, EncodedStringTable.Get(11961), out this.gainedValue))
+			if (!ap.GetData(data, EncodedStringTable.Get(11961), out this.gainedValue))
 			{
 				return false;
 			}
-			if (!ap.btw(data, EncodedStringTable.Get(12004), out this.totalValue))
+			if (!ap.GetData(data, EncodedStringTable.Get(12004), out this.totalValue))
 			{
 				return false;
 			}
 			this.getItems = new List<GetItem>();
 			List<object> values2 = null;
-			if (!ap.btw(data, EncodedStringTable.Get(8717), out values2))
+			if (!ap.GetData(data, EncodedStringTable.Get(8717), out values2))
 			{
 				return false;
 			}
@@ -127,11 +127,11 @@ namespace A
 					this.getItems.Add(item2);
 				}
 			}
-			if (!ap.btw(data, EncodedStringTable.Get(12043), out this.gainedCount))
+			if (!ap.GetData(data, EncodedStringTable.Get(12043), out this.gainedCount))
 			{
 				return false;
 			}
-			if (!ap.btw(data, EncodedStringTable.Get(12106), out this.totalCount))
+			if (!ap.GetData(data, EncodedStringTable.Get(12106), out this.totalCount))
 			{
 				return false;
 			}

@@ -97,8 +97,8 @@ namespace A
 		/// </summary>
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = this.btu(ap.lbn);
-			data = this.btv();
+			url = this.GetURL(HOST_NAME);
+			data = this.GetHeaderData();
 			if (data != null)
 			{
 				data.Add(EncodedStringTable.Get(8567), this.requestKey);
@@ -111,11 +111,11 @@ namespace A
 				// rather than sent as empty.
 				if (this.homeScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9325), this.bug<ScorerFootballer>(this.homeScorers));
+					data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.homeScorers));
 				}
 				if (this.awayScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9372), this.bug<ScorerFootballer>(this.awayScorers));
+					data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.awayScorers));
 				}
 				data.Add(EncodedStringTable.Get(9427), this.matchStat1);
 				data.Add(EncodedStringTable.Get(9456), this.matchStat2);
@@ -130,11 +130,11 @@ namespace A
 				// Ratings are passed on without a null check, unlike scorers. Whether a null list
 				// works depends on the conversion method, so callers should pass a list, even an
 				// empty one.
-				data.Add(EncodedStringTable.Get(9725), this.bug<Rating>(this.homeRatings));
-				data.Add(EncodedStringTable.Get(9772), this.bug<Rating>(this.awayRatings));
+				data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.homeRatings));
+				data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.awayRatings));
 				if (this.experiences != null)
 				{
-					data.Add(EncodedStringTable.Get(9842), this.bug<Experience>(this.experiences));
+					data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.experiences));
 				}
 				// winLose is dereferenced here, so it must not be null or this throws
 				// NullReferenceException.
@@ -234,7 +234,7 @@ namespace A
 			}
 			List<object> values = null;
 			// A null item array leaves itemStacks null, not empty, so readers must check for null.
-			if (!ap.btw(data, EncodedStringTable.Get(12233), out values))
+			if (!ap.GetData(data, EncodedStringTable.Get(12233), out values))
 			{
 				return false;
 			}
@@ -255,7 +255,7 @@ namespace A
 			}
 			// Owned footballers are read last. A failure here still leaves itemStacks filled from
 			// this response.
-			if (!ap.bub(data, out this.footballers))
+			if (!ap.TryGetUserFootballers(data, out this.footballers))
 			{
 				return false;
 			}

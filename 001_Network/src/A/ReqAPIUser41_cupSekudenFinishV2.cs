@@ -91,8 +91,8 @@ namespace A
 		/// </summary>
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = this.btu(ap.lbn);
-			data = this.btv();
+			url = this.GetURL(HOST_NAME);
+			data = this.GetHeaderData();
 			if (data != null)
 			{
 				data.Add(EncodedStringTable.Get(8567), this.requestKey);
@@ -103,11 +103,11 @@ namespace A
 				// null, and an empty list is sent as empty.
 				if (this.homeScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9325), this.bug<ScorerFootballer>(this.homeScorers));
+					data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.homeScorers));
 				}
 				if (this.awayScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9372), this.bug<ScorerFootballer>(this.awayScorers));
+					data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.awayScorers));
 				}
 				data.Add(EncodedStringTable.Get(9427), this.matchStat1);
 				data.Add(EncodedStringTable.Get(9456), this.matchStat2);
@@ -121,11 +121,11 @@ namespace A
 				data.Add(EncodedStringTable.Get(9690), this.matchStat10);
 				// Ratings have no null guard, unlike the optional lists around them. Callers
 				// should pass a list even when there are no ratings.
-				data.Add(EncodedStringTable.Get(9725), this.bug<Rating>(this.homeRatings));
-				data.Add(EncodedStringTable.Get(9772), this.bug<Rating>(this.awayRatings));
+				data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.homeRatings));
+				data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.awayRatings));
 				if (this.experiences != null)
 				{
-					data.Add(EncodedStringTable.Get(9842), this.bug<Experience>(this.experiences));
+					data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.experiences));
 				}
 				// winLose must be non-null, or this line throws before the request is built.
 				data.Add(EncodedStringTable.Get(9865), this.winLose.axv());
@@ -225,7 +225,7 @@ namespace A
 			List<object> values = null;
 			// If the server sends a null item array, itemStacks stays null rather than becoming an
 			// empty list.
-			if (!ap.btw(data, EncodedStringTable.Get(12233), out values))
+			if (!ap.GetData(data, EncodedStringTable.Get(12233), out values))
 			{
 				return false;
 			}
@@ -246,7 +246,7 @@ namespace A
 			}
 			// Footballers are parsed after items, so a failure here leaves itemStacks set from
 			// this response.
-			if (!ap.bub(data, out this.footballers))
+			if (!ap.TryGetUserFootballers(data, out this.footballers))
 			{
 				return false;
 			}

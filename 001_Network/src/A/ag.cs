@@ -25,8 +25,6 @@ namespace A
 
 		public static IDictionary asy() { return HeaderData(null); }
 
-		public static bool asz<T>(IDictionary data, object key, out T value) { return GetData(data, key, out value); }
-
 		public void ash() { Send(); }
 
 		public StatusCode gxo { get { return statusCode; } }

@@ -6,8 +6,8 @@ using Network;
 namespace A
 {
 	/// <summary>
-	/// Network.MessageBase under its obfuscated name; its helpers under the names these messages
-	/// call them by.
+	/// Network.MessageBase under its obfuscated name; its callback types and status under the names
+	/// these messages use.
 	/// </summary>
 	public abstract class ap : MessageBase
 	{
@@ -30,21 +30,5 @@ namespace A
 			: base(api, callback, errorDialogCallback, version_list, is_no_retry, option)
 		{
 		}
-
-		// The current server.
-		protected static string lbn { get { return A.ServerSettings.BaseUrl; } }
-
-		// This message's endpoint on the given server.
-		protected string btu(string host) { return GetURL(host); }
-
-		protected List<object> bug<T>(List<T> list) { return ToDataList(list); }
-
-		protected List<object> buh<T>(List<T> list) { return ToDataList(list); }
-
-		public static bool bub(IDictionary data, out List<OwnedFootballerData> footballers) { return readArrayData(data, out footballers); }
-
-		protected IDictionary btv() { return GetHeaderData(); }
-
-		public static bool btw<T>(IDictionary data, object key, out T value) { return GetData(data, key, out value); }
 	}
 }

@@ -27,13 +27,13 @@ namespace Network
 			// response. Fields read before it keep their new values and fields after it keep their
 			// old ones.
 			if(!success) { return false; }
-			else if(!A.ag.asz(data, "newest_client_version", out mNewClientVersion)) { return false; }
-			else if(!A.ag.asz(data, "lowest_client_version", out mLowestClientVersion)) { return false; }
-			else if(!A.ag.asz(data, "client_update_location", out mUpdateLocation)) { return false; }
-			else if(!A.ag.asz(data, "server_based_time_flag", out mIsServerBasedTime)) { return false; }
-            else if (!A.ag.asz(data, "root_check_flag", out mRootCheckFlag)) { return false; }
-            else if (!A.ag.asz(data, "jail_breakcheck_flag", out mJailBreakcheckFlag)) { return false; }
-            else if (!A.ag.asz(data, "fake_time_flag", out mFakeTimeFlag)) { return false; }
+			else if(!A.ag.GetData(data, "newest_client_version", out mNewClientVersion)) { return false; }
+			else if(!A.ag.GetData(data, "lowest_client_version", out mLowestClientVersion)) { return false; }
+			else if(!A.ag.GetData(data, "client_update_location", out mUpdateLocation)) { return false; }
+			else if(!A.ag.GetData(data, "server_based_time_flag", out mIsServerBasedTime)) { return false; }
+            else if (!A.ag.GetData(data, "root_check_flag", out mRootCheckFlag)) { return false; }
+            else if (!A.ag.GetData(data, "jail_breakcheck_flag", out mJailBreakcheckFlag)) { return false; }
+            else if (!A.ag.GetData(data, "fake_time_flag", out mFakeTimeFlag)) { return false; }
             return true;
         }
     }

@@ -23,8 +23,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             // guild_id is sent only when given, so a null id leaves the choice of team to the
             // server.
             if (data != null && m_guildId.HasValue)
@@ -39,7 +39,7 @@ namespace Network
             List<object> list = null;
             // A missing or mistyped key fails the whole response, while a present but null list is
             // accepted and leaves the field null.
-            if (!A.ap.btw(data, (object)"guild_get_achievements", out list))
+            if (!A.ap.GetData(data, (object)"guild_get_achievements", out list))
                 return false;
             if (list != null)
             {
@@ -57,7 +57,7 @@ namespace Network
             // Cleared before reuse so a failed lookup cannot leave the first list in place as the
             // statuses.
             list = null;
-            if (!A.ap.btw(data, (object)"guild_achievement_statuses", out list))
+            if (!A.ap.GetData(data, (object)"guild_achievement_statuses", out list))
                 return false;
             if (list != null)
             {

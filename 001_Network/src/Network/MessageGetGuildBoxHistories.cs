@@ -31,8 +31,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 // page is always sent; type is added only when given, so a null type sends no
@@ -48,13 +48,13 @@ namespace Network
         {
             // All three paging counters must be present before any history is read; a failure here
             // leaves earlier counters written.
-            if (!success || !A.ap.btw(data, (object)"now_page", out this.mNowPage) || (!A.ap.btw(data, (object)"max_page", out this.mMaxPage) || !A.ap.btw(data, (object)"count_per_page", out this.mCountPerPage)))
+            if (!success || !A.ap.GetData(data, (object)"now_page", out this.mNowPage) || (!A.ap.GetData(data, (object)"max_page", out this.mMaxPage) || !A.ap.GetData(data, (object)"count_per_page", out this.mCountPerPage)))
                 return false;
             List<object> sendList = null;
             // The list is created before the lookup, so a null list in the response yields an
             // empty list rather than null.
             this.mGuildBoxSendHistories = new List<GuildBoxSendHistory>();
-            if (!A.ap.btw(data, (object)"guild_box_send_histories", out sendList))
+            if (!A.ap.GetData(data, (object)"guild_box_send_histories", out sendList))
                 return false;
             if (sendList != null)
             {
@@ -71,7 +71,7 @@ namespace Network
             List<object> receiveList = null;
             // Same as the send list: a null receive list becomes empty, not null.
             this.mGuildBoxReceiveHistories = new List<GuildBoxReceiveHistory>();
-            if (!A.ap.btw(data, (object)"guild_box_receive_histories", out receiveList))
+            if (!A.ap.GetData(data, (object)"guild_box_receive_histories", out receiveList))
                 return false;
             if (receiveList != null)
             {

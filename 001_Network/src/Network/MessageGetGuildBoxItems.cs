@@ -29,8 +29,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 if (m_limit.HasValue)
@@ -51,7 +51,7 @@ namespace Network
             // Built locally and assigned only after every entry parses, so a failure leaves the
             // previous mItems untouched.
             List<GuildBox> mItems = new List<GuildBox>();
-            if (!A.ap.btw(data, (object)"items", out list))
+            if (!A.ap.GetData(data, (object)"items", out list))
                 return false;
             if (list != null)
             {
@@ -71,10 +71,10 @@ namespace Network
             int totalCount = 0;
             // total_count and processing_guild_box_count are read after the items, so a missing
             // count fails even when the items were stored.
-            if (!A.ap.btw(data, (object)"total_count", out totalCount))
+            if (!A.ap.GetData(data, (object)"total_count", out totalCount))
                 return false;
             this.mTotalCount = totalCount;
-            if (!A.ap.btw(data, (object)"processing_guild_box_count", out this.mProcessingGuildBoxCount))
+            if (!A.ap.GetData(data, (object)"processing_guild_box_count", out this.mProcessingGuildBoxCount))
                 return false;
             return true;
         }

@@ -38,8 +38,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 if (m_cnt.HasValue)
@@ -61,7 +61,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_join_candidates", out list))
+            if (!A.ap.GetData(data, (object)"guild_join_candidates", out list))
                 return false;
             // Assigned only once every entry parses; a null list in the response gives an empty
             // list.

@@ -32,8 +32,8 @@ namespace Network
 
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             if (_data != null)
             {
                 _data.Add((object)"now_play_day", (object)this.m_nowPlayDay);
@@ -51,7 +51,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"helpers", out list))
+            if (!A.ap.GetData(data, (object)"helpers", out list))
                 return false;
             if (list != null)
             {

@@ -31,8 +31,8 @@ namespace Network
 
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             return true;
         }
 
@@ -51,7 +51,7 @@ namespace Network
             if (!JsonHelper.FromJson<FinishedGuildCupResult>(data, out mFinishedGuildCupResult, "finished_guild_cup_result"))
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"finished_guild_cup_results", out list))
+            if (!A.ap.GetData(data, (object)"finished_guild_cup_results", out list))
                 return false;
             mFinishedGuildCupResults = list == null ? null : new List<FinishedGuildCupResult>();
             for (int i = 0; list != null && i < list.Count; ++i)
@@ -62,11 +62,11 @@ namespace Network
                 mFinishedGuildCupResults.Add(result);
             }
             list = null;
-            if (!A.ap.btw(data, (object)"past_guild_cup_schedule_ids", out list))
+            if (!A.ap.GetData(data, (object)"past_guild_cup_schedule_ids", out list))
                 return false;
             mPastGuildCupScheduleIds = list == null ? null : list.ConvertAll(id => System.Convert.ToInt32(id));
             // The schedule id is nullable, so the field may stay null after a successful read.
-            if (!A.ap.btw(data, (object)"current_guild_cup_schedule_id", out this.mCurrentGuildCupScheduleId))
+            if (!A.ap.GetData(data, (object)"current_guild_cup_schedule_id", out this.mCurrentGuildCupScheduleId))
                 return false;
             return true;
         }

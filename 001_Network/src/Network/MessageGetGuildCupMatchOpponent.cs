@@ -34,8 +34,8 @@ namespace Network
 
         protected override bool SendContent(ref string _url, ref IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             if (_data != null)
                 _data.Add("now_play_day", (object)this.m_nowPlayDay);
             return true;
@@ -49,7 +49,7 @@ namespace Network
                 return false;
             // Ranking and week max point are nullable; the transaction key must be read for the
             // response to count as parsed.
-            if (!A.ap.btw(data, (object)"opponent_guild_ranking", out this.mOpponentGuildRanking) || !A.ap.btw(data, (object)"opponent_week_max_point", out this.mOpponentWeekMaxPoint) || !A.ap.btw(data, (object)"opponent_today_point", out this.mOpponentTodayPoint) || !A.ap.btw(data, (object)"opponent_week_max_get_day", out this.mOpponentWeekMaxGetDay) || !A.ap.btw(data, (object)"opponent_week_total_point", out this.mOpponentWeekTotalPoint) || !A.ap.btw(data, (object)"transaction_key", out this.mTransactionKey))
+            if (!A.ap.GetData(data, (object)"opponent_guild_ranking", out this.mOpponentGuildRanking) || !A.ap.GetData(data, (object)"opponent_week_max_point", out this.mOpponentWeekMaxPoint) || !A.ap.GetData(data, (object)"opponent_today_point", out this.mOpponentTodayPoint) || !A.ap.GetData(data, (object)"opponent_week_max_get_day", out this.mOpponentWeekMaxGetDay) || !A.ap.GetData(data, (object)"opponent_week_total_point", out this.mOpponentWeekTotalPoint) || !A.ap.GetData(data, (object)"transaction_key", out this.mTransactionKey))
                 return false;
             return true;
         }

@@ -24,8 +24,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
                 data.Add("guild_cup_schedule_id", (object)mGuildCupScheduleId);
             return true;
@@ -36,7 +36,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_rankings", out list))
+            if (!A.ap.GetData(data, (object)"guild_rankings", out list))
                 return false;
             // A null list in the response leaves mGuildRankings null rather than empty.
             if (list != null)

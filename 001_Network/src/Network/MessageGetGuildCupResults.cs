@@ -23,8 +23,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 // Without a guild id the server picks the team; the schedule id is always sent.

@@ -21,8 +21,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             // A null category sends no filter at all.
             if (data != null && m_category.HasValue)
                 data.Add("category", (object)m_category.Value);
@@ -34,7 +34,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"items", out list))
+            if (!A.ap.GetData(data, (object)"items", out list))
                 return false;
             // A null list in the response leaves mItems null, not empty.
             if (list != null)

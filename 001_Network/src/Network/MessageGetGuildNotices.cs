@@ -27,8 +27,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             // Each optional value is sent only when given, so omitted values fall back to server
             // defaults.
             if (data != null)
@@ -48,7 +48,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_notice", out list))
+            if (!A.ap.GetData(data, (object)"guild_notice", out list))
                 return false;
             // A null list leaves mGuildNotice null; the total count is still required afterwards.
             if (list != null)
@@ -64,7 +64,7 @@ namespace Network
             }
             // Read after the notices, so a missing count fails even though the notices were
             // stored.
-            if (!A.ap.btw(data, (object)"total_count", out this.mTotalCount))
+            if (!A.ap.GetData(data, (object)"total_count", out this.mTotalCount))
                 return false;
             return true;
         }

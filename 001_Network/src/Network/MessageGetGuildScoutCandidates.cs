@@ -49,8 +49,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 if (m_cnt.HasValue)
@@ -71,7 +71,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_scout_candidates", out list))
+            if (!A.ap.GetData(data, (object)"guild_scout_candidates", out list))
                 return false;
             // A null list in the response leaves the candidates null rather than empty.
             if (list != null)

@@ -23,8 +23,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
                 data.Add("type", (object)this.m_type);
             return true;
@@ -35,7 +35,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_statuses", out list))
+            if (!A.ap.GetData(data, (object)"guild_statuses", out list))
                 return false;
             // A null list leaves mGuildStatuses null; guild_scout_user is still parsed after it.
             if (list != null)

@@ -26,8 +26,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             // Without a guild id the server picks the team.
             if (data != null && m_guildId.HasValue)
                 data.Add("guild_id", (object)m_guildId);
@@ -40,7 +40,7 @@ namespace Network
                 return false;
             List<object> memberList = null;
 
-            if (!A.ap.btw(data, (object)"guild_members", out memberList))
+            if (!A.ap.GetData(data, (object)"guild_members", out memberList))
                 return false;
             // The three lists are built locally and published together only after all parse, so a
             // failure keeps the previous values.
@@ -60,7 +60,7 @@ namespace Network
                 }
             }
             List<object> invitingList = null;
-            if (!A.ap.btw(data, (object)"guild_inviting", out invitingList))
+            if (!A.ap.GetData(data, (object)"guild_inviting", out invitingList))
                 return false;
             List<GuildMember> list2 = new List<GuildMember>();
             if (invitingList != null)
@@ -77,7 +77,7 @@ namespace Network
                 }
             }
             List<object> invitedList = null;
-            if (!A.ap.btw(data, (object)"guild_invited", out invitedList))
+            if (!A.ap.GetData(data, (object)"guild_invited", out invitedList))
                 return false;
             List<GuildMember> list3 = new List<GuildMember>();
             if (invitedList != null)

@@ -17,8 +17,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             return true;
         }
 
@@ -28,7 +28,7 @@ namespace Network
                 return false;
             string countryCode = null;
             // A missing key fails the response and leaves mCountryCode unchanged.
-            if (!A.ap.btw(data, (object)"country_code", out countryCode))
+            if (!A.ap.GetData(data, (object)"country_code", out countryCode))
                 return false;
             mCountryCode = countryCode;
             return true;

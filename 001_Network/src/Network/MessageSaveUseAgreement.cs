@@ -15,8 +15,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			return true;
 		}
 

@@ -73,9 +73,9 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
-			// When btv() returns null, no fields are added but the request is still reported as
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
+			// When GetHeaderData() returns null, no fields are added but the request is still reported as
 			// sent.
 			if (null != data)
 			{
@@ -125,7 +125,7 @@ namespace Network
 			// 获取的道具
 			{
 				List<object> _values = null;
-				if (!A.ap.btw(data, "get_items", out _values))
+				if (!A.ap.GetData(data, "get_items", out _values))
 				{
 					return false;
 				}
@@ -150,7 +150,7 @@ namespace Network
 			// 获取的对象
 			{
 				List<object> _values = null;
-				if (!A.ap.btw(data, "get_awards", out _values))
+				if (!A.ap.GetData(data, "get_awards", out _values))
 				{
 					return false;
 				}
@@ -173,7 +173,7 @@ namespace Network
 			// 俱乐部
 			{
 				List<object> _values = null;
-				if (!A.ap.btw(data, "user_teams", out _values))
+				if (!A.ap.GetData(data, "user_teams", out _values))
 				{
 					return false;
 				}
@@ -196,7 +196,7 @@ namespace Network
 			// 会员选手
 			{
 				List<object> _values = null;
-				if (!A.ap.btw(data, "user_footballers", out _values))
+				if (!A.ap.GetData(data, "user_footballers", out _values))
 				{
 					return false;
 				}

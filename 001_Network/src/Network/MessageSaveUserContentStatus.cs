@@ -17,8 +17,8 @@ namespace Network
 		
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				// The status is sent as a decimal string, not a number, e.g. 3 goes out as "3".

@@ -18,8 +18,8 @@ namespace Network
 		
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				data.Add("cup_helper_user_footballer_id", m_cupHelperUserFootballerId);

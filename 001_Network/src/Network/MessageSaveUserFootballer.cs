@@ -28,8 +28,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				data.Add("user_footballer_id", m_userFootballerId);
@@ -55,7 +55,7 @@ namespace Network
 			}
 			{
 				List<OwnedFootballerData> value;
-				if (!A.ap.bub(data, out value))
+				if (!A.ap.TryGetUserFootballers(data, out value))
 				{
 					return false;
 				}

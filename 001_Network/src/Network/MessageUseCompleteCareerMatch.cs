@@ -40,8 +40,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (data != null)
 			{
 				data.Add("transaction_key", m_transactionKey);
@@ -59,7 +59,7 @@ namespace Network
 			{
 				return false;
 			}
-			return btw(data, "league_result_id", out mLeagueResultId)
+			return GetData(data, "league_result_id", out mLeagueResultId)
 				&& MatchResultMessage.ReadObject(data, "user_career_league_result", out mVictoryFlag)
 				&& MatchResultMessage.ReadList(data, "league_rankings", out mLeagueProgress)
 				&& MatchResultMessage.ReadObject(data, "next_match_user", out mRewardPending)

@@ -32,8 +32,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (data != null)
 			{
 				data.Add("transaction_key", m_transactionKey);
@@ -48,10 +48,10 @@ namespace Network
 			{
 				return false;
 			}
-			return btw(data, "league_result_id", out mLeagueResultId)
-				&& btw(data, "raid_match_result_id", out mRaidMatchResultId)
-				&& btw(data, "next_league_id", out mVictoryFlag)
-				&& btw(data, "next_raid_league_id", out mLeagueProgress)
+			return GetData(data, "league_result_id", out mLeagueResultId)
+				&& GetData(data, "raid_match_result_id", out mRaidMatchResultId)
+				&& GetData(data, "next_league_id", out mVictoryFlag)
+				&& GetData(data, "next_raid_league_id", out mLeagueProgress)
 				&& MatchResultMessage.ReadList(data, "career_status", out mMatchUnlockArea)
 				&& MatchResultMessage.ReadList(data, "raid_status", out raid_area)
 				&& MatchResultMessage.ReadList(data, "new_owned_footballers", out new_owned_footballers)

@@ -15,8 +15,8 @@ namespace Network
         }
         protected override bool SendContent(ref string _url, ref System.Collections.IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             System.Collections.IDictionary a = _data;
             if (a != null)
             {
@@ -38,7 +38,7 @@ namespace Network
             System.Collections.Generic.List<object> a = null;
             // A failed lookup fails the response. A key that is present but null is accepted and
             // leaves mAwardItems null, so readers must tell null apart from empty.
-            if (!btw(data, (object)"award_items", out a))
+            if (!GetData(data, (object)"award_items", out a))
             {
                 return false;
             }
@@ -99,17 +99,17 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
                 a.Add((object)"user_footballer_id", (object)m_userFootballerId);
                 a.Add((object)"abroad_slot", (object)m_abroadSlot);
                 a.Add((object)"abroad_training_id", (object)m_abroadTrainingId);
-                // Master versions are converted with bug before sending; the campaign schedule ids
+                // Master versions are converted with ToDataList before sending; the campaign schedule ids
                 // go out as the raw list.
-                a.Add((object)"master_versions", (object)bug(m_masterVersions));
+                a.Add((object)"master_versions", (object)ToDataList(m_masterVersions));
                 a.Add((object)"campaign_schedule_ids", (object)m_campaignScheduleIds);
             }
             return true;
@@ -127,7 +127,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"user_abroads", out a))
+            if (!GetData(data, (object)"user_abroads", out a))
             {
                 return false;
             }
@@ -153,7 +153,7 @@ namespace Network
             // Reset before reusing the variable, so the item stack parse never sees the abroad
             // list.
             a = null;
-            if (!btw(data, (object)"user_item_stacks", out a))
+            if (!GetData(data, (object)"user_item_stacks", out a))
             {
                 return false;
             }
@@ -201,16 +201,15 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
                 a.Add((object)"user_footballer_id", (object)m_userFootballerId);
-                // Tickets are converted with buh and master versions with bug; the two lists use
-                // different converters.
-                a.Add((object)"item_ids", (object)buh(m_itemIds));
-                a.Add((object)"master_versions", (object)bug(m_masterVersions));
+                // Tickets and master versions are both converted with ToDataList.
+                a.Add((object)"item_ids", (object)ToDataList(m_itemIds));
+                a.Add((object)"master_versions", (object)ToDataList(m_masterVersions));
             }
             return true;
         }
@@ -245,8 +244,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -270,7 +269,7 @@ namespace Network
             // maintenance_start_at can be read from it, even though the request did not succeed.
             if (statusCode == StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE)
             {
-                if (btw(data, (object)"maintenance_start_at", out m_maintenanceStartAt))
+                if (GetData(data, (object)"maintenance_start_at", out m_maintenanceStartAt))
                 {
                     return true;
                 }
@@ -304,8 +303,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -386,8 +385,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -407,7 +406,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"user_footballers", out a))
+            if (!GetData(data, (object)"user_footballers", out a))
             {
                 return false;
             }
@@ -433,7 +432,7 @@ namespace Network
                 }
             }
             a = null;
-            if (!btw(data, (object)"user_teams", out a))
+            if (!GetData(data, (object)"user_teams", out a))
             {
                 return false;
             }
@@ -505,8 +504,8 @@ namespace Network
         public System.Collections.Generic.List<OwnedFootballerData> mUserFootballers { get; private set; }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             // With no request data, nothing is added, but the send still reports true.
             if (a != null && m_requestGiveSkill != null)
@@ -523,10 +522,10 @@ namespace Network
             {
                 return false;
             }
-            // This list is replaced by bub's out value; the new instance only serves as an initial
+            // This list is replaced by TryGetUserFootballers's out value; the new instance only serves as an initial
             // value.
             System.Collections.Generic.List<OwnedFootballerData> a = new System.Collections.Generic.List<OwnedFootballerData>();
-            if (!bub(data, out a))
+            if (!TryGetUserFootballers(data, out a))
             {
                 return false;
             }
@@ -534,7 +533,7 @@ namespace Network
             // fails, mUserFootballers is already set while mUserTeam is not.
             mUserFootballers = a;
             System.Collections.Generic.List<object> a2;
-            if (!btw(data, (object)"user_teams", out a2))
+            if (!GetData(data, (object)"user_teams", out a2))
             {
                 return false;
             }
@@ -566,7 +565,7 @@ namespace Network
     }
     /// <summary>
     /// Resets a footballer's status using an item. The reply handling matches the give-skill
-    /// request: bub for footballers, then the team list.
+    /// request: TryGetUserFootballers for footballers, then the team list.
     /// </summary>
     public class MessageUseItemFootballerStatusReset : A.ap
     {
@@ -581,8 +580,8 @@ namespace Network
         public System.Collections.Generic.List<TeamData> mUserTeams { get; private set; }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -598,7 +597,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<OwnedFootballerData> a = new System.Collections.Generic.List<OwnedFootballerData>();
-            if (!bub(data, out a))
+            if (!TryGetUserFootballers(data, out a))
             {
                 return false;
             }
@@ -606,7 +605,7 @@ namespace Network
             // mUserTeams unset.
             mUserFootballers = a;
             System.Collections.Generic.List<object> a2;
-            if (!btw(data, (object)"user_teams", out a2))
+            if (!GetData(data, (object)"user_teams", out a2))
             {
                 return false;
             }
@@ -650,8 +649,8 @@ namespace Network
         public OwnedFootballerData mOwnedFootballer { get; private set; }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -693,8 +692,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -710,7 +709,7 @@ namespace Network
                 return false;
             }
             // The key is required; if it is missing, the rematch response is treated as failed.
-            if (!btw(data, (object)"transaction_key", out mTransactionKey))
+            if (!GetData(data, (object)"transaction_key", out mTransactionKey))
             {
                 return false;
             }
@@ -732,8 +731,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -775,8 +774,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -791,7 +790,7 @@ namespace Network
             {
                 return false;
             }
-            if (!btw(data, (object)"transaction_key", out mTransactionKey))
+            if (!GetData(data, (object)"transaction_key", out mTransactionKey))
             {
                 return false;
             }
@@ -814,8 +813,8 @@ namespace Network
         }
         protected override bool SendContent(ref string _url, ref System.Collections.IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             System.Collections.IDictionary a = _data;
             if (a != null)
             {
@@ -830,7 +829,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"friends", out a))
+            if (!GetData(data, (object)"friends", out a))
             {
                 return false;
             }
@@ -856,7 +855,7 @@ namespace Network
                 }
             }
             a = null;
-            if (!btw(data, (object)"inviting", out a))
+            if (!GetData(data, (object)"inviting", out a))
             {
                 return false;
             }
@@ -880,7 +879,7 @@ namespace Network
                 }
             }
             a = null;
-            if (!btw(data, (object)"invited", out a))
+            if (!GetData(data, (object)"invited", out a))
             {
                 return false;
             }
@@ -919,8 +918,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -935,7 +934,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"guild_statuses", out a))
+            if (!GetData(data, (object)"guild_statuses", out a))
             {
                 return false;
             }
@@ -964,7 +963,7 @@ namespace Network
         }
     }
     /// <summary>
-    /// Clears the guild scout conditions. It carries no parameters, so the body holds only what btv
+    /// Clears the guild scout conditions. It carries no parameters, so the body holds only what GetHeaderData
     /// supplies, and the reply body is not read.
     /// </summary>
     public class MessageWithdrawGuildScoutConditionSetting : A.ap
@@ -974,8 +973,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             return true;
         }
         protected override bool CallbackNetworkContent(bool success, System.Collections.IDictionary data, StatusCode statusCode)
