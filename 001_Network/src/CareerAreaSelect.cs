@@ -1836,7 +1836,7 @@ public partial class CareerAreaSelect : MonoBehaviour
   public void SendSaveEntryLeague(int enrtyLeague)
   {
     List<string> masterCheck = SceneDefine.m_MasterCheckList[22];
-    new MessageSaveEntryLeague(new A.ap.aq(this.callbackMessageSaveEntryLeague), enrtyLeague, masterCheck).Send();
+    new MessageSaveEntryLeague(new A.ap.Callback(this.callbackMessageSaveEntryLeague), enrtyLeague, masterCheck).Send();
   }
 
   public void SendRetireLeague(int league_id, Action<MessageRetireLeague> success_callback)

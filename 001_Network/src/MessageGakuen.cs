@@ -48,7 +48,7 @@ public class MessageGakuen : ap
     /// The lists and the setting object are kept by reference, so a caller that changes them before
     /// the body is built changes what is sent.
     /// </summary>
-    public MessageGakuen(aq _callback
+    public MessageGakuen(Callback _callback
         ,string _play_log
         ,int _select_regulation_id
         ,int _rule_id

@@ -40,7 +40,7 @@ public class MessageSavePvpMatch : ap
     /// <summary>
     /// Lists and the setting object are kept by reference until the body is built.
     /// </summary>
-    public MessageSavePvpMatch(aq _callback
+    public MessageSavePvpMatch(Callback _callback
         , string _PlayLog
         , int _PvpMatchDeckId
         , int _RuleId

@@ -42,7 +42,7 @@ public class MessageSavePvpMatchDeck : ap
     /// <summary>
     /// Lists and the setting object are stored by reference and read only when the body is built.
     /// </summary>
-    public MessageSavePvpMatchDeck(aq _callback
+    public MessageSavePvpMatchDeck(Callback _callback
         , string _PlayLog
         , int _PvpMatchDeckId
         , int _RuleId

@@ -20,7 +20,7 @@ namespace A
 		public OtherUser mOtherUser;
 
 		[DebuggerStepThrough]
-		public MessageGetLeagueInfo(ap.aq callback, int targetId) : base((ao)27, callback, null, null, false, default(System.Nullable<int>))
+		public MessageGetLeagueInfo(ap.Callback callback, int targetId) : base((ao)27, callback, null, null, false, default(System.Nullable<int>))
 		{
 			this.m_targetId = targetId;
 		}

@@ -35,7 +35,7 @@ namespace A
         public GameResultData mGameResult;
         [System.Diagnostics.DebuggerStepThroughAttribute]
         public MessageSendGameResult(
-            ap.aq callback,
+            ap.Callback callback,
             int value1,
             string text,
             int value2,

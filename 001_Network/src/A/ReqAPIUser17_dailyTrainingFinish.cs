@@ -28,7 +28,7 @@ namespace A
 
 		private Dictionary<string, int> countMap;
 
-		public ReqAPIUser17_dailyTrainingFinish(ap.aq callback, string requestKey, int trainingId, List<DailyTrainingResult> results, DailyTrainingStatus status, Dictionary<string, int> countMap)
+		public ReqAPIUser17_dailyTrainingFinish(ap.Callback callback, string requestKey, int trainingId, List<DailyTrainingResult> results, DailyTrainingStatus status, Dictionary<string, int> countMap)
 			: base(ao.DailyTrainingFinish, callback, null, null, false, null)
 		{
 			this.requestKey = requestKey;

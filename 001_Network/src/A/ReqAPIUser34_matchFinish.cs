@@ -63,7 +63,7 @@ namespace A
 
 		private MatchArbitrary arbitrary;
 
-		public ReqAPIUser34_matchFinish(ap.aq callback, string requestKey, int matchId, int cupId, int stageId, int homeScore, int awayScore, List<ScorerFootballer> homeScorers, List<ScorerFootballer> awayScorers, int matchStat1, int matchStat2, int matchStat3, int matchStat4, int matchStat5, int matchStat6, int matchStat7, int matchStat8, int matchStat9, int matchStat10, List<Rating> homeRatings, List<Rating> awayRatings, List<Experience> experiences, WinLose winLose, Dictionary<string, int> countMap, MatchArbitrary arbitrary)
+		public ReqAPIUser34_matchFinish(ap.Callback callback, string requestKey, int matchId, int cupId, int stageId, int homeScore, int awayScore, List<ScorerFootballer> homeScorers, List<ScorerFootballer> awayScorers, int matchStat1, int matchStat2, int matchStat3, int matchStat4, int matchStat5, int matchStat6, int matchStat7, int matchStat8, int matchStat9, int matchStat10, List<Rating> homeRatings, List<Rating> awayRatings, List<Experience> experiences, WinLose winLose, Dictionary<string, int> countMap, MatchArbitrary arbitrary)
 			: base(ao.MatchFinish, callback, null, null, false, null)
 		{
 			this.requestKey = requestKey;

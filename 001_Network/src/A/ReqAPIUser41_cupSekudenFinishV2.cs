@@ -58,7 +58,7 @@ namespace A
 
 		private MatchArbitrary arbitrary;
 
-		public ReqAPIUser41_cupSekudenFinishV2(ap.aq callback, string requestKey, int sekudenId, int homeScore, int awayScore, List<ScorerFootballer> homeScorers, List<ScorerFootballer> awayScorers, int matchStat1, int matchStat2, int matchStat3, int matchStat4, int matchStat5, int matchStat6, int matchStat7, int matchStat8, int matchStat9, int matchStat10, List<Rating> homeRatings, List<Rating> awayRatings, List<Experience> experiences, WinLose winLose, Dictionary<string, int> countMap, MatchArbitrary arbitrary)
+		public ReqAPIUser41_cupSekudenFinishV2(ap.Callback callback, string requestKey, int sekudenId, int homeScore, int awayScore, List<ScorerFootballer> homeScorers, List<ScorerFootballer> awayScorers, int matchStat1, int matchStat2, int matchStat3, int matchStat4, int matchStat5, int matchStat6, int matchStat7, int matchStat8, int matchStat9, int matchStat10, List<Rating> homeRatings, List<Rating> awayRatings, List<Experience> experiences, WinLose winLose, Dictionary<string, int> countMap, MatchArbitrary arbitrary)
 			: base(ao.CupSekudenFinishV2, callback, null, null, false, null)
 		{
 			this.requestKey = requestKey;

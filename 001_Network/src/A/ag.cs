@@ -11,7 +11,7 @@ namespace A
 	/// </summary>
 	public abstract class ag : MessageBase
 	{
-		public delegate bool ca(ag message);
+		public delegate bool Callback(ag message);
 
 		protected ag(af api, Delegate callback, Delegate errorDialogCallback = null, List<string> version_list = null, bool is_no_retry = false, int? option = null)
 			: base((Api)api, callback, errorDialogCallback, version_list, is_no_retry, option)
@@ -19,11 +19,11 @@ namespace A
 		}
 
 		// This message's endpoint.
-		public af gxl { get { return (af)api; } }
+		public af Endpoint { get { return (af)api; } }
 
-		public static string asx(af api) { return NetworkManager.GetInstance().GetApiUrl(UrlAttribute.GetUrl((Api)api)); }
+		public static string GetApiUrl(af api) { return NetworkManager.GetInstance().GetApiUrl(UrlAttribute.GetUrl((Api)api)); }
 
-		public static IDictionary asy() { return HeaderData(null); }
+		public static IDictionary HeaderData() { return HeaderData(null); }
 
 		public void ash() { Send(); }
 

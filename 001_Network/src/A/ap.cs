@@ -11,9 +11,9 @@ namespace A
 	/// </summary>
 	public abstract class ap : MessageBase
 	{
-		public delegate bool aq(ap message);
+		public delegate bool Callback(ap message);
 
-		public delegate bool ar(ap message, StatusCode statusCode);
+		public delegate bool ErrorCallback(ap message, StatusCode statusCode);
 
 		// The callers of these messages take them as ap.
 		public new delegate bool CallbackDelegate(ap message);

@@ -9,13 +9,13 @@ namespace Network
         public int mJailBreakcheckFlag;
         public int mFakeTimeFlag;
 
-		public MessageGetApplicationStatus(A.ag.ca callback)
+		public MessageGetApplicationStatus(A.ag.Callback callback)
 			: base(A.af.GetApplicationStatus, callback, null, null, false, default(int?)) { }
 
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data) {
-			url = A.ag.asx(gxl);
-			data = A.ag.asy();
-            // asy may return null, and then no uuid is added.
+			url = A.ag.GetApiUrl(Endpoint);
+			data = A.ag.HeaderData();
+            // HeaderData may return null, and then no uuid is added.
             if (data != null) { data.Add("uuid", NetworkManager.mUUID); }
 
 			return true;

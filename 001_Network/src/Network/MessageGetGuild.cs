@@ -23,7 +23,7 @@ namespace Network
 
 		public int mGuildInvitingCount;
 
-		public MessageGetGuild(A.ag.ca callback, int? guildId, List<string> version_list = null)
+		public MessageGetGuild(A.ag.Callback callback, int? guildId, List<string> version_list = null)
 			: base((A.af)ApiType.GetGuild, callback, null, version_list)
 		{
 			m_guildId = guildId;

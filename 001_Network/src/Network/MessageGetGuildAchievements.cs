@@ -15,7 +15,7 @@ namespace Network
 		public List<GuildGetAchievement> mGuildGetAchievements;
 		public List<GuildAchievementStatus> mGuildAchievementStatuses;
 
-		public MessageGetGuildAchievements(A.ap.aq callback, System.Nullable<int> guild_id)
+		public MessageGetGuildAchievements(A.ap.Callback callback, System.Nullable<int> guild_id)
 		  : base((A.ao)131, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_guildId = guild_id;

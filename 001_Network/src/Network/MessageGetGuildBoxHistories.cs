@@ -22,7 +22,7 @@ namespace Network
 		public List<GuildBoxSendHistory> mGuildBoxSendHistories;
 		public List<GuildBoxReceiveHistory> mGuildBoxReceiveHistories;
 
-		public MessageGetGuildBoxHistories(A.ap.aq callback, int page, Nullable<int> type)
+		public MessageGetGuildBoxHistories(A.ap.Callback callback, int page, Nullable<int> type)
 		  : base((A.ao)130, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_page = page;

@@ -19,7 +19,7 @@ namespace Network
 
 		public int mProcessingGuildBoxCount;
 
-		public MessageGetGuildBoxItems(A.ap.aq callback, Nullable<int> limit, Nullable<int> filterType, Nullable<int> offset)
+		public MessageGetGuildBoxItems(A.ap.Callback callback, Nullable<int> limit, Nullable<int> filterType, Nullable<int> offset)
 		  : base((A.ao)128, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_limit = limit;

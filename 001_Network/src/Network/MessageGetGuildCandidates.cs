@@ -26,7 +26,7 @@ namespace Network
 
 		public List<Guild> mGuildJoinCandidates { get; private set; }
 
-		public MessageGetGuildCandidates(A.ap.aq callback, Nullable<int> cnt, int type, string value, Nullable<int> searchFlg, Nullable<int> own_nationality = null)
+		public MessageGetGuildCandidates(A.ap.Callback callback, Nullable<int> cnt, int type, string value, Nullable<int> searchFlg, Nullable<int> own_nationality = null)
 		  : base((A.ao)111, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_cnt = cnt;

@@ -22,7 +22,7 @@ namespace Network
 		public FieldGuildUniformItems mFieldGuildUniformItems;
 		public KeeperGuildUniformItems mKeeperGuildUniformItems;
 
-		public MessageGetGuildCupHelpers(A.ap.aq callback, int nowPlayDay, Nullable<int> limit, string transactionKey)
+		public MessageGetGuildCupHelpers(A.ap.Callback callback, int nowPlayDay, Nullable<int> limit, string transactionKey)
 		  : base((A.ao)74, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_nowPlayDay = nowPlayDay;

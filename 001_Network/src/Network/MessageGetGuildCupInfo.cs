@@ -24,7 +24,7 @@ namespace Network
 
 		public System.Nullable<int> mCurrentGuildCupScheduleId;
 
-		public MessageGetGuildCupInfo(A.ap.aq _callback)
+		public MessageGetGuildCupInfo(A.ap.Callback _callback)
 		  : base((A.ao)72, _callback, null, null, false, default(System.Nullable<int>))
 		{
 		}

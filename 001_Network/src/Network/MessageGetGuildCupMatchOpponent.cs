@@ -26,7 +26,7 @@ namespace Network
 
 		public string mTransactionKey;
 
-		public MessageGetGuildCupMatchOpponent(A.ap.aq _callback, int nowPlayDay)
+		public MessageGetGuildCupMatchOpponent(A.ap.Callback _callback, int nowPlayDay)
 		  : base((A.ao)73, _callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_nowPlayDay = nowPlayDay;

@@ -16,7 +16,7 @@ namespace Network
 
 		public List<GuildRanking> mGuildRankings { get; private set; }
 
-		public MessageGetGuildCupRanks(A.ap.aq callback, int guildCupScheduleId)
+		public MessageGetGuildCupRanks(A.ap.Callback callback, int guildCupScheduleId)
 		  : base((A.ao)81, callback, null, null, false, default(System.Nullable<int>))
 		{
 			mGuildCupScheduleId = guildCupScheduleId;

@@ -14,7 +14,7 @@ namespace Network
 
 		public GuildCupResult mGuildCupResult;
 
-		public MessageGetGuildCupResults(A.ap.aq callback, Nullable<int> guildId, int guildCupScheduleId)
+		public MessageGetGuildCupResults(A.ap.Callback callback, Nullable<int> guildId, int guildCupScheduleId)
 		  : base((A.ao)82, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_guildId = guildId;

@@ -13,7 +13,7 @@ namespace Network
 
 		public List<GuildItemStack> mItems;
 
-		public MessageGetGuildItemStacks(A.ap.aq callback, Nullable<int> category)
+		public MessageGetGuildItemStacks(A.ap.Callback callback, Nullable<int> category)
 		  : base((A.ao)126, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_category = category;

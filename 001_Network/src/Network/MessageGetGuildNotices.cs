@@ -17,7 +17,7 @@ namespace Network
 
 		public int mTotalCount;
 
-		public MessageGetGuildNotices(A.ap.aq callback, Nullable<int> guild_id, Nullable<int> limit, Nullable<int> offset)
+		public MessageGetGuildNotices(A.ap.Callback callback, Nullable<int> guild_id, Nullable<int> limit, Nullable<int> offset)
 		  : base((A.ao)132, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_guildId = guild_id;

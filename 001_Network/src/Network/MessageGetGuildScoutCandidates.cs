@@ -38,7 +38,7 @@ namespace Network
 
 		public List<GuildScoutUser> mGuildScoutCandidates { get; private set; }
 
-		public MessageGetGuildScoutCandidates(A.ap.aq callback, Nullable<int> cnt, int type, string value, Nullable<int> own_nationality)
+		public MessageGetGuildScoutCandidates(A.ap.Callback callback, Nullable<int> cnt, int type, string value, Nullable<int> own_nationality)
 		  : base((A.ao)120, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_cnt = cnt;

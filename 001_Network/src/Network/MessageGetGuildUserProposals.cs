@@ -15,7 +15,7 @@ namespace Network
 
 		public GuildScoutUser mGuildScoutUser;
 
-		public MessageGetGuildUserProposals(A.ap.aq callback, int type)
+		public MessageGetGuildUserProposals(A.ap.Callback callback, int type)
 		  : base((A.ao)117, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_type = type;

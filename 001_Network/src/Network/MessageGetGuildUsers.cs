@@ -18,7 +18,7 @@ namespace Network
 
 		public List<GuildMember> mGuildInvited { get; private set; }
 
-		public MessageGetGuildUsers(A.ap.aq callback, Nullable<int> guildId)
+		public MessageGetGuildUsers(A.ap.Callback callback, Nullable<int> guildId)
 		  : base((A.ao)110, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_guildId = guildId;

@@ -10,7 +10,7 @@ namespace Network
 	{
 		public string mCountryCode { get; private set; }
 
-		public MessageGetIpCountry(A.ap.aq callback)
+		public MessageGetIpCountry(A.ap.Callback callback)
 		  : base((A.ao)1, callback, null, null, false, default(System.Nullable<int>))
 		{
 		}

@@ -19,7 +19,7 @@ namespace Network
         /// <summary>
         /// version_list is handed on to the base class unchanged and may stay null.
         /// </summary>
-        public MessageSaveEntryLeague(aq _callback, int league_id, List<string> version_list = null)
+        public MessageSaveEntryLeague(Callback _callback, int league_id, List<string> version_list = null)
             : base(MessageType.SAVE_ENTRY_LEAGUE, _callback, version_list: version_list)
         {
             m_leagueId = league_id;

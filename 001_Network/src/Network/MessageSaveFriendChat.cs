@@ -13,7 +13,7 @@ namespace Network
         string m_friendChatRoomNo;
         int m_userId;
 
-        public MessageSaveFriendChat(aq _callback, string friendChatRoomNo, int userId)
+        public MessageSaveFriendChat(Callback _callback, string friendChatRoomNo, int userId)
             : base(MessageType.SAVE_FRIEND_CHAT, _callback)
         {
             m_friendChatRoomNo = friendChatRoomNo;

@@ -24,7 +24,7 @@ namespace Network
         int? m_subMaster1UserId;
         int? m_subMaster2UserId;
 
-        public MessageSaveGuild(aq callback
+        public MessageSaveGuild(Callback callback
             , FieldGuildUniformItems fieldUniformItems
             , KeeperGuildUniformItems keeperUniformItems
             , int? guildNationalityId

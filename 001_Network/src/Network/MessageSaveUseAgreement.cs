@@ -9,7 +9,7 @@ namespace Network
 	/// </summary>
 	public class MessageSaveUseAgreement : A.ap
 	{
-		public MessageSaveUseAgreement(A.ap.aq callback) : base(A.ao.SaveUseAgreement, callback)
+		public MessageSaveUseAgreement(A.ap.Callback callback) : base(A.ao.SaveUseAgreement, callback)
 		{
 		}
 

@@ -27,7 +27,7 @@ namespace Network
 		public List<TeamData> mUserTeams;
 		public List<OwnedFootballerData> mUserFootballers;
 		
-		public MessageSaveUser(A.ap.aq callback, string clubName, string shortClubName,
+		public MessageSaveUser(A.ap.Callback callback, string clubName, string shortClubName,
 			int? emblemItemId, int? hometownId, int? nationalityId,
 			int? clubPhraseId, int? nicknameId,
 			int? tutorialStatus, long? gameStatus,
@@ -52,7 +52,7 @@ namespace Network
 		/// <summary>
 		/// Updates only tutorial and game progress; all profile fields are null and so omitted.
 		/// </summary>
-		public MessageSaveUser(A.ap.aq callback,
+		public MessageSaveUser(A.ap.Callback callback,
 			int? tutorialStatus, long? gameStatus)
 			: base(A.ao.SaveUser, callback)
 		{

@@ -6,7 +6,7 @@ namespace Network
 	//	ディビジョンを更新
 	public class MessageSaveUserActiveDivision : A.ap
 	{
-		public MessageSaveUserActiveDivision(A.ap.aq callback, string uuid, int divisionId) : base(A.ao.SaveUserActiveDivision, callback)
+		public MessageSaveUserActiveDivision(A.ap.Callback callback, string uuid, int divisionId) : base(A.ao.SaveUserActiveDivision, callback)
 		{
 			mUuid = uuid;
 			mDivisionId = divisionId;

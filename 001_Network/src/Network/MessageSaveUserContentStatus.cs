@@ -10,7 +10,7 @@ namespace Network
 		/// <summary>
 		/// Unlike the other messages, the callback comes last here.
 		/// </summary>
-		public MessageSaveUserContentStatus(int content_status, A.ap.aq callback) : base(A.ao.SaveUserContentStatus, callback)
+		public MessageSaveUserContentStatus(int content_status, A.ap.Callback callback) : base(A.ao.SaveUserContentStatus, callback)
 		{
 			m_contentStatus = content_status;
 		}

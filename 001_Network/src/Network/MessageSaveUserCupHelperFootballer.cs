@@ -11,7 +11,7 @@ namespace Network
 	{
 		int m_cupHelperUserFootballerId;
 		
-		public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, A.ap.aq callback) : base(A.ao.SaveUserCupHelperFootballer, callback)
+		public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, A.ap.Callback callback) : base(A.ao.SaveUserCupHelperFootballer, callback)
 		{
 			m_cupHelperUserFootballerId = cup_helper_user_footballer_id;
 		}

@@ -16,7 +16,7 @@ namespace Network
 		int m_cupHelperUserId4;
 		int m_cupHelperUserId5;
 		
-		public MessageSaveUserCupHelperSetting(A.ap.aq callback,
+		public MessageSaveUserCupHelperSetting(A.ap.Callback callback,
 			int manualMode, int helperUserId1, int helperUserId2, int helperUserId3, int helperUserId4, int helperUserId5) : base(A.ao.SaveUserCupHelperSetting, callback)
 		{
 			m_manualMode = manualMode;

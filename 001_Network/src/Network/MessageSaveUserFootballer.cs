@@ -13,7 +13,7 @@ namespace Network
 		public List<OwnedFootballerData> mUserFootballers;
 		
 		public MessageSaveUserFootballer(
-			A.ap.aq callback,
+			A.ap.Callback callback,
 			long _user_footballer_id,
 			string _other_user_footballer_name,
 			int? _other_uniform_number,

@@ -28,7 +28,7 @@ namespace Network
 		public List<OwnedFootballerData> new_owned_footballers;
 		public List<TeamData> mLeagueTeamId;				// user_teams
 
-		public MessageUseCompleteCareerMatch(A.ap.aq callback, string transaction_key, int league_id, int opponent_type, int user_score, int opponent_score)
+		public MessageUseCompleteCareerMatch(A.ap.Callback callback, string transaction_key, int league_id, int opponent_type, int user_score, int opponent_score)
 			: base(MessageType.MESSAGE_COMPLETE_CAREER_MATCH, callback)
 		{
 			m_transactionKey = transaction_key;

@@ -23,7 +23,7 @@ namespace Network
 		public List<OwnedFootballerData> new_owned_footballers;
 		public List<TeamData> mLeagueTeamId;				// user_teams
 
-		public MessageUseCompleteRaidMatch(A.ap.aq callback, string transaction_key, int raid_league_id)
+		public MessageUseCompleteRaidMatch(A.ap.Callback callback, string transaction_key, int raid_league_id)
 			: base(MessageType.MESSAGE_COMPLETE_RAID_MATCH, callback)
 		{
 			m_transactionKey = transaction_key;

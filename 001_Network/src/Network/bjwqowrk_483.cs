@@ -9,7 +9,7 @@ namespace Network
         private int m_spreadType;
         public SpreadTime mSpreadTime;
         public System.Collections.Generic.List<AwardItem> mAwardItems;
-        public MessageTeacherDiscipleSpreadResult(A.ap.aq _callback, int spreadType) : base(A.ao.TeacherDiscipleSpreadResult, _callback)
+        public MessageTeacherDiscipleSpreadResult(A.ap.Callback _callback, int spreadType) : base(A.ao.TeacherDiscipleSpreadResult, _callback)
         {
             m_spreadType = spreadType;
         }
@@ -189,7 +189,7 @@ namespace Network
         private System.Collections.Generic.List<MasterVersion> m_masterVersions;
         public OwnedFootballerData mUserFootballer;
         public MessageUseCoach(
-            A.ap.aq callback,
+            A.ap.Callback callback,
             int userFootballerId,
             System.Collections.Generic.List<UserTicket> itemIds,
             System.Collections.Generic.List<MasterVersion> masterVersions
@@ -236,7 +236,7 @@ namespace Network
         private System.Nullable<int> m_rewriting;
         private System.Nullable<int> m_forcing;
         private string m_maintenanceStartAt;
-        public MessageUseExpTicket(A.ap.aq callback, int item_id, System.Nullable<int> rewriting, System.Nullable<int> forcing) : base(A.ao.UseExpTicket, callback)
+        public MessageUseExpTicket(A.ap.Callback callback, int item_id, System.Nullable<int> rewriting, System.Nullable<int> forcing) : base(A.ao.UseExpTicket, callback)
         {
             m_itemId = item_id;
             m_rewriting = rewriting;
@@ -297,7 +297,7 @@ namespace Network
     public class MessageUseItem : A.ap
     {
         private int m_itemId;
-        public MessageUseItem(A.ap.aq callback, int itemId) : base(A.ao.UseItem, callback)
+        public MessageUseItem(A.ap.Callback callback, int itemId) : base(A.ao.UseItem, callback)
         {
             m_itemId = itemId;
         }
@@ -338,12 +338,12 @@ namespace Network
         /// fixed.
         /// </summary>
         public MessageUseItemFootballerDelSkill(
-            A.ap.aq in_callback,
+            A.ap.Callback in_callback,
             long in_user_footballer_id,
             int in_item_id,
             int skill_ball_type,
             int slot_number,
-            A.ap.ar callbackErrorDialog = null
+            A.ap.ErrorCallback callbackErrorDialog = null
         ) : base(A.ao.UseItemFootballerDelSkill, in_callback, callbackErrorDialog, null, false, default(System.Nullable<int>))
         {
             m_userFootballerId = in_user_footballer_id;
@@ -478,11 +478,11 @@ namespace Network
     {
         private cRequestGiveSkill m_requestGiveSkill;
         public MessageUseItemFootballerGiveSkill(
-            A.ap.aq in_callback,
+            A.ap.Callback in_callback,
             long in_user_footballer_id,
             int in_item_id,
             int in_skill_slot_number,
-            A.ap.ar callbackErrorDialog = null
+            A.ap.ErrorCallback callbackErrorDialog = null
         ) : base(A.ao.UseItemFootballerGiveSkill, in_callback, callbackErrorDialog, null, false, default(System.Nullable<int>))
         {
             // Always built here, so the null check in SendContent only matters if the field is
@@ -571,7 +571,7 @@ namespace Network
     {
         private int m_userFootballerId;
         private int m_itemId;
-        public MessageUseItemFootballerStatusReset(A.ap.aq callback, int userFootballerId, int itemId) : base(A.ao.UseItemFootballerStatusReset, callback)
+        public MessageUseItemFootballerStatusReset(A.ap.Callback callback, int userFootballerId, int itemId) : base(A.ao.UseItemFootballerStatusReset, callback)
         {
             m_userFootballerId = userFootballerId;
             m_itemId = itemId;
@@ -641,7 +641,7 @@ namespace Network
     {
         private int m_userFootballerId;
         private int m_itemId;
-        public MessageUseItemLimitBreak(A.ap.aq callback, int user_footballer_id, int itemId) : base(A.ao.UseItemLimitBreak, callback)
+        public MessageUseItemLimitBreak(A.ap.Callback callback, int user_footballer_id, int itemId) : base(A.ao.UseItemLimitBreak, callback)
         {
             m_userFootballerId = user_footballer_id;
             m_itemId = itemId;
@@ -685,7 +685,7 @@ namespace Network
         private string m_transactionKey;
         private int m_leagueId;
         public string mTransactionKey;
-        public MessageUseRematchCareerMatch(A.ap.aq callback, string transaction_key, int league_id) : base(A.ao.UseRematchCareerMatch, callback)
+        public MessageUseRematchCareerMatch(A.ap.Callback callback, string transaction_key, int league_id) : base(A.ao.UseRematchCareerMatch, callback)
         {
             m_transactionKey = transaction_key;
             m_leagueId = league_id;
@@ -725,7 +725,7 @@ namespace Network
         private int m_nowPlayDay;
         public UserGuildCupResult mCurrentUserGuildCupResult;
         public GuildCupResult mCurrentGuildCupResult;
-        public MessageUseRematchGuildCup(A.ap.aq callback, int nowPlayDay) : base(A.ao.UseRematchGuildCup, callback)
+        public MessageUseRematchGuildCup(A.ap.Callback callback, int nowPlayDay) : base(A.ao.UseRematchGuildCup, callback)
         {
             m_nowPlayDay = nowPlayDay;
         }
@@ -767,7 +767,7 @@ namespace Network
         private string m_transactionKey;
         private int m_careerRaidId;
         public string mTransactionKey;
-        public MessageUseRematchRaidMatch(A.ap.aq callback, string transaction_key, int raid_id) : base(A.ao.UseRematchRaidMatch, callback)
+        public MessageUseRematchRaidMatch(A.ap.Callback callback, string transaction_key, int raid_id) : base(A.ao.UseRematchRaidMatch, callback)
         {
             m_transactionKey = transaction_key;
             m_careerRaidId = raid_id;
@@ -807,7 +807,7 @@ namespace Network
         public System.Collections.Generic.List<Friend> mFriends;
         public System.Collections.Generic.List<Friend> mInviting;
         public System.Collections.Generic.List<Friend> mInvited;
-        public MessageWithdrawFriendshipProposals(A.ap.aq _callback, int _userid) : base(A.ao.WithdrawFriendshipProposals, _callback)
+        public MessageWithdrawFriendshipProposals(A.ap.Callback _callback, int _userid) : base(A.ao.WithdrawFriendshipProposals, _callback)
         {
             m_userId = _userid;
         }
@@ -912,7 +912,7 @@ namespace Network
     {
         private int m_guildId;
         public System.Collections.Generic.List<GuildStatus> mGuildStatuses;
-        public MessageWithdrawGuildJoinProposals(A.ap.aq callback, int guildId) : base(A.ao.WithdrawGuildJoinProposals, callback)
+        public MessageWithdrawGuildJoinProposals(A.ap.Callback callback, int guildId) : base(A.ao.WithdrawGuildJoinProposals, callback)
         {
             m_guildId = guildId;
         }
@@ -968,7 +968,7 @@ namespace Network
     /// </summary>
     public class MessageWithdrawGuildScoutConditionSetting : A.ap
     {
-        public MessageWithdrawGuildScoutConditionSetting(A.ap.aq callback) : base(A.ao.WithdrawGuildScoutConditionSetting, callback)
+        public MessageWithdrawGuildScoutConditionSetting(A.ap.Callback callback) : base(A.ao.WithdrawGuildScoutConditionSetting, callback)
         {
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)

@@ -166,7 +166,7 @@ namespace UnionCup
 			mGuild = null;
 			mFinishedGuildCupResult = null;
 
-			new Network.MessageGetGuildCupInfo(new A.ap.aq(callback)).Send();
+			new Network.MessageGetGuildCupInfo(new A.ap.Callback(callback)).Send();
 			m_connect = true;
 		}
 
