@@ -37,10 +37,10 @@ namespace A
 		public ResultGetPoint mResultGetPoint;
 		public UserGuildCupResult mCurrentUserGuildCupResult;
 		public GuildCupResult mCurrentGuildCupResult;
-		cu m_details;
+		MatchArbitrary m_details;
 
 		[global::System.Diagnostics.DebuggerStepThroughAttribute()]
-		public MessageSaveGuildCupMatch(ap.Callback callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao.SaveGuildCupMatch, callback)
+		public MessageSaveGuildCupMatch(ap.Callback callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, MatchArbitrary details): base(ao.SaveGuildCupMatch, callback)
 		{
 			this.m_matchKey = matchKey;
 			this.m_value1 = value1;

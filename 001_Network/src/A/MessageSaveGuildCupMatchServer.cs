@@ -38,10 +38,10 @@ namespace A
 		public UserGuildCupResult mCurrentUserGuildCupResult;
 		public GuildCupResult mCurrentGuildCupResult;
 		public GameResultData mGameResult;
-		cu m_details;
+		MatchArbitrary m_details;
 
 		[global::System.Diagnostics.DebuggerStepThroughAttribute()]
-		public MessageSaveGuildCupMatchServer(ap.Callback callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao.SaveGuildCupMatchServer, callback)
+		public MessageSaveGuildCupMatchServer(ap.Callback callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, MatchArbitrary details): base(ao.SaveGuildCupMatchServer, callback)
 		{
 			this.m_matchKey = matchKey;
 			this.m_value1 = value1;

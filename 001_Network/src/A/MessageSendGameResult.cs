@@ -26,7 +26,7 @@ namespace A
         private System.Collections.Generic.List<Rating> m_ratings2;
         private aj m_playData;
         private System.Collections.Generic.Dictionary<string, int> m_counts;
-        private cu m_details;
+        private MatchArbitrary m_details;
         private System.Collections.Generic.List<int> m_ids;
         /// <summary>
         /// Filled by CallbackNetworkContent from the reply; it is not assigned when the request
@@ -56,14 +56,14 @@ namespace A
             System.Collections.Generic.List<Rating> ratings2,
             aj playData,
             System.Collections.Generic.Dictionary<string, int> counts,
-            cu details,
+            MatchArbitrary details,
             System.Collections.Generic.List<int> ids
         ) : base(
             ao.SendGameResult,
             callback
         )
         {
-            // Lists, dictionaries and cu are stored by reference, so changes made to them before
+            // Lists, dictionaries and MatchArbitrary are stored by reference, so changes made to them before
             // SendContent runs are what gets sent.
             m_value1 = value1;
             m_text = text;
@@ -132,7 +132,7 @@ namespace A
                 // request is built.
                 a.Add((object)EncodedStringTable.Get(9865), (object)m_playData.axv());
                 a.Add((object)EncodedStringTable.Get(9890), (object)m_counts);
-                // Detail fields are sent only when a cu was given. ebw and the six fields at the
+                // Detail fields are sent only when a MatchArbitrary was given. ebw and the six fields at the
                 // end are always added. Each nullable field is added only when it has a value, so
                 // "no value" arrives as a missing key, never as 0.
                 if (m_details != null)

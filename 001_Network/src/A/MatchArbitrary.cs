@@ -7,7 +7,7 @@ namespace A
 	/// Request record. The nullable fields stay null unless they are set, and the last six fields
 	/// default to -1.
 	/// </summary>
-	public class cu {
+	public class MatchArbitrary {
 		public int ebw = 0;
 		public int? ebx = null;
 		public int? eby = null;
