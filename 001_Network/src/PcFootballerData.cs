@@ -759,7 +759,7 @@ public class PcFootballerData : CommonFootballerData
   }
 
   /// <summary>
-  /// At exactly max level the growth equals the base values. The calls to bjh only advance the
+  /// At exactly max level the growth equals the base values. The calls to AbilityRandom.Next only advance the
   /// generator the same number of steps a real spread would take.
   /// </summary>
   private static bool calcLeveledAbilitiesBeforeLevelMax(PcFootballerData pc_data, decimal max_ratio_value, decimal ability_rise_ratio, ref decimal[] allocated_abilities, ref int[] continous_initial_abilities, ref int[] continous_leveled_abilities)
