@@ -108,7 +108,7 @@ public class CoachingItemList : MonoBehaviour
 
 		if ( e_OKText != null ) {
 			msg = "MSG_COMMON_B_OK";
-			msg = TextDataManager.Change (msg).bis();
+			msg = TextDataManager.Change (msg).Fmt();
 			e_OKText.text = msg;
 		}
 	}
@@ -267,7 +267,7 @@ public class CoachingItemList : MonoBehaviour
 			int select_num = m_SelectItemList.Count;
 			string msg = "MSG_COACHING_T_COACH_SELECT_NUM";
 			msg = TextDataManager.Change (msg);
-			msg = msg.bis(select_num);
+			msg = msg.Fmt(select_num);
 			e_CoachNumText.text = msg;
 			e_CoachSelectNum = select_num;
 		}
@@ -608,7 +608,7 @@ public class CoachingItemList : MonoBehaviour
 
 		msg = "MSG_COMMON_T_PAGENUM01";
 		msg = TextDataManager.Change (msg);
-		msg = msg.bis(e_PageNum + 1);
+		msg = msg.Fmt(e_PageNum + 1);
 		if ( e_PageNowText != null )
 		{
 			e_PageNowText.text = msg;
@@ -616,7 +616,7 @@ public class CoachingItemList : MonoBehaviour
 
 		msg = "MSG_COMMON_T_PAGENUM02";
 		msg = TextDataManager.Change (msg);
-		msg = msg.bis( e_PageMax + 1);
+		msg = msg.Fmt( e_PageMax + 1);
 		if ( e_PageMaxText != null )
 		{
 			e_PageMaxText.text = msg;

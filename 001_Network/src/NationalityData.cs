@@ -38,7 +38,7 @@ public class NationalityData : DataBasis
 		Texture icon = null;
 
 		// アセットバンドルから国旗画像を探す
-		asset_bundle = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(FLAG_BUNDLE_NAME.bis(assetbundle_no));
+		asset_bundle = AssetBundleLoader.mInstance.LoadAssetBundleFromLocal(FLAG_BUNDLE_NAME.Fmt(assetbundle_no));
 		if (asset_bundle != null)
 		{
 			// A sprite asset is tried first; its texture is kept and the sprite object unloaded,

@@ -1230,7 +1230,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
 				// Reset before the dialog opens. Until the callback fires, the value stays -1,
 				// matches none of the branches below, and MAIN keeps polling each frame.
 				m_dialog_result = -1;
-				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER2").bis(), BaseDialog.ButtonType.YesNoClose, CallBackDialogCommon, true);
+				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER2").Fmt(), BaseDialog.ButtonType.YesNoClose, CallBackDialogCommon, true);
 				m_internal_state = INTERNAL_STATE.MAIN;
 				break;
 			
@@ -1268,7 +1268,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
         {
             case INTERNAL_STATE.INIT:
                 m_dialog_result = -1;
-				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER3").bis(), BaseDialog.ButtonType.YesNoClose, CallBackDialogCommon, true);
+				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER3").Fmt(), BaseDialog.ButtonType.YesNoClose, CallBackDialogCommon, true);
                 m_internal_state = INTERNAL_STATE.MAIN;
                 break;
             case INTERNAL_STATE.MAIN:
@@ -1300,7 +1300,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
         {
             case INTERNAL_STATE.INIT:
                 m_dialog_result = -1;
-				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER4").bis(), BaseDialog.ButtonType.YesNoClose, CallBackDialogCommon, true);
+				DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_HELPER_D_GUILDHELPER4").Fmt(), BaseDialog.ButtonType.YesNoClose, CallBackDialogCommon, true);
                 m_internal_state = INTERNAL_STATE.MAIN;
                 break;
             case INTERNAL_STATE.MAIN:
@@ -1537,13 +1537,13 @@ public class RentalPlayer : SceneBaseInMenuCommon
             if (eListNumText != null)
             {
                 UserData user_data = GameStateManager.mUserData.mValue;
-                eListNumText.text = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM").bis(0 , user_data.friend_count );
+                eListNumText.text = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM").Fmt(0 , user_data.friend_count );
 
                 // The first text is a fallback for when no helper list has been fetched. With a
                 // list, it shows the count against the club level's friend cap.
                 if( mMessanger.mFriendHelpers != null )
                 {
-                    eListNumText.text = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM").bis( mMessanger.mFriendHelpers.Count  , user_data.clubLevelData.friend_cnt_max );
+                    eListNumText.text = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM").Fmt( mMessanger.mFriendHelpers.Count  , user_data.clubLevelData.friend_cnt_max );
                 }
                 eListNumText.color = Color.white;
             }
@@ -1744,7 +1744,7 @@ public class RentalPlayer : SceneBaseInMenuCommon
             playerMax = clData.footballer_cnt_max;
         }
 
-        string str = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM").bis( num , playerMax );
+        string str = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM").Fmt( num , playerMax );
         eListNumText.text = str;
         eListNumText.color =    isFiltering ?
                                 Color.yellow :
@@ -1792,12 +1792,12 @@ public class RentalPlayer : SceneBaseInMenuCommon
             if (eListNumText != null)
             {
                 eListNumText.text = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM")
-					.bis(0, GameConstantDataManager.Get("MAX_GUILD_USER").intValue );
+					.Fmt(0, GameConstantDataManager.Get("MAX_GUILD_USER").intValue );
 
                 if( mMessanger.mGuildHelpers != null )
                 {
                     eListNumText.text = TextDataManager.Change("MSG_HELPER_T_UNIONMEMBERNUM")
-					.bis( mMessanger.mGuildHelpers.Count , GameConstantDataManager.Get("MAX_GUILD_USER").intValue );
+					.Fmt( mMessanger.mGuildHelpers.Count , GameConstantDataManager.Get("MAX_GUILD_USER").intValue );
                 }
                 eListNumText.color = Color.white;
             }

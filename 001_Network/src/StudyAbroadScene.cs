@@ -285,21 +285,21 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		if(e_CampaignSceneTitle != null)
 		{
 			string txt = "MSG_STUDYABROAD_T_TITLE";
-			txt = TextDataManager.Change(txt).bisPlaceholding();
+			txt = TextDataManager.Change(txt).Fmt();
 			e_CampaignSceneTitle.text = txt;
 		}
 
 		if(e_StartButtonText != null)
 		{
 			string txt = "MSG_STUDYABROAD_B_START";
-			txt = TextDataManager.Change(txt).bisPlaceholding();
+			txt = TextDataManager.Change(txt).Fmt();
 			e_StartButtonText.text = txt;
 		}
 
 		if(e_ShopButtonText != null)
 		{
 			string txt = "MSG_COMMON_B_SHOP";
-			txt = TextDataManager.Change(txt).bisPlaceholding();
+			txt = TextDataManager.Change(txt).Fmt();
 			e_ShopButtonText.text = txt;
 		}
 
@@ -1064,7 +1064,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		afterLvExp = m_Result_OwnedFootballerData.level_experience;
 
 		string titleText = TextDataManager.Change("MSG_PERSONALTRAINING_T_RESULT");
-		string infoText = TextDataManager.Change("MSG_STUDYABROAD_T_CAMEBACK").bisPlaceholding();
+		string infoText = TextDataManager.Change("MSG_STUDYABROAD_T_CAMEBACK").Fmt();
 
 		AbroadTrainingData trainingdata = DataBase.ManagerBase<AbroadTrainingDataManager, AbroadTrainingData>.Get(m_abroadIdArray[(int)obj.AbroadType]);
 
@@ -1074,9 +1074,9 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		bool ex = m_AbroadExpCampaignCoefficient > 1;
 
 		List<TrainingResultCommonWindow.PanelParam> paramInfo = new List<TrainingResultCommonWindow.PanelParam>();
-		paramInfo.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_STUDYABROAD_T_COURSE"), TextDataManager.Change("MSG_STUDYABROAD_T_COURSENAME").bisPlaceholding(abroadTypeToString(obj.AbroadType)), TrainingResultCommonWindow.PanelInfoType.NORMAL, false));
-		paramInfo.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_STUDYABROAD_T_RATE"), TextDataManager.Change("MSG_STUDYABROAD_T_RATENUM").bisPlaceholding(m_AbroadExpCampaignCoefficient), TrainingResultCommonWindow.PanelInfoType.NORMAL, ex));
-		paramInfo.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_COMMON_T_GETEXP"), TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM").bisPlaceholding(expValue), TrainingResultCommonWindow.PanelInfoType.NORMAL, false));
+		paramInfo.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_STUDYABROAD_T_COURSE"), TextDataManager.Change("MSG_STUDYABROAD_T_COURSENAME").Fmt(abroadTypeToString(obj.AbroadType)), TrainingResultCommonWindow.PanelInfoType.NORMAL, false));
+		paramInfo.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_STUDYABROAD_T_RATE"), TextDataManager.Change("MSG_STUDYABROAD_T_RATENUM").Fmt(m_AbroadExpCampaignCoefficient), TrainingResultCommonWindow.PanelInfoType.NORMAL, ex));
+		paramInfo.Add(new TrainingResultCommonWindow.PanelParam(TextDataManager.Change("MSG_COMMON_T_GETEXP"), TextDataManager.Change("MSG_COMMON_T_GETEXP_NUM").Fmt(expValue), TrainingResultCommonWindow.PanelInfoType.NORMAL, false));
 
 		DialogManager.mInstance.CallTrainingResultDialog(titleText, infoText, paramInfo,
 		delegate(Dialog dialog, int result)
@@ -1311,15 +1311,15 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 					switch (m_AbroadRateSelect)
 					{
 						case 0:
-							msg = TextDataManager.Change("MSG_STUDYABROAD_D_TRIAL").bisPlaceholding(min);
+							msg = TextDataManager.Change("MSG_STUDYABROAD_D_TRIAL").Fmt(min);
 							break;
 
 						case 1:
-							msg = TextDataManager.Change("MSG_STUDYABROAD_D_STANDARD").bisPlaceholding(min, mUserItemStock, calTicketNum);
+							msg = TextDataManager.Change("MSG_STUDYABROAD_D_STANDARD").Fmt(min, mUserItemStock, calTicketNum);
 							break;
 
 						case 2:
-							msg = TextDataManager.Change("MSG_STUDYABROAD_D_ELITE").bisPlaceholding(min, mUserItemStock, calTicketNum);
+							msg = TextDataManager.Change("MSG_STUDYABROAD_D_ELITE").Fmt(min, mUserItemStock, calTicketNum);
 							break;
 					}
 
@@ -1411,13 +1411,13 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 		{
 			message = m_ticketDialogMsg;
 			message = TextDataManager.Change(message);
-			message = message.bisPlaceholding(ticketName);
+			message = message.Fmt(ticketName);
 			m_ticketDialogMsg = string.Empty;
 		}
 		else
 		{
 			message = TextDataManager.Change(message);
-			message = message.bisPlaceholding(ticketName);
+			message = message.Fmt(ticketName);
 		}
 		
 		DialogManager.mInstance.CallAppliDialogBase(message, BaseDialog.ButtonType.YesNoClose, delegate(Dialog dialog, int result)
@@ -1539,7 +1539,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			}
 
 			ticketText = "MSG_STUDYABROAD_T_TICKETS";
-			ticketText = TextDataManager.Change(ticketText).bisPlaceholding(stockNum);
+			ticketText = TextDataManager.Change(ticketText).Fmt(stockNum);
 			e_SettingScript.SetTextBaseNumText(3, ticketText);
 		}
 
@@ -1592,7 +1592,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 			
 			ticketText = "MSG_STUDYABROAD_T_NEEDUSETICKET_NUM";
 			ticketText = TextDataManager.Change(ticketText);
-			ticketText = ticketText.bisPlaceholding(m_AbroadTicketNum);
+			ticketText = ticketText.Fmt(m_AbroadTicketNum);
 
 			// The cost is shown in white when the stock covers it and in red when it does not.
 			if (m_AbroadTicketNum <= mUserItemStock)
@@ -1616,7 +1616,7 @@ public class StudyAbroadScene : SceneBaseInMenuCommon
 
 			ticketText = "MSG_COMMON_T_GETEXP_NUM";
 			ticketText = TextDataManager.Change(ticketText);
-			ticketText = ticketText.bisPlaceholding(m_AbroadGetExp);
+			ticketText = ticketText.Fmt(m_AbroadGetExp);
 
 			e_SettingScript.SetTextBaseNumText(2, ticketText);
 			

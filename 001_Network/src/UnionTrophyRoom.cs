@@ -261,13 +261,13 @@ public class UnionTrophyRoom : MonoBehaviour
 		if(page == 0)
 		{
 			int max_num = GameConstantDataManager.Get("MAX_GUILD_USER").intValue;
-			eScoreText.text = TextDataManager.Change(SCORE_TEXT_TABLE[page]).bis(
+			eScoreText.text = TextDataManager.Change(SCORE_TEXT_TABLE[page]).Fmt(
 				value,
 				max_num );
 		}
 		else
 		{
-			eScoreText.text = TextDataManager.Change(SCORE_TEXT_TABLE[page]).bis(
+			eScoreText.text = TextDataManager.Change(SCORE_TEXT_TABLE[page]).Fmt(
 				value);
 		}
 	}
@@ -285,7 +285,7 @@ public class UnionTrophyRoom : MonoBehaviour
 		{
 			counter = m_guildGetAchievements.Count;
 		}
-		eTrophyNumText.text = TextDataManager.Change("MSG_COMMON_T_PAGES").bis(counter, all_num);
+		eTrophyNumText.text = TextDataManager.Change("MSG_COMMON_T_PAGES").Fmt(counter, all_num);
 	}
 
 	/// <summary>
@@ -296,11 +296,11 @@ public class UnionTrophyRoom : MonoBehaviour
 		int achievenment_type = m_page + 1;
 		var guild_achievement_data_list = GuildAchievementDataManager.GetTypeList(achievenment_type);
 
-		var title_text = TextDataManager.Change("MSG_GUILD_T_GUILDTROPHY1").bis(
+		var title_text = TextDataManager.Change("MSG_GUILD_T_GUILDTROPHY1").Fmt(
 			achievenment_type,
 			id);
-		var info_text = TextDataManager.Change(INFO_TEXT_TABLE[m_page]).bis(guild_achievement_data_list[id - 1].value1);
-		var dialog_text = TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE").bis(
+		var info_text = TextDataManager.Change(INFO_TEXT_TABLE[m_page]).Fmt(guild_achievement_data_list[id - 1].value1);
+		var dialog_text = TextDataManager.Change("MSG_COMMON_TEXTMERGE_NEWLINE").Fmt(
 			title_text,
 			info_text);
 
@@ -327,7 +327,7 @@ public class UnionTrophyRoom : MonoBehaviour
 		// Without a parsed time the dialog's bottom text stays empty.
 		if(string.IsNullOrEmpty(get_time) == false)
 		{
-			text_bottom = TextDataManager.Change("MSG_GUILD_T_TROPHYGETTIME").bis(
+			text_bottom = TextDataManager.Change("MSG_GUILD_T_TROPHYGETTIME").Fmt(
 				TextDataManager.Change("MSG_GUILD_T_ACHIEVEMENTDAY"),
 				get_time);
 		}

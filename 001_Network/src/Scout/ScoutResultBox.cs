@@ -141,7 +141,7 @@ namespace Scout
 					// This dialog reuses callBackDialogCommon and writes m_dialogResult, but the
 					// state is already IDLE, so the value is read only after the next
 					// ClickResetButton resets it.
-					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GACHA_D_CHECK12").bis(), BaseDialog.ButtonType.Ok, callBackDialogCommon);
+					DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GACHA_D_CHECK12").Fmt(), BaseDialog.ButtonType.Ok, callBackDialogCommon);
 				}
 				break;
 			default:
@@ -156,7 +156,7 @@ namespace Scout
 			// Set to -1 before the dialog opens so that a result left from an earlier dialog
 			// cannot trigger CONFIRM handling at once.
 			m_dialogResult = -1;
-			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GACHA_D_CHECK11").bis(), BaseDialog.ButtonType.YesNoClose, callBackDialogCommon);
+			DialogManager.mInstance.CallAppliDialogBase(TextDataManager.Change("MSG_GACHA_D_CHECK11").Fmt(), BaseDialog.ButtonType.YesNoClose, callBackDialogCommon);
 
 			m_state = State.CONFIRM;
 			Sound.PlayDecideSE();
@@ -272,7 +272,7 @@ namespace Scout
 			{
 				if (eBoxTexts[type].title != null && type < TEXT_BOX_RARERITY_NUM.Length)
 				{
-					eBoxTexts[type].title.text = TextDataManager.Change("MSG_GACHA_T_BOX_03").bis(TEXT_BOX_RARERITY_NUM[type].ToString());
+					eBoxTexts[type].title.text = TextDataManager.Change("MSG_GACHA_T_BOX_03").Fmt(TEXT_BOX_RARERITY_NUM[type].ToString());
 
 				}
 				if (eBoxTexts[type].speciality != null)
@@ -292,7 +292,7 @@ namespace Scout
 						int add_amount	= amount - num;
 						unget_num		+= add_amount;
 
-						eBoxTexts[type].value.text = TextDataManager.Change("MSG_GACHA_T_BOX_18").bis(add_amount.ToString(), amount.ToString()); // {0}/{1}
+						eBoxTexts[type].value.text = TextDataManager.Change("MSG_GACHA_T_BOX_18").Fmt(add_amount.ToString(), amount.ToString()); // {0}/{1}
 					}
 					else
 					{

@@ -110,15 +110,15 @@ namespace Scout
 					// If none of the three result checks match, eText stays empty from clear().
 					if (ScoutScene.IsGachaResultAllPlayer(mes.mGachaResults))
 					{
-						eText.text = TextDataManager.Change("MSG_GACHARESULT_D_CHECK17").bis(mes.mGachaResults.Count.ToString());
+						eText.text = TextDataManager.Change("MSG_GACHARESULT_D_CHECK17").Fmt(mes.mGachaResults.Count.ToString());
 					}
 					else if (ScoutScene.IsGachaResultAllItem(mes.mGachaResults))
 					{
-						eText.text = TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_ITEM").bis(mes.mGachaResults.Count.ToString());
+						eText.text = TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_ITEM").Fmt(mes.mGachaResults.Count.ToString());
 					}
 					else if (ScoutScene.IsGachaResultMixture(mes.mGachaResults))
 					{
-						eText.text = TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_MIX").bis(ScoutScene.GetGachaResultPlayerCount(mes.mGachaResults).ToString(), ScoutScene.GetGachaResultItemCount(mes.mGachaResults).ToString());
+						eText.text = TextDataManager.Change("MSG_GACHARESULT_D_CHECK17_MIX").Fmt(ScoutScene.GetGachaResultPlayerCount(mes.mGachaResults).ToString(), ScoutScene.GetGachaResultItemCount(mes.mGachaResults).ToString());
 					}
 				}
 				if (eTextSubTitle != null)

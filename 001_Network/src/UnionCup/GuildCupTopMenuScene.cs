@@ -212,7 +212,7 @@ namespace UnionCup
 						// cup name is used.
 						if(d > 0)
 						{
-							eGuildCupTitleText.text = (TextDataManager.Change("MSG_COMMON_T_TELOPDEFAULT01")).bis(currentGuildCupSchedulesData.name , d.ToString() );
+							eGuildCupTitleText.text = (TextDataManager.Change("MSG_COMMON_T_TELOPDEFAULT01")).Fmt(currentGuildCupSchedulesData.name , d.ToString() );
 						}
 						else
 						{
