@@ -322,7 +322,7 @@ public class ChatWindow : MonoBehaviour
             var mes = (Network.MessageGetChatMember)message;
             var isSuccess = true;
 
-            if (mes.lbp)
+            if (mes.IsSuccess())
             {
                 chatData.m_UnionMemberList = mes.mGuildMembers;
                 mes.mFriends.ForEach(x => chatData.m_FriendList.Add(x.other_user));
@@ -342,7 +342,7 @@ public class ChatWindow : MonoBehaviour
             }
             return isSuccess;
         }
-        ).btb();
+        ).Send();
         // Set after the request starts; the reply handler moves it on to JOIN_CHAT_WAIT.
         m_state = State.MESSAGE_GET_CHAT_MEMBER_WAIT;
     }

@@ -242,7 +242,7 @@ public class PlayerList : MonoBehaviour
 				Network.MessageGetUserFootballerStocks	code	= message as Network.MessageGetUserFootballerStocks;
         		// The club house link starts only on a successful reply; m_gotClubNum becomes true
         		// only on failure.
-        		if (code != null && message.lbp) {
+        		if (code != null && message.IsSuccess()) {
 					int maxStockNum = GameConstantDataManager.Get("MAX_FOOTBALLER_STOCK").intValue;
 					int nowStockNum = code.mTotalCount;
 					int maxCarryOverNum = GameConstantDataManager.Get("MAX_SEND_FOOTBALLER_TO_CLUBHOUSE_NUMBER").intValue;
@@ -279,7 +279,7 @@ public class PlayerList : MonoBehaviour
 			m_sortSetting.GetSortRoleForMessage(),	// ソートタイプ.
 			m_sortSetting.GetSortTypeForMessage(),		// オーダータイプ
             0			// ポジションプレイヤータイプ
-			).btb();
+			).Send();
 	}
 
 	// フォーメーションボタンを押した時の処理.

@@ -111,7 +111,7 @@ public class PlayerSellSelectionManager : LongShortSelectionManager
         // request did not succeed.
         var request = new Network.MessageGetUserTeam((Network.MessageBase message) =>
         {
-            if (message.lbp)
+            if (message.IsSuccess())
             {
                 Network.MessageGetUserTeam getTeamMgs = message as Network.MessageGetUserTeam;
 
@@ -126,7 +126,7 @@ public class PlayerSellSelectionManager : LongShortSelectionManager
             return false;
         }, null, null);
 
-        request.btb();
+        request.Send();
     }
 
     public override void addPanel(PlayerPanelBase panel)

@@ -75,7 +75,7 @@ public class SNSCheck : MonoBehaviour
 
             m_SnsCheckSetList.Add (u_socials);
 
-            new Network.MessageSocialUserLoginCheck (new Network.NetworkMessage.Callback (callbackSocialUserLoginCheckMessage), m_SnsCheckSetList).btb ();
+            new Network.MessageSocialUserLoginCheck (new Network.NetworkMessage.Callback (callbackSocialUserLoginCheckMessage), m_SnsCheckSetList).Send ();
 
             break;
         case SnsCheckState.FB_CHECK_CHECK_WAIT:
@@ -115,7 +115,7 @@ public class SNSCheck : MonoBehaviour
 
             // Success and failure both set m_CheckFlag, so WAIT always returns to STANDBY once a
             // response arrives. The alive value is read but not acted on.
-            if (response.lbp)
+            if (response.IsSuccess())
             {
                 for (int x = 0; x < response.m_social_logins.Count; x++)
                 {

@@ -207,8 +207,8 @@ public class SellCheckWindow : MonoBehaviour
     {
         var request = new Network.MessageSellItem((Network.MessageBase message) =>
         {
-            bool isSell = message.lbp;
-            if (message.lbp)
+            bool isSell = message.IsSuccess();
+            if (message.IsSuccess())
             {
                 Network.MessageSellItem sellItemMgs = message as Network.MessageSellItem;
 
@@ -234,7 +234,7 @@ public class SellCheckWindow : MonoBehaviour
             else
             {
                 // Every listed error code is left without its own handling here.
-                switch (message.lbq)
+                switch (message.statusCode)
                 {
                     case Network.StatusCode.USER_FOOTBALLER_NOT_FOUND:
                         break;
@@ -250,7 +250,7 @@ public class SellCheckWindow : MonoBehaviour
             return isSell;
         }, this.m_sellList);
 
-        request.btb();
+        request.Send();
 
     }
 

@@ -40,7 +40,7 @@ public class MessageGetMasterPacks : MessageGetVersions
 	{
 		// The body is built here instead of in the base SendContent, so the version list is never
 		// sent and the asset bundle list is added in its place.
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 
 		if (data != null)

@@ -16,7 +16,7 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = CreateUrl(this.lb);
+			url = CreateUrl(HOST_NAME);
 			data = CreateGetDictionary();
 
 			return true;

@@ -24,7 +24,7 @@ public class MessageGetPossibilityCup : MessageBase
 
 	protected override bool SendContent(ref string url, ref IDictionary data)
 	{
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 
 		return true;

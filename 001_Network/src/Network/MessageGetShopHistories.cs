@@ -25,7 +25,7 @@ public class MessageGetShopHistories : MessageBase
 
 	protected override bool SendContent(ref string url, ref IDictionary data)
 	{
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 		if (data != null) {
 			// The requested page number is sent as given; mNowPage in the reply shows which page

@@ -39,7 +39,7 @@ public class MessageGetSocialFriendShips : MessageBase
 
 	protected override bool SendContent(ref string url, ref IDictionary data)
 	{
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 		if (data != null) {
 

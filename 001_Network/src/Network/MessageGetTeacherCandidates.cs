@@ -29,7 +29,7 @@ public class MessageGetTeacherCandidates : MessageBase
 
 	protected override bool SendContent(ref string url, ref IDictionary data)
 	{
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 		if (data != null) {
 			// cnt and own_nationality are only sent when a value is given; type is always sent.

@@ -29,7 +29,7 @@ public class MessageGetTeacherDisciples : MessageBase
 
 	protected override bool SendContent(ref string url, ref IDictionary data)
 	{
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 		if (data != null) {
 			// Unlike most fields here, type is always sent, even when it is 0.

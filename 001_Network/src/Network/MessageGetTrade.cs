@@ -25,7 +25,7 @@ public class MessageGetTrade : MessageBase
 
 	protected override bool SendContent(ref string url, ref IDictionary data)
 	{
-		url = CreateUrl(this.lb);
+		url = CreateUrl(HOST_NAME);
 		data = CreateGetDictionary();
 		if (data != null) {
 			// Without a target user id, the server picks whose trade list to return.

@@ -36,7 +36,7 @@ namespace Network
 		/////////////////////////////////////////////////////////////////
 		protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
 		{
-			url  = CreateUrl(this.lb);
+			url  = CreateUrl(HOST_NAME);
 			data = CreateGetDictionary();
 
 			if( data != null )

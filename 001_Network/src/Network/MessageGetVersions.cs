@@ -40,7 +40,7 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = CreateUrl (this.lb);
+			url = CreateUrl (HOST_NAME);
 			data = CreateGetDictionary ();
 			// A null dictionary still returns true, so the request goes ahead with no body.
 			if (data != null) {

@@ -198,7 +198,6 @@ namespace Network
 		protected string HOST_NAME { get { return A.ServerSettings.BaseUrl; } }
 		protected string HostAddress { get { return HOST_NAME; } }
 		protected string m_domain { get { return HOST_NAME; } }
-		protected string lb { get { return HOST_NAME; } }
 		protected string api_path_ { get { return UrlAttribute.GetUrl(api); } }
 		protected string ApiPath { get { return api_path_; } }
 		protected string UriSSL { get { return GetURL(); } }
@@ -318,7 +317,6 @@ namespace Network
 		public void SendRequest() { Send(); }
 		public void SendAndRecv() { Send(); }
 		public void SendMessage() { Send(); }
-		public void btb() { Send(); }
 		public void run() { Send(); }
 
 		// The answer's state under the names the callers read it by.
@@ -343,8 +341,6 @@ namespace Network
 		public bool succeed { get { return IsSuccess(); } }
 		public bool successful { get { return IsSuccess(); } }
 		public bool m_bSuccess { get { return IsSuccess(); } }
-		public bool lbp { get { return IsSuccess(); } }
-		public StatusCode lbq { get { return statusCode; } }
 		public bool isError { get { return !IsSuccess(); } }
 		public bool isFailed { get { return !IsSuccess(); } }
 		public bool isResponse { get { return state == State.COMPLETE; } }
