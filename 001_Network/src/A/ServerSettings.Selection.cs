@@ -20,7 +20,7 @@ namespace A
 		/// <summary>
 		/// Servers offered for choice: those with an address.
 		/// </summary>
-		private static bool cto(ServerEntry server)
+		private static bool HasAddress(ServerEntry server)
 		{
 			return !string.IsNullOrEmpty(server.baseUrl);
 		}

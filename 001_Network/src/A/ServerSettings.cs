@@ -282,9 +282,9 @@ namespace A
             counterB = 0;
             androidObject = null;
             // Filtering runs last so that it sees the fully built array. Where keeps the relative
-            // order of the kept entries. If cto rejects every entry, the result is an empty array,
+            // order of the kept entries. If HasAddress rejects every entry, the result is an empty array,
             // not null.
-            AvailableServers = AvailableServers.Where(cto).ToArray();
+            AvailableServers = AvailableServers.Where(HasAddress).ToArray();
         }
     }
 }

@@ -302,7 +302,7 @@ namespace UnionClient
 
                 if (e_DivisionBase != null)
                 {
-                    // The division is shown only when GameStateManager.lau is false; otherwise the
+                    // The division is shown only when GameStateManager.DisableDivision is false; otherwise the
                     // whole division base is hidden.
                     bool global = (GameStateManager.DisableDivision == true) ? false : true;
 
