@@ -12,7 +12,7 @@ public class ExGauge : MonoBehaviour {
         float parcent = Mathf.Clamp((float)_point / (float)_max, 0, 1);        
         if (eParcent != null)
         {
-            eParcent.text = PlayerParameter.textData[38];
+            eParcent.text = PlayerParameter.textData[(int)PlayerParameter.StatusParameter.Exp];
         }
         if (eGauge != null)
         {
