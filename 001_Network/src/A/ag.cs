@@ -24,14 +24,5 @@ namespace A
 		public static string GetApiUrl(af api) { return NetworkManager.GetInstance().GetApiUrl(UrlAttribute.GetUrl((Api)api)); }
 
 		public static IDictionary HeaderData() { return HeaderData(null); }
-
-		public void ash() { Send(); }
-
-		public StatusCode gxo { get { return statusCode; } }
-
-		public bool gxn { get { return IsSuccess(); } }
-
-		// The newer master tables the answer names.
-		public List<Versions> gxr { get { return mVersionsList; } }
 	}
 }
