@@ -37,7 +37,7 @@ namespace A
             data = GetHeaderData();
             if (data != null) {
                 // The target id is the only parameter sent.
-                data.Add((object)EncodedStringTable.Get(8265), (object)this.m_targetId);
+                data.Add((object)EncodedStrings.Get(8265), (object)this.m_targetId);
             }
 
             return true;
@@ -50,12 +50,12 @@ namespace A
 				return false;
 			}
 			
-			if (!JsonHelper.FromJson<UserCareerLeagueResult>(data, out this.mUserCareerLeagueResult, EncodedStringTable.Get(8284)))
+			if (!JsonHelper.FromJson<UserCareerLeagueResult>(data, out this.mUserCareerLeagueResult, EncodedStrings.Get(8284)))
 			{
 				return false;
 			}
 			List<object> list = null;
-			if (!ap.GetData(data, (object)EncodedStringTable.Get(8335), out list))
+			if (!ap.GetData(data, (object)EncodedStrings.Get(8335), out list))
 			{
 				return false;
 			}
@@ -74,7 +74,7 @@ namespace A
 					this.mLeagueRankings.Add(leagueRanking);
 				}
 			}
-			if (!JsonHelper.FromJson<OtherUser>(data, out this.mOtherUser, EncodedStringTable.Get(8366)))
+			if (!JsonHelper.FromJson<OtherUser>(data, out this.mOtherUser, EncodedStrings.Get(8366)))
 			{
 				return false;
 			}

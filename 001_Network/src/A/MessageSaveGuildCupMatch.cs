@@ -78,124 +78,124 @@ namespace A
 			// request goes out without the match fields.
 			if (null != _data)
 			{
-				_data.Add(EncodedStringTable.Get(8567), this.m_matchKey);
-				_data.Add(EncodedStringTable.Get(12266), this.m_value1);
-				_data.Add(EncodedStringTable.Get(9275), this.m_value2);
-				_data.Add(EncodedStringTable.Get(9296), this.m_value3);
+				_data.Add(Network.EncodedStrings.Get(8567), this.m_matchKey);
+				_data.Add(Network.EncodedStrings.Get(12266), this.m_value1);
+				_data.Add(Network.EncodedStrings.Get(9275), this.m_value2);
+				_data.Add(Network.EncodedStrings.Get(9296), this.m_value3);
 				// Scorer lists, rented helpers and experiences are optional and left out when
 				// null, whereas the rating lists are always added.
 				if (null != this.m_scorers1)
 				{
-					_data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.m_scorers1));
+					_data.Add(Network.EncodedStrings.Get(9325), ToDataList<ScorerFootballer>(this.m_scorers1));
 				}
 				if (null != this.m_scorers2)
 				{
-					_data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.m_scorers2));
+					_data.Add(Network.EncodedStrings.Get(9372), ToDataList<ScorerFootballer>(this.m_scorers2));
 				}
-				_data.Add(EncodedStringTable.Get(9427), this.m_stat1);
-				_data.Add(EncodedStringTable.Get(9456), this.m_stat2);
-				_data.Add(EncodedStringTable.Get(9493), this.m_stat3);
-				_data.Add(EncodedStringTable.Get(9524), this.m_stat4);
-				_data.Add(EncodedStringTable.Get(9563), this.m_stat5);
-				_data.Add(EncodedStringTable.Get(9584), this.m_stat6);
-				_data.Add(EncodedStringTable.Get(9613), this.m_stat7);
-				_data.Add(EncodedStringTable.Get(9634), this.m_stat8);
-				_data.Add(EncodedStringTable.Get(9663), this.m_stat9);
-				_data.Add(EncodedStringTable.Get(9690), this.m_stat10);
+				_data.Add(Network.EncodedStrings.Get(9427), this.m_stat1);
+				_data.Add(Network.EncodedStrings.Get(9456), this.m_stat2);
+				_data.Add(Network.EncodedStrings.Get(9493), this.m_stat3);
+				_data.Add(Network.EncodedStrings.Get(9524), this.m_stat4);
+				_data.Add(Network.EncodedStrings.Get(9563), this.m_stat5);
+				_data.Add(Network.EncodedStrings.Get(9584), this.m_stat6);
+				_data.Add(Network.EncodedStrings.Get(9613), this.m_stat7);
+				_data.Add(Network.EncodedStrings.Get(9634), this.m_stat8);
+				_data.Add(Network.EncodedStrings.Get(9663), this.m_stat9);
+				_data.Add(Network.EncodedStrings.Get(9690), this.m_stat10);
 				// Ratings are serialised without a null check, so both rating lists must be
 				// non-null when the message is built.
-				_data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.m_ratings1));
-				_data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.m_ratings2));
+				_data.Add(Network.EncodedStrings.Get(9725), ToDataList<Rating>(this.m_ratings1));
+				_data.Add(Network.EncodedStrings.Get(9772), ToDataList<Rating>(this.m_ratings2));
 				if (null != this.m_rentedHelpers)
 				{
-					_data.Add(EncodedStringTable.Get(9827), ToDataList<RentedHelper>(this.m_rentedHelpers));
+					_data.Add(Network.EncodedStrings.Get(9827), ToDataList<RentedHelper>(this.m_rentedHelpers));
 				}
 				if (null != this.m_experiences)
 				{
-					_data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.m_experiences));
+					_data.Add(Network.EncodedStrings.Get(9842), ToDataList<Experience>(this.m_experiences));
 				}
 				// m_extraData is dereferenced unconditionally; constructing this message with a
 				// null extraData throws here.
-				_data.Add(EncodedStringTable.Get(9865), this.m_extraData.axv());
+				_data.Add(Network.EncodedStrings.Get(9865), this.m_extraData.axv());
 				// The counts dictionary is passed as is, not serialised through ToDataList, so it is sent
 				// as a nested map.
-				_data.Add(EncodedStringTable.Get(9890), this.m_counts);
+				_data.Add(Network.EncodedStrings.Get(9890), this.m_counts);
 				// Each nullable detail value is sent only when it has a value; only ebw goes out
 				// every time details are present.
 				if (null != this.m_details)
 				{
-					_data.Add(EncodedStringTable.Get(7857), this.m_details.ebw);
+					_data.Add(Network.EncodedStrings.Get(7857), this.m_details.ebw);
 					if (this.m_details.eby.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(9933), this.m_details.eby.Value);
+						_data.Add(Network.EncodedStrings.Get(9933), this.m_details.eby.Value);
 					}
 					if (this.m_details.ebz.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(9972), this.m_details.ebz.Value);
+						_data.Add(Network.EncodedStrings.Get(9972), this.m_details.ebz.Value);
 					}
 					if (this.m_details.eca.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10011), this.m_details.eca.Value);
+						_data.Add(Network.EncodedStrings.Get(10011), this.m_details.eca.Value);
 					}
 					if (this.m_details.ecb.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10050), this.m_details.ecb.Value);
+						_data.Add(Network.EncodedStrings.Get(10050), this.m_details.ecb.Value);
 					}
 					if (this.m_details.ecc.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10089), this.m_details.ecc.Value);
+						_data.Add(Network.EncodedStrings.Get(10089), this.m_details.ecc.Value);
 					}
 					if (this.m_details.ecd.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10128), this.m_details.ecd.Value);
+						_data.Add(Network.EncodedStrings.Get(10128), this.m_details.ecd.Value);
 					}
 					if (this.m_details.ece.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10167), this.m_details.ece.Value);
+						_data.Add(Network.EncodedStrings.Get(10167), this.m_details.ece.Value);
 					}
 					if (this.m_details.ecf.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10206), this.m_details.ecf.Value);
+						_data.Add(Network.EncodedStrings.Get(10206), this.m_details.ecf.Value);
 					}
 					if (this.m_details.ecg.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10245), this.m_details.ecg.Value);
+						_data.Add(Network.EncodedStrings.Get(10245), this.m_details.ecg.Value);
 					}
 					if (this.m_details.ech.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10284), this.m_details.ech.Value);
+						_data.Add(Network.EncodedStrings.Get(10284), this.m_details.ech.Value);
 					}
 					if (this.m_details.ebx.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10325), this.m_details.ebx.Value);
+						_data.Add(Network.EncodedStrings.Get(10325), this.m_details.ebx.Value);
 					}
 					if (this.m_details.eci.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10376), this.m_details.eci.Value);
+						_data.Add(Network.EncodedStrings.Get(10376), this.m_details.eci.Value);
 					}
 					if (this.m_details.ecj.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10427), this.m_details.ecj.Value);
+						_data.Add(Network.EncodedStrings.Get(10427), this.m_details.ecj.Value);
 					}
 					if (this.m_details.eck.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10478), this.m_details.eck.Value);
+						_data.Add(Network.EncodedStrings.Get(10478), this.m_details.eck.Value);
 					}
 					if (this.m_details.ecl.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10529), this.m_details.ecl.Value);
+						_data.Add(Network.EncodedStrings.Get(10529), this.m_details.ecl.Value);
 					}
 					if (this.m_details.ecm.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10580), this.m_details.ecm.Value);
+						_data.Add(Network.EncodedStrings.Get(10580), this.m_details.ecm.Value);
 					}
 					if (this.m_details.ecn.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10631), this.m_details.ecn.Value);
+						_data.Add(Network.EncodedStrings.Get(10631), this.m_details.ecn.Value);
 					}
 					if (this.m_details.eco.HasValue)
 					{
-						_data.Add(EncodedStringTable.Get(10682), this.m_details.eco.Value);
+						_data.Add(Network.EncodedStrings.Get(10682), this.m_details.eco.Value);
 					}
 				}
 			}
@@ -218,7 +218,7 @@ namespace A
 			List<object> vals = null;
 			// A missing item list is not an error: vals stays null and mGetItems is left unassigned
 			// rather than emptied.
-			if (false == ap.GetData(data, EncodedStringTable.Get(12291), out vals))
+			if (false == ap.GetData(data, Network.EncodedStrings.Get(12291), out vals))
 			{
 				return false;
 			}
@@ -241,7 +241,7 @@ namespace A
 			// vals is cleared so a failed lookup of the award list cannot leave the item list in
 			// it.
 			vals = null;
-			if (false == ap.GetData(data, EncodedStringTable.Get(12310), out vals))
+			if (false == ap.GetData(data, Network.EncodedStrings.Get(12310), out vals))
 			{
 				return false;
 			}
@@ -261,15 +261,15 @@ namespace A
 			}
 			// Points and both cup results are read from their own keys; any that fails to parse
 			// fails the callback.
-			if (false == JsonHelper.FromJson(data, out this.mResultGetPoint, EncodedStringTable.Get(12357)))
+			if (false == JsonHelper.FromJson(data, out this.mResultGetPoint, Network.EncodedStrings.Get(12357)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.mCurrentUserGuildCupResult, EncodedStringTable.Get(12390)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentUserGuildCupResult, Network.EncodedStrings.Get(12390)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.mCurrentGuildCupResult, EncodedStringTable.Get(12449)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentGuildCupResult, Network.EncodedStrings.Get(12449)))
 			{
 				return false;
 			}

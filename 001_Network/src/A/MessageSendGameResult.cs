@@ -97,132 +97,132 @@ namespace A
             System.Collections.IDictionary a = _data;
             if (a != null)
             {
-                // Keys come from EncodedStringTable.Get. IDictionary.Add throws on a duplicate key, so every key
+                // Keys come from EncodedStrings.Get. IDictionary.Add throws on a duplicate key, so every key
                 // used below must resolve to a different string.
-                a.Add((object)EncodedStringTable.Get(12266), (object)m_value1);
-                a.Add((object)EncodedStringTable.Get(8567), (object)m_text);
-                a.Add((object)EncodedStringTable.Get(9275), (object)m_value2);
-                a.Add((object)EncodedStringTable.Get(9296), (object)m_value3);
+                a.Add((object)Network.EncodedStrings.Get(12266), (object)m_value1);
+                a.Add((object)Network.EncodedStrings.Get(8567), (object)m_text);
+                a.Add((object)Network.EncodedStrings.Get(9275), (object)m_value2);
+                a.Add((object)Network.EncodedStrings.Get(9296), (object)m_value3);
                 // The scorer lists are optional: a null list leaves its key out of the request
                 // rather than sending a null value.
                 if (m_scorers1 != null)
                 {
-                    a.Add((object)EncodedStringTable.Get(9325), (object)ToDataList(m_scorers1));
+                    a.Add((object)Network.EncodedStrings.Get(9325), (object)ToDataList(m_scorers1));
                 }
                 if (m_scorers2 != null)
                 {
-                    a.Add((object)EncodedStringTable.Get(9372), (object)ToDataList(m_scorers2));
+                    a.Add((object)Network.EncodedStrings.Get(9372), (object)ToDataList(m_scorers2));
                 }
                 // All ten counters are always sent, zero included, so the server always receives
                 // every one of them.
-                a.Add((object)EncodedStringTable.Get(9427), (object)m_stat1);
-                a.Add((object)EncodedStringTable.Get(9456), (object)m_stat2);
-                a.Add((object)EncodedStringTable.Get(9493), (object)m_stat3);
-                a.Add((object)EncodedStringTable.Get(9524), (object)m_stat4);
-                a.Add((object)EncodedStringTable.Get(9563), (object)m_stat5);
-                a.Add((object)EncodedStringTable.Get(9584), (object)m_stat6);
-                a.Add((object)EncodedStringTable.Get(9613), (object)m_stat7);
-                a.Add((object)EncodedStringTable.Get(9634), (object)m_stat8);
-                a.Add((object)EncodedStringTable.Get(9663), (object)m_stat9);
-                a.Add((object)EncodedStringTable.Get(9690), (object)m_stat10);
+                a.Add((object)Network.EncodedStrings.Get(9427), (object)m_stat1);
+                a.Add((object)Network.EncodedStrings.Get(9456), (object)m_stat2);
+                a.Add((object)Network.EncodedStrings.Get(9493), (object)m_stat3);
+                a.Add((object)Network.EncodedStrings.Get(9524), (object)m_stat4);
+                a.Add((object)Network.EncodedStrings.Get(9563), (object)m_stat5);
+                a.Add((object)Network.EncodedStrings.Get(9584), (object)m_stat6);
+                a.Add((object)Network.EncodedStrings.Get(9613), (object)m_stat7);
+                a.Add((object)Network.EncodedStrings.Get(9634), (object)m_stat8);
+                a.Add((object)Network.EncodedStrings.Get(9663), (object)m_stat9);
+                a.Add((object)Network.EncodedStrings.Get(9690), (object)m_stat10);
                 // The rating lists are added with no null check, unlike the scorer lists above.
-                a.Add((object)EncodedStringTable.Get(9725), (object)ToDataList(m_ratings1));
-                a.Add((object)EncodedStringTable.Get(9772), (object)ToDataList(m_ratings2));
+                a.Add((object)Network.EncodedStrings.Get(9725), (object)ToDataList(m_ratings1));
+                a.Add((object)Network.EncodedStrings.Get(9772), (object)ToDataList(m_ratings2));
                 // axv is called on m_playData directly, so playData must be non-null when this
                 // request is built.
-                a.Add((object)EncodedStringTable.Get(9865), (object)m_playData.axv());
-                a.Add((object)EncodedStringTable.Get(9890), (object)m_counts);
+                a.Add((object)Network.EncodedStrings.Get(9865), (object)m_playData.axv());
+                a.Add((object)Network.EncodedStrings.Get(9890), (object)m_counts);
                 // Detail fields are sent only when a MatchArbitrary was given. ebw and the six fields at the
                 // end are always added. Each nullable field is added only when it has a value, so
                 // "no value" arrives as a missing key, never as 0.
                 if (m_details != null)
                 {
-                    a.Add((object)EncodedStringTable.Get(7857), (object)m_details.ebw);
+                    a.Add((object)Network.EncodedStrings.Get(7857), (object)m_details.ebw);
                     if (m_details.eby.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(9933), (object)m_details.eby.Value);
+                        a.Add((object)Network.EncodedStrings.Get(9933), (object)m_details.eby.Value);
                     }
                     if (m_details.ebz.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(9972), (object)m_details.ebz.Value);
+                        a.Add((object)Network.EncodedStrings.Get(9972), (object)m_details.ebz.Value);
                     }
                     if (m_details.eca.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10011), (object)m_details.eca.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10011), (object)m_details.eca.Value);
                     }
                     if (m_details.ecb.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10050), (object)m_details.ecb.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10050), (object)m_details.ecb.Value);
                     }
                     if (m_details.ecc.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10089), (object)m_details.ecc.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10089), (object)m_details.ecc.Value);
                     }
                     if (m_details.ecd.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10128), (object)m_details.ecd.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10128), (object)m_details.ecd.Value);
                     }
                     if (m_details.ece.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10167), (object)m_details.ece.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10167), (object)m_details.ece.Value);
                     }
                     if (m_details.ecf.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10206), (object)m_details.ecf.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10206), (object)m_details.ecf.Value);
                     }
                     if (m_details.ecg.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10245), (object)m_details.ecg.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10245), (object)m_details.ecg.Value);
                     }
                     if (m_details.ech.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10284), (object)m_details.ech.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10284), (object)m_details.ech.Value);
                     }
                     if (m_details.ebx.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10325), (object)m_details.ebx.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10325), (object)m_details.ebx.Value);
                     }
                     if (m_details.eci.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10376), (object)m_details.eci.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10376), (object)m_details.eci.Value);
                     }
                     if (m_details.ecj.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10427), (object)m_details.ecj.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10427), (object)m_details.ecj.Value);
                     }
                     if (m_details.eck.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10478), (object)m_details.eck.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10478), (object)m_details.eck.Value);
                     }
                     if (m_details.ecl.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10529), (object)m_details.ecl.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10529), (object)m_details.ecl.Value);
                     }
                     if (m_details.ecm.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10580), (object)m_details.ecm.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10580), (object)m_details.ecm.Value);
                     }
                     if (m_details.ecn.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10631), (object)m_details.ecn.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10631), (object)m_details.ecn.Value);
                     }
                     if (m_details.eco.HasValue)
                     {
-                        a.Add((object)EncodedStringTable.Get(10682), (object)m_details.eco.Value);
+                        a.Add((object)Network.EncodedStrings.Get(10682), (object)m_details.eco.Value);
                     }
                     // These six detail fields are sent unconditionally whenever m_details is
                     // present.
-                    a.Add((object)EncodedStringTable.Get(11676), (object)m_details.ecu);
-                    a.Add((object)EncodedStringTable.Get(11691), (object)m_details.ecp);
-                    a.Add((object)EncodedStringTable.Get(11708), (object)m_details.ecq);
-                    a.Add((object)EncodedStringTable.Get(11723), (object)m_details.ecr);
-                    a.Add((object)EncodedStringTable.Get(11738), (object)m_details.ecs);
-                    a.Add((object)EncodedStringTable.Get(11755), (object)m_details.ect);
+                    a.Add((object)Network.EncodedStrings.Get(11676), (object)m_details.ecu);
+                    a.Add((object)Network.EncodedStrings.Get(11691), (object)m_details.ecp);
+                    a.Add((object)Network.EncodedStrings.Get(11708), (object)m_details.ecq);
+                    a.Add((object)Network.EncodedStrings.Get(11723), (object)m_details.ecr);
+                    a.Add((object)Network.EncodedStrings.Get(11738), (object)m_details.ecs);
+                    a.Add((object)Network.EncodedStrings.Get(11755), (object)m_details.ect);
                 }
                 // The id list is optional: null omits the key.
                 if (m_ids != null)
                 {
-                    a.Add((object)EncodedStringTable.Get(12676), (object)m_ids);
+                    a.Add((object)Network.EncodedStrings.Get(12676), (object)m_ids);
                 }
             }
             return true;
@@ -237,7 +237,7 @@ namespace A
             }
             // The result object is read from one key of the reply. If it is missing or malformed,
             // the whole response is treated as failed.
-            if (!JsonHelper.FromJson<GameResultData>(data, out mGameResult, EncodedStringTable.Get(11760)))
+            if (!JsonHelper.FromJson<GameResultData>(data, out mGameResult, Network.EncodedStrings.Get(11760)))
             {
                 return false;
             }

@@ -49,20 +49,20 @@ namespace A
 			{
 				// IDictionary.Add throws on a duplicate key, so none of these keys may already be
 				// in the dictionary the base returned.
-				data.Add(EncodedStringTable.Get(8567), this.requestKey);
-				data.Add(EncodedStringTable.Get(11795), this.trainingId);
+				data.Add(EncodedStrings.Get(8567), this.requestKey);
+				data.Add(EncodedStrings.Get(11795), this.trainingId);
 				// Results and status are sent only when present. The server must accept a request
 				// without them.
 				if (this.results != null)
 				{
-					data.Add(EncodedStringTable.Get(11844), ToDataList<DailyTrainingResult>(this.results));
+					data.Add(EncodedStrings.Get(11844), ToDataList<DailyTrainingResult>(this.results));
 				}
 				if (this.status != null)
 				{
-					data.Add(EncodedStringTable.Get(11889), JsonHelper.ToJson(this.status, null));
+					data.Add(EncodedStrings.Get(11889), JsonHelper.ToJson(this.status, null));
 				}
 				// The count map is added even when null, so the key is always present.
-				data.Add(EncodedStringTable.Get(9890), this.countMap);
+				data.Add(EncodedStrings.Get(9890), this.countMap);
 			}
 			return true;
 		}
@@ -81,7 +81,7 @@ namespace A
 			// rather than null.
 			this.resultBonuses = new List<ResultBonus>();
 			List<object> values = null;
-			if (!ap.GetData(data, EncodedStringTable.Get(11932), out values))
+			if (!ap.GetData(data, EncodedStrings.Get(11932), out values))
 			{
 				return false;
 			}
@@ -100,17 +100,17 @@ namespace A
 					this.resultBonuses.Add(item);
 				}
 			}
-			if (!ap.GetData(data, EncodedStringTable.Get(11961), out this.gainedValue))
+			if (!ap.GetData(data, EncodedStrings.Get(11961), out this.gainedValue))
 			{
 				return false;
 			}
-			if (!ap.GetData(data, EncodedStringTable.Get(12004), out this.totalValue))
+			if (!ap.GetData(data, EncodedStrings.Get(12004), out this.totalValue))
 			{
 				return false;
 			}
 			this.getItems = new List<GetItem>();
 			List<object> values2 = null;
-			if (!ap.GetData(data, EncodedStringTable.Get(8717), out values2))
+			if (!ap.GetData(data, EncodedStrings.Get(8717), out values2))
 			{
 				return false;
 			}
@@ -127,11 +127,11 @@ namespace A
 					this.getItems.Add(item2);
 				}
 			}
-			if (!ap.GetData(data, EncodedStringTable.Get(12043), out this.gainedCount))
+			if (!ap.GetData(data, EncodedStrings.Get(12043), out this.gainedCount))
 			{
 				return false;
 			}
-			if (!ap.GetData(data, EncodedStringTable.Get(12106), out this.totalCount))
+			if (!ap.GetData(data, EncodedStrings.Get(12106), out this.totalCount))
 			{
 				return false;
 			}

@@ -102,131 +102,131 @@ namespace A
 			data = this.GetHeaderData();
 			if (data != null)
 			{
-				data.Add(EncodedStringTable.Get(8567), this.requestKey);
-				data.Add(EncodedStringTable.Get(12183), this.cupId);
-				data.Add(EncodedStringTable.Get(12210), this.stageId);
-				data.Add(EncodedStringTable.Get(8265), this.matchId);
-				data.Add(EncodedStringTable.Get(9275), this.homeScore);
-				data.Add(EncodedStringTable.Get(9296), this.awayScore);
+				data.Add(EncodedStrings.Get(8567), this.requestKey);
+				data.Add(EncodedStrings.Get(12183), this.cupId);
+				data.Add(EncodedStrings.Get(12210), this.stageId);
+				data.Add(EncodedStrings.Get(8265), this.matchId);
+				data.Add(EncodedStrings.Get(9275), this.homeScore);
+				data.Add(EncodedStrings.Get(9296), this.awayScore);
 				// Scorers and experiences are left out when null. The server must handle both the
 				// present and the absent case.
 				if (this.homeScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.homeScorers));
+					data.Add(EncodedStrings.Get(9325), ToDataList<ScorerFootballer>(this.homeScorers));
 				}
 				if (this.awayScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.awayScorers));
+					data.Add(EncodedStrings.Get(9372), ToDataList<ScorerFootballer>(this.awayScorers));
 				}
-				data.Add(EncodedStringTable.Get(9427), this.matchStat1);
-				data.Add(EncodedStringTable.Get(9456), this.matchStat2);
-				data.Add(EncodedStringTable.Get(9493), this.matchStat3);
-				data.Add(EncodedStringTable.Get(9524), this.matchStat4);
-				data.Add(EncodedStringTable.Get(9563), this.matchStat5);
-				data.Add(EncodedStringTable.Get(9584), this.matchStat6);
-				data.Add(EncodedStringTable.Get(9613), this.matchStat7);
-				data.Add(EncodedStringTable.Get(9634), this.matchStat8);
-				data.Add(EncodedStringTable.Get(9663), this.matchStat9);
-				data.Add(EncodedStringTable.Get(9690), this.matchStat10);
+				data.Add(EncodedStrings.Get(9427), this.matchStat1);
+				data.Add(EncodedStrings.Get(9456), this.matchStat2);
+				data.Add(EncodedStrings.Get(9493), this.matchStat3);
+				data.Add(EncodedStrings.Get(9524), this.matchStat4);
+				data.Add(EncodedStrings.Get(9563), this.matchStat5);
+				data.Add(EncodedStrings.Get(9584), this.matchStat6);
+				data.Add(EncodedStrings.Get(9613), this.matchStat7);
+				data.Add(EncodedStrings.Get(9634), this.matchStat8);
+				data.Add(EncodedStrings.Get(9663), this.matchStat9);
+				data.Add(EncodedStrings.Get(9690), this.matchStat10);
 				// Ratings have no null guard here, so callers should pass a list, even an empty
 				// one.
-				data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.homeRatings));
-				data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.awayRatings));
+				data.Add(EncodedStrings.Get(9725), ToDataList<Rating>(this.homeRatings));
+				data.Add(EncodedStrings.Get(9772), ToDataList<Rating>(this.awayRatings));
 				if (this.experiences != null)
 				{
-					data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.experiences));
+					data.Add(EncodedStrings.Get(9842), ToDataList<Experience>(this.experiences));
 				}
 				// winLose is dereferenced, so a null value throws NullReferenceException before
 				// anything is sent.
-				data.Add(EncodedStringTable.Get(9865), this.winLose.axv());
-				data.Add(EncodedStringTable.Get(9890), this.countMap);
+				data.Add(EncodedStrings.Get(9865), this.winLose.axv());
+				data.Add(EncodedStrings.Get(9890), this.countMap);
 				if (this.arbitrary != null)
 				{
 					// Unlike the cup and exhibition finishes, this member is added unconditionally
 					// whenever arbitrary is non-null, including at its default value.
-					data.Add(EncodedStringTable.Get(7857), this.arbitrary.ebw);
+					data.Add(EncodedStrings.Get(7857), this.arbitrary.ebw);
 					// Nullable members are sent only when they have a value. A missing key and an
 					// explicit zero are different inputs to the server.
 					if (this.arbitrary.eby.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(9933), this.arbitrary.eby.Value);
+						data.Add(EncodedStrings.Get(9933), this.arbitrary.eby.Value);
 					}
 					if (this.arbitrary.ebz.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(9972), this.arbitrary.ebz.Value);
+						data.Add(EncodedStrings.Get(9972), this.arbitrary.ebz.Value);
 					}
 					if (this.arbitrary.eca.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10011), this.arbitrary.eca.Value);
+						data.Add(EncodedStrings.Get(10011), this.arbitrary.eca.Value);
 					}
 					if (this.arbitrary.ecb.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10050), this.arbitrary.ecb.Value);
+						data.Add(EncodedStrings.Get(10050), this.arbitrary.ecb.Value);
 					}
 					if (this.arbitrary.ecc.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10089), this.arbitrary.ecc.Value);
+						data.Add(EncodedStrings.Get(10089), this.arbitrary.ecc.Value);
 					}
 					if (this.arbitrary.ecd.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10128), this.arbitrary.ecd.Value);
+						data.Add(EncodedStrings.Get(10128), this.arbitrary.ecd.Value);
 					}
 					if (this.arbitrary.ece.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10167), this.arbitrary.ece.Value);
+						data.Add(EncodedStrings.Get(10167), this.arbitrary.ece.Value);
 					}
 					if (this.arbitrary.ecf.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10206), this.arbitrary.ecf.Value);
+						data.Add(EncodedStrings.Get(10206), this.arbitrary.ecf.Value);
 					}
 					if (this.arbitrary.ecg.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10245), this.arbitrary.ecg.Value);
+						data.Add(EncodedStrings.Get(10245), this.arbitrary.ecg.Value);
 					}
 					if (this.arbitrary.ech.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10284), this.arbitrary.ech.Value);
+						data.Add(EncodedStrings.Get(10284), this.arbitrary.ech.Value);
 					}
 					if (this.arbitrary.ebx.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10325), this.arbitrary.ebx.Value);
+						data.Add(EncodedStrings.Get(10325), this.arbitrary.ebx.Value);
 					}
 					if (this.arbitrary.eci.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10376), this.arbitrary.eci.Value);
+						data.Add(EncodedStrings.Get(10376), this.arbitrary.eci.Value);
 					}
 					if (this.arbitrary.ecj.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10427), this.arbitrary.ecj.Value);
+						data.Add(EncodedStrings.Get(10427), this.arbitrary.ecj.Value);
 					}
 					if (this.arbitrary.eck.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10478), this.arbitrary.eck.Value);
+						data.Add(EncodedStrings.Get(10478), this.arbitrary.eck.Value);
 					}
 					if (this.arbitrary.ecl.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10529), this.arbitrary.ecl.Value);
+						data.Add(EncodedStrings.Get(10529), this.arbitrary.ecl.Value);
 					}
 					if (this.arbitrary.ecm.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10580), this.arbitrary.ecm.Value);
+						data.Add(EncodedStrings.Get(10580), this.arbitrary.ecm.Value);
 					}
 					if (this.arbitrary.ecn.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10631), this.arbitrary.ecn.Value);
+						data.Add(EncodedStrings.Get(10631), this.arbitrary.ecn.Value);
 					}
 					if (this.arbitrary.eco.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10682), this.arbitrary.eco.Value);
+						data.Add(EncodedStrings.Get(10682), this.arbitrary.eco.Value);
 					}
 					// These six members are always sent with arbitrary. Default values are
 					// transmitted rather than omitted.
-					data.Add(EncodedStringTable.Get(11676), this.arbitrary.ecu);
-					data.Add(EncodedStringTable.Get(11691), this.arbitrary.ecp);
-					data.Add(EncodedStringTable.Get(11708), this.arbitrary.ecq);
-					data.Add(EncodedStringTable.Get(11723), this.arbitrary.ecr);
-					data.Add(EncodedStringTable.Get(11738), this.arbitrary.ecs);
-					data.Add(EncodedStringTable.Get(11755), this.arbitrary.ect);
+					data.Add(EncodedStrings.Get(11676), this.arbitrary.ecu);
+					data.Add(EncodedStrings.Get(11691), this.arbitrary.ecp);
+					data.Add(EncodedStrings.Get(11708), this.arbitrary.ecq);
+					data.Add(EncodedStrings.Get(11723), this.arbitrary.ecr);
+					data.Add(EncodedStrings.Get(11738), this.arbitrary.ecs);
+					data.Add(EncodedStrings.Get(11755), this.arbitrary.ect);
 				}
 			}
 			return true;
@@ -244,7 +244,7 @@ namespace A
 			}
 			List<object> values = null;
 			// A null item array leaves itemStacks null rather than an empty list.
-			if (!ap.GetData(data, EncodedStringTable.Get(12233), out values))
+			if (!ap.GetData(data, EncodedStrings.Get(12233), out values))
 			{
 				return false;
 			}
@@ -270,7 +270,7 @@ namespace A
 			// The game result is read from a nested key of the whole response, not from the top
 			// level. A missing or malformed entry fails the whole callback after items and
 			// footballers were already stored.
-			if (!JsonHelper.FromJson<GameResultData>(data, out this.gameResult, EncodedStringTable.Get(11760)))
+			if (!JsonHelper.FromJson<GameResultData>(data, out this.gameResult, EncodedStrings.Get(11760)))
 			{
 				return false;
 			}

@@ -95,41 +95,41 @@ namespace A
 			data = this.GetHeaderData();
 			if (data != null)
 			{
-				data.Add(EncodedStringTable.Get(8567), this.requestKey);
-				data.Add(EncodedStringTable.Get(8962), this.sekudenId);
-				data.Add(EncodedStringTable.Get(9275), this.homeScore);
-				data.Add(EncodedStringTable.Get(9296), this.awayScore);
+				data.Add(EncodedStrings.Get(8567), this.requestKey);
+				data.Add(EncodedStrings.Get(8962), this.sekudenId);
+				data.Add(EncodedStrings.Get(9275), this.homeScore);
+				data.Add(EncodedStrings.Get(9296), this.awayScore);
 				// Scorer lists and experiences are sent only when non-null. An absent key means
 				// null, and an empty list is sent as empty.
 				if (this.homeScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9325), ToDataList<ScorerFootballer>(this.homeScorers));
+					data.Add(EncodedStrings.Get(9325), ToDataList<ScorerFootballer>(this.homeScorers));
 				}
 				if (this.awayScorers != null)
 				{
-					data.Add(EncodedStringTable.Get(9372), ToDataList<ScorerFootballer>(this.awayScorers));
+					data.Add(EncodedStrings.Get(9372), ToDataList<ScorerFootballer>(this.awayScorers));
 				}
-				data.Add(EncodedStringTable.Get(9427), this.matchStat1);
-				data.Add(EncodedStringTable.Get(9456), this.matchStat2);
-				data.Add(EncodedStringTable.Get(9493), this.matchStat3);
-				data.Add(EncodedStringTable.Get(9524), this.matchStat4);
-				data.Add(EncodedStringTable.Get(9563), this.matchStat5);
-				data.Add(EncodedStringTable.Get(9584), this.matchStat6);
-				data.Add(EncodedStringTable.Get(9613), this.matchStat7);
-				data.Add(EncodedStringTable.Get(9634), this.matchStat8);
-				data.Add(EncodedStringTable.Get(9663), this.matchStat9);
-				data.Add(EncodedStringTable.Get(9690), this.matchStat10);
+				data.Add(EncodedStrings.Get(9427), this.matchStat1);
+				data.Add(EncodedStrings.Get(9456), this.matchStat2);
+				data.Add(EncodedStrings.Get(9493), this.matchStat3);
+				data.Add(EncodedStrings.Get(9524), this.matchStat4);
+				data.Add(EncodedStrings.Get(9563), this.matchStat5);
+				data.Add(EncodedStrings.Get(9584), this.matchStat6);
+				data.Add(EncodedStrings.Get(9613), this.matchStat7);
+				data.Add(EncodedStrings.Get(9634), this.matchStat8);
+				data.Add(EncodedStrings.Get(9663), this.matchStat9);
+				data.Add(EncodedStrings.Get(9690), this.matchStat10);
 				// Ratings have no null guard, unlike the optional lists around them. Callers
 				// should pass a list even when there are no ratings.
-				data.Add(EncodedStringTable.Get(9725), ToDataList<Rating>(this.homeRatings));
-				data.Add(EncodedStringTable.Get(9772), ToDataList<Rating>(this.awayRatings));
+				data.Add(EncodedStrings.Get(9725), ToDataList<Rating>(this.homeRatings));
+				data.Add(EncodedStrings.Get(9772), ToDataList<Rating>(this.awayRatings));
 				if (this.experiences != null)
 				{
-					data.Add(EncodedStringTable.Get(9842), ToDataList<Experience>(this.experiences));
+					data.Add(EncodedStrings.Get(9842), ToDataList<Experience>(this.experiences));
 				}
 				// winLose must be non-null, or this line throws before the request is built.
-				data.Add(EncodedStringTable.Get(9865), this.winLose.axv());
-				data.Add(EncodedStringTable.Get(9890), this.countMap);
+				data.Add(EncodedStrings.Get(9865), this.winLose.axv());
+				data.Add(EncodedStrings.Get(9890), this.countMap);
 				// Only the nullable members of the arbitrary data are sent, each only when it has
 				// a value. The unconditional members sent by the regular match finish are not
 				// included here.
@@ -137,75 +137,75 @@ namespace A
 				{
 					if (this.arbitrary.eby.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(9933), this.arbitrary.eby.Value);
+						data.Add(EncodedStrings.Get(9933), this.arbitrary.eby.Value);
 					}
 					if (this.arbitrary.ebz.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(9972), this.arbitrary.ebz.Value);
+						data.Add(EncodedStrings.Get(9972), this.arbitrary.ebz.Value);
 					}
 					if (this.arbitrary.eca.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10011), this.arbitrary.eca.Value);
+						data.Add(EncodedStrings.Get(10011), this.arbitrary.eca.Value);
 					}
 					if (this.arbitrary.ecb.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10050), this.arbitrary.ecb.Value);
+						data.Add(EncodedStrings.Get(10050), this.arbitrary.ecb.Value);
 					}
 					if (this.arbitrary.ecc.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10089), this.arbitrary.ecc.Value);
+						data.Add(EncodedStrings.Get(10089), this.arbitrary.ecc.Value);
 					}
 					if (this.arbitrary.ecd.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10128), this.arbitrary.ecd.Value);
+						data.Add(EncodedStrings.Get(10128), this.arbitrary.ecd.Value);
 					}
 					if (this.arbitrary.ece.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10167), this.arbitrary.ece.Value);
+						data.Add(EncodedStrings.Get(10167), this.arbitrary.ece.Value);
 					}
 					if (this.arbitrary.ecf.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10206), this.arbitrary.ecf.Value);
+						data.Add(EncodedStrings.Get(10206), this.arbitrary.ecf.Value);
 					}
 					if (this.arbitrary.ecg.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10245), this.arbitrary.ecg.Value);
+						data.Add(EncodedStrings.Get(10245), this.arbitrary.ecg.Value);
 					}
 					if (this.arbitrary.ech.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10284), this.arbitrary.ech.Value);
+						data.Add(EncodedStrings.Get(10284), this.arbitrary.ech.Value);
 					}
 					if (this.arbitrary.ebx.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10325), this.arbitrary.ebx.Value);
+						data.Add(EncodedStrings.Get(10325), this.arbitrary.ebx.Value);
 					}
 					if (this.arbitrary.eci.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10376), this.arbitrary.eci.Value);
+						data.Add(EncodedStrings.Get(10376), this.arbitrary.eci.Value);
 					}
 					if (this.arbitrary.ecj.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10427), this.arbitrary.ecj.Value);
+						data.Add(EncodedStrings.Get(10427), this.arbitrary.ecj.Value);
 					}
 					if (this.arbitrary.eck.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10478), this.arbitrary.eck.Value);
+						data.Add(EncodedStrings.Get(10478), this.arbitrary.eck.Value);
 					}
 					if (this.arbitrary.ecl.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10529), this.arbitrary.ecl.Value);
+						data.Add(EncodedStrings.Get(10529), this.arbitrary.ecl.Value);
 					}
 					if (this.arbitrary.ecm.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10580), this.arbitrary.ecm.Value);
+						data.Add(EncodedStrings.Get(10580), this.arbitrary.ecm.Value);
 					}
 					if (this.arbitrary.ecn.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10631), this.arbitrary.ecn.Value);
+						data.Add(EncodedStrings.Get(10631), this.arbitrary.ecn.Value);
 					}
 					if (this.arbitrary.eco.HasValue)
 					{
-						data.Add(EncodedStringTable.Get(10682), this.arbitrary.eco.Value);
+						data.Add(EncodedStrings.Get(10682), this.arbitrary.eco.Value);
 					}
 				}
 			}
@@ -225,7 +225,7 @@ namespace A
 			List<object> values = null;
 			// If the server sends a null item array, itemStacks stays null rather than becoming an
 			// empty list.
-			if (!ap.GetData(data, EncodedStringTable.Get(12233), out values))
+			if (!ap.GetData(data, EncodedStrings.Get(12233), out values))
 			{
 				return false;
 			}

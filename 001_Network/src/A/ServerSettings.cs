@@ -128,7 +128,7 @@ namespace A
                 // Assigning the server is the only path that updates both addresses, so they stay
                 // in step with the active entry.
                 BaseUrl = value.baseUrl;
-                ApiUrl = BaseUrl + EncodedStringTable.Get(7583);
+                ApiUrl = BaseUrl + Network.EncodedStrings.Get(7583);
             }
         }
 
@@ -233,36 +233,36 @@ namespace A
         /// </summary>
         static ServerSettings()
         {
-            MainServerKey = EncodedStringTable.Get(12876);
-            ExtraText1 = EncodedStringTable.Get(12899);
-            SecondServerKey = EncodedStringTable.Get(12920);
-            ThirdServerKey = EncodedStringTable.Get(12945);
-            ExtraText2 = EncodedStringTable.Get(12970);
-            MainServerName = EncodedStringTable.Get(12997);
-            SecondServerName = EncodedStringTable.Get(13052);
-            ThirdServerName = EncodedStringTable.Get(13117);
-            ExtraText3 = EncodedStringTable.Get(13178);
-            ExtraText4 = EncodedStringTable.Get(13285);
-            ExtraText5 = EncodedStringTable.Get(13392);
+            MainServerKey = Network.EncodedStrings.Get(12876);
+            ExtraText1 = Network.EncodedStrings.Get(12899);
+            SecondServerKey = Network.EncodedStrings.Get(12920);
+            ThirdServerKey = Network.EncodedStrings.Get(12945);
+            ExtraText2 = Network.EncodedStrings.Get(12970);
+            MainServerName = Network.EncodedStrings.Get(12997);
+            SecondServerName = Network.EncodedStrings.Get(13052);
+            ThirdServerName = Network.EncodedStrings.Get(13117);
+            ExtraText3 = Network.EncodedStrings.Get(13178);
+            ExtraText4 = Network.EncodedStrings.Get(13285);
+            ExtraText5 = Network.EncodedStrings.Get(13392);
             DefaultText = string.Empty;
             // Argument order follows the ServerEntry constructor: name, kind, then the address and key
             // strings. The shared trailing values are common to every entry.
-            mainServer = new ServerEntry(MainServerName, (ServerKind)0, EncodedStringTable.Get(13475), EncodedStringTable.Get(13482), EncodedStringTable.Get(13482), EncodedStringTable.Get(13535), MainServerKey, EncodedStringTable.Get(13624));
-            server02 = new ServerEntry(EncodedStringTable.Get(13667), (ServerKind)4, EncodedStringTable.Get(13756), EncodedStringTable.Get(13773), EncodedStringTable.Get(13773), EncodedStringTable.Get(13535), EncodedStringTable.Get(13870), EncodedStringTable.Get(13624));
-            server03 = new ServerEntry(EncodedStringTable.Get(13905), (ServerKind)4, EncodedStringTable.Get(13950), EncodedStringTable.Get(13905), EncodedStringTable.Get(13905), EncodedStringTable.Get(13535), EncodedStringTable.Get(13967), EncodedStringTable.Get(13624));
-            server04 = new ServerEntry(SecondServerName, (ServerKind)2, EncodedStringTable.Get(13996), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), SecondServerKey, EncodedStringTable.Get(13624));
-            server05 = new ServerEntry(ThirdServerName, (ServerKind)4, EncodedStringTable.Get(14161), EncodedStringTable.Get(14176), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), ThirdServerKey, EncodedStringTable.Get(13624));
-            server06 = new ServerEntry(EncodedStringTable.Get(14330), (ServerKind)4, EncodedStringTable.Get(14395), EncodedStringTable.Get(14406), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14513), EncodedStringTable.Get(13624));
-            server07 = new ServerEntry(EncodedStringTable.Get(14544), (ServerKind)4, EncodedStringTable.Get(14609), EncodedStringTable.Get(14626), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14733), EncodedStringTable.Get(13624));
-            server08 = new ServerEntry(EncodedStringTable.Get(14764), (ServerKind)4, EncodedStringTable.Get(14829), EncodedStringTable.Get(14846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(14953), EncodedStringTable.Get(13624));
-            server09 = new ServerEntry(EncodedStringTable.Get(14984), (ServerKind)4, EncodedStringTable.Get(15049), EncodedStringTable.Get(15064), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15171), EncodedStringTable.Get(13624));
-            server10 = new ServerEntry(EncodedStringTable.Get(15202), (ServerKind)4, EncodedStringTable.Get(15267), EncodedStringTable.Get(15288), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15395), EncodedStringTable.Get(13624));
-            server11 = new ServerEntry(EncodedStringTable.Get(15426), (ServerKind)4, EncodedStringTable.Get(15493), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
-            server12 = new ServerEntry(EncodedStringTable.Get(15632), (ServerKind)4, EncodedStringTable.Get(15703), EncodedStringTable.Get(15526), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15593), EncodedStringTable.Get(13624));
-            server13 = new ServerEntry(EncodedStringTable.Get(15730), (ServerKind)4, EncodedStringTable.Get(15819), EncodedStringTable.Get(15846), EncodedStringTable.Get(14253), EncodedStringTable.Get(13535), EncodedStringTable.Get(15941), EncodedStringTable.Get(13624));
-            PublicServer = new ServerEntry(EncodedStringTable.Get(15986), (ServerKind)4, EncodedStringTable.Get(16003), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16012), EncodedStringTable.Get(13624));
-            server15 = new ServerEntry(EncodedStringTable.Get(16025), (ServerKind)4, EncodedStringTable.Get(16088), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
-            server16 = new ServerEntry(EncodedStringTable.Get(16126), (ServerKind)4, EncodedStringTable.Get(16199), EncodedStringTable.Get(14011), EncodedStringTable.Get(14088), EncodedStringTable.Get(13535), EncodedStringTable.Get(16103), EncodedStringTable.Get(13624));
+            mainServer = new ServerEntry(MainServerName, (ServerKind)0, Network.EncodedStrings.Get(13475), Network.EncodedStrings.Get(13482), Network.EncodedStrings.Get(13482), Network.EncodedStrings.Get(13535), MainServerKey, Network.EncodedStrings.Get(13624));
+            server02 = new ServerEntry(Network.EncodedStrings.Get(13667), (ServerKind)4, Network.EncodedStrings.Get(13756), Network.EncodedStrings.Get(13773), Network.EncodedStrings.Get(13773), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(13870), Network.EncodedStrings.Get(13624));
+            server03 = new ServerEntry(Network.EncodedStrings.Get(13905), (ServerKind)4, Network.EncodedStrings.Get(13950), Network.EncodedStrings.Get(13905), Network.EncodedStrings.Get(13905), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(13967), Network.EncodedStrings.Get(13624));
+            server04 = new ServerEntry(SecondServerName, (ServerKind)2, Network.EncodedStrings.Get(13996), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), SecondServerKey, Network.EncodedStrings.Get(13624));
+            server05 = new ServerEntry(ThirdServerName, (ServerKind)4, Network.EncodedStrings.Get(14161), Network.EncodedStrings.Get(14176), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), ThirdServerKey, Network.EncodedStrings.Get(13624));
+            server06 = new ServerEntry(Network.EncodedStrings.Get(14330), (ServerKind)4, Network.EncodedStrings.Get(14395), Network.EncodedStrings.Get(14406), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(14513), Network.EncodedStrings.Get(13624));
+            server07 = new ServerEntry(Network.EncodedStrings.Get(14544), (ServerKind)4, Network.EncodedStrings.Get(14609), Network.EncodedStrings.Get(14626), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(14733), Network.EncodedStrings.Get(13624));
+            server08 = new ServerEntry(Network.EncodedStrings.Get(14764), (ServerKind)4, Network.EncodedStrings.Get(14829), Network.EncodedStrings.Get(14846), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(14953), Network.EncodedStrings.Get(13624));
+            server09 = new ServerEntry(Network.EncodedStrings.Get(14984), (ServerKind)4, Network.EncodedStrings.Get(15049), Network.EncodedStrings.Get(15064), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15171), Network.EncodedStrings.Get(13624));
+            server10 = new ServerEntry(Network.EncodedStrings.Get(15202), (ServerKind)4, Network.EncodedStrings.Get(15267), Network.EncodedStrings.Get(15288), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15395), Network.EncodedStrings.Get(13624));
+            server11 = new ServerEntry(Network.EncodedStrings.Get(15426), (ServerKind)4, Network.EncodedStrings.Get(15493), Network.EncodedStrings.Get(15526), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15593), Network.EncodedStrings.Get(13624));
+            server12 = new ServerEntry(Network.EncodedStrings.Get(15632), (ServerKind)4, Network.EncodedStrings.Get(15703), Network.EncodedStrings.Get(15526), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15593), Network.EncodedStrings.Get(13624));
+            server13 = new ServerEntry(Network.EncodedStrings.Get(15730), (ServerKind)4, Network.EncodedStrings.Get(15819), Network.EncodedStrings.Get(15846), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15941), Network.EncodedStrings.Get(13624));
+            PublicServer = new ServerEntry(Network.EncodedStrings.Get(15986), (ServerKind)4, Network.EncodedStrings.Get(16003), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(16012), Network.EncodedStrings.Get(13624));
+            server15 = new ServerEntry(Network.EncodedStrings.Get(16025), (ServerKind)4, Network.EncodedStrings.Get(16088), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(16103), Network.EncodedStrings.Get(13624));
+            server16 = new ServerEntry(Network.EncodedStrings.Get(16126), (ServerKind)4, Network.EncodedStrings.Get(16199), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(16103), Network.EncodedStrings.Get(13624));
             // This order is the order the list is presented in. Duplicate entries are not removed
             // here.
             AvailableServers = new ServerEntry[]
@@ -270,7 +270,7 @@ namespace A
                 server05, server04, server15, server16, server02, server13, server03, server11,
                 server12, server06, server07, server08, server09, server10, PublicServer, mainServer
             };
-            CommonText = EncodedStringTable.Get(16232);
+            CommonText = Network.EncodedStrings.Get(16232);
             // LongInterval is 2 minutes and ShortInterval is 10 seconds.
             LongInterval = new TimeSpan(0, 2, 0);
             ShortInterval = new TimeSpan(0, 0, 10);
