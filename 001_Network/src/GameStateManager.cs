@@ -108,7 +108,7 @@ public partial class GameStateManager : MonoBehaviour
 
 	private enum CostType
 	{
-		[Obsolete("Deprecated in #38041. Don't use this.", true)]
+		[Obsolete("Deprecated. Don't use this.", true)]
 		Training,
 		Match,
 		Kind,
@@ -556,7 +556,7 @@ public partial class GameStateManager : MonoBehaviour
 	
 	static void StartGameGetCallbackNextFinish()
 	{
-		// チュートリアル中は以前AssetBundleを読み込んでる場合に開放しちゃう(#36955)
+		// チュートリアル中は以前AssetBundleを読み込んでる場合に開放しちゃう
 		AssetBundleLoader.UnLoadCurrentAssetBundle();
 		int singupState = EventFlagExtensions.ToID( TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_SIGN_UP );
 		int ClubCustomizedState = EventFlagExtensions.ToID( TutorialData.Define.EventFlag.V260_TUTORIAL_STATUS_CLUB_CUSTOMIZED );	
@@ -1279,12 +1279,12 @@ public partial class GameStateManager : MonoBehaviour
 		return url;
 	}
 
-	//#49639_ギリギリタップでセリフが戻る
+	//ギリギリタップでセリフが戻る
 	private static readonly bool disableRematchFlag = true;
 	private static readonly bool disableInviteFlag = false;
 	private static readonly bool disableUnionFlag = false;
 	private static readonly bool disableOthersFlag = false;
-	//#49746_[3部]所属エリア切り替えメッセージ表示について
+	//[3部]所属エリア切り替えメッセージ表示について
 	private static readonly bool disableDivisionFlag = true;
 
 	/// <summary>
@@ -2177,10 +2177,8 @@ public partial class GameStateManager : MonoBehaviour
 	public static bool mIsContinueMatch = false;
 	public static bool NoNeedCheckStatus = false;
 	public static bool mIsTutorial { get { return FormationTutorial.IsTutorialMatch(); } }
-	// 所持アイテム(ギルドユニフォーム)とリベンジマッチ無効は、このマネージャーのものを別名で読む
+	// 所持アイテム(ギルドユニフォーム)は、このマネージャーのものを別名で読む
 	public static GameStateManager mPossessionItems { get { return GetInstance(); } }
-	public static GameStateManager lav { get { return GetInstance(); } }
-	public static bool lap { get { return DisableRematch; } }
 
 	// オープニングデモ: スキップ、サイン色紙の完成、サインアップするユーザーデータ
 	private bool m_isDemoSkip = false;
@@ -2213,7 +2211,6 @@ public partial class GameStateManager : MonoBehaviour
 	public static bool IsStartMatchNetwork = false;
 	// コミュニティ（フレンド）は制限なく開いている
 	public static bool mIsCommunityOpened = true;
-	public static bool law { get { return mIsCommunityOpened; } }
 	// 区分選択を SNS 欄の位置に出す新しい表示（既定は使わない）
 	public static bool isNewDivisionCommunicationPermission = false;
 	// 選べる区分が一つしかなければ区分選択は出さない

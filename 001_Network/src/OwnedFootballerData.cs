@@ -104,16 +104,16 @@ public class OwnedFootballerData : IDataAfterSetup
             {
                 return 1;
             }
-            int num = this.levelMax;
+            int maxLevel = this.levelMax;
             FootballerLevelData footballerLevelData = (from dto in DataBase.ManagerBase <FootballerLevelDataManager, FootballerLevelData>.AllData
             where dto.rarity_id == this.commonData.rarity_id && dto.limit_break_number == this.limit_break
             orderby dto.level descending
             select dto).FirstOrDefault<FootballerLevelData>();
             if (footballerLevelData != null)
             {
-                num = footballerLevelData.level;
+                maxLevel = footballerLevelData.level;
             }
-            return num;
+            return maxLevel;
         }
         set
         {
@@ -456,17 +456,17 @@ public class OwnedFootballerData : IDataAfterSetup
     /// </summary>
     public void SetupUserBox(UserBox user_box)
     {
-        bool flag = false;
+        bool loadedPresentReasons = false;
         if (DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.Count == 0L)
         {
             DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.Instance.Load(-1);
-            flag = true;
+            loadedPresentReasons = true;
         }
-        bool flag2 = false;
+        bool loadedMaxFootballers = false;
         if (DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.Count == 0L)
         {
             DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.Instance.Load(-1);
-            flag2 = true;
+            loadedMaxFootballers = true;
         }
         if (user_box != null)
         {
@@ -503,11 +503,11 @@ public class OwnedFootballerData : IDataAfterSetup
 				this.other_can_trade = 1;
 			}
 		}
-        if (flag && DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.IsExistInstance)
+        if (loadedPresentReasons && DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.IsExistInstance)
         {
             DataBase.ManagerBase<PresentReasonsDataManager, PresentReasonsData>.Instance.Reset();
         }
-        if (flag2 && DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.IsExistInstance)
+        if (loadedMaxFootballers && DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.IsExistInstance)
         {
             DataBase.ManagerBase<MaxFootballerDataManager, MaxFootballerData>.Instance.Reset();
         }
@@ -644,7 +644,7 @@ public class OwnedFootballerData : IDataAfterSetup
         if (this.commonData != null && this.dynamicData != null)
         {
             //ポジション依存の取得方法処理
-            if (commonData.position_id == A.u.GK)
+            if (commonData.position_id == A.FootballerPosition.GK)
             {
                 total = dynamicData.jump
                     + dynamicData.saving
@@ -681,7 +681,7 @@ public class OwnedFootballerData : IDataAfterSetup
         if (this.commonData != null && this.dynamicData != null)
         {
             //ポジション依存の取得方法処理
-            if (commonData.position_id == A.u.GK)
+            if (commonData.position_id == A.FootballerPosition.GK)
             {
                 // Gives only the gain from the skill: the boosted sum minus the plain total, e.g.
                 // 480 boosted against 450 plain gives 30.
@@ -773,7 +773,7 @@ public class OwnedFootballerData : IDataAfterSetup
         UniformAvatarInfomation uAvatarInfo = new UniformAvatarInfomation();
         if (userData != null)
         {
-            if (this.commonData.position_id == A.u.GK)
+            if (this.commonData.position_id == A.FootballerPosition.GK)
             {
                 uAvatarInfo.CopyFrom(userData.keeper_uniform);
                 uAvatarInfo.SetItem(userData.keeper_uniform_items);
@@ -782,7 +782,7 @@ public class OwnedFootballerData : IDataAfterSetup
                     texture = TeamManager.FastCreateUserUniformTexture(userData.keeper_uniform_items, false);
                 }
             }
-            else if (this.commonData.position_id != A.u.NONE)
+            else if (this.commonData.position_id != A.FootballerPosition.NONE)
             {
                 uAvatarInfo.CopyFrom(userData.field_uniform);
                 uAvatarInfo.SetItem(userData.field_uniform_items);
@@ -797,7 +797,7 @@ public class OwnedFootballerData : IDataAfterSetup
             result.name = this.commonData.name;
         }
         texture = null;
-        if (this.commonData.position_id == A.u.GK)
+        if (this.commonData.position_id == A.FootballerPosition.GK)
         {
             result.gameObject.tag = "Goal Keeper";
             GoalKeeper comp = result.gameObject.GetComponent<GoalKeeper>();
@@ -811,7 +811,7 @@ public class OwnedFootballerData : IDataAfterSetup
         else
         {
             // A footballer without a position gets no tag or player component.
-            if (this.commonData.position_id == A.u.NONE)
+            if (this.commonData.position_id == A.FootballerPosition.NONE)
             {
                 return result;
             }
@@ -920,8 +920,8 @@ public class OwnedFootballerData : IDataAfterSetup
             player.mFootballerType = OwnedFootballerType.Pc;
             player.m_PcFootballerID = this.footballer_id;
             player.mCanPresent = this.other_can_present;
-            bool num = GameCommonManager.IsCanTrade(this);
-            player.mCanTrade = ((!num) ? 0 : 1);
+            bool canTrade = GameCommonManager.IsCanTrade(this);
+            player.mCanTrade = ((!canTrade) ? 0 : 1);
 			player.mAwakeLevel = this.awake_level;
 			//設置
 			player.Positioning();
@@ -960,8 +960,8 @@ public class OwnedFootballerData : IDataAfterSetup
             player.mFootballerType = OwnedFootballerType.Pc;
             player.m_PcFootballerID = this.footballer_id;
             player.mCanPresent = this.other_can_present;
-            bool num = GameCommonManager.IsCanTrade(this);
-            player.mCanTrade = ((!num) ? 0 : 1);
+            bool canTrade = GameCommonManager.IsCanTrade(this);
+            player.mCanTrade = ((!canTrade) ? 0 : 1);
 			player.mAwakeLevel = this.awake_level;
 		}
 	}

@@ -47,7 +47,7 @@ public class ProfileInfo : MonoBehaviour
     {
         if(ePosition != null)
         {
-            GameCommonManager.SetPositionImage(ePosition.gameObject, (A.u)m_player.mPositionCategory);
+            GameCommonManager.SetPositionImage(ePosition.gameObject, (A.FootballerPosition)m_player.mPositionCategory);
         }
     }
 
@@ -82,7 +82,7 @@ public class ProfileInfo : MonoBehaviour
             strName = m_player.mName;
         }
 
-        eNameText.text = A.ak.bis(strFormat, strName, m_player.mPlayingYear);
+        eNameText.text = A.CommonUtil.Format(strFormat, strName, m_player.mPlayingYear);
     }
 
     protected virtual void SetRarityType()

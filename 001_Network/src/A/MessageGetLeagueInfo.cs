@@ -20,7 +20,7 @@ namespace A
 		public OtherUser mOtherUser;
 
 		[DebuggerStepThrough]
-		public MessageGetLeagueInfo(ap.aq callback, int targetId) : base((ao)27, callback, null, null, false, default(System.Nullable<int>))
+		public MessageGetLeagueInfo(ap.Callback callback, int targetId) : base((ao)27, callback, null, null, false, default(System.Nullable<int>))
 		{
 			this.m_targetId = targetId;
 		}
@@ -33,11 +33,11 @@ namespace A
 
 		[DebuggerStepThrough]
 		protected override bool SendContent(ref string url, ref IDictionary data) {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null) {
                 // The target id is the only parameter sent.
-                data.Add((object)c.amj(8265), (object)this.m_targetId);
+                data.Add((object)EncodedStrings.Get(8265), (object)this.m_targetId);
             }
 
             return true;
@@ -50,12 +50,12 @@ namespace A
 				return false;
 			}
 			
-			if (!JsonHelper.FromJson<UserCareerLeagueResult>(data, out this.mUserCareerLeagueResult, c.amj(8284)))
+			if (!JsonHelper.FromJson<UserCareerLeagueResult>(data, out this.mUserCareerLeagueResult, EncodedStrings.Get(8284)))
 			{
 				return false;
 			}
 			List<object> list = null;
-			if (!ap.btw(data, (object)c.amj(8335), out list))
+			if (!ap.GetData(data, (object)EncodedStrings.Get(8335), out list))
 			{
 				return false;
 			}
@@ -74,7 +74,7 @@ namespace A
 					this.mLeagueRankings.Add(leagueRanking);
 				}
 			}
-			if (!JsonHelper.FromJson<OtherUser>(data, out this.mOtherUser, c.amj(8366)))
+			if (!JsonHelper.FromJson<OtherUser>(data, out this.mOtherUser, EncodedStrings.Get(8366)))
 			{
 				return false;
 			}

@@ -39,39 +39,39 @@ namespace A
 
         public static readonly string DefaultText;
 
-        private static readonly ca mainServer;
+        private static readonly ServerEntry mainServer;
 
-        private static readonly ca server02;
+        private static readonly ServerEntry server02;
 
-        private static readonly ca server03;
+        private static readonly ServerEntry server03;
 
-        private static readonly ca server04;
+        private static readonly ServerEntry server04;
 
-        private static readonly ca server05;
+        private static readonly ServerEntry server05;
 
-        private static readonly ca server06;
+        private static readonly ServerEntry server06;
 
-        private static readonly ca server07;
+        private static readonly ServerEntry server07;
 
-        private static readonly ca server08;
+        private static readonly ServerEntry server08;
 
-        private static readonly ca server09;
+        private static readonly ServerEntry server09;
 
-        private static readonly ca server10;
+        private static readonly ServerEntry server10;
 
-        private static readonly ca server11;
+        private static readonly ServerEntry server11;
 
-        private static readonly ca server12;
+        private static readonly ServerEntry server12;
 
-        private static readonly ca server13;
+        private static readonly ServerEntry server13;
 
-        public static readonly ca PublicServer;
+        public static readonly ServerEntry PublicServer;
 
-        private static readonly ca server15;
+        private static readonly ServerEntry server15;
 
-        private static readonly ca server16;
+        private static readonly ServerEntry server16;
 
-        internal static readonly ca[] AvailableServers;
+        internal static readonly ServerEntry[] AvailableServers;
 
         public static readonly string CommonText;
 
@@ -79,7 +79,7 @@ namespace A
 
         public static readonly TimeSpan ShortInterval;
 
-        private static ca currentServer;
+        private static ServerEntry currentServer;
 
         private static string baseUrl;
 
@@ -99,7 +99,7 @@ namespace A
             {
                 // Kinds 0, 1 and 2 count as in-house. Any other kind value, including ones added
                 // later, reads as external.
-                return CurrentServer.cqi != (bz)0 && CurrentServer.cqi != (bz)1 && CurrentServer.cqi != (bz)2;
+                return CurrentServer.kind != (ServerKind)0 && CurrentServer.kind != (ServerKind)1 && CurrentServer.kind != (ServerKind)2;
             }
         }
 
@@ -109,11 +109,11 @@ namespace A
             {
                 // Kind 3 is not 0, 1 or 2, so the external check always passes when the kind is 3.
                 // It stays only as a guard on the same property.
-                return IsExternalServer && CurrentServer.cqi == (bz)3;
+                return IsExternalServer && CurrentServer.kind == (ServerKind)3;
             }
         }
 
-        private static ca CurrentServer
+        private static ServerEntry CurrentServer
         {
             get
             {
@@ -127,8 +127,8 @@ namespace A
                 currentServer = value;
                 // Assigning the server is the only path that updates both addresses, so they stay
                 // in step with the active entry.
-                BaseUrl = value.cqh;
-                ApiUrl = BaseUrl + c.amj(7583);
+                BaseUrl = value.baseUrl;
+                ApiUrl = BaseUrl + Network.EncodedStrings.Get(7583);
             }
         }
 
@@ -214,11 +214,11 @@ namespace A
 
         private static AndroidJavaObject androidObject;
 
-        internal static bz ServerKind
+        internal static ServerKind ServerKind
         {
             get
             {
-                return CurrentServer.cqi;
+                return CurrentServer.kind;
             }
         }
 
@@ -233,44 +233,44 @@ namespace A
         /// </summary>
         static ServerSettings()
         {
-            MainServerKey = c.amj(12876);
-            ExtraText1 = c.amj(12899);
-            SecondServerKey = c.amj(12920);
-            ThirdServerKey = c.amj(12945);
-            ExtraText2 = c.amj(12970);
-            MainServerName = c.amj(12997);
-            SecondServerName = c.amj(13052);
-            ThirdServerName = c.amj(13117);
-            ExtraText3 = c.amj(13178);
-            ExtraText4 = c.amj(13285);
-            ExtraText5 = c.amj(13392);
+            MainServerKey = Network.EncodedStrings.Get(12876);
+            ExtraText1 = Network.EncodedStrings.Get(12899);
+            SecondServerKey = Network.EncodedStrings.Get(12920);
+            ThirdServerKey = Network.EncodedStrings.Get(12945);
+            ExtraText2 = Network.EncodedStrings.Get(12970);
+            MainServerName = Network.EncodedStrings.Get(12997);
+            SecondServerName = Network.EncodedStrings.Get(13052);
+            ThirdServerName = Network.EncodedStrings.Get(13117);
+            ExtraText3 = Network.EncodedStrings.Get(13178);
+            ExtraText4 = Network.EncodedStrings.Get(13285);
+            ExtraText5 = Network.EncodedStrings.Get(13392);
             DefaultText = string.Empty;
-            // Argument order follows the ca constructor: name, kind, then the address and key
+            // Argument order follows the ServerEntry constructor: name, kind, then the address and key
             // strings. The shared trailing values are common to every entry.
-            mainServer = new ca(MainServerName, (bz)0, c.amj(13475), c.amj(13482), c.amj(13482), c.amj(13535), MainServerKey, c.amj(13624));
-            server02 = new ca(c.amj(13667), (bz)4, c.amj(13756), c.amj(13773), c.amj(13773), c.amj(13535), c.amj(13870), c.amj(13624));
-            server03 = new ca(c.amj(13905), (bz)4, c.amj(13950), c.amj(13905), c.amj(13905), c.amj(13535), c.amj(13967), c.amj(13624));
-            server04 = new ca(SecondServerName, (bz)2, c.amj(13996), c.amj(14011), c.amj(14088), c.amj(13535), SecondServerKey, c.amj(13624));
-            server05 = new ca(ThirdServerName, (bz)4, c.amj(14161), c.amj(14176), c.amj(14253), c.amj(13535), ThirdServerKey, c.amj(13624));
-            server06 = new ca(c.amj(14330), (bz)4, c.amj(14395), c.amj(14406), c.amj(14253), c.amj(13535), c.amj(14513), c.amj(13624));
-            server07 = new ca(c.amj(14544), (bz)4, c.amj(14609), c.amj(14626), c.amj(14253), c.amj(13535), c.amj(14733), c.amj(13624));
-            server08 = new ca(c.amj(14764), (bz)4, c.amj(14829), c.amj(14846), c.amj(14253), c.amj(13535), c.amj(14953), c.amj(13624));
-            server09 = new ca(c.amj(14984), (bz)4, c.amj(15049), c.amj(15064), c.amj(14253), c.amj(13535), c.amj(15171), c.amj(13624));
-            server10 = new ca(c.amj(15202), (bz)4, c.amj(15267), c.amj(15288), c.amj(14253), c.amj(13535), c.amj(15395), c.amj(13624));
-            server11 = new ca(c.amj(15426), (bz)4, c.amj(15493), c.amj(15526), c.amj(14253), c.amj(13535), c.amj(15593), c.amj(13624));
-            server12 = new ca(c.amj(15632), (bz)4, c.amj(15703), c.amj(15526), c.amj(14253), c.amj(13535), c.amj(15593), c.amj(13624));
-            server13 = new ca(c.amj(15730), (bz)4, c.amj(15819), c.amj(15846), c.amj(14253), c.amj(13535), c.amj(15941), c.amj(13624));
-            PublicServer = new ca(c.amj(15986), (bz)4, c.amj(16003), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16012), c.amj(13624));
-            server15 = new ca(c.amj(16025), (bz)4, c.amj(16088), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16103), c.amj(13624));
-            server16 = new ca(c.amj(16126), (bz)4, c.amj(16199), c.amj(14011), c.amj(14088), c.amj(13535), c.amj(16103), c.amj(13624));
+            mainServer = new ServerEntry(MainServerName, (ServerKind)0, Network.EncodedStrings.Get(13475), Network.EncodedStrings.Get(13482), Network.EncodedStrings.Get(13482), Network.EncodedStrings.Get(13535), MainServerKey, Network.EncodedStrings.Get(13624));
+            server02 = new ServerEntry(Network.EncodedStrings.Get(13667), (ServerKind)4, Network.EncodedStrings.Get(13756), Network.EncodedStrings.Get(13773), Network.EncodedStrings.Get(13773), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(13870), Network.EncodedStrings.Get(13624));
+            server03 = new ServerEntry(Network.EncodedStrings.Get(13905), (ServerKind)4, Network.EncodedStrings.Get(13950), Network.EncodedStrings.Get(13905), Network.EncodedStrings.Get(13905), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(13967), Network.EncodedStrings.Get(13624));
+            server04 = new ServerEntry(SecondServerName, (ServerKind)2, Network.EncodedStrings.Get(13996), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), SecondServerKey, Network.EncodedStrings.Get(13624));
+            server05 = new ServerEntry(ThirdServerName, (ServerKind)4, Network.EncodedStrings.Get(14161), Network.EncodedStrings.Get(14176), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), ThirdServerKey, Network.EncodedStrings.Get(13624));
+            server06 = new ServerEntry(Network.EncodedStrings.Get(14330), (ServerKind)4, Network.EncodedStrings.Get(14395), Network.EncodedStrings.Get(14406), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(14513), Network.EncodedStrings.Get(13624));
+            server07 = new ServerEntry(Network.EncodedStrings.Get(14544), (ServerKind)4, Network.EncodedStrings.Get(14609), Network.EncodedStrings.Get(14626), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(14733), Network.EncodedStrings.Get(13624));
+            server08 = new ServerEntry(Network.EncodedStrings.Get(14764), (ServerKind)4, Network.EncodedStrings.Get(14829), Network.EncodedStrings.Get(14846), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(14953), Network.EncodedStrings.Get(13624));
+            server09 = new ServerEntry(Network.EncodedStrings.Get(14984), (ServerKind)4, Network.EncodedStrings.Get(15049), Network.EncodedStrings.Get(15064), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15171), Network.EncodedStrings.Get(13624));
+            server10 = new ServerEntry(Network.EncodedStrings.Get(15202), (ServerKind)4, Network.EncodedStrings.Get(15267), Network.EncodedStrings.Get(15288), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15395), Network.EncodedStrings.Get(13624));
+            server11 = new ServerEntry(Network.EncodedStrings.Get(15426), (ServerKind)4, Network.EncodedStrings.Get(15493), Network.EncodedStrings.Get(15526), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15593), Network.EncodedStrings.Get(13624));
+            server12 = new ServerEntry(Network.EncodedStrings.Get(15632), (ServerKind)4, Network.EncodedStrings.Get(15703), Network.EncodedStrings.Get(15526), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15593), Network.EncodedStrings.Get(13624));
+            server13 = new ServerEntry(Network.EncodedStrings.Get(15730), (ServerKind)4, Network.EncodedStrings.Get(15819), Network.EncodedStrings.Get(15846), Network.EncodedStrings.Get(14253), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(15941), Network.EncodedStrings.Get(13624));
+            PublicServer = new ServerEntry(Network.EncodedStrings.Get(15986), (ServerKind)4, Network.EncodedStrings.Get(16003), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(16012), Network.EncodedStrings.Get(13624));
+            server15 = new ServerEntry(Network.EncodedStrings.Get(16025), (ServerKind)4, Network.EncodedStrings.Get(16088), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(16103), Network.EncodedStrings.Get(13624));
+            server16 = new ServerEntry(Network.EncodedStrings.Get(16126), (ServerKind)4, Network.EncodedStrings.Get(16199), Network.EncodedStrings.Get(14011), Network.EncodedStrings.Get(14088), Network.EncodedStrings.Get(13535), Network.EncodedStrings.Get(16103), Network.EncodedStrings.Get(13624));
             // This order is the order the list is presented in. Duplicate entries are not removed
             // here.
-            AvailableServers = new ca[]
+            AvailableServers = new ServerEntry[]
             {
                 server05, server04, server15, server16, server02, server13, server03, server11,
                 server12, server06, server07, server08, server09, server10, PublicServer, mainServer
             };
-            CommonText = c.amj(16232);
+            CommonText = Network.EncodedStrings.Get(16232);
             // LongInterval is 2 minutes and ShortInterval is 10 seconds.
             LongInterval = new TimeSpan(0, 2, 0);
             ShortInterval = new TimeSpan(0, 0, 10);
@@ -282,9 +282,9 @@ namespace A
             counterB = 0;
             androidObject = null;
             // Filtering runs last so that it sees the fully built array. Where keeps the relative
-            // order of the kept entries. If cto rejects every entry, the result is an empty array,
+            // order of the kept entries. If HasAddress rejects every entry, the result is an empty array,
             // not null.
-            AvailableServers = AvailableServers.Where(cto).ToArray();
+            AvailableServers = AvailableServers.Where(HasAddress).ToArray();
         }
     }
 }

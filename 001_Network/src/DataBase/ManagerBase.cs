@@ -468,9 +468,8 @@ namespace DataBase
 			string enc_string = null;
 			A_C.CacheFileHandler.LoadRawFile (storage_path, file_name, true, delegate(Stream stream) {
 				var packer = new MsgPack.ObjectPacker();
-				bool flag = false;
 				if (stream.Length < 256)
-					return flag;
+					return false;
 
 				enc_string = (string)packer.Unpack (typeof(string), stream);
 				return true;
@@ -478,7 +477,7 @@ namespace DataBase
 			if (enc_string != null) {
 				// The packed text is parsed first and written to the save cache in the same
 				// storage path only if parsing succeeds.
-				if (Setup ((string)enc_string, version)) {
+				if (Setup (enc_string, version)) {
 					Save (storage_path);
 					return true;
 				}

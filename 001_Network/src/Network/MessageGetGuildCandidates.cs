@@ -26,7 +26,7 @@ namespace Network
 
 		public List<Guild> mGuildJoinCandidates { get; private set; }
 
-		public MessageGetGuildCandidates(A.ap.aq callback, Nullable<int> cnt, int type, string value, Nullable<int> searchFlg, Nullable<int> own_nationality = null)
+		public MessageGetGuildCandidates(A.ap.Callback callback, Nullable<int> cnt, int type, string value, Nullable<int> searchFlg, Nullable<int> own_nationality = null)
 		  : base((A.ao)111, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_cnt = cnt;
@@ -38,8 +38,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 if (m_cnt.HasValue)
@@ -61,7 +61,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_join_candidates", out list))
+            if (!A.ap.GetData(data, (object)"guild_join_candidates", out list))
                 return false;
             // Assigned only once every entry parses; a null list in the response gives an empty
             // list.

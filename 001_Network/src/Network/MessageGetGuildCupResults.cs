@@ -14,7 +14,7 @@ namespace Network
 
 		public GuildCupResult mGuildCupResult;
 
-		public MessageGetGuildCupResults(A.ap.aq callback, Nullable<int> guildId, int guildCupScheduleId)
+		public MessageGetGuildCupResults(A.ap.Callback callback, Nullable<int> guildId, int guildCupScheduleId)
 		  : base((A.ao)82, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_guildId = guildId;
@@ -23,8 +23,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
             {
                 // Without a guild id the server picks the team; the schedule id is always sent.

@@ -15,7 +15,7 @@ namespace Network
 
 		public GuildScoutUser mGuildScoutUser;
 
-		public MessageGetGuildUserProposals(A.ap.aq callback, int type)
+		public MessageGetGuildUserProposals(A.ap.Callback callback, int type)
 		  : base((A.ao)117, callback, null, null, false, default(System.Nullable<int>))
 		{
 			m_type = type;
@@ -23,8 +23,8 @@ namespace Network
 
         protected override bool SendContent(ref string url, ref IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             if (data != null)
                 data.Add("type", (object)this.m_type);
             return true;
@@ -35,7 +35,7 @@ namespace Network
             if (!success)
                 return false;
             List<object> list = null;
-            if (!A.ap.btw(data, (object)"guild_statuses", out list))
+            if (!A.ap.GetData(data, (object)"guild_statuses", out list))
                 return false;
             // A null list leaves mGuildStatuses null; guild_scout_user is still parsed after it.
             if (list != null)

@@ -9,14 +9,14 @@ namespace Network
 	/// </summary>
 	public class MessageSaveUseAgreement : A.ap
 	{
-		public MessageSaveUseAgreement(A.ap.aq callback) : base(A.ao._7, callback)
+		public MessageSaveUseAgreement(A.ap.Callback callback) : base(A.ao.SaveUseAgreement, callback)
 		{
 		}
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			return true;
 		}
 

@@ -6,7 +6,7 @@ namespace Network
 	//	ディビジョンを更新
 	public class MessageSaveUserActiveDivision : A.ap
 	{
-		public MessageSaveUserActiveDivision(A.ap.aq callback, string uuid, int divisionId) : base(A.ao._168, callback)
+		public MessageSaveUserActiveDivision(A.ap.Callback callback, string uuid, int divisionId) : base(A.ao.SaveUserActiveDivision, callback)
 		{
 			mUuid = uuid;
 			mDivisionId = divisionId;
@@ -17,8 +17,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				data.Add("uuid", mUuid);

@@ -10,15 +10,15 @@ namespace Network
 		/// <summary>
 		/// Unlike the other messages, the callback comes last here.
 		/// </summary>
-		public MessageSaveUserContentStatus(int content_status, A.ap.aq callback) : base(A.ao._194, callback)
+		public MessageSaveUserContentStatus(int content_status, A.ap.Callback callback) : base(A.ao.SaveUserContentStatus, callback)
 		{
 			m_contentStatus = content_status;
 		}
 		
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				// The status is sent as a decimal string, not a number, e.g. 3 goes out as "3".

@@ -11,15 +11,15 @@ namespace Network
 	{
 		int m_cupHelperUserFootballerId;
 		
-		public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, A.ap.aq callback) : base(A.ao._70, callback)
+		public MessageSaveUserCupHelperFootballer(int cup_helper_user_footballer_id, A.ap.Callback callback) : base(A.ao.SaveUserCupHelperFootballer, callback)
 		{
 			m_cupHelperUserFootballerId = cup_helper_user_footballer_id;
 		}
 		
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				data.Add("cup_helper_user_footballer_id", m_cupHelperUserFootballerId);

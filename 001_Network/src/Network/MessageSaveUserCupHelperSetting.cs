@@ -16,8 +16,8 @@ namespace Network
 		int m_cupHelperUserId4;
 		int m_cupHelperUserId5;
 		
-		public MessageSaveUserCupHelperSetting(A.ap.aq callback,
-			int manualMode, int helperUserId1, int helperUserId2, int helperUserId3, int helperUserId4, int helperUserId5) : base(A.ao._69, callback)
+		public MessageSaveUserCupHelperSetting(A.ap.Callback callback,
+			int manualMode, int helperUserId1, int helperUserId2, int helperUserId3, int helperUserId4, int helperUserId5) : base(A.ao.SaveUserCupHelperSetting, callback)
 		{
 			m_manualMode = manualMode;
 			m_cupHelperUserId1 = helperUserId1;
@@ -29,8 +29,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				// The five slots go out under numbered keys, 1 to 5, in the order of the

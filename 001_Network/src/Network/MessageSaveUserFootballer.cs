@@ -13,12 +13,12 @@ namespace Network
 		public List<OwnedFootballerData> mUserFootballers;
 		
 		public MessageSaveUserFootballer(
-			A.ap.aq callback,
+			A.ap.Callback callback,
 			long _user_footballer_id,
 			string _other_user_footballer_name,
 			int? _other_uniform_number,
 			int? _other_protect)
-			: base(A.ao._20, callback)
+			: base(A.ao.SaveUserFootballer, callback)
 		{
 			m_userFootballerId = _user_footballer_id;
 			m_otherUserFootballerName = _other_user_footballer_name;
@@ -28,8 +28,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (null != data)
 			{
 				data.Add("user_footballer_id", m_userFootballerId);
@@ -55,7 +55,7 @@ namespace Network
 			}
 			{
 				List<OwnedFootballerData> value;
-				if (!A.ap.bub(data, out value))
+				if (!A.ap.TryGetUserFootballers(data, out value))
 				{
 					return false;
 				}

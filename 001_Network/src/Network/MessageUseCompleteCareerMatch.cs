@@ -28,7 +28,7 @@ namespace Network
 		public List<OwnedFootballerData> new_owned_footballers;
 		public List<TeamData> mLeagueTeamId;				// user_teams
 
-		public MessageUseCompleteCareerMatch(A.ap.aq callback, string transaction_key, int league_id, int opponent_type, int user_score, int opponent_score)
+		public MessageUseCompleteCareerMatch(A.ap.Callback callback, string transaction_key, int league_id, int opponent_type, int user_score, int opponent_score)
 			: base(MessageType.MESSAGE_COMPLETE_CAREER_MATCH, callback)
 		{
 			m_transactionKey = transaction_key;
@@ -40,8 +40,8 @@ namespace Network
 
 		protected override bool SendContent(ref string url, ref IDictionary data)
 		{
-			url = btu(lbn);
-			data = btv();
+			url = GetURL(HOST_NAME);
+			data = GetHeaderData();
 			if (data != null)
 			{
 				data.Add("transaction_key", m_transactionKey);
@@ -59,7 +59,7 @@ namespace Network
 			{
 				return false;
 			}
-			return btw(data, "league_result_id", out mLeagueResultId)
+			return GetData(data, "league_result_id", out mLeagueResultId)
 				&& MatchResultMessage.ReadObject(data, "user_career_league_result", out mVictoryFlag)
 				&& MatchResultMessage.ReadList(data, "league_rankings", out mLeagueProgress)
 				&& MatchResultMessage.ReadObject(data, "next_match_user", out mRewardPending)

@@ -7,7 +7,7 @@ namespace A
 	/// Sends one finished match result and reads back the rewards it earns. A second send reuses
 	/// the same instance state, so build a new message per result.
 	/// </summary>
-	public class bj : ap
+	public class MessageSaveGuildCupMatch : ap
 	{
 		string m_matchKey;
 		int m_value1;
@@ -31,16 +31,16 @@ namespace A
 		List<Experience> m_experiences;
 		aj m_extraData;
 		Dictionary<string, int> m_counts;
-		public List<OwnedFootballerData> cgj;
-		public List<GetItem> cgk;
-		public List<WeekTotalPointAward> cgl;
-		public ResultGetPoint cgm;
-		public UserGuildCupResult cgn;
-		public GuildCupResult cgo;
-		cu m_details;
+		public List<OwnedFootballerData> mOwnedFootballers;
+		public List<GetItem> mGetItems;
+		public List<WeekTotalPointAward> mWeekTotalPointAwards;
+		public ResultGetPoint mResultGetPoint;
+		public UserGuildCupResult mCurrentUserGuildCupResult;
+		public GuildCupResult mCurrentGuildCupResult;
+		MatchArbitrary m_details;
 
 		[global::System.Diagnostics.DebuggerStepThroughAttribute()]
-		public bj(ap.aq callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, cu details): base(ao._77, callback)
+		public MessageSaveGuildCupMatch(ap.Callback callback, string matchKey, int value1, int value2, int value3, List<ScorerFootballer> scorers1, List<ScorerFootballer> scorers2, int stat1, int stat2, int stat3, int stat4, int stat5, int stat6, int stat7, int stat8, int stat9, int stat10, List<Rating> ratings1, List<Rating> ratings2, List<RentedHelper> rentedHelpers, List<Experience> experiences, aj extraData, Dictionary<string, int> counts, MatchArbitrary details): base(ao.SaveGuildCupMatch, callback)
 		{
 			this.m_matchKey = matchKey;
 			this.m_value1 = value1;
@@ -72,130 +72,130 @@ namespace A
 		{
 			// The URL and the base payload come from the base class; fields are only added when
 			// that payload exists.
-			_url = btu(lbn);
-			_data = btv();
-			// When btv() yields null, nothing is added and the method still returns true, so the
+			_url = GetURL(HOST_NAME);
+			_data = GetHeaderData();
+			// When GetHeaderData() yields null, nothing is added and the method still returns true, so the
 			// request goes out without the match fields.
 			if (null != _data)
 			{
-				_data.Add(c.amj(8567), this.m_matchKey);
-				_data.Add(c.amj(12266), this.m_value1);
-				_data.Add(c.amj(9275), this.m_value2);
-				_data.Add(c.amj(9296), this.m_value3);
+				_data.Add(Network.EncodedStrings.Get(8567), this.m_matchKey);
+				_data.Add(Network.EncodedStrings.Get(12266), this.m_value1);
+				_data.Add(Network.EncodedStrings.Get(9275), this.m_value2);
+				_data.Add(Network.EncodedStrings.Get(9296), this.m_value3);
 				// Scorer lists, rented helpers and experiences are optional and left out when
 				// null, whereas the rating lists are always added.
 				if (null != this.m_scorers1)
 				{
-					_data.Add(c.amj(9325), this.bug<ScorerFootballer>(this.m_scorers1));
+					_data.Add(Network.EncodedStrings.Get(9325), ToDataList<ScorerFootballer>(this.m_scorers1));
 				}
 				if (null != this.m_scorers2)
 				{
-					_data.Add(c.amj(9372), this.bug<ScorerFootballer>(this.m_scorers2));
+					_data.Add(Network.EncodedStrings.Get(9372), ToDataList<ScorerFootballer>(this.m_scorers2));
 				}
-				_data.Add(c.amj(9427), this.m_stat1);
-				_data.Add(c.amj(9456), this.m_stat2);
-				_data.Add(c.amj(9493), this.m_stat3);
-				_data.Add(c.amj(9524), this.m_stat4);
-				_data.Add(c.amj(9563), this.m_stat5);
-				_data.Add(c.amj(9584), this.m_stat6);
-				_data.Add(c.amj(9613), this.m_stat7);
-				_data.Add(c.amj(9634), this.m_stat8);
-				_data.Add(c.amj(9663), this.m_stat9);
-				_data.Add(c.amj(9690), this.m_stat10);
+				_data.Add(Network.EncodedStrings.Get(9427), this.m_stat1);
+				_data.Add(Network.EncodedStrings.Get(9456), this.m_stat2);
+				_data.Add(Network.EncodedStrings.Get(9493), this.m_stat3);
+				_data.Add(Network.EncodedStrings.Get(9524), this.m_stat4);
+				_data.Add(Network.EncodedStrings.Get(9563), this.m_stat5);
+				_data.Add(Network.EncodedStrings.Get(9584), this.m_stat6);
+				_data.Add(Network.EncodedStrings.Get(9613), this.m_stat7);
+				_data.Add(Network.EncodedStrings.Get(9634), this.m_stat8);
+				_data.Add(Network.EncodedStrings.Get(9663), this.m_stat9);
+				_data.Add(Network.EncodedStrings.Get(9690), this.m_stat10);
 				// Ratings are serialised without a null check, so both rating lists must be
 				// non-null when the message is built.
-				_data.Add(c.amj(9725), this.bug<Rating>(this.m_ratings1));
-				_data.Add(c.amj(9772), this.bug<Rating>(this.m_ratings2));
+				_data.Add(Network.EncodedStrings.Get(9725), ToDataList<Rating>(this.m_ratings1));
+				_data.Add(Network.EncodedStrings.Get(9772), ToDataList<Rating>(this.m_ratings2));
 				if (null != this.m_rentedHelpers)
 				{
-					_data.Add(c.amj(9827), this.bug<RentedHelper>(this.m_rentedHelpers));
+					_data.Add(Network.EncodedStrings.Get(9827), ToDataList<RentedHelper>(this.m_rentedHelpers));
 				}
 				if (null != this.m_experiences)
 				{
-					_data.Add(c.amj(9842), this.bug<Experience>(this.m_experiences));
+					_data.Add(Network.EncodedStrings.Get(9842), ToDataList<Experience>(this.m_experiences));
 				}
 				// m_extraData is dereferenced unconditionally; constructing this message with a
 				// null extraData throws here.
-				_data.Add(c.amj(9865), this.m_extraData.axv());
-				// The counts dictionary is passed as is, not serialised through bug, so it is sent
+				_data.Add(Network.EncodedStrings.Get(9865), this.m_extraData.axv());
+				// The counts dictionary is passed as is, not serialised through ToDataList, so it is sent
 				// as a nested map.
-				_data.Add(c.amj(9890), this.m_counts);
+				_data.Add(Network.EncodedStrings.Get(9890), this.m_counts);
 				// Each nullable detail value is sent only when it has a value; only ebw goes out
 				// every time details are present.
 				if (null != this.m_details)
 				{
-					_data.Add(c.amj(7857), this.m_details.ebw);
+					_data.Add(Network.EncodedStrings.Get(7857), this.m_details.ebw);
 					if (this.m_details.eby.HasValue)
 					{
-						_data.Add(c.amj(9933), this.m_details.eby.Value);
+						_data.Add(Network.EncodedStrings.Get(9933), this.m_details.eby.Value);
 					}
 					if (this.m_details.ebz.HasValue)
 					{
-						_data.Add(c.amj(9972), this.m_details.ebz.Value);
+						_data.Add(Network.EncodedStrings.Get(9972), this.m_details.ebz.Value);
 					}
 					if (this.m_details.eca.HasValue)
 					{
-						_data.Add(c.amj(10011), this.m_details.eca.Value);
+						_data.Add(Network.EncodedStrings.Get(10011), this.m_details.eca.Value);
 					}
 					if (this.m_details.ecb.HasValue)
 					{
-						_data.Add(c.amj(10050), this.m_details.ecb.Value);
+						_data.Add(Network.EncodedStrings.Get(10050), this.m_details.ecb.Value);
 					}
 					if (this.m_details.ecc.HasValue)
 					{
-						_data.Add(c.amj(10089), this.m_details.ecc.Value);
+						_data.Add(Network.EncodedStrings.Get(10089), this.m_details.ecc.Value);
 					}
 					if (this.m_details.ecd.HasValue)
 					{
-						_data.Add(c.amj(10128), this.m_details.ecd.Value);
+						_data.Add(Network.EncodedStrings.Get(10128), this.m_details.ecd.Value);
 					}
 					if (this.m_details.ece.HasValue)
 					{
-						_data.Add(c.amj(10167), this.m_details.ece.Value);
+						_data.Add(Network.EncodedStrings.Get(10167), this.m_details.ece.Value);
 					}
 					if (this.m_details.ecf.HasValue)
 					{
-						_data.Add(c.amj(10206), this.m_details.ecf.Value);
+						_data.Add(Network.EncodedStrings.Get(10206), this.m_details.ecf.Value);
 					}
 					if (this.m_details.ecg.HasValue)
 					{
-						_data.Add(c.amj(10245), this.m_details.ecg.Value);
+						_data.Add(Network.EncodedStrings.Get(10245), this.m_details.ecg.Value);
 					}
 					if (this.m_details.ech.HasValue)
 					{
-						_data.Add(c.amj(10284), this.m_details.ech.Value);
+						_data.Add(Network.EncodedStrings.Get(10284), this.m_details.ech.Value);
 					}
 					if (this.m_details.ebx.HasValue)
 					{
-						_data.Add(c.amj(10325), this.m_details.ebx.Value);
+						_data.Add(Network.EncodedStrings.Get(10325), this.m_details.ebx.Value);
 					}
 					if (this.m_details.eci.HasValue)
 					{
-						_data.Add(c.amj(10376), this.m_details.eci.Value);
+						_data.Add(Network.EncodedStrings.Get(10376), this.m_details.eci.Value);
 					}
 					if (this.m_details.ecj.HasValue)
 					{
-						_data.Add(c.amj(10427), this.m_details.ecj.Value);
+						_data.Add(Network.EncodedStrings.Get(10427), this.m_details.ecj.Value);
 					}
 					if (this.m_details.eck.HasValue)
 					{
-						_data.Add(c.amj(10478), this.m_details.eck.Value);
+						_data.Add(Network.EncodedStrings.Get(10478), this.m_details.eck.Value);
 					}
 					if (this.m_details.ecl.HasValue)
 					{
-						_data.Add(c.amj(10529), this.m_details.ecl.Value);
+						_data.Add(Network.EncodedStrings.Get(10529), this.m_details.ecl.Value);
 					}
 					if (this.m_details.ecm.HasValue)
 					{
-						_data.Add(c.amj(10580), this.m_details.ecm.Value);
+						_data.Add(Network.EncodedStrings.Get(10580), this.m_details.ecm.Value);
 					}
 					if (this.m_details.ecn.HasValue)
 					{
-						_data.Add(c.amj(10631), this.m_details.ecn.Value);
+						_data.Add(Network.EncodedStrings.Get(10631), this.m_details.ecn.Value);
 					}
 					if (this.m_details.eco.HasValue)
 					{
-						_data.Add(c.amj(10682), this.m_details.eco.Value);
+						_data.Add(Network.EncodedStrings.Get(10682), this.m_details.eco.Value);
 					}
 				}
 			}
@@ -211,20 +211,20 @@ namespace A
 			}
 			// The response is parsed in a fixed order and the first failure stops it, leaving
 			// later result fields unset.
-			if (false == ap.bub(data, out this.cgj))
+			if (false == ap.TryGetUserFootballers(data, out this.mOwnedFootballers))
 			{
 				return false;
 			}
 			List<object> vals = null;
-			// A missing item list is not an error: vals stays null and cgk is left unassigned
+			// A missing item list is not an error: vals stays null and mGetItems is left unassigned
 			// rather than emptied.
-			if (false == ap.btw(data, c.amj(12291), out vals))
+			if (false == ap.GetData(data, Network.EncodedStrings.Get(12291), out vals))
 			{
 				return false;
 			}
 			if (null != vals)
 			{
-				this.cgk = new List<GetItem>();
+				this.mGetItems = new List<GetItem>();
 				for (int i = 0; i < vals.Count; i++)
 				{
 					// A non-dictionary entry becomes null here and is handed to FromJson, which
@@ -235,19 +235,19 @@ namespace A
 					{
 						return false;
 					}
-					this.cgk.Add(value);
+					this.mGetItems.Add(value);
 				}
 			}
 			// vals is cleared so a failed lookup of the award list cannot leave the item list in
 			// it.
 			vals = null;
-			if (false == ap.btw(data, c.amj(12310), out vals))
+			if (false == ap.GetData(data, Network.EncodedStrings.Get(12310), out vals))
 			{
 				return false;
 			}
 			if (null != vals)
 			{
-				this.cgl = new List<WeekTotalPointAward>();
+				this.mWeekTotalPointAwards = new List<WeekTotalPointAward>();
 				for (int i = 0; i < vals.Count; i++)
 				{
 					IDictionary item = vals[i] as IDictionary;
@@ -256,20 +256,20 @@ namespace A
 					{
 						return false;
 					}
-					this.cgl.Add(value);
+					this.mWeekTotalPointAwards.Add(value);
 				}
 			}
 			// Points and both cup results are read from their own keys; any that fails to parse
 			// fails the callback.
-			if (false == JsonHelper.FromJson(data, out this.cgm, c.amj(12357)))
+			if (false == JsonHelper.FromJson(data, out this.mResultGetPoint, Network.EncodedStrings.Get(12357)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.cgn, c.amj(12390)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentUserGuildCupResult, Network.EncodedStrings.Get(12390)))
 			{
 				return false;
 			}
-			if (false == JsonHelper.FromJson(data, out this.cgo, c.amj(12449)))
+			if (false == JsonHelper.FromJson(data, out this.mCurrentGuildCupResult, Network.EncodedStrings.Get(12449)))
 			{
 				return false;
 			}

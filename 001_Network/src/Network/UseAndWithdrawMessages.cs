@@ -9,14 +9,14 @@ namespace Network
         private int m_spreadType;
         public SpreadTime mSpreadTime;
         public System.Collections.Generic.List<AwardItem> mAwardItems;
-        public MessageTeacherDiscipleSpreadResult(A.ap.aq _callback, int spreadType) : base(A.ao.TeacherDiscipleSpreadResult, _callback)
+        public MessageTeacherDiscipleSpreadResult(A.ap.Callback _callback, int spreadType) : base(A.ao.TeacherDiscipleSpreadResult, _callback)
         {
             m_spreadType = spreadType;
         }
         protected override bool SendContent(ref string _url, ref System.Collections.IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             System.Collections.IDictionary a = _data;
             if (a != null)
             {
@@ -38,7 +38,7 @@ namespace Network
             System.Collections.Generic.List<object> a = null;
             // A failed lookup fails the response. A key that is present but null is accepted and
             // leaves mAwardItems null, so readers must tell null apart from empty.
-            if (!btw(data, (object)"award_items", out a))
+            if (!GetData(data, (object)"award_items", out a))
             {
                 return false;
             }
@@ -99,17 +99,17 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
                 a.Add((object)"user_footballer_id", (object)m_userFootballerId);
                 a.Add((object)"abroad_slot", (object)m_abroadSlot);
                 a.Add((object)"abroad_training_id", (object)m_abroadTrainingId);
-                // Master versions are converted with bug before sending; the campaign schedule ids
+                // Master versions are converted with ToDataList before sending; the campaign schedule ids
                 // go out as the raw list.
-                a.Add((object)"master_versions", (object)bug(m_masterVersions));
+                a.Add((object)"master_versions", (object)ToDataList(m_masterVersions));
                 a.Add((object)"campaign_schedule_ids", (object)m_campaignScheduleIds);
             }
             return true;
@@ -127,7 +127,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"user_abroads", out a))
+            if (!GetData(data, (object)"user_abroads", out a))
             {
                 return false;
             }
@@ -153,7 +153,7 @@ namespace Network
             // Reset before reusing the variable, so the item stack parse never sees the abroad
             // list.
             a = null;
-            if (!btw(data, (object)"user_item_stacks", out a))
+            if (!GetData(data, (object)"user_item_stacks", out a))
             {
                 return false;
             }
@@ -189,7 +189,7 @@ namespace Network
         private System.Collections.Generic.List<MasterVersion> m_masterVersions;
         public OwnedFootballerData mUserFootballer;
         public MessageUseCoach(
-            A.ap.aq callback,
+            A.ap.Callback callback,
             int userFootballerId,
             System.Collections.Generic.List<UserTicket> itemIds,
             System.Collections.Generic.List<MasterVersion> masterVersions
@@ -201,16 +201,15 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
                 a.Add((object)"user_footballer_id", (object)m_userFootballerId);
-                // Tickets are converted with buh and master versions with bug; the two lists use
-                // different converters.
-                a.Add((object)"item_ids", (object)buh(m_itemIds));
-                a.Add((object)"master_versions", (object)bug(m_masterVersions));
+                // Tickets and master versions are both converted with ToDataList.
+                a.Add((object)"item_ids", (object)ToDataList(m_itemIds));
+                a.Add((object)"master_versions", (object)ToDataList(m_masterVersions));
             }
             return true;
         }
@@ -237,7 +236,7 @@ namespace Network
         private System.Nullable<int> m_rewriting;
         private System.Nullable<int> m_forcing;
         private string m_maintenanceStartAt;
-        public MessageUseExpTicket(A.ap.aq callback, int item_id, System.Nullable<int> rewriting, System.Nullable<int> forcing) : base(A.ao.UseExpTicket, callback)
+        public MessageUseExpTicket(A.ap.Callback callback, int item_id, System.Nullable<int> rewriting, System.Nullable<int> forcing) : base(A.ao.UseExpTicket, callback)
         {
             m_itemId = item_id;
             m_rewriting = rewriting;
@@ -245,8 +244,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -270,7 +269,7 @@ namespace Network
             // maintenance_start_at can be read from it, even though the request did not succeed.
             if (statusCode == StatusCode.ITEM_NOT_USE_BEFORE_MAINTENANCE)
             {
-                if (btw(data, (object)"maintenance_start_at", out m_maintenanceStartAt))
+                if (GetData(data, (object)"maintenance_start_at", out m_maintenanceStartAt))
                 {
                     return true;
                 }
@@ -298,14 +297,14 @@ namespace Network
     public class MessageUseItem : A.ap
     {
         private int m_itemId;
-        public MessageUseItem(A.ap.aq callback, int itemId) : base(A.ao.UseItem, callback)
+        public MessageUseItem(A.ap.Callback callback, int itemId) : base(A.ao.UseItem, callback)
         {
             m_itemId = itemId;
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -339,12 +338,12 @@ namespace Network
         /// fixed.
         /// </summary>
         public MessageUseItemFootballerDelSkill(
-            A.ap.aq in_callback,
+            A.ap.Callback in_callback,
             long in_user_footballer_id,
             int in_item_id,
             int skill_ball_type,
             int slot_number,
-            A.ap.ar callbackErrorDialog = null
+            A.ap.ErrorCallback callbackErrorDialog = null
         ) : base(A.ao.UseItemFootballerDelSkill, in_callback, callbackErrorDialog, null, false, default(System.Nullable<int>))
         {
             m_userFootballerId = in_user_footballer_id;
@@ -386,8 +385,8 @@ namespace Network
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -407,7 +406,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"user_footballers", out a))
+            if (!GetData(data, (object)"user_footballers", out a))
             {
                 return false;
             }
@@ -433,7 +432,7 @@ namespace Network
                 }
             }
             a = null;
-            if (!btw(data, (object)"user_teams", out a))
+            if (!GetData(data, (object)"user_teams", out a))
             {
                 return false;
             }
@@ -479,11 +478,11 @@ namespace Network
     {
         private cRequestGiveSkill m_requestGiveSkill;
         public MessageUseItemFootballerGiveSkill(
-            A.ap.aq in_callback,
+            A.ap.Callback in_callback,
             long in_user_footballer_id,
             int in_item_id,
             int in_skill_slot_number,
-            A.ap.ar callbackErrorDialog = null
+            A.ap.ErrorCallback callbackErrorDialog = null
         ) : base(A.ao.UseItemFootballerGiveSkill, in_callback, callbackErrorDialog, null, false, default(System.Nullable<int>))
         {
             // Always built here, so the null check in SendContent only matters if the field is
@@ -505,8 +504,8 @@ namespace Network
         public System.Collections.Generic.List<OwnedFootballerData> mUserFootballers { get; private set; }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             // With no request data, nothing is added, but the send still reports true.
             if (a != null && m_requestGiveSkill != null)
@@ -523,10 +522,10 @@ namespace Network
             {
                 return false;
             }
-            // This list is replaced by bub's out value; the new instance only serves as an initial
+            // This list is replaced by TryGetUserFootballers's out value; the new instance only serves as an initial
             // value.
             System.Collections.Generic.List<OwnedFootballerData> a = new System.Collections.Generic.List<OwnedFootballerData>();
-            if (!bub(data, out a))
+            if (!TryGetUserFootballers(data, out a))
             {
                 return false;
             }
@@ -534,7 +533,7 @@ namespace Network
             // fails, mUserFootballers is already set while mUserTeam is not.
             mUserFootballers = a;
             System.Collections.Generic.List<object> a2;
-            if (!btw(data, (object)"user_teams", out a2))
+            if (!GetData(data, (object)"user_teams", out a2))
             {
                 return false;
             }
@@ -566,13 +565,13 @@ namespace Network
     }
     /// <summary>
     /// Resets a footballer's status using an item. The reply handling matches the give-skill
-    /// request: bub for footballers, then the team list.
+    /// request: TryGetUserFootballers for footballers, then the team list.
     /// </summary>
     public class MessageUseItemFootballerStatusReset : A.ap
     {
         private int m_userFootballerId;
         private int m_itemId;
-        public MessageUseItemFootballerStatusReset(A.ap.aq callback, int userFootballerId, int itemId) : base(A.ao.UseItemFootballerStatusReset, callback)
+        public MessageUseItemFootballerStatusReset(A.ap.Callback callback, int userFootballerId, int itemId) : base(A.ao.UseItemFootballerStatusReset, callback)
         {
             m_userFootballerId = userFootballerId;
             m_itemId = itemId;
@@ -581,8 +580,8 @@ namespace Network
         public System.Collections.Generic.List<TeamData> mUserTeams { get; private set; }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -598,7 +597,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<OwnedFootballerData> a = new System.Collections.Generic.List<OwnedFootballerData>();
-            if (!bub(data, out a))
+            if (!TryGetUserFootballers(data, out a))
             {
                 return false;
             }
@@ -606,7 +605,7 @@ namespace Network
             // mUserTeams unset.
             mUserFootballers = a;
             System.Collections.Generic.List<object> a2;
-            if (!btw(data, (object)"user_teams", out a2))
+            if (!GetData(data, (object)"user_teams", out a2))
             {
                 return false;
             }
@@ -642,7 +641,7 @@ namespace Network
     {
         private int m_userFootballerId;
         private int m_itemId;
-        public MessageUseItemLimitBreak(A.ap.aq callback, int user_footballer_id, int itemId) : base(A.ao.UseItemLimitBreak, callback)
+        public MessageUseItemLimitBreak(A.ap.Callback callback, int user_footballer_id, int itemId) : base(A.ao.UseItemLimitBreak, callback)
         {
             m_userFootballerId = user_footballer_id;
             m_itemId = itemId;
@@ -650,8 +649,8 @@ namespace Network
         public OwnedFootballerData mOwnedFootballer { get; private set; }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -686,15 +685,15 @@ namespace Network
         private string m_transactionKey;
         private int m_leagueId;
         public string mTransactionKey;
-        public MessageUseRematchCareerMatch(A.ap.aq callback, string transaction_key, int league_id) : base(A.ao.UseRematchCareerMatch, callback)
+        public MessageUseRematchCareerMatch(A.ap.Callback callback, string transaction_key, int league_id) : base(A.ao.UseRematchCareerMatch, callback)
         {
             m_transactionKey = transaction_key;
             m_leagueId = league_id;
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -710,7 +709,7 @@ namespace Network
                 return false;
             }
             // The key is required; if it is missing, the rematch response is treated as failed.
-            if (!btw(data, (object)"transaction_key", out mTransactionKey))
+            if (!GetData(data, (object)"transaction_key", out mTransactionKey))
             {
                 return false;
             }
@@ -726,14 +725,14 @@ namespace Network
         private int m_nowPlayDay;
         public UserGuildCupResult mCurrentUserGuildCupResult;
         public GuildCupResult mCurrentGuildCupResult;
-        public MessageUseRematchGuildCup(A.ap.aq callback, int nowPlayDay) : base(A.ao.UseRematchGuildCup, callback)
+        public MessageUseRematchGuildCup(A.ap.Callback callback, int nowPlayDay) : base(A.ao.UseRematchGuildCup, callback)
         {
             m_nowPlayDay = nowPlayDay;
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -768,15 +767,15 @@ namespace Network
         private string m_transactionKey;
         private int m_careerRaidId;
         public string mTransactionKey;
-        public MessageUseRematchRaidMatch(A.ap.aq callback, string transaction_key, int raid_id) : base(A.ao.UseRematchRaidMatch, callback)
+        public MessageUseRematchRaidMatch(A.ap.Callback callback, string transaction_key, int raid_id) : base(A.ao.UseRematchRaidMatch, callback)
         {
             m_transactionKey = transaction_key;
             m_careerRaidId = raid_id;
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -791,7 +790,7 @@ namespace Network
             {
                 return false;
             }
-            if (!btw(data, (object)"transaction_key", out mTransactionKey))
+            if (!GetData(data, (object)"transaction_key", out mTransactionKey))
             {
                 return false;
             }
@@ -808,14 +807,14 @@ namespace Network
         public System.Collections.Generic.List<Friend> mFriends;
         public System.Collections.Generic.List<Friend> mInviting;
         public System.Collections.Generic.List<Friend> mInvited;
-        public MessageWithdrawFriendshipProposals(A.ap.aq _callback, int _userid) : base(A.ao.WithdrawFriendshipProposals, _callback)
+        public MessageWithdrawFriendshipProposals(A.ap.Callback _callback, int _userid) : base(A.ao.WithdrawFriendshipProposals, _callback)
         {
             m_userId = _userid;
         }
         protected override bool SendContent(ref string _url, ref System.Collections.IDictionary _data)
         {
-            _url = btu(lbn);
-            _data = btv();
+            _url = GetURL(HOST_NAME);
+            _data = GetHeaderData();
             System.Collections.IDictionary a = _data;
             if (a != null)
             {
@@ -830,7 +829,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"friends", out a))
+            if (!GetData(data, (object)"friends", out a))
             {
                 return false;
             }
@@ -856,7 +855,7 @@ namespace Network
                 }
             }
             a = null;
-            if (!btw(data, (object)"inviting", out a))
+            if (!GetData(data, (object)"inviting", out a))
             {
                 return false;
             }
@@ -880,7 +879,7 @@ namespace Network
                 }
             }
             a = null;
-            if (!btw(data, (object)"invited", out a))
+            if (!GetData(data, (object)"invited", out a))
             {
                 return false;
             }
@@ -913,14 +912,14 @@ namespace Network
     {
         private int m_guildId;
         public System.Collections.Generic.List<GuildStatus> mGuildStatuses;
-        public MessageWithdrawGuildJoinProposals(A.ap.aq callback, int guildId) : base(A.ao.WithdrawGuildJoinProposals, callback)
+        public MessageWithdrawGuildJoinProposals(A.ap.Callback callback, int guildId) : base(A.ao.WithdrawGuildJoinProposals, callback)
         {
             m_guildId = guildId;
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             System.Collections.IDictionary a = data;
             if (a != null)
             {
@@ -935,7 +934,7 @@ namespace Network
                 return false;
             }
             System.Collections.Generic.List<object> a = null;
-            if (!btw(data, (object)"guild_statuses", out a))
+            if (!GetData(data, (object)"guild_statuses", out a))
             {
                 return false;
             }
@@ -964,18 +963,18 @@ namespace Network
         }
     }
     /// <summary>
-    /// Clears the guild scout conditions. It carries no parameters, so the body holds only what btv
+    /// Clears the guild scout conditions. It carries no parameters, so the body holds only what GetHeaderData
     /// supplies, and the reply body is not read.
     /// </summary>
     public class MessageWithdrawGuildScoutConditionSetting : A.ap
     {
-        public MessageWithdrawGuildScoutConditionSetting(A.ap.aq callback) : base(A.ao.WithdrawGuildScoutConditionSetting, callback)
+        public MessageWithdrawGuildScoutConditionSetting(A.ap.Callback callback) : base(A.ao.WithdrawGuildScoutConditionSetting, callback)
         {
         }
         protected override bool SendContent(ref string url, ref System.Collections.IDictionary data)
         {
-            url = btu(lbn);
-            data = btv();
+            url = GetURL(HOST_NAME);
+            data = GetHeaderData();
             return true;
         }
         protected override bool CallbackNetworkContent(bool success, System.Collections.IDictionary data, StatusCode statusCode)
