@@ -20,16 +20,18 @@ public class PlatformTests
     public void BoxingPackerReadsBackWhatItPacked()
     {
         var packer = new BoxingPacker();
+        string name = "Café des Sports, a name past 31 bytes";
         var map = new Dictionary<object, object>
         {
-            { 1, new object[] { -3, 300, -40000, 5000000000L, 1.5f, 2.25, true, null } },
+            { 1, new object[] { -3, 300, -40000, 5000000000L, 1.5f, 2.25, true, null, "FC", name } },
             { false, new KeyValuePair<int, uint>[] { new KeyValuePair<int, uint>(7, 70000u) } },
         };
 
         var back = (IDictionary<object, object>)packer.Unpack(packer.Pack(map));
 
         var array = (object[])back[1];
-        Assert.Equal(new object[] { -3, 300u, -40000, 5000000000UL, 1.5f, 2.25, true, null }, array);
+        // Strings come back as their raw UTF-8 bytes.
+        Assert.Equal(new object[] { -3, 300u, -40000, 5000000000UL, 1.5f, 2.25, true, null, "FC"u8.ToArray(), System.Text.Encoding.UTF8.GetBytes(name) }, array);
         Assert.Equal(70000u, ((IDictionary<object, object>)back[false])[7]);
     }
 

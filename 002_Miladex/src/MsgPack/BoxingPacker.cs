@@ -8,8 +8,9 @@ using MsgPack;
 namespace MsgPack
 {
 	/// <summary>
-	/// Packs boxed primitives, dictionaries and arrays. Unpack gives back boxed numbers or bools,
-	/// byte[], object[] or Dictionary&lt;object,object&gt;.
+	/// Packs boxed primitives, strings, dictionaries and arrays; any other object throws
+	/// NotSupportedException. Unpack gives back boxed numbers or bools, byte[], object[] or
+	/// Dictionary&lt;object,object&gt;.
 	/// </summary>
 	public class BoxingPacker
 	{
@@ -87,6 +88,10 @@ namespace MsgPack
 				{
 					throw new NotSupportedException();
 				}
+			}else if( o is string )
+			{
+				// Written as raw UTF-8 bytes, which Unpack gives back as byte[].
+				writer.WriteRaw( System.Text.Encoding.UTF8.GetBytes( (string)o ) );
 			}else if( o is IDictionary )
 			{
 				var map = (IDictionary)o;
@@ -127,6 +132,9 @@ namespace MsgPack
 						this.Pack(writer,array.GetValue(index));
 					}
 				}
+			}else
+			{
+				throw new NotSupportedException();
 			}
 		}
 

@@ -62,6 +62,15 @@ namespace MsgPack
 			WriteBytes( (byte)TypePrefixes.Nil, 0, 0 );
 		}
 
+		// The length in the shortest raw header (up to 31 in the prefix byte), then the bytes.
+		public void WriteRaw( byte[] bytes )
+		{
+			if( bytes.Length < 32 ) WriteBytes( (byte)( (byte)TypePrefixes.FixRaw | bytes.Length ), 0, 0 );
+			else if( bytes.Length <= ushort.MaxValue ) WriteBytes( (byte)TypePrefixes.Raw16, (ulong)bytes.Length, 2 );
+			else WriteBytes( (byte)TypePrefixes.Raw32, (ulong)bytes.Length, 4 );
+			_strm.Write( bytes, 0, bytes.Length );
+		}
+
 		public void WriteArrayHeader( int count )
 		{
 			WriteHeader( TypePrefixes.FixArray, TypePrefixes.Array16, TypePrefixes.Array32, count );
