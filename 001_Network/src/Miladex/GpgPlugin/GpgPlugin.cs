@@ -446,6 +446,7 @@ namespace Miladex.GpgPlugin
             {
                 ret[i] = achievements[i].GetAchievementDescription();
             }
+            IndexingAchievement();
             return ret;
         }
 
@@ -674,8 +675,7 @@ namespace Miladex.GpgPlugin
                     s_achievement = json;
                 }
                 callback(json.GetAchievementDescriptioins());
-                // Indexes the array so lookups by id work; building descriptions does not index on
-                // its own.
+                // Building the descriptions has indexed the array already, so this call does nothing.
                 json.IndexingAchievement();
             });
         }
