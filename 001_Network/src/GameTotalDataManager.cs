@@ -1184,7 +1184,7 @@ public class GameTotalDataManager : MonoBehaviour
 
 						if (mg.EncVersion != mg.MasterVersion || is_clearenc_exist)
 						{
-							bool is_need = is_clearenc_exist ? is_clearenc_exist : DataDefine.IsStayDB[m_setupNum];
+							bool is_need = is_clearenc_exist ? is_clearenc_exist : DataDefine.IsStayDB[m_setupCount];
 							m_isDecoding = true;
 							is_set_decoding = true;
 							// The lambda captures mg and ver_num. is_success and m_isDecoding are
@@ -1194,7 +1194,7 @@ public class GameTotalDataManager : MonoBehaviour
 
                         //データベースをセットアップし終わったら解放してメモリ調整する
                         //さらにステイフラグがついていない場合は解放
-						if (DataDefine.IsStayDB[m_setupNum] == false){
+						if (DataDefine.IsStayDB[m_setupCount] == false){
 							mg.Reset();
 						}
 					}
@@ -1211,7 +1211,7 @@ public class GameTotalDataManager : MonoBehaviour
                     //データベースを保存していたらセットアップをスキップ
                     if (mg.EncVersion != mg.MasterVersion || is_clearenc_exist)
 					{
-						bool is_need = is_clearenc_exist ? true : DataDefine.IsStayDB[m_setupNum];
+						bool is_need = is_clearenc_exist ? true : DataDefine.IsStayDB[m_setupCount];
 						m_isDecoding = true;
 						is_set_decoding = true;
                         Sys.ThreadManager.Run(() => { is_success = mg.SetupFromEnc(m_storagePath, mg.GetBaseNamePlus(false) + ".enc", mg.MasterVersion, is_need); m_isDecoding = false; });
@@ -1229,7 +1229,7 @@ public class GameTotalDataManager : MonoBehaviour
 			// staying.
 			if (ver_num != -1)
 			{
-				if (DataDefine.IsStayDB[m_setupNum] == false)
+				if (DataDefine.IsStayDB[m_setupCount] == false)
 				{
 					mg.Reset();
 				}
