@@ -48,7 +48,7 @@ namespace GuildClient
 		private void localize()
 		{
 			eTitleText.text = TextDataManager.Change ("MSG_GUILD_B_MEMBERLIST");
-			eMemberText.text = TextDataManager.Change ("MSG_GUILD_T_MEMBERLIST");
+			eMemberText.text = TextDataManager.Change ("MSG_GUILD_T_GUILDMEMBERNUM3");
 		}
 	}
 }
