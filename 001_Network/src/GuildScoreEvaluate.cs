@@ -297,11 +297,11 @@ public class GuildScoreEvaluate : MonoBehaviour
 
 
 	/// <summary>
-	/// Both entries are the same key, so match_join 0 and 1 give the same points.
+	/// The index is match_join, 0 or 1.
 	/// </summary>
 	private readonly string[]	GAME_CONSTANTS_PARTICIPANT	=
 	{
-		"GUILD_CUP_MATCH_JOIN_1",
+		"GUILD_CUP_MATCH_JOIN_0",
 		"GUILD_CUP_MATCH_JOIN_1",
 	};
 	private readonly string[]	GAME_CONSTANTS_RESULT	=
