@@ -707,8 +707,8 @@ public class GuildScene : SceneBaseInMenuCommon
 				}
 
 				m_dialog_result = -1;
-				// The message depends on which free screen saw GUILD_ALREADY_BELONGS. Coming from
-				// any other state, no dialog opens and m_dialog_result stays -1.
+				// The message depends on which free screen saw GUILD_ALREADY_BELONGS; the free
+				// launch and the free top show the already-joined one.
 				if (m_prev_state == STATE.FREE_SEARCH)
 				{
 					DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDERROR")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
@@ -717,7 +717,7 @@ public class GuildScene : SceneBaseInMenuCommon
 				{
 					DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_GUILDSCOUT7")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 				}
-				else if (m_prev_state == STATE.FREE_LAUNCH)
+				else
 				{
 					DialogManager.mInstance.CallAppliDialogBase(A.CommonUtil.Format(TextDataManager.Change("MSG_GUILD_D_ALREADYGUILDJOIN")), BaseDialog.ButtonType.Ok, CallBackDialogCommon);
 				}
