@@ -481,9 +481,6 @@ namespace GuildClient
         //首領解任
         if (m_mine == MEMBER.SUB_MASTER)
         {
-          //副首領を首領に
-          m_guild.master_user_id = server_data_user_data.user_id;
-
           //空いている副首領
           if (m_guild.sub_master1_user_id == server_data_user_data.user_id)
           {
