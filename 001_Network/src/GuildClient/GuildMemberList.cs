@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace GuildClient
 {
@@ -408,9 +409,9 @@ namespace GuildClient
     {
       UserData server_data_user_data = GameStateManager.mUserData.mValue;
 
-      // This refers to the messenger's guild object itself, so the role changes below are made on
-      // it directly, before the confirm dialog; answering No does not undo them.
-      m_guild = eGuildScene.mMessanger.mGuild;
+      // A copy of the messenger's guild: the role changes below reach the messenger's guild only
+      // once the server has saved them, so answering No or a failed send leaves it as it was.
+      m_guild = JsonConvert.DeserializeObject<Guild>(JsonConvert.SerializeObject(eGuildScene.mMessanger.mGuild));
 
       switch (m_personnel)
       {
@@ -471,7 +472,7 @@ namespace GuildClient
     {
       UserData server_data_user_data = GameStateManager.mUserData.mValue;
 
-      m_guild = eGuildScene.mMessanger.mGuild;
+      m_guild = JsonConvert.DeserializeObject<Guild>(JsonConvert.SerializeObject(eGuildScene.mMessanger.mGuild));
 
       switch (m_personnel)
       {
@@ -875,8 +876,7 @@ namespace GuildClient
     {
       if (m_member_panels != null)
       {
-        // Counted from the messenger's guild, so the local edits in ClickCheck and ClickCross
-        // already show up here.
+        // Counted from the messenger's guild, which holds a role change once it has been saved.
         int used_sub_master = 0;
         if (eGuildScene.mMessanger.mGuild != null)
         {
