@@ -181,7 +181,7 @@ namespace GuildCup
             {
                 // Missing server values show as 0 rather than blank.
                 int participants = result.participants.HasValue ? result.participants.Value : 0;
-                eUserNumText.text = string.Format(TextDataManager.Change("MSG_GUILDCUP_T_PARTICIPATION2"), participants.ToString(), guild.guild_member_count.ToString());
+                eUserNumText.text = string.Format(TextDataManager.Change("MSG_GUILDCUP_T_PARTICIPATION2"), participants.ToString(), (guild != null ? guild.guild_member_count : 0).ToString());
                 int ranking = result.guild_ranking.HasValue ? result.guild_ranking.Value : 0;
                 eRankingText.text = ranking.ToString() + GameCommonManager.GetRankEndString(ranking);
                 int point = result.total_guild_get_point.HasValue ? result.total_guild_get_point.Value : 0;
@@ -190,7 +190,7 @@ namespace GuildCup
             else
             {
                 int participants = 0;
-                eUserNumText.text = string.Format(TextDataManager.Change("MSG_GUILDCUP_T_PARTICIPATION2"), participants.ToString(), guild.guild_member_count.ToString());
+                eUserNumText.text = string.Format(TextDataManager.Change("MSG_GUILDCUP_T_PARTICIPATION2"), participants.ToString(), (guild != null ? guild.guild_member_count : 0).ToString());
                 int ranking = 0;
                 eRankingText.text = ranking.ToString() + GameCommonManager.GetRankEndString(ranking);
                 int point = 0;
