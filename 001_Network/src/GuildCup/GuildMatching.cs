@@ -172,9 +172,9 @@ namespace GuildCup
                 this.m_limit_time = this.eGuildEvent.mMessanger.GetLimitTime(scheduleId, false);
                 this.m_timer = new StopWatchTimer();
                 this.m_timer.Start();
-                // Both branches use the same format key, passing either hours, minutes and seconds
-                // or only the day count.
-                this.eTimeLimitText.text = (this.m_limit_time.Days <= 0) ? string.Format(TextDataManager.Change("MSG_COMMON_T_REMNANT"), this.m_limit_time.Hours, this.m_limit_time.Minutes, this.m_limit_time.Seconds) : string.Format(TextDataManager.Change("MSG_COMMON_T_REMNANT"), this.m_limit_time.Days);
+                // Under a day the remnant format gets hours, minutes and seconds; from one day on the
+                // day countdown format gets only the day count.
+                this.eTimeLimitText.text = (this.m_limit_time.Days <= 0) ? string.Format(TextDataManager.Change("MSG_COMMON_T_REMNANT"), this.m_limit_time.Hours, this.m_limit_time.Minutes, this.m_limit_time.Seconds) : string.Format(TextDataManager.Change("MSG_COMMON_T_COUNTDOWN2"), this.m_limit_time.Days);
             }
             else
             {
@@ -372,7 +372,7 @@ namespace GuildCup
                     {
                         span = new TimeSpan(0L);
                     }
-                    this.eTimeLimitText.text = (span.Days <= 0) ? string.Format(TextDataManager.Change("MSG_COMMON_T_REMNANT"), span.Hours, span.Minutes, span.Seconds) : string.Format(TextDataManager.Change("MSG_COMMON_T_REMNANT"), span.Days);
+                    this.eTimeLimitText.text = (span.Days <= 0) ? string.Format(TextDataManager.Change("MSG_COMMON_T_REMNANT"), span.Hours, span.Minutes, span.Seconds) : string.Format(TextDataManager.Change("MSG_COMMON_T_COUNTDOWN2"), span.Days);
                 }
             }
         }
