@@ -357,8 +357,8 @@ namespace Arena
         }
 
         /// <summary>
-        /// Called every frame in RUN_SHOW until the director scene is loaded and its controller is
-        /// found. Each early return means try again next frame.
+        /// Called every frame in RUN_SHOW until the director scene is loaded, its controller is
+        /// found and its set-up has ended. Each early return means try again next frame.
         /// </summary>
         public void PlayRunShow()
         {
@@ -397,7 +397,6 @@ namespace Arena
                         m_director.Init(results, ScoutDirectorCallback, ScoutDirectorController.Part.A);
                         var effect = playData.mEffectType;
                         m_director.setArenaPartAEffect((ScoutDirectorPartAScene.Effect)effect);
-                        m_currStep = State.RUN_SHOW_WAITING;
                     }
                     // Return after first fetching the director, so the menu change below runs only
                     // on a later frame once Init has finished.
@@ -407,6 +406,7 @@ namespace Arena
 
             // アリーナ用のメニューに戻し忘れないように
             MenuCommon.Instance.ChangeMenuType(MenuCommon.MENU_TYPE.HIDE);
+            m_currStep = State.RUN_SHOW_WAITING;
         }
 
         /// <summary>
