@@ -2550,11 +2550,11 @@ public class TheGame : MonoBehaviour
 					var payReceivedData = message as MessageSaveArenaMatch;
 					sceneData.mNewUserData = payReceivedData.mUserData;
 					sceneData.mArenaResultPlayAward = payReceivedData.mResultAwards;
+					sceneData.mUser_footballers = new Dictionary<long, OwnedFootballerData>();
 					if (payReceivedData.mUserFootballers != null && payReceivedData.mUserFootballers.Count > 0)
 					{
 						sceneData.mUser_footballers = payReceivedData.mUserFootballers.ToDictionary(footballer => footballer.id);
 					}
-					sceneData.mUser_footballers = new Dictionary<long, OwnedFootballerData>();
 					sceneData.mGetArenaLeaguePoint = payReceivedData.mGetPoint;
 					sceneData.mArenaStreakCount = payReceivedData.mStreakCount;
 					break;
