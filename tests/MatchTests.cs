@@ -318,7 +318,8 @@ public class MatchTests
     // The player's taps from Top (or the friendly match list) to a match's first cut scene: the game menu's
     // friendly match, the free match tab's search by club name, the rival's match button, the match
     // screen's start (it answers once the versus animation is over), a formation picked from the
-    // formation's list when asked (its start then asks to save the team, and a notice says it is saved),
+    // formation's list when asked (its start then asks to save the team: closed, it starts nothing and keeps the
+    // edit, and asked again, yes, and a notice says it is saved),
     // and the formation's start button. From the friends tab: the first friend's match button instead of the search.
     private static TheGame startFriendlyMatch(Runner runner, string rival, int formationListItem = 0, bool fromFriendsTab = false)
     {
@@ -363,6 +364,10 @@ public class MatchTests
         Session.PressStart(runner);
         if (formationListItem > 0)
         {
+            answer(runner, "MSG_FORMATION_D_DECKCHECK_BEFORE_MATCH", "Close");
+            runner.RunFrames(90);
+            Assert.True(string.IsNullOrEmpty(game.m_TransactionKey) && TeamManager.mInstance.mEditTeam.m_IsEditing);
+            Session.PressStart(runner);
             answer(runner, "MSG_FORMATION_D_DECKCHECK_BEFORE_MATCH", "Yes");
             answer(runner, "MSG_FORMATION_D_DECKCHECK_05", "Ok");
         }

@@ -340,13 +340,19 @@ public class GameStartButton : MonoBehaviour
                             }
                         }
                     }
-                    else
+                    else if (result == (int)BaseDialog.Result.No)
                     {
                         // Declining drops the edit flag and starts with the refreshed team without
                         // saving it to the server.
                         edit.m_IsEditing = false;
                         teamManager.mPlayerTeam.UpdateTeamData();
                         GameStart();
+                    }
+                    else
+                    {
+                        // Closing cancels the start and keeps the edit.
+                        GameStateManager.IsStartMatchNetwork = false;
+                        eStartBtn.CancelLock();
                     }
                 }, true);
         }
