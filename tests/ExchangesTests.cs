@@ -336,6 +336,11 @@ public class ExchangesTests
         Assert.Equal("", stocks[0].eInfo.eSelectText.text);
         m_menus.does("click " + Runner.PathOf(stocks[0].gameObject));
         Assert.Equal(2 * price, sellBox.AfterMoney);
+        // Its cancel button takes it out of the count too; then picked again.
+        m_menus.does("click " + Runner.PathOf(stocks[0].gameObject) + "/eInfo/eCancelBtn OnClickCancelBtn");
+        Assert.StartsWith("1/", runner.TextOf("eStockSelection/ePlayerSellPercentText"));
+        m_menus.does("click " + Runner.PathOf(stocks[0].gameObject));
+        Assert.Equal(2 * price, sellBox.AfterMoney);
         m_menus.does("click " + Runner.PathOf(sellBox.eSellBtn.gameObject));
         m_menus.does("click " + Runner.PathOf(sellBox.eCheckWindow.gameObject) + "/eSellBtn");
         m_menus.tap(TextDataManager.Change("MSG_GACHARESULT_D_CHECK09"), "eButtonOk");

@@ -88,14 +88,18 @@ public class PlayerSellPanel : PlayerPanelBase
 	}
 
 	/// <summary>
-	/// Clears the visual state and also removes the panel from the manager, so the two stay in
-	/// step.
+	/// Clears the visual state and also takes the player out of the selection, or else out of the
+	/// manager, so the three stay in step.
 	/// </summary>
 	public void ChoiceReset()
 	{
 		m_isInSellBox = false;
 		eInfo.ChoiceReset();
-		if(m_manager != null)
+		if(LongShortClick.mSelectionMgr != null && LongShortClick.mSelectionMgr.containsPlayer(m_player))
+		{
+			LongShortClick.mSelectionMgr.delPanel(this);
+		}
+		else if(m_manager != null)
 		{
 			m_manager.DeletePanelInfo(this);
 		}
