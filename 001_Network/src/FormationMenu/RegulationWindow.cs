@@ -42,9 +42,9 @@ namespace FormationMenu
 				eMessage.text = msg;
 			}
 			m_cbb = _cbb;
-			// Runs before the window is shown so the first frame already has the right size.
-			adjustMessage();
+			// Runs after the window is shown, so that Awake has read the mask's size on the first call.
 			gameObject.SetActive(true);
+			adjustMessage();
 		}
 
 		private void adjustMessage()
