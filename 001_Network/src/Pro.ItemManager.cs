@@ -9,8 +9,8 @@ using System.Linq;
 public class ItemManager : MonoBehaviour
 {
 	/// <summary>
-	/// Starts at BEFORE_SEND and is overwritten by every exp-ticket reply, so a retry can see the
-	/// result of the previous attempt.
+	/// Set back to BEFORE_SEND when a ticket use starts and overwritten by every exp-ticket reply, so a
+	/// retry can see the result of the previous attempt of the same use.
 	/// </summary>
 	public Network.StatusCode mUseTicketResultCode = Network.StatusCode.BEFORE_SEND;
 
@@ -528,6 +528,7 @@ public class ItemManager : MonoBehaviour
 					// 使用できない
 					message = "MSG_ITEM_D_EXP_BOOTS_DISCONTINUATION_NOTICE";
 				}else{
+					mUseTicketResultCode = Network.StatusCode.BEFORE_SEND;
 					new Network.MessageUseExpTicket(CallbackMessage, item_stack.item_id, null, null).Send();
 					user_use = true;
 				}
