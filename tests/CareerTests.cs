@@ -372,10 +372,11 @@ public class CareerTests
         JsonNode result = null;
         Assert.True(runner.RunUntil(() => (result = Session.Call("get_guild_cup_info", new JsonObject(), uuid)["current_user_guild_cup_result"]) != null && (int)result["week_total_point"] > 0, FRAMES));
         Assert.Equal(points, (int)result["week_total_point"]);
-        // The result's evaluation button shows the points' evaluation, which taps move on and close.
+        // The result's evaluation button shows the points' evaluation (its total row the points), which taps move on and close.
         ResultWindowManager window = Object.FindObjectOfType<ResultWindowManager>();
         Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(window.eScoreEvaluate)));
         Assert.True(window.e_GuildScoreEvaluate.gameObject.activeInHierarchy);
+        Assert.Equal(points + " pt", window.e_GuildScoreEvaluate.eEvaluateLine[(int)GuildScoreEvaluate.ROW.TOTAL].eText[(int)GuildScoreEvaluate.COLUMN.POINT].text);
         for (int tap = 0; tap < 10 && window.e_GuildScoreEvaluate.gameObject.activeInHierarchy; tap++)
         {
             Assert.StartsWith("clicked", runner.Execute("click " + Runner.PathOf(window.e_GuildScoreEvaluate.gameObject)));

@@ -624,6 +624,6 @@ public class GuildScoreEvaluate : MonoBehaviour
 				break;
 		}
 
-		return TextDataManager.Change( "MSG_GUILD_T_GUILDCUPPOIN" ).Fmt( point );
+		return TextDataManager.Change( "MSG_GUILD_T_GUILDCUPPOINT" ).Fmt( point );
 	}
 }
