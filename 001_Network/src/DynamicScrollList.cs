@@ -72,7 +72,7 @@ public class DynamicScrollList : UIBehaviour
   // コンテンツが既に生成済みの場合は再構成のみ行う
   public void Create(object[] contents, int start_item_no = 0)
   {
-    if (contents.Length == 0) { return; }
+    if (contents.Length == 0) { Clear(); return; }
 
     var controller = GetComponent<DynamicScrollItemController>();
     if (!controller.GetItemContent(contents))
