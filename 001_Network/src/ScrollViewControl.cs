@@ -14,7 +14,7 @@ public class ScrollViewControl : MonoBehaviour {
     public bool ScrollAreaAutoScale = false;    // オブジェクト数が少ない時に不足部分を非表示にする
 
     private List<GameObject> objectList = new List<GameObject>();       // 子オブジェクトのリスト
-    private int centerItemNo = 0;           // 中央にあるオブジェクトの番号
+    private int centerItemNo = 0;           // 中央にある行の番号
     private GameObject centerItemObj;       // 中央にあるオブジェクト
     private float oneObjectHeight;          // 1つのオブジェクトのスケール
     private float totalHeight;              // スクロール領域の高さ
@@ -120,8 +120,9 @@ public class ScrollViewControl : MonoBehaviour {
                 // The header row is not an item, so the index moves up by one.
                 if (AddHeaderFooter) centerItemNo--;
                 if (centerItemNo < 0) centerItemNo = 0;
-                if (centerItemNo >= objectList.Count) centerItemNo = objectList.Count - 1;
-                centerItemObj = objectList[centerItemNo];
+                if (centerItemNo > (objectList.Count - 1) / eContetsColum) centerItemNo = (objectList.Count - 1) / eContetsColum;
+                // The centre object is the first of the centre row.
+                centerItemObj = objectList[centerItemNo * eContetsColum];
             }
         }
 
@@ -208,7 +209,7 @@ public class ScrollViewControl : MonoBehaviour {
     // 真ん中のオブジェクトナンバーを返す
     public int GetCenterItemNo()
     {
-        return centerItemNo;
+        return centerItemNo * eContetsColum;
     }
     // Itemを返す
     public GameObject GetItemObject(int no)
