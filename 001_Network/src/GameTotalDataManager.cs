@@ -1194,7 +1194,7 @@ public class GameTotalDataManager : MonoBehaviour
 
                         //データベースをセットアップし終わったら解放してメモリ調整する
                         //さらにステイフラグがついていない場合は解放
-						if (DataDefine.IsStayDB[m_setupCount] == false){
+						if (!is_set_decoding && DataDefine.IsStayDB[m_setupCount] == false){
 							mg.Reset();
 						}
 					}
@@ -1225,9 +1225,9 @@ public class GameTotalDataManager : MonoBehaviour
                 Sys.ThreadManager.Run(() => { is_success = mg.SetupFromSource(); m_isDecoding = false; });
 			}
 			
-			// A table that received a server version is reset after setup unless it is marked as
-			// staying.
-			if (ver_num != -1)
+			// A table that received a server version is reset here unless it is marked as staying or
+			// a worker is setting it up (the worker releases it after setup when it is not needed).
+			if (ver_num != -1 && !is_set_decoding)
 			{
 				if (DataDefine.IsStayDB[m_setupCount] == false)
 				{
