@@ -1392,6 +1392,8 @@ public class GameTotalDataManager : MonoBehaviour
     {
         if (pack_dl_list == null || pack_dl_list.Count == 0)
         {
+            m_setupState = SETUP_STATE.SUCCESS;
+            m_isSetuping = false;
             yield break;
         }
 
