@@ -99,17 +99,17 @@ public class LevelUpReportList
 		{
 			LevelUpReportData data = LevelUpReportData.CreateClubLevelUp(oldUserData.level, newUserData.level);
 			Add(data);
+			if (ClubLevelDataManager.Count <= 0L)
+			{
+				// Club level data has to be loaded before per-level lookups.
+				ClubLevelDataManager.Instance.Load(-1);
+			}
 			data = LevelUpReportData.CreateClubLevelUpCost(oldUserData.level, newUserData.level);
 			if (data != null)
 			{
 				Add(data);
 			}
 			bool isGeneralRelease = false;
-			if (ClubLevelDataManager.Count <= 0L)
-			{
-				// Club level data has to be loaded before per-level lookups.
-				ClubLevelDataManager.Instance.Load(-1);
-			}
 			// Reports are added level by level in this order: award, stadium growth, mentor award,
 			// mentor end, abroad unlock, mentor unlock. The dialogs appear in that same order.
 			for (int i = oldUserData.level + 1; i <= newUserData.level; i++)
