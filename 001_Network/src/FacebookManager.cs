@@ -824,9 +824,9 @@ public class FacebookManager : MonoBehaviour
         }
         else if( FB.IsLoggedIn )
         {
-            // new Uri throws when AppLinkURL is null. It is set only by FBMDealWithAppLink, so a
-            // successful login or FBMGetAppLink has to complete first.
-            FB.ShareLink( new Uri(AppLinkURL), s_ShareLinkTitle, s_ShareLinkDesciption, s_ShareLinkPhotoURL, FBMShareLinkCallback );
+            // AppLinkURL is set only by FBMDealWithAppLink (a successful login or FBMGetAppLink);
+            // until then the same default link is shared.
+            FB.ShareLink( new Uri(AppLinkURL ?? s_appLinkURL), s_ShareLinkTitle, s_ShareLinkDesciption, s_ShareLinkPhotoURL, FBMShareLinkCallback );
         }
         else
         {
@@ -926,9 +926,9 @@ public class FacebookManager : MonoBehaviour
         s_gFeedShareErrorFlag = 0;
         s_FeedShareErroorString = string.Empty;
 
-        // Like FB.ShareLink, this builds a Uri from AppLinkURL, so the app link must already have
-        // been resolved.
-        FB.FeedShare( string.Empty, new Uri(AppLinkURL), s_title, s_caption, s_description, s_photoURL, string.Empty, FBMFeedShareCallback );
+        // Like FB.ShareLink, this builds a Uri from AppLinkURL, or the default link while the app
+        // link has not been resolved.
+        FB.FeedShare( string.Empty, new Uri(AppLinkURL ?? s_appLinkURL), s_title, s_caption, s_description, s_photoURL, string.Empty, FBMFeedShareCallback );
     }
 
     /// <summary>
