@@ -207,13 +207,12 @@ public class ItemManager : MonoBehaviour
 					}
 				}
 			}
-			// The returned stack is the first of all held stacks, not the first of the filtered
-			// mItemList.
-			if(mItems.Count > 0){
-				is_data = mItems[0];
-			}else{
-				// With no stacks held, a stack for the last used item id is built with its held
-				// count, which may be zero.
+			// The returned stack is the first held stack of the category, not the first of the
+			// filtered mItemList.
+			is_data = mItems.Find(s => (ItemCategoryId)s.category == category_id);
+			if(is_data == null){
+				// With no stack of the category held, a stack for the last used item id is built
+				// with its held count, which may be zero.
 				int count = GameStateManager.HaveItemStack(mItemId);
 				is_data = new ItemStack(mItemId,count);
 			}
