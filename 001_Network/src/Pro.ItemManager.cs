@@ -244,17 +244,17 @@ public class ItemManager : MonoBehaviour
 			// ストックしてない場合
 			if (is_data == null)
 			{
-				// If nothing of the category is held, mItems is replaced with zero-count stacks
-				// for every master item of the category. This changes the list other callers read.
-				mItems.Clear();
+				// If nothing of the category is held, the choice is made among zero-count stacks
+				// for every master item of the category; mItems, which other lookups read, is kept.
+				List<ItemStack> unheldItems = new List<ItemStack>();
 				int item_num = ItemDataManager.GetItemCountFromCategoryID(category_id);
 				for (int i=0; i< item_num;i++)
 				{
 					ItemData item_data_w = ItemDataManager.GetItemFromCategoryID(category_id, i);
 					ItemStack item_stack_w = new ItemStack(item_data_w.id,0);
-					mItems.Add(item_stack_w);
+					unheldItems.Add(item_stack_w);
 				}
-				foreach (ItemStack itemStack in mItems)
+				foreach (ItemStack itemStack in unheldItems)
 				{
 					if (is_data == null)
 					{
