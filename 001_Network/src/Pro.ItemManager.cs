@@ -207,13 +207,12 @@ public class ItemManager : MonoBehaviour
 					}
 				}
 			}
-			// The returned stack is the first of all held stacks, not the first of the filtered
-			// mItemList.
-			if(mItems.Count > 0){
-				is_data = mItems[0];
-			}else{
-				// With no stacks held, a stack for the last used item id is built with its held
-				// count, which may be zero.
+			// The returned stack is the first held stack of the category, not the first of the
+			// filtered mItemList.
+			is_data = mItems.Find(s => (ItemCategoryId)s.category == category_id);
+			if(is_data == null){
+				// With no stack of the category held, a stack for the last used item id is built
+				// with its held count, which may be zero.
 				int count = GameStateManager.HaveItemStack(mItemId);
 				is_data = new ItemStack(mItemId,count);
 			}
@@ -245,17 +244,17 @@ public class ItemManager : MonoBehaviour
 			// ストックしてない場合
 			if (is_data == null)
 			{
-				// If nothing of the category is held, mItems is replaced with zero-count stacks
-				// for every master item of the category. This changes the list other callers read.
-				mItems.Clear();
+				// If nothing of the category is held, the choice is made among zero-count stacks
+				// for every master item of the category; mItems, which other lookups read, is kept.
+				List<ItemStack> unheldItems = new List<ItemStack>();
 				int item_num = ItemDataManager.GetItemCountFromCategoryID(category_id);
 				for (int i=0; i< item_num;i++)
 				{
 					ItemData item_data_w = ItemDataManager.GetItemFromCategoryID(category_id, i);
 					ItemStack item_stack_w = new ItemStack(item_data_w.id,0);
-					mItems.Add(item_stack_w);
+					unheldItems.Add(item_stack_w);
 				}
-				foreach (ItemStack itemStack in mItems)
+				foreach (ItemStack itemStack in unheldItems)
 				{
 					if (is_data == null)
 					{
